@@ -1,0 +1,21 @@
+using UnityEngine;
+using Config;
+using NetProtocol;
+
+/// <summary>
+/// No behaviour yet; both callbacks are empty.
+/// </summary>
+public class ActivitySalesUnit : MonoBehaviour {
+	
+	
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,100 @@
+using UnityEngine;
+using PureMVC.Patterns;
+using PureMVC.Interfaces;
+using PrireLin.Managers;
+using NetProtocol;
+
+/// <summary>
+/// Bridges arena protocol replies to ArenaManager state and PureMVC notifications.
+/// </summary>
+public class ArenaProxy : Proxy {
+    public static string NAME = "ArenaProxy";
+
+	public ImageFightInitResp tempFightResult;
+
+    public ArenaProxy()
+        : base(NAME)
+    {
+    }
+
+	/// <summary>
+	/// Every protocol registered here is removed in OnRemove with the same handler, so the pairs
+	/// must stay matched.
+	/// </summary>
+	public override void OnRegister()
+	{
+		ProtocolManager.instance.AddProtocolListent (19000, _OnImageFightInitResp);
+		ProtocolManager.instance.AddProtocolListent (19102, _OnGetRewardResp);
+		ProtocolManager.instance.AddProtocolListent (19104, _OnGetMaxRankAwardResp);
+	}
+
+	public override void OnRemove()
+	{
+		ProtocolManager.instance.RemoveProtocolListent (19000, _OnImageFightInitResp);
+		ProtocolManager.instance.RemoveProtocolListent (19102, _OnGetRewardResp);
+		ProtocolManager.instance.RemoveProtocolListent (19104, _OnGetMaxRankAwardResp);
+	}
+
+	/// <summary>
+	/// args[0] is the transport result; on non-zero the stored reward reply is left unchanged.
+	/// </summary>
+	private void _OnGetMaxRankAwardResp(params object[] args) {
+		int result = (int)args[0];
+		if(result == 0) {
+			ManagerTemplate<ArenaManager>.instance.maxRankRewardResp = args[1] as ClashMaxRankRewardResp;
+			
+		}
+
+	}
+
+	private void _OnGetRewardResp(params object[] args) {
+		int result = (int)args [0];
+		if (result == 0) {
+			ClashGetRewardResp resp = args[1] as ClashGetRewardResp;
+			// Both the transport result and the reply's own result must be zero before the reward
+			// time is stored and announced.
+			if(resp.result == 0) {
+				ManagerTemplate<ArenaManager>.instance.UpdateTakeArenaRewardTime(resp.rank_reward_time);
+				SendNotification(ArenaNotes.ARENA_RANK_REWARD_TIME_UPDATE, resp.rank_reward_time);
+			}
+		}
+	}
+
+	private void _OnImageFightInitResp(params object[] args)
+	{
+		int result = (int)args [0];
+		if (result == 0) {
+			ImageFightInitResp resp = args[1] as ImageFightInitResp;
+
+			// The fight reply is kept until the defender's info arrives from the player-info
+			// request below.
+			tempFightResult = resp;
+
+			ManagerTemplate<ArenaManager>.instance.ReqOtherPlayerInfo(resp.defenseid);
+		}
+	}
+
+	public void OnReqChallenge(object body)
+	{
+		ProtocolManager.instance.SendMessage (19200, body);
+
+		// Any challenge request clears the first-shine flag, whatever the server answers.
+		ManagerTemplate<ArenaManager>.instance.isFirstShine = false;
+
+	}
+
+	public void OnReqBuyChallengeChance(object body)
+	{
+		ProtocolManager.instance.SendMessage (19103, body);
+	}
+
+	public void OnReqRankReward() 
+	{
+		ProtocolManager.instance.SendMessage (19102, null);
+	}
+
+	public void GetHistoryTopAward()
+	{
+		ProtocolManager.instance.SendMessage (19104, null);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour component.
+/// </summary>
+public class BillboardView : MonoBehaviour {
+}

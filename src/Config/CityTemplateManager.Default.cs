@@ -1,0 +1,7 @@
+namespace Config
+{
+	public static partial class CityTemplateManager
+	{
+	}
+	
+}

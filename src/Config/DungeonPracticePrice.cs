@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+using Config;
+
+namespace Config
+{
+	/// <summary>
+	/// A value type code paired with an amount.
+	/// </summary>
+	[Serializable]
+	public class DungeonPracticePrice 
+	{
+		public string valType;
+		public int val;
+	}
+}

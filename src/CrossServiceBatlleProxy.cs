@@ -1,0 +1,37 @@
+using PrireLin.Managers;
+using PureMVC.Patterns;
+
+public class CrossServiceBatlleProxy : Proxy
+{
+    public static new string NAME = "CrossServiceBatlleProxy";
+    public CrossServiceBatlleProxy() : base(NAME) { }
+    public override void OnRegister()
+    {
+        // Must stay paired with the removal in OnRemove, or replies keep arriving after removal.
+        ProtocolManager.AddListener(11002, StartLineResp);        
+    }
+    public override void OnRemove()
+    {
+        ProtocolManager.RemoveListener(11002, StartLineResp);
+    }
+    void StartLineResp(params object[] args)
+    {
+        // args[0] is the result code; only 0 forwards the reply, and failures are dropped here.
+        int ret = (int)args[0];
+        if (ret == 0)
+        {
+            NetProtocol.CrossFightRegisterResp resp = args[1] as NetProtocol.CrossFightRegisterResp;
+            SendNotification(CrossServiceBatlleNotes.START_BATTLE_COMP, resp);            
+        }
+    }
+
+    public void StartLinReq(object body)
+    {        
+        ProtocolManager.instance.SendMessage(11002, body);
+    }
+    public void EnterBattleReq()
+    {
+        // Sends no body; no listener for a 11003 reply is registered here.
+        ProtocolManager.instance.SendMessage(11003, null);
+    }
+}

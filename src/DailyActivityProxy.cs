@@ -1,0 +1,41 @@
+using PureMVC.Patterns;
+using PureMVC.Interfaces;
+using PrireLin.Managers;
+using NetProtocol;
+
+/// <summary>
+/// Sends daily login and online reward requests to the server under fixed protocol ids.
+/// </summary>
+public class DailyActivityProxy : Proxy
+{
+    public static string NAME = "DailyActivityProxy";
+    public DailyActivityProxy()
+        : base(NAME)
+    {
+
+    }
+
+    ///Daily LogIn
+
+    public void getServerGiftData(PlayerLoginRewardDataReq request)
+    {
+        ProtocolManager.instance.SendMessage(13108, request);
+    }
+
+    public void takeItem(PlayerLoginRewardReq request)
+    {
+        JZLog.Log("takeItem proxy");
+        ProtocolManager.instance.SendMessage(13109, request);
+    }
+
+    public void takeOnlineItem(OnlineRewardGetReq onlineRewardGetReq)
+    {
+        ProtocolManager.instance.SendMessage(13101, onlineRewardGetReq);
+    }
+
+
+    public override void OnRegister()
+    {
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+public class DungeonsScene : Scene 
+{
+    /// <summary>
+    /// Spawn point for this scene.
+    /// </summary>
+    public Transform birthPos;
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using Config;
+using UnityEngine;
+using Constant;
+/// <summary>
+/// Holds only a private slot list and has no behaviour of its own.
+/// </summary>
+public class ExcitingInfoView : MonoBehaviour {
+
+    private List<CommonItemSlot> mlis = new List<CommonItemSlot>();
+}

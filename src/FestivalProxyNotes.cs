@@ -1,0 +1,5 @@
+/// <summary>
+/// Holds no notes.
+/// </summary>
+public class FestivalProxyNotes {
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Fund kinds: PERMANENT is 0 and TEMPORY is 1.
+/// </summary>
+public class FundType
+{
+    public const int PERMANENT = 0;
+    public const int TEMPORY = 1;
+}

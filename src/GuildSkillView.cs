@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using PrireLin.Managers;
+using UnityEngine;
+
+/// <summary>
+/// Guild skill page: a row per skill id plus a combined list of all stat bonuses gained.
+/// </summary>
+public class GuildSkillView : MonoBehaviour
+{
+    public UIScrollView scrollView;
+
+    public PhalanxBox skills;
+
+    public UILabel emptyTips;
+
+    public PhalanxBox properties;
+
+    /// <summary>
+    /// Flat property keys that are still shown as percentages.
+    /// </summary>
+    private List<string> _percentProperties;
+
+    public GuildSkillView()
+    {
+        List<string> list = new List<string>();
+        list.Add("deepen");
+        list.Add("remission");
+        list.Add("element_deepen");
+        list.Add("element_remission");
+        this._percentProperties = list;
+    }
+
+    private void OnEnable()
+    {
+        this._AddListener();
+        this.UpdateContent();
+    }
+
+    private void OnDisable()
+    {
+        this._RemoveListener();
+    }
+
+    private void _AddListener()
+    {
+        EventManager.instance.AddEventListener(ManagerTemplate<GuildManager>.instance, "GUILD_LEARN_SKILL_RESPONSED", new EventListener(this._OnLearnSkillResp), false, false);
+        // Any player info update refreshes every row, since money and level affect each row's cost
+        // colour and learn button.
+        EventManager.instance.AddEventListener(ManagerTemplate<PlayerManager>.instance, "UPDATE_PLAYER_INFO", new EventListener(this._OnPlayerDonateUpdated), false, false);
+    }
+
+    private void _RemoveListener()
+    {
+        EventManager.instance.RemoveEventListener(ManagerTemplate<GuildManager>.instance, "GUILD_LEARN_SKILL_RESPONSED", new EventListener(this._OnLearnSkillResp));
+        EventManager.instance.RemoveEventListener(ManagerTemplate<PlayerManager>.instance, "UPDATE_PLAYER_INFO", new EventListener(this._OnPlayerDonateUpdated));
+    }
+
+    private void _OnLearnSkillResp(params object[] args)
+    {
+        NetProtocol.GuildLearnSkillResp resp = args[0] as NetProtocol.GuildLearnSkillResp;
+        // Refreshes only the learnt skill's row and then the bonus list.
+        this.UpdateContent((int)resp.id);
+    }
+
+    private void _OnPlayerDonateUpdated(params object[] args)
+    {
+        for (int i = 0; i < this.skills.items.Count; i++)
+        {
+            this.skills.items[i].GetComponent<GuildSkillUnit>().UpdateContent();
+        }
+    }
+
+    public void UpdateContent(int id)
+    {
+        // Row index equals the position of the id in guildSkillIds; an id not in the list gives -1
+        // and the row lookup fails.
+        int num = ManagerTemplate<GuildManager>.instance.guildSkillIds.FindIndex((int e) => e == id);
+        this.skills.items[num].GetComponent<GuildSkillUnit>().UpdateContent(id);
+        this._UpdateSkillProperties();
+    }
+
+    public void UpdateContent()
+    {
+        this._UpdateSkillList();
+        this._UpdateSkillProperties();
+    }
+
+    private void _UpdateSkillList()
+    {
+        this.skills.Reset(ManagerTemplate<GuildManager>.instance.guildSkillIds.Count, 1, ManagerTemplate<GuildManager>.instance.guildSkillIds.Count);
+        for (int i = 0; i < this.skills.items.Count; i++)
+        {
+            this.skills.items[i].GetComponent<GuildSkillUnit>().UpdateContent(ManagerTemplate<GuildManager>.instance.guildSkillIds[i]);
+        }
+    }
+
+    private void _UpdateSkillProperties()
+    {
+        // The empty hint shows only when both flat and percent bonus maps are empty.
+        if (ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap.Count <= 0 && ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap.Count <= 0)
+        {
+            this.emptyTips.gameObject.SetActive(true);
+            this.properties.gameObject.SetActive(false);
+            return;
+        }
+        this.emptyTips.gameObject.SetActive(false);
+        this.properties.gameObject.SetActive(true);
+        // One row per key of both maps: flat bonuses first, then percent ones, with num2 running
+        // across both loops.
+        int num = ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap.Count + ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap.Count;
+        this.properties.Reset(num, 1, num);
+        int num2 = 0;
+        Dictionary<string, int>.KeyCollection.Enumerator enumerator = ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap.Keys.GetEnumerator();
+        try
+        {
+            while (enumerator.MoveNext())
+            {
+                string current = enumerator.Current;
+                if (this._IsPercentProperty(current))
+                {
+                    // Key names are translated through OT for the row title.
+                    this.properties.items[num2].GetComponent<GuildSkillProperties>().UpdateContent(OTManager.instance.GetOT(current, new string[0]), ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap[current], "#1%");
+                }
+                else
+                {
+                    this.properties.items[num2].GetComponent<GuildSkillProperties>().UpdateContent(OTManager.instance.GetOT(current, new string[0]), ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap[current], null);
+                }
+                num2++;
+            }
+        }
+        finally
+        {
+            enumerator.Dispose();
+        }
+        Dictionary<string, int>.KeyCollection.Enumerator enumerator2 = ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap.Keys.GetEnumerator();
+        try
+        {
+            while (enumerator2.MoveNext())
+            {
+                string current2 = enumerator2.Current;
+                // Every entry of the percent map is shown with a percent sign.
+                this.properties.items[num2].GetComponent<GuildSkillProperties>().UpdateContent(OTManager.instance.GetOT(current2, new string[0]), ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap[current2], "#1%");
+                num2++;
+            }
+        }
+        finally
+        {
+            enumerator2.Dispose();
+        }
+    }
+
+    private bool _IsPercentProperty(string key)
+    {
+        return this._percentProperties.FindIndex((string e) => e == key) >= 0;
+    }
+}

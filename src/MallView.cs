@@ -1,0 +1,6 @@
+/// <summary>
+/// This component has no members.
+/// </summary>
+public class MallView : UnityEngine.MonoBehaviour
+{
+}

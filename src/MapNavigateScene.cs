@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MapNavigateScene : Scene
+{
+	public Transform birthPos;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene for NPCs, holding only a birth position.
+/// </summary>
+public class NPCScene : Scene {
+
+    public Transform birthPos;
+
+}

@@ -1,0 +1,10 @@
+namespace NetProtocol
+{
+    public class ActiveFuwenReq
+    {
+        /// <summary>
+        /// An int id.
+        /// </summary>
+        public int id;
+    }
+}

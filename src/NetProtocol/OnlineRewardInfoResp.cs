@@ -1,0 +1,11 @@
+namespace NetProtocol
+{
+    public class OnlineRewardInfoResp
+    {
+        /// <summary>
+        /// times is sent alongside the reward array.
+        /// </summary>
+        public int times;
+        public OnlineRewardInfo[] reward;
+    }
+}

@@ -1,0 +1,5 @@
+namespace NetProtocol {
+	public class OutdoorLineInfoResp {
+		public OutdoorLineInfo[] line_infos;
+	}
+}

@@ -1,0 +1,9 @@
+namespace NetProtocol
+{
+    /// <summary>
+    /// Request with no fields; the reply names the player who quit.
+    /// </summary>
+    public class PlayerQuitTeamReq
+    {
+    }
+}

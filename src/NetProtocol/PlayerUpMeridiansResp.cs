@@ -1,0 +1,10 @@
+namespace NetProtocol
+{
+    public class PlayerUpMeridiansResp
+    {
+        /// <summary>
+        /// An int current value.
+        /// </summary>
+        public int cur_meridians;
+    }
+}

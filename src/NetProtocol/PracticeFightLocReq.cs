@@ -1,0 +1,10 @@
+namespace NetProtocol
+{
+    public class PracticeFightLocReq
+    {
+        /// <summary>
+        /// The same id comes back in PracticeFightLocResp.
+        /// </summary>
+        public int id;
+    }
+}

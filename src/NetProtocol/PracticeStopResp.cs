@@ -1,0 +1,10 @@
+namespace NetProtocol
+{
+    public class PracticeStopResp
+    {
+        /// <summary>
+        /// A single result byte.
+        /// </summary>
+        public byte res;
+    }
+}

@@ -1,0 +1,10 @@
+namespace NetProtocol
+{
+    public class SelectCampResp
+    {
+        /// <summary>
+        /// The camp echoes SelectCampReq.
+        /// </summary>
+        public byte camp;
+    }
+}

@@ -1,0 +1,10 @@
+namespace NetProtocol
+{
+    public class SynVipDailyRewardResp
+    {
+        /// <summary>
+        /// One byte per entry.
+        /// </summary>
+        public byte[] vip;
+    }
+}

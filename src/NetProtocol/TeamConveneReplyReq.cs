@@ -1,0 +1,10 @@
+namespace NetProtocol
+{
+    public class TeamConveneReplyReq
+    {
+        /// <summary>
+        /// A single byte answering a convene call.
+        /// </summary>
+        public byte reply;
+    }
+}

@@ -1,0 +1,10 @@
+namespace NetProtocol
+{
+    public class UpdateFinishedResp
+    {
+        /// <summary>
+        /// A single int value.
+        /// </summary>
+        public int finished;
+    }
+}

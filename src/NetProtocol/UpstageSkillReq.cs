@@ -1,0 +1,10 @@
+namespace NetProtocol
+{
+    public class UpstageSkillReq
+    {
+        /// <summary>
+        /// The reply returns this skill id as an int.
+        /// </summary>
+        public long skill_id;
+    }
+}

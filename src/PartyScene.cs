@@ -1,0 +1,18 @@
+using UnityEngine;
+using NetProtocol;
+using PrireLin.Managers;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using Config;
+using PrireLin;
+using PrireLin.Tables;
+using HackAndSlash;
+using SecuritySystem.Managers;
+
+
+/// <summary>
+/// Scene subclass that only adds a birthPos Transform.
+/// </summary>
+public class PartyScene : Scene {
+    public Transform birthPos;
+}

@@ -1,0 +1,145 @@
+using UnityEngine;
+using NetProtocol;
+
+public class PlayerData
+{
+    //玩家类型
+    public enum PlayerType
+    {
+        none, //无类型
+        Player,//玩家
+        Monster,//怪物
+        Mount,//坐骑
+        NPC,//NPC
+        SingleEscortCar,//单人押镖车
+    };
+
+    public static string getPlayerTypeStr(PlayerType type)
+    {
+        string str = string.Empty;
+        switch (type)
+        {
+            case PlayerType.none:
+                str = "none";
+                break;
+            case PlayerType.Player:
+                str = "Player";
+                break;
+            case PlayerType.Monster:
+                str = "Monster";
+                break;
+            case PlayerType.Mount:
+                str = "Mount";
+                break;
+            case PlayerType.NPC:
+                str = "NPC";
+                break;
+            case PlayerType.SingleEscortCar:
+                str = "SingleEscortCar";
+                break;
+        }
+        return str;
+    }
+
+    public enum OutlookProperty
+    {
+        /// <summary>
+        /// Values after this one count upward from 45, so any new value must go at the end to keep
+        /// the existing numbers.
+        /// </summary>
+        OUTLOOK_PROPERTY_MOUNT = 45,
+        OUTLOOK_PROPERTY_WEAPON, // 武器显示0
+        OUTLOOK_PROPERTY_CLOTHES, // 时装显示1
+        OUTLOOK_PROPERTY_GUILD_TITLE, // 工会称号显示2
+        OUTLOOK_PROPERTY_TITLE, // 称号显示3 
+        OUTLOOK_PROPERTY_WING, // 翅膀显示4 
+        OUTLOOK_PROPERTY_CARD, // 情侣卡显示7 
+        OUTLOOK_PROPERTY_FASHION_CLOTHES,// 时装衣服显示10 
+        OUTLOOK_PROPERTY_ESCORT, // 押镖 参考带宠物带玩家
+        OUTLOOK_PROPERTY_BADGE, // 徽章
+        OUTLOOK_PROPERTY_STRENGTHEN_EFFECT,   //九格强化正在变身的武器图鉴
+    }
+
+    /// <summary>
+    /// Name and level are filled only when the monster_id is found in the monster table.
+    /// </summary>
+    public static void MapMonsterInfo(NetProtocol.PlayerAllInfo playerInfo, NetProtocol.MonInfo info)
+    {
+        playerInfo.id = info.id;
+        playerInfo.run_speed = info.speed;
+        playerInfo.hp = info.cur_hp;
+        playerInfo.hp_lim = info.max_hp;
+
+        Config.MonData monData = ManagerTemplate<MonsterManager>.instance.getMonsterByIndex(info.monster_id);
+
+        if (null != monData)
+        {
+            playerInfo.nick_name = monData.name;
+            playerInfo.lv = (short)monData.lv;
+        }
+    }
+
+    public static void MapPlayerInfo(NetProtocol.PlayerAllInfo playerInfo, NetProtocol.PlayerInfo info)
+    {
+        playerInfo.id = info.id;
+        playerInfo.lv = info.level;
+        playerInfo.sex = (byte)info.sex;
+        playerInfo.career = info.career;
+        playerInfo.run_speed = info.speed;
+        playerInfo.team_id = info.team_id;
+        playerInfo.hp = (int)info.hp;
+        playerInfo.hp_lim = info.hp_lim;
+        playerInfo.mp = info.mp;
+        playerInfo.mp_lim = info.mp_lim;
+        playerInfo.pk_color = info.pk_color;
+        playerInfo.vip = info.vip;
+        playerInfo.guild_name = info.guild_name;
+        playerInfo.guild_id = info.guild_id;
+        playerInfo.nick_name = info.name;
+        playerInfo.outlook_property = info.outlook_property;
+        playerInfo.server_no = info.server_no;
+    }
+
+    public static void MapNPCInfo(NetProtocol.PlayerAllInfo playerInfo, NetProtocol.NpcInfo info)
+    {
+        playerInfo.id = info.npc_id;
+        playerInfo.nick_name = info.name;
+        // NPCs get fixed display values: level 60 and 9999 health.
+        playerInfo.lv = 60;
+        playerInfo.hp = 9999;
+        playerInfo.hp_lim = 9999;
+    }
+
+    public static void MapPetInfo(NetProtocol.PlayerAllInfo playerInfo, NetProtocol.PetInfo info)
+    {
+        playerInfo.id = info.pet_id;
+        playerInfo.run_speed = info.speed;
+        playerInfo.hp = info.cur_hp;
+        playerInfo.hp_lim = info.max_hp;
+        playerInfo.lv = info.lv;
+        Config.PetData petData = ManagerTemplate<PetManager>.instance.GetPetData(info.pet_doc_id);
+        // Needs the pet's entry in the pet table; the name shows on two lines, the owner first and
+        // then the coloured pet name.
+        playerInfo.nick_name = info.owner_name + "的\n" + ColorConst.colorString06 + petData.petName;
+    }
+
+    /// <summary>
+    /// When the escort entry is missing, the owner's name line is still built, with an empty colour
+    /// and car name.
+    /// </summary>
+    public static void MapSingleEscortInfo(NetProtocol.PlayerAllInfo playerInfo, NetProtocol.EscortInfo info, PlayerVO ownerPlayerVO)
+    {
+        playerInfo.id = info.id;
+        playerInfo.hp = 9999;
+        playerInfo.hp_lim = 9999;
+        string escortName = string.Empty;
+        string carColor = string.Empty;
+        Config.CfgSingleEscort cfgSingleEscort = ManagerTemplate<TaskManager>.instance.GetSingleEscortCfg(info.escort_id);
+        if(null != cfgSingleEscort)
+        {
+            escortName = cfgSingleEscort.carName;
+            carColor = ManagerTemplate<ItemManager>.instance.GetColorRandomProperty(cfgSingleEscort.color);
+        }
+        playerInfo.nick_name = ownerPlayerVO.playerInfo.nick_name + "的\n" + carColor + escortName;
+    }
+}

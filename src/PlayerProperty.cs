@@ -1,0 +1,90 @@
+public class PlayerProperty
+{
+	/// <summary>
+	/// Each member's number is its identity when cast to or from int. Renumbering a member changes
+	/// which property that code means. The gaps between values are part of the codes.
+	/// </summary>
+	public enum IntPropertyUpdateType
+	{
+		None = 0,
+		nick_name = 1,
+		camp = 2,
+		spouse_id = 3,
+		coin = 4,
+		gold = 5,
+		bind_coin = 6,
+		bind_gold = 7,
+		exp = 13,
+		max_exp = 14,
+		lv = 15,
+		sta = 16,
+		sta_lim = 17,
+		wuqi_min_damage = 18,
+		wuqi_max_damage = 19,
+		pk_value = 21,
+		hp = 22,
+		hp_lim = 23,
+		mp = 25,
+		mp_lim = 26,
+		min_damage = 27,
+		max_damage = 28,
+		attack = 29,
+		armor = 30,
+		magic_attack = 31,
+		magic_resist = 32,
+		light_attack = 33,
+		light_resist = 34,
+		ice_attack = 35,
+		ice_resist = 36,
+		fire_attack = 37,
+		fire_resist = 38,
+		thunder_attack = 39,
+		thunder_resist = 40,
+		power = 42,
+		p_status = 43,
+		s_status = 44,
+		guild_id = 45,
+		deepen = 46,
+		remission = 47,
+		critical = 48,
+		critical_resist = 49,
+		hit = 50,
+		dodge = 51,
+		luckly_value = 54,
+		curse_value = 55,
+		team_id = 56,
+		vip = 60,
+		vip_exp = 61,
+		donate = 63,
+		honor = 65,
+		clash_point = 67,
+		dungeon_boss_point = 68,
+		cross_fight_point = 69,
+		cross_fight_honor = 70,
+		god_armor = 71,
+		god_weapon = 72,
+		pk_honor = 73,
+		element_deepen = 74,
+		element_remission = 75,
+		anger = 76,
+		anger_lim = 77,
+		f_status = 78,
+		duke_lv = 79,
+		is_show_location = 80,
+		inner_value = 81,
+		inner_lv = 82,
+		pk_color = 83,
+		_LastNotUse = 84,
+    }
+
+	/// <summary>
+	/// Members are not listed in numeric order. The assigned values, not the declaration order,
+	/// define each code.
+	/// </summary>
+	public enum StringPropertyUpdateType
+	{
+		nickName = 1,
+		jpush_tag = 64,
+        guild_name = 62,
+	}
+}

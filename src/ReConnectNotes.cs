@@ -1,0 +1,13 @@
+using System.Text;
+using SimpleJson;
+using LitJson;
+using PureMVC.Patterns;
+using UnityEngine;
+using StringBuilder = System.Text.StringBuilder;
+using NetProtocol;
+/// <summary>
+/// Holds no notification names yet.
+/// </summary>
+public class ReConnectNotes
+{
+}

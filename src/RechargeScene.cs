@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RechargeScene : Scene
+{
+	public Transform birthPos;
+}

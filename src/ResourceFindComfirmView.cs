@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ResourceFindComfirmView : MonoBehaviour
+{
+    void Start()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using PrireLin.Managers;
+using UnityEngine;
+using UI;
+using NetProtocol;
+using Config;
+/// <summary>
+/// A Scene that exposes one Transform, birthPos.
+/// </summary>
+public class RoleScene : Scene {
+	public Transform birthPos;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene subclass that only exposes a spawn transform.
+/// </summary>
+public class ShopScene : Scene {
+    public Transform birthPos;
+}

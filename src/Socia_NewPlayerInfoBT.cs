@@ -1,0 +1,194 @@
+using PrireLin.Managers;
+using NetProtocol;
+using PureMVC.Patterns;
+using UnityEngine;
+
+/// <summary>
+/// One row in the friend or recommendation list; the text colour shows online state.
+/// </summary>
+public class Socia_NewPlayerInfoBT : MonoBehaviour
+{
+	private void Start()
+	{
+		Pool.GetComponent<UIEventListener>(this.btnCheckPlayer).onClick = new UIEventListener.VoidDelegate(this.OnClickbtnCheckPlayer);
+	}
+
+	/// <summary>
+	/// Offline players (status 0) get a grey colour applied to every label.
+	/// </summary>
+	public void setInfo(FriendInfo fi)
+	{
+		string text = "[FEF7AC]";
+		string text2 = "[-]";
+		if (fi.status == 0)
+		{
+			text = "[465C69]";
+			this.OnlineStatusLabel.text = text + "离线" + text2;
+		}
+		else
+		{
+			this.OnlineStatusLabel.text = text + "在线" + text2;
+		}
+		this.powerUI.text = text + fi.power.ToString() + text2;
+		this.mCurFriendInfo = fi;
+		// The name is not closed with the colour end tag, unlike the other labels.
+		this.NameUI.text = text + fi.name;
+		// Careers 100 and 200 map to named classes; any other value falls back to the third class.
+		if (fi.career == 100)
+		{
+			this.ProfeUI.text = text + "战士" + text2;
+		}
+		else if (fi.career == 200)
+		{
+			this.ProfeUI.text = text + "法师" + text2;
+		}
+		else
+		{
+			this.ProfeUI.text = text + "圣职" + text2;
+		}
+		if (fi.guild_name == null || fi.guild_name == string.Empty)
+		{
+			this.guildUI.text = text + "无" + text2;
+		}
+		else
+		{
+			this.guildUI.text = text + fi.guild_name + text2;
+		}
+		this.LeveUI.text = text + fi.lv.ToString() + text2;
+		// Re-enables add friend, because OnClickBtnAddFriend disables it until the row is filled
+		// again.
+		if (null != this.btAddFriend)
+		{
+			this.btAddFriend.isEnabled = true;
+		}
+	}
+
+	/// <summary>
+	/// Same layout as setInfo, with the name colour tag closed.
+	/// </summary>
+	public void setRecommendFriendInfo(FriendInfo fi)
+	{
+		DaltaVo.Log("######setRecommendFriendInfo" + fi.name, string.Empty);
+		this.mCurFriendInfo = fi;
+		this.OnlineStatusLabel.text = string.Empty;
+		string text = "[FEF7AC]";
+		string text2 = "[-]";
+		this.mCurFriendInfo = fi;
+		if (fi.status == 0)
+		{
+			text = "[465C69]";
+			this.OnlineStatusLabel.text = text + "离线" + text2;
+		}
+		else
+		{
+			this.OnlineStatusLabel.text = text + "在线" + text2;
+		}
+		this.NameUI.text = text + fi.name + text2;
+		if (fi.career == 100)
+		{
+			this.ProfeUI.text = text + "战士" + text2;
+		}
+		else if (fi.career == 200)
+		{
+			this.ProfeUI.text = text + "法师" + text2;
+		}
+		else
+		{
+			this.ProfeUI.text = text + "圣职" + text2;
+		}
+		if (fi.guild_name == null || fi.guild_name == string.Empty)
+		{
+			this.guildUI.text = text + "无" + text2;
+		}
+		else
+		{
+			this.guildUI.text = text + fi.guild_name + text2;
+		}
+		this.LeveUI.text = text + fi.lv.ToString() + text2;
+		this.powerUI.text = text + fi.power.ToString() + text2;
+	}
+
+	public void clear()
+	{
+		if (null != this.TS)
+		{
+			this.TS.ResetToBeginning();
+		}
+	}
+
+	/// <summary>
+	/// Plays the tween only on rows that are not the one with this id; does nothing before the row
+	/// has data.
+	/// </summary>
+	public void ResShow(long id)
+	{
+		if (this.mCurFriendInfo == null)
+		{
+			return;
+		}
+		if (id != this.mCurFriendInfo.id)
+		{
+			this.Bt.Play(true);
+		}
+	}
+
+	private void OnClickbtnCheckPlayer(GameObject go)
+	{
+		this.parentPanel.ClickPlayerItem(this.mCurFriendInfo);
+		this.sprSelected.gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// Disables the button to prevent a repeat request; sends a one-element id array.
+	/// </summary>
+	public void OnClickBtnAddFriend()
+	{
+		this.btAddFriend.isEnabled = false;
+		FriendAddReq friendAddReq = new FriendAddReq();
+		friendAddReq.ids = new long[]
+		{
+			this.mCurFriendInfo.id
+		};
+		Facade.Instance.SendNotification(Social_NewCommand.NAME, friendAddReq, "_SOCIAL_ADD_FRIEND");
+	}
+
+	public void OnClickBtnBlessing()
+	{
+	}
+
+	public UILabel NameUI;
+
+	public UILabel ProfeUI;
+
+	public UILabel LeveUI;
+
+	public UILabel powerUI;
+
+	public UILabel guildUI;
+
+	public UILabel OnlineStatusLabel;
+
+	public Social_NewPanel parentPanel;
+
+	public UIButton btAddFriend;
+
+	public UIPlayTween Bt;
+
+	public TweenScale TS;
+
+	public FriendInfo mCurFriendInfo;
+
+	public UILabel nRunTime;
+
+	public UILabel nKillTimec;
+
+	public UIButton btnCheckPlayer;
+
+	public UIGrid nVipGrid;
+
+	public UISprite[] nVipList;
+
+	public UISprite nCard;
+
+	public UISprite sprSelected;
+}

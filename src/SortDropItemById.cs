@@ -1,0 +1,62 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using NetProtocol;
+
+/// <summary>
+/// Orders dropped boss goods for display: higher color first, then equipment (type 1 or 13) before
+/// other kinds, then by level.
+/// </summary>
+public class SortDropItemById : IComparer<TeamBossGoods>
+{
+    public int Compare(TeamBossGoods goods1, TeamBossGoods goods2)
+    {
+        // Goods with no config on either side compare as equal, so their relative order depends on
+        // the sort algorithm.
+        Config.Goodscfg cfg1 = ItemManager.instance.GetGoodsCfg(goods1.id);
+        Config.Goodscfg cfg2 = ItemManager.instance.GetGoodsCfg(goods2.id);
+        if (cfg1 != null && cfg2 != null)
+        {
+            if (cfg1.color != cfg2.color)
+            {
+                // Arguments are reversed so the higher color sorts first, e.g. color 5 before
+                // color 3.
+                return cfg2.color.CompareTo(cfg1.color);
+            }
+            else
+            {
+                bool isCfg1Equip = cfg1.type == 1 || cfg1.type == 13;
+                bool isCfg2Equip = cfg2.type == 1 || cfg2.type == 13;
+                if (isCfg1Equip && !isCfg2Equip)
+                {
+                    return -1;
+                }
+                else if (!isCfg1Equip && isCfg2Equip)
+                {
+                    return 1;
+                }
+            
+                // Two equipment pieces of the same color are ordered by level, highest first.
+                if (isCfg1Equip && isCfg2Equip)
+                {
+                    return cfg2.level.CompareTo(cfg1.level);
+                }
+
+                // Non-equipment goods are only ranked by level within the same subtype; different
+                // subtypes compare equal.
+                if (cfg1.subtype == cfg2.subtype)
+                {
+                    return cfg2.level.CompareTo(cfg1.level);
+                }
+                else
+                {
+                    return 0;
+                }
+            }
+        }
+        else
+        {
+            return 0;
+        }
+    }
+}

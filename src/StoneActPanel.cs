@@ -1,0 +1,20 @@
+using UnityEngine;
+using Config;
+using NetProtocol;
+/// <summary>
+/// Panel that hosts the gem event view, the same as the mount panel.
+/// </summary>
+public class StoneActPanel : Panel {
+	public ClonePrefab nClone;
+	public UIButton nClosebt;
+	// Use this for initialization
+	void Start () {
+		Pool.GetComponent<UIEventListener> (nClosebt).onClick = ClosePanel;
+		// The cloned content is activated only once the close handler is wired.
+		nClone.SetActive(true);
+	}
+	void ClosePanel(GameObject go)
+	{
+		ManagerTemplate<UIManager>.instance.CloseUIPanel(this);
+	}
+}
