@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Config;
 using PureMVC.Patterns;
 using PrireLin.Managers;
-using PrireLin.Components;
 
 /// <summary>
 /// 累充活动界面

@@ -4,7 +4,7 @@ using PrireLin.Managers;
 using PrireLin.Net.Protocol;
 using Config;
 using NetProtocol;
-using PlayerProperty;
+using static PlayerProperty;
 using UnityEngine;
 using Facade = PureMVC.Patterns.Facade;
 using Ev = PrireLin.Managers.EventManager;

@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using PureMVC_UI.ProxyData;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -5,7 +5,6 @@ using NetProtocol;
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using PrireLin.Common;
 
 public class ActivitySevenDaysPage : ActivityInfoPage
 {

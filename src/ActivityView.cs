@@ -1,5 +1,4 @@
 using PrireLin.Managers;
-using PrireLin.UI.PanelManager;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 public class Alert : Panel
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrireLin.Managers;
-using ObjectPool;
 
 /// <summary>
 /// Returns an effect to the pool after its clip's last frame. When flyIndex is set, it returns it

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrireLin.Managers;
-using ObjectPool;
 
 public class AnimationWathcherEvent : MonoBehaviour {
 

@@ -1,4 +1,3 @@
-using Daikon;
 using UnityEngine;
 using NetProtocol;
 /// <summary>

@@ -1,5 +1,3 @@
-using Daikon;
-using Flambe;
 using NetProtocol;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using PrireLin.Utils;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrireLin.Managers;
-using OP.Storage.Entity;
 using PureMVC.Patterns;
 using System.Collections.Generic;
 

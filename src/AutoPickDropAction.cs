@@ -1,5 +1,4 @@
 using Config;
-using JZClient;
 using PrireLin;
 using PrireLin.Managers;
 using NetProtocol;

@@ -6,7 +6,7 @@ using PrireLin.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 
-using PlayerProperty;
+using static PlayerProperty;
 
 using UnityEngine;
 

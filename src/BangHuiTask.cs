@@ -6,7 +6,6 @@ using Config;
 using NetProtocol;
 using PureMVC.Interfaces;
 using System;
-using WLJSON;
 
 /// <summary>
 /// Panel for the daily guild bounty quest: progress bar, star rating, rewards, and the reroll,

@@ -4,7 +4,6 @@ using PureMVC.Patterns;
 using UnityEngine;
 using PrireLin.Managers;
 using NetProtocol;
-using NewFB;
 
 /// <summary>
 /// Shared base for the staged skill visuals. EffectStage picks the config list: 1 is begin, 2 is

@@ -2,8 +2,6 @@ using PrireLin.Interfaces;
 using UnityEngine;
 using NetProtocol;
 using PrireLin.Managers;
-using NewFB;
-using ClientEvent;
 
 public class BaseSEffectAction : ITickObject
 {

@@ -1,4 +1,3 @@
-using PrireLin.Animation;
 using PureMVC.Interfaces;
 using PrireLin.Interfaces;
 using NetProtocol;

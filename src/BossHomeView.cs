@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Config;
-using Constant;
 
 public class BossHomeView : UIViewBase {
 

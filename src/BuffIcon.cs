@@ -1,4 +1,3 @@
-using PrireLin.Info;
 using PrireLin.Managers;
 using UnityEngine;
 

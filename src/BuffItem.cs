@@ -1,13 +1,8 @@
 using UnityEngine;
-using XmlReader;
 using Config;
-using Scenario.Command;
 using PrireLin.Managers;
-using SystemModule.Command;
 using PrireLin;
 using NetProtocol;
-using Level;
-using Level.Controller;
 
 /// <summary>
 /// Map buff marker. Its depth is set by writing the z position from DepthData.AddPosz.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ClientEvent;
-using NewFB;
 using PrireLin.Managers;
 
 public class CameraShake : MonoBehaviour {

@@ -1,5 +1,3 @@
-using dortabex;
-using game_config;
 using UnityEngine;
 using Config;
 using System.Collections.Generic;

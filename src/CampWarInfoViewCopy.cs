@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameCommon;
-using Module.Log;
 using PrireLin.Managers;
 
 /// <summary>

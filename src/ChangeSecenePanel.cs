@@ -1,6 +1,4 @@
-using PrireLin.Config;
 using PrireLin.Managers;
-using PrireLin.Template;
 using System;
 using System.Collections;
 using System.Collections.Generic;

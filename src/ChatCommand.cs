@@ -1,7 +1,4 @@
-using PrireLin.Config;
-using PrireLin.Logic;
 using PrireLin.Managers;
-using PrireLin.Template;
 using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using PrireLin.Managers;
-using game_config;
 
 /// <summary>
 /// Scene holding the spawn point transform.

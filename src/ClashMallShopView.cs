@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using net.JZ.Framework.Command;
 
 public class ClashMallShopView : Panel 
 {

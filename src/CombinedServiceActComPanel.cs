@@ -1,4 +1,3 @@
-using dortabex;
 using NetProtocol;
 using UnityEngine;
 using System.Collections.Generic;

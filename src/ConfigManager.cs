@@ -1,13 +1,8 @@
 using System;
 using PureMVC.Patterns;
-using Protocol.Constant;
-using Kampai.Game;
-using Kampai.Main;
 using UnityEngine;
 using JsonFx.Json;
-using ZJYNet;
 using Config;
-using Kampai.UI.View;
 /// <summary>
 /// Configs管理器
 /// </summary>

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using NetProtocol;
-using ErrorCode;
 using PrireLin.Managers;
 using PrireLin;
 using StorageBaseItemMap = System.Collections.Generic.Dictionary<long, UIStorageSlot>;

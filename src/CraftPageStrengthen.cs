@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using ResCache;
 using Config;
 using NetProtocol;
 using System;
@@ -10,8 +9,6 @@ using UnityEngine;
 using System.Collections;
 using PrireLin;
 using PrireLin.Managers;
-using Framework.Log;
-using Diagram;
 
 public class CraftPageStrengthen : UIViewBase 
 {

@@ -1,4 +1,3 @@
-using Daikon;
 using UnityEngine;
 /// <summary>
 /// 创建帮会的View

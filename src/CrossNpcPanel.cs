@@ -3,7 +3,6 @@ using PureMVC.Patterns;
 using Config;
 using NetProtocol;
 using PrireLin.Managers;
-using PrireLin.Utils;
 
 /// <summary>
 /// Panel at the cross-server battle NPC where the player hands in mined ore. Config and player

@@ -1,4 +1,3 @@
-using Protocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PrireLin.Events;
 using UnityEngine;
 
 /// <summary>

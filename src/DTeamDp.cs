@@ -2,8 +2,6 @@ using UnityEngine;
 using NetProtocol;
 using Config;
 using PrireLin.Managers;
-using PrireLin.Utils;
-using PrireLin.DataReporting;
 
 /// <summary>
 /// One team entry in the team-dungeon join list.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Config;
-using WhiteCat;
 using PrireLin.Managers;
 using NetProtocol;
 

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Config;
-using Config.ConfigCsvFile;
 using PrireLin.Managers;
-using PrireLin.FileLoader;
 using NetProtocol;
 
 /// <summary>

@@ -7,7 +7,6 @@ using UnityEngine;
 using PrireLin.Managers;
 using PrireLin.Loader;
 using PrireLin;
-using Resource_Mgr;
 
 
 public class DataManager : ManagerTemplate<DataManager>, ITickObject

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Interfaces;
-using PrireLin.UI;
-using PrireLin.Core;
 using PrireLin.Managers;
 using NetProtocol;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using NetProtocol;
 using Config;
 using PrireLin.Managers;
-using PrireLin.Utils;
 
 
 /// <summary>

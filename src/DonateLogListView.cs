@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Config;
-using Loading.LoadTaskComponent;
 using NetProtocol;
 using UnityEngine;
 //捐赠记录列表

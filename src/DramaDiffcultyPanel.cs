@@ -4,11 +4,7 @@ using System.Collections.Generic;
 using NetProtocol;
 using Config;
 using PrireLin.Managers;
-using PrireLin.Utils;
 using PureMVC.Patterns;
-using PrireLin.DataReporting;
-using PrireLin.HttpRequester;
-using PrireLin.Loaders;
 
 /// <summary>
 /// Story dungeon difficulty screen: selecting a layer, entering it, quick-clearing it (wipe) and

@@ -2,7 +2,6 @@ using UnityEngine;
 using NetProtocol;
 using Config;
 using PrireLin.Managers;
-using PrireLin.Utils;
 
 public class DramaDungeonLevelDetail : MonoBehaviour {
     public UITexture imgDungeonIcon;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PureMVC.Patterns;
-using PrireLin.Delegates;
 using PrireLin.Managers;
 
 using System;

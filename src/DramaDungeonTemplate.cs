@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using PrireLin.Delegates;
 using PrireLin.Managers;
 
 using NetProtocol;

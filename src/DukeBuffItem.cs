@@ -3,7 +3,6 @@ using Config;
 using NetProtocol;
 using PrireLin.Managers;
 using PureMVC.Patterns;
-using PrireLin.Comunications;
 
 /// <summary>
 /// One icon in the buff row: shows the buff's icon, marks it when it is the chosen buff, and sweeps

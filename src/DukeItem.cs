@@ -4,7 +4,6 @@ using UnityEngine;
 using Config;
 using NetProtocol;
 using PrireLin.Managers;
-using PrireLin.Comunications;
 using PureMVC.Patterns;
 
 /// <summary>

@@ -3,7 +3,6 @@ using Config;
 using PrireLin.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using UI.InGame.RightTop.Duke;
 using UnityEngine;
 
 	/// <summary>

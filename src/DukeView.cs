@@ -5,7 +5,6 @@ using Config;
 using NetProtocol;
 using PrireLin.Managers;
 using PureMVC.Patterns;
-using PrireLin.Comunications;
 
 public class DukeView : UIViewBase
 {    

@@ -6,7 +6,6 @@ using NetProtocol;
 using Config;
 
 using PrireLin.Managers;
-using PrireLin.Delegates;
 
 /// <summary>
 /// Fields only; team panel references and recruiting state.

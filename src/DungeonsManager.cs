@@ -2,13 +2,11 @@
 using System;
 using System.Collections.Generic;
 using Config;
-using PrireLin.GameUtils;
 using PrireLin.Managers;
 using NetProtocol;
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using GM;
 
 #endregion
 

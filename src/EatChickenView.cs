@@ -1,7 +1,6 @@
 using UnityEngine;
 using Config;
 using PureMVC.Patterns;
-using Constant;
 
 public class EatChickenView : UIViewBase {
     

@@ -1,5 +1,4 @@
 using PrireLin.Managers;
-using FireFlake;
 using NetProtocol;
 
 class EscortManagerRefreshRedPoint

@@ -1,6 +1,3 @@
-using pbdotnet;
-using PrireLin.Utility;
-using PrireLin.Events;
 using UnityEngine;
 
 /// <summary>

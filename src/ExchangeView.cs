@@ -1,6 +1,4 @@
 using NetProtocol;
-using pbdotnet;
-using PrireLin.Events;
 using PrireLin.Managers;
 using PrireLin.Log;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Config;
 using UnityEngine;
-using Constant;
 /// <summary>
 /// Holds only a private slot list and has no behaviour of its own.
 /// </summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Config;
 using UnityEngine;
 using NetProtocol;
-using Constant;
 using PrireLin.Managers.Helper;
 
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FireFlake;
 using NetProtocol;
 using PrireLin.Managers;
 

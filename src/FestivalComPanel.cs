@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.talbera.mog.activity;
-using com.game.sound;
-using com.net.interfaces;
 
 public class FestivalComPanel : Panel
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using NetProtocol;
 using PrireLin.Managers;
-using PrireLin.UI.PanelManager;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 

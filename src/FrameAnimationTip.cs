@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using NetProtocol;
-using Torbedex.Util;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using Config;

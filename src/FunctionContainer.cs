@@ -5,7 +5,6 @@ using PrireLin.Managers;
 using UnityEngine;
 using Config;
 using NetProtocol;
-using UI.SEndLog;
 
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Protocol;
 
 /// <summary>
 /// 全局消息定义

@@ -1,4 +1,3 @@
-using GameUtils;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;

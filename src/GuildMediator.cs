@@ -4,7 +4,6 @@ using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
-using NetProtocolUtil;
 
 /// <summary>
 /// Guild mediator.

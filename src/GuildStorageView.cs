@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using NetProtocol;
 using PureMVC.Patterns;
 using UnityEngine;
-using Loading;
 using PrireLin.Managers;
 using Config;
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using NetProtocol;
-using Torbedex.Util;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using Config;

@@ -2,7 +2,6 @@ using PrireLin.Managers;
 using PrireLin.Managers.Helper;
 using NetProtocol;
 using UnityEngine;
-using Loading;
 
 /// <summary>
 /// Entry module. Once the account server connects, it starts the SDK and goes on to

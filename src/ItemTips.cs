@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using ConfigEnums;
 
 public class ItemTips : Tips {
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using PrireLin.Managers;
-using PrireLin.View.Components;
-using ObjectPool;
 
 /// <summary>
 /// Keeps the joystick object and the position it started at.

@@ -1,9 +1,6 @@
 using UnityEngine; 
-using MogoEngine.Utils;
-using ProtoBuf;
 using NetProtocol;
 using Config;
-using MogoEngine;
 
 /// <summary>
 /// Side panel for the king PK map: shows the countdown, death count and layer/total points, and

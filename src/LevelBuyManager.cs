@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using PrireLin.Arch;
-using PrireLin.Core;
 using PrireLin.Interfaces;
 using PrireLin.Managers;
 using PrireLin.Net;

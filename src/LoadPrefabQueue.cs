@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using Module.Log;
 
 // 加载预设队列
 public class LoadPrefabQueue : MonoBehaviour

@@ -4,7 +4,6 @@ using UnityEngine;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using Config;
-using MogoEngine.Utils;
 using NetProtocol;
 using System.Linq;
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using PrireLin;
-using PrireLin.UI;
 using Object = UnityEngine.Object;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;

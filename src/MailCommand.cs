@@ -2,7 +2,6 @@ using UnityEngine;
 using PrireLin.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using STAN.TestingTools;
 using NetProtocol;
 
 /// <summary>

@@ -4,8 +4,6 @@ using UnityEngine;
 using PrireLin.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using STAN.TestingTools;
-using MogoEngine.Events;
 
 
 /// <summary>

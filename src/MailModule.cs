@@ -3,7 +3,6 @@ using PrireLin.Managers;
 using PrireLin.Managers.Helper;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using STAN.TestingTools;
 
 
 

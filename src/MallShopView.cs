@@ -7,12 +7,8 @@ using UnityEngine;
 using PrireLin.Managers;
 using NetProtocol;
 using System.Collections;
-using Utility;
 using System.IO;
-using PrireLin.AssetBoundle;
 using PrireLin;
-using PrireLin.Utils;
-using XmlReader;
 using JsonFx.Json;
 
 /// <summary>

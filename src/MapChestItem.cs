@@ -1,6 +1,5 @@
 using UnityEngine;
 using Config;
-using PrireLin.Utils;
 
 public class MapChestItem : MonoBehaviour, IMapDepth
 {

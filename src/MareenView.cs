@@ -1,5 +1,4 @@
 using UnityEngine;
-using Torbedex.Util;
 using System.Collections.Generic;
 using PureMVC.Patterns;
 

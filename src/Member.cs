@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using JZNotice;
 using PrireLin.Managers;
 using UnityEngine;
 using PureMVC.Patterns;

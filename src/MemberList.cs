@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using JZNotice;
 using PrireLin.Managers;
 using NetProtocol;
 using UnityEngine;

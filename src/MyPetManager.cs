@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using PrireLin.Managers;
-using Loong.Game;
 
 /// <summary>
 /// Pet brain: once a second it either keeps its current target, finds the nearest monster or falls

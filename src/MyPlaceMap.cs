@@ -6,8 +6,6 @@ using NetProtocol;
 using SimpleAI;
 using PrireLin.Managers;
 using Config;
-using MyMapNavi;
-using ConstEnum;
 
 public class MyPlaceMap : MonoBehaviour
 {

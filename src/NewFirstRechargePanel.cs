@@ -3,7 +3,6 @@ using PrireLin.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Config;
-using Entities;
 using NetProtocol;
 
 /// <summary>

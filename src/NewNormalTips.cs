@@ -5,7 +5,6 @@ using System.Linq;
 using System;
 using NetProtocol;
 using PrireLin.Managers;
-using PrireLin.Engine;
 
 public class NewNormalTips : UIViewBase {
     public UIScrollView scroView;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using PrireLin.Common;
 using PrireLin.Managers;
 using UnityEngine;
 using Config;

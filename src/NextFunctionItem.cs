@@ -1,4 +1,3 @@
-using Toolbox;
 using UnityEngine;
 
 public class NextFunctionItem : MonoBehaviour

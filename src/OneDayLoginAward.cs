@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MogoEngine;
 using PrireLin.Managers;
 using NetProtocol;
 using Config;

@@ -1,7 +1,6 @@
 using Config;
 using System.Collections.Generic;
 using UnityEngine;
-using Instruction;
 using PrireLin.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;

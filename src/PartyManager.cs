@@ -1,9 +1,7 @@
 using PrireLin.Managers;
-using com.peldevex.camel;
 using NetProtocol;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 /// <summary>
 /// Client-side cache of the player's team, its members, dungeon team lists, nearby players and
 /// invite cooldowns, kept up to date from server responses.

@@ -6,10 +6,7 @@ using PrireLin.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Config;
-using HackAndSlash;
 using PrireLin;
-using PrireLin.Tables;
-using SecuritySystem.Managers;
 /// <summary>
 /// 大厅UI
 /// </summary>

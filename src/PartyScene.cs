@@ -5,9 +5,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Config;
 using PrireLin;
-using PrireLin.Tables;
-using HackAndSlash;
-using SecuritySystem.Managers;
 
 
 /// <summary>

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PrireLin.Managers;
-using PrireLin.Utils;
 
 /// <summary>
 /// Moves the hero across scenes by chaining portals: finds a portal chain to the target scene,

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pathfinding;
 
 /// <summary>
 /// Every 0.3 s the pet either casts skill 160001 at the target its manager selected, or walks

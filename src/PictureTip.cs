@@ -1,6 +1,5 @@
 using UnityEngine;
 using NetProtocol;
-using Torbedex.Util;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using Config;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using PrireLin;
 using PrireLin.Managers;
 using PrireLin.Interfaces;
-using GSConfig;
 
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Config;
-using PrireLin.PlayerData;
 using PrireLin.Managers;
 using NetProtocol;
 using System.Security.Cryptography;

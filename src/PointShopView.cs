@@ -2,7 +2,6 @@ using UnityEngine;
 using Config;
 using System.Collections.Generic;
 using PureMVC.Patterns;
-using PrireLin.PlayerData;
 using NetProtocol;
 using System.Text;
 

@@ -2,7 +2,6 @@ using PrireLin.Interfaces;
 using UnityEngine;
 using NetProtocol;
 using PureMVC.Patterns;
-using NewFB;
 using PrireLin.Net;
 using PrireLin.Managers;
 using Config;

@@ -1,4 +1,3 @@
-using Core.Base.GameEvent;
 using UnityEngine;
 
 /// <summary>

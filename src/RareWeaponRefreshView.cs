@@ -1,4 +1,3 @@
-using Core.Singleton;
 using PrireLin.Managers;
 using NetProtocol;
 using System;

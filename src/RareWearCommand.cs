@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using Net;
 using NetProtocol;
 public class RareWearCommand : SimpleCommand {
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Config;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using Net;
 using NetProtocol;
 using PrireLin.Managers;
 

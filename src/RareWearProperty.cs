@@ -6,7 +6,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using NetProtocol;
 using PrireLin.Managers;
-using GameDefine;
 /// <summary>
 /// Shows power, stage progress, stat rows and training cost for the chosen god armour, and sends
 /// training requests.

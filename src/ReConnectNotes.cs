@@ -1,5 +1,4 @@
 using System.Text;
-using SimpleJson;
 using LitJson;
 using PureMVC.Patterns;
 using UnityEngine;

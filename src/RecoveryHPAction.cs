@@ -3,7 +3,6 @@ using PrireLin.Managers;
 using PrireLin;
 using UnityEngine;
 using NetProtocol;
-using NewFB;
 
 
 

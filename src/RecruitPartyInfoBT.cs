@@ -1,7 +1,5 @@
 using UnityEngine;
 using Config;
-using Network;
-using GameNetwork;
 
 /// <summary>
 /// 可申请加入的队伍信息

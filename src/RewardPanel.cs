@@ -5,7 +5,6 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PrireLin.Managers;
-using PrireLin.Pool;
 
 public class RewardPanel : Panel
 {

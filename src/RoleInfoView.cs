@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Config;
 using UnityEngine;
-using EventCenterNS;
 using PrireLin.Managers;
 using NetProtocol;
 

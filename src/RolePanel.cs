@@ -1,10 +1,6 @@
 using Config;
-using EventCenterNS;
 using PrireLin.Managers;
 using NetProtocol;
-using EifmBian;
-using UI.Tab;
-using UI.Content;
 using UnityEngine;
 
 // ReSharper disable once CheckNamespace

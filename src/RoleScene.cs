@@ -1,6 +1,5 @@
 using PrireLin.Managers;
 using UnityEngine;
-using UI;
 using NetProtocol;
 using Config;
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Config;
 using PrireLin;
 using PrireLin.Managers;
-using PrireLin.UI;
 using NetProtocol;
 using UnityEngine;
 

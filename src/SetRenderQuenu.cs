@@ -1,5 +1,4 @@
 using UnityEngine;
-using KingControl;
 
 public class SetRenderQuenu : MonoBehaviour {
 	public Renderer m_renderer;

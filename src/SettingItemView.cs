@@ -1,7 +1,6 @@
 using UnityEngine;
 using PrireLin.Managers;
 using Config;
-using OP.Storage.Entity;
 using NetProtocol;
 
 /// <summary>

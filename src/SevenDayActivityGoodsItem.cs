@@ -3,9 +3,7 @@ using PureMVC.Interfaces;
 using PrireLin;
 using PrireLin.Managers;
 using PureMVC.Patterns;
-using Managers;
 using System;
-using PrireLin.Utils;
 using Config;
 
 

@@ -7,7 +7,6 @@ using PureMVC.Patterns;
 using Config;
 using System;
 using System.Linq;
-using PrireLin.Utils;
 
 
 /// <summary>

@@ -5,7 +5,6 @@ using PureMVC.Interfaces;
 using System.Collections.Generic;
 using NetProtocol;
 
-using net.JZ.Framework.Command;
 using PrireLin.Managers;
 
 /// <summary>

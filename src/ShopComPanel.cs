@@ -4,10 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using PureMVC.Patterns;
-using net.JZ.Framework.Command;
 using Config;
-using Config.Collections;
-using ConfigValue;
 
 /// <summary>
 /// npc商店面板

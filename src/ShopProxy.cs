@@ -2,7 +2,6 @@ using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using NetProtocol;
 using PrireLin.Managers;
-using OP.Storage.Entity;
 
 public class ShopProxy : Proxy
 {

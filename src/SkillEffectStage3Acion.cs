@@ -2,7 +2,6 @@ using UnityEngine;
 using PrireLin.Interfaces;
 using NetProtocol;
 
-using PrireLin.Utils;
 using PrireLin;
 using PrireLin.Managers;
 using System;

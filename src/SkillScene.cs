@@ -1,5 +1,4 @@
 using UnityEngine;
-using PrireLin.Maths;
 using PrireLin.Managers;
 
 /// <summary>

@@ -4,7 +4,6 @@ using PrireLin.Managers;
 using Config;
 using NetProtocol;
 using System.Collections.Generic;
-using PrireLin.Maths;
 using UnityEngine;
 using System.Collections;
 using PureMVC.Core;

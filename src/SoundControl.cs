@@ -1,5 +1,4 @@
 using UnityEngine;
-using PrireLin.ZALMERIOResManager;
 
 public class SoundControl: MonoBehaviour 
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using PrireLin.Managers;
-using PrireLin.View.Components;
-using ObjectPool;
 
 [RequireComponent(typeof(UISprite))]
 [RequireComponent(typeof(AssetCacheLoader))]

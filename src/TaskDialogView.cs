@@ -1,6 +1,5 @@
 using System;
 using PrireLin.Managers;
-using GARNOROFramework.App;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using PrireLin.Managers;
-using MQ;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;

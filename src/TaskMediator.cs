@@ -4,7 +4,6 @@ using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System.Collections.Generic;
-using UI.Guaji;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using PrireLin.Managers;
-using MQ;
 using UnityEngine;
 
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections;
 using Config;
 using NetProtocol;
-using Httpcs;
 
 /// <summary>
 /// Quest window with tab headers; each header index has a matching clone slot in cloneList, so the

@@ -4,7 +4,6 @@ using NetProtocol;
 using PrireLin.Managers;
 using System.Collections.Generic;
 using PureMVC.Patterns;
-using Proto;
 
 /// <summary>
 /// 队伍信息条目脚本

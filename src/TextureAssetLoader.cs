@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrireLin.Managers;
-using PrireLin.View.Components;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Config;
-using Instruction;
 using PrireLin.Managers;
 using NetProtocol;
 using UnityEngine;

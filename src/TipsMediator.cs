@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using PureMVC.Patterns;
 using System;
 using PureMVC.Interfaces;
-using PrireLin.Utils;
 using System.Text.RegularExpressions;
 using JsonFx.Serialization;
-using NetMsgHandler;
 using Config;
 
 /// <summary>

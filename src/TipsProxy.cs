@@ -1,9 +1,7 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using PrireLin.Utils;
 using PrireLin.Managers;
-using NetMsgHandler;
 using Config;
 
 /// <summary>

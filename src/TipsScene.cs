@@ -1,5 +1,4 @@
 using UnityEngine;
-using Torbedex.Util;
 
 /// <summary>
 /// Tips scene that only exposes a spawn transform.

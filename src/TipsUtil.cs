@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Text.RegularExpressions;
 using NetProtocol;
-using Torbedex.Util;
 using PrireLin.Managers;
 using Config;
 using PureMVC.Interfaces;

@@ -1,5 +1,4 @@
 using Config;
-using Hackathon.RTS;
 using PrireLin;
 using PrireLin.Managers;
 using PureMVC.Discover;

@@ -1,5 +1,4 @@
 using PrireLin.Managers;
-using PrireLin.Misc;
 using NetProtocol;
 using System.Collections.Generic;
 using System.Text;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZALMERIO_Resource;
 
 public class TurnBasedAniController : MonoBehaviour {
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using NetProtocol;
-using DELAYCALLMANAGER;
 
 /// <summary>
 /// Item slot for the equipment manager. Auto-binds itself to the appropriate item and species.

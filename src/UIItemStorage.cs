@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using PrireLin.Managers;
-using DELAYCALLMANAGER;
 
 /// <summary>
 /// Example script showing how it's possible to use the InvGameItem and InvBaseItem classes to create inventory items.

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-using PrireLin.Utility;
 using Config;
 using NetProtocol;
-using CSProtocol;
 using PrireLin.Managers;
 
 public class ValueManager

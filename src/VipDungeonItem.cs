@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Config;
 using PrireLin.Managers;
-using PrireLin.Utils;
 using PureMVC.Patterns;
 using NetProtocol;
 

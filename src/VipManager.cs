@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using PrireLin.Utility;
 using Config;
-using CSProtocol;
 using PureMVC.Patterns;
 using NetProtocol;
 using PrireLin.Net;

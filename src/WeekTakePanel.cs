@@ -5,7 +5,6 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PrireLin.Managers;
-using PrireLin.Pool;
 
 /// <summary>
 /// Weekly check-in panel: seven day cells, 3/5/7-day boxes, make-up dialog and code redemption.

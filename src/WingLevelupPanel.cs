@@ -6,7 +6,7 @@ using PrireLin.Managers.Helper;
 using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using PlayerData;
+using static PlayerData;
 
 public class WingLevelupPanel : UIViewBase
 {

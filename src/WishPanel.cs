@@ -2,7 +2,6 @@ using Config;
 using PrireLin;
 using PrireLin.Managers;
 using NetProtocol;
-using BelbeviaEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

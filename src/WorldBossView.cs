@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrireLin.NJZNetworkingLib;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 

@@ -1,6 +1,5 @@
 using Config;
 using PrireLin.Managers;
-using Net;
 using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using ZJYNet;
-using Kampai.UI.View;
 namespace Config {
 	/// <summary>
 	/// A recipe category holding its subcategories in order; the list starts empty, never null.

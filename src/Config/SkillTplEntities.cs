@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using JsonFx;
-using LITJson;
 using Config;
 
 namespace Config

@@ -1,5 +1,4 @@
 using System;
-using ClientNet;
 namespace NetProtocol
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using ClientNet;
 namespace NetProtocol
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrireLin.Net.Protocol;
-using PrireLin.Logging;
 
 namespace NetProtocol
 {

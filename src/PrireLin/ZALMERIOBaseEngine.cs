@@ -3,7 +3,6 @@ using System.Collections;
 using PrireLin.Interfaces;
 using PrireLin.Managers;
 using System.Collections.Generic;
-using PrireLin.NetCore;
 
 namespace PrireLin
 {
