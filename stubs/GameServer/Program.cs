@@ -1,8 +1,43 @@
-// Stand-in for the game's servers (account server and game server on one loopback port).
-public static class Program
+// Stand-in for the game's servers: the account server and the game server on one loopback port.
+// It speaks the client's framing and JSON bodies, keeps a small state for the run and answers the
+// login and enter-world requests from that state. It is not the real server's logic.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
 {
-    public static int Main(string[] args)
+    public static class Program
     {
-        return 0;
+        public static int Main(string[] args)
+        {
+            var settings = Settings.Load(args.Length > 0 ? args[0] : null);
+            var server = new Server(settings, Console.Out);
+            server.Start();
+            Console.WriteLine($"game-server stand-in listening on 127.0.0.1:{server.Port}");
+            new ManualResetEvent(false).WaitOne();
+            return 0;
+        }
+    }
+
+    /// <summary>Settings of the stand-in, read from settings.json beside the program (or a path given).</summary>
+    public class Settings
+    {
+        public int port = 4301;
+        public string serverName = "Local";
+        public string version = "";
+        public string resourceVersion = "";
+        public long startSceneId = 1001;
+        public int startX = 20;
+        public int startY = 20;
+
+        public static Settings Load(string path)
+        {
+            path = path ?? Path.Combine(AppContext.BaseDirectory, "settings.json");
+            return File.Exists(path) ? JObject.Parse(File.ReadAllText(path)).ToObject<Settings>() : new Settings();
+        }
     }
 }
