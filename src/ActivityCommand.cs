@@ -11,6 +11,7 @@ using PrireLin.Managers;
 public class ActivityCommand : SimpleCommand
 {
     public static string NAME = "ActivityCommand";
+    public const string ACTIVITY_GET_WIFI_REWARD = ActivityNotes.ACTIVITY_GET_WIFI_REWARD;
 
     public override void Execute(INotification notification)
     {

@@ -7,6 +7,9 @@ using UnityEngine;
 
 public class ActivityManager : ManagerTemplate<ActivityManager>
 {
+    public const string GET_ACTIVITY_WIFI_REWARD_SUC = ActivityNotes.GET_ACTIVITY_WIFI_REWARD_SUC;
+    /// <summary>Status of an opening-server activity (ActiveOpenServerInfo.status); it is also the index of its status toggle.</summary>
+    public enum ActivityReactStatus { ACTIVITY_TIME_NOTAVALIABLE = 0, ACTIVITY_TIME_AVALIABLE = 1, ACTIVITY_TIME_DISACTIVE = 2, ACTIVITY_TIME_ENDED = 3, ACTIVITY_TIME_NOTBEGIN = 4 }
 
     private Config.ActivitycfgTbl _acttpl;
     private int maxRewardNum;

@@ -140,7 +140,7 @@ public class AnimationFollow : MonoBehaviour {
             
             // Only the BODY part ends the attack or hurt, on its last frame, so the other parts
             // never reset the action themselves.
-            if (this.name == PlayerAniConifg.getPartsToString(AnimationUtil.PlayerAniConifg.parts.BODY) &&
+            if (this.name == PlayerAniConifg.getPartsToString(PlayerAniConifg.parts.BODY) &&
                partAnimator.CurrentClip != null &&
                partAnimator.CurrentFrame >= partAnimator.CurrentClip.frames.Length - 1)
             {
@@ -181,9 +181,9 @@ public class AnimationFollow : MonoBehaviour {
             {
                 if (playerView.IsRideShow)
                 {
-                    if (this.name == PlayerAniConifg.getPartsToString(AnimationUtil.PlayerAniConifg.parts.BODY) ||
-                        this.name == PlayerAniConifg.getPartsToString(AnimationUtil.PlayerAniConifg.parts.MOUNT) ||
-                        this.name == PlayerAniConifg.getPartsToString(AnimationUtil.PlayerAniConifg.parts.WING)
+                    if (this.name == PlayerAniConifg.getPartsToString(PlayerAniConifg.parts.BODY) ||
+                        this.name == PlayerAniConifg.getPartsToString(PlayerAniConifg.parts.MOUNT) ||
+                        this.name == PlayerAniConifg.getPartsToString(PlayerAniConifg.parts.WING)
                         )
                     {
                         if (action == PlayerAniConifg.actionStatus.IDEL)
@@ -195,7 +195,7 @@ public class AnimationFollow : MonoBehaviour {
                             actionString = PlayerAniConifg.getActionStatusToString(PlayerAniConifg.actionStatus.RIDEWALK);
                         }
                     }
-                    if (this.name == PlayerAniConifg.getPartsToString(AnimationUtil.PlayerAniConifg.parts.MOUNT))
+                    if (this.name == PlayerAniConifg.getPartsToString(PlayerAniConifg.parts.MOUNT))
                     {
                         playerView.setMountShadow(dirTemp);
                     }

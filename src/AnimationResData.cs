@@ -92,6 +92,16 @@ public class AnimationResData
         }
     }
 
+    public void AddLoadCompCallBack(Action callBack)
+    {
+        if (!this.loadCompCallbackList.Contains(callBack)) this.loadCompCallbackList.Add(callBack);
+    }
+
+    public void RemoveLoadCallBack(Action callBack)
+    {
+        this.loadCompCallbackList.Remove(callBack);
+    }
+
     public void LoadComp()
     {
         // Callbacks run once in order and are then cleared; null entries are logged and skipped.

@@ -454,6 +454,11 @@ public class ArenaManager : ManagerTemplate<ArenaManager>
         return status;
     }
 
+    public const string ARENA_GET_FIGHT_TARGET_INFO = ArenaNotes.ARENA_GET_FIGHT_TARGET_INFO;
+    public const string ARENA_GET_FULL_CLASH_INFO = ArenaNotes.ARENA_GET_FULL_CLASH_INFO;
+    /// <summary>Reward status by the reward row's names (the ARENA_REWARDS_STATUS_* values).</summary>
+    public enum RewardStatus { UNAVAILE = 1, AVAILE = 2, ALREADY_TAKE = 3 }
+
     public const int ARENA_REWARDS_STATUS_NOT_AVAILABLE = 1;
     /// <summary>
     /// 可领取

@@ -9,6 +9,19 @@ using NetProtocol;
 /// </summary>
 public class ArenaProxy : Proxy {
     public static string NAME = "ArenaProxy";
+    public const string ARENA_REF_PANEL = ArenaNotes.ARENA_REF_PANEL;
+    public const string ARENA_REF_REWARD_PANEL = ArenaNotes.ARENA_REF_REWARD_PANEL;
+    public const string ARENA_START_CHALLENGE = ArenaNotes.ARENA_START_CHALLENGE;
+    public const string ARENA_SKIP_CHALLENGE = ArenaNotes.ARENA_SKIP_CHALLENGE;
+    public const string ARENA_GET_CHALLENGE_REWARD = ArenaNotes.ARENA_GET_CHALLENGE_REWARD;
+    public const string ARENA_NEED_BUY_VIP = ArenaNotes.ARENA_NEED_BUY_VIP;
+    public const string ARENA_NEED_BUY_CHANCE = ArenaNotes.ARENA_NEED_BUY_CHANCE;
+    public const string ARENA_NEED_UP_VIP = ArenaNotes.ARENA_NEED_UP_VIP;
+    public const string ARENA_RANK_REWARD_TIME_UPDATE = ArenaNotes.ARENA_RANK_REWARD_TIME_UPDATE;
+    public const string ARENA_REQ_CHALLENGE = ArenaNotes.ARENA_REQ_CHALLENGE;
+    public const string ARENA_REQ_BUY_CHALLENGE_CHANCE = ArenaNotes.ARENA_REQ_BUY_CHALLENGE_CHANCE;
+    public const string ARENA_GET_RANK_REWARD = ArenaNotes.ARENA_GET_RANK_REWARD;
+    public const string GET_HISTORY_TOP_AWARD = ArenaNotes.GET_HISTORY_TOP_AWARD;
 
 	public ImageFightInitResp tempFightResult;
 

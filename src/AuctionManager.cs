@@ -166,7 +166,7 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
         
         
      }
-     public InvGameItem StrengthLuck(long id, short strength, byte luck, short num)
+     public InvGameItem StrengthLuck(long id, short strength, byte luck, short num = 1)
      {
          Goodscfg cfg = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(id);
          ClientGoodsInfo client = new ClientGoodsInfo();
@@ -206,7 +206,7 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
          {
              GoodsPropertyList prop = new GoodsPropertyList();
 
-             prop.key =(byte) PlayerProperty.IntPropertyUpdateType.fortune;
+             prop.key =(byte) PlayerProperty.IntPropertyUpdateType.luckly_value;
              prop.value = luck;
              property.Add(prop);
              client.property_list = property.ToArray();

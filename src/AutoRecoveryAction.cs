@@ -14,7 +14,7 @@ public class AutoRecoveryAction : ITickObject
 			{
 				ManagerTemplate<PlayerManager>.instance.UpdateAutoRecovery();
 				// Item pickup at the hero's grid position is checked only while the hero is idle.
-				if (PlayerManager.PlayerView.IsIdel())
+				if (PlayerManager.PlayerView.IsIdel(true))
 				{
 					ManagerTemplate<MapItemManager>.instance.CheckPickItem(PlayerManager.heroVO.curGridPos);
 				}

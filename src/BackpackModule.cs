@@ -1,7 +1,6 @@
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using LitJson;
 using NetProtocol;
 using PrireLin.Managers;
 

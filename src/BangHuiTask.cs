@@ -6,6 +6,8 @@ using Config;
 using NetProtocol;
 using PureMVC.Interfaces;
 using System;
+using Reward_Currency = Config.TaskRewardDataCurrency;
+using Reward_Goods = Config.TaskRewardDataGoods;
 
 /// <summary>
 /// Panel for the daily guild bounty quest: progress bar, star rating, rewards, and the reroll,

@@ -4,6 +4,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using PrireLin.Managers;
 using NetProtocol;
+using Config;
 
 /// <summary>
 /// Shared base for the staged skill visuals. EffectStage picks the config list: 1 is begin, 2 is

@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class BossHome : MonoBehaviour
 {
+    /// <summary>Open-time slot of the guild boss home (IsOpenBossHome(9) in the guild views).</summary>
+    public const int BH_GUILD = 9;
     public UILabel bindingGold;
     public UILabel gold;
     public UILabel challengeToken;

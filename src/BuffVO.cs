@@ -6,6 +6,8 @@ using PrireLin;
 /// </summary>
 public class BuffVO
 {
+    /// <summary>Buff dataTypes of the two camps: 53 attacking (red), 54 defending (blue).</summary>
+    public enum BuffType { BUFF_CAMP_BATTLE_RED = 53, BUFF_CAMP_BATTLE_BLUE = 54 }
     private Dictionary<long, BuffData> buffDict = new Dictionary<long, BuffData>();
 
     /// <summary>

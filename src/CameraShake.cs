@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using PrireLin.Managers;
+using NetProtocol;
 
 public class CameraShake : MonoBehaviour {
     /// <summary>

@@ -8,6 +8,8 @@ using PrireLin.Interfaces;
 
 public class CampWarManager : ManagerTemplate<CampWarManager>
 {
+    /// <summary>Camp war stage (CampStageResp.stage): 0 none, 1 preparing (players join), 2 fighting.</summary>
+    public enum CampWarStage { None = 0, Apply = 1, Ready = 2 }
 
     #region 定义
     /// <summary>

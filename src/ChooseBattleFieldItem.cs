@@ -1,6 +1,7 @@
 using UnityEngine;
 using NetProtocol;
 using Config;
+using PureMVC.Patterns;
 
 /// <summary>
 /// One battlefield row: level gate, queue request and a button cooldown shown on the label.

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using PureMVC.Patterns;
 
 public class ClashMallShopView : Panel 
 {

@@ -34,7 +34,7 @@ public class CommonItem
     /// <summary>
     /// Builds the item from an id and count, with 0 passed as the middle argument.
     /// </summary>
-    public CommonItem(long itemID, int num) 
+    public CommonItem(long itemID, int num = 1) 
 	{
 		item = new InvGameItem(itemID, 0, num);
 	}

@@ -769,7 +769,7 @@ public class CommonItemSlot : UIViewBase
     }
 
     //显示数量的
-    public void UpdateSlotWithNum(long id, Vector3 tipspos, int num = -1, UILabel nameLabel = null, bool isNeedTips = true, int hasNum = -1, bool bind = false)
+    public void UpdateSlotWithNum(long id, Vector3 tipspos = default(Vector3), int num = -1, UILabel nameLabel = null, bool isNeedTips = true, int hasNum = -1, bool bind = false)
     {
         this.UpdateSlot(id, nameLabel, isNeedTips, num, hasNum, bind);
         tipsPlace.transform.localPosition = tipspos;
@@ -979,7 +979,7 @@ public class CommonItemSlot : UIViewBase
     /// citem is created in the field initializer, so the first branch runs only if it was nulled.
     /// In that case the item below is not rebuilt and citem.item is set from the cached field.
     /// </summary>
-    public void UpdateCommonItemSlot(long itemid, int itemnum, bool showtips, bool isShowLevelLimit = false, ShowLevelType type = ShowLevelType.strength)
+    public void UpdateCommonItemSlot(long itemid, int itemnum, bool showtips = true, bool isShowLevelLimit = false, ShowLevelType levelType = ShowLevelType.strength)
     {
         this.mycitem = null;
         if (citem == null)
@@ -1046,7 +1046,7 @@ public class CommonItemSlot : UIViewBase
         }
     }
 
-    public void UpdateCommonItemSlot(InvGameItem item, bool showtips, bool showname, bool showborder, ShowLevelType type = ShowLevelType.strength, bool isShowLevelLimit = true)
+    public void UpdateCommonItemSlot(InvGameItem item, bool showtips, bool showname, bool showborder = true, ShowLevelType type = ShowLevelType.strength, bool isShowLevelLimit = true)
     {
         this.mycitem = null;
         this.citem.item = item;

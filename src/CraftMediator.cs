@@ -1062,7 +1062,7 @@ public class CraftMediator : Mediator
             {
                 //移除不可洗练的装备2
                 ListUtils.RemoveAll(ref itemlist, (item) => {
-                    CraftRefreshCfg craftRefreshCfg = ManagerTemplate<CraftManager>.instance.GetCraftRefreshCfg(item.itemcfg.level, item.itemcfg.innerLevel);
+                    CfgReplace craftRefreshCfg = ManagerTemplate<CraftManager>.instance.GetCraftRefreshCfg(item.itemcfg.level, item.itemcfg.innerLevel);
 
                     if (craftRefreshCfg == null)
                     {

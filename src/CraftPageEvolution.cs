@@ -5,6 +5,7 @@ using System.Linq;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using PrireLin.Managers;
+using Config;
 
 public class CraftPageEvolution : UIViewBase
 {

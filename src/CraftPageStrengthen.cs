@@ -263,7 +263,7 @@ public class CraftPageStrengthen : UIViewBase
                 Facade.Instance.SendNotification(CraftCommand.NAME, message, "CRAFT_BUY_STRENGTHEN_CHANCE");
             }
         }
-        else if (ManagerTemplate<PlayerManager>.instance.GetPlayerMoney((int)mStrengthenInfo.buyBase.type) < buychancecost)
+        else if (ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(mStrengthenInfo.buyBase.type) < buychancecost)
         {
             if (PlayerManager.me.gold < buychancecost)
             {
@@ -575,7 +575,7 @@ public class CraftPageStrengthen : UIViewBase
 
             string s2 = SimpleCalculator.FormatNum_Tenthousand(SaftyMoney);
 
-            int coin = ManagerTemplate<PlayerManager>.instance.GetPlayerMoney((int)mStrengthenInfo.successBase.type);
+            int coin = ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(mStrengthenInfo.successBase.type);
 
             if(coin >= safetycost)
             {

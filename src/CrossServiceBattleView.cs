@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using NetProtocol;
 using Config;
+using PureMVC.Patterns;
 
 /// <summary>
 /// Panel for the cross-server battle: rules, score, opening hours and the right-hand side that

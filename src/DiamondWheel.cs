@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using JZLog=KingControl.JZLog;
 /// <summary>
 /// 钻石占到占卜 //转盘
 /// </summary>

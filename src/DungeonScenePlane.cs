@@ -194,7 +194,7 @@ public class DungeonScenePlane : Panel
 
         DungeonTeamBossRewardReq pDungeonTeamBossRewardReq = new DungeonTeamBossRewardReq();
         pDungeonTeamBossRewardReq.selected = 0;
-        ProtocolManager.instance.SendMessage((int)Command.DUNGEON_TIMEBOSS_TEAM_REWARD, pDungeonTeamBossRewardReq);
+        ProtocolManager.instance.SendMessage(NetProtocol.CommandCode.DUNGEON_TEAM_BOSS_REWARD_REQ, pDungeonTeamBossRewardReq);
     }
 
 	public void ShowQuitPanel(GameObject go = null)
@@ -336,7 +336,7 @@ public class DungeonScenePlane : Panel
                     dmlr.dungeon = mNextTempLayer.dungeonId;
                     dmlr.layer = (byte)mNextTempLayer.dungeonLayer;
                     dmlr.times = 1;
-                    ProtocolManager.instance.SendMessage((int)NetProtocol.Command.DUNGEON_MAINLINE_FIGHT_ALL, dmlr);
+                    ProtocolManager.instance.SendMessage(NetProtocol.CommandCode.DUNGEON_MAIN_LINE_ONE_KEY_REQ, dmlr);
                     ManagerTemplate<DungeonsManager>.instance.nCurIdDungeon = mNextTempLayer.dungeonId;
                     return;
                 }

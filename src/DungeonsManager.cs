@@ -12,6 +12,10 @@ using PureMVC.Patterns;
 
 public class DungeonsManager : ManagerTemplate<DungeonsManager>
 {
+    /// <summary>Team dungeon target; None (0) is no dungeon chosen.</summary>
+    public enum PartyTarget { None = 0 }
+    /// <summary>Open-time slots (ActiveSceneTemplate.sceneType): 7 is the boss home (IsOpenBossHome(7)).</summary>
+    public enum Type { bossHome = 7 }
     //pk之王
     public DataPkKingRewardTbl pkDataTbl;
 

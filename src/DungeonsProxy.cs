@@ -90,9 +90,10 @@ public class DungeonsProxy : Proxy
 
     public void ResetMainCiShu(int id)
     {
-        // This builds the request but does not send it.
+        // Sends the main-line reset of dungeon id.
         var req = new DungeonMainLineResetReq();
         req.dungeon = id;
+        ProtocolManager.instance.SendMessage(NetProtocol.CommandCode.DUNGEON_MAIN_LINE_RESET_REQ, req);
     }
 
     public void SentPracticeInfo(int id)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using PureMVC.Patterns;
 using NetProtocol;
 using Config;
+using TypeNum = NetProtocol.TypeNum;
 using PrireLin.Managers;
 
 /// <summary>

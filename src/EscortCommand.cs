@@ -4,6 +4,8 @@ using PureMVC.Patterns;
 public class EscortCommand : SimpleCommand
 {
     public static string NAME = "EscortCommand";
+    public const string START_ESCORT = "START_ESCORT";
+    public const string COMMIT_ESCORT = "COMMIT_ESCORT";
 
     /// <summary>
     /// The body type must match the notification type: int to start, CommitEscortReq to commit,

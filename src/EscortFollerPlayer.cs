@@ -88,7 +88,7 @@ public class EscortFollerPlayer : MonoBehaviour
         }
 
         // A new path is not issued while one is still being walked.
-        if (view.IsWalking())
+        if (view.IsWalking(true))
         {
             return;
         }

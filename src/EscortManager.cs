@@ -9,6 +9,8 @@ using NetProtocol;
 //护送管理
 public class EscortManager : ManagerTemplate<EscortManager>
 {
+    /// <summary>Daily activity ids (CfgDailyActivity.id), as ExctingPanel opens their tabs (5 the PK King).</summary>
+    public enum DailyActivityType { KingOfPK = 5 }
 	NetProtocol.PlayerCargosResp cachedPlayerCargos;
     public MapAvatarData escortAvatarData;
 	#region 单个护送

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Config;
+using CfgWorldBossPanelInfoOpenTimes = Config.OpenEndTime;
+using PlayTime = Config.TimeConfig;
 using System;
 using System.Linq;
 

@@ -50,12 +50,14 @@ public class FashionMediator : Mediator
     public override void OnRegister()
     {
         ProtocolManager.instance.AddProtocolListent(23004, OnShowOrHideFashion);
+        ProtocolManager.instance.AddProtocolListent(23002, OnGetFashionInfoResp);
         EventManager.instance.AddEventListener(EventManager.instance, "FASHION_OPEN_PANEL", openFashionPanel);
     }
 
     public override void OnRemove()
     {
         ProtocolManager.instance.RemoveProtocolListent(23004, OnShowOrHideFashion);
+        ProtocolManager.instance.RemoveProtocolListent(23002, OnGetFashionInfoResp);
         EventManager.instance.RemoveEventListener(EventManager.instance, "FASHION_OPEN_PANEL", openFashionPanel);
     }
 

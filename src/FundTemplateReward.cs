@@ -27,6 +27,7 @@ public class FundTemplateReward
     {
         MAIL_REWARD,
         BTN_GET,
-        BTN_RECHARGE
+        BTN_RECHARGE,
+        BTN_NULL
     }
 }

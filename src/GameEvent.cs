@@ -5,6 +5,9 @@
 /// </summary>
 public class GameEvent
 {
+    public const string ACTIVE_SHOURTCUT_INFO = TaskNotes.ACTIVE_SHOURTCUT_INFO, UPDATE_SHOURTCUT_INFO = TaskNotes.UPDATE_SHOURTCUT_INFO, UPDATE_VITALITY_INFO = TaskNotes.UPDATE_VITALITY_INFO, SHOW_BY_BUFFCLICK = TaskNotes.SHOW_BY_BUFFCLICK, HIDE_BY_BUFFCLICK = TaskNotes.HIDE_BY_BUFFCLICK;
+    public const string BACKPACK_NEW_ITEM_ADD = BackPackNotes.BACKPACK_NEW_ITEM_ADD, GET_GUILD_INFO_COMP = GuildNotes.GET_GUILD_INFO_COMP, SKILL_LEARN_NEW_SKILL = SkillNotes.SKILL_LEARN_NEW_SKILL, PARTY_INFO_UDPATE = PartyNotes.PARTY_INFO_UDPATE;
+    public const string TOWN_BUFF_UPDATE = TownNotes.TOWN_BUFF_UPDATE, TOWN_PANLE_FUN_OPEN = TownNotes.TOWN_PANLE_FUN_OPEN, TOWN_AUTO_EQUIP_SKILL = TownNotes.TOWN_AUTO_EQUIP_SKILL, TOWN_SHOW_MAINMENU_HINT = TownNotes.TOWN_SHOW_MAINMENU_HINT;
     /// <summary>
     /// These two are static fields rather than const, so code can reassign them at run time.
     /// </summary>

@@ -7,6 +7,7 @@ using PrireLin.Managers;
 /// rewards.
 /// </summary>
 public class GoldMinerPanel : UIViewBase {
+	PureMVC.Patterns.Facade facade { get { return PureMVC.Patterns.Facade.Instance; } }
 	public UIButton btnGo;
 	public UILabel needLv;
 	public UILabel DoubleActiveTime;

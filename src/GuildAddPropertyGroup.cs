@@ -27,7 +27,7 @@ public class GuildAddPropertyGroup : MonoBehaviour
     {
         // A leader cannot leave; only other positions send the exit request, the leader gets a tip
         // instead.
-        if (ManagerTemplate<GuildManager>.instance.memberInfo.position != (int)GuildPosition.LEADER)
+        if (ManagerTemplate<GuildManager>.instance.memberInfo.position != (int)Config.GuildPosition.Leader)
             Facade.Instance.SendNotification(GuildCommand.NAME, null, "EXIT_GUILD");
         else
             TipsManager.ShowOTTip("leader_exit_error");

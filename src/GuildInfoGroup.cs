@@ -167,7 +167,7 @@ public class GuildInfoGroup : MonoBehaviour
             treeValue.text = string.Empty;
         }
         // Level-up is shown only to the leader and only below max level.
-        BtnLevelUp.gameObject.SetActive(ManagerTemplate<GuildManager>.instance.memberInfo != null && ManagerTemplate<GuildManager>.instance.memberInfo.position == (int)GuildPosition.LEADER && ManagerTemplate<GuildManager>.instance.GetGuildUpConfig(guildInfo.level + 1) != null);
+        BtnLevelUp.gameObject.SetActive(ManagerTemplate<GuildManager>.instance.memberInfo != null && ManagerTemplate<GuildManager>.instance.memberInfo.position == (int)Config.GuildPosition.Leader && ManagerTemplate<GuildManager>.instance.GetGuildUpConfig(guildInfo.level + 1) != null);
         btnModifyNotice.gameObject.SetActive(ManagerTemplate<GuildManager>.instance.CanEditNotice());
         // The notice is editable exactly when the modify button is visible.
         txtContent.enabled = btnModifyNotice.gameObject.activeInHierarchy;

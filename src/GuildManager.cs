@@ -9,6 +9,10 @@ using System;
 
 public class GuildManager : ManagerTemplate<GuildManager>
 {
+    /// <summary>Guild boss reward kinds (GuildRewardReq.type): the clear reward and the rank reward.</summary>
+    public enum REWARDS_TYPE { First = 1, Rank = 2 }
+    /// <summary>What GuildDungeonProgress.is_rewarded records as claimed (the REWARDS_TYPE values).</summary>
+    public enum REWARDED { Normal = REWARDS_TYPE.First, Rank = REWARDS_TYPE.Rank }
     // 帮派最大红包数
     public const int MAX_GUILD_RED_ENVOLOPE_NUM = 10;
     //帮派的配置信息

@@ -5,6 +5,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using PrireLin.Managers;
 using Config;
+using Item = Config.Goodscfg;
 
 /// <summary>
 /// Storage view for the guild's shared goods, shown one page of NUM_PER_PAGE slots at a time, with

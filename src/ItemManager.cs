@@ -18,7 +18,7 @@ using System.Linq;
 /// equipment, warehouse, gem store and mount equipment. It also holds cooldowns and item-related
 /// hints and red dots.
 /// </summary>
-public class ItemManager : ManagerTemplate<ItemManager>
+public partial class ItemManager : ManagerTemplate<ItemManager>
 {
 	public enum TRYUSE
 	{
@@ -859,6 +859,7 @@ public class ItemManager : ManagerTemplate<ItemManager>
 			{
 				body.cell = (int)MountEquipPutPart.EQUIP_MEMOIRY;
 			}
+			Facade.Instance.SendNotification(NewMountEquipCommand.NAME, body, "PUT_ON_MOUNT_EQUIP");
 
 		}
 		else

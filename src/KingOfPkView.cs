@@ -8,6 +8,7 @@ using PrireLin.Managers;
 /// </summary>
 public class KingOfPkView : UIViewBase
 {
+    PureMVC.Patterns.Facade facade { get { return PureMVC.Patterns.Facade.Instance; } }
     private List<CommonItemSlot> mCommonItemSlot = new List<CommonItemSlot>();
 
     public UIButton btnEnter;

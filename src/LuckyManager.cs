@@ -4,6 +4,7 @@ using PrireLin.Interfaces;
 using PrireLin.Managers;
 using PrireLin.Net.Protocol;
 using NetProtocol;
+using TypeNum = Config.TypeNum;
 using PureMVC.Patterns;
 using System.Collections.Generic;
 using UnityEngine;

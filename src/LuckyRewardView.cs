@@ -3,6 +3,7 @@ using System.Collections;
 using Config;
 using PureMVC.Patterns;
 using NetProtocol;
+using TypeNum = Config.TypeNum;
 using PrireLin;
 using System.Collections.Generic;
 using PrireLin.Managers;

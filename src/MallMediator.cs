@@ -10,7 +10,7 @@ using UnityEngine;
 /// Opens and refreshes the shop panel and purchase dialog, and updates shown currency when the
 /// player's gold changes.
 /// </summary>
-public class MallMediator : Mediator
+public partial class MallMediator : Mediator
 {
     public static string NAME = "MallMediator";
     private MallScene _scene;

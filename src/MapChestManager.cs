@@ -3,6 +3,7 @@ using System.Linq;
 using Config;
 using PrireLin.Managers;
 using NetProtocol;
+using Gnb = NetProtocol.Gnb;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 

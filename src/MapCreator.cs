@@ -462,7 +462,7 @@ public class MapCreator : MonoBehaviour {
     private void getReliveMapTile()
     {
         SceneTemplate curSceneInfo = ManagerTemplate<MapSceneManager>.instance.getCurMapInfo();
-        List<Range> rList = curSceneInfo.releavePositions;
+        List<Config.Range> rList = curSceneInfo.releavePositions;
  
         bool isWar = false;
         // In war-type scenes that have started, respawn ranges 1 and 2 are preloaded. Otherwise
@@ -508,7 +508,7 @@ public class MapCreator : MonoBehaviour {
         }
     }
 
-    private void setRelieveMapTileByScene(List<Range> releaves, bool isWar)
+    private void setRelieveMapTileByScene(List<Config.Range> releaves, bool isWar)
     {
         if (isWar)
         {
@@ -541,7 +541,7 @@ public class MapCreator : MonoBehaviour {
     /// Each corner of the range gets the full view rectangle that would be shown with the camera at
     /// that corner.
     /// </summary>
-    private void setRelieveMapTile(Range range)
+    private void setRelieveMapTile(Config.Range range)
     {
         if (range != null)
         {

@@ -598,12 +598,12 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
 
     private void OnGetCollectionTex()
     {
-        mTextureCollection = AniResManager.instance.GetTexture(ResConfig.ITEM_LOADER_NAME, "UI/Atlas/AtlasPackICON2/icon");
+        mTextureCollection = AniResManager.instance.GetTexture(ResConfig.ITEM_LOADER_NAME, "UI/Atlas/AtlasPackICON2/icon", null);
     }
 
     private void OnGetCollectionData()
     {
-        TextAsset resTex = AniResManager.instance.GetTextAsset(ResConfig.ITEM_LOADER_NAME, "UI/Atlas/AtlasPackICON2/2dIcon");
+        TextAsset resTex = AniResManager.instance.GetTextAsset(ResConfig.ITEM_LOADER_NAME, "UI/Atlas/AtlasPackICON2/2dIcon", null);
         if (resTex != null)
         {
             mStringCollection = resTex.text;

@@ -14,6 +14,10 @@ using NetProtocol;
 
 public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
 {
+    /// <summary>Scene types (SceneTemplate.sceneType) by use: main city, mine (12), arena (15), world boss (9), the 1001-1003 dungeons, binding (16).</summary>
+    public enum MapType { Main = (int)SceneTemplate.SceneType.MAIN_CITY, Mine = 12, Arena = 15, Worldboss = 9, Dungeon1 = 1001, Dungeon2 = 1002, Dungeon3 = 1003, Binding = 16 }
+    /// <summary>Scene types compared with SceneTemplate.sceneType as numbers: PK is the PK-king scene.</summary>
+    public static class SceneType { public const int PK = (int)SceneTemplate.SceneType.KING_PVP; }
     public class NPCMapInfo
     {
         public NpcTemplate cfg ;
@@ -297,9 +301,9 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
     public Vector2 GetSceneMonPosByMonsterId(int monsterId)
     {
         MonData monData = ManagerTemplate<MonsterManager>.instance.getMonsterByMonID(monsterId);
-        Range worldRange;
+        Config.Range worldRange;
         // The range is copied into a new Range so the monster data itself is not passed on.
-        var wRange = new Range();
+        var wRange = new Config.Range();
         wRange.lt = monData.range.lt;
         wRange.rd = monData.range.rd;
         worldRange = wRange;
@@ -1257,6 +1261,18 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
     }
 
     /// <summary>
+    /// Size of one path-grid cell in world units: the map resource's cellSize, else the picture width per mask column.
+    /// </summary>
+    public static int GridWidth
+    {
+        get
+        {
+            MapResourceInfo res = instance.mapResourceInfotpl == null ? null : instance.mapResourceInfotpl.data.Find(e => e.maskId == MapData.maskID);
+            return res != null && res.cellSize > 0 ? res.cellSize : MapData.width / MapData.column;
+        }
+    }
+
+    /// <summary>
     /// 获取当前场景怪物矩形区域
     /// </summary>
     /// <param name="monsterID"></param>
@@ -1711,7 +1727,7 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
     public Rect getCurMapTransferRect(int transferID)
     {
         // This throws if the transfer id is not among the current scene's transfers.
-        Range transferPos = ManagerTemplate<MapSceneManager>.instance.getCurTransformInfo().Find(e => e.transferId == transferID).currentRange;
+        Config.Range transferPos = ManagerTemplate<MapSceneManager>.instance.getCurTransformInfo().Find(e => e.transferId == transferID).currentRange;
         return new Rect(transferPos.lt.x, transferPos.rd.y, Mathf.Abs(transferPos.lt.x - transferPos.rd.x), Mathf.Abs(transferPos.lt.y - transferPos.rd.y));
     }
 

@@ -117,7 +117,7 @@ public class Member : MonoBehaviour
                                                                     req.player_id = memberInfo.id;
                                                                     // The lambda reads memberInfo when confirmed, so a
                                                                     // slot refilled meanwhile kicks the new occupant.
-                                                                    Facade.Instance.SendNotification(PartyCommand.NAME, req, PartyNote.PARTY_KICK_MEMBER);
+                                                                    Facade.Instance.SendNotification(PartyCommand.NAME, req, PartyNotes.PARTY_KICK_MEMBER);
                                                                 });
         }
         else

@@ -28,7 +28,7 @@ public class MonsterBodyPart : BasePart
                 string resConfigID = monsterData.resourcesId.ToString();
                 partAniFollow.UpdatePartView(resConfigID, ResConfig.MONSTER_ANI_PATH, AnimationResData.AniType.monster);
 
-                if (monsterData.type == (int)MonsterType.Boss)
+                if (monsterData.type == (int)MonsterManager.MonsterType.boss)
                 {
                     // All monster types use the same 65 scale; only the effect differs.
                     gameObject.transform.localScale = new Vector3(65f, 65f, 1f);
@@ -36,7 +36,7 @@ public class MonsterBodyPart : BasePart
                     // 显示彩色圆圈效果
                     initBossEffect(bossEffectClipName);
                 }
-                else if (monsterData.type == (int)MonsterType.SuperBoss)
+                else if (monsterData.type == (int)MonsterManager.MonsterType.super)
                 {
                     gameObject.transform.localScale = new Vector3(65f, 65f, 1f);
 

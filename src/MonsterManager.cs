@@ -23,6 +23,9 @@ public class MonsterManager : ManagerTemplate<MonsterManager>, ITickObject
         super,
 
         boss,
+
+        MIDDLE_BOSS = super,
+        BOSS = boss,
     }
 
     /// <summary>

@@ -15,10 +15,12 @@ public class MountTrainProxy : Proxy
 
     public override void OnRegister()
     {
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MOUNT_SOUL_PRACTICE_RESP, OnMountSoulPracticeBack);
     }
 
     public override void OnRemove()
     {
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MOUNT_SOUL_PRACTICE_RESP, OnMountSoulPracticeBack);
     }
 
     /// <summary>
@@ -39,5 +41,6 @@ public class MountTrainProxy : Proxy
         req.mount_id = info.Item1;
         req.item = info.Item2;
         req.type = (byte)info.Item3;
+        ProtocolManager.instance.SendMessage(CommandCode.MOUNT_SOUL_PRACTICE_RESP, req);
     }
 }

@@ -68,7 +68,7 @@ public class MusicManager
     }
 
     //音频接口
-    public void PlayMusic(string name, float timeDp, float volume = -1,System.Action callBack=null)
+    public void PlayMusic(string name, float timeDp = -1, float volume = -1,System.Action callBack=null)
     {
         // Nothing is played once AudioObj reports the shared count at its limit, whatever the
         // mode.

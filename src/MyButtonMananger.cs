@@ -5,7 +5,8 @@ public class MyButtonMananger {
     public enum MyButtonType {
         None,
         Blue,
-        Yellow
+        Yellow,
+        Orange, typeGreenButton, typeOrangeePinkButton // no sprites of their own: they keep the button's sprites
     }
 
 

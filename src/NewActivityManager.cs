@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrireLin.Managers;
 
-public class NewActivityManager : ManagerTemplate<NewActivityManager> {
+public partial class NewActivityManager : ManagerTemplate<NewActivityManager> {
 	//活动项的内存内容 连接到的是底层的数据.但是确是维护在新活动管理器里面.
     public enum ActivityType {
         GrowUp = 0,

@@ -198,7 +198,7 @@ public class NewCampWarShowPanel : Panel {
 					cell = poolRank.GetList<GuildAreaItem>()[i];
 				}
 
-                cell.SetData(guildResp);
+                cell.SetData(guildResp, false);
 			}
             else if(selfData != null)
 			{

@@ -76,7 +76,7 @@ public class NewTask : Panel
         headerList[2].gameObject.SetActive(ManagerTemplate<PlayerManager>.instance.isOpenUI(
             (int)SpecialOpenBtnCfg.EventsId.TaskTaofa));
         // The side-quest tab appears only when such quests exist.
-        headerList[3].gameObject.SetActive(ManagerTemplate<TaskManager>.instance.FindTaskFromType((int)TaskType.Attach).Count > 0);
+        headerList[3].gameObject.SetActive(ManagerTemplate<TaskManager>.instance.FindTaskFromType((int)Config.TaskType.Attach).Count > 0);
         // With no requested function, the first tab opens by default. Otherwise _FunPanel picks
         // the tab.
         if (GetFunType() == string.Empty) //默认激活第1个标签

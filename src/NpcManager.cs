@@ -186,7 +186,7 @@ public class NpcManager : ManagerTemplate<NpcManager>
                     PlayerManager.PlayerView.AniControl.changeDirectionStatus(dp.x, dp.y);
 
                     //同步位置和朝向
-                    ManagerTemplate<PlayerManager>.instance.SynPlayerMove(PlayerManager.heroVO.curGridPos);
+                    ManagerTemplate<PlayerManager>.instance.SynPlayerMove(PlayerManager.heroVO.curGridPos, true);
 
 
                     // During an active task the NPC is not auto-opened on arrival; the search is

@@ -6,6 +6,7 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
 using Random = UnityEngine.Random;
+using NetProtocol;
 
 /// <summary>
 /// Two donation buttons: type 1 pays with coin and type 2 with gold (diamonds). After a click each

@@ -106,7 +106,7 @@ public class NuggetsPanel : Panel
             ManagerTemplate<GuildManager>.instance == null ||
             ManagerTemplate<GuildManager>.instance.mDGSSR == null)
         {
-            PrireLin.Managers.JZLog.LogError("Wait for data init ......");
+            JZLog.LogError("Wait for data init ......");
             return 0;
         }
 
@@ -114,7 +114,7 @@ public class NuggetsPanel : Panel
 
         if (dungeonData == null)
         {
-            PrireLin.Managers.JZLog.LogError("Design , YOUR ERROR!!! You have not configure the dungeon mission data , player lv == " + PlayerManager.me.lv);
+            JZLog.LogError("Design , YOUR ERROR!!! You have not configure the dungeon mission data , player lv == " + PlayerManager.me.lv);
             return 0;
         }
         return dungeonData.enterCount;
@@ -235,7 +235,7 @@ public class NuggetsPanel : Panel
             case NuggetsPanel.ButtonType.Enter:
                 if (dungeonData == null)
                 {
-                    PrireLin.Managers.JZLog.LogError("Design , YOUR ERROR1!! You have not configure the dungeon mission data , player lv == " + PlayerManager.me.lv);
+                    JZLog.LogError("Design , YOUR ERROR1!! You have not configure the dungeon mission data , player lv == " + PlayerManager.me.lv);
                     return;
                 }
                 // The dungeon config is handed to the guild manager before the enter request goes

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using NetProtocol;
 using Config;
+using TypeNum = Config.TypeNum;
 using PureMVC.Patterns;
 using System.Linq;
 using UnityEngine;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Config;
 
 /// <summary>
 /// This is the list of online time tiers. Rows for claimed tiers are hidden, and "none" text

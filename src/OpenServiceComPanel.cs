@@ -3,6 +3,7 @@ using PrireLin.Managers;
 using System.Collections.Generic;
 using System;
 using NetProtocol;
+using Config;
 
 /// <summary>
 /// Tabbed panel for the server-launch events. It builds one button and one cloned view per path,
@@ -381,10 +382,10 @@ public class OpenServiceComPanel : Panel
             // included, counts as running.
             switch (infoResp.time_act_info.status)
             {
-                case (ushort)NewActivityManager.eACTIVITY_TIME_STATE.INVALID: //未开始。
-                case (ushort)NewActivityManager.eACTIVITY_TIME_STATE.NOT_IN_VALID: //不在活动时间内。
+                case (byte)NewActivityManager.eACTIVITY_TIME_STATE.INVALID: //未开始。
+                case (byte)NewActivityManager.eACTIVITY_TIME_STATE.NOT_IN_VALID: //不在活动时间内。
                     break;
-                case (ushort)NewActivityManager.eACTIVITY_TIME_STATE.FIN: //活动结束
+                case (byte)NewActivityManager.eACTIVITY_TIME_STATE.FIN: //活动结束
                     break;
                 default:
                     timeActivityHave = true;

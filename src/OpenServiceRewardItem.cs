@@ -46,7 +46,7 @@ public class OpenServiceRewardItem : MonoBehaviour
         else
         {
             // Special rewards are shown only to guild leaders. Other members see the normal ones.
-            if (Managers.GuildManager.instance.IsGuildLeader())
+            if (GuildManager.instance.IsGuildLeader())
             {
                 UpdatCommItem(cfgData.specialRewardCurrency, cfgData.specialRewardGoods);
             }

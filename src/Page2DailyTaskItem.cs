@@ -1,6 +1,7 @@
 using UnityEngine;
 using NetProtocol;
 using Config;
+using PureMVC.Patterns;
 
 /// <summary>
 /// Daily task row: the reward amounts for the player's level band, progress, and claim buttons.

@@ -11,6 +11,8 @@ using NetProtocol;
 public class PartyMediator : Mediator {
 	
     public static string NAME = "PartyMediator";
+    public const string PARTY_SELECT_MEMBER = PartyNotes.PARTY_SELECT_MEMBER;
+    public const string PARTY_SELECT_SELF = PartyNotes.PARTY_SELECT_SELF;
 
 	public PartyMediator(object data) : base(NAME) {
 

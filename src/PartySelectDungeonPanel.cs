@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Config;
+using NetProtocol;
 
 /// <summary>
 /// One menu entry. MenuType is 1 for a header, 2 for a dungeon under it, and 0 otherwise. RewardId

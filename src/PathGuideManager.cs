@@ -9,6 +9,10 @@ using PrireLin.Managers;
 /// walks to each portal and continues after every scene load until the chain is used up.
 /// </summary>
 public class PathGuideManager : ManagerTemplate<PathGuideManager> {
+    public const string GUIDE_ACCEPT_TASK = TaskNotes.GUIDE_ACCEPT_TASK;
+    public const string GUIDE_CONTINUE_TASK = TaskNotes.GUIDE_CONTINUE_TASK;
+    public const string GUIDE_REWARD_TASK = TaskNotes.GUIDE_REWARD_TASK;
+    public const string MINI_MAP_PATH_GUIDE = GameEvent.MINI_MAP_PATH_GUIDE;
 
     Config.TransferTbl TransferTpl;
 

@@ -3,6 +3,8 @@ using NetProtocol;
 
 public class PlayerData
 {
+    /// <summary>Careers by PlayerManager's names; the values are the global Career's (100, 200, 300).</summary>
+    public enum Career { WARRIOR = (int)global::Career.WARRIOR, MAGICPOWER = (int)global::Career.MAGICIAN, TAOIST = (int)global::Career.TAOIST }
     //玩家类型
     public enum PlayerType
     {

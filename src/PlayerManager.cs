@@ -7,6 +7,7 @@ using System.Reflection;
 using Config;
 using JsonFx.Json;
 using NetProtocol;
+using Currency = Config.Currency;
 using SimpleAI.Navigation;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
@@ -20,6 +21,9 @@ using System.Linq;
 /// </summary>
 public class PlayerManager : ManagerTemplate<PlayerManager>
 {
+    public const string PLAYER_SOBER = "PLAYER_SOBER", PLAYER_GET_OWN_FUNC_LIST = "PLAYER_GET_OWN_FUNC_LIST"; // events this manager dispatches
+    public enum sFunction { WING = (int)RedPointEventData.FuncType.FET_WING, MOUNT = (int)RedPointEventData.FuncType.FET_RIDE } // function openIndex
+    public enum FunctionID { Society = (int)RedPointEventData.FuncType.FET_GUILD } // the guild (alliance) function
     private const int sightArea = 30;//视野范围
     private const int tipInveral = 60;//advance tip once 60s long.
     
@@ -2017,9 +2021,9 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
 
         return false;
     }
-	public NetProtocol.PlayerProperty.IntPropertyUpdateType toPlayerPropertyType(string type)
+	public PlayerProperty.IntPropertyUpdateType toPlayerPropertyType(string type)
 	{
-		PlayerProperty.IntPropertyUpdateType im = NetProtocol.PlayerProperty.IntPropertyUpdateType.None;
+		PlayerProperty.IntPropertyUpdateType im = PlayerProperty.IntPropertyUpdateType.None;
 		switch(type)
 		{
 			case "coin":

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using PrireLin;
-using PureMVC.Discover;
 
 public class PotionStorageSlot : UIStorageSlot
 {

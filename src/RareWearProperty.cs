@@ -84,7 +84,7 @@ public class RareWearProperty : MonoBehaviour {
     {
         // The sprite name doubles as the item id, so it must always be a number.
         int id = Convert.ToInt32(ImmortalsMetarial.spriteName);
-        GameDefine.CloseParam param2 = new GameDefine.CloseParam();
+        CloseParam param2 = new CloseParam();
 		param2.name = "UI/Prefab/RareEquip/RareComPanel";
 		param2.funEx = 3.ToString();
 		TipsManager.ShowMaterialOutPutPanel(id, param2);   

@@ -1,5 +1,4 @@
 using System.Text;
-using LitJson;
 using PureMVC.Patterns;
 using UnityEngine;
 using StringBuilder = System.Text.StringBuilder;

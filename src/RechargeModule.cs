@@ -17,6 +17,7 @@ public class RechargeModule : BaseModule
         BaseModule.facade.RegisterProxy(new RechargeProxy());
         BaseModule.facade.RegisterMediator(new RechargeMediator(_data));
         BaseModule.facade.RegisterCommand(RechargeCommand.NAME, typeof(RechargeCommand));
+        BaseModule.facade.RegisterCommand(GiftCommand.NAME, typeof(GiftCommand));
     }
 
     protected override void _Dispose()
@@ -24,5 +25,6 @@ public class RechargeModule : BaseModule
         BaseModule.facade.RemoveProxy(RechargeProxy.NAME);
         BaseModule.facade.RemoveMediator(RechargeMediator.NAME);
         BaseModule.facade.RemoveCommand(RechargeCommand.NAME);
+        BaseModule.facade.RemoveCommand(GiftCommand.NAME);
     }
 }

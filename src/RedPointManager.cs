@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 public class RedPointManager : ManagerTemplate<RedPointManager>
 {
+    public const string OFFER_TASK_RED_POINT = RedPointConstant.OFFER_TASK_RED_POINT;
     public const string FIRST_UPDATE_DAILY_RED_POINTS = "FIRST_UPDATE_RED_POINTS";
     #region Prop
     public RedPointNode rootNode;

@@ -7,6 +7,7 @@ using PrireLin.Managers;
 /// escort, and the flag picks which one the buttons act on.
 /// </summary>
 public class RefreshDailyEscortPanel:Panel {
+	PureMVC.Patterns.Facade facade { get { return PureMVC.Patterns.Facade.Instance; } }
 	public UIButton btnNo;
 
 	public UIButton btnYes;

@@ -12,6 +12,7 @@ using NetProtocol;
 public class RewardCommand : SimpleCommand
 {
     public static string NAME = "RewardCommand";
+    public const string REWARD_CDK = RewardNotes.REWARD_CDK;
     /// <summary>
     /// Execute sends one outgoing request chosen by notification.Type. The Body must be the
     /// matching request type, or the cast throws.

@@ -133,7 +133,7 @@ public class RoleReview :MonoBehaviour {
 				// A non-null return is shown at once. The callback fetches the animation again by
 				// id and shows it once loaded.
 				var ani = ManagerTemplate<AniResManager>.instance.GetAssetAnimation(cfg.halosResId, AnimationResData.AniType.skill, ()=>{
-					_ShowStrenthenEffect(ManagerTemplate<AniResManager>.instance.GetAssetAnimation(cfg.halosResId), cfg.halosResId);
+					_ShowStrenthenEffect(ManagerTemplate<AniResManager>.instance.GetAssetAnimation(cfg.halosResId, AnimationResData.AniType.skill), cfg.halosResId);
 				});
 				
 				if(null != ani){

@@ -32,7 +32,7 @@ public class RoleStrengthItem : MonoBehaviour
 
 	void _OnClickGotoBtn (GameObject go)
 	{
-		PrireLin.Managers.ManagerTemplate<PrireLin.Managers.UIManager>.instance.ShowUIPanel ("UI/Prefab/Role/strengthenEffectReviewPanel", false, _cfg.stren.ToString ());
+		ManagerTemplate<UIManager>.instance.ShowUIPanel ("UI/Prefab/Role/strengthenEffectReviewPanel", false, _cfg.stren.ToString ());
 	}
 
 	/// <summary>

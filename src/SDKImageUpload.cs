@@ -1,3 +1,4 @@
+using PrireLin.Managers;
 using UnityEngine;
 using JsonFx.Json;
 

@@ -4,6 +4,7 @@ using Config;
 using PrireLin;
 using PrireLin.Managers;
 using NetProtocol;
+using TypeNum = NetProtocol.TypeNum;
 using System.Linq;
 using UnityEngine;
 

@@ -43,7 +43,7 @@ public class SellHallView : NavigationPanel
 
     private void _OnClickBtn(GameObject obj)
     {
-        ManagerTemplate<RedPointManager>.instance.updateRedPoint("AUCTION_CHANGE");
+        ManagerTemplate<RedPointManager>.instance.updateRedPoint("AUCTION_CHANGE", 0);
     }
 
     void Update()

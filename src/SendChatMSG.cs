@@ -46,6 +46,9 @@ public class SendChatMSG
         System = 6,
     };
 
+    /// <summary>Content types as sent (typed text is 2).</summary>
+    public enum ContentType { Text = 2 }
+
     public string msg; // 聊天内容
     public byte channel; // 聊天频道
     public byte contentType; // 内容类型

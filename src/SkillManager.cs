@@ -8,6 +8,8 @@ using System;
 
 public class SkillManager : ManagerTemplate<SkillManager>
 {
+    /// <summary>Skillcfg.target codes of passive skills (targets 1-5 do not hurt; 0-4 and 10-13 pick targets).</summary>
+    public enum SkillTargetType { PASSIVE_SKILL = 5, PASSIVE_GASSIP_SKILL = 6 }
 
     #region field
 

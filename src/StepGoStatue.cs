@@ -24,7 +24,7 @@ public class StepGoStatue : BaseStep
 	{
 		while(true)
 		{
-			IPlayer mPlayer=ManagerTemplate<PlayerManager>.instance.playerView;
+			GameObject mPlayer=ManagerTemplate<PlayerManager>.instance.playerView;
 			if( mPlayer!=null )
 			{
 				nGoArrow.transform.position = mPlayer.transform.position;

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using PureMVC.Patterns;
 
 /// <summary>
 /// Strengthen tab. Requests go to CraftCommand with type CRAFT_START_STRENGTHEN or

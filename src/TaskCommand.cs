@@ -11,6 +11,7 @@ using System;
 public class TaskCommand : SimpleCommand
 {
 	public static string NAME = "TaskCommand";
+	public const string ACCEPT_TASK = "ACCEPT_TASK";
 
 	public override void Execute (INotification notification)
 	{

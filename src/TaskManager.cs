@@ -17,6 +17,9 @@ public class TaskManager : ManagerTemplate<TaskManager>
 
 	public const string TASK_STATE_CANT_ACCESS_COLOR = "[ff0000]"; //红
 
+	/// <summary>TaskInfo.status as the server sends it: 0 can be accepted, 1 accepted, 2 done and waiting to be handed in, 3 not yet available.</summary>
+	public enum TaskState { UNDO = 0, ACCEPTABLE = 0, INPROGRESS = 1, ACCEPTED = 1, REWARD = 2, COMPLETE = 2, LOCKED = 3 }
+
 	public enum DonateTaskWay : int
 	{
 		Material = 1,
@@ -216,10 +219,10 @@ public class TaskManager : ManagerTemplate<TaskManager>
 		EventManager.instance.AddEventListener(PathGuideManager.instance, PathGuideManager.MINI_MAP_PATH_GUIDE, OnUserInputCancelActiveTask);
         EventManager.instance.AddEventListener(EventManager.instance, ConstInterface.SCENE_ENTERED, OnPlayerEnteredScene);
 
-        ProtocolManager.instance.AddProtocolListent((ushort)ProtocolStatu.S_TASK_LIST, OnGetTaskList);
-        ProtocolManager.instance.AddProtocolListent((ushort)ProtocolStatu.S_DAILY_LIST, OnGetDailyTaskList);
-		ProtocolManager.instance.AddProtocolListent((ushort)ProtocolStatu.S_DAILY_OFFER_INFO, OnGetOfferTaskInfo);
-        ProtocolManager.instance.SendMessage((ushort)ProtocolStatu.C_TASK_LIST, null);
+        ProtocolManager.instance.AddProtocolListent((ushort)NetProtocol.ProtocolStatu.S_TASK_LIST, OnGetTaskList);
+        ProtocolManager.instance.AddProtocolListent((ushort)NetProtocol.ProtocolStatu.S_DAILY_LIST, OnGetDailyTaskList);
+		ProtocolManager.instance.AddProtocolListent((ushort)NetProtocol.ProtocolStatu.S_DAILY_OFFER_INFO, OnGetOfferTaskInfo);
+        ProtocolManager.instance.SendMessage((ushort)NetProtocol.ProtocolStatu.C_TASK_LIST, null);
 
 		taskTalkTpl = ConfigDataManage.getInstance().TaskTalkTbl;
 		singleEscortTbl = ConfigDataManage.getInstance().DataSingleEscortTbl;
@@ -251,9 +254,9 @@ public class TaskManager : ManagerTemplate<TaskManager>
 
 		EventManager.instance.RemoveEventListener(PathGuideManager.instance, PathGuideManager.MINI_MAP_PATH_GUIDE, OnUserInputCancelActiveTask);
         EventManager.instance.RemoveEventListener(EventManager.instance, ConstInterface.SCENE_ENTERED, OnPlayerEnteredScene);
-        ProtocolManager.instance.RemoveProtocolListent((ushort)ProtocolStatu.S_TASK_LIST, OnGetTaskList);
-        ProtocolManager.instance.RemoveProtocolListent((ushort)ProtocolStatu.S_DAILY_LIST, OnGetDailyTaskList);
-		ProtocolManager.instance.RemoveProtocolListent((ushort)ProtocolStatu.S_DAILY_OFFER_INFO, OnGetOfferTaskInfo);
+        ProtocolManager.instance.RemoveProtocolListent((ushort)NetProtocol.ProtocolStatu.S_TASK_LIST, OnGetTaskList);
+        ProtocolManager.instance.RemoveProtocolListent((ushort)NetProtocol.ProtocolStatu.S_DAILY_LIST, OnGetDailyTaskList);
+		ProtocolManager.instance.RemoveProtocolListent((ushort)NetProtocol.ProtocolStatu.S_DAILY_OFFER_INFO, OnGetOfferTaskInfo);
         if (taskDelay != null)
         {
             ZALMERIOBaseEngine.RemoveTickObject(taskDelay);
@@ -487,7 +490,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
     /// Status 4 is excluded from guidance; auto attack is cleared and path-finding is flagged as
     /// task-driven even then.
     /// </summary>
-    public void GuideToTask(NetProtocol.TaskInfo taskInfo, bool isTriggerDelay)
+    public void GuideToTask(NetProtocol.TaskInfo taskInfo, bool isTriggerDelay = false)
     {
         FightManager.CleanAutoATKState();
         FightManager.instance.IsTaskFindPath = true;

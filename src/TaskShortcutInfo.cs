@@ -17,6 +17,8 @@ using PrireLin;
 
 public class TaskShortcutInfo : MonoBehaviour
 {
+    /// <summary>Tracker entries of the liveness tasks: they show in the daily entry.</summary>
+    public enum LiveType { Vitality = NetProtocol.TaskType.day_task }
     public UILabel txtTaskInfo;                                 //任务Tips标题，目前为活动名
     public UILabel txtDetailTaskInfo;                           //任务描述
     public UIButton btnMainTaskInfo;                            //任务显示主界面按钮
@@ -255,7 +257,7 @@ public class TaskShortcutInfo : MonoBehaviour
     /// Maps a NetProtocol.TaskType value to its entry toggle and selects it; unknown types change
     /// nothing, including the scroll position.
     /// </summary>
-    public void OnUpdateSelectTaskType(int taskType, bool isImmediately)
+    public void OnUpdateSelectTaskType(int taskType, bool isImmediately = false)
     {
         UIToggle toggle = null;
 

@@ -5,6 +5,7 @@ using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PrireLin.Managers;
+using PrireLin;
 
 /// <summary>
 /// Steps through a quest's talk lines with its target NPC one click at a time and reports

@@ -3,6 +3,9 @@ using Config;
 
 public class TaskTargetData
 {
+    /// <summary>Target kinds by the NPC manager's names (the chat-countdown target is TaskTargetType.OpenChest).</summary>
+    public enum TaskType { CHAT_WITH_SOMEONE = TaskTargetType.OpenChest }
+
     public int type;
     public int targetID;
     public int sceneId;

@@ -4,6 +4,7 @@ using NetProtocol;
 using PrireLin.Managers;
 using System.Collections.Generic;
 using PureMVC.Patterns;
+using Config;
 
 /// <summary>
 /// 队伍信息条目脚本

@@ -1,6 +1,8 @@
+using PrireLin.Managers;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using NetProtocol;
 
 /// <summary>
 /// Shows up to MAX_PARTY_COUNT party members, or a create/find button when the player has no party.

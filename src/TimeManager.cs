@@ -14,6 +14,7 @@ using PrireLin.Managers;
 /// </summary>
 public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
 {
+    public enum DateUnit { MILLISECOND = 1000 } // milliseconds per second (CurServerTime is in ms)
     private const int MAX_TIMEOUT_TIMES = 3;
     private const int _perMinFrameCount = 0x708;
     private const int TIMEOUT_TIMES = 3;

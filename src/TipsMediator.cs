@@ -5,7 +5,6 @@ using PureMVC.Patterns;
 using System;
 using PureMVC.Interfaces;
 using System.Text.RegularExpressions;
-using JsonFx.Serialization;
 using Config;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using Config;
 using PrireLin;
 using PrireLin.Managers;
-using PureMVC.Discover;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System;
@@ -15,6 +14,7 @@ using UnityEngine;
 public class TownCommand : SimpleCommand
 {
     public new static string NAME = "TownCommand";
+    public const int AUTO_ATTACK = FightManager.USESKILLTYPE_AUTO, TASK_ATTACK = FightManager.USESKILLTYPE_TASK, DO_PASSIVITY_ATTACK = FightManager.USESKILLTYPE_FIGHTBACK; // useSkillType of USE_SKILL_BY_REATK
 
     /// <summary>
     /// One slot skill queued while auto attack is on or while it was unusable. The next re-attack

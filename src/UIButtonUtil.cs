@@ -23,7 +23,7 @@ public class UIButtonUtil
     /// </summary>
     private static void _AdjustLabelSpace(UIButton btn)
     {
-        if (null == btn.mLabel || btn.myType == UIButton.StaticTextType.ExceptBlank) return;
+        if (null == btn.mLabel || btn.textType == UIButton.StaticTextType.ExceptBlank) return;
         //去除空白
         btn.mLabel.text = btn.mLabel.text.Replace(" ", string.Empty);
         if (btn.mLabel.text.Length <= 2)

@@ -755,7 +755,7 @@ public class UIManager : ManagerTemplate<UIManager>
     /// </summary>
     /// <param name="name">面板预制名称</param>
     /// <param name="isCloseOther"></param>
-    public GameObject ShowUIPanel(string name, bool isCloseOther = true, string funEx = "", int openEx = 0, CloseParam closeParam = null, int panellevel = 100, bool isSceneSensitive  = false)
+    public GameObject ShowUIPanel(string name, bool isCloseOther = true, string panelParam = "", int openEx = 0, CloseParam closeParam = null, int depth = 100, bool isSceneSensitive  = false)
     {
         // While a scene is loading, only the close and back panels may open; every other request
         // is dropped rather than queued.
@@ -822,7 +822,7 @@ public class UIManager : ManagerTemplate<UIManager>
             }
         }
 
-		if (CanShowLevelPanel(name, isCloseOther, funEx, openEx, closeParam, panellevel) == true)
+		if (CanShowLevelPanel(name, isCloseOther, panelParam, openEx, closeParam, depth) == true)
 		{
 
             // getCurMapInfo() is dereferenced without a null check here, unlike the earlier
@@ -895,7 +895,7 @@ public class UIManager : ManagerTemplate<UIManager>
             {
                 CloseTips();
             }
-            List<GameObject> goList = _showUIPanel(name, string.Empty, funEx, closeParam);
+            List<GameObject> goList = _showUIPanel(name, string.Empty, panelParam, closeParam);
             resetUI();
             // Element 0 is the requested panel; any further entries are the subordinate panels
             // that _showUIPanel opened recursively.
@@ -993,7 +993,7 @@ public class UIManager : ManagerTemplate<UIManager>
 		}
 	}
 
-	public void SetJoystackFalse(bool isAvailable)
+	public void SetJoystackFalse(bool isAvailable = false)
 	{
 		if(null!=JoyStick)
 		{

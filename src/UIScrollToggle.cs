@@ -12,22 +12,22 @@ public class UIScrollToggle : MonoBehaviour {
 	private bool lastIsOpened;
 	public CtrlType CType;
 	public SortSubBT nSortSub;
-	private List<UIScrollToggle.SortSubBT> nSortSubList = new List<SortSubBT>();
+	private List<SortSubBT> nSortSubList = new List<SortSubBT>();
 	
 	private int lastopen = -1;
 	private int dirtytype = -1;
 
-	public SortSubBT FindSortSubBt(Predicate<UIScrollToggle.SortSubBT> pred)
+	public SortSubBT FindSortSubBt(Predicate<SortSubBT> pred)
 	{
 		return nSortSubList.Find (pred);
 	}
 
-	public List<SortSubBT> FindSortSubBts(Predicate<UIScrollToggle.SortSubBT> pred)
+	public List<SortSubBT> FindSortSubBts(Predicate<SortSubBT> pred)
 	{
 		return nSortSubList.FindAll (pred);
 	}
 
-    public void ForEach(Action<UIScrollToggle.SortSubBT> fun)
+    public void ForEach(Action<SortSubBT> fun)
     {
         nSortSubList.ForEach(fun);
     }
@@ -51,7 +51,7 @@ public class UIScrollToggle : MonoBehaviour {
         }
 	}
 
-	public SortSubBT CreateSortSubBT(string name, object data, Action<object> envent, string iconName="")
+	public SortSubBT CreateSortSubBT(string name, object data, Action<object> envent = null, string iconName="")
     {
         // The clone takes the template's parent, position and scale so that nTables can lay it out
         // beside its siblings.

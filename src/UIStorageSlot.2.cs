@@ -70,7 +70,7 @@ public class InvGameItem
     /// <summary>
     /// An unknown id falls back to the default config, so mitemcfg is never null here.
     /// </summary>
-    public InvGameItem(long id, short loc, int num)
+    public InvGameItem(long id, short loc = 0, int num = 1)
     {
         Config.Goodscfg cfg = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(id);
         if (cfg == null)

@@ -13,7 +13,7 @@ using PrireLin.Managers;
 /// Keeps VIP config, reward states, daily reward levels and free horn uses in step with server
 /// messages, and drives the VIP red points.
 /// </summary>
-public class VipManager : ManagerTemplate<VipManager>
+public partial class VipManager : ManagerTemplate<VipManager>
 {
     #region Constant
     /// <summary>

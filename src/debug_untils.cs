@@ -1503,6 +1503,9 @@ public class GameConfig
 
 public class Global
 {
+    public const string SCENE_INITED = GameEvent.SCENE_INITED, UPDATE_BTN_CALL_STATUS = GameEvent.UPDATE_BTN_CALL_STATUS, UPDATE_SELECT_DUNGEON_TEAM_INFO = GameEvent.UPDATE_SELECT_DUNGEON_TEAM_INFO, UPDATE_PARTY_DUNGEON_TARGET = GameEvent.UPDATE_PARTY_DUNGEON_TARGET, UPDATE_INVITE_PLAYER_INFO = GameEvent.UPDATE_INVITE_PLAYER_INFO, TEAM_CHANGE = RedPointConstant.TEAM_CHANGE;
+    public const string PARTY_INFO_UDPATE = PartyNotes.PARTY_INFO_UDPATE, PARTY_CREATE_OR_ADD = PartyNotes.PARTY_CREATE_OR_ADD, PARTY_MEMBER_HP_UDPATE = PartyNotes.PARTY_MEMBER_HP_UDPATE, PARTY_MEMBER_INFO_UPDATE = PartyNotes.PARTY_MEMBER_INFO_UPDATE, PARTY_NEAR_PLAYER_LIST_UPDATE = PartyNotes.PARTY_NEAR_PLAYER_LIST_UPDATE, PARTY_NEAR_PLAYER_SENCE_POSITION_UPDATE = PartyNotes.PARTY_NEAR_PLAYER_SENCE_POSITION_UPDATE;
+    public enum OpenActivitysStatus { None = 0, Reward = 1, Received = 2 } // a reward's status: 1 = can be claimed (NewVitalityPanel ranks it first)
     /// <summary>
     /// Byte form of a boolean, kept apart from the int BOOLEAN_TRUE and BOOLEAN_FALSE in
     /// ConstValue.

@@ -1211,6 +1211,8 @@ namespace Config
     [System.Serializable]
     public class SceneTemplate
     {
+        /// <summary>Scene types (sceneType): 0 none, 1 main city, 2 outdoor, 5 guild manor war, 10 and 11 camp war, 13 king PK, 1000-2000 single dungeons.</summary>
+        public enum SceneType { NONE = 0, MAIN_CITY = 1, OUTDOOR = 2, GUILDMANOR = 5, CAMP_PVP = 10, GUJI_PVP = 11, KING_PVP = 13, CLASS_PVP = 17, SINGLE_MIN = 1000, SINGLE_MAX = 2000 }
         public int sceneId;
         /// <summary>
         /// 场景类型

@@ -438,6 +438,8 @@ namespace Config
     /// </summary>
     [Serializable] public class Taskcfg
     {
+        /// <summary>Task status (TaskInfo.status) by the guild task views' names; the values are TaskManager.TaskState's.</summary>
+        public enum EType { Accept = (int)global::TaskManager.TaskState.UNDO, Doing = (int)global::TaskManager.TaskState.INPROGRESS, Finish = (int)global::TaskManager.TaskState.REWARD, UnAccept = (int)global::TaskManager.TaskState.LOCKED }
         public int id = 0;
         public int mainId = 0;
         public int type = 0;

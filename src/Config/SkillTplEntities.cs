@@ -28,7 +28,7 @@ namespace Config
         public string icon = string.Empty;
         public int level;//技能等级
         public string desc;
-        public SkillType skillType;//技能类型
+        public GameSkill.SkillType skillType;//技能类型
         public CostType costType;//消耗类型
         /// <summary>
         /// Kept as text, so its format is read elsewhere rather than checked here.

@@ -8,6 +8,8 @@ namespace NetProtocol
     /// </summary>
     public class ActivityReward
     {
+        /// <summary>Activity ids the views ask for.</summary>
+        public enum ActEnum { LVL = 1, ARM = 2, ARMOR = 3, SOUlWING = 4 }
         ///<summary>
         /// Gets or sets the id.
         ///</summary>

@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PureMVC.Core;
-using PureMVC.Utilities;
 using JsonFx.Json;
 
 namespace NetProtocol
@@ -301,6 +300,7 @@ public class MapEnterReq{
     public string device;
 }
 public class MapNpcTransferReq{
+    public enum TransferType { TELEPACE = 1 }
     public short transfer_id;
     public byte transfer_type;
     public int param;
@@ -568,6 +568,7 @@ public class MapPlayerWalkResp{
     public short pos_y;
 }
 public class MapRefreshObjResp{
+    public enum BEHAVIOURS { HOME = 1, SAFE = 2, REBORN_AT_ORIGIN_POSITION = 3, NEAREST_SAFE_POINT = 4 }
     public byte obj_type;
     public long obj_id;
     public short pos_x;
@@ -1175,6 +1176,7 @@ public class VipInfo{
     public byte is_double;
 }
 public class VipRewardInfo{
+    public enum STATUS { FINISH = 2 }
     public byte level;
     public byte state;
 }

@@ -11,13 +11,16 @@ namespace GameServer
     {
         public const int HEADER_SIZE = 12;
 
-        /// <summary>Reads one packet; returns false at the end of the stream.</summary>
-        public static bool Read(Stream stream, out int code, out JObject body)
+        /// <summary>Reads one packet (whose first 4 bytes may have been read already); returns false at the end of the stream.</summary>
+        public static bool Read(Stream stream, out int code, out JObject body, byte[] start = null)
         {
             code = 0;
             body = null;
             var header = new byte[HEADER_SIZE];
-            if (!ReadFully(stream, header, HEADER_SIZE))
+            int have = start == null ? 0 : start.Length;
+            if (start != null)
+                Buffer.BlockCopy(start, 0, header, 0, have);
+            if (!ReadFully(stream, header, HEADER_SIZE - have, have))
                 return false;
             int length = ReadInt(header, 0);
             code = ReadInt(header, 4);
@@ -40,9 +43,10 @@ namespace GameServer
             return packet;
         }
 
-        static bool ReadFully(Stream stream, byte[] buffer, int count)
+        public static bool ReadFully(Stream stream, byte[] buffer, int count, int offset = 0)
         {
-            int read = 0;
+            int read = offset;
+            count += offset;
             while (read < count)
             {
                 int n = stream.Read(buffer, read, count - read);

@@ -86,7 +86,15 @@ namespace GameServer
                 var stream = client.GetStream();
                 try
                 {
-                    while (Framing.Read(stream, out int code, out JObject body))
+                    var first = new byte[4];
+                    if (!Framing.ReadFully(stream, first, 4))
+                        return;
+                    if (Http.IsRequest(first))
+                    {
+                        Http.Serve(stream, first, Path.Combine(AppContext.BaseDirectory, "www"), Log);
+                        return;
+                    }
+                    while (Framing.Read(stream, out int code, out JObject body, first))
                     {
                         Log("<- " + code + " " + body.ToString(Newtonsoft.Json.Formatting.None));
                         foreach (var reply in Handle(session, code, body))
@@ -95,6 +103,7 @@ namespace GameServer
                             var bytes = Framing.Write(reply.code, reply.err, reply.body);
                             stream.Write(bytes, 0, bytes.Length);
                         }
+                        first = null;
                     }
                 }
                 catch (IOException) { }

@@ -221,7 +221,7 @@ namespace PrireLin.Loader
             }
         }
 
-        public static void Unload(string id,bool unloadAllLoadedObjects)
+        public static void Unload(string id,bool unloadAllLoadedObjects = false)
         {
             if (_als.ContainsKey(id))
             {

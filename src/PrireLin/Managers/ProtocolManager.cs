@@ -180,6 +180,11 @@ namespace PrireLin.Managers
             _instance.SendMessage(code, data);
 		}
 
+		public void SendMessage<T>(int code, T data)
+		{
+			SendMessage(code, (object)data);
+		}
+
 		/// <summary>
 		/// 发送请求
 		/// </summary>
@@ -301,5 +306,34 @@ namespace PrireLin.Managers
             }
         }
 
+        public const int PLAYER_LOGIN_REWARD_DATA_RESP = NetProtocol.CommandCode.PLAYER_LOGIN_REWARD_DATA_RESP;
+
+        /// <summary>Friend and invite message codes.</summary>
+        public static class ProtocoIDs
+        {
+            public const int FRIEND_FIND = NetProtocol.CommandCode.FRIEND_FIND_REQ;
+            public const int FRIEND_ADD = NetProtocol.CommandCode.FRIEND_ADD_REQ;
+            public const int FRIEND_LIST = NetProtocol.CommandCode.FRIEND_SELECT_REQ;
+            public const int FRIEND_DEL = NetProtocol.CommandCode.FRIEND_DEL_REQ;
+            public const int FRIEND_ENEMYLOOK = NetProtocol.CommandCode.FRIEND_USE_TRACKING_REQ;
+            public const int RECOMMEND = NetProtocol.CommandCode.FRIEND_RECOMMEND_REQ;
+            public const int BLESSING = NetProtocol.CommandCode.BLESSING_REQ;
+            public const int INVITE_AWARD = NetProtocol.CommandCode.INVITE_REWARD_REQ;
+            public const int INVITE_CODE = NetProtocol.CommandCode.INVITE_INFO_REQ;
+            public const int SUBMIT_INVITE_CODE = NetProtocol.CommandCode.INVITE_SUBMIT_REQ;
+            public const int FRIEND_INVITE_LIST = NetProtocol.CommandCode.INVITE_LIST_REQ;
+            public const int TAKE_RETURN_ITEM = NetProtocol.CommandCode.GET_INVITE_REWARD_REQ;
+        }
+
+        /// <summary>Wish and blessing message codes.</summary>
+        public static class TYPE
+        {
+            public const int C2G_WISHING_GET_WIHES_REQ = NetProtocol.CommandCode.WISHING_LIST_REQ;
+            public const int C2G_WISHING_REQ = NetProtocol.CommandCode.WISHING_REQ;
+            public const int C2G_SEEKING_BLESSINGS_REQ = NetProtocol.CommandCode.SEEKING_BLESSINGS_REQ;
+            public const int C2G_WISHING_REWARD_REQ = NetProtocol.CommandCode.WISHING_REWARD_REQ;
+            public const int C2G_BLESSING_LIST_REQ = NetProtocol.CommandCode.BLESSING_LIST_REQ;
+            public const int C2G_BLESSING_REFRESH_REQ = NetProtocol.CommandCode.BLESSING_REFRESH_REQ;
+        }
 	}
 }

@@ -1,0 +1,5 @@
+/// <summary>New-activity index of the recharge-for-day activity.</summary>
+public enum ActiveType
+{
+    RechargeForDay = 1
+}

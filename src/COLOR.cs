@@ -1,0 +1,5 @@
+/// <summary>Item quality colours (Goodscfg.color), lowest first.</summary>
+public enum COLOR
+{
+    COLOR_PURPLE = 4
+}

@@ -1,0 +1,8 @@
+namespace Config
+{
+    /// <summary>Goods id of the coin.</summary>
+    public enum GOODSID
+    {
+        GOODSID_COIN1 = 1
+    }
+}

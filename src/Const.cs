@@ -1,0 +1,13 @@
+/// <summary>Ids by the names two views use: a VIP privilege and a text tip.</summary>
+public static class Const
+{
+    public enum VipId
+    {
+        VIP_FIND_BACK_TIME = 1
+    }
+
+    public enum Tips
+    {
+        WORLD_BOSS_INTRO = 1
+    }
+}

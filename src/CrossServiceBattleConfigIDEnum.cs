@@ -1,0 +1,5 @@
+/// <summary>Row id of the cross-server battle config.</summary>
+public static class CrossServiceBattleConfigIDEnum
+{
+    public const int ConfigID = 1;
+}

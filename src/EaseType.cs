@@ -1,0 +1,13 @@
+/// <summary>
+/// Easing curves by their iTween names (iTween takes them as the "easeType" string).
+/// </summary>
+public enum EaseType
+{
+    linear,
+    easeInSine,
+    easeOutSine,
+    easeInOutSine,
+    easeInBack,
+    easeOutBack,
+    easeInOutBack,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Error code of a reply (args[0]); 0 is success.
+/// </summary>
+public enum EnumError
+{
+    NONE = 0,
+}

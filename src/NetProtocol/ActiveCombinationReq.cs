@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class ActiveCombinationReq
+    {
+        public int combination_id;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class AuctionBuyReq
+    {
+        public long auction_item_id;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class AuctionPutOffShelvesReq
+    {
+        public long auction_item_id;
+    }
+}

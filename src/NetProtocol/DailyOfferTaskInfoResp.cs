@@ -1,0 +1,9 @@
+namespace NetProtocol
+{
+    public class DailyOfferTaskInfoResp
+    {
+        public byte color;
+        public int times;
+        public int cd;
+    }
+}

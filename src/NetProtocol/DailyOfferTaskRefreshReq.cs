@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class DailyOfferTaskRefreshReq
+    {
+        public byte type;
+    }
+}

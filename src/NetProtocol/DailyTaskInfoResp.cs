@@ -1,0 +1,9 @@
+namespace NetProtocol
+{
+    public class DailyTaskInfoResp
+    {
+        public byte star;
+        public int finish_times;
+        public int max_times;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class DailyTaskOneKeyReq
+    {
+        public byte type;
+    }
+}

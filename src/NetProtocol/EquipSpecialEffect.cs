@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class EquipSpecialEffect
+    {
+        public int id;
+        public int[] args;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class GemstoneActivityInfoResp
+    {
+        public MountActivityInfo[] activity_infos;
+    }
+}

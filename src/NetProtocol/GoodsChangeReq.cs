@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class GoodsChangeReq
+    {
+        public int card_id;
+    }
+}

@@ -1,0 +1,38 @@
+namespace NetProtocol
+{
+    /// <summary>
+    /// Message codes; each value is the [Cmd] code (src/NetProtocol) of the message its name points at.
+    /// </summary>
+    public enum GuildMsg
+    {
+        DUNGEON_GUILD_GUILD_REWARDS_RESP = 40055,
+        DUNGEON_GUILD_HOME_RESP = 40058,
+        DUNGEON_GUILD_RANKING_LIST_RESP = 40052,
+        DUNGEON_GUILD_SETTLE_OVER_RESP = 40066,
+        GET_APPLIED_PLAYER_REQ = 40015,
+        GET_APPLIED_PLAYER_RESP = 40015,
+        GET_DUNGEON_GUILD_REWARDS_RESP = 40053,
+        GET_GUILD_INFO_REQ = 40012,
+        GET_GUILD_INFO_RESP = 40012,
+        GET_GUILD_RANK_REQ = 40030,
+        GET_GUILD_RANK_RESP = 40030,
+        GET_GUILD_TREE_REQ = 40061,
+        GET_GUILD_TREE_RESP = 40061,
+        GET_MEMBER_INFO_REQ = 40013,
+        GET_MEMBER_INFO_RESP = 40013,
+        GET_MEMBER_PLAYER_REQ = 40001,
+        GET_MEMBER_PLAYER_RESP = 40001,
+        GUILD_BOSS_OVER_TIME_RESP = 40060,
+        GUILD_BOSS_RANKING_LIST_RESP = 40052,
+        GUILD_LEARN_SKILL_RESP = 40076,
+        GUILD_Present_Info_Resp = 40072,
+        GUILD_Present_Status_Resp = 40071,
+        GUILD_RED_ENVOLOPE_GET_RESP = 40079,
+        GUILD_RED_ENVOLOPE_GIVE_RESP = 40078,
+        GUILD_RED_ENVOLOPE_INFO_RESP = 40077,
+        GUILD_SKILL_RESP = 40075,
+        GUILD_STORAGE_INFO_RESP = 40067,
+        NTF_APPLY_MANOR_RESULT_STATUS = 40041,
+        QUIT_GUILD_RESP = 40004,
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class KillBossActivityInfoResp
+    {
+        public MountActivityInfo[] activity_infos;
+    }
+}

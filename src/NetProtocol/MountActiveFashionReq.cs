@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class MountActiveFashionReq
+    {
+        public long id;
+        public int index;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountActivityInfoResp
+    {
+        public MountActivityInfo[] activity_infos;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountChangeFashionReq
+    {
+        public long id;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountFashionUplvReq
+    {
+        public long id;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountGetReq
+    {
+        public long id;
+    }
+}

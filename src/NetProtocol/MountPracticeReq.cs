@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class MountPracticeReq
+    {
+        public byte type;
+        public long item;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountPracticeResp
+    {
+        public ProgressCri[] progress_cris;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountSkillPracticeReq
+    {
+        public byte type;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountSoul
+    {
+        public int level;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountTakeOffEquipReq
+    {
+        public long goods_id;
+    }
+}

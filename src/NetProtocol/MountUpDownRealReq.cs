@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountUpDownRealReq
+    {
+        public byte status;
+    }
+}

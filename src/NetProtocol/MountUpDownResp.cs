@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class MountUpDownResp
+    {
+        public byte oper_type;
+        public byte status;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class MountUpDownWillingReq
+    {
+        public byte oper_type;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class PanelOpenResp
+    {
+        public PanelId[] panel_id_list;
+    }
+}

@@ -1,0 +1,6 @@
+namespace NetProtocol
+{
+    public class PracticeQueryResp
+    {
+    }
+}

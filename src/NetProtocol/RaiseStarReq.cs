@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class RaiseStarReq
+    {
+        public int card_id;
+    }
+}

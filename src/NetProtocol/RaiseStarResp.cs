@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class RaiseStarResp
+    {
+        public PlayerCardInfo card_info_list;
+    }
+}

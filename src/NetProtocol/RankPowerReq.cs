@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class RankPowerReq
+    {
+        public int type;
+        public short page;
+    }
+}

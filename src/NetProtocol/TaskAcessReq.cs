@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TaskAcessReq
+    {
+        public long task_id;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TaskAcessResp
+    {
+        public byte result;
+    }
+}

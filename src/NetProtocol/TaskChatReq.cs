@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TaskChatReq
+    {
+        public long id;
+    }
+}

@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class TaskOneKeyRewardResp
+    {
+        public int all_exp;
+        public int all_bind_coin;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TaskRewardResp
+    {
+        public byte result;
+    }
+}

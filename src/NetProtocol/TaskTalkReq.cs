@@ -1,0 +1,9 @@
+namespace NetProtocol
+{
+    public class TaskTalkReq
+    {
+        public int id;
+        public int index;
+        public byte type;
+    }
+}

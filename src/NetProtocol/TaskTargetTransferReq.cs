@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TaskTargetTransferReq
+    {
+        public long task_id;
+    }
+}

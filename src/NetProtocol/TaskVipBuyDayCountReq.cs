@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TaskVipBuyDayCountReq
+    {
+        public int count;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TaskVipBuyDayCountResp
+    {
+        public byte result;
+    }
+}

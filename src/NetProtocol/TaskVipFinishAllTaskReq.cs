@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TaskVipFinishAllTaskReq
+    {
+        public byte mulriple;
+    }
+}

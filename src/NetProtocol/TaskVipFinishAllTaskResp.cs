@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TaskVipFinishAllTaskResp
+    {
+        public byte result;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TransactionCancelGoodsReq
+    {
+        public byte postion;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TransactionPushGoodsReq
+    {
+        public TransactionGoods goods;
+    }
+}

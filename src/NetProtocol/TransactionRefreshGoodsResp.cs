@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TransactionRefreshGoodsResp
+    {
+        public TransactionGoods[] goods;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TransactionRefreshStateResp
+    {
+        public byte state;
+    }
+}

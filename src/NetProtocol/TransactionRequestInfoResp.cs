@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class TransactionRequestInfoResp
+    {
+        public long invoter_id;
+        public string invoter_name;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TransactionRequestReq
+    {
+        public long player_id;
+    }
+}

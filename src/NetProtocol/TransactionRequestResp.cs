@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TransactionRequestResp
+    {
+        public byte result;
+    }
+}

@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class TransactionResponseReq
+    {
+        public long player_id;
+        public byte response;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class TransactionSetStateReq
+    {
+        public byte state;
+    }
+}

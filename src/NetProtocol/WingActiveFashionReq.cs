@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class WingActiveFashionReq
+    {
+        public long id;
+        public int index;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class WingChangeFashionReq
+    {
+        public long id;
+    }
+}

@@ -1,0 +1,9 @@
+namespace NetProtocol
+{
+    public class WingFashion
+    {
+        public int id;
+        public int lv;
+        public int time;
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class WingFashionUplvReq
+    {
+        public long id;
+    }
+}

@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    public class WingFashionUplvResp
+    {
+        public int id;
+        public int lv;
+    }
+}

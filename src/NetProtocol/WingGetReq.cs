@@ -1,0 +1,7 @@
+namespace NetProtocol
+{
+    public class WingGetReq
+    {
+        public long id;
+    }
+}

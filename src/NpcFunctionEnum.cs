@@ -1,0 +1,5 @@
+/// <summary>NPC function ids.</summary>
+public enum NpcFunctionEnum
+{
+    EscrotPlane = 1020
+}

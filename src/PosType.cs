@@ -1,0 +1,5 @@
+/// <summary>Position kind of an equipped skill.</summary>
+public enum PosType
+{
+    EQUIP = 1
+}

@@ -1,0 +1,32 @@
+// Stand-in for the NGUI plugin: UIButtonScale, which scales its target while hovered or pressed.
+using UnityEngine;
+
+public class UIButtonScale : MonoBehaviour
+{
+    public Transform tweenTarget;
+    public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
+    public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
+
+    private Vector3 mScale;
+    private bool mStarted;
+
+    void Start()
+    {
+        if (mStarted) return;
+        mStarted = true;
+        if (tweenTarget == null) tweenTarget = transform;
+        mScale = tweenTarget.localScale;
+    }
+
+    void OnDisable()
+    {
+        if (mStarted && tweenTarget != null) tweenTarget.localScale = mScale;
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (!enabled) return;
+        Start();
+        tweenTarget.localScale = isPressed ? Vector3.Scale(mScale, pressed) : mScale;
+    }
+}
