@@ -1,5 +1,5 @@
 /// <summary>Ids of timed activity scenes (ActiveSceneTimeTbl).</summary>
 public enum ActSceneEnum
 {
-    BossHome = 1
+    BossHome = 7
 }

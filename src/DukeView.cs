@@ -122,7 +122,7 @@ public class DukeView : UIViewBase
     {
         if (showReadTime)
         {
-            nextTime.text = TimeManager.FormatTime((float)ManagerTemplate<DukeManager>.instance.NextRefreshTimeSec - ManagerTemplate<TimeManager>.instance.CurServerTimeSec());
+            nextTime.text = TimeManager.FormatTime((long)ManagerTemplate<DukeManager>.instance.NextRefreshTimeSec - ManagerTemplate<TimeManager>.instance.CurServerTimeSec());
         }
     }
 

@@ -256,8 +256,8 @@ public class LoopScrollView : MonoBehaviour
         System.Action<int> HandlerIndex = (iIndex) =>
         {
             int iAdd = 0;
-            int iCount = mListItems.Count;
-            for (int i = iCount - 1; i >= 0; i--)
+            int iCnt = mListItems.Count;
+            for (int i = iCnt - 1; i >= 0; i--)
             {
                 LoopScrollViewObject scrollItem = mListItems[i];
                 //子节点都往下走     
@@ -268,7 +268,7 @@ public class LoopScrollView : MonoBehaviour
 
                 if (scrollItem.mItemIndex == iIndex)
                 {
-                    iAdd = iCount - i;
+                    iAdd = iCnt - i;
                     GameObject.Destroy(scrollItem.mWidget.gameObject);
                     mListItems.RemoveAt(i);
                 }

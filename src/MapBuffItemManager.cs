@@ -247,7 +247,7 @@ public class MapBuffItemManager : ManagerTemplate<MapBuffItemManager>
                 {
                     // May run later through the loader callback; the object could have been
                     // recycled by then, which the guards below check.
-                    Action<tk2dSpriteAnimation> createEffect = delegate (tk2dSpriteAnimation animation)
+                    Action<tk2dSpriteAnimation> createEffect = delegate (tk2dSpriteAnimation ani)
                     {
                         if (buffView == null)
                             return;
@@ -256,19 +256,19 @@ public class MapBuffItemManager : ManagerTemplate<MapBuffItemManager>
                         if (buffView.transform.parent != GetMapEffectLayer().transform)
                             return;
 
-                        if (animation == null)
+                        if (ani == null)
                         {
                             // The callback passes null; the library is fetched again now that
                             // loading has finished.
-                            animation = ManagerTemplate<AniResManager>.instance.GetAssetAnimation(ResID, AnimationResData.AniType.buff);
-                            if (animation == null)
+                            ani = ManagerTemplate<AniResManager>.instance.GetAssetAnimation(ResID, AnimationResData.AniType.buff);
+                            if (ani == null)
                             {
                                 return;
                             }
                         }
 
                         tk2dSpriteAnimator aniComponent = buffView.GetComponent<tk2dSpriteAnimator>();
-                        aniComponent.Library = animation;
+                        aniComponent.Library = ani;
                         aniComponent.DefaultClipId = aniComponent.Library.GetClipIdByName(ResID);
                         aniComponent.DefaultClip.wrapMode = tk2dSpriteAnimationClip.WrapMode.Loop;
                         aniComponent.SetFrame(0);

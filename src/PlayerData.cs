@@ -14,7 +14,31 @@ public class PlayerData
         Mount,//坐骑
         NPC,//NPC
         SingleEscortCar,//单人押镖车
+        // Pos and Orb follow on: no caller shows their numbers.
+        Pos,//skill target is a ground cell (obj_id = x * 10000 + y, EffectTargetPosSkillAction)
+        Orb,//hurt target whose numbers pop like the hero's (PlayerHurtAction)
+        // Casters that count toward the skill-effect cap (user_type 1 and 3, EffectTarget*SkillAction).
+        Hero = Player,
+        OtherPlayer = Mount,
     };
+
+    /// <summary>playerInfo.pk_color; 3 is a red name (PlayerHeader).</summary>
+    public enum PlayerPKColor { PLAYER_PK_RED = 3 }
+
+    /// <summary>MapPlayerWalkResp.mode; the values are MapSceneManager.WalkType's.</summary>
+    public enum MoveType { Stop = MapSceneManager.WalkType.MOVE_MOTHOD_STOP }
+
+    /// <summary>MapRefreshObjResp.status of a player (the same field MonsterManager reads as MonsterAction).</summary>
+    public enum PlayerState { Alive = 0, Dead = 1 }
+
+    /// <summary>
+    /// CfgSingleEscort.type as PlayerView reads it: the letter escort (DailyInfo) only marks the
+    /// header; the single and daily escorts bring a cart.
+    /// </summary>
+    public enum EscortType { tempEscort = TaskData.SingleEscortType.DailyInfo, trueEscort = TaskData.SingleEscortType.Single, followEscort = TaskData.SingleEscortType.Daily }
+
+    /// <summary>Outlook slots the client sets itself (OutlookPopertyList.property_id).</summary>
+    public enum OutLookType { Mount = OutlookProperty.OUTLOOK_PROPERTY_MOUNT }
 
     public static string getPlayerTypeStr(PlayerType type)
     {
@@ -60,6 +84,14 @@ public class PlayerData
         OUTLOOK_PROPERTY_ESCORT, // 押镖 参考带宠物带玩家
         OUTLOOK_PROPERTY_BADGE, // 徽章
         OUTLOOK_PROPERTY_STRENGTHEN_EFFECT,   //九格强化正在变身的武器图鉴
+        // Other names of the slots above, as the views use them (47 is the body, RoleEquipView;
+        // 52 the fashion body; 54 the title or badge).
+        OUTLOOK_PROPERTY_BODY = OUTLOOK_PROPERTY_CLOTHES,
+        OUTLOOK_PROPERTY_DRESS = OUTLOOK_PROPERTY_CLOTHES,
+        OUTLOOK_PROPERTY_BODY_1 = OUTLOOK_PROPERTY_FASHION_CLOTHES,
+        OUTLOOK_PROPERTY_FASHION = OUTLOOK_PROPERTY_FASHION_CLOTHES,
+        OUTLOOK_PROPERTY_TITLE_ACHIEVEMENT = OUTLOOK_PROPERTY_BADGE,
+        OUTLOOK_PROPERTY_STRENGTHEN = OUTLOOK_PROPERTY_STRENGTHEN_EFFECT,
     }
 
     /// <summary>

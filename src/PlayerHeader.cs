@@ -467,7 +467,7 @@ public class PlayerHeader : MonoBehaviour,IAvatarHeader
         bool textisShow = true;
         if (_v_olpl != null)
         {
-            List<Int32> _v_list = _v_olpl.extra_data;
+            Int32[] _v_list = _v_olpl.extra_data;
            
             foreach (Int32 i in _v_list)
             {

@@ -41,7 +41,7 @@ public class Pool : MonoBehaviour
         return Get(path, path, parent);
     }
 
-    public static GameObject Get(string key, string path, Transform parent)
+    public static GameObject Get(string key, string path, Transform parent = null)
     {
         Pool pool = instance;
         GameObject go = pool._Take(key);
@@ -173,10 +173,11 @@ public class Pool : MonoBehaviour
     }
 
     /// <summary>
-    /// Forgets a texture asset that its loader unloads, so GetPrefab loads it again when asked.
+    /// Forgets the texture asset that an unloading loader's UITexture shows, so GetPrefab loads it again when asked.
     /// </summary>
-    public void CleanTexture(Texture texture)
+    public void CleanTexture(UITexture uiTexture)
     {
+        Texture texture = uiTexture != null ? uiTexture.mainTexture : null;
         if (texture == null)
         {
             return;

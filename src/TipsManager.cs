@@ -125,7 +125,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
         ShowTip(resp);
     }
 
-    public static void ShowTip(int tipsID, string[] contents)
+    public static void ShowTip(int tipsID, params string[] contents)
     {
         NetProtocol.TipsResp resp = CreateResp();
         resp.tips_id = tipsID;

@@ -240,11 +240,11 @@ public class UIItemStorage : MonoBehaviour
     /// 用物品列表填充容器
     /// </summary>
     /// <param name="itemlist"></param>
-    public void Fill(List<InvGameItem> itemlist, CommonItemSlot.ShowLevelType muit = CommonItemSlot.ShowLevelType.strength, bool operate = false)
+    public void Fill(List<InvGameItem> itemlist, CommonItemSlot.ShowLevelType type = CommonItemSlot.ShowLevelType.strength, bool isSort = false)
     {
-        itemType = muit;
+        itemType = type;
 
-        if (operate)
+        if (isSort)
             SortItemList(ref itemlist, slotlist);
 
         // When the list is longer than the capacity, cells are not turned on or refreshed here,

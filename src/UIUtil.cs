@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-public class UIUtil
+public static class UIUtil
 {
     /// <summary>
     /// Builds names from prefix plus each index, so prefix "Item", 1 and 3 gives Item1, Item2 and
@@ -135,7 +135,7 @@ public class UIUtil
     /// Reparents the child and resets its local transform, so it ends up at the parent's origin
     /// with unit scale.
     /// </summary>
-    public static void AddChild(Transform parent, Transform child)
+    public static void AddChild(this Transform parent, Transform child)
     {
         child.parent = parent;
         child.localPosition = Vector3.zero;

@@ -114,7 +114,7 @@ public class WarehouseMediator : Mediator
             int total = ManagerTemplate<ItemManager>.instance.warehouseStorageSzie;
             this._UI.storage.Build(total);
             this._UI.storage.isNeedPress3 = true;
-            this._UI.storage.Fill(ManagerTemplate<ItemManager>.instance.WarehouseList, muit: CommonItemSlot.ShowLevelType.strength, operate: false);
+            this._UI.storage.Fill(ManagerTemplate<ItemManager>.instance.WarehouseList, type: CommonItemSlot.ShowLevelType.strength, isSort: false);
             this._UI.UpdateUsage(ItemManager.warehouseInfo);
             if (!ManagerTemplate<UIManager>.instance.isPanelShow("UI/Prefab/BackPack/BackPackPanel")
                 && !ManagerTemplate<UIManager>.instance.isPanelShow("UI/Prefab/BackPack/RoleComPanel"))

@@ -51,7 +51,7 @@ public class WarehousePanel : UIViewBase
         int total = ManagerTemplate<ItemManager>.instance.warehouseStorageSzie;
         storage.Build(total);
         storage.isNeedPress3 = true;
-        storage.Fill(ManagerTemplate<ItemManager>.instance.WarehouseList,muit: CommonItemSlot.ShowLevelType.strength, operate: false);
+        storage.Fill(ManagerTemplate<ItemManager>.instance.WarehouseList,type: CommonItemSlot.ShowLevelType.strength, isSort: false);
         UpdateUsage(ItemManager.warehouseInfo);
     }
 

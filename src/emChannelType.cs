@@ -1,10 +1,10 @@
-/// <summary>Chat channels as ChatMediator and ChatView use them (2 guild, 3 team, 4 private, 6 system); 0 is the default channel ChatMediator sends to.</summary>
+/// <summary>Chat channels, the same numbers as SendChatMSG.ChatType (1 world, 2 guild, 3 team, 4 private, 5 scene, 6 system).</summary>
 public enum emChannelType
 {
-    CHANNEL_TYPE_WORLD = 0,
-    CHANNEL_TYPE_CurrentRoom = 1,
-    CHANNEL_TYPE_GUILD = 2,
-    CHANNEL_TYPE_MUTUAL = 3,
-    CHANNEL_TYPE_PRIVATE_CHAT = 4,
-    CHANNEL_TYPE_SYSTEM = 6
+    CHANNEL_TYPE_WORLD = (int)SendChatMSG.ChatType.World,
+    CHANNEL_TYPE_CurrentRoom = (int)SendChatMSG.ChatType.Scene,
+    CHANNEL_TYPE_GUILD = (int)SendChatMSG.ChatType.Guild,
+    CHANNEL_TYPE_MUTUAL = (int)SendChatMSG.ChatType.Team,
+    CHANNEL_TYPE_PRIVATE_CHAT = (int)SendChatMSG.ChatType.Private,
+    CHANNEL_TYPE_SYSTEM = (int)SendChatMSG.ChatType.System
 }

@@ -20,6 +20,11 @@ public class NguiTests
     public void ClickOnLocalLoginButtonRunsThePageHandler()
     {
         PlayerLoop.Reset();
+        // The config the handler reads needs the engine object first, as in the game; it stays
+        // disabled so its Start does not begin the whole start-up.
+        Engine engine = new GameObject("Engine").AddComponent<Engine>();
+        engine.enabled = false;
+        engine.iosType = IOSType.test;
         ServerInfoConfig.CurConfig = ServerInfoType.TEST;
         GameObject root = new GameObject("PageLocalLogin");
         PageLocalLogin page = root.AddComponent<PageLocalLogin>();

@@ -9,7 +9,7 @@ namespace NetProtocol
     public class ActivityReward
     {
         /// <summary>Activity ids the views ask for.</summary>
-        public enum ActEnum { LVL = 1, ARM = 2, ARMOR = 3, SOUlWING = 4 }
+        public enum ActEnum { LVL = 1, ARMOR = 5, ARM = 6, SOUlWING = 7 }
         ///<summary>
         /// Gets or sets the id.
         ///</summary>

@@ -1,7 +1,7 @@
 namespace NetProtocol
 {
     /// <summary>
-    /// Level of one trainable attribute of a mount or wing (MountGetResp.point, WingGetResp.point).
+    /// Level of one trainable attribute of a wing (WingGetResp.point).
     /// </summary>
     public class AttrProgress
     {

@@ -8,5 +8,6 @@ namespace NetProtocol
         public int boss_id;
         public int start_time;
         public int end_time;
+        public int next_start_time;
     }
 }

@@ -13,6 +13,6 @@ namespace NetProtocol
         public byte status;
         public int fashion;
         public MountFashion[] fashions;
-        public AttrProgress[] point;
+        public int point;
     }
 }

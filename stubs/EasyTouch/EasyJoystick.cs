@@ -19,6 +19,8 @@ public class EasyJoystick : MonoBehaviour
     public Texture areaTexture;
     public GameObject deadZoneMask;
     public bool isActivated = true;
+    /// <summary>Switches the joystick off entirely (as EasyJoystick.enable); off ends a touch and ignores presses.</summary>
+    public bool enable = true;
 
     private bool manualActive = true;
     private bool touching;
@@ -50,7 +52,7 @@ public class EasyJoystick : MonoBehaviour
     {
         if (!touching)
         {
-            if (isActivated && manualActive && Input.GetMouseButtonDown(0))
+            if (enable && isActivated && manualActive && Input.GetMouseButtonDown(0))
             {
                 touching = true;
                 touchOrigin = Input.mousePosition;
@@ -58,7 +60,7 @@ public class EasyJoystick : MonoBehaviour
             }
             return;
         }
-        if (!isActivated || !manualActive || !Input.GetMouseButton(0))
+        if (!enable || !isActivated || !manualActive || !Input.GetMouseButton(0))
         {
             DisableVirtualJoystick();
             return;

@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: the resource server (the Resource/Url of the client's settings)
-// on the same loopback port. An HTTP GET is answered with the file of that path under the folder
-// www beside the program (the resource bundles and version files), or 404; other HTTP requests
-// (the client's statistics and error reports) get an empty 200.
+// on the same loopback port. An HTTP request is answered with the file of that path under the folder
+// www beside the program (the resource bundles), 404 for a missing one under res/; the other
+// addresses (the client's statistics, error reports and account notices) are taken with an empty 200.
 using System;
 using System.IO;
 using System.Text;
@@ -23,13 +23,10 @@ namespace GameServer
             string file = Path.GetFullPath(Path.Combine(root, path.TrimStart('/')));
             byte[] body = new byte[0];
             string status = "200 OK";
-            if (request[0] == "GET")
-            {
-                if (file.StartsWith(Path.GetFullPath(root) + Path.DirectorySeparatorChar) && File.Exists(file))
-                    body = File.ReadAllBytes(file);
-                else
-                    status = "404 Not Found";
-            }
+            if (file.StartsWith(Path.GetFullPath(root) + Path.DirectorySeparatorChar) && File.Exists(file))
+                body = File.ReadAllBytes(file);
+            else if (path.StartsWith("/res/"))
+                status = "404 Not Found";
             log("<- HTTP " + request[0] + " " + (request.Length > 1 ? request[1] : "") + "\n-> HTTP " + status + " " + body.Length + " bytes");
             var reply = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
             stream.Write(reply, 0, reply.Length);

@@ -141,7 +141,7 @@ namespace GameServer
                     case 10004: return new[] { R(10004, Enter(s, (long?)req["user_id"] ?? 0)) };
                     case 10005: return new[] { R(10004, QuickEnter(s, req)) };
                     case 10007: return new[] { R(code, new JObject { ["role_list"] = RoleList(s.account) }) };
-                    case 13001: return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }) };
+                    case 13001: return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions()) };
                     case 12001: return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["scene_id"] = settings.startSceneId, ["line"] = 1, ["direction"] = 0, ["pos_x"] = settings.startX, ["pos_y"] = settings.startY }) };
                     case 10006: return new[] { R(code, new JObject { ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }) };
                     default: return new Reply[0];
@@ -245,6 +245,12 @@ namespace GameServer
             quickKeys[role.id] = key;
             return new JObject { ["code"] = code, ["quick_login_key"] = key };
         }
+
+        // The functions open to a character (pushed as 31001 after its info): the settings (id 1).
+        static JObject OpenFunctions() => new JObject
+        {
+            ["panel_id_list"] = new JArray(new JObject { ["id"] = 1, ["status"] = 1, ["notice"] = 0, ["effect"] = 0 }),
+        };
 
         JObject PlayerInfo(Role r) => new JObject
         {

@@ -47,8 +47,11 @@ public static class NGUITools
     /// <summary>The first component of type T on the object or one of its parents.</summary>
     public static T FindInParents<T>(GameObject go) where T : Component
     {
-        if (go == null) return null;
-        Transform t = go.transform;
+        return go == null ? null : FindInParents<T>(go.transform);
+    }
+
+    public static T FindInParents<T>(Transform t) where T : Component
+    {
         while (t != null)
         {
             T comp = t.GetComponent<T>();

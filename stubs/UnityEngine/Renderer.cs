@@ -70,10 +70,10 @@ namespace UnityEngine
         }
 
 
-        public void CombineMeshes(CombineInstance[] combine) => CombineMeshes(combine, true, true);
+        public void CombineMeshes(CombineInstance[] combine) => CombineMeshes(combine, true);
 
         // Appends every source mesh, its vertices taken through its transform.
-        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
+        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices = true)
         {
             var verts = new System.Collections.Generic.List<Vector3>();
             var uvs = new System.Collections.Generic.List<Vector2>();
