@@ -5,11 +5,13 @@
 //   click <path>         clicks the object at <path> (NGUI's OnClick)
 //   screen               prints the active views and the text of their labels, buttons and inputs
 //   quit                 ends the run
-// A <path> is the object's path in the hierarchy, e.g. Engine/AccountLoginPanel/btnLogin.
+// A <path> is the object's path in the hierarchy as `screen` prints it, e.g.
+// UICamera/uiLayer/AccountLoginPanel/pageLocalLogin/btnEnterCenterServer.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -102,6 +104,11 @@ public static class Program
             text.AppendLine("input  " + PathOf(input.transform) + ": " + input.value);
         foreach (var button in UnityEngine.Object.FindObjectsOfType<UIButton>())
             text.AppendLine("button " + PathOf(button.transform));
+        // Other objects that take a click themselves (a game script with an OnClick of its own).
+        foreach (var clickable in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.GetComponent<UIButton>() == null
+            && b.GetType().Assembly == typeof(EngineCreater).Assembly
+            && b.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+            text.AppendLine("button " + PathOf(clickable.transform) + " (" + clickable.GetType().Name + ")");
         return text.ToString();
     }
 }

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using NetProtocol;
-using Newtonsoft.Json.Linq;
 using PrireLin.Managers;
 using PrireLin.Net.Protocol;
 using PureMVC.Patterns;
@@ -15,51 +12,21 @@ public class SocialTests
 {
     /// <summary>
     /// The chat job: a line sent through ChatCommand (as ChatMediator sends it) reaches ChatProxy,
-    /// which writes a 61001 ChatReq; the server's 61001 ChatResp comes back into the proxy's
-    /// channel list with an unread count.
+    /// which writes a 61001 ChatReq to the game-server stand-in; its 61001 ChatResp comes back
+    /// into the proxy's channel list with an unread count.
     /// </summary>
     [Fact]
     public void ChatSendWritesRequestAndReplyLandsInChannelList()
     {
         ProtocolManager.instance.Init(typeof(Command).Assembly);
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        JObject chatBody = null;
-        var server = new Thread(() =>
-        {
-            using (TcpClient client = listener.AcceptTcpClient())
-            {
-                NetworkStream stream = client.GetStream();
-                int code;
-                JObject body;
-                while (ReadFrame(stream, out code, out body))
-                {
-                    if (code != ChatProxy.CHAT_CODE)
-                        continue;
-                    chatBody = body;
-                    var info = new JObject
-                    {
-                        ["channel"] = body["channel"],
-                        ["content_type"] = body["content_type"],
-                        ["content"] = body["content"],
-                        ["talk_player_id"] = 77,
-                        ["talk_player_name"] = "other",
-                    };
-                    byte[] reply = GameServer.Framing.Write(ChatProxy.CHAT_CODE, 0, new JObject { ["resp_chat_info"] = info });
-                    stream.Write(reply, 0, reply.Length);
-                    Thread.Sleep(300);
-                    return;
-                }
-            }
-        });
+        var server = new GameServer.Server(new GameServer.Settings { port = 0 }, System.IO.TextWriter.Null);
         server.Start();
-
         var proxy = new ChatProxy();
         try
         {
-            SocketManager.instance.Connect("127.0.0.1", port);
+            SocketManager.instance.Connect("127.0.0.1", server.Port);
             Pump(() => SocketManager.instance.IsConnected);
+            ServerSocialTests.Login("chatter", "Chatter");
             Facade.Instance.RegisterCommand(ChatCommand.NAME, typeof(ChatCommand));
             Facade.Instance.RegisterProxy(proxy);
 
@@ -73,17 +40,15 @@ public class SocialTests
             Facade.Instance.RemoveProxy(ChatProxy.NAME);
             Facade.Instance.RemoveCommand(ChatCommand.NAME);
             SocketManager.instance.Close(false);
-            server.Join();
-            listener.Stop();
+            server.Stop();
         }
 
-        Assert.Equal("hello world", (string)chatBody["content"]);
-        Assert.Equal(1, (int)chatBody["channel"]);
-        Assert.Equal(2, (int)chatBody["content_type"]);
-        Assert.Equal(0, (int)chatBody["is_horn"]);
-
         ChatData line = proxy.GetChatListByType(0)[0];
-        Assert.Equal("other", line.ChatInfo.talk_player_name);
+        Assert.Equal("hello world", line.ChatInfo.content);
+        Assert.Equal(1, line.ChatInfo.channel);
+        Assert.Equal(2, line.ChatInfo.content_type);
+        Assert.Equal(0, line.ChatInfo.is_horn);
+        Assert.Equal("Chatter", line.ChatInfo.talk_player_name);
         Assert.Equal(1, proxy.GetUnreadMessagesNum(1));
         proxy.ResetUnreadMessages(1);
         Assert.Equal(0, proxy.GetUnreadMessagesNum(1));
@@ -137,11 +102,6 @@ public class SocialTests
         Assert.Single(proxy.GetChatListByType(2));
         Assert.Equal(3, proxy.GetChatListByType(0).Count);
         Assert.Equal(3, proxy.GetUnreadMessagesNum(0));
-    }
-
-    static bool ReadFrame(System.IO.Stream stream, out int code, out JObject body)
-    {
-        return GameServer.Framing.Read(stream, out code, out body);
     }
 
     static void Pump(Func<bool> done)

@@ -23,7 +23,7 @@ namespace GameServer
         public long createTime;
     }
 
-    public class Server
+    public partial class Server
     {
         // Result codes the client compares against (NetProtocol.ErrorCode).
         public const short SUCCESS = 0;
@@ -76,6 +76,17 @@ namespace GameServer
         {
             public string account;
             public Role role;
+            public Stream stream;
+        }
+
+        readonly List<Session> sessions = new List<Session>();
+
+        /// <summary>Sends a packet the client did not ask for (a push) to one session.</summary>
+        void Push(Session to, int code, JObject body)
+        {
+            Log("=> " + code + " to " + (to.role?.name ?? to.account) + " " + body.ToString(Newtonsoft.Json.Formatting.None));
+            var bytes = Framing.Write(code, 0, body);
+            lock (to) { try { to.stream.Write(bytes, 0, bytes.Length); } catch (IOException) { } }
         }
 
         void Serve(TcpClient client)
@@ -84,6 +95,8 @@ namespace GameServer
             using (client)
             {
                 var stream = client.GetStream();
+                session.stream = stream;
+                lock (gate) sessions.Add(session);
                 try
                 {
                     var first = new byte[4];
@@ -101,12 +114,14 @@ namespace GameServer
                         {
                             Log("-> " + reply.code + " err=" + reply.err + " " + (reply.body?.ToString(Newtonsoft.Json.Formatting.None) ?? ""));
                             var bytes = Framing.Write(reply.code, reply.err, reply.body);
-                            stream.Write(bytes, 0, bytes.Length);
+                            lock (session) stream.Write(bytes, 0, bytes.Length);
                         }
                         first = null;
                     }
                 }
                 catch (IOException) { }
+                catch (ObjectDisposedException) { }
+                lock (gate) sessions.Remove(session);
             }
         }
 
@@ -144,7 +159,7 @@ namespace GameServer
                     case 13001: return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions()) };
                     case 12001: return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["scene_id"] = settings.startSceneId, ["line"] = 1, ["direction"] = 0, ["pos_x"] = settings.startX, ["pos_y"] = settings.startY }) };
                     case 10006: return new[] { R(code, new JObject { ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }) };
-                    default: return new Reply[0];
+                    default: return HandleJob(s, code, req);
                 }
             }
         }

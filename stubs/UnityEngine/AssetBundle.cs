@@ -32,6 +32,7 @@ namespace UnityEngine
         public Object Load(string name, Type type)
         {
             if (m_Destroyed || string.IsNullOrEmpty(name)) return null;
+            if (type == typeof(Object) && PlayerLoop.FindType(name) is Type t && typeof(ScriptableObject).IsAssignableFrom(t)) type = t;
             Object asset = Resources.Load(name, type);
             if (asset != null && !m_Loaded.Contains(asset)) m_Loaded.Add(asset);
             return asset;
