@@ -1,11 +1,5 @@
 using System;
-using System.Collections.Concurrent;
-using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using NetProtocol;
-using Newtonsoft.Json.Linq;
 using PrireLin.Managers;
 using PrireLin.Net.Protocol;
 using PureMVC.Patterns;
@@ -13,142 +7,81 @@ using Xunit;
 
 /// <summary>
 /// The item and growth jobs as the program joins them: a notification or manager call goes
-/// through the feature's command and proxy (or manager) onto the socket, and a reply the server
-/// pushes lands in the state the views read. A loopback server stands in for the game server.
+/// through the feature's command and proxy (or manager) onto the socket to the game-server
+/// stand-in, and its reply lands in the state the views read.
 /// </summary>
 public class ItemsGrowthTests
 {
-    /// <summary>A loopback server that records each request (code, body) and may push replies.</summary>
-    sealed class Server : IDisposable
-    {
-        readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
-        readonly Thread _thread;
-        readonly ConcurrentQueue<byte[]> _outbox = new ConcurrentQueue<byte[]>();
-        volatile bool _stop;
-        public readonly ConcurrentQueue<KeyValuePair<int, JObject>> Requests = new ConcurrentQueue<KeyValuePair<int, JObject>>();
+    static void Pump(Func<bool> done, ServerItemsTests.World world) => ServerItemsTests.Pump(done, world.Log);
 
-        public Server()
-        {
-            ProtocolManager.instance.Init(typeof(Command).Assembly);
-            _listener.Start();
-            int port = ((IPEndPoint)_listener.LocalEndpoint).Port;
-            _thread = new Thread(() =>
-            {
-                using (TcpClient client = _listener.AcceptTcpClient())
-                {
-                    NetworkStream stream = client.GetStream();
-                    stream.ReadTimeout = 50;
-                    while (!_stop)
-                    {
-                        while (_outbox.TryDequeue(out byte[] packet)) stream.Write(packet, 0, packet.Length);
-                        if (client.Available > 0 && GameServer.Framing.Read(stream, out int code, out JObject body))
-                            Requests.Enqueue(new KeyValuePair<int, JObject>(code, body));
-                        Thread.Sleep(5);
-                    }
-                }
-            });
-            _thread.Start();
-            SocketManager.instance.Connect("127.0.0.1", port);
-            Pump(() => SocketManager.instance.IsConnected);
-        }
-
-        public void Push(int code, JObject body)
-        {
-            _outbox.Enqueue(GameServer.Framing.Write(code, 0, body));
-        }
-
-        public JObject WaitFor(int code)
-        {
-            JObject found = null;
-            Pump(() =>
-            {
-                foreach (var r in Requests)
-                    if (r.Key == code) { found = r.Value; return true; }
-                return false;
-            });
-            return found;
-        }
-
-        public void Dispose()
-        {
-            SocketManager.instance.Close(false);
-            _stop = true;
-            _thread.Join();
-            _listener.Stop();
-        }
-    }
-
-    static void Pump(Func<bool> done)
-    {
-        DateTime until = DateTime.UtcNow.AddSeconds(5);
-        while (!done() && DateTime.UtcNow < until)
-        {
-            SocketManager.instance.Update();
-            ProtocolManager.instance.Update();
-            Thread.Sleep(10);
-        }
-        Assert.True(done());
-    }
-
-    /// <summary>Forging (job 30): a strengthen click's notification reaches CraftCommand and goes out as 15554.</summary>
+    /// <summary>Forging (job 30): a strengthen click's notification reaches CraftCommand, goes out as 15554, and the item's new level reaches the bag.</summary>
     [Fact]
     public void CraftStrengthenNotificationSendsStrengthenRequest()
     {
-        using (var server = new Server())
+        using (var world = new ServerItemsTests.World("Smith"))
         {
+            ItemManager items = ServerItemsTests.EnterWithBag(world);
             Facade.Instance.RegisterProxy(new CraftProxy());
             Facade.Instance.RegisterCommand(CraftCommand.NAME, typeof(CraftCommand));
             try
             {
-                Facade.Instance.SendNotification(CraftCommand.NAME, new GoodsStrengthenEquipReq { id = 42, status = 1 }, "CRAFT_START_STRENGTHEN");
-                JObject body = server.WaitFor(CommandCode.GOODS_STRENGTHEN_EQUIP_REQ);
-                Assert.Equal(42, (long)body["id"]);
-                Assert.Equal(1, (int)body["status"]);
+                ServerItemsTests.Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 42 });
+                Pump(() => items.BackpackList.Count == 1, world);
+                long id = items.BackpackList[0].miteminfo.id;
+                Facade.Instance.SendNotification(CraftCommand.NAME, new GoodsStrengthenEquipReq { id = id, status = 1 }, "CRAFT_START_STRENGTHEN");
+                Pump(() => items.BackpackList.Count == 1 && items.BackpackList[0].miteminfo.strengthen == 1, world);
+                Assert.Contains("-> 15554 err=0 {\"status\":1", world.Log());
             }
             finally
             {
                 Facade.Instance.RemoveCommand(CraftCommand.NAME);
                 Facade.Instance.RemoveProxy(CraftProxy.NAME);
+                ServerItemsTests.LeaveBag();
             }
         }
     }
 
-    /// <summary>Bag (job 27): the sort button's notification reaches BackPackCommand and goes out as 15532.</summary>
+    /// <summary>Bag (job 27): the sort button's notification reaches BackPackCommand, goes out as 15532, and the sorted bag comes back to ItemManager.</summary>
     [Fact]
     public void BagArrangeNotificationSendsSortRequest()
     {
-        using (var server = new Server())
+        using (var world = new ServerItemsTests.World("Sorter"))
         {
-            Facade.Instance.RegisterProxy(new BackPackProxy());
-            Facade.Instance.RegisterCommand(BackPackCommand.NAME, typeof(BackPackCommand));
+            ItemManager items = ServerItemsTests.EnterWithBag(world);
             try
             {
+                ServerItemsTests.Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 9 });
+                ServerItemsTests.Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 4 });
+                Pump(() => items.BackpackList.Count == 2, world);
+                Assert.Equal(9, items.BackpackList[0].miteminfo.goods_id);
                 Facade.Instance.SendNotification(BackPackCommand.NAME, new GoodsSortReq { location = 4 }, "ARRANGE_BACKPACK");
-                Assert.Equal(4, (int)server.WaitFor(CommandCode.GOODS_SORT_REQ)["location"]);
+                Pump(() => world.Log().Contains("<- 15532") && items.BackpackList.Count == 2 && items.BackpackList[0].miteminfo.goods_id == 4, world);
             }
             finally
             {
-                Facade.Instance.RemoveCommand(BackPackCommand.NAME);
-                Facade.Instance.RemoveProxy(BackPackProxy.NAME);
+                ServerItemsTests.LeaveBag();
             }
         }
     }
 
-    /// <summary>Auction house (job 25): AuctionManager's page request goes through AuctionCommand/AuctionProxy as 41020.</summary>
+    /// <summary>Auction house (job 25): AuctionManager's page request goes through AuctionCommand/AuctionProxy as 41020 and the page comes back to AuctionManager.</summary>
     [Fact]
     public void AuctionPageRequestGoesOutThroughAuctionProxy()
     {
-        using (var server = new Server())
+        using (var world = new ServerItemsTests.World("Browser"))
         {
+            AuctionManager auction = ManagerTemplate<AuctionManager>.instance;
+            auction.Init();
             Facade.Instance.RegisterProxy(new AuctionProxy());
             Facade.Instance.RegisterCommand(AuctionCommand.NAME, typeof(AuctionCommand));
             try
             {
-                ManagerTemplate<AuctionManager>.instance.GotoAuction(2, 5, 7);
-                JObject body = server.WaitFor(41020);
-                Assert.Equal(2, (int)body["page"]);
-                Assert.Equal(5, (int)body["type"]);
-                Assert.Equal(7, (int)body["param1"]);
+                auction.GotoAuction(2, 5, 7);
+                Pump(() => auction.PageInfoCurrent == 2, world);
+                Assert.Equal(5, auction.PageInfoType);
+                Assert.Equal(7, auction.PageInfoPram);
+                Assert.Equal(1, auction.PageInfoMax);
+                Assert.Empty(auction.auctioninfolist);
             }
             finally
             {
@@ -158,46 +91,47 @@ public class ItemsGrowthTests
         }
     }
 
-    /// <summary>First-recharge gift (job 45): "get_gift_req" reaches GiftCommand and goes out as GetGiftReq (46003).</summary>
+    /// <summary>First-recharge gift (job 45): "get_gift_req" reaches GiftCommand and goes out as GetGiftReq (46003); nothing was recharged, so the gift is refused.</summary>
     [Fact]
     public void GiftClaimSendsGetGiftRequest()
     {
-        using (var server = new Server())
+        using (var world = new ServerItemsTests.World("Gifted"))
         {
             Facade.Instance.RegisterCommand(GiftCommand.NAME, typeof(GiftCommand));
+            object[] reply = null;
+            EventListener onGift = args => reply = args;
+            ProtocolManager.AddListener(46003, onGift);
             try
             {
                 Facade.Instance.SendNotification(GiftCommand.NAME, 1, "get_gift_req");
-                Assert.Equal(1, (int)server.WaitFor(46003)["id"]);
+                Pump(() => reply != null, world);
+                var resp = (GetGiftResp)reply[1];
+                Assert.Equal(1, resp.id);
+                Assert.NotEqual(0, resp.result);
             }
             finally
             {
+                ProtocolManager.RemoveListener(46003, onGift);
                 Facade.Instance.RemoveCommand(GiftCommand.NAME);
             }
         }
     }
 
-    /// <summary>God weapons (job 32): the info request goes out as 15564 and the reply is kept where the weapon view reads it.</summary>
+    /// <summary>God weapons (job 32): the info request goes out as 15564 and the reply (none unlocked yet) is kept where the weapon view reads it.</summary>
     [Fact]
     public void GodWeaponInfoRequestAndReplyReachTheWeaponState()
     {
-        using (var server = new Server())
+        using (var world = new ServerItemsTests.World("Wielder"))
         {
+            ManagerTemplate<CrossServiceBattleManager>.instance.godWeaponInfoResp = null;
             Facade.Instance.RegisterProxy(new RareWeaponProxy());
             Facade.Instance.RegisterCommand(RareWeaponCommand.NAME, typeof(RareWeaponCommand));
             Facade.Instance.RegisterMediator(new RareWeaponMediator(null));
             try
             {
                 Facade.Instance.SendNotification(RareWeaponCommand.NAME, null, RareWeaponNotes.RARE_WEAPON_INFO_REQ);
-                server.WaitFor(CommandCode.GOD_WEAPON_INFO_REQ);
-                server.Push(CommandCode.GOD_WEAPON_INFO_RESP, new JObject
-                {
-                    ["god_weapons"] = new JArray(new JObject { ["cfg_id"] = 7, ["state"] = 0, ["lv"] = 2, ["stage"] = 1, ["power"] = 300 })
-                });
-                Pump(() => ManagerTemplate<CrossServiceBattleManager>.instance.godWeaponInfoResp != null);
-                GodWeaponInfo weapon = ManagerTemplate<CrossServiceBattleManager>.instance.godWeaponInfoResp.god_weapons[0];
-                Assert.Equal(7, weapon.cfg_id);
-                Assert.Equal(300, weapon.power);
+                Pump(() => ManagerTemplate<CrossServiceBattleManager>.instance.godWeaponInfoResp != null, world);
+                Assert.Empty(ManagerTemplate<CrossServiceBattleManager>.instance.godWeaponInfoResp.god_weapons);
             }
             finally
             {
@@ -208,21 +142,21 @@ public class ItemsGrowthTests
         }
     }
 
-    /// <summary>Costumes (job 33): FASHION_INFO_REQ goes out as 23002 and the reply reaches FashionMediator (power kept in FashionManager).</summary>
+    /// <summary>Costumes (job 33): FASHION_INFO_REQ goes out as 23002 and the reply reaches FashionMediator (power kept in FashionManager; a new character's is 0).</summary>
     [Fact]
     public void FashionInfoRequestAndReplyReachFashionManager()
     {
-        using (var server = new Server())
+        using (var world = new ServerItemsTests.World("Dresser"))
         {
             Facade.Instance.RegisterProxy(new FashionProxy());
             Facade.Instance.RegisterCommand(FashionCommand.NAME, typeof(FashionCommand));
             Facade.Instance.RegisterMediator(new FashionMediator(null));
+            ManagerTemplate<FashionManager>.instance.power = -1;
             try
             {
                 Facade.Instance.SendNotification(FashionCommand.NAME, null, "FASHION_INFO_REQ");
-                server.WaitFor(CommandCode.FASHION_INFO_REQ);
-                server.Push(CommandCode.FASHION_INFO_RESP, new JObject { ["power"] = 120, ["attrs"] = new JArray(), ["fashion_info"] = new JArray() });
-                Pump(() => ManagerTemplate<FashionManager>.instance.power == 120);
+                Pump(() => ManagerTemplate<FashionManager>.instance.power == 0, world);
+                Assert.Empty(ManagerTemplate<FashionManager>.instance.attrs);
             }
             finally
             {
@@ -233,23 +167,21 @@ public class ItemsGrowthTests
         }
     }
 
-    /// <summary>Mounts (job 34): the mount info the server sends (26000) becomes MountManager's state; status 1 is riding.</summary>
+    /// <summary>Mounts (job 34): MountManager asks for the mount on GET_HERO_INFO (26000); a new character has none, so MountInfo stays empty and nothing is ridden.</summary>
     [Fact]
     public void MountInfoReplyBecomesMountManagerState()
     {
-        using (var server = new Server())
+        using (var world = new ServerItemsTests.World("Rider"))
         {
             MountManager.instance.Init();
             try
             {
-                server.Push(CommandCode.MOUNT_GET_RESP, new JObject
-                {
-                    ["cfg_id"] = 3, ["star"] = 2, ["status"] = 1, ["oper_type"] = 1, ["fashions"] = new JArray()
-                });
-                Pump(() => MountManager.instance.MountInfo != null);
-                Assert.Equal(3, MountManager.instance.MountInfo.cfg_id);
-                Assert.True(MountManager.instance.isRiding());
-                Assert.True(MountManager.instance.CanAutoRiding());
+                EventManager.instance.DispatchEvent(EventManager.instance, "GET_HERO_INFO");
+                Pump(() => world.Log().Contains("-> 26000"), world);
+                ServerItemsTests.Pump(() => true);
+                Assert.Contains("-> 26000 err=1", world.Log());
+                Assert.Null(MountManager.instance.MountInfo);
+                Assert.False(MountManager.instance.isRiding());
             }
             finally
             {
@@ -258,21 +190,27 @@ public class ItemsGrowthTests
         }
     }
 
-    /// <summary>Achievements (job 40): the tip's claim goes out through AchievementProxy as 13340.</summary>
+    /// <summary>Achievements (job 40): the tip's claim goes out through AchievementProxy as 13340; with nothing finished the state the server sends back (13337) has nothing to claim.</summary>
     [Fact]
     public void AchievementClaimSendsRewardRequest()
     {
-        using (var server = new Server())
+        using (var world = new ServerItemsTests.World("Achiever"))
         {
             var proxy = new AchievementProxy();
             Facade.Instance.RegisterProxy(proxy);
+            object[] reply = null;
+            EventListener onState = args => reply = args;
+            ProtocolManager.AddListener(13337, onState);
             try
             {
                 ((AchievementProxy)Facade.Instance.RetrieveProxy(AchievementProxy.NAME)).RequestClaimAchievementRewards(1005);
-                Assert.Equal(1005, (int)server.WaitFor(CommandCode.GET_ACHIEVEMENT_REWARD_REQ)["achievement_id"]);
+                Pump(() => reply != null, world);
+                Assert.Contains("<- 13340 {\"achievement_id\":1005}", world.Log());
+                Assert.Empty(((GetAchievementResp)reply[1]).finished);
             }
             finally
             {
+                ProtocolManager.RemoveListener(13337, onState);
                 Facade.Instance.RemoveProxy(AchievementProxy.NAME);
             }
         }

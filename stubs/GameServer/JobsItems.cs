@@ -80,6 +80,10 @@ namespace GameServer
                 case 26004: return new[] { R(code, new JObject(), REFUSED) };
                 case 27000: return new[] { R(code, new JObject(), REFUSED) };  // no wing owned
                 case 27001: return new[] { R(code, new JObject(), REFUSED) };
+                case 23002: return new[] { R(code, new JObject { ["power"] = 0, ["login_days"] = (int)((DateTimeOffset.UtcNow.ToUnixTimeSeconds() - s.role.createTime) / 86400) + 1, ["attrs"] = new JArray(), ["fashion_info"] = new JArray() }) };
+                case 15564: return new[] { R(code, new JObject { ["god_weapons"] = new JArray() }) };  // none unlocked
+                case 46003: return new[] { R(code, new JObject { ["id"] = (int?)req["id"] ?? 0, ["result"] = REFUSED }) };  // nothing recharged, so no recharge gift
+                case 13340: return new[] { R(13337, new JObject { ["obtain_power"] = 0, ["finished"] = new JArray(), ["event_count"] = new JArray(), ["obtain_attr"] = new JArray() }) };  // nothing finished to claim
                 case 41020: return new[] { R(code, AuctionPage(req)) };
                 case 41021: return PutOnShelves(s, h, (long?)req["item_id"] ?? 0, (int?)req["item_num"] ?? 0, (int?)req["unit_price"] ?? 0);
                 case 41024: return new[] { R(code, new JObject { ["self_sale_info_list"] = new JArray(auction.Where(l => l.seller == s.role.id).Select(ListingInfo)) }) };
@@ -228,7 +232,7 @@ namespace GameServer
             if (price > have)
                 return new[] { R(15600, new JObject(), REFUSED) };
             var good = row["buyGood"] ?? row["saleGoods"];
-            var g = Add(h, BAG, (long?)good?["goodId"] ?? 0, (int?)good?["count"] ?? 1, (int?)good?["bind"] ?? 0, (int)(price / 2));
+            var g = Add(h, BAG, (long?)good?["goodId"] ?? 0, (int?)good?["count"] ?? 1, (int?)good?["bind"] ?? 0, (int)price);  // sells back for what it cost
             if (g == null)
                 return new[] { R(15600, new JObject(), REFUSED) };
             if (currency == "gold") h.gold -= price;

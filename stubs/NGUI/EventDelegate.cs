@@ -2,19 +2,30 @@
 // (UIButton.onClick, UIToggle.onChange, UIInput.onSubmit, tween onFinished...).
 using System.Collections.Generic;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     public bool oneShot;
     private Callback mCallback;
+    // As set in the inspector (a prefab's button): a method of a script, found by name; copied
+    // with the prefab like the rest of its serialized fields.
+    [UnityEngine.SerializeField] private UnityEngine.MonoBehaviour mTarget;
+    [UnityEngine.SerializeField] private string mMethodName;
+
+    private EventDelegate() { }
 
     public EventDelegate(Callback call) { mCallback = call; }
 
-    public bool isValid { get { return mCallback != null; } }
+    public EventDelegate(UnityEngine.MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+
+    public bool isValid { get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
 
     public bool Execute()
     {
+        if (mCallback == null && mTarget != null && !string.IsNullOrEmpty(mMethodName))
+            mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), mTarget, mMethodName);
         if (mCallback == null) return false;
         // A callback whose Unity object was destroyed is skipped, as NGUI's target check does.
         UnityEngine.Object target = mCallback.Target as UnityEngine.Object;
