@@ -1,0 +1,144 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The start of the game as a new user goes through it, against the game-server stand-in: the
+/// boot object with EngineCreater, the local login page, the server list, character creation
+/// (an empty name is refused by the create page), the data load and the town with the HUD; then
+/// leaving the character, which is listed, and entering the town again.
+/// </summary>
+public class StartTests
+{
+    readonly StringWriter serverLog = new StringWriter();
+    readonly string dir = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
+
+    [Fact]
+    public void NewAccountCreatesACharacterAndEndsInTheTown()
+    {
+        var server = StartServer();
+        try
+        {
+            PlayerLoop.Reset();
+            new GameObject("EngineCreater").AddComponent<EngineCreater>();
+
+            // Local login page (Engine.iosType = test): type an account name and log in.
+            PageLocalLogin login = Until(() => Active<PageLocalLogin>(), "the local login page");
+            Do("type " + Program.PathOf(login.inputAccountName.transform) + " newuser");
+            Do("click " + Program.PathOf(login.btnEnterCenterServer.transform));
+
+            // The enter page shows the stand-in's server; the server list offers it; choose it.
+            EnterGameView enter = Until(() => Active<EnterGameView>(), "the enter-game page");
+            Do("click " + Program.PathOf(enter.btnSelectServer.transform));
+            ServerUnit unit = Until(() => Active<ServerUnit>(u => u.txtServerName.text.Contains("Local")), "the stand-in's server in the list");
+            Do("click " + Program.PathOf(unit.btnServerUnit.transform));
+            Until(() => Active<EnterGameView>(), "the enter-game page again");
+            Assert.Contains("Local", enter.txtSelectServer.text);
+            Do("click " + Program.PathOf(enter.btnConnectServer.transform));
+
+            // No character yet: the create page with the three careers and a random name.
+            CreateCharView create = Until(() => Active<CreateCharView>(v => v.NameInput.value.Length > 0), "the create page with a random name");
+            Assert.Equal(new[] { CreateCharItem.Career.Warrior, CreateCharItem.Career.Magician, CreateCharItem.Career.Taoist },
+                create.createCharItems.Select(i => i.career).ToArray());
+            string createButton = "click " + Program.PathOf(create.transform.Find("btnCreateChar"));
+
+            // An empty name is refused by the page's own length check and nothing is sent.
+            Do("type " + Program.PathOf(create.NameInput.transform));
+            Do(createButton);
+            Assert.False(string.IsNullOrEmpty(create.txtOperHint.text));
+            Frames(30);
+            Assert.DoesNotContain("<- 10001", Log());
+
+            // A name of 2-6 characters creates the character and enters the game.
+            Do("type " + Program.PathOf(create.NameInput.transform) + " Hero");
+            Do(createButton);
+            PlayerInfoMenuGroup hud = Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene
+                ? Active<PlayerInfoMenuGroup>() : null, "the town with the HUD");
+            Assert.Contains("<- 10001", Log());
+            Assert.Contains("<- 12001", Log());
+            Assert.Equal("Hero", hud.txtPlayerName.text);
+            Assert.Equal("1", hud.txtSelfLV.text);
+            Assert.Equal("Hero", PlayerManager.me.nick_name);
+            Assert.True(PlayerManager.me.scene_id == 1001);
+
+            // Leave the character (settings, change character): the character is listed; enter again.
+            Do("click " + Program.PathOf(Active<TownUI>().btnSetting.transform));
+            SysSettingView settings = Until(() => Active<SysSettingView>(), "the settings");
+            Do("click " + Program.PathOf(settings.BtnNewAvatar.transform));
+            CharUnit listed = Until(() => Active<CharUnit>(u => u.txtName.text == "Hero"), "the character in the list");
+            Assert.Equal("1", listed.txtLevel.text);
+            Do("click " + Program.PathOf(Active<PageSelectChar>().btnEnterGame.transform));
+            hud = Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene && Log().Contains("<- 10004")
+                ? Active<PlayerInfoMenuGroup>() : null, "the town again");
+            Assert.Equal("Hero", hud.txtPlayerName.text);
+        }
+        finally
+        {
+            // Leave no game state for later tests: the connection closed quietly, the managers and
+            // feature modules cleared as the game does on leaving the town, the town's parts removed.
+            PrireLin.Managers.SocketManager.instance.Close(false);
+            Manager.SystemClear();
+            PureMVC.Patterns.Facade.Instance.RemoveProxy(TownProxy.NAME);
+            PureMVC.Patterns.Facade.Instance.RemoveMediator(TownMediator.NAME);
+            PureMVC.Patterns.Facade.Instance.RemoveCommand(TownCommand.NAME);
+            server.Stop();
+            PlayerLoop.Reset();
+            Directory.Delete(dir, true);
+        }
+    }
+
+    GameServer.Server StartServer()
+    {
+        var server = new GameServer.Server(new GameServer.Settings { port = 0 }, serverLog);
+        server.Start();
+        // The device's settings (host/serverinfo.xml) with the stand-in's port of this run.
+        string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "serverinfo.xml")).Replace("4301", server.Port.ToString());
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "serverinfo.xml"), xml);
+        Environment.SetEnvironmentVariable("SERVERINFO_XML", Path.Combine(dir, "serverinfo.xml"));
+        Environment.SetEnvironmentVariable("UNITY_DATA_DIR", Path.Combine(dir, "UnityData"));
+        return server;
+    }
+
+    string Log()
+    {
+        lock (serverLog) return serverLog.ToString();
+    }
+
+    static void Do(string command) => Assert.Equal("ok\n", Program.Execute(command));
+
+    static T Active<T>(Func<T, bool> also = null) where T : Component =>
+        UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && (also == null || also(c)));
+
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            PlayerLoop.Frame();
+            Thread.Sleep(1);
+        }
+    }
+
+    // Runs frames (1/30 s of game time each) until the condition holds, giving the network time.
+    T Until<T>(Func<T> found, string what) where T : class
+    {
+        var clock = Stopwatch.StartNew();
+        while (clock.Elapsed < TimeSpan.FromSeconds(60))
+        {
+            T result = found();
+            if (result != null)
+            {
+                // A view that has just come up starts (and wires its buttons) on the next frame.
+                Frames(2);
+                return result;
+            }
+            PlayerLoop.Frame();
+            Thread.Sleep(1);
+        }
+        throw new Xunit.Sdk.XunitException("Timed out waiting for " + what + "\nserver:\n" + Log());
+    }
+}
