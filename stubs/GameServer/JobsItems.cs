@@ -29,7 +29,6 @@ namespace GameServer
         class Holdings
         {
             public long coin = START_COIN, gold, bindGold;
-            public bool coinSent;
             public readonly List<Goods> goods = new List<Goods>();
         }
 
@@ -124,12 +123,6 @@ namespace GameServer
                 ["location"] = location, ["use_cell"] = inStore.Count, ["max_cell"] = max, ["vip_cell"] = 0,
                 ["goods_list"] = new JArray(inStore.Select(Info)),
             });
-            // The character's money lives here; the first bag list of a character brings it to the client.
-            if (location == BAG && !h.coinSent)
-            {
-                h.coinSent = true;
-                return new[] { reply, Money(s.role, h) };
-            }
             return new[] { reply };
         }
 

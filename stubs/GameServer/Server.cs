@@ -271,7 +271,7 @@ namespace GameServer
         {
             ["scene_id"] = settings.startSceneId, ["line"] = 1, ["x"] = settings.startX, ["y"] = settings.startY,
             ["id"] = r.id, ["server_no"] = 1, ["sex"] = r.sex, ["lv"] = r.level, ["career"] = r.career,
-            ["exp"] = 0, ["max_exp"] = 100, ["hp"] = 100, ["hp_lim"] = 100, ["mp"] = 50, ["mp_lim"] = 50,
+            ["exp"] = 0, ["max_exp"] = 100, ["coin"] = Of(r).coin, ["gold"] = Of(r).gold, ["bind_gold"] = Of(r).bindGold, ["hp"] = 100, ["hp_lim"] = 100, ["mp"] = 50, ["mp_lim"] = 50,
             ["walk_speed"] = 150, ["run_speed"] = 250, ["create_time"] = r.createTime, ["nick_name"] = r.name,
             ["guild_name"] = "", ["icon_url"] = "", ["location_info"] = "", ["jpush_tag"] = "",
             ["outlook_property"] = new JArray(), ["buff_infos"] = new JArray(), ["stren"] = new JArray(),
