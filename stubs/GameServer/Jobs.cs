@@ -1,8 +1,14 @@
 // Stand-in for the game's servers: replies to the requests of the in-game features (jobs), each
 // computed from the request and the player's state kept for the run. The features are split over
-// JobsSocial.cs (chat, mail, friends, quests, guild, activities) and JobsItems.cs (bag, equipment,
-// shops, mall, mounts, wings); each answers null for a code it does not serve.
+// JobsGm.cs (the stand-in's own GM commands), JobsWorld.cs (scene, NPCs, monsters, combat),
+// JobsGrowth.cs (god weapons, costumes, mounts, wings, skills, ranks, medals, cards, achievements),
+// JobsActivities.cs (draws, activities, gifts, sign-in), JobsQuests.cs (quests, dungeons, camp war,
+// arena, escort), JobsSocial.cs (chat, mail, friends, party, guild) and JobsItems.cs (bag, shops,
+// mall, auction, trade, recharge); each answers null for a code it does not serve.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -13,7 +19,24 @@ namespace GameServer
         {
             if (s.role == null)
                 return new Reply[0];
-            return SocialJob(s, code, req) ?? ItemJob(s, code, req) ?? new Reply[0];
+            return GmJob(s, code, req) ?? WorldJob(s, code, req) ?? GrowthJob(s, code, req) ?? ActivityJob(s, code, req)
+                ?? QuestJob(s, code, req) ?? SocialJob(s, code, req) ?? ItemJob(s, code, req) ?? new Reply[0];
+        }
+
+        static readonly Dictionary<string, List<JObject>> tables = new Dictionary<string, List<JObject>>();
+
+        /// <summary>The rows of one of the client's data tables (src/Resources/&lt;name&gt;.json, copied beside the program).</summary>
+        static List<JObject> Table(string name)
+        {
+            lock (tables)
+            {
+                if (!tables.TryGetValue(name, out var rows))
+                {
+                    var path = Path.Combine(AppContext.BaseDirectory, "Resources", name + ".json");
+                    tables[name] = rows = File.Exists(path) ? (JObject.Parse(File.ReadAllText(path))["data"] as JArray ?? new JArray()).OfType<JObject>().ToList() : new List<JObject>();
+                }
+                return rows;
+            }
         }
     }
 }
