@@ -34,6 +34,8 @@ public class ArenaView : Panel {
 
 	public void StartPVP()
 	{
+		// The rank page gives way to the fight; SkipPVP brings it back.
+		pageRank.gameObject.SetActive (false);
 	}
 
 	public void SkipPVP()

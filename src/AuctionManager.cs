@@ -34,6 +34,7 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
         ProtocolManager.instance.AddProtocolListent(41021, GetPutOnShelveResp);
         ProtocolManager.instance.AddProtocolListent(41024, GetSelfInfoResp);
         ProtocolManager.instance.AddProtocolListent(41023, GetPutOffShelveResp);
+        ProtocolManager.instance.AddProtocolListent(41022, GetBuyResp);
         ProtocolManager.instance.AddProtocolListent(41026, GetLogResp);
         ProtocolManager.instance.AddProtocolListent(41027, GetChangeResp);
     }
@@ -47,6 +48,7 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
         ProtocolManager.instance.RemoveProtocolListent(41021, GetPutOnShelveResp);
         ProtocolManager.instance.RemoveProtocolListent(41024, GetSelfInfoResp);
         ProtocolManager.instance.RemoveProtocolListent(41023, GetPutOffShelveResp);
+        ProtocolManager.instance.RemoveProtocolListent(41022, GetBuyResp);
         ProtocolManager.instance.RemoveProtocolListent(41026, GetLogResp);
         ProtocolManager.instance.RemoveProtocolListent(41027, GetChangeResp);
     }
@@ -139,6 +141,14 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
          {
              return;
          }
+     }
+     private void GetBuyResp(params object[] args)
+     {
+         if ((int)args[0] != 0)
+         {
+             return;
+         }
+         Facade.Instance.SendNotification("AUCTION_SHOW_BUY_RESULT", args[1]);
      }
      private void GetChangeResp(params object[] args)
      {

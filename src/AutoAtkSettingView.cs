@@ -93,6 +93,8 @@ public class AutoAtkSettingView : MonoBehaviour {
     }
 
     void OnClickHPSelect(GameObject go) {
+        curType = "HP";
+        Facade.Instance.SendNotification("SHOW_SELECT_PANEL", curType);
     }
 
     /// <summary>

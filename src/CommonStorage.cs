@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// A list of slots made from template: Build(num) clears the subclass's slot list (ClearStorage),
 /// keeps num slot objects under grid (or this object), hands each to GetSlot, lays the grid out
-/// and calls OnBuildFinish. On Start, _InitStorage builds defaultSlotNum slots unless a subclass
+/// and calls OnBuildFinish (a frame later while active). On Start, _InitStorage builds defaultSlotNum slots unless a subclass
 /// does its own set-up.
 /// </summary>
 public class CommonStorage : MonoBehaviour
@@ -64,6 +64,21 @@ public class CommonStorage : MonoBehaviour
         {
             grid.Reposition();
         }
+        // The finish callback runs a frame later, as the slots' own set-up does: a view that builds
+        // in OnEnable sets OnBuildFinish in its Start, which comes before that frame.
+        if (isActiveAndEnabled)
+        {
+            StartCoroutine(FinishBuild());
+        }
+        else if (OnBuildFinish != null)
+        {
+            OnBuildFinish(gameObject);
+        }
+    }
+
+    private System.Collections.IEnumerator FinishBuild()
+    {
+        yield return null;
         if (OnBuildFinish != null)
         {
             OnBuildFinish(gameObject);

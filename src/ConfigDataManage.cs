@@ -154,6 +154,7 @@ public class ConfigDataManage
     public LuckyBaseConfigTplTbl LuckyBaseConfigTplTbl { get; private set; }
     public LuckyConfigTbl LuckyConfigTbl { get; private set; }
     public LvextendcellcfgTbl LvextendcellcfgTbl { get; private set; }
+    public MallDescTbl MallDescTbl { get; private set; }
     public MapMaskInfoTpl MapMaskInfoTpl { get; private set; }
     public MapResourceInfoTbl MapResourceInfoTbl { get; private set; }
     public MaterialOutPutWayCfgTbl MaterialOutPutWayCfgTbl { get; private set; }
@@ -193,6 +194,7 @@ public class ConfigDataManage
     public SceneChestInfoTbl SceneChestInfoTbl { get; private set; }
     public SceneTbl SceneTbl { get; private set; }
     public SecretaryDataTbl SecretaryDataTbl { get; private set; }
+    public SignDataTbl SignDataTbl { get; private set; }
     public SkillcfgTbl SkillcfgTbl { get; private set; }
     public SkillupcfgTbl SkillupcfgTbl { get; private set; }
     public SpecialEffectChangeDataTbl SpecialEffectChangeDataTbl { get; private set; }
@@ -367,6 +369,7 @@ public class ConfigDataManage
         Load<LuckyBaseConfigTplTbl>(t => LuckyBaseConfigTplTbl = t);
         Load<LuckyConfigTbl>(t => LuckyConfigTbl = t);
         Load<LvextendcellcfgTbl>(t => LvextendcellcfgTbl = t);
+        Load<MallDescTbl>(t => MallDescTbl = t);
         Load<MapMaskInfoTpl>(t => MapMaskInfoTpl = t);
         Load<MapResourceInfoTbl>(t => MapResourceInfoTbl = t);
         Load<MaterialOutPutWayCfgTbl>(t => MaterialOutPutWayCfgTbl = t);
@@ -406,6 +409,7 @@ public class ConfigDataManage
         Load<SceneChestInfoTbl>(t => SceneChestInfoTbl = t);
         Load<SceneTbl>(t => SceneTbl = t);
         Load<SecretaryDataTbl>(t => SecretaryDataTbl = t);
+        Load<SignDataTbl>(t => SignDataTbl = t);
         Load<SkillcfgTbl>(t => SkillcfgTbl = t);
         Load<SkillupcfgTbl>(t => SkillupcfgTbl = t);
         Load<SpecialEffectChangeDataTbl>(t => SpecialEffectChangeDataTbl = t);

@@ -30,7 +30,10 @@ public class DailyFirstRechargeView : UIViewBase
     /// <param name="go"></param>
     void GotoRechargePanel(GameObject go)
     {
-      
+        CloseParam param = new CloseParam();
+        param.name = "UI/Prefab/ExcitingAct/FestivalComPanel";
+        param.funEx = FestivalComPanel.BTN_DAILY_FIRST_RECHARGE.ToString();
+        ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Recharge/RechargePanel", true, string.Empty, 0, param);
     }
 
     /// <summary>

@@ -8,8 +8,8 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 
 /// <summary>
-/// Routes requests by the notification's Type, not its Name; only TAKE_ITEM is handled, so any
-/// other type sent under this command name does nothing.
+/// Routes requests by the notification's Type, not its Name: TAKE_ITEM and
+/// DAILYLOGIN_GET_SERVER_GIFT_DATA; any other type sent under this command name does nothing.
 /// </summary>
 public class DailyLoginGiftCommand : SimpleCommand
 {
@@ -23,6 +23,9 @@ public class DailyLoginGiftCommand : SimpleCommand
             case DailyLoginGiftNotes.TAKE_ITEM:
                 // The body must be a PlayerLoginRewardReq, or the cast throws.
                 proxy.takeItem((NetProtocol.PlayerLoginRewardReq)notification.Body);
+                break;
+            case DailyLoginGiftNotes.DAILYLOGIN_GET_SERVER_GIFT_DATA:
+                proxy.getServerGiftData((NetProtocol.PlayerLoginRewardDataReq)notification.Body);
                 break;
         }
     }
@@ -122,8 +125,8 @@ public class DailyLoginGiftMediator : Mediator
 }
 
 /// <summary>
-/// Registration order matters: proxy and mediator exist before the command that looks up the proxy
-/// can run.
+/// Registration order matters: the proxy and the command exist before the mediator, whose
+/// constructor sends the command that asks the proxy for the gift data.
 /// </summary>
 public class DailyLoginGiftModule : BaseModule
 {
@@ -131,8 +134,8 @@ public class DailyLoginGiftModule : BaseModule
     protected override void _Start()
     {
         facade.RegisterProxy(new DailyLoginGiftProxy());
-        facade.RegisterMediator(new DailyLoginGiftMediator(_data));
         facade.RegisterCommand(DailyLoginGiftCommand.NAME, typeof(DailyLoginGiftCommand));
+        facade.RegisterMediator(new DailyLoginGiftMediator(_data));
     }
 
     protected override void _Dispose()

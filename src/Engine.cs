@@ -106,8 +106,6 @@ public class Engine : ZALMERIOBaseEngine
 		this.InitStateMachine();
 		ProfileTime.End("InitStateMachine", "Init");
 
-		// Also called from EngineCreater after Instantiate; Start then calls it again, so a second
-		// call adds another set of the components in SynInit.
 		this.SynInit();
 
 		//处理关闭窗口

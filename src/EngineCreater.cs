@@ -24,8 +24,5 @@ public class EngineCreater : MonoBehaviour
 		GameObject  go = UnityEngine.Object.Instantiate (ro) as GameObject;
 		yield return go;
 		go.name = "Engine";
-		// Start on the Engine component also calls Init, so Init runs twice for this object.
-		go.GetComponent<Engine>().Init();
-
 	}
 }

@@ -243,7 +243,7 @@ public class EnterGameView : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Stores the quick flag from OnLogin; nothing in this class reads it.
+	/// The quick flag from OnLogin; DoLoginProcess connects with it as GameState's Quick type.
 	/// </summary>
 	bool isQuickDefault = false;
 	
@@ -252,7 +252,7 @@ public class EnterGameView : MonoBehaviour {
 	{
 		if (ServerInfoManager.instance.IsVersionMatch (mServerInfo)) 
 		{
-			GameState.ConnectGameServerType type = GameState.ConnectGameServerType.Normal;
+			GameState.ConnectGameServerType type = isQuickDefault ? GameState.ConnectGameServerType.Quick : GameState.ConnectGameServerType.Normal;
 			// A matching version connects at once and swaps the quick button for the Login object;
 			// OnDisconnect swaps them back.
 			StateMachine.Instance.Event("ConnectGameServer", mServerInfo, type);

@@ -63,12 +63,12 @@ public class FashionMediator : Mediator
 
     void OnShowOrHideFashion(params object[] args)
     {
-        // args[1] carries the response; hidden_status 1 sets isShow true, any other value false.
+        // args[1] carries the response; hidden_status 1 (hidden) sets isShow false, 2 (shown) true.
         FashionHiddenResp message = args[1] as FashionHiddenResp;
 
         if (null != message)
         {
-            ManagerTemplate<FashionManager>.instance.isShow = message.hidden_status == 1 ? true : false;
+            ManagerTemplate<FashionManager>.instance.isShow = message.hidden_status != 1;
         }
     }
 

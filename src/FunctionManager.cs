@@ -1,18 +1,19 @@
 /// <summary>
 /// Function ids (openIndex of the function config) and the red-point ids of function units.
 /// The red-point ids are RedPointConstant's. FM_PKZW is the PK scene function (FunctionContainer
-/// checks the PK scene state under openIndex 84). The other function ids are not named anywhere in
-/// the code and live only in the function table; -1 (no such function) stands for them, so those
-/// checks answer "not open" until the ids are known.
+/// checks the PK scene state under openIndex 84), FM_FB_JINGDI the forbidden-area floor of
+/// FloorPanel (19), FM_GOD_WEAPON the god-weapon unit RedPointManager hangs its badges under (53),
+/// FM_LIVENESS the vitality function (11); the god-armor level-up and rare-weapon practice ids are
+/// those the function tables give them.
 /// </summary>
 public class FunctionManager
 {
     public const int FM_PKZW = 84;
-    public const int FM_FB_JINGDI = -1;
-    public const int FM_GOD_WEAPON = -1;
-    public const int FM_GODARMOR_LEVELUP = -1;
-    public const int FM_ADD_RARE_WEAPON_PRACTICE = -1;
-    public const int FM_LIVENESS = -1;
+    public const int FM_FB_JINGDI = 19;
+    public const int FM_GOD_WEAPON = 53;
+    public const int FM_GODARMOR_LEVELUP = 120;
+    public const int FM_ADD_RARE_WEAPON_PRACTICE = 121;
+    public const int FM_LIVENESS = 11;
 
     public const string UNIT_REDPOINT_TASK_MAIN = RedPointConstant.TASK_MAIN;
     public const string UNIT_REDPOINT_TASK_SUB = RedPointConstant.TASK_SUB;

@@ -106,7 +106,11 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         }
     }
     void OnApplyAreaComp(params object[] args) {
-        
+        GuildManorApplyResp resp = args[1] as GuildManorApplyResp;
+        if (resp.result == 0) {
+            TipsManager.ShowOTTip("apply_guild_area_suc");
+            GetManorListInfo();
+        }
     }
     void OnCallAreaBossComp(params object[] args) {
         GuildManorBossResp resp = args[1] as GuildManorBossResp;

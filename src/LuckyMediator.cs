@@ -41,8 +41,8 @@ public class LuckyMediator : PureMVC.Patterns.Mediator
     }
 
     /// <summary>
-    /// Only SHOW_PANEL and SHOW_REWARD_PANEL do anything. The other subscribed notes reach this
-    /// switch and are ignored, so the bag and exchange toggles are never reached from here.
+    /// SHOW_PANEL, SHOW_REWARD_PANEL, SHOW_BAG_PANEL and SHOW_EXCHANGE_PANEL open their panels; the
+    /// other subscribed notes reach this switch and are ignored.
     /// </summary>
     public override void HandleNotification(INotification notification)
     {
@@ -52,6 +52,12 @@ public class LuckyMediator : PureMVC.Patterns.Mediator
                 OnShowPanel();
                 break;
             case LuckyNotes.UPDATE_PANEL:
+                break;
+            case LuckyNotes.SHOW_BAG_PANEL:
+                OnShowBagPanel();
+                break;
+            case LuckyNotes.SHOW_EXCHANGE_PANEL:
+                OnShowExchangePanel();
                 break;
             case LuckyNotes.SHOW_REWARD_PANEL:
                 // The body must be a PlayerLuckyResp, otherwise this cast throws.

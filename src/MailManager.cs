@@ -61,6 +61,7 @@ public class MailManager : ManagerTemplate<MailManager>
 	
 	public void SentMailInfo(params object[] args)
 	{
+		SentSzMailInfo(1);
 	}
 	
 	public void SentSzMailInfo(int page)

@@ -34,6 +34,7 @@ public class MallManager : ManagerTemplate<MallManager>
 	protected override void OnInit()
 	{
         mDataNewShopTbl = ConfigDataManage.getInstance().DataNewShopTbl;
+        mallDescTbl = ConfigDataManage.getInstance().MallDescTbl;
         _InitRedPoint();
 
 		mDataNewShopGoodsTbl = ConfigDataManage.getInstance().DataNewShopGoodsTbl;
@@ -596,6 +597,8 @@ public class Manager {
 		Resources.UnloadUnusedAssets();
 		System.GC.Collect ();
 		e.RegisterCloseMessage ();
+		// The music manager is no ManagerTemplate: its sound-setting listener goes with the reset.
+		MusicManager.instance.Init();
 		KuaFuCD.Instance().reset();
 		LoadingView.needRunAni = false;
 		DaltaVo.LogError("-----------------SystemClear-----------------------" , string.Empty);

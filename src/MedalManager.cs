@@ -12,6 +12,7 @@ public class MedalManager : ManagerTemplate<MedalManager>
     protected override void OnInit()
     {
         tpl = ConfigDataManage.getInstance().MedalUpgradeTbl;
+        medalIDList = tpl.data.ConvertAll(e => (long)e.id);
     }
 
     public CfgMedalUpgrade GetData(long id)

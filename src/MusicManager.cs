@@ -54,7 +54,25 @@ public class MusicManager
 
     public void ClearMusic()
     {
-
+        // Stops the exclusive clip and destroys the loops and once-only copies, so the next scene
+        // starts its music on fresh objects.
+        StopMusic();
+        foreach (var item in AudioLoop)
+        {
+            if (item.Value != null)
+            {
+                UnityEngine.GameObject.Destroy(item.Value.gameObject);
+            }
+        }
+        AudioLoop.Clear();
+        foreach (var item in onlyOncePlaying)
+        {
+            if (item.Value != null)
+            {
+                UnityEngine.GameObject.Destroy(item.Value.gameObject);
+            }
+        }
+        onlyOncePlaying.Clear();
     }
 
     //进入场景播放背景音乐

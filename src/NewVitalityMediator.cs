@@ -22,11 +22,10 @@ public class NewVitalityMediator : Mediator
 	// list of project notifications module
 	public override IList<string> ListNotificationInterests()
 	{
-		// Only VITALITY_SHOW_PANEL is listed, so HandleNotification gets only that name from the
-		// facade.
 		IList<string> list = new List<string>();
 
 		list.Add(NewVitalityNotes.VITALITY_SHOW_PANEL);
+		list.Add(NewVitalityNotes.VITALITY_PANEL_REFRESH);
 
 		return list;
 	}
@@ -49,6 +48,7 @@ public class NewVitalityMediator : Mediator
 
 	void RefreshPanel()
 	{
+		this.SendNotification(NewVitalityCommand.NAME, null, NewVitalityNotes.VITALITY_PANEL);
 	}
 
 	void vitalityShowPanel()

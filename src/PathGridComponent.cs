@@ -33,7 +33,7 @@ public class PathGridComponent : PathTerrainComponent
 
 	/// <summary>
 	/// Lays the grid over the map picture (origin at its bottom-left corner, cells of
-	/// MapSceneManager.GridWidth) and loads the mask: non-zero mask bytes are blocked cells, the
+	/// MapSceneManager.GridWidth map pixels, in world units through the map's scale) and loads the mask: non-zero mask bytes are blocked cells, the
 	/// trunk-road and cover bytes mark their layers, and non-zero safe-point bytes outside the
 	/// safe mask are the safe area. The data is row by row: index = row * column + col.
 	/// </summary>
@@ -47,7 +47,7 @@ public class PathGridComponent : PathTerrainComponent
 		transform.localPosition = new Vector3(0, -data.height, 0);
 		int columns = data.column;
 		int rows = data.row;
-		m_pathGrid.Awake(transform.position, rows, columns, MapSceneManager.GridWidth, false);
+		m_pathGrid.Awake(transform.position, rows, columns, MapSceneManager.GridWidth * transform.lossyScale.x, false);
 
 		HashSet<int> safeMasked = new HashSet<int>();
 		if (data.safeMask != null)

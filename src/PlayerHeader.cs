@@ -539,6 +539,14 @@ public class PlayerHeader : MonoBehaviour,IAvatarHeader
                     achiveTitle.gameObject.SetActive(false);
                 }
             }
+            else
+            {
+                // The worn title over the name: coloured text, or the title's sprite; it lifts the fight mark.
+                achiveTitle = textisShow ? (UIWidget)PlayerViewFactory.CreatePlayerTitle(gameObject.transform, achiveTitle as UILabel, s) : PlayerViewFactory.CreatePlayerTitle_Sprite(gameObject.transform, achiveTitle as UISprite, s);
+                achiveTitle.gameObject.SetActive(true);
+                achiveTitle.transform.localPosition = Vector3.up * titleHeight;
+                titleHeight += achiveTitle.height;
+            }
             // 挑战令
             if (playerVO.IsShowedFightMark)
             {

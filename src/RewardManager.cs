@@ -85,6 +85,7 @@ public class RewardManager : ManagerTemplate<RewardManager>
     protected override void OnInit()
     {
         nLivenessTbl = ConfigDataManage.getInstance().LivenessConfigTbl;
+        nSignData = ConfigDataManage.getInstance().SignDataTbl;
         luckDrawActivityTbl = ConfigDataManage.getInstance().LuckDrawActivityTbl;
         nMyPowerFDataTbl = ConfigDataManage.getInstance().MyPowerFDataTbl;
         _luckytpl = ConfigDataManage.getInstance().RandomEventContentTbl;

@@ -26,6 +26,10 @@ public class SingleRechargeView : UIViewBase
 	}
 	void GotoRechargePanel(UnityEngine.GameObject go)
 	{
+		CloseParam param = new CloseParam();
+		param.name = "UI/Prefab/ExcitingAct/FestivalComPanel";
+		param.funEx = FestivalComPanel.BTN_SINGLE_RECHARGE_INDEX.ToString();
+		ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Recharge/RechargePanel", true, string.Empty, 0, param);
 	}
 	
 	void OnEnable()

@@ -342,6 +342,7 @@ public class TaskShortcutInfo : MonoBehaviour
 
         Pool.GetComponent<UIEventListener>(btnRollTaskInfo).onClick = delegate(GameObject e)
         {
+            OnClickedRollTask();
         };
 
         // Each entry records itself in lasterObject; the click handlers compare against it to

@@ -1185,6 +1185,7 @@ public class TownUI : MonoBehaviour
 
     void OnClickbtnRelogin(GameObject go)
     {
+        StateMachine.Instance.Init<PreGameState>(PreGameState.Relogin, 0.1f);
     }
 
     public void LoadScene()

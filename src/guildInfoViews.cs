@@ -211,6 +211,14 @@ public class MemberInfoGroup : MonoBehaviour
 
     private void OnClickBtnArrange(GameObject go)
     {
+        if (this.lastInfo != null && ManagerTemplate<GuildManager>.instance.CanArrangeMember() && this.lastInfo.position > ManagerTemplate<GuildManager>.instance.memberInfo.position)
+        {
+            Facade.Instance.SendNotification("ARRANGE_MEMBER_POSITION", this.lastInfo);
+        }
+        else
+        {
+            TipsManager.ShowOTTip("guild_limit_position", new string[0]);
+        }
     }
 
     private void OnClickBtnFriend(GameObject go)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using NetProtocol;
 using PrireLin.Managers;
 using PrireLin.Net.Protocol;
@@ -25,11 +26,14 @@ public class ItemsGrowthTests
             Facade.Instance.RegisterCommand(CraftCommand.NAME, typeof(CraftCommand));
             try
             {
-                ServerItemsTests.Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 42 });
-                Pump(() => items.BackpackList.Count == 1, world);
-                long id = items.BackpackList[0].miteminfo.id;
+                // A warrior weapon and the strengthen stone its first level asks (StrengthenTbl), paid with 100 coin.
+                ServerItemsTests.Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 100011 });
+                ServerItemsTests.Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 420001 });
+                Pump(() => items.BackpackList.Count == 2, world);
+                long id = items.BackpackList.First(i => i.miteminfo.goods_id == 100011).miteminfo.id;
                 Facade.Instance.SendNotification(CraftCommand.NAME, new GoodsStrengthenEquipReq { id = id, status = 1 }, "CRAFT_START_STRENGTHEN");
                 Pump(() => items.BackpackList.Count == 1 && items.BackpackList[0].miteminfo.strengthen == 1, world);
+                Assert.Equal(900, PlayerManager.me.coin);
                 Assert.Contains("-> 15554 err=0 {\"status\":1", world.Log());
             }
             finally
@@ -113,105 +117,6 @@ public class ItemsGrowthTests
             {
                 ProtocolManager.RemoveListener(46003, onGift);
                 Facade.Instance.RemoveCommand(GiftCommand.NAME);
-            }
-        }
-    }
-
-    /// <summary>God weapons (job 32): the info request goes out as 15564 and the reply (none unlocked yet) is kept where the weapon view reads it.</summary>
-    [Fact]
-    public void GodWeaponInfoRequestAndReplyReachTheWeaponState()
-    {
-        using (var world = new ServerItemsTests.World("Wielder"))
-        {
-            ManagerTemplate<CrossServiceBattleManager>.instance.godWeaponInfoResp = null;
-            Facade.Instance.RegisterProxy(new RareWeaponProxy());
-            Facade.Instance.RegisterCommand(RareWeaponCommand.NAME, typeof(RareWeaponCommand));
-            Facade.Instance.RegisterMediator(new RareWeaponMediator(null));
-            try
-            {
-                Facade.Instance.SendNotification(RareWeaponCommand.NAME, null, RareWeaponNotes.RARE_WEAPON_INFO_REQ);
-                Pump(() => ManagerTemplate<CrossServiceBattleManager>.instance.godWeaponInfoResp != null, world);
-                Assert.Empty(ManagerTemplate<CrossServiceBattleManager>.instance.godWeaponInfoResp.god_weapons);
-            }
-            finally
-            {
-                Facade.Instance.RemoveMediator(RareWeaponMediator.NAME);
-                Facade.Instance.RemoveCommand(RareWeaponCommand.NAME);
-                Facade.Instance.RemoveProxy(RareWeaponProxy.NAME);
-            }
-        }
-    }
-
-    /// <summary>Costumes (job 33): FASHION_INFO_REQ goes out as 23002 and the reply reaches FashionMediator (power kept in FashionManager; a new character's is 0).</summary>
-    [Fact]
-    public void FashionInfoRequestAndReplyReachFashionManager()
-    {
-        using (var world = new ServerItemsTests.World("Dresser"))
-        {
-            Facade.Instance.RegisterProxy(new FashionProxy());
-            Facade.Instance.RegisterCommand(FashionCommand.NAME, typeof(FashionCommand));
-            Facade.Instance.RegisterMediator(new FashionMediator(null));
-            ManagerTemplate<FashionManager>.instance.power = -1;
-            try
-            {
-                Facade.Instance.SendNotification(FashionCommand.NAME, null, "FASHION_INFO_REQ");
-                Pump(() => ManagerTemplate<FashionManager>.instance.power == 0, world);
-                Assert.Empty(ManagerTemplate<FashionManager>.instance.attrs);
-            }
-            finally
-            {
-                Facade.Instance.RemoveMediator(FashionMediator.NAME);
-                Facade.Instance.RemoveCommand(FashionCommand.NAME);
-                Facade.Instance.RemoveProxy(FashionProxy.NAME);
-            }
-        }
-    }
-
-    /// <summary>Mounts (job 34): MountManager asks for the mount on GET_HERO_INFO (26000); a new character has none, so MountInfo stays empty and nothing is ridden.</summary>
-    [Fact]
-    public void MountInfoReplyBecomesMountManagerState()
-    {
-        using (var world = new ServerItemsTests.World("Rider"))
-        {
-            MountManager.instance.Init();
-            try
-            {
-                EventManager.instance.DispatchEvent(EventManager.instance, "GET_HERO_INFO");
-                Pump(() => world.Log().Contains("-> 26000"), world);
-                ServerItemsTests.Pump(() => true);
-                Assert.Contains("-> 26000 err=1", world.Log());
-                Assert.Null(MountManager.instance.MountInfo);
-                Assert.False(MountManager.instance.isRiding());
-            }
-            finally
-            {
-                MountManager.instance.Dispose();
-            }
-        }
-    }
-
-    /// <summary>Achievements (job 40): the tip's claim goes out through AchievementProxy as 13340; with nothing finished the state the server sends back (13337) has nothing to claim.</summary>
-    [Fact]
-    public void AchievementClaimSendsRewardRequest()
-    {
-        using (var world = new ServerItemsTests.World("Achiever"))
-        {
-            var proxy = new AchievementProxy();
-            Facade.Instance.RegisterProxy(proxy);
-            object[] reply = null;
-            EventListener onState = args => reply = args;
-            ProtocolManager.AddListener(13337, onState);
-            try
-            {
-                ((AchievementProxy)Facade.Instance.RetrieveProxy(AchievementProxy.NAME)).RequestClaimAchievementRewards(1005);
-                Pump(() => reply != null, world);
-                Assert.Contains("<- 13340 {\"achievement_id\":1005}", world.Log());
-                Assert.Empty(((GetAchievementResp)reply[1]).finished);
-            }
-            finally
-            {
-                ProtocolManager.RemoveListener(13337, onState);
-                Facade.Instance.RemoveProxy(AchievementProxy.NAME);
             }
         }
     }

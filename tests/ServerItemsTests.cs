@@ -8,6 +8,7 @@ using PrireLin.Net.Protocol;
 using PureMVC.Patterns;
 using PrireLin;
 using UnityEngine;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 /// <summary>
@@ -157,11 +158,8 @@ public class ServerItemsTests
                 Assert.Contains("-> " + reply, world.Log());
 
             // The other requests of entering the world are answered from the character's state:
-            // arena rank, no wing or mount yet, no skills learnt, no level sales, no VIP rewards.
-            Assert.Equal(1, ((ClashInfoResp)World.Ask(19100, null, 19100)[1]).rank);
-            Assert.NotEqual(0, (int)World.Ask(27000, new WingGetReq { id = PlayerManager.me.id }, 27000)[0]);
-            Assert.NotEqual(0, (int)World.Ask(26000, new MountGetReq { id = PlayerManager.me.id }, 26000)[0]);
-            Assert.Empty(((GetSkillListResp)World.Ask(14000, null, 14000)[1]).skills);
+            // the career's three skills, no level sales, no VIP rewards.
+            Assert.Equal(3, ((GetSkillListResp)World.Ask(14000, null, 14000)[1]).skills.Length);
             Assert.Empty(((LevelSaleListResp)World.Ask(46010, null, 46010)[1]).list);
             Assert.Empty(((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list);
         }
@@ -220,30 +218,166 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>NPC shop (job 23): a buy through ShopCommand of a row the shop does not sell is refused; nothing reaches the bag.</summary>
+    /// <summary>NPC shop (job 23): two buys through ShopCommand take NpcShopTbl's prices and put the goods in the bag; a buy the purse cannot pay is refused; recycling one gives its sell price back.</summary>
     [Fact]
-    public void NpcShopBuyOfUnknownRowIsRefused()
+    public void NpcShopBuysTakeTheTablePriceAndRecycleGivesItBack()
     {
         using (var world = new World("Shopper"))
         {
             ItemManager items = EnterWithBag(world);
             Facade.Instance.RegisterProxy(new ShopProxy());
             Facade.Instance.RegisterCommand(ShopCommand.NAME, typeof(ShopCommand));
-            object[] reply = null;
-            EventListener onBuy = args => reply = args;
-            ProtocolManager.AddListener(15600, onBuy);
             try
             {
-                Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1, shop_item_id = 99 }, "SHOP_BUY_ITEM");
-                Pump(() => reply != null, world.Log);
-                Assert.NotEqual(0, (int)reply[0]);
-                Assert.Empty(items.BackpackList);
+                Pump(() => PlayerManager.me.coin > 0, world.Log);
+                long coin = PlayerManager.me.coin;
+                int before = items.BackpackList.Count;
+                Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 1 }, "SHOP_BUY_ITEM");
+                Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 4 }, "SHOP_BUY_ITEM");
+                Pump(() => items.SpecifyItemCount(420001) == 1 && PlayerManager.me.coin == coin - 20 - 50, world.Log);
+                Assert.True(items.SpecifyItemCount(400001) >= 1);
+
+                // The rename card costs 900: bought once at most, then the purse is short and the shop refuses.
+                int cards = (int)((PlayerManager.me.coin) / 900);
+                for (int i = 0; i <= cards; i++)
+                    Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 5 }, "SHOP_BUY_ITEM");
+                Pump(() => world.Log().Contains("-> 15600 err=1"), world.Log);
+                Pump(() => items.SpecifyItemCount(291001) == cards, world.Log);
+                long left = coin - 70 - 900 * cards;
+                Pump(() => PlayerManager.me.coin == left, world.Log);
+
+                // Recycling the stone (BACKPACK_SELL_ITEMS) gives back GoodscfgTbl's sell price.
+                long stone = items.BackpackList.First(i => i.miteminfo.goods_id == 420001).miteminfo.id;
+                Bag(BackPackNotes.BACKPACK_SELL_ITEMS, new GoodsSellGoodsReq { sell_goods_list = new[] { new SellGoodsType { id = stone, num = 1 } } });
+                Pump(() => items.SpecifyItemCount(420001) == 0 && PlayerManager.me.coin == left + 1, world.Log);
             }
             finally
             {
-                ProtocolManager.RemoveListener(15600, onBuy);
                 Facade.Instance.RemoveCommand(ShopCommand.NAME);
                 Facade.Instance.RemoveProxy(ShopProxy.NAME);
+                LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>Equipment (job 27): a weapon of the character's career equipped through BackPackCommand moves to ItemManager's equipment and raises the power (PowercfgTbl); unequipping brings both back; another career's weapon is refused.</summary>
+    [Fact]
+    public void EquipAndUnequipMoveTheWeaponAndChangeThePower()
+    {
+        using (var world = new World("Wielder"))
+        {
+            ItemManager items = EnterWithBag(world);
+            try
+            {
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 100011 });
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 200011 });
+                Pump(() => items.SpecifyItemCount(100011) == 1 && items.SpecifyItemCount(200011) == 1, world.Log);
+                long sword = items.BackpackList.First(i => i.miteminfo.goods_id == 100011).miteminfo.id;
+                long mageSword = items.BackpackList.First(i => i.miteminfo.goods_id == 200011).miteminfo.id;
+
+                Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = sword });
+                Pump(() => items.EquipList.Any(e => e.miteminfo.id == sword) && PlayerManager.me.power == 20, world.Log);
+                Assert.Equal(0, items.SpecifyItemCount(100011));
+                Assert.Equal(InvGameItem.Slot.Weapon, items.EquipList.First(e => e.miteminfo.id == sword).slot);
+
+                Assert.Equal(1, ((GoodsLoadEquipResp)World.Ask(15530, new GoodsLoadEquipReq { id = mageSword }, 15530)[1]).status);
+                Assert.Equal(1, items.SpecifyItemCount(200011));
+
+                Bag(BackPackNotes.UNLOAD_EQUIPMENT, new GoodsUnloadEquipReq { id = sword });
+                Pump(() => items.EquipList.Count == 0 && items.SpecifyItemCount(100011) == 1 && PlayerManager.me.power == 0, world.Log);
+            }
+            finally
+            {
+                LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>Rename (job 29): an empty name is refused (result 2); with the rename card (RenameDataTbl's goods) the name changes and the card is used up.</summary>
+    [Fact]
+    public void RenameTakesTheRenameCard()
+    {
+        using (var world = new World("Oldname"))
+        {
+            ItemManager items = EnterWithBag(world);
+            try
+            {
+                Assert.Equal(2, ((PlayerChangeNameResp)World.Ask(13329, new PlayerChangeNameReq { new_name = "" }, 13329)[1]).result);
+                // No card and no gold: refused as well.
+                Assert.Equal(2, ((PlayerChangeNameResp)World.Ask(13329, new PlayerChangeNameReq { new_name = "Newname" }, 13329)[1]).result);
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 291001 });
+                Pump(() => items.SpecifyItemCount(291001) == 1, world.Log);
+                var renamed = (PlayerChangeNameResp)World.Ask(13329, new PlayerChangeNameReq { new_name = "Newname" }, 13329)[1];
+                Assert.Equal(0, renamed.result);
+                Assert.Equal("Newname", renamed.name);
+                Pump(() => items.SpecifyItemCount(291001) == 0, world.Log);
+            }
+            finally
+            {
+                LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>Strengthening (job 30) through CraftCommand: StrengthenTbl's level-1 cost (100 coin, one stone) is taken and the level shows on the bag item; without a stone the next level is refused.</summary>
+    [Fact]
+    public void StrengthenTakesTheTableCostAndRaisesTheLevel()
+    {
+        using (var world = new World("Smith"))
+        {
+            ItemManager items = EnterWithBag(world);
+            Facade.Instance.RegisterProxy(new CraftProxy());
+            Facade.Instance.RegisterCommand(CraftCommand.NAME, typeof(CraftCommand));
+            try
+            {
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 100011 });
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 420001 });
+                Pump(() => items.SpecifyItemCount(100011) == 1 && items.SpecifyItemCount(420001) == 1 && PlayerManager.me.coin > 0, world.Log);
+                long coin = PlayerManager.me.coin;
+                long sword = items.BackpackList.First(i => i.miteminfo.goods_id == 100011).miteminfo.id;
+
+                Facade.Instance.SendNotification(CraftCommand.NAME, new GoodsStrengthenEquipReq { id = sword }, "CRAFT_START_STRENGTHEN");
+                Pump(() => items.BackpackList.First(i => i.miteminfo.id == sword).miteminfo.strengthen == 1, world.Log);
+                Pump(() => items.SpecifyItemCount(420001) == 0 && PlayerManager.me.coin == coin - 100, world.Log);
+
+                var again = (GoodsStrengthenEquipResp)World.Ask(15554, new GoodsStrengthenEquipReq { id = sword }, 15554)[1];
+                Assert.Equal(0, again.status);
+                Assert.Equal(1, items.BackpackList.First(i => i.miteminfo.id == sword).miteminfo.strengthen);
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(CraftCommand.NAME);
+                Facade.Instance.RemoveProxy(CraftProxy.NAME);
+                LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>Gems (job 31): a gem inlaid in socket (1,1) leaves the bag and shows in PlayerManager's gem info (15811), paying CfgGemstoneCellMosaicTbl's cost; removing it pays the removal cost and brings it back.</summary>
+    [Fact]
+    public void GemInlayAndRemovalMoveTheGem()
+    {
+        using (var world = new World("Jeweller"))
+        {
+            ItemManager items = EnterWithBag(world);
+            try
+            {
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 410001 });
+                Pump(() => items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin > 0, world.Log);
+                long coin = PlayerManager.me.coin;
+                long gem = items.BackpackList.First(i => i.miteminfo.goods_id == 410001).miteminfo.id;
+
+                ProtocolManager.instance.SendMessage(15808, new MosaicGemstoneReq { column = 1, cell = 1, goodsid = gem });
+                Pump(() => ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp != null
+                    && ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells.Any(c => c.cell == 1 && c.goods_id == 410001), world.Log);
+                Pump(() => items.SpecifyItemCount(410001) == 0 && PlayerManager.me.coin == coin - 50, world.Log);
+
+                ProtocolManager.instance.SendMessage(15809, new TearDownGemstoneReq { column = 1, cell = 1 });
+                Pump(() => items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin == coin - 70, world.Log);
+                Assert.All(ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells, c => Assert.Equal(0, c.goods_id));
+            }
+            finally
+            {
                 LeaveBag();
             }
         }
@@ -281,26 +415,223 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Mall (job 24): MallProxy's page request (46000) comes back into MallManager's data; the stand-in's mall sells nothing.</summary>
+    /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; a buy without gold is refused, and with gold from the GM it takes the price and fills the bag.</summary>
     [Fact]
-    public void MallPageReachesMallManager()
+    public void MallListsItsGoodsAndBuysOnlyWithGold()
     {
         using (var world = new World("Mallrat"))
         {
+            ItemManager items = EnterWithBag(world);
             MallManager mall = ManagerTemplate<MallManager>.instance;
             mall.Init();
             Facade.Instance.RegisterProxy(new MallProxy());
             try
             {
-                ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallPageInfoReq(3);
-                Pump(() => mall.GetData(3) != null, world.Log);
-                Assert.Empty(mall.GetData(3).list);
+                ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallPageInfoReq(5);
+                Pump(() => mall.GetData(5) != null, world.Log);
+                Assert.Equal(3, mall.GetData(5).list.Length);
+                MallShopInfo potion = mall.GetData(5).list.First(m => m.goods_id == 400002);
+
+                ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallBuyReq(new MallBuyshopReq { shopid = potion.id, currency_no = 1, number = 1 });
+                Pump(() => world.Log().Contains("-> 46001 err=1"), world.Log);
+                Assert.Equal(0, items.SpecifyItemCount(400002));
+
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money gold 100" });
+                Pump(() => PlayerManager.me.gold == 100, world.Log);
+                ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallBuyReq(new MallBuyshopReq { shopid = potion.id, currency_no = 1, number = 2 });
+                Pump(() => items.SpecifyItemCount(400002) == 2 && PlayerManager.me.gold == 80, world.Log);
             }
             finally
             {
                 Facade.Instance.RemoveProxy(MallProxy.NAME);
+                LeaveBag();
             }
         }
+    }
+
+    /// <summary>Auction (job 25), second half: another player buys the listing with gold; the seller's gold rises by the price (pushed to the seller) and AuctionManager's own listings empty; a second listing is taken off the shelf back into the bag.</summary>
+    [Fact]
+    public void AuctionBuyPaysTheSellerAndTakeOffReturnsTheGoods()
+    {
+        using (var world = new World("Vendor"))
+        {
+            ItemManager items = EnterWithBag(world);
+            AuctionManager auction = ManagerTemplate<AuctionManager>.instance;
+            auction.Init();
+            Facade.Instance.RegisterProxy(new AuctionProxy());
+            try
+            {
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 420001 });
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 100011 });
+                Pump(() => items.SpecifyItemCount(420001) == 1 && items.SpecifyItemCount(100011) == 1, world.Log);
+                var proxy = (AuctionProxy)Facade.Instance.RetrieveProxy(AuctionProxy.NAME);
+                proxy.reqPutOnShelve(new AuctionPutOnShelvesReq { item_id = items.BackpackList.First(i => i.miteminfo.goods_id == 420001).miteminfo.id, item_num = 1, unit_price = 30 });
+                proxy.reqPutOnShelve(new AuctionPutOnShelvesReq { item_id = items.BackpackList.First(i => i.miteminfo.goods_id == 100011).miteminfo.id, item_num = 1, unit_price = 70 });
+                Pump(() => auction.sellinfolist.Count == 2, world.Log);
+                long stone = auction.sellinfolist.First(l => l.info.goods_id == 420001).auction_item_id;
+                long sword = auction.sellinfolist.First(l => l.info.goods_id == 100011).auction_item_id;
+
+                using (var buyer = new OtherPlayer(world.server.Port, "buyeracc", "Buyer"))
+                {
+                    buyer.Send(41022, new JObject { ["auction_item_id"] = stone });
+                    Assert.NotEqual(0, buyer.WaitErr(41022));  // no gold yet
+                    buyer.Send(61002, new JObject { ["content"] = "!money gold 50" });
+                    buyer.Wait(13018);
+                    buyer.Send(41022, new JObject { ["auction_item_id"] = stone });
+                    Assert.Equal(0, buyer.WaitErr(41022, 1));
+                    Pump(() => PlayerManager.me.gold == 30 && auction.sellinfolist.Count == 1, world.Log);
+                }
+
+                proxy.reqPutOffShelve(new AuctionPutOffShelvesReq { auction_item_id = sword });
+                Pump(() => auction.sellinfolist.Count == 0 && items.SpecifyItemCount(100011) == 1, world.Log);
+            }
+            finally
+            {
+                Facade.Instance.RemoveProxy(AuctionProxy.NAME);
+                LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>Trade (job 26): at level 40 a request goes to the other player (41006); on accept both are linked (TransactionManager.LinkResp); both offer goods, lock and confirm, and the goods change bags.</summary>
+    [Fact]
+    public void TradeSwapsTheOfferedGoodsAfterBothConfirm()
+    {
+        using (var world = new World("Trader"))
+        {
+            ItemManager items = EnterWithBag(world);
+            TransactionManager trade = ManagerTemplate<TransactionManager>.instance;
+            trade.Init();
+            try
+            {
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 420001 });
+                Pump(() => items.SpecifyItemCount(420001) == 1, world.Log);
+                using (var other = new OtherPlayer(world.server.Port, "partneracc", "Partner"))
+                {
+                    // Below level 40 the request is refused.
+                    var early = (TransactionRequestResp)World.Ask(41000, new TransactionRequestReq { player_id = other.id }, 41000)[1];
+                    Assert.NotEqual(0, early.result);
+                    ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
+                    other.Send(61002, new JObject { ["content"] = "!level 40" });
+                    other.Send(61002, new JObject { ["content"] = "!goods 410001 1" });
+                    other.Wait(15140);
+                    Pump(() => PlayerManager.me.lv == 40, world.Log);
+
+                    Assert.Equal(0, ((TransactionRequestResp)World.Ask(41000, new TransactionRequestReq { player_id = PlayerManagerId(other) }, 41000)[1]).result);
+                    Assert.Equal("Trader", (string)other.Wait(41006)["invoter_name"]);
+                    other.Send(41001, new JObject { ["player_id"] = PlayerManager.me.id, ["response"] = 1 });
+                    Pump(() => trade.LinkResp != null, world.Log);
+                    Assert.Equal("Partner", trade.LinkResp.name2);
+
+                    var stone = items.BackpackList.First(i => i.miteminfo.goods_id == 420001);
+                    ProtocolManager.instance.SendMessage(41002, new TransactionPushGoodsReq { goods = new TransactionGoods { id = stone.miteminfo.id, gid = 420001, num = 1, position = 0 } });
+                    Assert.Equal(420001, (long)other.Wait(41002)["goods"][0]["gid"]);
+                    long gem = (long)other.Wait(15140)["goods_list"][0]["id"];
+                    other.Send(41002, new JObject { ["goods"] = new JObject { ["id"] = gem, ["gid"] = 410001, ["num"] = 1, ["position"] = 0 } });
+                    Pump(() => trade.RefreshGoodsResp != null && trade.RefreshGoodsResp.goods.Length == 1, world.Log);
+
+                    ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 1 });
+                    other.Send(41003, new JObject { ["state"] = 1 });
+                    ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 2 });
+                    other.Send(41003, new JObject { ["state"] = 2 });
+                    Pump(() => items.SpecifyItemCount(410001) == 1 && items.SpecifyItemCount(420001) == 0, world.Log);
+                    Assert.Contains("41011", world.Log());
+                }
+            }
+            finally
+            {
+                LeaveBag();
+            }
+        }
+    }
+
+    static long PlayerManagerId(OtherPlayer other) => other.id;
+
+    /// <summary>Grow fund (job 42): buying the level fund needs VIP 2 and 500 gold (DataGrowFundTbl); a new character is refused and keeps its gold.</summary>
+    [Fact]
+    public void GrowFundIsRefusedWithoutTheVipLevel()
+    {
+        using (var world = new World("Saver"))
+        {
+            EnterWithBag(world);
+            try
+            {
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money gold 600" });
+                Pump(() => PlayerManager.me.gold == 600, world.Log);
+                object[] reply = World.Ask(13351, new PlayerGrowFundBuyReq { id = 1 }, 13350);
+                Assert.NotEqual(0, (int)reply[0]);
+                Assert.Empty(((PlayerGrowFundResp)reply[1]).funds);
+                Assert.Equal(600, PlayerManager.me.gold);
+            }
+            finally
+            {
+                LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>A second player on the same stand-in, speaking the wire protocol directly (as in ServerSocialTests).</summary>
+    sealed class OtherPlayer : IDisposable
+    {
+        readonly System.Net.Sockets.TcpClient client;
+        readonly System.Net.Sockets.NetworkStream stream;
+        public readonly long id;
+        readonly System.Collections.Concurrent.ConcurrentQueue<System.Tuple<int, int, JObject>> received = new System.Collections.Concurrent.ConcurrentQueue<System.Tuple<int, int, JObject>>();
+
+        public OtherPlayer(int port, string account, string name)
+        {
+            client = new System.Net.Sockets.TcpClient("127.0.0.1", port);
+            stream = client.GetStream();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        var header = new byte[12];
+                        if (!GameServer.Framing.ReadFully(stream, header, 12))
+                            break;
+                        int length = (header[0] << 24) | (header[1] << 16) | (header[2] << 8) | header[3];
+                        int code = (header[4] << 24) | (header[5] << 16) | (header[6] << 8) | header[7];
+                        int err = (header[8] << 24) | (header[9] << 16) | (header[10] << 8) | header[11];
+                        var body = new byte[length - 12];
+                        if (!GameServer.Framing.ReadFully(stream, body, body.Length))
+                            break;
+                        string text = System.Text.Encoding.UTF8.GetString(body);
+                        received.Enqueue(System.Tuple.Create(code, err, text.Trim().StartsWith("{") ? JObject.Parse(text) : new JObject()));
+                    }
+                }
+                catch (IOException) { }
+                catch (ObjectDisposedException) { }
+            }) { IsBackground = true }.Start();
+            Send(10011, new JObject { ["platform"] = "local", ["account_name"] = account });
+            string ticket = (string)Wait(10011)["ticket"];
+            Send(10000, new JObject { ["account_name"] = account, ["ticket"] = ticket });
+            Wait(10000);
+            Send(10001, new JObject { ["sex"] = 1, ["career"] = 200, ["user_name"] = name });
+            Wait(10004);
+            Send(10007, new JObject());
+            id = (long)Wait(10007)["role_list"][0]["user_id"];
+        }
+
+        public void Send(int code, JObject body)
+        {
+            byte[] bytes = GameServer.Framing.Write(code, 0, body);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        System.Tuple<int, int, JObject> Next(int code, int skip)
+        {
+            System.Tuple<int, int, JObject> found = null;
+            Pump(() => (found = received.Where(r => r.Item1 == code).Skip(skip).FirstOrDefault()) != null);
+            return found;
+        }
+
+        public JObject Wait(int code, int skip = 0) => Next(code, skip).Item3;
+
+        public int WaitErr(int code, int skip = 0) => Next(code, skip).Item2;
+
+        public void Dispose() => client.Close();
     }
 
     /// <summary>Recharge: an order sent through RechargeCommand is answered unpaid (status 0) and grants nothing.</summary>

@@ -75,11 +75,10 @@ public class ServerSocialTests : IDisposable
 
             Assert.Equal(new byte[] { 1, 2, 3, 10 }, PKModeManager.instance.pkmodeList.Select(m => m.no).ToArray());
             Assert.Equal(1, PKModeManager.instance.CurrentMode);
-            Assert.Equal(1, HolidayActivityManager.instance.onlineActivityResponse.is_all);
+            Assert.Equal(0, HolidayActivityManager.instance.onlineActivityResponse.is_all);   // the festival's online-gift steps (ActivityJobsTests)
             // The quest list TaskManager asks for at start (its OnInit needs the loaded tables).
             var tasks = (TaskListResp)Ask((int)ProtocolStatu.C_TASK_LIST, null);
             Assert.Equal(1, tasks.type);
-            Assert.Empty(tasks.list);
             // A quest the character does not have cannot be accepted.
             Assert.Equal(1, ((TaskAcessResp)Ask(42001, new TaskAcessReq { task_id = 5 })).result);
 
@@ -181,6 +180,51 @@ public class ServerSocialTests : IDisposable
         }
         finally
         {
+            Facade.Instance.RemoveProxy(MailProxy.NAME);
+            MailManager.instance.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// Mail with goods: the stand-in's GM mail line (ChatCommand SENT_GM -> 61002 "!mail") puts a
+    /// mail with a sword in the mailbox; MailManager's login request (GET_HERO_INFO -> 44000) lists
+    /// it unread, taking the attachment (MailProxy, 44005) moves the sword into the bag (15140) and
+    /// empties the mail, a second take is refused, and deleting it empties the mailbox.
+    /// </summary>
+    [Fact]
+    public void MailedGoodsAreTakenIntoTheBag()
+    {
+        Login("postman", "Postman");
+        MailManager.instance.Init();
+        var proxy = new MailProxy();
+        Facade.Instance.RegisterProxy(proxy);
+        Facade.Instance.RegisterProxy(new ChatProxy());
+        Facade.Instance.RegisterCommand(ChatCommand.NAME, typeof(ChatCommand));
+        object[] bag = null;
+        EventListener onBag = a => bag = a;
+        ProtocolManager.AddListener(15140, onBag);
+        try
+        {
+            Facade.Instance.SendNotification(ChatCommand.NAME, "!mail 100011 1", ChatNotes.SENT_GM);
+            EventManager.instance.DispatchEvent(EventManager.instance, "GET_HERO_INFO");
+            Pump(() => MailManager.instance.mailResp != null && MailManager.instance.mailResp.total == 1);
+            MailInfo mail = MailManager.instance.mailResp.list.Single();
+            Assert.Equal(1, MailManager.instance.mailResp.unread);
+            Assert.Equal(100011, mail.attachments.Single().gid);
+
+            proxy.getAttachment(new BatchMailGetattachmentReq { mail_ids = new[] { mail.id } });
+            Pump(() => bag != null && MailManager.instance.mailResp.list.Single().attachments.Length == 0);
+            Assert.Equal(100011, ((GoodsPlayerGoodsUpdateResp)bag[1]).goods_list.Single().goods_id);
+            Assert.Equal(1, ((MailGetattachmentResp)Ask(44005, new BatchMailGetattachmentReq { mail_ids = new[] { mail.id } }, 44003)).result);
+
+            proxy.deleteMail(new MailDeleteReq { mail_id = new[] { mail.id } });
+            Pump(() => MailManager.instance.mailResp.total == 0);
+        }
+        finally
+        {
+            ProtocolManager.RemoveListener(15140, onBag);
+            Facade.Instance.RemoveCommand(ChatCommand.NAME);
+            Facade.Instance.RemoveProxy(ChatProxy.NAME);
             Facade.Instance.RemoveProxy(MailProxy.NAME);
             MailManager.instance.Dispose();
         }
@@ -295,6 +339,146 @@ public class ServerSocialTests : IDisposable
         }
     }
 
+    /// <summary>
+    /// Guild: the founder reaches the founding level and diamonds through the stand-in's GM lines
+    /// (ChatCommand SENT_GM -> 61002), founds a guild (GuildProxy, 40003), another player applies
+    /// (40009) and the founder gets the applicant list pushed (40015), accepts it (APPLY_PASS ->
+    /// 40007), donates coin as GuildDonateTbl prices it (40005) and changes the notice (40017),
+    /// which the new member sees (40012), then bids for a manor from the guild fund (40041, 40040);
+    /// a too short name and a bid above the fund are refused.
+    /// </summary>
+    [Fact]
+    public void FoundApproveDonateAndChangeTheNotice()
+    {
+        Login("gmaster", "Gmaster");
+        using (var other = new OtherPlayer(server.Port, "gjoiner", "Gjoiner"))
+        {
+            var guild = new GuildProxy();
+            Facade.Instance.RegisterProxy(new ChatProxy());
+            Facade.Instance.RegisterCommand(ChatCommand.NAME, typeof(ChatCommand));
+            Facade.Instance.RegisterProxy(guild);
+            Facade.Instance.RegisterCommand(GuildCommand.NAME, typeof(GuildCommand));
+            try
+            {
+                Facade.Instance.SendNotification(ChatCommand.NAME, "!level 40", ChatNotes.SENT_GM);
+                Facade.Instance.SendNotification(ChatCommand.NAME, "!money gold 500", ChatNotes.SENT_GM);
+                Assert.Equal(6, ((GuildCreateResp)Ask(40003, new GuildCreateReq { name = "W" })).result);
+                Assert.Equal(0, ((GuildCreateResp)Ask(40003, new GuildCreateReq { name = "Wolves" })).result);
+                long gid = ((GuildDetailInfoResp)Ask(40012, null)).info.id;
+
+                object[] applicants = null;
+                EventListener onApply = a => applicants = a;
+                ProtocolManager.AddListener(40015, onApply);
+                try
+                {
+                    other.Send(40009, new JObject { ["gid"] = gid });
+                    Pump(() => applicants != null);
+                }
+                finally
+                {
+                    ProtocolManager.RemoveListener(40015, onApply);
+                }
+                Assert.Equal("Gjoiner", ((GuildInvoteListForMasterResp)applicants[1]).lists.Single().name);
+
+                Facade.Instance.SendNotification(GuildCommand.NAME, new long[] { other.id }, "APPLY_PASS");
+                Assert.Equal("Wolves", (string)other.Wait(40012)["info"]["name"]);
+                Assert.Equal(2, ((MemberListResp)Ask(40001, null)).list.Length);
+                // GuildProxy's own donate listener needs GuildManager's member record, which this test does not load.
+                Facade.Instance.RemoveProxy(GuildProxy.NAME);
+
+                var donated = (DonateCurrencyResp)Ask(40005, new DonateCurrencyReq { type = 1, amount = 0 });
+                Assert.Equal(0, donated.result);
+                Assert.Equal(100, donated.amount);
+                Assert.Equal(10, donated.donate);
+
+                while (other.received.TryDequeue(out _)) { }
+                Assert.Equal(0, ((GuildNoticeChangeResp)Ask(40017, new GuildNoticeChangeReq { notice = "Hunt at dawn" })).result);
+                Assert.Equal("Hunt at dawn", (string)other.Wait(40012)["info"]["notice"]);
+
+                // Manor war: a bid above the guild fund (the 100 the donation brought) is refused, one within it is listed.
+                Assert.Equal(1, ((GuildManorApplyResp)Ask(40041, new GuildManorApplyReq { manor_id = 1, price = 1000 })).result);
+                Assert.Equal(0, ((GuildManorApplyResp)Ask(40041, new GuildManorApplyReq { manor_id = 1, price = 60 })).result);
+                var manors = (GuildManorInfoResp)Ask(40040, null);
+                Assert.Equal(1, manors.manor_id);
+                Assert.Equal("Wolves", manors.manor_info.Single(m => m.manor_id == 1).apply_list.Single().guildname);
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(GuildCommand.NAME);
+                Facade.Instance.RemoveProxy(GuildProxy.NAME);
+                Facade.Instance.RemoveCommand(ChatCommand.NAME);
+                Facade.Instance.RemoveProxy(ChatProxy.NAME);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Inspect: another player takes a weapon (GM goods) and wears it (15530); the equipment request
+    /// CheckPlayerMediator sends on CHECKPLAYER_REQ_TARGET_DATA (CheckPlayerCommand -> 15511) brings
+    /// that player's worn equipment into CHECKPLAYER_GET_EQUIP_LIST.
+    /// </summary>
+    [Fact]
+    public void InspectingAPlayerListsItsWornGear()
+    {
+        Login("looker", "Looker");
+        using (var other = new OtherPlayer(server.Port, "wearer", "Wearer"))
+        {
+            other.Send(61002, new JObject { ["content"] = "!goods 200011 1" });
+            long weapon = (long)other.Wait(15140)["goods_list"][0]["id"];
+            other.Send(15530, new JObject { ["id"] = weapon });
+            other.Wait(15141);
+
+            var seen = new NoteRecorder(CheckPlayerNotes.CHECKPLAYER_GET_EQUIP_LIST);
+            Facade.Instance.RegisterProxy(new CheckPlayerProxy());
+            Facade.Instance.RegisterCommand(CheckPlayerCommand.NAME, typeof(CheckPlayerCommand));
+            Facade.Instance.RegisterMediator(seen);
+            try
+            {
+                // As CheckPlayerMediator.OnReqTargetData sends it.
+                Facade.Instance.SendNotification(CheckPlayerCommand.NAME, new GoodsOtherPlayerGoodsReq { id = other.id }, CheckPlayerNotes.CHECKPLAYER_REQ_EQUIP_LIST);
+                Pump(() => seen.bodies.Count == 1);
+                var gear = (System.Collections.Generic.List<InvGameItem>)seen.bodies[0];
+                Assert.Equal(200011, gear.Single().miteminfo.goods_id);
+            }
+            finally
+            {
+                Facade.Instance.RemoveMediator(seen.MediatorName);
+                Facade.Instance.RemoveCommand(CheckPlayerCommand.NAME);
+                Facade.Instance.RemoveProxy(CheckPlayerProxy.NAME);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Team dungeons: a party made for TeamBossDataTbl dungeon 1 (13024) is listed to a player
+    /// without a party under that dungeon and under every dungeon (13400), not under another; the
+    /// leader's choice of an unknown dungeon (13405) changes nothing, a known one moves the party.
+    /// </summary>
+    [Fact]
+    public void PartiesAreListedByTheirTeamDungeon()
+    {
+        Login("raider", "Raider");
+        using (var other = new OtherPlayer(server.Port, "seeker", "Seeker"))
+        {
+            Assert.Equal(0, ((PlayerCreateTeamResp)Ask(13024, new PlayerCreateTeamReq { dungeon = 1 })).result);
+            JArray Listed(int index)
+            {
+                while (other.received.TryDequeue(out _)) { }
+                other.Send(13400, new JObject { ["index"] = index });
+                return (JArray)other.Wait(13400)["teams"];
+            }
+            Assert.Equal("Raider", (string)Listed(1).Single()["captain_name"]);
+            Assert.Single(Listed(100));
+            Assert.Empty(Listed(2));
+
+            ProtocolManager.instance.SendMessage(13405, new DungeonTeamChangeDungeonReq { dungeon = 99 });
+            Assert.Single(Listed(1));
+            Assert.Equal(2, ((PlayerTeamInfoResp)Ask(13405, new DungeonTeamChangeDungeonReq { dungeon = 2 }, 13020)).dungeon);
+            Assert.Empty(Listed(1));
+            Assert.Single(Listed(2));
+        }
+    }
+
     /// <summary>Records the bodies of one PureMVC notification.</summary>
     sealed class NoteRecorder : PureMVC.Patterns.Mediator
     {
@@ -340,42 +524,6 @@ public class ServerSocialTests : IDisposable
             Facade.Instance.RemoveMediator("ServerSocialTestsRecorder");
             Facade.Instance.RemoveCommand(GuildCommand.NAME);
             Facade.Instance.RemoveProxy(GuildProxy.NAME);
-        }
-    }
-
-    /// <summary>
-    /// Weekly sign-in: the sign-in page's REWARD_QIANDAO (RewardCommand -> RewardProxy, 13062) marks
-    /// today in RewardManager's state (13061); a second sign-in today changes nothing, the one-day
-    /// streak box can be claimed once (13064), and a missed day costs diamonds the new character
-    /// does not have (13063).
-    /// </summary>
-    [Fact]
-    public void SignInMarksTodayOnceAndOpensTheStreakBox()
-    {
-        Login("signer", "Signer");
-        RewardManager.instance.Init();
-        Facade.Instance.RegisterProxy(new RewardProxy());
-        Facade.Instance.RegisterCommand(RewardCommand.NAME, typeof(RewardCommand));
-        int today = DateTime.Now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)DateTime.Now.DayOfWeek;
-        try
-        {
-            Facade.Instance.SendNotification(RewardCommand.NAME, null, RewardNotes.REWARD_QIANDAO);
-            Pump(() => RewardManager.instance.getQianDaoTianShu() == 1);
-            Assert.True(RewardManager.instance.isHasQian(today));
-
-            Facade.Instance.SendNotification(RewardCommand.NAME, new PlayerSignAwardReq { day_count = 1 }, RewardNotes.REWARD_LINJIANG);
-            Pump(() => RewardManager.instance.isLinQuJianPin(1));
-
-            var again = (PlayerSignStateResp)Ask(13062, new PlayerSignReq(), 13061);
-            Assert.Single(again.signed_days);
-            if (today > 1)
-                Assert.Single(((PlayerSignStateResp)Ask(13063, new PlayerSignPastReq { day_of_week = (byte)(today - 1) }, 13061)).signed_days);
-        }
-        finally
-        {
-            Facade.Instance.RemoveCommand(RewardCommand.NAME);
-            Facade.Instance.RemoveProxy(RewardProxy.NAME);
-            RewardManager.instance.Dispose();
         }
     }
 
@@ -431,36 +579,6 @@ public class ServerSocialTests : IDisposable
                 Facade.Instance.RemoveCommand(BillboardCommand.NAME);
                 Facade.Instance.RemoveProxy(BillboardProxy.NAME);
             }
-        }
-    }
-
-    /// <summary>
-    /// Login gifts: the gift of the day played (day 1) is claimed through DailyLoginGiftCommand
-    /// (TAKE_ITEM -> 13109) and DailyLoginGiftManager's data (13108) shows it claimed; a day not
-    /// reached yet cannot be claimed.
-    /// </summary>
-    [Fact]
-    public void LoginGiftOfTheDayIsClaimedOnce()
-    {
-        Login("gifted", "Gifted");
-        DailyLoginGiftManager.instance.Init();
-        Facade.Instance.RegisterProxy(new DailyLoginGiftProxy());
-        Facade.Instance.RegisterCommand(DailyLoginGiftCommand.NAME, typeof(DailyLoginGiftCommand));
-        try
-        {
-            Facade.Instance.SendNotification(DailyLoginGiftCommand.NAME, new PlayerLoginRewardReq { index = 1 }, DailyLoginGiftNotes.TAKE_ITEM);
-            Pump(() => DailyLoginGiftManager.instance.responeData != null);
-            var data = DailyLoginGiftManager.instance.responeData;
-            Assert.Equal(1, data.current_day);
-            Assert.Equal(2, data.login_reward_data.Single(d => d.day == 1).status);
-            Assert.Equal(1, data.first_login_current_day);
-            Assert.Equal(1, ((PlayerLoginRewardDataResp)Ask(13109, new PlayerLoginRewardReq { index = 2 }, 13108)).current_day);
-        }
-        finally
-        {
-            Facade.Instance.RemoveCommand(DailyLoginGiftCommand.NAME);
-            Facade.Instance.RemoveProxy(DailyLoginGiftProxy.NAME);
-            DailyLoginGiftManager.instance.Dispose();
         }
     }
 

@@ -1155,6 +1155,11 @@ namespace NetProtocol
     {
     }
 
+    [Cmd(25004, typeof(NotExistResponse), typeof(GoodsChangeReq), "请求有卡牌物品变化")]
+    class GoodsChangeReqCommand : Command
+    {
+    }
+
     [Cmd(26000, typeof(MountGetResp), typeof(MountGetReq), "请求获取坐骑信息")]
     class MountGetRespCommand : Command
     {

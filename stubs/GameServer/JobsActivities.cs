@@ -1,18 +1,1000 @@
 // Stand-in for the game's servers: activities: lucky draw and slot machine, vitality, operational and festival activities, exchange and group buy, wheels and eggs, online and login gifts, sign-in, find-back.
-// Each reply is computed from the request and the character's state kept for the run.
+// Each reply is computed from the request and the character's state kept for the run; draws and
+// spins pick from the client's own table rows by their weights and take the rows' costs. Activity
+// times are the stand-in's own day (from its clock), so every configured activity is open today.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
     public partial class Server
     {
+        // A character's activity state; the daily counters start again each day.
+        class Acts
+        {
+            public DateTime day;                                                      // the day the daily counters are for
+            public readonly Dictionary<int, int> luckyUsed = new Dictionary<int, int>();  // free draws used today, by LuckyConfig id
+            public readonly Dictionary<int, int> luckyCd = new Dictionary<int, int>();    // next free draw (server seconds)
+            public readonly List<int[]> luckyBag = new List<int[]>();                 // goods won by draws, not yet taken: {goodsId, count}
+            public int luckyPoints;
+            public int slotTimes, slotReward, slotPoints;                             // slot machine: spins today, prize waiting, points
+            public readonly Dictionary<string, int> deeds = new Dictionary<string, int>();  // today's actions counted for vitality, by name
+            public readonly HashSet<int> livenessClaimed = new HashSet<int>();
+            public int onlineStep;                                                    // online-gift steps claimed today
+            public DateTime onlineSince;                                              // when the current online step began counting
+            public readonly SortedSet<DateTime> loginDays = new SortedSet<DateTime>();
+            public readonly HashSet<int> loginClaimed = new HashSet<int>();           // daily login gift days claimed
+            public readonly HashSet<int> sevenClaimed = new HashSet<int>();           // seven-day login rows claimed
+            public DateTime signWeek;                                                 // Monday of the week the sign-in state is for
+            public readonly List<byte> signed = new List<byte>();                     // days of that week signed (1 = Monday)
+            public readonly List<byte> signBoxes = new List<byte>();                  // streak boxes claimed (day counts)
+            public bool wifiTaken;
+            public readonly HashSet<int> onlineTaken = new HashSet<int>();            // online rewards (13101) taken today
+            public DateTime onlineDay;                                                // when this login began
+            public int onlineBefore;                                                  // seconds online earlier today
+            public int wheelIntegral, wheelTimes, wheelCell = -1;                    // big wheel: points, spins today, cell won and not yet paid
+            public int wheelLast = 1;                                                 // the cell the pointer stopped at last (1..12)
+            public readonly List<int> wheelCells = new List<int>();                   // WheelCells row ids on the wheel now
+            public int eggTimes;                                                      // eggs broken today
+            public int peopleIntegral;
+            public readonly HashSet<int> peopleBought = new HashSet<int>();
+            public readonly HashSet<int> peopleExchanged = new HashSet<int>();
+            public readonly Dictionary<int, int> shopBought = new Dictionary<int, int>();  // festival shop buys, by shop goods id
+            public readonly HashSet<int> loginActClaimed = new HashSet<int>();        // opening-carnival stages claimed
+            public readonly HashSet<int> timeClaimed = new HashSet<int>();            // time-activity rewards claimed
+            public readonly HashSet<int> findBackDone = new HashSet<int>();           // find-back modules taken today
+            public byte hang = 1;                                                     // offline hanging on (13324)
+            public long offline;                                                      // seconds offline before this login
+            public long lastSeen;                                                     // last request time (server seconds)
+        }
+
+        readonly Dictionary<long, Acts> acts = new Dictionary<long, Acts>();
+        readonly Dictionary<object, int> greeted = new Dictionary<object, int>();     // sessions told the activity state, with the entering they were told at
+        readonly HashSet<string> issuedCdkeys = new HashSet<string>();                // codes the stand-in gave out (mailed, not yet redeemed)
+        readonly List<JObject> wheelBest = new List<JObject>();                       // diamond-wheel best prizes of all characters
+        readonly Random luck = new Random();
+
+        const int SignPastDiamonds = 10;                  // diamonds for a missed sign-in day (the sign-in page's price)
+        const int SlotMaxTimes = 10;                      // slot-machine spins a day
+        const int WheelMaxTimes = 10, WheelCellCount = 12; // big-wheel spins a day and cells on it (the panel has 12)
+        const int EggDailyTimes = 5;                      // eggs a day when the row gives none
+        const int OfflineExpPerSecond = 20;               // offline (hanging) exp found back
+        const int LuckyPointsPerDraw = 10;
+
+        static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        static int Today0 => (int)new DateTimeOffset(DateTime.UtcNow.Date).ToUnixTimeSeconds();
+
+        /// <summary>The gift code mailed to a new character.</summary>
+        static string GiftCode(Role r) => "GIFT" + r.id;
+
+        Acts ActsOf(Role r)
+        {
+            if (!acts.TryGetValue(r.id, out var a))
+            {
+                acts[r.id] = a = new Acts { onlineSince = DateTime.UtcNow };
+                // A new character gets a gift code of its own by mail (13085 redeems it once).
+                string code = GiftCode(r);
+                issuedCdkeys.Add(code);
+                MailTo(r.id, "Gift code", "Redeem the code " + code + " in the weekly rewards panel.");
+            }
+            if (a.day != DateTime.UtcNow.Date)
+            {
+                a.day = DateTime.UtcNow.Date;
+                a.luckyUsed.Clear(); a.luckyCd.Clear(); a.deeds.Clear(); a.livenessClaimed.Clear();
+                a.onlineStep = 0; a.onlineSince = DateTime.UtcNow; a.slotTimes = 0; a.wheelTimes = 0; a.eggTimes = 0;
+                a.findBackDone.Clear(); a.wifiTaken = false; a.onlineTaken.Clear(); a.onlineBefore = 0;
+            }
+            a.loginDays.Add(a.day);
+            return a;
+        }
+
+        /// <summary>Counts one of today's actions for vitality (LivenessConfigTbl rows name them in liveness.conds as "deed:count");
+        /// the character's vitality (13083) is pushed again, as its steps may be reached now.</summary>
+        void Deed(Role me, Acts a, string deed, int times = 1)
+        {
+            a.deeds[deed] = (a.deeds.TryGetValue(deed, out var n) ? n : 0) + times;
+            PushTo(me.id, 13083, Liveness(a));
+        }
+
+        int DeedCount(Acts a, string deed) => a.deeds.TryGetValue(deed, out var n) ? n : 0;
+
         IEnumerable<Reply> ActivityJob(Session s, int code, JObject req)
         {
+            var me = s.role;
+            var a = ActsOf(me);
+            var h = Of(me);
+            if (!greeted.TryGetValue(s, out var told) || told != me.lastLogin)
+            {
+                greeted[s] = me.lastLogin;
+                Greet(s, a);
+            }
+            a.lastSeen = Now;
             switch (code)
             {
+                // Lucky draw: free draws by the row's count and cool-down, else its goods cost, else its currency cost.
+                case 13065: return LuckyDraw(me, a, h, (int?)req["type"] ?? 0);
+                case 13066: return LuckyExchange(me, a, h, (int?)req["index"] ?? 0);
+                case 13073: return LuckyTake(a, h, req["items"] as JArray ?? new JArray());
+
+                // Slot machine: a spin costs the constant's goods, the prize waits until it is claimed.
+                case 20056: return SlotSpin(me, a, h);
+                case 20057: return SlotClaim(a, h);
+                case 20062: return new[] { R(20058, SlotState(a)) };
+                case 20064: return SlotExchange(a, h, (int?)req["id"] ?? 0);
+
+                // Vitality from today's actions.
+                case 13083: return new[] { R(13083, Liveness(a)) };
+                case 13084: return LivenessClaim(me, a, h, (int?)req["index"] ?? 0, (int?)req["is_double"] ?? 0);
+
+                // Online gift (festival tab): the steps of the online row count from the login.
+                case 20022: return new[] { R(20022, OnlineGift(a)) };
+                case 20023: return OnlineClaim(me, a, h);
+                // Online rewards (OnlineAwardCfgTbl rows of index 1 and up: time = minutes online today) and the
+                // Wi-Fi gift (its row of index 0), once a day.
+                case 13100: return new[] { R(13100, OnlineRewards(a)) };
+                case 13101: return OnlineRewardClaim(me, a, h, (int?)req["id"] ?? 0);
+                case 13102: return new[] { R(13102, Wifi(a)) };
+                case 13103:
+                {
+                    var rows = Table("OnlineAwardCfgTbl").Where(r => (int?)r["index"] == 0).ToList();
+                    if (a.wifiTaken || rows.Count == 0)
+                        return new[] { R(13103, new JObject { ["result"] = REFUSED }, REFUSED) };
+                    a.wifiTaken = true;
+                    var got = rows.SelectMany(r => (r["reward"] as JArray ?? new JArray())).Select(g => Add(h, BAG, (long?)g["goodsid"] ?? 0, (int?)g["number"] ?? 1, (int?)g["bind"] ?? 1, 0)).ToArray();
+                    return new[] { R(13103, new JObject { ["result"] = 0 }), Changed(BAG, got), R(13102, Wifi(a)) };
+                }
+
+                // Login gifts: one entry per day played (1 = to claim, 2 = claimed); seven-day login rows.
+                case 13108: return new[] { R(13108, LoginGifts(me, a)) };
+                case 13109: return LoginGiftClaim(me, a, h, (int?)req["index"] ?? 0);
+                case 13407: return SevenClaim(me, a, h, (int?)req["id"] ?? 0);
+
+                // Weekly sign-in.
+                case 13061: return new[] { R(13061, SignState(a)) };
+                case 13062: return Sign(me, a, h, 0);
+                case 13063: return Sign(me, a, h, (byte?)req["day_of_week"] ?? 0);
+                case 13064: return SignBox(me, a, h, (byte?)req["day_count"] ?? 0);
+                case 13085:
+                {
+                    var cdk = ((string)req["cdk"] ?? "").Trim();
+                    if (!issuedCdkeys.Remove(cdk))
+                        return new[] { R(13085, new JObject(), REFUSED) };
+                    var got = Add(h, BAG, CdkeyGift, 1, 1, 0);
+                    return new[] { R(13085, new JObject()), Changed(BAG, got) };
+                }
+
+                // Find-back: offline exp (module 0) and the activities of FindBackConfigDataTbl missed today.
+                case 13307: return FindBack(s, me, a, h, (int?)req["id"] ?? 0, (int?)req["type"] ?? 1);
+                case 13324:
+                    a.hang = (byte)(((int?)req["is_hang"] ?? 0) == 1 ? 1 : 0);
+                    return new[] { R(13324, new JObject { ["is_hang"] = a.hang }) };
+
+                // Operational and time-limited activities, open today.
+                case 20033: return new[] { R(20033, TimeAct(a, (int?)req["id"] ?? 0)) };
+                case 20034: return TimeActClaim(me, a, h, (int?)req["id"] ?? 0, (int?)req["reward_id"] ?? 0);
+                case 20011: return new[] { R(20011, OpenActivities((int?)req["id"] ?? 0, me)) };
+                case 20041: return new[] { R(20041, new JObject { ["act_info"] = new JArray(), ["time_act_info"] = TimeAct(a, TeamworkAct)["time_act_info"] }) };
+                case 13370: return LoginActClaim(me, a, h, req["id"] as JArray);
+                case 20003: return new[] { R(20003, Rank((int?)req["type"] ?? 0, me)) };
+
+                // Festival shop (shop 7 of DataNewShopGoodsTbl), exchanges and group buy.
+                case 46025: return ShopBuy(me, a, h, (int?)req["shop_goods_id"] ?? 0, (int?)req["num"] ?? 1, (string)req["cost_type"] ?? "");
+                case 15561: return Compose(me, h, (long?)req["compose_id"] ?? 0, (int?)req["compose_num"] ?? 1);
+                case 20053: return PeopleBuy(me, a, h, (int?)req["id"] ?? 0);
+                case 20054: return PeopleExchange(a, h);
+
+                // Wheels and eggs.
+                case 20019: return new[] { R(20019, WheelInfo(a)) };
+                case 20018: return WheelStart(me, a, h);
+                case 20020: return WheelRefresh(me, a, h, (string)req["cost_type"] ?? "");
+                case 20021: return WheelPay(a, h);
+                case 20051: return BreakEgg(me, a, h, (int?)req["id"] ?? 0);
+                case 20077: return new[] { R(20077, new JObject { ["op"] = (int?)req["op"] ?? 0, ["rewards"] = new JArray(wheelBest.Select(b => b.DeepClone())) }) };
+                // The diamond wheel and the maneki-neko turn on recharged diamonds; nothing is ever recharged here.
+                case 20072: case 20075: return new[] { R(code, new JObject { ["id"] = 0, ["num"] = 0 }, REFUSED) };
+                case 20073: case 20076: return new[] { R(code, new JObject { ["id"] = 0 }, REFUSED) };
                 default: return null;
             }
+        }
+
+        const int TeamworkAct = 20;                       // the time activity the HUD asks for at login
+        const long CdkeyGift = 900011;                    // goods a CDKEY gives (GoodscfgTbl row of this part)
+
+        // Pushes what the client waits for after entering the world: draw counts, sign-in, eggs, seven-day login, carnival,
+        // find-back, slot machine, group buy, festival shop and the time activities running today.
+        void Greet(Session s, Acts a)
+        {
+            var me = s.role;
+            if (a.lastSeen > 0)
+            {
+                a.offline = Math.Max(0, me.lastLogin - a.lastSeen);
+                if (a.onlineDay >= a.day)
+                    a.onlineBefore += (int)Math.Max(0, a.lastSeen - new DateTimeOffset(a.onlineDay).ToUnixTimeSeconds());
+            }
+            a.onlineSince = a.onlineDay = DateTime.UtcNow;
+            Push(s, 13069, LuckyTimes(a));
+            Push(s, 13061, SignState(a));
+            Push(s, 20050, new JObject { ["times"] = a.eggTimes });
+            Push(s, 13406, Seven(me, a));
+            Push(s, 13367, LoginAct(me, a));
+            Push(s, 13308, FindBackInfo(me, a));
+            Push(s, 13324, new JObject { ["is_hang"] = a.hang });   // after 13308: its UPDATE_EXP_FIND_VIEW shows the shortcut
+            Push(s, 20058, SlotState(a));
+            Push(s, 20063, SlotExchangeInfo(a));
+            Push(s, 20055, PeopleInfo(a));
+            Push(s, 46024, new JObject { ["shop_info"] = new JArray(FestivalShop(a)) });
+            foreach (var row in Table("TimeActivityConfigTbl"))
+                Push(s, 20033, TimeAct(a, (int)row["id"]));
+        }
+
+        static int Weighted(Random rnd, IList<int> weights)
+        {
+            int total = weights.Sum(w => Math.Max(0, w));
+            if (total <= 0)
+                return weights.Count == 0 ? -1 : rnd.Next(weights.Count);
+            int roll = rnd.Next(total);
+            for (int i = 0; i < weights.Count; i++)
+            {
+                roll -= Math.Max(0, weights[i]);
+                if (roll < 0)
+                    return i;
+            }
+            return weights.Count - 1;
+        }
+
+        static string CareerKey(Role r, string prefix) => prefix + (r.career == 200 ? "Magic" : r.career == 300 ? "Taoist" : "Warrior");
+
+        long Have(Holdings h, string currency) => currency == "gold" ? h.gold : currency == "bind_gold" ? h.bindGold : currency == "coin" ? h.coin : 0;
+
+        int GoodsCount(Holdings h, long goodsId) => h.goods.Where(g => g.location == BAG && g.goodsId == goodsId).Sum(g => g.total);
+
+        // ---- lucky draw ----
+
+        JObject LuckyTimes(Acts a) => new JObject
+        {
+            ["times"] = new JArray(Table("LuckyConfigTbl").Select(r => (int)r["id"]).Select(id => new JObject
+            {
+                ["id"] = id, ["times"] = a.luckyUsed.TryGetValue(id, out var n) ? n : 0, ["cd"] = a.luckyCd.TryGetValue(id, out var cd) ? cd : 0,
+            })),
+        };
+
+        IEnumerable<Reply> LuckyDraw(Role me, Acts a, Holdings h, int id)
+        {
+            var row = Table("LuckyConfigTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            var refused = new[] { R(13065, new JObject { ["result"] = REFUSED, ["type"] = id, ["item"] = new JArray() }) };
+            if (row == null || me.level < ((int?)row["minLv"] ?? 0) || me.level > ((int?)row["maxLv"] ?? 255))
+                return refused;
+            var replies = new List<Reply>();
+            int used = a.luckyUsed.TryGetValue(id, out var u) ? u : 0;
+            int cd = a.luckyCd.TryGetValue(id, out var c) ? c : 0;
+            if (used < ((int?)row["costFree"]?["times"] ?? 0) && cd <= Now)
+            {
+                a.luckyUsed[id] = used + 1;
+                a.luckyCd[id] = (int)Now + ((int?)row["costFree"]?["cd"] ?? 0);
+            }
+            else
+            {
+                var goods = (row["costGoods"] as JArray ?? new JArray()).FirstOrDefault(g => GoodsCount(h, (int)g["type"]) >= (int)g["num"]);
+                var money = (row["costCurrency"] as JArray ?? new JArray()).FirstOrDefault(m => Have(h, (string)m["currency"]) >= (int)m["num"]);
+                if (goods != null)
+                    replies.Add(Changed(BAG, Take(h, (int)goods["type"], (int)goods["num"])));
+                else if (money != null && Pay(h, (string)money["currency"], (int)money["num"]))
+                    replies.Add(Money(me, h));
+                else
+                    return refused;
+            }
+            var won = new JArray();
+            for (int i = 0; i < Math.Max(1, (int?)row["times"] ?? 1); i++)
+            {
+                var pick = LuckyPick(me, (int?)row["type"] ?? 0);
+                if (pick == 0)
+                    continue;
+                won.Add(new JObject { ["type"] = pick, ["num"] = 1 });
+                a.luckyBag.Add(new[] { pick, 1 });
+            }
+            a.luckyPoints += LuckyPointsPerDraw * won.Count;
+            Deed(me, a, "lucky", won.Count);
+            replies.Insert(0, R(13065, new JObject { ["result"] = 0, ["type"] = id, ["item"] = won }));
+            replies.Add(R(13069, LuckyTimes(a)));
+            return replies;
+        }
+
+        // One prize of a box type: its shown items for the career and level, weighted by DataLuckyExtraItemTbl's rates (row id = box type).
+        int LuckyPick(Role me, int type)
+        {
+            var baseRow = Table("LuckyBaseConfigTplTbl").FirstOrDefault(r => (int?)r["type"] == type);
+            var shown = (baseRow?[CareerKey(me, "showItem")] as JArray ?? new JArray()).Where(x => ((int?)x["lv"] ?? 0) <= me.level)
+                .OrderByDescending(x => (int?)x["lv"] ?? 0).FirstOrDefault();
+            var items = (shown?["itemlist"] as JArray ?? new JArray()).Select(x => (int)x).ToList();
+            if (items.Count == 0)
+                return 0;
+            var extra = Table("DataLuckyExtraItemTbl").FirstOrDefault(r => (int?)r["id"] == type);
+            string key = me.career == 200 ? "mItem" : me.career == 300 ? "tItem" : "wItem";
+            var rates = items.Select((_, i) => (extra?[key] as JArray ?? new JArray()).Where(x => (int?)x["index"] == i).Sum(x => (int?)x["rate"] ?? 0)).ToList();
+            return items[Weighted(luck, rates)];
+        }
+
+        IEnumerable<Reply> LuckyExchange(Role me, Acts a, Holdings h, int id)
+        {
+            var row = Table("DataLuckyExchangeTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            int points = (int?)row?["points"] ?? 0;
+            if (row == null || a.luckyPoints < points || me.level < ((int?)row["lvMin"] ?? 0) || me.level > ((int?)row["lvMax"] ?? 255))
+                return new[] { R(13066, new JObject { ["result"] = REFUSED }) };
+            var g = Add(h, BAG, (int)row["item"]["type"], (int)row["item"]["num"], 1, 0);
+            if (g == null)
+                return new[] { R(13066, new JObject { ["result"] = REFUSED }) };
+            a.luckyPoints -= points;
+            return new[] { R(13066, new JObject { ["result"] = 0 }), Changed(BAG, g) };
+        }
+
+        // Takes goods won by draws out of the lucky bag into the bag.
+        IEnumerable<Reply> LuckyTake(Acts a, Holdings h, JArray items)
+        {
+            var moved = new List<Goods>();
+            foreach (var it in items)
+            {
+                int type = (int?)it["type"] ?? 0, num = (int?)it["num"] ?? 0;
+                var held = a.luckyBag.FirstOrDefault(x => x[0] == type && x[1] >= num);
+                var g = held == null || num <= 0 ? null : Add(h, BAG, type, num, 1, 0);
+                if (g == null)
+                    continue;
+                held[1] -= num;
+                if (held[1] == 0)
+                    a.luckyBag.Remove(held);
+                moved.Add(g);
+            }
+            var replies = new List<Reply> { R(13073, new JObject { ["result"] = moved.Count > 0 ? 0 : REFUSED }) };
+            if (moved.Count > 0)
+                replies.Add(Changed(BAG, moved.ToArray()));
+            return replies;
+        }
+
+        // ---- slot machine ----
+
+        JObject SlotState(Acts a) => new JObject
+        {
+            ["time"] = 0, ["times"] = a.slotTimes, ["max_times"] = SlotMaxTimes, ["reward"] = a.slotReward, ["fashions"] = new JArray(),
+        };
+
+        JObject SlotExchangeInfo(Acts a) => new JObject { ["point"] = a.slotPoints, ["progress"] = new JArray() };
+
+        IEnumerable<Reply> SlotSpin(Role me, Acts a, Holdings h)
+        {
+            var cost = Table("DataConstantTbl").FirstOrDefault()?["gambleCost"];
+            var rows = Table("DataOneArmBanditTbl");
+            int costId = (int?)cost?["type"] ?? 0, costNum = (int?)cost?["num"] ?? 1;
+            if (rows.Count == 0 || a.slotReward != 0 || a.slotTimes >= SlotMaxTimes || GoodsCount(h, costId) < costNum)
+                return new[] { R(20058, SlotState(a), REFUSED) };
+            var paid = Take(h, costId, costNum);
+            var row = rows[Weighted(luck, rows.Select(r => (int?)r["weight"] ?? 0).ToList())];
+            a.slotTimes++;
+            a.slotReward = (int)row["id"];
+            Deed(me, a, "slot");
+            return new[] { Changed(BAG, paid), R(20058, SlotState(a)) };
+        }
+
+        IEnumerable<Reply> SlotClaim(Acts a, Holdings h)
+        {
+            var row = Table("DataOneArmBanditTbl").FirstOrDefault(r => (int?)r["id"] == a.slotReward);
+            if (row == null)
+                return new[] { R(20058, SlotState(a), REFUSED) };
+            a.slotReward = 0;
+            a.slotPoints += (int?)row["point"] ?? 0;
+            // reward: num1 goods id, num2 count, num3 bind.
+            var g = Add(h, BAG, (int?)row["reward"]?["num1"] ?? 0, (int?)row["reward"]?["num2"] ?? 1, (int?)row["reward"]?["num3"] ?? 1, 0);
+            return new[] { R(20057, new JObject()), Changed(BAG, g), R(20058, SlotState(a)), R(20063, SlotExchangeInfo(a)) };
+        }
+
+        IEnumerable<Reply> SlotExchange(Acts a, Holdings h, int id)
+        {
+            var row = Table("DataOneArmBanditExchangeTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            int points = (int?)row?["point"] ?? 0;
+            var mats = (row?["materials"] as JArray ?? new JArray()).ToList();
+            if (row == null || a.slotPoints < points || mats.Any(m => GoodsCount(h, (int)m["type"]) < (int)m["num"]))
+                return new[] { R(20063, SlotExchangeInfo(a), REFUSED) };
+            a.slotPoints -= points;
+            var changed = mats.Select(m => Take(h, (int)m["type"], (int)m["num"])).ToList();
+            changed.Add(Add(h, BAG, (int)row["reward"]["type"], (int)row["reward"]["num"], (int?)row["reward"]["isBind"] ?? 1, 0));
+            return new[] { R(20064, new JObject()), Changed(BAG, changed.ToArray()), R(20063, SlotExchangeInfo(a)) };
+        }
+
+        // ---- vitality ----
+
+        // A row's deed and count, from liveness.conds "deed:count".
+        static (string deed, int count) LivenessCond(JObject row)
+        {
+            var parts = ((string)row["liveness"]?["conds"] ?? "").Split(':');
+            return (parts[0], parts.Length > 1 && int.TryParse(parts[1], out var n) ? n : 1);
+        }
+
+        JObject Liveness(Acts a)
+        {
+            var rows = Table("LivenessConfigTbl");
+            int points = 0;
+            var rewards = new JArray();
+            var tasks = new JArray();
+            foreach (var row in rows)
+            {
+                var (deed, count) = LivenessCond(row);
+                int done = Math.Min(count, DeedCount(a, deed));
+                int id = (int)row["id"];
+                if (done >= count)
+                    points += (int?)row["liveness"]?["value"] ?? 0;
+                rewards.Add(new JObject { ["index"] = id, ["status"] = a.livenessClaimed.Contains(id) ? 2 : done >= count ? 1 : 0, ["no"] = (int?)row["no"] ?? 0 });
+                tasks.Add(new JObject { ["index"] = id, ["src"] = done, ["dest"] = count, ["name"] = (string)row["name"] ?? "" });
+            }
+            return new JObject { ["liveness"] = points, ["reward_infos"] = rewards, ["task_infos"] = tasks };
+        }
+
+        IEnumerable<Reply> LivenessClaim(Role me, Acts a, Holdings h, int id, int twice)
+        {
+            var row = Table("LivenessConfigTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            if (row == null || a.livenessClaimed.Contains(id))
+                return new[] { R(13083, Liveness(a), REFUSED) };
+            var (deed, count) = LivenessCond(row);
+            if (DeedCount(a, deed) < count)
+                return new[] { R(13083, Liveness(a), REFUSED) };
+            var replies = new List<Reply>();
+            int times = 1;
+            if (twice == 1)
+            {
+                var costs = (row["doubleCost"] as JArray ?? new JArray()).ToList();
+                if (costs.Any(c => Have(h, (string)c["currency"]) < (int)c["value"]))
+                    return new[] { R(13083, Liveness(a), REFUSED) };
+                foreach (var c in costs)
+                    Pay(h, (string)c["currency"], (int)c["value"]);
+                times = 2;
+            }
+            a.livenessClaimed.Add(id);
+            replies.AddRange(Reward(me, h, row["rewardGoods"] as JArray, (row["rewardCurrency"] as JArray ?? new JArray()).SelectMany(c => c["currency"] as JArray ?? new JArray()), times, "goodsId", "number", "value"));
+            replies.Insert(0, R(13083, Liveness(a)));
+            return replies;
+        }
+
+        // Puts reward goods into the bag and adds reward currencies; answers the bag and money pushes.
+        IEnumerable<Reply> Reward(Role me, Holdings h, JArray goods, IEnumerable<JToken> money, int times, string idKey, string numKey, string valueKey)
+        {
+            var got = (goods ?? new JArray()).Select(g => Add(h, BAG, (long?)g[idKey] ?? 0, ((int?)g[numKey] ?? 1) * times, (int?)g["bind"] ?? 1, 0)).Where(g => g != null).ToArray();
+            bool paid = false;
+            foreach (var m in money ?? Enumerable.Empty<JToken>())
+            {
+                long v = ((long?)m[valueKey] ?? 0) * times;
+                switch ((string)m["currency"])
+                {
+                    case "coin": h.coin += v; paid = true; break;
+                    case "gold": h.gold += v; paid = true; break;
+                    case "bind_gold": h.bindGold += v; paid = true; break;
+                }
+            }
+            var replies = new List<Reply>();
+            if (got.Length > 0)
+                replies.Add(Changed(BAG, got));
+            if (paid)
+                replies.Add(Money(me, h));
+            return replies;
+        }
+
+        // ---- online and wifi gifts ----
+
+        // The online-gift steps: the rewards of the festival row that shows OnlineGiftView (their conditions' value = minutes online).
+        List<JObject> OnlineSteps()
+        {
+            var act = Table("OperateActivityConfigTbl").FirstOrDefault(r => ((string)r["address"]?["panel"] ?? "").Contains("OnlineGift"));
+            var ids = (act?["rewards"] as JArray ?? new JArray()).Select(x => (int)x).ToList();
+            return ids.Select(id => Table("OperateActivityRewardConfigTbl").FirstOrDefault(r => (int?)r["id"] == id)).Where(r => r != null).ToList();
+        }
+
+        static int StepMinutes(JObject step) => (step["conditions"] as JArray ?? new JArray()).Select(c => (int?)c["value"] ?? 0).DefaultIfEmpty(0).Max();
+
+        JObject OnlineGift(Acts a)
+        {
+            var steps = OnlineSteps();
+            if (a.onlineStep >= steps.Count)
+                return new JObject { ["index"] = 0, ["is_all"] = 1, ["remaining_time"] = 0 };
+            var step = steps[a.onlineStep];
+            int left = StepMinutes(step) * 60 - (int)(DateTime.UtcNow - a.onlineSince).TotalSeconds;
+            return new JObject { ["index"] = (int)step["id"], ["is_all"] = 0, ["remaining_time"] = Math.Max(0, left) };
+        }
+
+        IEnumerable<Reply> OnlineClaim(Role me, Acts a, Holdings h)
+        {
+            var steps = OnlineSteps();
+            var state = OnlineGift(a);
+            if (a.onlineStep >= steps.Count || (int)state["remaining_time"] > 0)
+                return new[] { R(20023, new JObject { ["status"] = 0 }, REFUSED), R(20022, state) };
+            var step = steps[a.onlineStep];
+            a.onlineStep++;
+            a.onlineSince = DateTime.UtcNow;
+            Deed(me, a, "online");
+            var replies = new List<Reply> { R(20023, new JObject { ["status"] = 1 }) };
+            replies.AddRange(Reward(me, h, step["rewardGoods"] as JArray, step["rewardCurrency"] as JArray, 1, "goodsId", "number", "value"));
+            replies.Add(R(20022, OnlineGift(a)));
+            return replies;
+        }
+
+        JObject Wifi(Acts a) => new JObject
+        {
+            ["status"] = a.wifiTaken ? 1 : 0,
+            ["reward"] = new JArray(Table("OnlineAwardCfgTbl").Where(r => (int?)r["index"] == 0).SelectMany(r => r["reward"] as JArray ?? new JArray())
+                .Select(g => new JObject { ["g"] = (int?)g["goodsid"] ?? 0, ["n"] = (int?)g["number"] ?? 1, ["b"] = (int?)g["bind"] ?? 1, ["r"] = 0 })),
+        };
+
+        int OnlineToday(Acts a) => (int)(DateTime.UtcNow - (a.onlineDay > a.day ? a.onlineDay : a.day)).TotalSeconds + a.onlineBefore;
+
+        JObject OnlineRewards(Acts a) => new JObject
+        {
+            ["times"] = OnlineToday(a),
+            ["reward"] = new JArray(Table("OnlineAwardCfgTbl").Where(r => ((int?)r["index"] ?? 0) > 0).Select(r => new JObject
+            {
+                ["id"] = (int)r["id"], ["status"] = a.onlineTaken.Contains((int)r["id"]) ? 2 : OnlineToday(a) >= ((int?)r["time"] ?? 0) * 60 ? 1 : 0,
+                ["end_time"] = (int)Now + Math.Max(0, ((int?)r["time"] ?? 0) * 60 - OnlineToday(a)),
+            })),
+        };
+
+        IEnumerable<Reply> OnlineRewardClaim(Role me, Acts a, Holdings h, int id)
+        {
+            var row = Table("OnlineAwardCfgTbl").FirstOrDefault(r => (int?)r["id"] == id && ((int?)r["index"] ?? 0) > 0);
+            if (row == null || a.onlineTaken.Contains(id) || OnlineToday(a) < ((int?)row["time"] ?? 0) * 60)
+                return new[] { R(13101, new JObject { ["result"] = REFUSED }), R(13100, OnlineRewards(a)) };
+            a.onlineTaken.Add(id);
+            var replies = new List<Reply> { R(13101, new JObject { ["result"] = 0 }) };
+            replies.AddRange(Reward(me, h, row["reward"] as JArray, null, 1, "goodsid", "number", "value"));
+            replies.Add(R(13100, OnlineRewards(a)));
+            return replies;
+        }
+
+        // ---- login gifts ----
+
+        JObject LoginGifts(Role me, Acts a) => new JObject
+        {
+            ["first_login_current_day"] = (short)((DateTime.UtcNow.Date - DateTimeOffset.FromUnixTimeSeconds(me.createTime).UtcDateTime.Date).TotalDays + 1),
+            ["current_day"] = (short)a.loginDays.Count,
+            ["login_reward_data"] = new JArray(Enumerable.Range(1, a.loginDays.Count).Select(d => new JObject
+            {
+                ["day"] = d, ["status"] = a.loginClaimed.Contains(d) ? 2 : 1, ["spree"] = 0,
+            })),
+        };
+
+        IEnumerable<Reply> LoginGiftClaim(Role me, Acts a, Holdings h, int day)
+        {
+            var row = Table("LoginRewardConfigTbl").FirstOrDefault(r => (int?)r["id"] == day);
+            if (row == null || day < 1 || day > a.loginDays.Count || !a.loginClaimed.Add(day))
+                return new[] { R(13108, LoginGifts(me, a), REFUSED) };
+            var replies = new List<Reply> { R(13108, LoginGifts(me, a)) };
+            replies.AddRange(Reward(me, h, row["rewardGoods"] as JArray, (row["rewardCurrency"] as JArray ?? new JArray()).SelectMany(c => c["currency"] as JArray ?? new JArray()), 1, "goodsId", "number", "value"));
+            return replies;
+        }
+
+        JObject Seven(Role me, Acts a) => new JObject
+        {
+            ["id"] = Math.Min(7, a.loginDays.Count),
+            ["info"] = new JArray(Table("DataLoginSevenTbl").Select(r => new JObject { ["id"] = (int)r["id"], ["is_receive"] = a.sevenClaimed.Contains((int)r["id"]) ? 1 : 0 })),
+        };
+
+        IEnumerable<Reply> SevenClaim(Role me, Acts a, Holdings h, int id)
+        {
+            var row = Table("DataLoginSevenTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            // limit.condition: 1 = level (OpenServerCondition.Level), otherwise (4, DayWelfare) the login day reached.
+            bool reached = row != null && ((int?)row["limit"]?["condition"] == 1 ? me.level >= (int)row["limit"]["value"] : a.loginDays.Count >= ((int?)row["limit"]?["value"] ?? 1));
+            if (!reached || !a.sevenClaimed.Add(id))
+                return new[] { R(13406, Seven(me, a), REFUSED) };
+            var mine = (row["rewards"] as JArray ?? new JArray()).FirstOrDefault(c => (int?)c["career"] == me.career || (int?)c["career"] == 0);
+            var replies = new List<Reply> { R(13406, Seven(me, a)) };
+            replies.AddRange(Reward(me, h, mine?["goods"] as JArray, null, 1, "goodsId", "number", "value"));
+            return replies;
+        }
+
+        // ---- sign-in ----
+
+        JObject SignState(Acts a)
+        {
+            var today = DateTime.UtcNow.Date;
+            byte day = (byte)(today.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)today.DayOfWeek);
+            var monday = today.AddDays(1 - day);
+            if (a.signWeek != monday)
+            {
+                a.signWeek = monday;
+                a.signed.Clear();
+                a.signBoxes.Clear();
+            }
+            return new JObject { ["signed_days"] = new JArray(a.signed.OrderBy(d => d)), ["token_award"] = new JArray(a.signBoxes) };
+        }
+
+        // Signs today (past = 0) or a missed earlier day of the week for diamonds.
+        IEnumerable<Reply> Sign(Role me, Acts a, Holdings h, byte past)
+        {
+            SignState(a);
+            var today = DateTime.UtcNow.Date;
+            byte day = (byte)(today.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)today.DayOfWeek);
+            var replies = new List<Reply>();
+            bool ok;
+            if (past == 0)
+            {
+                ok = !a.signed.Contains(day);
+                if (ok)
+                {
+                    a.signed.Add(day);
+                    Deed(me, a, "sign");
+                }
+            }
+            else
+            {
+                ok = past >= 1 && past < day && !a.signed.Contains(past) && Pay(h, "gold", SignPastDiamonds);
+                if (ok)
+                {
+                    a.signed.Add(past);
+                    replies.Add(Money(me, h));
+                }
+            }
+            if (ok)
+                replies.AddRange(SignReward(me, h, 1, past == 0 ? day : past));
+            replies.Insert(0, R(13061, SignState(a), ok ? 0 : REFUSED));
+            return replies;
+        }
+
+        // The goods and currencies of a SignDataTbl row (type 1 = a day of the week, 2 = a streak box).
+        IEnumerable<Reply> SignReward(Role me, Holdings h, int type, int index)
+        {
+            var row = Table("SignDataTbl").FirstOrDefault(r => (int?)r["type"] == type && (int?)r["index"] == index);
+            var goods = new JArray((row?["item"] as JArray ?? new JArray()).Select(g => new JObject { ["goodsId"] = g["type"], ["number"] = g["num"], ["bind"] = g["isBind"] }));
+            var money = (row?["value"] as JArray ?? new JArray()).Select(v => new JObject { ["currency"] = v["type"], ["value"] = v["num"] });
+            return Reward(me, h, goods, money, 1, "goodsId", "number", "value");
+        }
+
+        IEnumerable<Reply> SignBox(Role me, Acts a, Holdings h, byte count)
+        {
+            SignState(a);
+            bool isBox = Table("SignDataTbl").Any(r => (int?)r["type"] == 2 && (int?)r["index"] == count);
+            if (!isBox || count > a.signed.Count || a.signBoxes.Contains(count))
+                return new[] { R(13061, SignState(a), REFUSED) };
+            a.signBoxes.Add(count);
+            var replies = new List<Reply> { R(13061, SignState(a)) };
+            replies.AddRange(SignReward(me, h, 2, count));
+            return replies;
+        }
+
+        // ---- find-back ----
+
+        JObject FindBackInfo(Role me, Acts a)
+        {
+            var list = new JArray();
+            if (!a.findBackDone.Contains(0))
+            {
+                long exp = a.offline * OfflineExpPerSecond;
+                list.Add(new JObject
+                {
+                    ["id"] = 0, ["times"] = (int)Math.Min(int.MaxValue, a.offline), ["coin"] = 0, ["gold"] = 0, ["curs"] = new JArray(),
+                    ["goods"] = new JArray(new JObject { ["type"] = 0, ["num"] = exp, ["is_bind"] = 1 }),
+                });
+            }
+            // Each activity of the table counts as missed once today until it is found back.
+            foreach (var row in Table("FindBackConfigDataTbl").Where(r => (int)r["module"] != 0 && !a.findBackDone.Contains((int)r["module"])))
+                list.Add(new JObject
+                {
+                    ["id"] = (int)row["module"], ["times"] = 1, ["coin"] = (int?)row["coinCost"] ?? 0, ["gold"] = (int?)row["goldCost"] ?? 0,
+                    ["curs"] = new JArray(new JObject { ["cur"] = "exp", ["num"] = FindBackExp(me) }), ["goods"] = new JArray(),
+                });
+            return new JObject { ["id_reward"] = list };
+        }
+
+        static int FindBackExp(Role me) => 100 * me.level;
+
+        // type 1 = for coin, 2 = for diamonds (the row's coinCost / goldCost and its rate).
+        IEnumerable<Reply> FindBack(Session s, Role me, Acts a, Holdings h, int id, int type)
+        {
+            var row = Table("FindBackConfigDataTbl").FirstOrDefault(r => (int?)r["module"] == id);
+            if (row == null || a.findBackDone.Contains(id))
+                return new[] { R(13308, FindBackInfo(me, a), REFUSED) };
+            long exp;
+            var rates = row[type == 2 ? "goldRate" : "coinRate"] as JArray ?? new JArray();
+            int rate = rates.Count == 0 ? 100 : (int?)rates[Weighted(luck, rates.Select(r => (int?)r["chance"] ?? 0).ToList())]["rate"] ?? 100;
+            if (id == 0)
+                exp = a.offline * OfflineExpPerSecond * rate / 100;
+            else
+                exp = (long)FindBackExp(me) * rate / 100;
+            string currency = type == 2 ? "gold" : "coin";
+            int cost = (int?)row[type == 2 ? "goldCost" : "coinCost"] ?? 0;
+            if (!Pay(h, currency, cost))
+                return new[] { R(13308, FindBackInfo(me, a), REFUSED) };
+            a.findBackDone.Add(id);
+            var replies = new List<Reply> { Money(me, h) };
+            replies.AddRange(GainExp(me, exp));
+            replies.Add(R(13308, FindBackInfo(me, a)));
+            return replies;
+        }
+
+        // ---- time-limited and operational activities ----
+
+        // A time activity (TimeActivityConfigTbl row) runs today; its rewards' progress is today's actions (conditions type 1 = deed count).
+        JObject TimeAct(Acts a, int id)
+        {
+            var row = Table("TimeActivityConfigTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            var rewards = new JArray();
+            foreach (int rid in (row?["rewards"] as JArray ?? new JArray()).Select(x => (int)x))
+            {
+                var rr = Table("TimeActiivtyRewardConfigTbl").FirstOrDefault(r => (int?)r["id"] == rid);
+                int need = (rr?["conditions"] as JArray ?? new JArray()).Select(c => int.TryParse((string)c["value"], out var v) ? v : 0).DefaultIfEmpty(0).Max();
+                int progress = DeedCount(a, "time" + id);
+                rewards.Add(new JObject { ["reward_id"] = rid, ["status"] = a.timeClaimed.Contains(rid) ? 2 : progress >= need ? 1 : 0, ["progress"] = progress });
+            }
+            return new JObject
+            {
+                ["time_act_info"] = new JObject
+                {
+                    ["id"] = id, ["status"] = row == null ? 0 : 2, ["is_active"] = row == null ? 0 : 1,
+                    ["start_time"] = row == null ? 0 : Today0, ["end_time"] = row == null ? 0 : Today0 + 86400, ["rewards"] = rewards,
+                },
+            };
+        }
+
+        IEnumerable<Reply> TimeActClaim(Role me, Acts a, Holdings h, int id, int rid)
+        {
+            var info = TimeAct(a, id);
+            var state = (info["time_act_info"]["rewards"] as JArray).FirstOrDefault(r => (int)r["reward_id"] == rid);
+            var rr = Table("TimeActiivtyRewardConfigTbl").FirstOrDefault(r => (int?)r["id"] == rid);
+            if (state == null || (int)state["status"] != 1 || rr == null)
+                return new[] { R(20033, info, REFUSED) };
+            a.timeClaimed.Add(rid);
+            var replies = new List<Reply> { R(20033, TimeAct(a, id)) };
+            replies.AddRange(Reward(me, h, rr["rewardGoods"] as JArray, null, 1, "goodsId", "number", "value"));
+            return replies;
+        }
+
+        // Server-opening contests (OpenServerActivityConfigTbl): each runs from today for its days; ranked by level.
+        JObject OpenActivities(int id, Role me)
+        {
+            var ranked = accounts.Values.SelectMany(l => l).OrderByDescending(r => r.level).ThenBy(r => r.id).ToList();
+            JObject Entry(Role r) => new JObject
+            {
+                ["rank"] = ranked.IndexOf(r) + 1, ["id"] = r.id, ["career"] = r.career / 100, ["lv"] = r.level, ["value"] = r.level,
+                ["player_name"] = r.name, ["guild_name"] = "",
+            };
+            return new JObject
+            {
+                ["open_activity_rank"] = new JArray(Table("OpenServerActivityConfigTbl").Select(row => new JObject
+                {
+                    ["info"] = new JObject
+                    {
+                        ["id"] = (int)row["id"], ["name"] = (string)row["name"] ?? "",
+                        ["start_time"] = Today0 + 86400L * (((int?)row["openTime"]?["openDay"] ?? 1) - 1),
+                        ["end_time"] = Today0 + 86400L * ((int?)row["endTime"]?["openDay"] ?? 1),
+                    },
+                    ["my_rank"] = Entry(me), ["rank"] = new JArray(ranked.Take(10).Select(Entry)),
+                })),
+            };
+        }
+
+        JObject Rank(int type, Role me)
+        {
+            var ranked = accounts.Values.SelectMany(l => l).OrderByDescending(r => r.level).ThenBy(r => r.id).ToList();
+            var top = ranked.FirstOrDefault();
+            return new JObject
+            {
+                ["type"] = type, ["rank_me"] = ranked.FindIndex(r => r.id == me.id) + 1, ["rank_max_id"] = top?.id ?? 0, ["rank_max_data"] = top?.level ?? 0,
+                ["rank_max_name"] = new JArray(top?.name ?? ""),
+                ["rank_list"] = new JArray(ranked.Take(10).Select((r, i) => new JObject { ["playerid"] = r.id, ["rank"] = i + 1, ["rank_value"] = r.level, ["playername"] = r.name })),
+            };
+        }
+
+        // The opening carnival (DataLoginActivityTbl): an activity's stages are DataLoginActivityRewardTbl rows; a stage's
+        // eventType says what counts (1 = character level, 2 = sign-ins today, 3 = draws today); status 1 running, 2 to claim, 3 claimed.
+        int LoginActSource(Role me, Acts a, int eventType) =>
+            eventType == 1 ? me.level : eventType == 2 ? DeedCount(a, "sign") : eventType == 3 ? DeedCount(a, "lucky") : 0;
+
+        JArray LoginActList(Role me, Acts a) => new JArray(Table("DataLoginActivityTbl").SelectMany(act => (act["rewards"] as JArray ?? new JArray()).Select(x => (int)x))
+            .Select(id => Table("DataLoginActivityRewardTbl").FirstOrDefault(r => (int?)r["id"] == id)).Where(r => r != null).Select(r =>
+            {
+                int id = (int)r["id"], src = LoginActSource(me, a, (int?)r["eventType"] ?? 0);
+                return new JObject { ["id"] = id, ["src"] = src, ["status"] = a.loginActClaimed.Contains(id) ? 3 : src >= ((int?)r["targetNum"] ?? 1) ? 2 : 1 };
+            }));
+
+        JObject LoginAct(Role me, Acts a) => new JObject
+        {
+            ["day"] = (int)Math.Min(7, (DateTime.UtcNow.Date - DateTimeOffset.FromUnixTimeSeconds(me.createTime).UtcDateTime.Date).TotalDays + 1),
+            ["end_time"] = Today0 + 7 * 86400, ["activity_data"] = LoginActList(me, a),
+        };
+
+        IEnumerable<Reply> LoginActClaim(Role me, Acts a, Holdings h, JArray ids)
+        {
+            var list = LoginActList(me, a);
+            var claim = (ids ?? new JArray()).Select(x => (int)x).Where(id => list.Any(e => (int)e["id"] == id && (int)e["status"] == 2)).ToList();
+            if (claim.Count == 0)
+                return new[] { R(13370, new JObject(), REFUSED) };
+            var replies = new List<Reply> { R(13370, new JObject()) };
+            foreach (int id in claim)
+            {
+                a.loginActClaimed.Add(id);
+                var row = Table("DataLoginActivityRewardTbl").First(r => (int?)r["id"] == id);
+                var mine = (row["rewardGoods"] as JArray ?? new JArray()).FirstOrDefault(c => (int?)c["career"] == me.career || (int?)c["career"] == 0);
+                replies.AddRange(Reward(me, h, mine?["goods"] as JArray, null, 1, "goodsId", "number", "value"));
+            }
+            replies.Add(R(13368, new JObject { ["activity_data"] = new JArray(LoginActList(me, a).Where(e => claim.Contains((int)e["id"]))) }));
+            return replies;
+        }
+
+        // ---- festival shop, exchange and group buy ----
+
+        const int FestivalShopId = 7;                      // MallSubType.FestivalGift
+
+        IEnumerable<JObject> FestivalShop(Acts a)
+        {
+            var goods = Table("DataNewShopGoodsTbl").Where(r => (int?)r["shopId"] == FestivalShopId).ToList();
+            yield return new JObject
+            {
+                ["shop_id"] = FestivalShopId, ["refresh_times"] = 0, ["next_refresh_time"] = Today0 + 86400,
+                ["shop_goods_info"] = new JArray(goods.Select(r => new JObject
+                {
+                    ["shop_goods_id"] = (int)r["shopGoodsId"], ["goods_id"] = (long?)r["goods"]?["goodsId"] ?? 0, ["number"] = (int?)r["goods"]?["number"] ?? 1,
+                    ["bind"] = (int?)r["goods"]?["bind"] ?? 1, ["discount"] = (int?)r["discount"] ?? 100,
+                    ["buy_times"] = a.shopBought.TryGetValue((int)r["shopGoodsId"], out var n) ? n : 0, ["can_buy"] = 1,
+                    ["number_limit"] = new JObject { ["type"] = (int?)r["numberLimit"]?["key"] ?? 1, ["number"] = (int?)r["numberLimit"]?["number"] ?? 1 },
+                    ["shop_goods_name"] = (string)r["name"] ?? "",
+                    ["price"] = new JArray((r["price"] as JArray ?? new JArray()).Select(p => new JObject { ["type"] = (string)p["type"], ["value"] = (int?)p["price"] ?? 0 })),
+                    ["buy_conds"] = new JArray(),
+                })),
+            };
+        }
+
+        IEnumerable<Reply> ShopBuy(Role me, Acts a, Holdings h, int shopGoodsId, int num, string costType)
+        {
+            var row = Table("DataNewShopGoodsTbl").FirstOrDefault(r => (int?)r["shopGoodsId"] == shopGoodsId && (int?)r["shopId"] == FestivalShopId);
+            if (row == null)
+                return null;   // another shop's goods (the mall's)
+            int bought = a.shopBought.TryGetValue(shopGoodsId, out var n) ? n : 0;
+            var price = (row["price"] as JArray ?? new JArray()).FirstOrDefault(p => (string)p["type"] == costType) ?? (row["price"] as JArray)?.FirstOrDefault();
+            long cost = (long)((int?)price?["price"] ?? 0) * Math.Max(1, num) * ((int?)row["discount"] ?? 100) / 100;
+            if (num < 1 || bought + num > ((int?)row["numberLimit"]?["number"] ?? 1) || price == null || !Pay(h, (string)price["type"], cost))
+                return new[] { R(46025, new JObject(), REFUSED) };
+            var g = Add(h, BAG, (long?)row["goods"]?["goodsId"] ?? 0, ((int?)row["goods"]?["number"] ?? 1) * num, (int?)row["goods"]?["bind"] ?? 1, 0);
+            a.shopBought[shopGoodsId] = bought + num;
+            return new[] { R(46025, new JObject()), Changed(BAG, g), Money(me, h), R(46024, new JObject { ["shop_info"] = new JArray(FestivalShop(a)) }) };
+        }
+
+        // Exchange (ActivitycomposecfgTbl): gives the cost goods and money, gets one goods of each package by its chances.
+        IEnumerable<Reply> Compose(Role me, Holdings h, long id, int times)
+        {
+            var row = Table("ActivitycomposecfgTbl").FirstOrDefault(r => (long?)r["id"] == id);
+            var costs = (row?["costGoods"] as JArray ?? new JArray()).ToList();
+            string cur = (string)row?["costMoney"]?["type"] ?? "coin";
+            long money = ((long?)row?["costMoney"]?["value"] ?? 0) * Math.Max(1, times);
+            if (row == null || times < 1 || costs.Any(c => GoodsCount(h, (int)c["cfgId"]) < (int)c["num"] * times) || Have(h, cur) < money)
+                return new[] { R(15561, new JObject { ["status"] = 0 }, REFUSED) };
+            Pay(h, cur, money);
+            var changed = costs.Select(c => Take(h, (int)c["cfgId"], (int)c["num"] * times)).ToList();
+            foreach (var pack in row["composeGoods"] as JArray ?? new JArray())
+            {
+                var list = (pack["goodsList"] as JArray ?? new JArray()).ToList();
+                if (list.Count == 0)
+                    continue;
+                var pick = list[Weighted(luck, list.Select(x => (int?)x["chance"] ?? 0).ToList())];
+                changed.Add(Add(h, BAG, (int)pick["id"], ((int?)pick["num"] ?? 1) * times, (int?)pick["bind"] ?? 1, 0));
+            }
+            return new[] { R(15561, new JObject { ["status"] = 1 }), Changed(BAG, changed.ToArray()), Money(me, h) };
+        }
+
+        JObject PeopleInfo(Acts a) => new JObject
+        {
+            ["integral"] = a.peopleIntegral,
+            ["exchange_id"] = Table("DataExhangePeopleBuyTbl").Select(r => (int)r["id"]).FirstOrDefault(id => !a.peopleExchanged.Contains(id)),
+            ["info"] = new JArray(Table("DataPeopleBuyTbl").Select(r => new JObject { ["id"] = (int)r["id"], ["status"] = a.peopleBought.Contains((int)r["id"]) ? 1 : 0 })),
+        };
+
+        // Joins a group buy: pays the row's price, gets its goods and the group-buy points.
+        IEnumerable<Reply> PeopleBuy(Role me, Acts a, Holdings h, int id)
+        {
+            var row = Table("DataPeopleBuyTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            if (row == null || a.peopleBought.Contains(id) || !Pay(h, (string)row["price"]?["type"] ?? "gold", (int?)row["price"]?["price"] ?? 0))
+                return new[] { R(20055, PeopleInfo(a), REFUSED) };
+            a.peopleBought.Add(id);
+            a.peopleIntegral += (int?)row["price"]?["price"] ?? 0;
+            var replies = new List<Reply> { R(20053, new JObject()), Money(me, h) };
+            replies.AddRange(Reward(me, h, row["goods"] as JArray, null, 1, "goodsId", "number", "value"));
+            replies.Add(R(20055, PeopleInfo(a)));
+            return replies;
+        }
+
+        IEnumerable<Reply> PeopleExchange(Acts a, Holdings h)
+        {
+            var row = Table("DataExhangePeopleBuyTbl").FirstOrDefault(r => !a.peopleExchanged.Contains((int)r["id"]));
+            if (row == null || a.peopleIntegral < ((int?)row["fen"] ?? 0))
+                return new[] { R(20055, PeopleInfo(a), REFUSED) };
+            a.peopleExchanged.Add((int)row["id"]);
+            var got = (row["goods"] as JArray ?? new JArray()).Select(g => Add(h, BAG, (int)g["goodsId"], (int?)g["number"] ?? 1, (int?)g["bind"] ?? 1, 0)).ToArray();
+            return new[] { R(20054, new JObject()), Changed(BAG, got), R(20055, PeopleInfo(a)) };
+        }
+
+        // ---- big wheel and eggs ----
+
+        // The wheel's cells come from the DataWheelLuckyTbl row: showGoods holds goodsId, count, weight for each cell in turn.
+        JObject WheelRow() => Table("DataWheelLuckyTbl").FirstOrDefault();
+
+        JObject WheelInfo(Acts a)
+        {
+            var row = WheelRow();
+            var goods = (row?["showGoods"] as JArray ?? new JArray()).Select(x => (int)x).ToList();
+            if (a.wheelCells.Count == 0)
+                a.wheelCells.AddRange(Enumerable.Range(0, Math.Min(WheelCellCount, goods.Count / 3)));
+            return new JObject
+            {
+                ["id"] = (int?)row?["id"] ?? 0, ["integral"] = a.wheelIntegral, ["currenct_type"] = 4, ["currenct_cost"] = WheelCost,
+                ["start_time"] = Today0, ["end_time"] = Today0 + 86400, ["last_cell"] = a.wheelLast,
+                ["times"] = a.wheelTimes, ["total_times"] = WheelMaxTimes, ["refresh_current_cost_value"] = WheelRefreshCost, ["refresh_current_cost_type"] = "gold",
+                ["cell_info"] = new JArray(a.wheelCells.Select((c, i) => new JObject
+                {
+                    ["cell"] = i + 1, ["goods_id"] = goods[c * 3], ["num"] = goods[c * 3 + 1], ["bind"] = 1, ["status"] = 0,
+                })),
+                ["player_wheel_info"] = new JArray(),
+            };
+        }
+
+        const int WheelCost = 20, WheelRefreshCost = 10;   // diamonds a spin and a new set of cells
+
+        IEnumerable<Reply> WheelStart(Role me, Acts a, Holdings h)
+        {
+            var goods = (WheelRow()?["showGoods"] as JArray ?? new JArray()).Select(x => (int)x).ToList();
+            WheelInfo(a);
+            if (a.wheelCells.Count == 0 || a.wheelCell >= 0 || a.wheelTimes >= WheelMaxTimes || !Pay(h, "gold", WheelCost))
+                return new[] { R(20018, new JObject { ["status"] = 0, ["cell"] = 0 }) };
+            int i = Weighted(luck, a.wheelCells.Select(c => goods[c * 3 + 2]).ToList());
+            a.wheelCell = i;
+            a.wheelLast = i + 1;
+            a.wheelTimes++;
+            a.wheelIntegral += WheelCost;
+            Deed(me, a, "wheel");
+            return new[] { R(20018, new JObject { ["status"] = 1, ["cell"] = i + 1 }), Money(me, h) };
+        }
+
+        // The spin's animation is over: the cell's goods are paid out.
+        IEnumerable<Reply> WheelPay(Acts a, Holdings h)
+        {
+            var goods = (WheelRow()?["showGoods"] as JArray ?? new JArray()).Select(x => (int)x).ToList();
+            if (a.wheelCell < 0)
+                return new[] { R(20019, WheelInfo(a), REFUSED) };
+            int c = a.wheelCells[a.wheelCell];
+            a.wheelCell = -1;
+            var g = Add(h, BAG, goods[c * 3], goods[c * 3 + 1], 1, 0);
+            return new[] { Changed(BAG, g), R(20019, WheelInfo(a)) };
+        }
+
+        IEnumerable<Reply> WheelRefresh(Role me, Acts a, Holdings h, string cost)
+        {
+            var goods = (WheelRow()?["showGoods"] as JArray ?? new JArray()).Select(x => (int)x).ToList();
+            int all = goods.Count / 3;
+            if (all == 0 || a.wheelCell >= 0 || !Pay(h, cost == "bind_gold" ? "bind_gold" : "gold", WheelRefreshCost))
+                return new[] { R(20019, WheelInfo(a), REFUSED) };
+            a.wheelCells.Clear();
+            a.wheelCells.AddRange(Enumerable.Range(0, all).OrderBy(_ => luck.Next()).Take(WheelCellCount));
+            return new[] { Money(me, h), R(20019, WheelInfo(a)) };
+        }
+
+        // Breaking egg <id> (BreakEggDataTbl row): takes its goods and values (currencies), gives one of the career's outputs by chance.
+        IEnumerable<Reply> BreakEgg(Role me, Acts a, Holdings h, int id)
+        {
+            var row = Table("BreakEggDataTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            int daily = (int?)row?["dailyTimes"] ?? EggDailyTimes;
+            var goods = (row?["goods"] as JArray ?? new JArray()).ToList();
+            var values = (row?["values"] as JArray ?? new JArray()).ToList();
+            var outs = (row?["reward"]?["c" + me.career] as JArray ?? new JArray()).ToList();
+            if (row == null || outs.Count == 0 || a.eggTimes >= daily || goods.Any(g => GoodsCount(h, (int)g["id"]) < (int)g["num"]) || values.Any(v => Have(h, (string)v["type"]) < (int)v["num"]))
+                return new[] { R(20051, new JObject { ["id"] = id, ["goods"] = new JObject { ["goodsid"] = 0, ["goodsnum"] = 0, ["goodsbind"] = 0 } }, REFUSED) };
+            foreach (var v in values)
+                Pay(h, (string)v["type"], (int)v["num"]);
+            var changed = goods.Select(g => Take(h, (int)g["id"], (int)g["num"])).ToList();
+            var pick = outs[Weighted(luck, outs.Select(o => (int?)o["chance"] ?? 0).ToList())]["goods"];
+            changed.Add(Add(h, BAG, (int)pick["id"], (int?)pick["num"] ?? 1, (int?)pick["isBind"] ?? 1, 0));
+            a.eggTimes++;
+            // Every <times> eggs also give the row's must-have goods.
+            var must = row["timesGoods"]?["c" + me.career];
+            if ((int?)row["times"] > 0 && a.eggTimes % (int)row["times"] == 0 && must != null)
+                changed.Add(Add(h, BAG, (int?)must["id"] ?? 0, (int?)must["num"] ?? 1, (int?)must["isBind"] ?? 1, 0));
+            Deed(me, a, "egg");
+            return new[]
+            {
+                R(20051, new JObject { ["id"] = id, ["goods"] = new JObject { ["goodsid"] = (int)pick["id"], ["goodsnum"] = (int?)pick["num"] ?? 1, ["goodsbind"] = (int?)pick["isBind"] ?? 1 } }),
+                R(20050, new JObject { ["times"] = a.eggTimes }), Changed(BAG, changed.ToArray()), Money(me, h),
+            };
         }
     }
 }

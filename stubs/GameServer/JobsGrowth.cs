@@ -1,18 +1,627 @@
 // Stand-in for the game's servers: growth: god weapons and armour, costumes, mounts, wings, skills and runes, nobility, medals, cards, achievements and titles.
-// Each reply is computed from the request and the character's state kept for the run.
+// Each reply is computed from the request and the character's state kept for the run; costs are the
+// client's own table rows (goods from the bag, money from the purse) and a short purse is refused.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
     public partial class Server
     {
+        // PlayerProperty.IntPropertyUpdateType indices of the attributes the tables name.
+        static readonly Dictionary<string, byte> PropertyIndex = new Dictionary<string, byte> { ["hp_lim"] = 23, ["attack"] = 29, ["armor"] = 30, ["magic_attack"] = 31, ["magic_resist"] = 32 };
+        // PlayerProperty.IntPropertyUpdateType indices this part changes.
+        const byte DUKE_LV = 79;
+        // Achievement event key for the character's level (CfgAchievement.conditionKey).
+        const int EVENT_LEVEL = 1;
+        // PlayerData.OutlookProperty slots this part changes (12106).
+        const byte MOUNT = 45, TITLE = 49, FASHION_CLOTHES = 52;
+
+        static Reply Outlook(Role r, byte slot, long cfgId) => R(12106, new JObject
+        {
+            ["player_id"] = r.id,
+            ["outlook_property"] = new JArray(new JObject { ["property_id"] = slot, ["cfg_id"] = cfgId, ["fashion_id"] = 0, ["extra_data"] = new JArray() }),
+        });
+
+        class GodWeapon { public int cfgId, state, lv, stage; }
+        class Wing { public int cfgId, star; public int[] points; }
+        class Mount { public int cfgId, star, progress, status, operType; }
+        class Card { public int id, star, num; }
+
+        class Growth
+        {
+            public readonly Dictionary<int, GodWeapon> weapons = new Dictionary<int, GodWeapon>();
+            public readonly Dictionary<int, int> armours = new Dictionary<int, int>();
+            public readonly HashSet<int> fashions = new HashSet<int>();
+            public int dressed, hidden = 2;
+            public Mount mount;
+            public Wing wing;
+            public readonly Dictionary<int, int> runes = new Dictionary<int, int>();  // rune id -> level
+            public readonly Dictionary<int, int> wornRunes = new Dictionary<int, int>();  // skill id -> rune id
+            public int dukeLv, rewardTimes;
+            public readonly Dictionary<int, Card> cards = new Dictionary<int, Card>();
+            public readonly Dictionary<int, int> events = new Dictionary<int, int>();
+            public readonly Dictionary<int, long> finished = new Dictionary<int, long>();
+            public readonly HashSet<int> titles = new HashSet<int>();
+            public readonly Dictionary<int, int> worn = new Dictionary<int, int>();  // title type -> worn title id
+        }
+
+        readonly Dictionary<long, Growth> growth = new Dictionary<long, Growth>();
+
+        Growth GrowthOf(Role r)
+        {
+            if (!growth.TryGetValue(r.id, out var g))
+                growth[r.id] = g = new Growth();
+            return g;
+        }
+
         IEnumerable<Reply> GrowthJob(Session s, int code, JObject req)
         {
+            var g = GrowthOf(s.role);
+            int Int(string key) => (int?)req[key] ?? 0;
             switch (code)
             {
+                case 15564: return new[] { R(code, GodWeapons(s.role, g)) };
+                case 15565: return GodWeaponActivate(s, g, Int("cfg_id"));
+                case 15566: return GodWeaponTrain(s, g, Int("cfg_id"));
+                case 15569: return new[] { R(code, new JObject { ["god_weapon_prac_infos"] = new JArray(((JArray)GodWeapons(s.role, g)["god_weapons"]).Select(w => new JObject { ["cfg_id"] = w["cfg_id"], ["state"] = w["state"], ["power"] = w["power"], ["cur_attrs"] = w["attrs"], ["last_attrs"] = new JArray() })) }) };
+                case 15562: return new[] { R(code, GodArmours(g)) };
+                case 15563: return GodArmourTrain(s, g, Int("id"));
+                case 23002: return new[] { R(code, Fashions(s.role, g)) };
+                case 23001: return FashionActivate(s, g, Int("id"));
+                case 23003: return FashionDress(s, g, Int("id"));
+                case 23004: return FashionHide(s, g, Int("hidden_status"));
+                case 26000: return g.mount == null && !GiveMount(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, MountInfo(g.mount)) };
+                case 26002: return MountRide(s.role, g, Int("oper_type"), code);
+                case 26003: return MountRide(s.role, g, Int("status"), code);
+                case 26004: return MountTrain(s, g, (long?)req["item"] ?? 0);
+                case 27000: return g.wing == null && !GiveWing(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, WingInfo(g.wing)) };
+                case 27001: return WingTrain(s, g, Int("index"), Int("item"));
+                case 14003: return SkillUp(s, (int)((long?)req["skill_id"] ?? 0));
+                case 14004: return SkillSlot(s, Int("type"), Int("src_pos"), Int("dest_pos"));
+                case 14008: return new[] { R(code, Runes(s.role, g)) };
+                case 14009: return RuneUp(s, g, Int("id"));
+                case 14010: return RuneWear(s, g, Int("skill_id"), Int("fuwen_id"));
+                case 14012: g.wornRunes.Remove(Int("skill_id")); return new[] { R(14008, Runes(s.role, g)) }.Concat(SkillChanged(s.role, g, Int("skill_id")));
+                case 13333: return DukeReward(s, g);
+                case 13334: return DukeLevelUp(s, g);
+                case 13335: return DukeBuff(g, Int("buff_id"));
+                case 15700: return MedalClaim(s);
+                case 15701: return MedalUpgrade(s, (long?)req["medal_id"] ?? 0);
+                case 25001: return new[] { R(code, Cards(g)) };
+                case 25004: return CardCollect(s, g, Int("card_id"));
+                case 25002: return CardStar(s, g, Int("card_id"));
+                case 13340: return AchievementClaim(s, g, Int("achievement_id"));
+                case 13104: return TitleAcquire(s, g, Int("title_id"));
+                case 13105: return TitleWear(s, g, Int("title_id"));
+                case 13369: g.worn.Remove(Int("type")); return new[] { Titles(g), TitleOutlook(s.role, g) };
                 default: return null;
             }
         }
+
+        // ---- costs: goods from the bag and money from the purse, all or nothing ----
+
+        /// <summary>Takes every cost (goods id and count, currency name and amount) or nothing; the replies carry the bag and purse changes.</summary>
+        bool Charge(Role r, IEnumerable<(long goods, int num)> goods, IEnumerable<(string currency, long num)> money, List<Reply> replies)
+        {
+            var h = Of(r);
+            var goodsList = goods.Where(c => c.goods > 0 && c.num > 0).ToList();
+            var moneyList = money.Where(c => c.num > 0).ToList();
+            // A short cost is told with the client's own tips (TipsDataTbl 216 "Not enough #1", 261 "Not enough currency").
+            var shortGoods = goodsList.FirstOrDefault(c => h.goods.Where(x => x.location == BAG && x.goodsId == c.goods).Sum(x => x.total) < c.num);
+            if (shortGoods.goods != 0)
+            {
+                replies.Add(R(61002, new JObject { ["chat_id"] = 0, ["tips_id"] = 216, ["text_list"] = new JArray((string)Row("GoodscfgTbl", g => (long)g["id"] == shortGoods.goods)?["goodsName"] ?? "") }));
+                return false;
+            }
+            if (moneyList.Any(c => Purse(h, c.currency) < c.num))
+            {
+                replies.Add(R(61002, new JObject { ["chat_id"] = 0, ["tips_id"] = 261, ["text_list"] = new JArray() }));
+                return false;
+            }
+            foreach (var c in goodsList)
+                replies.Add(TakeAll(h, c.goods, c.num));
+            foreach (var c in moneyList)
+                Pay(h, c.currency, c.num);
+            if (moneyList.Count > 0)
+                replies.Add(Money(r, h));
+            return true;
+        }
+
+        /// <summary>Takes count of a goods id from the bag; the bag update lists every stack it touched.</summary>
+        Reply TakeAll(Holdings h, long goodsId, int count)
+        {
+            var stacks = h.goods.Where(x => x.location == BAG && x.goodsId == goodsId).ToArray();
+            Take(h, goodsId, count);
+            return Changed(BAG, stacks);
+        }
+
+        /// <summary>The refusal of a request, after the tips Charge left for a short cost.</summary>
+        static IEnumerable<Reply> Refuse(List<Reply> tips, Reply refusal) => tips.Concat(new[] { refusal });
+
+        static long Purse(Holdings h, string currency) => currency == "coin" ? h.coin : currency == "gold" ? h.gold : currency == "bind_gold" ? h.bindGold : 0;
+
+        static IEnumerable<(long, int)> GoodsCost(JToken list, string id = "goodsId", string num = "num") =>
+            (list as JArray ?? new JArray()).Select(c => ((long)(c[id] ?? 0), (int)(c[num] ?? 0)));
+
+        static IEnumerable<(string, long)> MoneyCost(JToken list, string type = "type", string num = "num") =>
+            (list as JArray ?? new JArray()).Select(c => ((string)c[type], (long)(c[num] ?? 0)));
+
+        static JObject Row(string table, Func<JObject, bool> match) => Table(table).FirstOrDefault(match);
+
+        // ---- god weapons (15564-15566) and god armour (15562/15563) ----
+
+        JObject GodWeapons(Role r, Growth g) => new JObject
+        {
+            ["god_weapons"] = new JArray(Table("DataActiveGodWeaponCfgTbl").Where(c => (int)c["career"] == r.career).Select(c =>
+            {
+                g.weapons.TryGetValue((int)c["id"], out var w);
+                int lv = w == null ? 0 : w.lv + w.stage * 10;
+                var attrs = Row("DataPraticeGodWeaponCfgTbl", p => (int)p["id"] == (int)c["id"] && (int)p["lv"] == lv)?["attr"] as JArray ?? new JArray();
+                return new JObject
+                {
+                    ["cfg_id"] = (int)c["id"], ["state"] = w?.state ?? 0, ["lv"] = w?.lv ?? 0, ["stage"] = w?.stage ?? 0, ["power"] = lv * 100,
+                    ["attrs"] = new JArray(attrs.Where(a => PropertyIndex.ContainsKey((string)a["propertyType"])).Select(a => new JObject { ["index"] = PropertyIndex[(string)a["propertyType"]], ["data"] = (int)a["propertyValue"] })),
+                };
+            })),
+        };
+
+        IEnumerable<Reply> GodWeaponActivate(Session s, Growth g, int cfgId)
+        {
+            var cfg = Row("DataActiveGodWeaponCfgTbl", c => (int)c["id"] == cfgId && (int)c["career"] == s.role.career);
+            var replies = new List<Reply>();
+            if (cfg == null || g.weapons.ContainsKey(cfgId) || !Charge(s.role, GoodsCost(cfg["costGoods"]), MoneyCost(cfg["costCurrencys"]), replies))
+                return Refuse(replies, R(15565, new JObject(), REFUSED));
+            // The first weapon activated goes out to fight (state 1), later ones wait (state 2).
+            g.weapons[cfgId] = new GodWeapon { cfgId = cfgId, state = g.weapons.Values.Any(w => w.state == 1) ? 2 : 1, lv = 1 };
+            replies.Add(R(15564, GodWeapons(s.role, g)));
+            return replies;
+        }
+
+        IEnumerable<Reply> GodWeaponTrain(Session s, Growth g, int cfgId)
+        {
+            g.weapons.TryGetValue(cfgId, out var w);
+            int all = w == null ? 0 : w.lv + w.stage * 10;
+            var cfg = w == null ? null : Row("DataPraticeGodWeaponCfgTbl", c => (int)c["id"] == cfgId && (int)c["lv"] == all);
+            var replies = new List<Reply>();
+            if (cfg == null || all >= (int)cfg["maxLv"] || !Charge(s.role, GoodsCost(cfg["costGoods"]), MoneyCost(cfg["costCurrencys"]), replies))
+                return Refuse(replies, R(15566, new JObject(), REFUSED));
+            w.lv++;
+            replies.Add(R(15564, GodWeapons(s.role, g)));
+            return replies;
+        }
+
+        JObject GodArmours(Growth g) => new JObject
+        {
+            ["power"] = g.armours.Values.Sum() * 100,
+            ["item_infos"] = new JArray(Table("DataGodEquipTbl").GroupBy(c => (int)c["id"]).Select(k =>
+            {
+                g.armours.TryGetValue(k.Key, out int lv);
+                return new JObject { ["id"] = k.Key, ["active_status"] = lv > 0 ? 1 : 0, ["lv"] = lv, ["max_lv"] = k.Max(c => (int)c["lv"]), ["current_star"] = 0, ["power"] = lv * 100 };
+            })),
+        };
+
+        IEnumerable<Reply> GodArmourTrain(Session s, Growth g, int id)
+        {
+            g.armours.TryGetValue(id, out int lv);
+            var cfg = Row("DataGodEquipTbl", c => (int)c["id"] == id && (int)c["lv"] == lv + 1);
+            var replies = new List<Reply>();
+            if (cfg == null || !Charge(s.role, GoodsCost(cfg["costGoods"]), MoneyCost(cfg["costCurrencys"]), replies))
+                return Refuse(replies, R(15563, new JObject(), REFUSED));
+            g.armours[id] = lv + 1;
+            replies.Add(R(15562, GodArmours(g)));
+            return replies;
+        }
+
+        // ---- costumes (23001-23004) ----
+
+        JObject Fashions(Role r, Growth g) => new JObject
+        {
+            ["power"] = g.fashions.Count * 100,
+            ["login_days"] = (int)((DateTimeOffset.UtcNow.ToUnixTimeSeconds() - r.createTime) / 86400) + 1,
+            ["attrs"] = new JArray(),
+            // An owned costume is kept by the client as status 2; one not owned is offered for the timed activation.
+            ["fashion_info"] = new JArray(Table("DataFashionTbl").Select(c => (int)c["id"]).Select(id => new JObject
+            {
+                ["id"] = id, ["status"] = g.fashions.Contains(id) ? 2 : 0, ["is_cond_time_status"] = 1, ["is_cond_forever_status"] = 1,
+                ["time_status"] = g.fashions.Contains(id) ? 0 : 1, ["last_time"] = 0, ["is_dress"] = g.dressed == id ? 1 : 0,
+                ["type"] = (int)Row("DataFashionTbl", c => (int)c["id"] == id)["type"],
+            })),
+        };
+
+        IEnumerable<Reply> FashionActivate(Session s, Growth g, int id)
+        {
+            var cfg = Row("DataFashionTbl", c => (int)c["id"] == id);
+            var replies = new List<Reply>();
+            if (cfg == null || g.fashions.Contains(id)
+                || !Charge(s.role, GoodsCost(cfg["foreverBuyGoodsCost"], "goodsId", "number"), MoneyCost(cfg["foreverBuyCurrencyCost"], "type", "value"), replies))
+                return Refuse(replies, R(23001, new JObject(), REFUSED));
+            g.fashions.Add(id);
+            replies.Add(R(23002, Fashions(s.role, g)));
+            return replies;
+        }
+
+        IEnumerable<Reply> FashionDress(Session s, Growth g, int id)
+        {
+            // Dressing the worn costume again takes it off.
+            if (!g.fashions.Contains(id))
+                return new[] { R(23003, new JObject(), REFUSED) };
+            g.dressed = g.dressed == id ? 0 : id;
+            return new[] { R(23002, Fashions(s.role, g)), Outlook(s.role, FASHION_CLOTHES, g.hidden == 1 ? 0 : g.dressed) };
+        }
+
+        IEnumerable<Reply> FashionHide(Session s, Growth g, int status)
+        {
+            // 1 hides the worn costume (the avatar shows its own clothes), 2 shows it again.
+            if (status != 1 && status != 2)
+                return new[] { R(23004, new JObject(), REFUSED) };
+            g.hidden = status;
+            return new[] { R(23004, new JObject { ["hidden_status"] = g.hidden }), Outlook(s.role, FASHION_CLOTHES, g.hidden == 1 ? 0 : g.dressed) };
+        }
+
+        // ---- mounts (26000-26004): the first mount comes with the level its row asks ----
+
+        bool GiveMount(Role r, Growth g)
+        {
+            var first = Table("MountcfgTbl").FirstOrDefault(c => !Table("MountcfgTbl").Any(o => (int)o["nextId"] == (int)c["id"]));
+            if (first == null || r.level < (int)first["reqPlayerLv"])
+                return false;
+            g.mount = new Mount { cfgId = (int)first["id"] };
+            return true;
+        }
+
+        static JObject MountInfo(Mount m) => new JObject
+        {
+            ["cfg_id"] = m.cfgId, ["star"] = m.star, ["cur_progress"] = m.progress, ["power"] = (m.star + 1) * 100, ["oper_type"] = m.operType,
+            ["status"] = m.status, ["fashion"] = 0, ["fashions"] = new JArray(), ["point"] = 0,
+        };
+
+        IEnumerable<Reply> MountRide(Role role, Growth g, int up, int code)
+        {
+            if (g.mount == null)
+                return new[] { R(code, new JObject(), REFUSED) };
+            g.mount.status = up == 1 ? 1 : 0;
+            g.mount.operType = g.mount.status;
+            return new[] { R(26002, new JObject { ["oper_type"] = g.mount.operType, ["status"] = g.mount.status }), Outlook(role, MOUNT, g.mount.status == 1 ? g.mount.cfgId : 0) };
+        }
+
+        IEnumerable<Reply> MountTrain(Session s, Growth g, long item)
+        {
+            var cfg = g.mount == null ? null : Row("MountcfgTbl", c => (int)c["id"] == g.mount.cfgId);
+            var cost = (cfg?["upCond"] as JArray)?.FirstOrDefault(c => (long)c["goodsId"] == item);
+            var step = cfg == null ? null : Row("MountPracticeDataTbl", c => (int)c["lv"] == (int)cfg["lv"] && (int)c["star"] == g.mount.star);
+            var replies = new List<Reply>();
+            if (cost == null || step == null || !Charge(s.role, new[] { (item, (int)cost["num"]) }, new (string, long)[0], replies))
+                return Refuse(replies, R(26004, new JObject(), REFUSED));
+            // One training fills the row's progress step; a full bar raises the star.
+            g.mount.progress += (int)step["process"];
+            if (g.mount.progress >= (int)step["maxProcess"])
+            {
+                g.mount.progress = 0;
+                g.mount.star++;
+            }
+            replies.Add(R(26004, new JObject { ["progress_cris"] = new JArray(new JObject { ["progress"] = (int)step["process"], ["critical"] = 1 }) }));
+            replies.Add(R(26000, MountInfo(g.mount)));
+            return replies;
+        }
+
+        // ---- wings (27000/27001): the first wing of the career, trained once the level its row asks is reached ----
+
+        bool GiveWing(Role r, Growth g)
+        {
+            var first = Table("WingcfgTbl").FirstOrDefault(c => (int)c["career"] == r.career && !Table("WingcfgTbl").Any(o => (int)o["nextId"] == (int)c["id"]));
+            if (first == null)
+                return false;
+            int attrs = (first["pointsPerStar"] as JArray)?.Count > 0 ? Row("WingAttrsDataTbl", a => (int)a["id"] == (int)first["id"])?["attrs"]?.Count() ?? 0 : 0;
+            g.wing = new Wing { cfgId = (int)first["id"], points = new int[attrs] };
+            return true;
+        }
+
+        static JObject WingInfo(Wing w) => new JObject
+        {
+            ["cfg_id"] = w.cfgId, ["star"] = w.star, ["power"] = (w.points.Sum() + 1) * 100, ["fashion"] = 0, ["fashions"] = new JArray(),
+            ["point"] = new JArray(w.points.Select((lv, i) => new JObject { ["index"] = i + 1, ["lv"] = lv })),
+        };
+
+        IEnumerable<Reply> WingTrain(Session s, Growth g, int index, int item)
+        {
+            var w = g.wing;
+            var cfg = w == null ? null : Row("WingcfgTbl", c => (int)c["id"] == w.cfgId);
+            var stars = cfg?["pointsPerStar"] as JArray;
+            var cost = (cfg?["upCond"] as JArray)?.FirstOrDefault(c => (int)c["goodsId"] == item);
+            var replies = new List<Reply>();
+            if (cost == null || s.role.level < (int)cfg["reqPlayerLv"] || index < 1 || index > w.points.Length || w.star >= stars.Count
+                || w.points[index - 1] >= (int)stars[w.star]["point"]
+                || !Charge(s.role, Purse(Of(s.role), CurrencyName(item)) > 0 ? new (long, int)[0] : new[] { ((long)item, (int)cost["num"]) },
+                    Purse(Of(s.role), CurrencyName(item)) > 0 ? new[] { (CurrencyName(item), (long)(int)cost["num"]) } : new (string, long)[0], replies))
+                return Refuse(replies, R(27001, new JObject(), REFUSED));
+            w.points[index - 1]++;
+            // Every attribute at the star's cap raises the star.
+            if (w.points.All(p => p >= (int)stars[w.star]["point"]))
+                w.star++;
+            replies.Add(R(27000, WingInfo(w)));
+            return replies;
+        }
+
+        // A cost row may name a currency by its goods id (CurrencyUtil: 1 coin, 2 gold, 3 bind gold).
+        static string CurrencyName(long goodsId) => goodsId == 1 ? "coin" : goodsId == 2 ? "gold" : goodsId == 3 ? "bind_gold" : "";
+
+        // ---- skills and runes (14003-14012); the skill state is the world part's (SkillsOf) ----
+
+        IEnumerable<Reply> SkillUp(Session s, int skillId)
+        {
+            var skills = SkillsOf(s.role);
+            skills.level.TryGetValue(skillId, out int lv);
+            // The row of the next level holds what reaching it asks (conditions "lv" on the character's level).
+            var cfg = Row("SkillupcfgTbl", c => (int)c["id"] == skillId && (int)c["level"] == lv + 1);
+            var replies = new List<Reply>();
+            if (cfg == null || (cfg["condition"] as JArray ?? new JArray()).Any(c => (string)c["key"] == "lv" && s.role.level < (int)c["value"])
+                || !Charge(s.role, GoodsCost(cfg["costGoods"]), MoneyCost(cfg["costCur"], "type", "value"), replies))
+                return Refuse(replies, R(14003, new JObject(), REFUSED));
+            skills.level[skillId] = lv + 1;
+            replies.AddRange(SkillChanged(s.role, GrowthOf(s.role), skillId));
+            return replies;
+        }
+
+        IEnumerable<Reply> SkillSlot(Session s, int type, int src, int dest)
+        {
+            // type 1 puts the skill in slot src onto dest (moving what was there back), type 0 takes it off.
+            var skills = SkillsOf(s.role);
+            int skill = skills.slot.FirstOrDefault(p => p.Value == src).Key;
+            if (skill == 0 || (type == 1 && dest < 1))
+                return new[] { R(14004, new JObject(), REFUSED) };
+            int other = skills.slot.FirstOrDefault(p => p.Value == dest && dest > 0).Key;
+            if (other != 0)
+                skills.slot[other] = (byte)src;
+            skills.slot[skill] = (byte)(type == 1 ? dest : 0);
+            return new[] { R(14000, SkillList(s.role, GrowthOf(s.role))) };
+        }
+
+        // A rune belongs to the skill its level-up condition names; level 0 is not learned yet.
+        static int RuneSkill(JObject c) => (int?)c["levelUpConditon"]?["skillId"] ?? 0;
+
+        // A rune opens at level 1 once its skill reaches the level its first row asks; further levels are bought (14009).
+        int RuneLevel(Role r, Growth g, JObject first)
+        {
+            if (g.runes.TryGetValue((int)first["id"], out int lv))
+                return lv;
+            SkillsOf(r).level.TryGetValue(RuneSkill(first), out int skillLv);
+            return skillLv > 0 && skillLv >= ((int?)first["levelUpConditon"]?["level"] ?? 0) ? 1 : 0;
+        }
+
+        JArray RunesOf(Role r, Growth g, int skillId) => new JArray(Table("DataFuwenTbl").Where(c => (int)c["level"] == 1 && (skillId == 0 || RuneSkill(c) == skillId)).Select(c =>
+        {
+            int id = (int)c["id"];
+            g.wornRunes.TryGetValue(RuneSkill(c), out int worn);
+            return new JObject { ["id"] = id, ["load"] = worn == id ? 1 : 0, ["level"] = RuneLevel(r, g, c) };
+        }));
+
+        JObject Runes(Role r, Growth g) => new JObject { ["info"] = RunesOf(r, g, 0) };
+
+        /// <summary>The world part's skill list with each skill's runes.</summary>
+        JObject SkillList(Role r, Growth g)
+        {
+            var body = SkillListBody(r);
+            foreach (var skill in body["skills"] as JArray ?? new JArray())
+                skill["fuwen_info"] = RunesOf(r, g, (int)skill["skill_id"]);
+            return body;
+        }
+
+        /// <summary>The changed skill as the client takes it (14002 SkillRefreshResp), after the full list (14000).</summary>
+        IEnumerable<Reply> SkillChanged(Role r, Growth g, int skillId)
+        {
+            var list = SkillList(r, g);
+            yield return R(14000, list);
+            var skill = (list["skills"] as JArray ?? new JArray()).FirstOrDefault(x => (int)x["skill_id"] == skillId);
+            if (skill != null)
+                yield return R(14002, new JObject { ["skill_info"] = skill });
+        }
+
+        IEnumerable<Reply> RuneUp(Session s, Growth g, int id)
+        {
+            var first = Row("DataFuwenTbl", c => (int)c["id"] == id && (int)c["level"] == 1);
+            int lv = first == null ? 0 : RuneLevel(s.role, g, first);
+            var cfg = lv == 0 ? null : Row("DataFuwenTbl", c => (int)c["id"] == id && (int)c["level"] == lv + 1);
+            var replies = new List<Reply>();
+            int skillLv = 0;
+            if (cfg != null) SkillsOf(s.role).level.TryGetValue(RuneSkill(cfg), out skillLv);
+            if (cfg == null || skillLv < ((int?)cfg["levelUpConditon"]?["level"] ?? 0)
+                || !Charge(s.role, GoodsCost(cfg["levelUpGoodsCost"]), MoneyCost(cfg["levelUpCurCost"]), replies))
+                return Refuse(replies, R(14009, new JObject(), REFUSED));
+            g.runes[id] = lv + 1;
+            replies.Add(R(14008, Runes(s.role, g)));
+            replies.AddRange(SkillChanged(s.role, g, RuneSkill(cfg)));
+            return replies;
+        }
+
+        IEnumerable<Reply> RuneWear(Session s, Growth g, int skillId, int runeId)
+        {
+            var cfg = Row("DataFuwenTbl", c => (int)c["id"] == runeId && (int)c["level"] == 1);
+            if (cfg == null || RuneSkill(cfg) != skillId || RuneLevel(s.role, g, cfg) == 0)
+                return new[] { R(14010, new JObject(), REFUSED) };
+            g.wornRunes[skillId] = runeId;
+            return new[] { R(14008, Runes(s.role, g)) }.Concat(SkillChanged(s.role, g, skillId));
+        }
+
+        // ---- nobility (13333-13336) ----
+
+        Reply DukeTimes(Growth g) => R(13336, new JObject { ["times"] = g.rewardTimes, ["refresh_sec"] = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400 + 1) * 86400 });
+
+        IEnumerable<Reply> DukeLevelUp(Session s, Growth g)
+        {
+            var cfg = Row("DataDukeTbl", c => (int)c["level"] == g.dukeLv + 1);
+            var replies = new List<Reply>();
+            if (cfg == null || s.role.level < (int)cfg["needPlayerLv"]
+                || !Charge(s.role, GoodsCost(cfg["costGoods"], "goodsId", "number"), MoneyCost(cfg["costCurrency"], "currency", "value"), replies))
+                return Refuse(replies, R(13334, new JObject(), REFUSED));
+            g.dukeLv++;
+            // A new rank brings that day's pay.
+            g.rewardTimes = 1;
+            replies.Add(R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = DUKE_LV, ["data"] = g.dukeLv }) }));
+            replies.Add(DukeTimes(g));
+            return replies;
+        }
+
+        IEnumerable<Reply> DukeReward(Session s, Growth g)
+        {
+            var cfg = Row("DataDukeTbl", c => (int)c["level"] == g.dukeLv);
+            if (cfg == null || g.rewardTimes <= 0)
+                return new[] { R(13333, new JObject(), REFUSED), DukeTimes(g) };
+            g.rewardTimes--;
+            var h = Of(s.role);
+            foreach (var c in cfg["rewardCurrency"] as JArray ?? new JArray())
+                Earn(h, (string)c["currency"], (long)c["value"]);
+            var added = (cfg["rewardGoods"] as JArray ?? new JArray()).Select(c => Add(h, BAG, (long)c["goodsId"], (int)c["number"], (int?)c["bind"] ?? 0, 0)).ToArray();
+            return new[] { Money(s.role, h), Changed(BAG, added), DukeTimes(g) };
+        }
+
+        static void Earn(Holdings h, string currency, long amount)
+        {
+            if (currency == "coin") h.coin += amount;
+            else if (currency == "gold") h.gold += amount;
+            else if (currency == "bind_gold") h.bindGold += amount;
+        }
+
+        IEnumerable<Reply> DukeBuff(Growth g, int buffId)
+        {
+            var cfg = Row("DataDukeTbl", c => (int)c["level"] == g.dukeLv);
+            if (cfg == null || !(cfg["buffids"] as JArray ?? new JArray()).Any(b => (int)b == buffId))
+                return new[] { R(13335, new JObject(), REFUSED) };
+            return new[] { R(13335, new JObject { ["buff_id"] = buffId, ["cd"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (int)cfg["switchInterval"] }) };
+        }
+
+        // ---- medals (15700/15701): the medal is a goods whose id is its MedalUpgradeTbl row ----
+
+        IEnumerable<Reply> MedalClaim(Session s)
+        {
+            var rows = Table("MedalUpgradeTbl");
+            var h = Of(s.role);
+            var first = rows.FirstOrDefault(c => !rows.Any(o => (int)o["nextId"] == (int)c["id"]));
+            if (first == null || h.goods.Any(x => rows.Any(c => (long)c["id"] == x.goodsId)))
+                return new[] { R(15700, new JObject { ["status"] = REFUSED }) };
+            return new[] { Changed(BAG, Add(h, BAG, (int)first["id"], 1, 1, 0)), R(15700, new JObject { ["status"] = 0 }) };
+        }
+
+        IEnumerable<Reply> MedalUpgrade(Session s, long medalId)
+        {
+            var h = Of(s.role);
+            var medal = h.goods.FirstOrDefault(x => x.id == medalId);
+            var cfg = medal == null ? null : Row("MedalUpgradeTbl", c => (long)c["id"] == medal.goodsId);
+            var replies = new List<Reply>();
+            if (cfg == null || (int)cfg["nextId"] == 0 || s.role.level < (int)cfg["upLv"]
+                || !Charge(s.role, GoodsCost(cfg["upGoods"], "id", "num"), MoneyCost(cfg["upCurrency"]), replies))
+                return Refuse(replies, R(15701, new JObject { ["status"] = REFUSED }));
+            medal.goodsId = (int)cfg["nextId"];
+            replies.Add(Changed(medal.location, medal));
+            replies.Add(R(15701, new JObject { ["status"] = 0 }));
+            return replies;
+        }
+
+        // ---- cards (25001-25004) ----
+
+        static JObject CardInfo(Card c) => new JObject { ["card_id"] = c.id, ["star"] = c.star, ["num"] = c.num };
+
+        JObject Cards(Growth g) => new JObject
+        {
+            ["cards_info"] = new JArray(g.cards.Values.Select(CardInfo)), ["obtain_attr"] = new JArray(), ["combination_ids"] = new JArray(),
+        };
+
+        IEnumerable<Reply> CardCollect(Session s, Growth g, int cardId)
+        {
+            // The card goods in the bag go into the collection: each copy adds one to its count.
+            var cfg = Row("DataPlayerCardTbl", c => (int)c["cardId"] == cardId);
+            var h = Of(s.role);
+            int copies = h.goods.Where(x => x.location == BAG && x.goodsId == cardId).Sum(x => x.total);
+            if (cfg == null || copies == 0)
+                return new[] { R(25002, new JObject(), REFUSED) };
+            if (!g.cards.TryGetValue(cardId, out var card))
+                g.cards[cardId] = card = new Card { id = cardId, star = (int)cfg["initStar"] };
+            card.num += copies;
+            return new[] { TakeAll(h, cardId, copies), R(25002, new JObject { ["card_info_list"] = CardInfo(card) }) };
+        }
+
+        IEnumerable<Reply> CardStar(Session s, Growth g, int cardId)
+        {
+            g.cards.TryGetValue(cardId, out var card);
+            var cost = card == null ? null : Row("DataPlayerCardCostTbl", c => (int)c["cardId"] == cardId && (int)c["star"] == card.star);
+            var max = Row("DataPlayerCardTbl", c => (int)c["cardId"] == cardId);
+            var replies = new List<Reply>();
+            if (cost == null || card.star >= (int)max["maxStar"] || card.num < (int)cost["cost"]
+                || !Charge(s.role, GoodsCost(cost["goodsCost"]), MoneyCost(cost["currencyCost"]), replies))
+                return Refuse(replies, R(25002, new JObject(), REFUSED));
+            card.num -= (int)cost["cost"];
+            card.star++;
+            replies.Add(R(25002, new JObject { ["card_info_list"] = CardInfo(card) }));
+            return replies;
+        }
+
+        // ---- achievements (13337-13340) and titles (13104-13107, 13369) ----
+
+        /// <summary>The character reached a level: its level event goes out (13339); call after a level change.</summary>
+        IEnumerable<Reply> LevelReached(Session s)
+        {
+            var g = GrowthOf(s.role);
+            g.events[EVENT_LEVEL] = s.role.level;
+            yield return R(13339, new JObject { ["event_count"] = new JArray(new JObject { ["key"] = EVENT_LEVEL, ["subkey"] = 0, ["value"] = s.role.level }) });
+        }
+
+        IEnumerable<Reply> AchievementClaim(Session s, Growth g, int id)
+        {
+            var cfg = Row("DataAchievementTbl", c => (int)c["id"] == id && (int)c["career"] == s.role.career);
+            g.events.TryGetValue(cfg == null ? 0 : (int)cfg["conditionKey"], out int count);
+            if (cfg == null || g.finished.ContainsKey(id) || count < (int)cfg["condition2"])
+                return new[] { R(13340, new JObject(), REFUSED) };
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            g.finished[id] = now;
+            var h = Of(s.role);
+            foreach (var c in cfg["rewardCurrency"] as JArray ?? new JArray())
+                Earn(h, (string)c["currency"], (long)c["value"]);
+            var added = (cfg["rewardGoods"] as JArray ?? new JArray()).Select(c => Add(h, BAG, (long)c["goodsId"], (int)c["number"], (int?)c["bind"] ?? 1, 0)).ToArray();
+            var replies = new List<Reply>
+            {
+                R(13338, new JObject { ["obtain_power"] = g.finished.Count * 10, ["finished"] = new JObject { ["key"] = id, ["value"] = now }, ["obtain_attr"] = new JArray() }),
+                Money(s.role, h), Changed(BAG, added),
+            };
+            int title = (int?)cfg["rewardTitle"] ?? 0;
+            if (title > 0 && g.titles.Add(title))
+                replies.Add(Titles(g));
+            return replies;
+        }
+
+        Reply Titles(Growth g) => R(13106, new JObject
+        {
+            ["owned"] = new JArray(g.titles.Select(t => new JObject { ["id"] = t, ["time"] = 0 })),
+            ["current"] = new JArray(g.worn.Values),
+        });
+
+        IEnumerable<Reply> TitleAcquire(Session s, Growth g, int id)
+        {
+            var cfg = Row("TitlecfgTbl", c => (int)c["id"] == id);
+            var replies = new List<Reply>();
+            if (cfg == null || g.titles.Contains(id) || s.role.level < (int)cfg["level"]
+                || !Charge(s.role, GoodsCost(cfg["costGoods"], "goodsId", "num"), new (string, long)[0], replies))
+                return Refuse(replies, R(13104, new JObject(), REFUSED));
+            g.titles.Add(id);
+            replies.Add(Titles(g));
+            return replies;
+        }
+
+        IEnumerable<Reply> TitleWear(Session s, Growth g, int id)
+        {
+            // One title of each type is worn; the avatar's header shows the worn ones (outlook TITLE, their ids in extra_data).
+            var cfg = Row("TitlecfgTbl", c => (int)c["id"] == id);
+            if (cfg == null || !g.titles.Contains(id))
+                return new[] { R(13105, new JObject(), REFUSED) };
+            g.worn[(int)cfg["type"]] = id;
+            return new[] { Titles(g), TitleOutlook(s.role, g) };
+        }
+
+        static Reply TitleOutlook(Role r, Growth g) => R(12106, new JObject
+        {
+            ["player_id"] = r.id,
+            ["outlook_property"] = new JArray(new JObject { ["property_id"] = TITLE, ["cfg_id"] = g.worn.Values.FirstOrDefault(), ["fashion_id"] = 0, ["extra_data"] = new JArray(g.worn.Values) }),
+        });
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: bag, equipment, shop, mall, auction, forging, mount, wing, arena,
+// Stand-in for the game's servers: bag, equipment, shop, mall, auction, forging, mount, wing,
 // skill, VIP and recharge replies, each computed from the request and the player's goods and money
 // kept here per character for the run. A new character owns nothing but its starting coin; payment
 // is never made (a recharge order is answered unpaid).
@@ -24,12 +24,17 @@ namespace GameServer
         {
             public long id, goodsId;
             public int total, bind, location, strengthen, price;
+            public int cell;  // the goods' place in its store (1-based; for equipment its slot), sent as GoodsInfo.location
         }
 
         class Holdings
         {
             public long coin = START_COIN, gold, bindGold;
             public readonly List<Goods> goods = new List<Goods>();
+            public readonly Dictionary<(int column, int cell), long> gems = new Dictionary<(int, int), long>();
+            public readonly List<int> funds = new List<int>();
+            public int vip;
+            public int innerLv, innerValue, innerExchanges;
         }
 
         class Listing
@@ -41,9 +46,7 @@ namespace GameServer
 
         readonly Dictionary<long, Holdings> holdings = new Dictionary<long, Holdings>();
         readonly List<Listing> auction = new List<Listing>();
-        readonly List<long> arenaRanks = new List<long>();
         long nextGoodsId = 1, nextListingId = 1;
-        List<JObject> npcShop;
 
         Holdings Of(Role r)
         {
@@ -57,7 +60,7 @@ namespace GameServer
             var h = Of(s.role);
             switch (code)
             {
-                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG);
+                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG).Concat(((int?)req["location"] ?? BAG) == BAG ? new[] { R(13432, InnerInfo(h)) } : new Reply[0]);
                 case 15142: return new[] { R(code, new JObject { ["cell_num"] = h.goods.Count(g => g.location == STONES) }) };
                 case 15532: return Sort(s, h, (int?)req["location"] ?? BAG);
                 case 15550: return Use(s, h, (long?)req["id"] ?? 0, (int?)req["num"] ?? 1);
@@ -67,22 +70,30 @@ namespace GameServer
                 case 15151: return Move(h, req["ids"] as JArray, BAG, WAREHOUSE, 15144);
                 case 15152: return Move(h, req["ids"] as JArray, WAREHOUSE, BAG, 15140);
                 case 15600: return NpcBuy(s, h, (int?)req["shop_id"] ?? 0, (long?)req["shop_item_id"] ?? 0);
-                case 15554: return Strengthen(h, (long?)req["id"] ?? 0);
-                case 46000: return new[] { R(code, new JObject { ["type"] = (int?)req["type"] ?? 0, ["time"] = 0, ["list"] = new JArray() }) };
-                case 46001: return new[] { R(code, new JObject { ["result"] = REFUSED, ["shopid"] = (long?)req["shopid"] ?? 0, ["currency_no"] = (int?)req["currency_no"] ?? 0, ["number"] = 0, ["type"] = 0, ["shopinfo"] = new JObject { ["id"] = (long?)req["shopid"] ?? 0 } }) };
+                case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
+                case 15530: return Equip(s, h, (long?)req["id"] ?? 0);
+                case 15531: return Unequip(s, h, (long?)req["id"] ?? 0);
+                case 13329: return Rename(s, h, ((string)req["new_name"] ?? "").Trim());
+                case 15808: return Inlay(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0, (long?)req["goodsid"] ?? 0);
+                case 15809: return TearDown(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0);
+                case 46000: return new[] { R(code, new JObject { ["type"] = (int?)req["type"] ?? 0, ["time"] = 0, ["list"] = new JArray(MallRows.Where(m => m.type == ((int?)req["type"] ?? 0)).Select(MallInfo)) }) };
+                case 46001: return MallBuy(s, h, (long?)req["shopid"] ?? 0, (int?)req["currency_no"] ?? 0, Math.Max(1, (int?)req["number"] ?? 1));
+                case 41022: return AuctionBuy(s, h, (long?)req["auction_item_id"] ?? 0);
+                case 41023: return PutOffShelves(s, h, (long?)req["auction_item_id"] ?? 0);
+                case 41000: return TradeRequest(s, (long?)req["player_id"] ?? 0);
+                case 41001: return TradeRespond(s, (long?)req["player_id"] ?? 0, (int?)req["response"] ?? 0);
+                case 41002: return TradeOffer(s, h, req["goods"] as JObject);
+                case 41010: return TradeWithdraw(s, (int?)req["postion"] ?? 0);
+                case 41003: return TradeState(s, (int?)req["state"] ?? 0);
+                case 41004: return TradeCancel(s);
+                case 13351: return GrowFundBuy(s, h, (int?)req["id"] ?? 0);
+                case 15800: return Decompose(s, h, req["id"] as JArray ?? new JArray());
+                case 13430: return InnerExchange(s, h);
+                case 13431: return InnerLevelUp(s, h);
                 case 46010: return new[] { R(code, new JObject { ["list"] = new JArray() }) };
                 case 13071: return new[] { R(code, new JObject { ["way"] = 0, ["list"] = new JArray() }) };
                 case 13005: return new[] { R(code, new JObject { ["recharge_order"] = new JObject { ["recharge_type"] = (int?)req["recharge_type"] ?? 0, ["index"] = (int?)req["index"] ?? 0, ["amount"] = (int?)req["money"] ?? 0, ["status"] = 0 } }) };
-                case 14000: return new[] { R(code, new JObject { ["public_skill_cd"] = 0, ["skills"] = new JArray() }) };
-                case 19100: return new[] { R(code, Arena(s.role)) };
-                case 26000: return new[] { R(code, new JObject(), REFUSED) };  // no mount owned
-                case 26004: return new[] { R(code, new JObject(), REFUSED) };
-                case 27000: return new[] { R(code, new JObject(), REFUSED) };  // no wing owned
-                case 27001: return new[] { R(code, new JObject(), REFUSED) };
-                case 23002: return new[] { R(code, new JObject { ["power"] = 0, ["login_days"] = (int)((DateTimeOffset.UtcNow.ToUnixTimeSeconds() - s.role.createTime) / 86400) + 1, ["attrs"] = new JArray(), ["fashion_info"] = new JArray() }) };
-                case 15564: return new[] { R(code, new JObject { ["god_weapons"] = new JArray() }) };  // none unlocked
                 case 46003: return new[] { R(code, new JObject { ["id"] = (int?)req["id"] ?? 0, ["result"] = REFUSED }) };  // nothing recharged, so no recharge gift
-                case 13340: return new[] { R(13337, new JObject { ["obtain_power"] = 0, ["finished"] = new JArray(), ["event_count"] = new JArray(), ["obtain_attr"] = new JArray() }) };  // nothing finished to claim
                 case 41020: return new[] { R(code, AuctionPage(req)) };
                 case 41021: return PutOnShelves(s, h, (long?)req["item_id"] ?? 0, (int?)req["item_num"] ?? 0, (int?)req["unit_price"] ?? 0);
                 case 41024: return new[] { R(code, new JObject { ["self_sale_info_list"] = new JArray(auction.Where(l => l.seller == s.role.id).Select(ListingInfo)) }) };
@@ -93,7 +104,7 @@ namespace GameServer
 
         static JObject Info(Goods g) => new JObject
         {
-            ["id"] = g.id, ["goods_id"] = g.goodsId, ["total"] = g.total, ["bind"] = g.bind, ["location"] = g.location,
+            ["id"] = g.id, ["goods_id"] = g.goodsId, ["total"] = g.total, ["bind"] = g.bind, ["location"] = g.cell,
             ["strengthen"] = g.strengthen, ["spirit_lv"] = 0, ["lucky"] = 0, ["recommended_price"] = g.price,
             ["rand_property_list"] = new JArray(), ["special_effect"] = new JArray(), ["effect_temp"] = new JArray(),
         };
@@ -128,17 +139,74 @@ namespace GameServer
 
         Goods Add(Holdings h, int location, long goodsId, int count, int bind, int price)
         {
-            if (goodsId <= 0 || count <= 0 || h.goods.Count(g => g.location == location) >= BAG_CELLS)
+            if (goodsId <= 0 || count <= 0)
+                return null;
+            // Goods that stack (GoodscfgTbl maxOverlap) join a stack of the same id and binding with room left.
+            int overlap = (int?)GoodsRow(goodsId)?["maxOverlap"] ?? 1;
+            var stack = h.goods.FirstOrDefault(g => g.location == location && g.goodsId == goodsId && g.bind == bind && g.total + count <= overlap);
+            if (stack != null)
+            {
+                stack.total += count;
+                return stack;
+            }
+            if (h.goods.Count(g => g.location == location) >= BAG_CELLS)
                 return null;
             var g = new Goods { id = nextGoodsId++, goodsId = goodsId, total = count, bind = bind, location = location, price = price };
+            g.cell = FreeCell(h, location);
             h.goods.Add(g);
             return g;
+        }
+
+        /// <summary>The lowest free place (1-based) in a store.</summary>
+        static int FreeCell(Holdings h, int location)
+        {
+            var used = new HashSet<int>(h.goods.Where(x => x.location == location).Select(x => x.cell));
+            int cell = 1;
+            while (used.Contains(cell))
+                cell++;
+            return cell;
+        }
+
+        /// <summary>Takes a cost in one currency ("coin", "gold", "bind_gold"); false, and nothing taken, when the purse is short.</summary>
+        bool Pay(Holdings h, string currency, long amount)
+        {
+            long have = currency == "gold" ? h.gold : currency == "bind_gold" ? h.bindGold : h.coin;
+            if (amount < 0 || amount > have)
+                return false;
+            if (currency == "gold") h.gold -= amount;
+            else if (currency == "bind_gold") h.bindGold -= amount;
+            else h.coin -= amount;
+            return true;
+        }
+
+        /// <summary>Takes count of one goods id from the bag (spread over its stacks); null, and nothing taken, when the bag holds fewer.
+        /// Returns the last stack touched (total 0 when used up) for Changed(BAG, ...).</summary>
+        Goods Take(Holdings h, long goodsId, int count)
+        {
+            var stacks = h.goods.Where(g => g.location == BAG && g.goodsId == goodsId).ToList();
+            if (count <= 0 || stacks.Sum(g => g.total) < count)
+                return null;
+            Goods last = null;
+            foreach (var g in stacks)
+            {
+                if (count == 0)
+                    break;
+                int n = Math.Min(count, g.total);
+                g.total -= n;
+                count -= n;
+                if (g.total == 0)
+                    h.goods.Remove(g);
+                last = g;
+            }
+            return last;
         }
 
         IEnumerable<Reply> Sort(Session s, Holdings h, int location)
         {
             var sorted = h.goods.Where(g => g.location == location).OrderBy(g => g.goodsId).ThenBy(g => g.id).ToList();
             h.goods.RemoveAll(g => g.location == location);
+            for (int i = 0; i < sorted.Count; i++)
+                sorted[i].cell = i + 1;
             h.goods.AddRange(sorted);
             return StoreList(s, h, location);
         }
@@ -191,32 +259,24 @@ namespace GameServer
         IEnumerable<Reply> Move(Holdings h, JArray ids, int from, int to, int changeCode)
         {
             var moved = new List<Goods>();
+            var gone = new List<Goods>();
             foreach (var id in ids ?? new JArray())
             {
                 var g = h.goods.FirstOrDefault(x => x.id == (long)id && x.location == from);
                 if (g == null || h.goods.Count(x => x.location == to) >= (to == BAG ? BAG_CELLS : WAREHOUSE_CELLS))
                     continue;
+                var left = new Goods { id = g.id, goodsId = g.goodsId, total = 0, location = from, cell = g.cell };
                 g.location = to;
+                g.cell = FreeCell(h, to);
                 moved.Add(g);
+                gone.Add(left);
             }
-            var gone = moved.Select(g => new Goods { id = g.id, goodsId = g.goodsId, total = 0, location = from }).ToArray();
-            return new[] { Changed(from, gone), Changed(to, moved.ToArray()) };
-        }
-
-        // The NPC shops' rows are the client's own table (Resources/NpcShopTbl.json beside the program).
-        List<JObject> NpcShop()
-        {
-            if (npcShop == null)
-            {
-                var path = Path.Combine(AppContext.BaseDirectory, "Resources", "NpcShopTbl.json");
-                npcShop = File.Exists(path) ? (JObject.Parse(File.ReadAllText(path))["data"] as JArray ?? new JArray()).OfType<JObject>().ToList() : new List<JObject>();
-            }
-            return npcShop;
+            return new[] { Changed(from, gone.ToArray()), Changed(to, moved.ToArray()) };
         }
 
         IEnumerable<Reply> NpcBuy(Session s, Holdings h, int shopId, long shopItemId)
         {
-            var row = NpcShop().FirstOrDefault(r => (int?)r["shopId"] == shopId && (long?)r["shopItemId"] == shopItemId);
+            var row = Table("NpcShopTbl").FirstOrDefault(r => (int?)r["shopId"] == shopId && (long?)r["shopItemId"] == shopItemId);
             if (row == null)
                 return new[] { R(15600, new JObject(), REFUSED) };
             long price = (long?)row["saleCurrency"]?["count"] ?? 0;
@@ -225,39 +285,453 @@ namespace GameServer
             if (price > have)
                 return new[] { R(15600, new JObject(), REFUSED) };
             var good = row["buyGood"] ?? row["saleGoods"];
-            var g = Add(h, BAG, (long?)good?["goodId"] ?? 0, (int?)good?["count"] ?? 1, (int?)good?["bind"] ?? 0, (int)price);  // sells back for what it cost
+            long goodsId = (long?)good?["goodId"] ?? 0;
+            var g = Add(h, BAG, goodsId, (int?)good?["count"] ?? 1, (int?)good?["bind"] ?? 0, SellPrice(goodsId));
             if (g == null)
                 return new[] { R(15600, new JObject(), REFUSED) };
-            if (currency == "gold") h.gold -= price;
-            else if (currency == "bind_gold") h.bindGold -= price;
-            else h.coin -= price;
+            Pay(h, currency, price);
             return new[] { Changed(BAG, g), Money(s.role, h) };
         }
 
-        IEnumerable<Reply> Strengthen(Holdings h, long id)
+        static JObject GoodsRow(long goodsId) => Table("GoodscfgTbl").FirstOrDefault(r => (long?)r["id"] == goodsId);
+
+        static int SellPrice(long goodsId) => (int?)GoodsRow(goodsId)?["sellPrice"] ?? 0;
+
+        /// <summary>The character's power: each worn piece's properties (and +10% a strengthening level) weighed by PowercfgTbl, plus inlaid gems.</summary>
+        long Power(Role r, Holdings h)
         {
-            var g = h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
-            if (g == null)
-                return new[] { R(15554, new JObject { ["status"] = 0, ["id"] = id, ["strengthen_level"] = 0, ["remain_strengthen_num"] = 0, ["property_list"] = new JArray() }) };
-            g.strengthen++;
+            var weights = Table("PowercfgTbl").Where(w => (int?)w["career"] == r.career).ToDictionary(w => (string)w["propertyname"], w => (int?)w["propertyvalue"] ?? 0);
+            long power = 0;
+            foreach (var g in h.goods.Where(x => x.location == EQUIPMENT))
+                foreach (var p in GoodsRow(g.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray())
+                    power += (weights.TryGetValue((string)p["propertyType"] ?? "", out int w) ? w : 0) * ((int?)p["propertyValue"] ?? 0) * (10 + g.strengthen) / 1000;
+            foreach (var gem in h.gems.Values)
+                foreach (var p in GoodsRow(gem)?["otherProperty"] ?? new JArray())
+                    power += (weights.TryGetValue((string)p["propertyName"] ?? "", out int w) ? w : 0) * ((int?)p["num"] ?? 0) / 100;
+            return power;
+        }
+
+        Reply PowerPush(Role r, Holdings h) => R(13018, new JObject
+        {
+            ["obj_id"] = r.id, ["change_list"] = new JArray(new JObject { ["index"] = 42, ["data"] = Power(r, h) }),
+        });
+
+        IEnumerable<Reply> Equip(Session s, Holdings h, long id)
+        {
+            var g = h.goods.FirstOrDefault(x => x.id == id && x.location == BAG);
+            var row = g == null ? null : GoodsRow(g.goodsId);
+            int career = (int?)row?["career"] ?? 0;
+            if (row == null || (int?)row["type"] != 1 || (career != 0 && career != s.role.career) || ((int?)row["level"] ?? 0) > s.role.level)
+                return new[] { R(15530, new JObject { ["status"] = REFUSED }) };
+            int slot = (int?)row["subtype"] ?? 0;
+            var old = h.goods.FirstOrDefault(x => x.location == EQUIPMENT && (int?)GoodsRow(x.goodsId)?["subtype"] == slot);
+            var leftBag = new Goods { id = g.id, goodsId = g.goodsId, total = 0, location = BAG, cell = g.cell };
+            g.location = EQUIPMENT;
+            g.cell = slot - 100;
+            var replies = new List<Reply>
+            {
+                R(15530, new JObject
+                {
+                    ["status"] = 0, ["old_equip_id"] = old?.id ?? 0, ["old_equip_cfg_id"] = old?.goodsId ?? 0, ["old_equip_cell"] = slot - 100,
+                    ["new_equip_id"] = g.id, ["new_equip_cfg_id"] = g.goodsId, ["new_equip_cell"] = slot - 100,
+                }),
+            };
+            if (old != null)
+            {
+                old.location = BAG;
+                old.cell = leftBag.cell;
+                replies.Add(Changed(EQUIPMENT, new Goods { id = old.id, goodsId = old.goodsId, total = 0, location = EQUIPMENT, cell = g.cell }, g));
+                replies.Add(Changed(BAG, leftBag, old));
+            }
+            else
+            {
+                replies.Add(Changed(EQUIPMENT, g));
+                replies.Add(Changed(BAG, leftBag));
+            }
+            replies.Add(PowerPush(s.role, h));
+            return replies;
+        }
+
+        IEnumerable<Reply> Unequip(Session s, Holdings h, long id)
+        {
+            var g = h.goods.FirstOrDefault(x => x.id == id && x.location == EQUIPMENT);
+            if (g == null || h.goods.Count(x => x.location == BAG) >= BAG_CELLS)
+                return new[] { R(15531, new JObject { ["status"] = g == null ? 1 : 2, ["equip_id"] = id }) };
+            int slot = g.cell;
+            g.location = BAG;
+            g.cell = FreeCell(h, BAG);
             return new[]
             {
-                R(15554, new JObject { ["status"] = 1, ["id"] = id, ["strengthen_level"] = g.strengthen, ["remain_strengthen_num"] = 0, ["property_list"] = new JArray() }),
-                Changed(g.location, g),
+                R(15531, new JObject { ["status"] = 0, ["equip_id"] = id, ["goods_id"] = g.id, ["cell"] = g.cell, ["old_cell"] = slot }),
+                Changed(EQUIPMENT, new Goods { id = g.id, goodsId = g.goodsId, total = 0, location = EQUIPMENT, cell = slot }),
+                Changed(BAG, g),
+                PowerPush(s.role, h),
             };
         }
 
-        JObject Arena(Role r)
+        // PlayerChangeNameResp.result: 0 renamed, 1 name taken, 2 not a valid name; the rename goods
+        // (RenameDataTbl) are taken first, gold when none is held.
+        IEnumerable<Reply> Rename(Session s, Holdings h, string name)
         {
-            if (!arenaRanks.Contains(r.id))
-                arenaRanks.Add(r.id);
-            return new JObject
+            var cost = Table("RenameDataTbl").FirstOrDefault();
+            if (name.Length == 0 || name.Length > 12 || cost == null)
+                return new[] { R(13329, new JObject { ["result"] = 2, ["name"] = s.role.name }) };
+            if (NameTaken(name))
+                return new[] { R(13329, new JObject { ["result"] = 1, ["name"] = s.role.name }) };
+            var card = Take(h, (long?)cost["goods"]?["type"] ?? 0, (int?)cost["goods"]?["num"] ?? 1);
+            if (card == null && !Pay(h, "gold", (int?)cost["gold"] ?? 0))
+                return new[] { R(13329, new JObject { ["result"] = 2, ["name"] = s.role.name }) };
+            s.role.name = name;
+            return new[] { R(13329, new JObject { ["result"] = 0, ["name"] = name }), card != null ? Changed(BAG, card) : Money(s.role, h) };
+        }
+
+        // Strengthening to level n+1 takes StrengthenTbl's row n+1: its successBase currency and its
+        // successBaseMaterial goods; a short purse or bag is refused (status 0) and nothing is taken.
+        IEnumerable<Reply> Strengthen(Session s, Holdings h, long id)
+        {
+            var g = h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
+            var row = g == null || (int?)GoodsRow(g.goodsId)?["canStrengthen"] != 1 ? null
+                : Table("StrengthenTbl").FirstOrDefault(r => (int?)r["strengthenLevel"] == g.strengthen + 1);
+            JObject Result(int status) => new JObject { ["status"] = status, ["id"] = id, ["strengthen_level"] = g?.strengthen ?? 0, ["remain_strengthen_num"] = 0, ["property_list"] = new JArray() };
+            if (row == null)
+                return new[] { R(15554, Result(0)) };
+            string currency = (string)row["successBase"]?["type"] ?? "coin";
+            long price = (long?)row["successBase"]?["value"] ?? 0;
+            var materials = (row["successBaseMaterial"] as JArray ?? new JArray()).Select(m => ((long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0)).ToList();
+            long have = currency == "gold" ? h.gold : currency == "bind_gold" ? h.bindGold : h.coin;
+            if (price > have || materials.Any(m => h.goods.Where(x => x.location == BAG && x.goodsId == m.Item1).Sum(x => x.total) < m.Item2))
+                return new[] { R(15554, Result(0)) };
+            Pay(h, currency, price);
+            var used = materials.Select(m => Take(h, m.Item1, m.Item2)).ToArray();
+            g.strengthen++;
+            return new[] { R(15554, Result(1)), Changed(g.location, g), Changed(BAG, used), Money(s.role, h), PowerPush(s.role, h) };
+        }
+
+        // Recycling (decompose) equipment from the bag: each piece goes, and its GoodscfgTbl sell price
+        // comes back as coin.
+        IEnumerable<Reply> Decompose(Session s, Holdings h, JArray ids)
+        {
+            var gone = new List<Goods>();
+            foreach (var id in ids)
             {
-                ["rank"] = arenaRanks.IndexOf(r.id) + 1, ["remain_count"] = 0, ["max_count"] = 0, ["buy_count"] = 0, ["win_count"] = 0,
-                ["rank_reward"] = new JObject { ["get_time"] = 0, ["rank"] = 0, ["reward_list"] = new JArray() },
-                ["fight_list"] = new JArray(), ["fight_log"] = new JArray(),
+                var g = h.goods.FirstOrDefault(x => x.id == ((long?)id ?? 0) && x.location == BAG);
+                if (g == null || (int?)GoodsRow(g.goodsId)?["canDecompose"] != 1)
+                    continue;
+                h.goods.Remove(g);
+                h.coin += (long)SellPrice(g.goodsId) * g.total;
+                g.total = 0;
+                gone.Add(g);
+            }
+            if (gone.Count == 0)
+                return new[] { R(15800, new JObject(), REFUSED) };
+            return new[] { Changed(BAG, gone.ToArray()), Money(s.role, h) };
+        }
+
+        // Gem sockets: CfgGemstoneColumnTbl names the (column, cell) sockets, CfgGemstoneCellMosaicTbl
+        // their inlay/removal costs; the socket state goes out as 15811 (GemstoneInfoResp).
+        JObject GemInfo(Holdings h) => new JObject
+        {
+            ["show_sign"] = 0,
+            ["gemstone_column_info"] = new JArray(Table("CfgGemstoneColumnTbl").GroupBy(c => (int?)c["column"] ?? 0).Select(col => new JObject
+            {
+                ["column"] = col.Key, ["is_valid"] = 1,
+                ["cells"] = new JArray(col.Select(c => new JObject
+                {
+                    ["goods_id"] = h.gems.TryGetValue((col.Key, (int?)c["cell"] ?? 0), out long gem) ? gem : 0,
+                    ["cell"] = (int?)c["cell"] ?? 0, ["is_open"] = 1, ["is_valid"] = 1, ["is_bind"] = 0,
+                })),
+            })),
+        };
+
+        bool PayAll(Holdings h, JToken costs)
+        {
+            var list = (costs as JArray ?? new JArray()).Select(c => ((string)c["type"] ?? "coin", (long?)c["value"] ?? 0)).ToList();
+            foreach (var cur in list.GroupBy(c => c.Item1))
+                if (cur.Sum(c => c.Item2) > (cur.Key == "gold" ? h.gold : cur.Key == "bind_gold" ? h.bindGold : h.coin))
+                    return false;
+            foreach (var c in list)
+                Pay(h, c.Item1, c.Item2);
+            return true;
+        }
+
+        IEnumerable<Reply> Inlay(Session s, Holdings h, int column, int cell, long id)
+        {
+            var socket = Table("CfgGemstoneCellMosaicTbl").FirstOrDefault(r => (int?)r["column"] == column && (int?)r["cell"] == cell);
+            var g = h.goods.FirstOrDefault(x => x.id == id && x.location == BAG);
+            if (socket == null || g == null || (int?)GoodsRow(g.goodsId)?["type"] != 31 || h.gems.ContainsKey((column, cell)) || !PayAll(h, socket["mosaicCost"]))
+                return new[] { R(15811, GemInfo(h), REFUSED) };
+            var used = Take(h, g.goodsId, 1);
+            h.gems[(column, cell)] = g.goodsId;
+            return new[] { Changed(BAG, used), R(15811, GemInfo(h)), Money(s.role, h), PowerPush(s.role, h) };
+        }
+
+        IEnumerable<Reply> TearDown(Session s, Holdings h, int column, int cell)
+        {
+            var socket = Table("CfgGemstoneCellMosaicTbl").FirstOrDefault(r => (int?)r["column"] == column && (int?)r["cell"] == cell);
+            if (socket == null || !h.gems.TryGetValue((column, cell), out long gem) || h.goods.Count(x => x.location == BAG) >= BAG_CELLS || !PayAll(h, socket["tearDownCost"]))
+                return new[] { R(15811, GemInfo(h), REFUSED) };
+            h.gems.Remove((column, cell));
+            return new[] { Changed(BAG, Add(h, BAG, gem, 1, 0, SellPrice(gem))), R(15811, GemInfo(h)), Money(s.role, h), PowerPush(s.role, h) };
+        }
+
+        // The cash mall's goods (the server's own list, 46000 by page type): id, page, goods, price.
+        class MallRow { public long id, goodsId; public int type, price; public string currency; }
+
+        const int UNLIMITED = 99;  // a remaining count the mall shows as no limit
+
+        static readonly MallRow[] MallRows =
+        {
+            new MallRow { id = 1, type = 5, goodsId = 400002, price = 10, currency = "gold" },
+            new MallRow { id = 2, type = 5, goodsId = 420001, price = 20, currency = "gold" },
+            new MallRow { id = 3, type = 5, goodsId = 291001, price = 100, currency = "gold" },
+            new MallRow { id = 4, type = 6, goodsId = 400001, price = 5, currency = "bind_gold" },
+            new MallRow { id = 5, type = 6, goodsId = 410001, price = 50, currency = "bind_gold" },
+        };
+
+        static JObject MallInfo(MallRow m) => new JObject
+        {
+            ["id"] = m.id, ["index"] = m.id, ["goods_id"] = m.goodsId, ["max_count"] = 1, ["new_time"] = 0, ["hot_time"] = 0,
+            ["person_rules"] = new JObject { ["rule_type"] = 1, ["buycount"] = 0, ["remaincount"] = UNLIMITED },
+            ["shop_rules"] = new JObject { ["rule_type"] = 1, ["buycount"] = 0, ["remaincount"] = UNLIMITED },
+            ["which_currencys"] = new JArray(new JObject { ["no"] = 1, ["currency_value"] = m.price, ["currency_discount"] = 100, ["currency_type"] = m.currency }),
+            ["buy_conds"] = new JArray(),
+        };
+
+        IEnumerable<Reply> MallBuy(Session s, Holdings h, long shopId, int currencyNo, int number)
+        {
+            var m = MallRows.FirstOrDefault(x => x.id == shopId);
+            JObject Result(int result) => new JObject
+            {
+                ["result"] = result, ["shopid"] = shopId, ["currency_no"] = currencyNo, ["number"] = number,
+                ["type"] = m?.type ?? 0, ["shopinfo"] = m == null ? new JObject { ["id"] = shopId } : MallInfo(m),
+            };
+            if (m == null || h.goods.Count(x => x.location == BAG) >= BAG_CELLS || !Pay(h, m.currency, (long)m.price * number))
+                return new[] { R(46001, Result(REFUSED), REFUSED) };
+            return new[] { R(46001, Result(0)), Changed(BAG, Add(h, BAG, m.goodsId, number, m.currency == "gold" ? 0 : 1, SellPrice(m.goodsId))), Money(s.role, h) };
+        }
+
+        IEnumerable<Reply> AuctionBuy(Session s, Holdings h, long listingId)
+        {
+            var l = auction.FirstOrDefault(x => x.id == listingId);
+            long price = l == null ? 0 : (long)l.unitPrice * l.goods.total;
+            if (l == null || l.seller == s.role.id || h.goods.Count(x => x.location == BAG) >= BAG_CELLS || !Pay(h, "gold", price))
+                return new[] { R(41022, new JObject(), REFUSED) };
+            auction.Remove(l);
+            var seller = holdings[l.seller];
+            seller.gold += price;
+            var sellerSession = Online(l.seller);
+            if (sellerSession != null)
+            {
+                var sellerRole = sellerSession.role;
+                Push(sellerSession, 13018, Money(sellerRole, seller).body);
+                Push(sellerSession, 41024, new JObject { ["self_sale_info_list"] = new JArray(auction.Where(x => x.seller == l.seller).Select(ListingInfo)) });
+            }
+            return new[] { R(41022, new JObject()), Changed(BAG, Add(h, BAG, l.goods.goodsId, l.goods.total, 0, l.goods.price)), Money(s.role, h), R(41020, AuctionPage(new JObject())) };
+        }
+
+        IEnumerable<Reply> PutOffShelves(Session s, Holdings h, long listingId)
+        {
+            var l = auction.FirstOrDefault(x => x.id == listingId && x.seller == s.role.id);
+            if (l == null || h.goods.Count(x => x.location == BAG) >= BAG_CELLS)
+                return new[] { R(41023, new JObject(), REFUSED) };
+            auction.Remove(l);
+            return new[]
+            {
+                R(41023, new JObject()),
+                Changed(BAG, Add(h, BAG, l.goods.goodsId, l.goods.total, 0, l.goods.price)),
+                R(41024, new JObject { ["self_sale_info_list"] = new JArray(auction.Where(x => x.seller == s.role.id).Select(ListingInfo)) }),
             };
         }
+
+        // Player trade: a request is relayed to the other player (41006); on accept both get the link
+        // (41005); each offer, withdrawal and lock state goes to the partner (41002/41003); when both
+        // have confirmed (state 2) the offered goods change owners (41011 and bag pushes to both).
+        const int TRADE_LEVEL = 40;
+
+        class Trade
+        {
+            public long a, b;
+            public readonly Dictionary<long, List<(long id, int num, int position)>> offers = new Dictionary<long, List<(long, int, int)>>();
+            public readonly Dictionary<long, int> state = new Dictionary<long, int>();
+            public long Other(long me) => me == a ? b : a;
+        }
+
+        readonly Dictionary<long, long> tradeRequests = new Dictionary<long, long>();  // invitee -> inviter
+        readonly List<Trade> trades = new List<Trade>();
+
+        Trade TradeOf(long roleId) => trades.FirstOrDefault(t => t.a == roleId || t.b == roleId);
+
+        IEnumerable<Reply> TradeRequest(Session s, long otherId)
+        {
+            var other = Online(otherId);
+            if (other == null || otherId == s.role.id || s.role.level < TRADE_LEVEL || other.role.level < TRADE_LEVEL || TradeOf(otherId) != null || TradeOf(s.role.id) != null)
+                return new[] { R(41000, new JObject { ["result"] = REFUSED }) };
+            tradeRequests[otherId] = s.role.id;
+            Push(other, 41006, new JObject { ["invoter_id"] = s.role.id, ["invoter_name"] = s.role.name });
+            return new[] { R(41000, new JObject { ["result"] = 0 }) };
+        }
+
+        IEnumerable<Reply> TradeRespond(Session s, long inviterId, int response)
+        {
+            var inviter = Online(inviterId);
+            if (!tradeRequests.TryGetValue(s.role.id, out long asked) || asked != inviterId || inviter == null)
+                return new Reply[0];
+            tradeRequests.Remove(s.role.id);
+            if (response != 1)
+            {
+                Push(inviter, 41000, new JObject { ["result"] = 2 });
+                return new Reply[0];
+            }
+            var t = new Trade { a = inviterId, b = s.role.id };
+            t.offers[t.a] = new List<(long, int, int)>(); t.offers[t.b] = new List<(long, int, int)>();
+            t.state[t.a] = 0; t.state[t.b] = 0;
+            trades.Add(t);
+            Push(inviter, 41005, new JObject { ["id2"] = s.role.id, ["name2"] = s.role.name });
+            return new[] { R(41005, new JObject { ["id2"] = inviterId, ["name2"] = inviter.role.name }) };
+        }
+
+        JObject OfferBody(Trade t, long who)
+        {
+            var h = Of(Online(who)?.role ?? new Role { id = who });
+            return new JObject
+            {
+                ["goods"] = new JArray(t.offers[who].Select(o =>
+                {
+                    var g = h.goods.First(x => x.id == o.id);
+                    return new JObject { ["id"] = o.id, ["gid"] = g.goodsId, ["num"] = o.num, ["position"] = o.position, ["info"] = Info(g) };
+                })),
+            };
+        }
+
+        IEnumerable<Reply> TradeOffer(Session s, Holdings h, JObject goods)
+        {
+            var t = TradeOf(s.role.id);
+            long id = (long?)goods?["id"] ?? 0;
+            int num = (int?)goods?["num"] ?? 0;
+            var g = h.goods.FirstOrDefault(x => x.id == id && x.location == BAG);
+            if (t == null || g == null || g.bind != 0 || num <= 0 || num > g.total || t.state[s.role.id] != 0 || t.offers[s.role.id].Count >= 5 || t.offers[s.role.id].Any(o => o.id == id))
+                return new Reply[0];
+            t.offers[s.role.id].Add((id, num, (int?)goods["position"] ?? 0));
+            Push(Online(t.Other(s.role.id)), 41002, OfferBody(t, s.role.id));
+            return new Reply[0];
+        }
+
+        IEnumerable<Reply> TradeWithdraw(Session s, int position)
+        {
+            var t = TradeOf(s.role.id);
+            if (t == null || t.state[s.role.id] != 0 || t.offers[s.role.id].RemoveAll(o => o.position == position) == 0)
+                return new Reply[0];
+            Push(Online(t.Other(s.role.id)), 41002, OfferBody(t, s.role.id));
+            return new Reply[0];
+        }
+
+        IEnumerable<Reply> TradeState(Session s, int state)
+        {
+            var t = TradeOf(s.role.id);
+            long me = s.role.id, them = t?.Other(me) ?? 0;
+            if (t == null || state < 0 || state > 2 || (state == 2 && (t.state[me] == 0 || t.state[them] == 0)))
+                return new Reply[0];
+            t.state[me] = state;
+            var partner = Online(them);
+            Push(partner, 41003, new JObject { ["state"] = state });
+            if (t.state[me] != 2 || t.state[them] != 2)
+                return new Reply[0];
+            // Both confirmed: each side's offered goods move to the other's bag.
+            trades.Remove(t);
+            var mine = Of(s.role); var theirs = Of(partner.role);
+            var gaveMine = Swap(mine, theirs, t.offers[me], out var toThem);
+            var gaveTheirs = Swap(theirs, mine, t.offers[them], out var toMe);
+            Push(partner, 41011, new JObject());
+            Push(partner, 15140, Changed(BAG, gaveTheirs.Concat(toThem).ToArray()).body);
+            return new[] { R(41011, new JObject()), Changed(BAG, gaveMine.Concat(toMe).ToArray()) };
+        }
+
+        /// <summary>Moves offered goods from one holding's bag to another's; returns the giver's changed stacks and, in added, the receiver's new ones.</summary>
+        Goods[] Swap(Holdings from, Holdings to, List<(long id, int num, int position)> offer, out Goods[] added)
+        {
+            var gave = new List<Goods>();
+            var got = new List<Goods>();
+            foreach (var o in offer)
+            {
+                var g = from.goods.FirstOrDefault(x => x.id == o.id && x.location == BAG);
+                if (g == null || o.num > g.total)
+                    continue;
+                g.total -= o.num;
+                if (g.total == 0)
+                    from.goods.Remove(g);
+                gave.Add(g);
+                var n = Add(to, BAG, g.goodsId, o.num, g.bind, g.price);
+                if (n != null)
+                {
+                    n.strengthen = g.strengthen;
+                    got.Add(n);
+                }
+            }
+            added = got.ToArray();
+            return gave.ToArray();
+        }
+
+        IEnumerable<Reply> TradeCancel(Session s)
+        {
+            var t = TradeOf(s.role.id);
+            if (t == null)
+                return new[] { R(41004, new JObject()) };
+            trades.Remove(t);
+            var partner = Online(t.Other(s.role.id));
+            if (partner != null)
+                Push(partner, 41004, new JObject());
+            return new[] { R(41004, new JObject()) };
+        }
+
+        // Grow fund: DataGrowFundTbl's row gives the gold cost and the VIP level asked; bought funds
+        // go out as 13350 (PlayerGrowFundResp). VIP comes only from recharge, which is never paid here.
+        IEnumerable<Reply> GrowFundBuy(Session s, Holdings h, int fundId)
+        {
+            var row = Table("DataGrowFundTbl").FirstOrDefault(r => (int?)r["id"] == fundId);
+            if (row == null || h.funds.Contains(fundId) || h.vip < ((int?)row["level"] ?? 0) || !Pay(h, "gold", (int?)row["cost"] ?? 0))
+                return new[] { R(13350, FundState(h), REFUSED) };
+            h.funds.Add(fundId);
+            return new[] { R(13350, FundState(h)), Money(s.role, h) };
+        }
+
+        // Reincarnation (the character sheet's inner tab): exchanging pays InnerExchangeDataTbl's cost
+        // for the character's level and adds its inner value (5 a day); levelling up needs DataInnerTbl's
+        // reqInnerValue and pays its reqCurs. Inner value and level go out as 13018 (81, 82) and 13432.
+        const int INNER_EXCHANGES = 5;
+
+        JObject InnerInfo(Holdings h) => new JObject { ["exchange_times"] = h.innerExchanges, ["max_exchange_times"] = INNER_EXCHANGES, ["power"] = 0 };
+
+        Reply InnerPush(Role r, Holdings h) => R(13018, new JObject
+        {
+            ["obj_id"] = r.id,
+            ["change_list"] = new JArray(new JObject { ["index"] = 81, ["data"] = h.innerValue }, new JObject { ["index"] = 82, ["data"] = h.innerLv }),
+        });
+
+        IEnumerable<Reply> InnerExchange(Session s, Holdings h)
+        {
+            var row = Table("InnerExchangeDataTbl").FirstOrDefault(r => (int?)r["level"] == s.role.level);
+            if (row == null || h.innerExchanges >= INNER_EXCHANGES || !Pay(h, (string)row["innerExchangeCost"]?["cur"] ?? "coin", (int?)row["innerExchangeCost"]?["num"] ?? 0))
+                return new[] { R(13430, new JObject { ["result"] = 0 }) };
+            h.innerExchanges++;
+            h.innerValue += (int?)row["innerExp"] ?? 0;
+            return new[] { R(13430, new JObject { ["result"] = 1 }), Money(s.role, h), InnerPush(s.role, h), R(13432, InnerInfo(h)) };
+        }
+
+        IEnumerable<Reply> InnerLevelUp(Session s, Holdings h)
+        {
+            var cur = Table("DataInnerTbl").FirstOrDefault(r => (int?)r["lv"] == h.innerLv && (int?)r["career"] == s.role.career);
+            bool hasNext = Table("DataInnerTbl").Any(r => (int?)r["lv"] == h.innerLv + 1 && (int?)r["career"] == s.role.career);
+            if (cur == null || !hasNext || h.innerValue < ((int?)cur["reqInnerValue"] ?? 0) || !Pay(h, (string)cur["reqCurs"]?["cur"] ?? "coin", (int?)cur["reqCurs"]?["num"] ?? 0))
+                return new[] { R(13431, new JObject { ["result"] = 0 }) };
+            h.innerValue -= (int?)cur["reqInnerValue"] ?? 0;
+            h.innerLv++;
+            return new[] { R(13431, new JObject { ["result"] = 1 }), Money(s.role, h), InnerPush(s.role, h) };
+        }
+
+        static JObject FundState(Holdings h) => new JObject
+        {
+            ["funds"] = new JArray(h.funds.Select(f => new JObject { ["fund_id"] = f, ["reward"] = new JArray() })),
+        };
 
         static JObject ListingInfo(Listing l) => new JObject
         {

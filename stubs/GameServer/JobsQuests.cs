@@ -1,18 +1,536 @@
-// Stand-in for the game's servers: quests, dungeons, field bosses, events, camp war, cross-server battle, escort, arena, daily calendar.
+// Stand-in for the game's servers: quests, personal dungeons, daily escort, arena, and the world-boss/adventure lists asked for on entering the world.
 // Each reply is computed from the request and the character's state kept for the run.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
     public partial class Server
     {
+        // A character's quests (TaskInfo by id; the id is the quest's TaskcfgTbl id).
+        class QuestBook
+        {
+            public readonly Dictionary<long, JObject> tasks = new Dictionary<long, JObject>();
+        }
+
+        readonly Dictionary<long, QuestBook> questBooks = new Dictionary<long, QuestBook>();
+
+        const byte TASK_UNDO = 0, TASK_DOING = 1, TASK_REWARD = 2, TASK_LOCKED = 3;
+        const byte LIST_ALL = 1, LIST_ADD = 2, LIST_MODIFY = 3, LIST_DELETE = 4;
+        const int TARGET_MONSTER = 1, TARGET_NPC = 2, TARGET_ITEM = 3;
+
         IEnumerable<Reply> QuestJob(Session s, int code, JObject req)
         {
+            var me = s.role;
             switch (code)
             {
+                // Quests: the list, accept (0 -> 1), talk to an NPC target, reward (2 -> removed, the next main quest follows).
+                // The quest list is asked for on entering the world; the escort lists go with it.
+                case 42000: return new[] { R(code, QuestList(LIST_ALL, QuestsOf(me).tasks.Values)), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)) };
+                case 42001: return Accept(me, (long?)req["task_id"] ?? 0);
+                case 42010: return Talk(me, (int?)req["id"] ?? 0);
+                case 42002: return Reward(s, (long?)req["task_id"] ?? 0);
+
+                // Asked on entering the world: world-boss damage rewards and adventure encounters; this
+                // character has dealt no world-boss damage and met no adventure yet, so both lists are empty.
+                case 12903: return new[] { R(code, new JObject { ["rewards"] = new JArray() }) };
+                case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
+
+                // Dungeons: enter (the scene changes to the dungeon's), clear its monsters for the settlement, leave back to town.
+                case 32001: return EnterDungeon(s, (int?)req["dungeon_id"] ?? 0, (int?)req["dungeon_layer"] ?? 1);
+                case 32002: return LeaveDungeon(s);
+                case 32067: return new[] { R(code, DungeonPicked(me)) };
+
+                // Daily escort: open it at its NPC (21004), take a cart (21005), hand it in along its path (21001).
+                case 21004: return OpenEscort(me, (int?)req["id"] ?? 0);
+                case 21005: return StartEscort(me, (int?)req["id"] ?? 0, (int?)req["escort_id"] ?? 0);
+                case 21001: return CommitEscort(s, (int?)req["id"] ?? 0, (int?)req["progress"] ?? 0);
+
+                // Arena: the ranking (characters and the stand-in's mirrored guards), challenge, bought tries, the mirrors' info.
+                case 19100:
+                case 19106: return new[] { R(19100, ArenaInfo(me)) };
+                case 19200: return ArenaFight(s, (long?)req["defense_id"] ?? 0);
+                case 19103: return ArenaBuy(me, (int?)req["buy_count"] ?? 0);
+                case 13004:
+                {
+                    var mirror = arenaMirrors?.FirstOrDefault(m => m.id == ((long?)req["id"] ?? 0));
+                    return mirror == null ? null : new[] { R(code, new JObject { ["other_id"] = mirror.id, ["player_info"] = PlayerInfo(mirror) }) };
+                }
                 default: return null;
             }
+        }
+
+        QuestBook QuestsOf(Role r)
+        {
+            if (!questBooks.TryGetValue(r.id, out var book))
+            {
+                questBooks[r.id] = book = new QuestBook();
+                var first = Table("TaskcfgTbl").Where(q => (int)q["type"] == 1).OrderBy(q => (int)q["id"]).FirstOrDefault();
+                if (first != null)
+                    Give(r, book, first);
+                foreach (var side in Table("TaskcfgTbl").Where(q => (int)q["type"] == 4))
+                    Give(r, book, side);
+            }
+            return book;
+        }
+
+        // A quest handed to the character: to accept at its NPC, in progress at once when taken automatically, locked below its level.
+        JObject Give(Role r, QuestBook book, JObject cfg)
+        {
+            int lv = (cfg["accessCond"] as JArray ?? new JArray()).Where(c => (string)c["condKey"] == "lv").Select(c => int.Parse((string)c["condVal1"])).DefaultIfEmpty(0).Max();
+            var task = new JObject
+            {
+                ["id"] = (long)cfg["id"], ["tid"] = (int)cfg["id"], ["type"] = (int)cfg["type"],
+                ["status"] = lv > r.level ? TASK_LOCKED : (string)cfg["accessWay"] == "auto" ? TASK_DOING : TASK_UNDO,
+                ["target"] = new JArray((cfg["target"] as JArray ?? new JArray()).Select(t => new JObject
+                {
+                    ["type"] = (int)t["type"], ["id"] = (int)t["id"], ["srcnum"] = 0, ["destnum"] = (int)t["type"] == TARGET_NPC ? 1 : (int)t["dest"],  // an NPC target's dest is its talk id
+                })),
+            };
+            book.tasks[(long)task["id"]] = task;
+            return task;
+        }
+
+        static JObject QuestList(byte type, IEnumerable<JObject> list) => new JObject
+        {
+            ["type"] = type, ["day_count"] = 0, ["max_count"] = 0, ["buy_count"] = 0, ["max_buy_count"] = 0,
+            ["list"] = new JArray(list.Select(t => t.DeepClone())),
+        };
+
+        IEnumerable<Reply> Accept(Role me, long id)
+        {
+            if (!QuestsOf(me).tasks.TryGetValue(id, out var task) || (int)task["status"] != TASK_UNDO)
+                return new[] { R(42001, new JObject { ["result"] = REFUSED }) };
+            task["status"] = TASK_DOING;
+            Progress(me, task);
+            return new[] { R(42001, new JObject { ["result"] = 0 }), R(42000, QuestList(LIST_MODIFY, new[] { task })) };
+        }
+
+        IEnumerable<Reply> Talk(Role me, int npc)
+        {
+            var done = QuestsOf(me).tasks.Values.Where(t => (int)t["status"] == TASK_DOING).ToList();
+            done = done.Where(t => Count(t, TARGET_NPC, npc, 1)).ToList();
+            return done.Count == 0 ? new Reply[0] : new[] { R(42000, QuestList(LIST_MODIFY, done)) };
+        }
+
+        /// <summary>Pushes for the quests and the dungeon run a monster's death moves on (the world's combat calls it with the monster's MonDataTbl monid).</summary>
+        IEnumerable<Reply> QuestKilled(Session s, int monDocId)
+        {
+            var done = DungeonKill(s, monDocId);
+            var moved = QuestsOf(s.role).tasks.Values.Where(t => (int)t["status"] == TASK_DOING).ToList();
+            moved = moved.Where(t => Count(t, TARGET_MONSTER, monDocId, 1)).ToList();
+            return moved.Count == 0 ? done : done.Concat(new[] { R(42000, QuestList(LIST_MODIFY, moved)) });
+        }
+
+        /// <summary>Pushes for the quests whose item targets the bag now meets differently (the world's pick-up calls it).</summary>
+        IEnumerable<Reply> QuestGoodsChanged(Session s)
+        {
+            var moved = new List<JObject>();
+            foreach (var t in QuestsOf(s.role).tasks.Values.Where(t => (int)t["status"] == TASK_DOING && t["target"].Any(x => (int)x["type"] == TARGET_ITEM)))
+            {
+                var before = t.ToString();
+                Progress(s.role, t);
+                if (t.ToString() != before)
+                    moved.Add(t);
+            }
+            return moved.Count == 0 ? new Reply[0] : new[] { R(42000, QuestList(LIST_MODIFY, moved)) };
+        }
+
+        // Adds to the targets of a kind and id; a quest whose targets are all reached waits for its reward.
+        static bool Count(JObject task, int type, int id, int n)
+        {
+            bool hit = false;
+            foreach (JObject t in task["target"])
+                if ((int)t["type"] == type && (int)t["id"] == id && (int)t["srcnum"] < (int)t["destnum"])
+                {
+                    t["srcnum"] = Math.Min((int)t["destnum"], (int)t["srcnum"] + n);
+                    hit = true;
+                }
+            if (hit && task["target"].All(t => (int)t["srcnum"] >= (int)t["destnum"]))
+                task["status"] = TASK_REWARD;
+            return hit;
+        }
+
+        // Item targets count the goods the character carries.
+        void Progress(Role me, JObject task)
+        {
+            foreach (JObject t in task["target"].Where(t => (int)t["type"] == TARGET_ITEM))
+                t["srcnum"] = Math.Min((int)t["destnum"], Of(me).goods.Where(g => g.location == BAG && g.goodsId == (int)t["id"]).Sum(g => g.total));
+            if (task["target"].All(t => (int)t["srcnum"] >= (int)t["destnum"]))
+                task["status"] = TASK_REWARD;
+        }
+
+        IEnumerable<Reply> Reward(Session s, long id)
+        {
+            var me = s.role;
+            var book = QuestsOf(me);
+            if (book.tasks.TryGetValue(id, out var held) && (int)held["status"] == TASK_DOING)
+                Progress(me, held);
+            var cfg = Table("TaskcfgTbl").FirstOrDefault(q => (long)q["id"] == id);
+            if (held == null || cfg == null || (int)held["status"] != TASK_REWARD)
+                return new[] { R(42002, new JObject { ["result"] = REFUSED }) };
+            book.tasks.Remove(id);
+            var h = Of(me);
+            var replies = new List<Reply> { R(42002, new JObject { ["result"] = 0 }), R(42000, QuestList(LIST_DELETE, new[] { held })) };
+            var changed = new List<Goods>();
+            foreach (JObject t in held["target"].Where(t => (int)t["type"] == TARGET_ITEM))
+                changed.AddRange(TakeGoods(h, (int)t["id"], (int)t["destnum"]));
+            var data = cfg["reward"]?[0]?["data"];
+            foreach (var c in data?["currency"] ?? new JArray())
+                GiveMoney(h, (string)c["currency"], (int)c["count"]);
+            foreach (var g in data?["goods"] ?? new JArray())
+                changed.Add(Add(h, BAG, (int)g["gid"], (int)g["number"], (int)g["bind"], 0));
+            replies.Add(Money(me, h));
+            if (changed.Count > 0)
+                replies.Add(Changed(BAG, changed.ToArray()));
+            var next = (int)cfg["type"] == 1 ? Table("TaskcfgTbl").Where(q => (int)q["type"] == 1 && (int)q["id"] > id).OrderBy(q => (int)q["id"]).FirstOrDefault() : null;
+            if (next != null)
+            {
+                var task = Give(me, book, next);
+                if ((int)task["status"] == TASK_DOING)
+                    Progress(me, task);
+                replies.Add(R(42000, QuestList(LIST_ADD, new[] { task })));
+            }
+            return replies;
+        }
+
+        static void GiveMoney(Holdings h, string currency, long count)
+        {
+            if (currency == "coin") h.coin += count;
+            else if (currency == "gold") h.gold += count;
+            else if (currency == "bind_gold") h.bindGold += count;
+        }
+
+        // Takes count of a goods id out of the bag (stacks emptied are removed); returns the stacks changed.
+        static List<Goods> TakeGoods(Holdings h, long goodsId, int count)
+        {
+            var changed = new List<Goods>();
+            foreach (var g in h.goods.Where(g => g.location == BAG && g.goodsId == goodsId).ToList())
+            {
+                if (count <= 0) break;
+                int n = Math.Min(count, g.total);
+                g.total -= n;
+                count -= n;
+                if (g.total == 0) h.goods.Remove(g);
+                changed.Add(g);
+            }
+            return changed;
+        }
+    
+        // Arena: one ranking for the run (index 0 = rank 1), started with three mirrored guards;
+        // each character's tries and wins.
+        class ArenaEntry
+        {
+            public int remain = ArenaTries, buy, win;
+            public readonly List<JObject> log = new List<JObject>();
+        }
+
+        const int ArenaTries = 5, ArenaTryCost = 10, ArenaOpponents = 3;
+        const long ArenaToken = 850003;
+        readonly List<long> arenaRanks = new List<long>();
+        readonly Dictionary<long, ArenaEntry> arena = new Dictionary<long, ArenaEntry>();
+        List<Role> arenaMirrors;
+
+        ArenaEntry ArenaOf(Role r)
+        {
+            if (arenaMirrors == null)
+            {
+                arenaMirrors = new[] { 30, 10, 1 }.Select((lv, i) => new Role { id = 90001 + i, name = "Arena Guard " + (i + 1), career = (short)(100 * (i + 1)), level = (byte)lv }).ToList();
+                arenaRanks.AddRange(arenaMirrors.Select(m => m.id));
+            }
+            if (!arenaRanks.Contains(r.id))
+                arenaRanks.Add(r.id);
+            if (!arena.TryGetValue(r.id, out var e))
+                arena[r.id] = e = new ArenaEntry();
+            return e;
+        }
+
+        Role ArenaRole(long id) => arenaMirrors?.FirstOrDefault(m => m.id == id) ?? RoleById(id);
+
+        // The opponents: the characters just above (or, at the top, just below).
+        JArray ArenaTargets(Role r)
+        {
+            int at = arenaRanks.IndexOf(r.id);
+            var ids = at > 0 ? arenaRanks.Skip(Math.Max(0, at - ArenaOpponents)).Take(at - Math.Max(0, at - ArenaOpponents)) : arenaRanks.Skip(1).Take(ArenaOpponents);
+            return new JArray(ids.Select(id => new JObject { ["rank"] = arenaRanks.IndexOf(id) + 1, ["player_id"] = id, ["status"] = 0 }));
+        }
+
+        JObject ArenaInfo(Role r)
+        {
+            var e = ArenaOf(r);
+            return new JObject
+            {
+                ["rank"] = arenaRanks.IndexOf(r.id) + 1, ["remain_count"] = e.remain, ["max_count"] = ArenaTries, ["buy_count"] = e.buy, ["win_count"] = e.win,
+                ["rank_reward"] = new JObject { ["get_time"] = 0, ["rank"] = arenaRanks.IndexOf(r.id) + 1, ["reward_list"] = new JArray() },
+                ["fight_list"] = ArenaTargets(r), ["fight_log"] = new JArray(e.log.Select(l => l.DeepClone())),
+            };
+        }
+
+        // A challenge is settled at once: the higher level wins (the challenger on a tie); a win over
+        // a better-ranked character swaps the two ranks. A try is spent either way; tokens are the prize.
+        IEnumerable<Reply> ArenaFight(Session s, long defenseId)
+        {
+            var me = s.role;
+            var e = ArenaOf(me);
+            var def = ArenaRole(defenseId);
+            if (e.remain <= 0 || def == null || def.id == me.id || !arenaRanks.Contains(def.id))
+                return new[] { R(19200, new JObject(), REFUSED) };
+            int myRank = arenaRanks.IndexOf(me.id) + 1, defRank = arenaRanks.IndexOf(def.id) + 1;
+            bool won = me.level >= def.level;
+            if (won && defRank < myRank)
+            {
+                arenaRanks[defRank - 1] = me.id;
+                arenaRanks[myRank - 1] = def.id;
+            }
+            e.remain--;
+            if (won) e.win++;
+            int newRank = arenaRanks.IndexOf(me.id) + 1;
+            var log = new JObject
+            {
+                ["way"] = 0, ["opp_id"] = def.id, ["result"] = won ? 0 : 1, ["new_rank"] = newRank,
+                ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["is_rank_change"] = newRank != myRank ? 1 : 0, ["opp_name"] = def.name,
+            };
+            e.log.Insert(0, log);
+            var h = Of(me);
+            var token = Add(h, BAG, ArenaToken, won ? 3 : 1, 1, 0);
+            var info = ArenaInfo(me);
+            info["fight_log"] = log;
+            var replies = new List<Reply>
+            {
+                R(19200, new JObject { ["defensePlayerInfo"] = PlayerInfo(def) }),
+                R(19005, new JObject { ["result"] = won ? 0 : 1, ["atk_pre_rank"] = myRank, ["atk_over_rank"] = newRank, ["def_rank"] = defRank, ["lastMaxRank"] = myRank, ["thisMaxRank"] = newRank, ["reward"] = won ? 3 : 1 }),
+                R(19101, info),
+            };
+            if (token != null)
+                replies.Add(Changed(BAG, token));
+            return replies;
+        }
+
+        IEnumerable<Reply> ArenaBuy(Role me, int count)
+        {
+            var e = ArenaOf(me);
+            var h = Of(me);
+            if (count <= 0 || h.gold < (long)count * ArenaTryCost)
+                return new[] { R(19103, new JObject { ["result"] = REFUSED, ["buy"] = e.buy, ["remain_count"] = e.remain, ["max_count"] = ArenaTries, ["buy_count"] = e.buy }) };
+            h.gold -= (long)count * ArenaTryCost;
+            e.buy += count;
+            e.remain += count;
+            return new[] { R(19103, new JObject { ["result"] = 0, ["buy"] = count, ["remain_count"] = e.remain, ["max_count"] = ArenaTries, ["buy_count"] = e.buy }), Money(me, h) };
+        }
+    
+        // Daily escort: the character's common escort slot (DailyEscortInfo) and its carts (EscortInfo).
+        class Escort
+        {
+            public int id, times, escortId, cargo;
+            public readonly List<JObject> cargos = new List<JObject>();
+        }
+
+        readonly Dictionary<long, Escort> escorts = new Dictionary<long, Escort>();
+        int nextCargo = 1;
+
+        Escort EscortOf(Role r)
+        {
+            if (!escorts.TryGetValue(r.id, out var e))
+                escorts[r.id] = e = new Escort();
+            return e;
+        }
+
+        JObject DailyEscorts(Role r)
+        {
+            var e = EscortOf(r);
+            return new JObject { ["daily_escorts"] = new JArray(new JObject { ["type"] = 1, ["times"] = e.times, ["id"] = e.id, ["cargo_id"] = e.cargo, ["escort_id"] = e.escortId }) };
+        }
+
+        JObject Cargos(Role r) => new JObject { ["cargos"] = new JArray(EscortOf(r).cargos.Select(c => c.DeepClone())) };
+
+        static JObject DailyEscortCfg(int id) => Table("DataDailyEscortTbl").FirstOrDefault(c => (int)c["id"] == id);
+
+        // Opening a daily escort the character's level and today's tries allow: its first cart is offered.
+        IEnumerable<Reply> OpenEscort(Role me, int id)
+        {
+            var e = EscortOf(me);
+            var cfg = DailyEscortCfg(id);
+            if (cfg == null || e.cargo != 0 || me.level < (int)cfg["minLv"] || me.level > (int)cfg["maxLv"] || e.times >= (int)cfg["times"])
+                return new[] { R(21003, DailyEscorts(me), REFUSED) };
+            e.id = id;
+            e.escortId = (int)cfg["escorts"][0]["id"];
+            return new[] { R(21003, DailyEscorts(me)) };
+        }
+
+        // Taking the offered cart (or another of the escort's carts): it starts at progress 0 with its time limit.
+        IEnumerable<Reply> StartEscort(Role me, int id, int escortId)
+        {
+            var e = EscortOf(me);
+            var cfg = DailyEscortCfg(id);
+            // DailyEscortPanel sends the slot's id as the cart; a cart not of this escort means the one offered.
+            if (cfg != null && !cfg["escorts"].Any(x => (int)x["id"] == escortId))
+                escortId = e.escortId;
+            var cart = Table("DataSingleEscortTbl").FirstOrDefault(c => (int)c["id"] == escortId);
+            if (cfg == null || cart == null || e.id != id || e.cargo != 0)
+                return new[] { R(21003, DailyEscorts(me), REFUSED) };
+            e.escortId = escortId;
+            e.cargo = nextCargo++;
+            e.cargos.Add(new JObject { ["id"] = e.cargo, ["escort_id"] = escortId, ["progress"] = 0, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (int)cart["time"] });
+            return new[] { R(21002, Cargos(me)), R(21003, DailyEscorts(me)) };
+        }
+
+        // Handing the cart in at the next NPC of its path; at the path's end its reward is paid and a try is used.
+        IEnumerable<Reply> CommitEscort(Session s, int cargoId, int progress)
+        {
+            var me = s.role;
+            var e = EscortOf(me);
+            var cargo = e.cargos.FirstOrDefault(c => (int)c["id"] == cargoId);
+            var cart = cargo == null ? null : Table("DataSingleEscortTbl").FirstOrDefault(c => (int)c["id"] == (int)cargo["escort_id"]);
+            if (cart == null || progress != (int)cargo["progress"] + 1)
+                return new[] { R(21002, Cargos(me), REFUSED) };
+            cargo["progress"] = progress;
+            if (progress < ((JArray)cart["path"]).Count)
+                return new[] { R(21002, Cargos(me)) };
+            e.cargos.Remove(cargo);
+            e.cargo = 0;
+            e.id = 0;
+            e.times++;
+            var h = Of(me);
+            var got = ((JArray)cart["reward"]).Select(r => Add(h, BAG, (int)r["type"], (int)r["num"], (int)r["isBind"], 0)).Where(g => g != null).ToArray();
+            var replies = new List<Reply> { R(21002, Cargos(me)), R(21003, DailyEscorts(me)) };
+            if (got.Length > 0)
+                replies.Add(Changed(BAG, got));
+            return replies;
+        }
+    
+        // Dungeons: each character's entries per dungeon today, and the run it is in (its kills so far).
+        class DungeonRun
+        {
+            public JObject cfg;
+            public readonly Dictionary<int, int> kills = new Dictionary<int, int>();
+            public long start;
+            public bool done;
+            public Dictionary<long, int> bagAtStart;
+        }
+
+        readonly Dictionary<long, Dictionary<int, int>> dungeonTimes = new Dictionary<long, Dictionary<int, int>>();
+        readonly Dictionary<long, DungeonRun> dungeonRuns = new Dictionary<long, DungeonRun>();
+
+        Dictionary<int, int> DungeonTimesOf(Role r)
+        {
+            if (!dungeonTimes.TryGetValue(r.id, out var t))
+                dungeonTimes[r.id] = t = new Dictionary<int, int>();
+            return t;
+        }
+
+        JObject SingleDungeons(Role r) => new JObject
+        {
+            ["info"] = new JArray(DungeonTimesOf(r).Select(t => new JObject { ["dungeon_id"] = t.Key, ["times"] = t.Value })),
+        };
+
+        // The character leaves its scene for another (the world's scene change, 12003).
+        Reply MoveTo(Session s, int scene, int x, int y)
+        {
+            Leave(s);
+            var p = PlaceOf(s.role);
+            p.scene = scene;
+            p.x = x;
+            p.y = y;
+            return R(12003, new JObject { ["scene_id"] = scene, ["x"] = x, ["y"] = y, ["dir"] = p.dir });
+        }
+
+        IEnumerable<Reply> EnterDungeon(Session s, int id, int layer)
+        {
+            var me = s.role;
+            var cfg = Table("DungeonTbl").FirstOrDefault(d => (int)d["dungeonId"] == id && (int)d["dungeonLayer"] == layer);
+            var times = DungeonTimesOf(me);
+            bool levelOk = cfg != null && (cfg["conds"] as JArray ?? new JArray()).All(c => (int)c["type"] != 1 || me.level >= (int)c["value"]);
+            if (cfg == null || !levelOk || dungeonRuns.ContainsKey(me.id) || times.TryGetValue(id, out int used) && used >= (int)cfg["enterCount"])
+                return new[] { R(32001, new JObject { ["dungeon_id"] = id, ["dungeon_layer"] = layer }, REFUSED) };
+            dungeonRuns[me.id] = new DungeonRun
+            {
+                cfg = cfg, start = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                bagAtStart = Of(me).goods.Where(g => g.location == BAG).GroupBy(g => g.goodsId).ToDictionary(g => g.Key, g => g.Sum(x => x.total)),
+            };
+            var at = (SceneRow((int)cfg["sceneId"])?["initPositions"] as JArray)?.FirstOrDefault();
+            return new[]
+            {
+                R(32001, new JObject { ["dungeon_id"] = id, ["dungeon_layer"] = layer }),
+                MoveTo(s, (int)cfg["sceneId"], (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY),
+                R(32018, new JObject { ["dungeon_id"] = id, ["layer"] = layer, ["state"] = 1, ["finish_time"] = dungeonRuns[me.id].start + (int)cfg["lifeTime"] }),
+                R(32009, DungeonProgress(dungeonRuns[me.id])),
+            };
+        }
+
+        // A kill in a dungeon run; when the dungeon's success conditions are met the run is settled:
+        // a try is used, its output goes to the bag, and the settlement (32008, 32068) is pushed.
+        IEnumerable<Reply> DungeonKill(Session s, int monId)
+        {
+            if (!dungeonRuns.TryGetValue(s.role.id, out var run) || run.done || PlaceOf(s.role).scene != (int)run.cfg["sceneId"])
+                return new Reply[0];
+            run.kills[monId] = (run.kills.TryGetValue(monId, out int n) ? n : 0) + 1;
+            var need = run.cfg["condsSuccess"] as JArray ?? new JArray();
+            if (!need.All(c => run.kills.TryGetValue((int)c["monTypeId"], out int k) && k >= (int)c["monNum"]))
+                return new[] { R(32009, DungeonProgress(run)) };
+            run.done = true;
+            int id = (int)run.cfg["dungeonId"];
+            var times = DungeonTimesOf(s.role);
+            times[id] = (times.TryGetValue(id, out int t) ? t : 0) + 1;
+            var output = (run.cfg["mainOutput"] as JArray ?? new JArray()).FirstOrDefault(o => (int)o["id"] == s.role.career)?["nums"] as JArray ?? new JArray();
+            var h = Of(s.role);
+            var got = output.Select(g => Add(h, BAG, (int)g, 1, 1, 0)).Where(g => g != null).ToArray();
+            short secs = (short)Math.Min(short.MaxValue, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - run.start);
+            var replies = new List<Reply>
+            {
+                R(32009, DungeonProgress(run)),
+                R(32018, new JObject { ["dungeon_id"] = id, ["layer"] = (int)run.cfg["dungeonLayer"], ["state"] = 2, ["finish_time"] = 0 }),
+                R(32008, new JObject { ["dungeon_id"] = id, ["time"] = secs, ["star"] = 3 }),
+                R(32068, new JObject
+                {
+                    ["time"] = secs, ["star"] = 3, ["curs"] = new JArray(),
+                    ["goods"] = new JArray(new JObject { ["index"] = 1, ["goods"] = new JArray(output.Select(g => new JObject { ["id"] = (int)g, ["num"] = 1, ["is_bind"] = 1 })) }),
+                }),
+                R(32080, SingleDungeons(s.role)),
+            };
+            if (got.Length > 0)
+                replies.Add(Changed(BAG, got));
+            return replies;
+        }
+
+        // The monsters the run has to kill, and how many are down.
+        static JObject DungeonProgress(DungeonRun run) => new JObject
+        {
+            ["mon_progress_list"] = new JArray((run.cfg["condsSuccess"] as JArray ?? new JArray()).Select(c => new JObject
+            {
+                ["mon_doc_id"] = (int)c["monTypeId"], ["sum"] = (int)c["monNum"],
+                ["progress"] = Math.Min((int)c["monNum"], run.kills.TryGetValue((int)c["monTypeId"], out int k) ? k : 0),
+            })),
+        };
+
+        // What was picked up from the ground during the run: the bag's gain since entering, less the settlement's output.
+        JObject DungeonPicked(Role me)
+        {
+            var picked = new Dictionary<long, int>();
+            if (dungeonRuns.TryGetValue(me.id, out var run))
+            {
+                foreach (var g in Of(me).goods.Where(g => g.location == BAG))
+                    picked[g.goodsId] = (picked.TryGetValue(g.goodsId, out int n) ? n : 0) + g.total;
+                foreach (var b in run.bagAtStart)
+                    picked[b.Key] = (picked.TryGetValue(b.Key, out int n) ? n : 0) - b.Value;
+                if (run.done)
+                    foreach (var g in (run.cfg["mainOutput"] as JArray ?? new JArray()).FirstOrDefault(o => (int)o["id"] == me.career)?["nums"] as JArray ?? new JArray())
+                        picked[(int)g] = (picked.TryGetValue((int)g, out int n) ? n : 0) - 1;
+            }
+            return new JObject { ["goods"] = new JArray(picked.Where(p => p.Value > 0).Select(p => new JObject { ["id"] = p.Key, ["num"] = p.Value, ["is_bind"] = 1 })) };
+        }
+
+        IEnumerable<Reply> LeaveDungeon(Session s)
+        {
+            if (!dungeonRuns.TryGetValue(s.role.id, out var run))
+                return new[] { R(32002, new JObject { ["dungeon_id"] = 0, ["dungeon_layer"] = 0 }, REFUSED) };
+            dungeonRuns.Remove(s.role.id);
+            return new[]
+            {
+                R(32002, new JObject { ["dungeon_id"] = (int)run.cfg["dungeonId"], ["dungeon_layer"] = (int)run.cfg["dungeonLayer"] }),
+                MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY),
+            };
         }
     }
 }

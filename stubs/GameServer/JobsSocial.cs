@@ -1,6 +1,5 @@
-// Stand-in for the game's servers: chat, mail, friends, quests, party, guilds, rankings, PK mode,
-// sign-in, login gifts, newbie-guide records and the activity replies the client asks for on
-// entering the world, each computed from the request and the state kept here for the run (per
+// Stand-in for the game's servers: chat, mail, friends, party (and the team-dungeon lists), guilds
+// (members, donations, notice, manor war bids), rankings, inspecting a player and newbie-guide records, each computed from the request and the state kept here for the run (per
 // character, keyed by role id).
 using System;
 using System.Collections.Generic;
@@ -14,20 +13,15 @@ namespace GameServer
         // A character's social state; everything starts empty (no invented mail, friends or quests).
         class Social
         {
-            public byte pkMode = 1;                                   // PKModeManager.PKMode.PEACE
             public readonly List<long> friends = new List<long>();
             public readonly List<long> blocked = new List<long>();
             public readonly List<JObject> mail = new List<JObject>();  // MailInfo
-            public readonly Dictionary<long, JObject> tasks = new Dictionary<long, JObject>(); // TaskInfo by id
             public long team;                                         // 0 = no party
             public long guild;                                        // 0 = no guild
             public int guildJoin;
+            public int donate;                                        // guild contribution (PlayerProperty donate)
+            public readonly Dictionary<byte, byte> donations = new Dictionary<byte, byte>();  // today's donations by GuildDonateTbl id
             public readonly List<JObject> records = new List<JObject>();  // newbie-guide records (PlayerNewRecord)
-            public DateTime signWeek;                                 // Monday of the week the sign-in state is for
-            public readonly List<byte> signed = new List<byte>();     // days of that week signed (1 = Monday)
-            public readonly List<byte> signBoxes = new List<byte>();  // streak boxes claimed (day counts)
-            public readonly SortedSet<DateTime> loginDays = new SortedSet<DateTime>(); // days the character played
-            public readonly HashSet<short> loginClaimed = new HashSet<short>();          // login-gift days claimed
         }
 
         class Guild
@@ -35,11 +29,17 @@ namespace GameServer
             public long id;
             public string name;
             public readonly List<long> members = new List<long>();    // members[0] is the master
+            public readonly Dictionary<long, byte> positions = new Dictionary<long, byte>();  // vice (2) and group leaders (3); others are 4
+            public readonly List<long> applicants = new List<long>();
+            public readonly List<JObject> events = new List<JObject>(); // EventInfo, newest last
+            public int level = 1, fund;
+            public string notice = "";
         }
 
         class Team
         {
             public long id;
+            public int dungeon;                                       // the team dungeon chosen (TeamBossDataTbl id), 0 = none
             public readonly List<long> members = new List<long>();    // members[0] is the leader
         }
 
@@ -47,14 +47,12 @@ namespace GameServer
         readonly Dictionary<long, Team> teams = new Dictionary<long, Team>();
         readonly List<Guild> guilds = new List<Guild>();
         readonly List<JObject> worldChat = new List<JObject>();
-        long nextTeamId = 1, nextChatId = 1, nextGuildId = 1;
+        long nextTeamId = 1, nextChatId = 1, nextGuildId = 1, nextMailId = 1;
 
-        static readonly byte[] PkModes = { 1, 2, 3, 10 };             // PEACE, GUILD, GANDE, ALL
         const int MaxTeam = 5, ChatHistory = 20, GuildPage = 10, GuildMax = 50;
         // What founding a guild asks of the character (the create page's own checks): level 20, 100 diamonds.
         const int GuildLevel = 20, GuildCost = 100;
         const long Loudspeaker = 341201;                              // the loudspeaker item (the chat page counts it)
-        const int SignPastCost = 10;                                  // diamonds for a missed day (the sign-in page's price)
 
         Social SocialOf(long roleId)
         {
@@ -62,6 +60,9 @@ namespace GameServer
                 social[roleId] = st = new Social();
             return st;
         }
+
+        /// <summary>The newbie guides a character has finished (13081: sent at login and after each record).</summary>
+        JObject NewbieRecords(Role r) => new JObject { ["list"] = new JArray(SocialOf(r.id).records.Select(x => x.DeepClone())) };
 
         Role RoleById(long id) => accounts.Values.SelectMany(l => l).FirstOrDefault(r => r.id == id);
 
@@ -71,63 +72,17 @@ namespace GameServer
         {
             var me = s.role;
             var st = SocialOf(me.id);
-            st.loginDays.Add(DateTime.Now.Date);
             switch (code)
             {
-                // PK mode list (13011) and change (13012); result 1 = full list, 2 = state update.
-                case 13011: return new[] { R(code, new JObject { ["result"] = 1, ["modes"] = Modes(st) }) };
-                case 13012:
-                {
-                    byte mode = (byte?)req["new_mode"] ?? 0;
-                    if (!PkModes.Contains(mode))
-                        return new[] { R(code, new JObject { ["result"] = 1, ["new_mode"] = st.pkMode }) };
-                    st.pkMode = mode;
-                    return new[] { R(code, new JObject { ["result"] = 0, ["new_mode"] = mode }), R(13011, new JObject { ["result"] = 2, ["modes"] = Modes(st) }) };
-                }
-
-                // Quests: the list, accept (state 0 -> 1) and reward (a finished quest, state 2, is removed).
-                case 42000: return new[] { R(code, TaskList(1, st.tasks.Values)) };
-                case 42001:
-                {
-                    long id = (long?)req["task_id"] ?? 0;
-                    if (!st.tasks.TryGetValue(id, out var task) || (int)task["status"] != 0)
-                        return new[] { R(code, new JObject { ["result"] = 1 }) };
-                    task["status"] = 1;
-                    return new[] { R(code, new JObject { ["result"] = 0 }), R(42000, TaskList(3, new[] { task })) };
-                }
-                case 42002:
-                {
-                    long id = (long?)req["task_id"] ?? 0;
-                    if (!st.tasks.TryGetValue(id, out var task) || (int)task["status"] != 2)
-                        return new[] { R(code, new JObject { ["result"] = 1 }) };
-                    st.tasks.Remove(id);
-                    return new[] { R(code, new JObject { ["result"] = 0 }), R(42000, TaskList(4, new[] { task })) };
-                }
-
-                // Activities with no rewards configured for this character: empty lists, nothing to claim.
-                case 13083:
-                case 13084: return new[] { R(13083, new JObject { ["liveness"] = 0, ["reward_infos"] = new JArray(), ["task_infos"] = new JArray() }) };
-                case 20023:
-                    return new[] { R(code, new JObject { ["status"] = 1 }), R(20022, new JObject { ["index"] = 0, ["is_all"] = 1, ["remaining_time"] = 0 }) };
-                case 20022: return new[] { R(code, new JObject { ["index"] = 0, ["is_all"] = 1, ["remaining_time"] = 0 }) };
-
-                // Login gifts: one entry per day the character has played (1 = to claim, 2 = claimed); claiming marks a reached day.
-                case 13108: return new[] { R(code, LoginGifts(me, st)) };
-                case 13109:
-                {
-                    short day = (byte?)req["index"] ?? 0;
-                    bool ok = day >= 1 && day <= st.loginDays.Count && st.loginClaimed.Add(day);
-                    return new[] { R(13108, LoginGifts(me, st), ok ? 0 : 1) };
-                }
-
-                // Rankings (8 a page): the boards of characters by level (all, and per career), by coin;
+                // Rankings (8 a page): the boards of characters by level (all, and per career), by power (the items' Power), by coin;
                 // the boards of things no character has here (nobility, honour, treasure hunts...) are empty.
                 case 45001:
                 {
                     int type = (int?)req["type"] ?? 0;
                     int page = Math.Max(1, (int?)req["page"] ?? 1);
                     var all = accounts.Values.SelectMany(l => l);
-                    IEnumerable<Role> board = type == 1 || type == 5 ? all.OrderByDescending(r => r.level).ThenBy(r => r.id)
+                    IEnumerable<Role> board = type == 1 ? all.OrderByDescending(r => r.level).ThenBy(r => r.id)
+                        : type == 5 ? all.OrderByDescending(r => Power(r, Of(r))).ThenBy(r => r.id)
                         : type >= 2 && type <= 4 ? all.Where(r => r.career == (type - 1) * 100).OrderByDescending(r => r.level).ThenBy(r => r.id)
                         : type == 12 ? all.OrderByDescending(r => Of(r).coin).ThenBy(r => r.id)
                         : Enumerable.Empty<Role>();
@@ -138,7 +93,7 @@ namespace GameServer
                         ["lists"] = new JArray(ranked.Skip((page - 1) * 8).Take(8).Select(r => new JObject
                         {
                             ["id"] = r.id, ["rank"] = ranked.IndexOf(r) + 1, ["name"] = r.name, ["guild_name"] = GuildOf(r.id)?.name ?? "",
-                            ["career"] = r.career, ["sex"] = r.sex, ["level"] = r.level, ["power"] = type == 12 ? (int)Math.Min(int.MaxValue, Of(r).coin) : 0, ["badge"] = 0,
+                            ["career"] = r.career, ["sex"] = r.sex, ["level"] = r.level, ["power"] = (int)Math.Min(int.MaxValue, type == 12 ? Of(r).coin : Power(r, Of(r))), ["badge"] = 0,
                         })),
                     }) };
                 }
@@ -154,7 +109,9 @@ namespace GameServer
                 }
 
                 // Mail: the mailbox of the character, 4 a page on the client.
-                case 44000: return new[] { R(code, MailList(st, (byte?)req["type"] ?? 0, (int?)req["page"] ?? 1)) };
+                // With the page goes the mail function's notice (31001, function 2): the unread count, which shows the HUD mail button.
+                case 44000: return new[] { R(code, MailList(st, (byte?)req["type"] ?? 0, (int?)req["page"] ?? 1)),
+                    R(31001, new JObject { ["panel_id_list"] = new JArray(new JObject { ["id"] = 2, ["status"] = 1, ["notice"] = st.mail.Count(m => (int)m["state"] != 1), ["effect"] = 0 }) }) };
                 case 44001:
                 {
                     long id = (long?)req["mail_id"] ?? 0;
@@ -175,13 +132,17 @@ namespace GameServer
                     foreach (long id in ids)
                     {
                         var mail = st.mail.FirstOrDefault(m => (long)m["id"] == id);
-                        bool has = mail != null && ((JArray)mail["attachments"]).Count > 0;
+                        var h = Of(me);
+                        // The attachments go into the bag; a bag without room for them all keeps them in the mail.
+                        var items = mail == null ? new List<JObject>() : ((JArray)mail["attachments"]).OfType<JObject>().ToList();
+                        bool has = items.Count > 0 && h.goods.Count(g => g.location == BAG) + items.Count <= BAG_CELLS;
                         if (has)
                         {
+                            replies.Add(Changed(BAG, items.Select(a => Add(h, BAG, (long)a["gid"], (int)a["num"], (int)a["bind"], 0)).ToArray()));
                             mail["attachments"] = new JArray();
                             mail["state"] = 1;
                         }
-                        replies.Add(R(44003, new JObject { ["result"] = has ? 0 : 1, ["mail_id"] = id, ["position"] = 1 }));
+                        replies.Insert(0, R(44003, new JObject { ["result"] = has ? 0 : 1, ["mail_id"] = id, ["position"] = 1 }));
                     }
                     return replies;
                 }
@@ -209,6 +170,7 @@ namespace GameServer
                             continue;
                         st.friends.Add(id);
                         added.Add(FriendInfo(r, 1));
+                        MailTo(id, "New friend", me.name + " added you as a friend.");
                         // The other character is told (0 = asks to be added back, 1 = already its friend, nothing to show).
                         var other = Online(id);
                         if (other != null)
@@ -251,7 +213,7 @@ namespace GameServer
                 {
                     if (st.team != 0)
                         return new[] { R(code, new JObject { ["result"] = 1 }) };
-                    var team = new Team { id = nextTeamId++ };
+                    var team = new Team { id = nextTeamId++, dungeon = (int?)req["dungeon"] ?? 0 };
                     team.members.Add(me.id);
                     teams[team.id] = team;
                     st.team = team.id;
@@ -329,6 +291,37 @@ namespace GameServer
                     }
                     return new[] { R(code, body), R(13020, TeamInfo(me.id)) };
                 }
+                // The parties looking for members (13400; index 100 = every dungeon, else one team dungeon), a member's place (13035),
+                // and the leader's choice of team dungeon (13405, a TeamBossDataTbl id or 0).
+                case 13400:
+                {
+                    int index = (int?)req["index"] ?? 100;
+                    var open = teams.Values.Where(t => t.members.Count < MaxTeam && (index == 100 || t.dungeon == index));
+                    return new[] { R(code, new JObject { ["index"] = index, ["teams"] = new JArray(open.Select(t =>
+                    {
+                        var leader = RoleById(t.members[0]);
+                        return new JObject
+                        {
+                            ["team_id"] = t.id, ["member_count"] = t.members.Count, ["dungeon"] = t.dungeon, ["power"] = 0, ["level"] = leader?.level ?? 1,
+                            ["sex"] = leader?.sex ?? 0, ["career"] = leader?.career ?? 0, ["icon"] = "", ["captain_name"] = leader?.name ?? "",
+                        };
+                    })) }) };
+                }
+                case 13035:
+                {
+                    var r = RoleById((long?)req["player_id"] ?? 0) ?? me;
+                    return new[] { R(code, new JObject { ["position_info"] = new JObject { ["x"] = PlaceOf(r).x, ["y"] = PlaceOf(r).y, ["scene_line"] = PlaceOf(r).line + "" } }) };
+                }
+                case 13405:
+                {
+                    int dungeon = (int?)req["dungeon"] ?? 0;
+                    if (!teams.TryGetValue(st.team, out var team) || team.members[0] != me.id || (dungeon != 0 && !Table("TeamBossDataTbl").Any(b => (int)b["id"] == dungeon)))
+                        return new Reply[0];
+                    team.dungeon = dungeon;
+                    foreach (long m in team.members)
+                        PushTo(m, 13020, TeamInfo(m));
+                    return new Reply[0];
+                }
                 case 13402:
                 {
                     // Players nearby to invite: the connected characters not in a party.
@@ -363,7 +356,21 @@ namespace GameServer
                     var r = RoleById(id);
                     if (r == null)
                         return new[] { R(code, new JObject { ["other_id"] = id }, 1) };
-                    return new[] { R(code, new JObject { ["other_id"] = id, ["player_info"] = PlayerInfo(r) }) };
+                    var info = PlayerInfo(r);
+                    var g = GuildOf(r.id);
+                    info["power"] = Power(r, Of(r));
+                    info["guild_id"] = g?.id ?? 0;
+                    info["guild_name"] = g?.name ?? "";
+                    info["guild_pos"] = g == null ? 0 : g.members[0] == r.id ? 1 : 4;
+                    return new[] { R(code, new JObject { ["other_id"] = id, ["player_info"] = info }) };
+                }
+                // Another character's worn equipment (inspect).
+                case 15511:
+                {
+                    var r = RoleById((long?)req["id"] ?? 0);
+                    if (r == null)
+                        return new[] { R(code, new JObject { ["id"] = (long?)req["id"] ?? 0 }, 1) };
+                    return new[] { R(code, new JObject { ["id"] = r.id, ["goods_list"] = new JArray(Of(r).goods.Where(x => x.location == EQUIPMENT).Select(Info)) }) };
                 }
 
                 // Newbie-guide records: each guide the character finished, answered with the whole list.
@@ -372,55 +379,7 @@ namespace GameServer
                     var name = (string)req["indexString"] ?? "";
                     if (name.Length > 0 && !st.records.Any(x => (string)x["indexString"] == name))
                         st.records.Add(new JObject { ["flag"] = (byte?)req["flag"] ?? 1, ["indexString"] = name });
-                    return new[] { R(13081, new JObject { ["list"] = new JArray(st.records.Select(x => x.DeepClone())) }) };
-                }
-
-                // Weekly sign-in: today (13062), a missed earlier day for 10 diamonds (13063), a streak box (13064).
-                case 13062:
-                case 13063:
-                case 13064:
-                {
-                    var today = DateTime.Now.Date;
-                    byte day = (byte)(today.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)today.DayOfWeek);
-                    var monday = today.AddDays(1 - day);
-                    if (st.signWeek != monday)
-                    {
-                        st.signWeek = monday;
-                        st.signed.Clear();
-                        st.signBoxes.Clear();
-                    }
-                    int err = 0;
-                    var paid = new List<Reply>();
-                    if (code == 13062)
-                    {
-                        if (st.signed.Contains(day))
-                            err = 1;
-                        else
-                            st.signed.Add(day);
-                    }
-                    else if (code == 13063)
-                    {
-                        byte past = (byte?)req["day_of_week"] ?? 0;
-                        var h = Of(me);
-                        if (past < 1 || past >= day || st.signed.Contains(past) || h.gold < SignPastCost)
-                            err = 1;
-                        else
-                        {
-                            h.gold -= SignPastCost;
-                            st.signed.Add(past);
-                            paid.Add(Money(me, h));
-                        }
-                    }
-                    else
-                    {
-                        byte count = (byte?)req["day_count"] ?? 0;
-                        if (count < 1 || count > st.signed.Count || st.signBoxes.Contains(count))
-                            err = 1;
-                        else
-                            st.signBoxes.Add(count);
-                    }
-                    paid.Insert(0, R(13061, new JObject { ["signed_days"] = new JArray(st.signed.OrderBy(d => d)), ["token_award"] = new JArray(st.signBoxes) }, err));
-                    return paid;
+                    return new[] { R(13081, NewbieRecords(me)) };
                 }
 
                 // Guilds: the list (10 a page), the player's applications (none are kept), founding and leaving.
@@ -432,12 +391,128 @@ namespace GameServer
                         ["page"] = page, ["total_page"] = Math.Max(1, (guilds.Count + GuildPage - 1) / GuildPage),
                         ["list"] = new JArray(guilds.Skip((page - 1) * GuildPage).Take(GuildPage).Select(g => new JObject
                         {
-                            ["id"] = g.id, ["level"] = 1, ["num_cur"] = g.members.Count, ["num_max"] = GuildMax, ["manor_id"] = 0, ["combat"] = 0,
+                            ["id"] = g.id, ["level"] = g.level, ["num_cur"] = g.members.Count, ["num_max"] = GuildLimit(g), ["manor_id"] = 0, ["combat"] = 0,
                             ["master_id"] = g.members[0], ["name"] = g.name, ["master_name"] = RoleById(g.members[0])?.name ?? "", ["manor_name"] = "",
                         })),
                     }) };
                 }
-                case 40016: return new[] { R(code, new JObject { ["gids"] = new JArray() }) };
+                case 40016: return new[] { R(code, new JObject { ["gids"] = new JArray(guilds.Where(g => g.applicants.Contains(me.id)).Select(g => new JObject { ["id"] = g.id })) }) };
+                case 40009:
+                {
+                    // Applying to a guild: its master and vice masters online get the applicant list (40015).
+                    long gid = (long?)req["gid"] ?? 0;
+                    var guild = guilds.FirstOrDefault(g => g.id == gid);
+                    if (guild == null || st.guild != 0 || guild.applicants.Contains(me.id))
+                        return new[] { R(code, new JObject { ["gid"] = gid, ["result"] = 1 }) };
+                    guild.applicants.Add(me.id);
+                    foreach (long m in guild.members.Where(m => Position(guild, m) <= 2))
+                        PushTo(m, 40015, Applicants(guild));
+                    return new[] { R(code, new JObject { ["gid"] = gid, ["result"] = 0 }) };
+                }
+                case 40015:
+                {
+                    var guild = GuildOf(me.id);
+                    return new[] { R(code, guild != null && Position(guild, me.id) <= 2 ? Applicants(guild) : new JObject { ["type"] = 1, ["lists"] = new JArray() }) };
+                }
+                case 40007: return ManageMembers(s, (byte?)req["type"] ?? 0, (req["pids"] as JArray)?.Select(t => (long)t).ToList() ?? new List<long>());
+                case 40014:
+                {
+                    // Inviting characters into the guild: each online one without a guild is asked (40014 PetitionPlayerResp).
+                    var guild = GuildOf(me.id);
+                    foreach (long id in (req["pids"] as JArray)?.Select(t => (long)t) ?? new long[0])
+                        if (guild != null && SocialOf(id).guild == 0)
+                            PushTo(id, 40014, new JObject { ["guild_id"] = guild.id, ["player_id"] = me.id, ["nick_name"] = me.name, ["guild_name"] = guild.name });
+                    return new Reply[0];
+                }
+                case 40010:
+                {
+                    // The answer to a guild invitation (type 1 = accept).
+                    long gid = (long?)req["guild_id"] ?? 0;
+                    var guild = guilds.FirstOrDefault(g => g.id == gid);
+                    byte type = (byte?)req["type"] ?? 0;
+                    bool ok = type == 1 && guild != null && st.guild == 0 && guild.members.Count < GuildLimit(guild);
+                    var replies = new List<Reply> { R(code, new JObject { ["type"] = type, ["result"] = ok ? 0 : 1 }) };
+                    if (ok)
+                        replies.AddRange(JoinGuild(guild, me.id, me.name));
+                    return replies;
+                }
+                case 40005:
+                {
+                    // Donating: the cost, the member's contribution and the guild's fund come from GuildDonateTbl; the level's donateCount limits a day.
+                    byte type = (byte?)req["type"] ?? 0;
+                    var guild = GuildOf(me.id);
+                    var cfg = Table("GuildDonateTbl").FirstOrDefault(d => (int)d["id"] == type);
+                    var up = Table("GuildUpgradeInfoTbl").FirstOrDefault(u => guild != null && (int)u["level"] == guild.level);
+                    var h = Of(me);
+                    var cost = cfg?["donateCurrency"]?.FirstOrDefault();
+                    int done = st.donations.Values.Sum(c => c);
+                    bool ok = guild != null && cost != null && up != null && done < (int)up["donateCount"] && Pay(h, (string)cost["currency"], (int)cost["value"]);
+                    if (!ok)
+                        return new[] { R(code, new JObject { ["type"] = type, ["amount"] = 0, ["result"] = 1, ["donate"] = st.donate, ["count"] = done }) };
+                    int gain = cfg["personRewardCurrency"]?.Where(c => (string)c["currency"] == "donate").Sum(c => (int)c["value"]) ?? 0;
+                    st.donate += gain;
+                    guild.fund += cfg["guildRewardCurrency"]?.Sum(c => (int)c["value"]) ?? 0;
+                    st.donations[type] = (byte)((st.donations.TryGetValue(type, out var n) ? n : 0) + 1);
+                    GuildEvent(guild, 3, me.name, (string)cfg["name"]);
+                    return new[]
+                    {
+                        R(code, new JObject { ["type"] = type, ["amount"] = (int)cost["value"], ["result"] = 0, ["donate"] = st.donate, ["count"] = done + 1 }),
+                        Money(me, h), R(13018, new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = 63, ["data"] = st.donate }) }),
+                        R(40012, new JObject { ["info"] = GuildDetail(st) }), R(40013, new JObject { ["info"] = GuildMember(me.id, false) }),
+                    };
+                }
+                case 40006:
+                {
+                    // Guild level-up (type 1): the next level's fund cost from GuildUpgradeInfoTbl, by the master or a vice master.
+                    var guild = GuildOf(me.id);
+                    var next = Table("GuildUpgradeInfoTbl").FirstOrDefault(u => guild != null && (int)u["level"] == guild.level + 1);
+                    int cost = next?["upvlCost"]?.Where(c => (string)c["key"] == "fund").Sum(c => (int)c["value"]) ?? 0;
+                    bool ok = (byte?)req["type"] == 1 && next != null && Position(guild, me.id) <= 2 && guild.fund >= cost;
+                    if (!ok)
+                        return new[] { R(code, new JObject { ["type"] = (byte?)req["type"] ?? 0, ["result"] = 1 }) };
+                    guild.fund -= cost;
+                    guild.level++;
+                    GuildEvent(guild, 4, guild.level + "");
+                    foreach (long m in guild.members.Where(m => m != me.id))
+                        PushTo(m, 40012, new JObject { ["info"] = GuildDetail(SocialOf(m)) });
+                    return new[] { R(code, new JObject { ["type"] = 1, ["result"] = 0 }), R(40012, new JObject { ["info"] = GuildDetail(st) }) };
+                }
+                case 40017:
+                {
+                    var guild = GuildOf(me.id);
+                    var notice = ((string)req["notice"] ?? "").Trim();
+                    if (guild == null || Position(guild, me.id) > 2 || notice.Length > 100)
+                        return new[] { R(code, new JObject { ["result"] = 1 }) };
+                    guild.notice = notice;
+                    foreach (long m in guild.members.Where(m => m != me.id))
+                        PushTo(m, 40012, new JObject { ["info"] = GuildDetail(SocialOf(m)) });
+                    return new[] { R(code, new JObject { ["result"] = 0 }), R(40012, new JObject { ["info"] = GuildDetail(st) }) };
+                }
+                // Manor war: the manors of GuildAreaInfoTbl with their masters and bidders (40040), and a bid (40041)
+                // by a guild's master or vice master, paid from the guild fund, for a manor its level allows.
+                case 40040: return new[] { R(code, ManorInfo(GuildOf(me.id))) };
+                case 40041:
+                {
+                    var guild = GuildOf(me.id);
+                    short manor = (short?)req["manor_id"] ?? 0;
+                    int price = (int?)req["price"] ?? 0;
+                    var row = Table("GuildAreaInfoTbl").FirstOrDefault(a => (int)a["id"] == manor);
+                    bool ok = row != null && guild != null && Position(guild, me.id) <= 2 && guild.level >= (int)row["reqGuildLv"]
+                        && price > 0 && price <= guild.fund && !manorBids.Values.Any(b => b.ContainsKey(guild.id));
+                    if (!ok)
+                        return new[] { R(code, new JObject { ["result"] = 1 }) };
+                    guild.fund -= price;
+                    if (!manorBids.TryGetValue(manor, out var bids))
+                        manorBids[manor] = bids = new Dictionary<long, int>();
+                    bids[guild.id] = price;
+                    GuildEvent(guild, 7, manor + "", price + "");
+                    return new[] { R(code, new JObject { ["result"] = 0 }), R(40012, new JObject { ["info"] = GuildDetail(st) }) };
+                }
+                case 40011:
+                {
+                    var guild = GuildOf(me.id);
+                    return new[] { R(code, new JObject { ["type"] = 1, ["list"] = new JArray((guild?.events ?? new List<JObject>()).Select(e => e.DeepClone())) }) };
+                }
                 case 40003:
                 {
                     // 0 founded, 2 level too low, 4 too few diamonds, 5 already in a guild, 6 bad name, 7 name taken.
@@ -453,7 +528,8 @@ namespace GameServer
                         guilds.Add(guild);
                         st.guild = guild.id;
                         st.guildJoin = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                        return new[] { R(code, new JObject { ["result"] = result }), Money(me, h) };
+                        GuildEvent(guild, 1, me.name, name);
+                        return new[] { R(code, new JObject { ["result"] = result }), Money(me, h) }.Concat(GuildProps(me, guild));
                     }
                     return new[] { R(code, new JObject { ["result"] = result }) };
                 }
@@ -470,10 +546,14 @@ namespace GameServer
                     if (guild == null)
                         return new[] { R(code, new JObject { ["result"] = 1 }) };
                     guild.members.Remove(me.id);
+                    guild.positions.Remove(me.id);
                     if (guild.members.Count == 0)
                         guilds.Remove(guild);
                     st.guild = 0;
-                    return new[] { R(code, new JObject { ["result"] = 0 }), R(40012, new JObject { ["info"] = GuildDetail(st) }) };
+                    GuildEvent(guild, 5, me.name);
+                    foreach (long m in guild.members)
+                        PushTo(m, 40001, new JObject { ["type"] = 1, ["list"] = new JArray(guild.members.Select(x => GuildMember(x, true))) });
+                    return new[] { R(code, new JObject { ["result"] = 0 }), R(40012, new JObject { ["info"] = GuildDetail(st) }) }.Concat(GuildProps(me, null));
                 }
 
                 default: return null;
@@ -502,29 +582,160 @@ namespace GameServer
 
         Guild GuildOf(long roleId) => guilds.FirstOrDefault(g => g.id == SocialOf(roleId).guild);
 
-        JObject LoginGifts(Role me, Social st) => new JObject
+        // The manor war bids by manor id: guild id -> price.
+        readonly Dictionary<short, Dictionary<long, int>> manorBids = new Dictionary<short, Dictionary<long, int>>();
+
+        JObject ManorInfo(Guild mine)
         {
-            ["first_login_current_day"] = (short)((DateTime.Now.Date - DateTimeOffset.FromUnixTimeSeconds(me.createTime).LocalDateTime.Date).TotalDays + 1),
-            ["current_day"] = (short)st.loginDays.Count,
-            ["login_reward_data"] = new JArray(Enumerable.Range(1, st.loginDays.Count).Select(d => new JObject
+            var applied = manorBids.FirstOrDefault(b => mine != null && b.Value.ContainsKey(mine.id));
+            JObject Name(long id) => new JObject { ["guildid"] = id, ["guildname"] = guilds.FirstOrDefault(g => g.id == id)?.name ?? "" };
+            return new JObject
             {
-                ["day"] = d, ["status"] = st.loginClaimed.Contains((short)d) ? 2 : 1, ["spree"] = 0,
+                ["manor_id"] = applied.Value == null ? 0 : applied.Key, ["apply_time"] = 0, ["price"] = applied.Value == null ? 0 : applied.Value[mine.id],
+                ["manor_info"] = new JArray(Table("GuildAreaInfoTbl").Select(a =>
+                {
+                    short id = (short)(int)a["id"];
+                    var bids = manorBids.TryGetValue(id, out var b) ? b : new Dictionary<long, int>();
+                    long top = bids.OrderByDescending(x => x.Value).Select(x => x.Key).FirstOrDefault();
+                    return new JObject
+                    {
+                        ["manor_id"] = id, ["capture_time"] = 0, ["lv"] = 0, ["master"] = Name(0), ["attacker"] = Name(top), ["defender"] = Name(0),
+                        ["apply_list"] = new JArray(bids.Keys.Select(Name)),
+                    };
+                })),
+            };
+        }
+
+        static byte Position(Guild g, long id) => g == null || !g.members.Contains(id) ? byte.MaxValue : g.members[0] == id ? (byte)1 : g.positions.TryGetValue(id, out var p) ? p : (byte)4;
+
+        static int GuildLimit(Guild g) => (int?)Table("GuildUpgradeInfoTbl").FirstOrDefault(u => (int)u["level"] == g.level)?["numLimit"] ?? GuildMax;
+
+        // A guild event (EventInfo; GuildLogConfigTbl types: 1 founded, 2 joined, 3 donated, 4 levelled up, 5 left, 6 appointed).
+        static void GuildEvent(Guild g, byte type, params string[] data)
+        {
+            g.events.Add(new JObject { ["time"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["type"] = type, ["data"] = new JArray(data) });
+            if (g.events.Count > 50)
+                g.events.RemoveAt(0);
+        }
+
+        JObject Applicants(Guild g) => new JObject
+        {
+            ["type"] = 1,
+            ["lists"] = new JArray(g.applicants.Select(RoleById).Where(r => r != null).Select(r => new JObject
+            {
+                ["id"] = r.id, ["level"] = r.level, ["time"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["career"] = r.career, ["sex"] = r.sex,
+                ["card"] = 0, ["vip"] = 0, ["badge"] = 0, ["power"] = Power(r, Of(r)), ["name"] = r.name,
             })),
         };
+
+        // The character's guild id (13018, index 45) and guild name (13017, index 62).
+        IEnumerable<Reply> GuildProps(Role r, Guild g) => new[]
+        {
+            R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = new JArray(new JObject { ["index"] = 45, ["data"] = g?.id ?? 0 }) }),
+            R(13017, new JObject { ["obj_id"] = r.id, ["change_list"] = new JArray(new JObject { ["index"] = 62, ["data"] = g?.name ?? "" }) }),
+        };
+
+        // Puts a character into a guild: it leaves every application, gets its guild pushed and a welcome mail, the members get the new list.
+        IEnumerable<Reply> JoinGuild(Guild g, long id, string name)
+        {
+            var st = SocialOf(id);
+            st.guild = g.id;
+            st.guildJoin = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            foreach (var other in guilds)
+                other.applicants.Remove(id);
+            g.members.Add(id);
+            GuildEvent(g, 2, name);
+            MailTo(id, "Guild", "Welcome to the guild " + g.name + ".");
+            foreach (long m in g.members.Where(m => m != id))
+                PushTo(m, 40001, new JObject { ["type"] = 1, ["list"] = new JArray(g.members.Select(x => GuildMember(x, true))) });
+            return GuildProps(RoleById(id), g).Concat(new[] { R(40012, new JObject { ["info"] = GuildDetail(st) }), R(40013, new JObject { ["info"] = GuildMember(id, false) }) });
+        }
+
+        // Member management (40007): 1 put out, 2 accept applicants, 3 refuse them, 4 vice master, 5 group leader, 6 ordinary member, 7 hand over the guild.
+        IEnumerable<Reply> ManageMembers(Session s, byte type, List<long> pids)
+        {
+            var me = s.role;
+            var g = GuildOf(me.id);
+            byte mine = Position(g, me.id);
+            var done = new List<long>();
+            if (g != null && mine <= 2)
+                foreach (long id in pids)
+                {
+                    var r = RoleById(id);
+                    if (r == null)
+                        continue;
+                    if (type == 2 || type == 3)
+                    {
+                        if (!g.applicants.Remove(id))
+                            continue;
+                        if (type == 2)
+                        {
+                            if (SocialOf(id).guild != 0 || g.members.Count >= GuildLimit(g))
+                                continue;
+                            var joined = JoinGuild(g, id, r.name).ToList();
+                            var to = Online(id);
+                            if (to != null)
+                                foreach (var j in joined)
+                                    Push(to, j.code, j.body);
+                        }
+                        done.Add(id);
+                    }
+                    else if (g.members.Contains(id) && id != me.id && Position(g, id) > mine)
+                    {
+                        if (type == 1)
+                        {
+                            g.members.Remove(id);
+                            g.positions.Remove(id);
+                            SocialOf(id).guild = 0;
+                            GuildEvent(g, 5, r.name);
+                            var to = Online(id);
+                            if (to != null)
+                                foreach (var j in GuildProps(r, null).Concat(new[] { R(40012, new JObject { ["info"] = GuildDetail(SocialOf(id)) }) }))
+                                    Push(to, j.code, j.body);
+                        }
+                        else if (type >= 4 && type <= 6)
+                        {
+                            if (type == 6) g.positions.Remove(id);
+                            else g.positions[id] = (byte)(type - 2);
+                            GuildEvent(g, 6, r.name, (type - 2) + "");
+                        }
+                        else if (type == 7 && mine == 1)
+                        {
+                            g.members.Remove(id);
+                            g.members.Insert(0, id);
+                            g.positions.Remove(id);
+                            GuildEvent(g, 6, r.name, "1");
+                        }
+                        else
+                            continue;
+                        done.Add(id);
+                    }
+                }
+            var replies = new List<Reply> { R(40007, new JObject { ["type"] = type, ["result"] = done.Count > 0 ? 0 : 1, ["pids"] = new JArray(done) }) };
+            if (g != null)
+            {
+                var list = new JObject { ["type"] = 1, ["list"] = new JArray(g.members.Select(x => GuildMember(x, true))) };
+                foreach (long m in g.members.Where(m => m != me.id))
+                    PushTo(m, 40001, list);
+                replies.Add(R(40001, list));
+                replies.Add(R(40015, Applicants(g)));
+            }
+            return replies;
+        }
 
         JObject GuildDetail(Social st)
         {
             var g = guilds.FirstOrDefault(x => x.id == st.guild);
             return new JObject
             {
-                ["id"] = g?.id ?? 0, ["level"] = g == null ? 0 : 1, ["num_cur"] = g?.members.Count ?? 0, ["num_max"] = g == null ? 0 : GuildMax,
-                ["manor_id"] = 0, ["combat"] = 0, ["cur_build_value"] = 0, ["cur_fund_value"] = 0, ["master_id"] = g?.members[0] ?? 0,
+                ["id"] = g?.id ?? 0, ["level"] = g?.level ?? 0, ["num_cur"] = g?.members.Count ?? 0, ["num_max"] = g == null ? 0 : GuildLimit(g),
+                ["manor_id"] = 0, ["combat"] = 0, ["cur_build_value"] = g?.fund ?? 0, ["cur_fund_value"] = g?.fund ?? 0, ["master_id"] = g?.members[0] ?? 0,
                 ["is_open_check"] = 0, ["notice_change_time"] = 0, ["guild_rank"] = g == null ? 0 : guilds.IndexOf(g) + 1,
-                ["master_name"] = g == null ? "" : RoleById(g.members[0])?.name ?? "", ["name"] = g?.name ?? "", ["manor_name"] = "", ["notice"] = "",
+                ["master_name"] = g == null ? "" : RoleById(g.members[0])?.name ?? "", ["name"] = g?.name ?? "", ["manor_name"] = "", ["notice"] = g?.notice ?? "",
             };
         }
 
-        // A guild member (MemberInfo for the list, MemberDetailInfo for the player's own record); position 0 = master, 3 = member.
+        // A guild member (MemberInfo for the list, MemberDetailInfo for the player's own record); position 1 = master, 2 vice, 3 group leader, 4 member (GUILDPOSITION).
         JObject GuildMember(long id, bool list)
         {
             var r = RoleById(id);
@@ -532,8 +743,8 @@ namespace GameServer
             var g = guilds.FirstOrDefault(x => x.id == st.guild);
             var m = new JObject
             {
-                ["id"] = g == null ? 0 : id, ["level"] = r?.level ?? 0, ["sex"] = r?.sex ?? 0, ["career"] = r?.career ?? 0, ["donate"] = 0, ["contribute"] = 0,
-                ["status"] = Online(id) != null ? 1 : 0, ["position"] = g != null && g.members[0] == id ? 0 : 3, ["join_time"] = st.guildJoin, ["name"] = r?.name ?? "",
+                ["id"] = g == null ? 0 : id, ["level"] = r?.level ?? 0, ["sex"] = r?.sex ?? 0, ["career"] = r?.career ?? 0, ["donate"] = st.donate, ["contribute"] = st.donate,
+                ["status"] = Online(id) != null ? 1 : 0, ["position"] = g == null ? 0 : Position(g, id), ["join_time"] = st.guildJoin, ["name"] = r?.name ?? "",
             };
             if (list)
             {
@@ -541,18 +752,11 @@ namespace GameServer
             }
             else
             {
-                m["quit_time"] = 0; m["donate_count"] = new JArray();
+                m["quit_time"] = 0; m["donate_count"] = new JArray(st.donations.Select(d => new JObject { ["index"] = d.Key, ["count"] = d.Value }));
             }
             return m;
         }
 
-        static JArray Modes(Social st) => new JArray(PkModes.Select(no => new JObject { ["no"] = no, ["state"] = no == st.pkMode ? 0 : 1 }));
-
-        static JObject TaskList(byte type, IEnumerable<JObject> list) => new JObject
-        {
-            ["type"] = type, ["day_count"] = 0, ["max_count"] = 0, ["buy_count"] = 0, ["max_buy_count"] = 0,
-            ["list"] = new JArray(list.Select(t => t.DeepClone())),
-        };
 
         IEnumerable<Reply> Chat(Session s, JObject req)
         {
@@ -626,6 +830,23 @@ namespace GameServer
             return replies;
         }
 
+        /// <summary>Puts a system mail (with one kind of goods attached, or none when goodsId is 0) in a character's mailbox and tells it of new mail (44004).</summary>
+        void MailTo(long roleId, string title, string content, long goodsId = 0, int count = 0)
+        {
+            var st = SocialOf(roleId);
+            long id = nextMailId++;
+            var attachments = new JArray();
+            if (goodsId > 0 && count > 0)
+                attachments.Add(new JObject
+                {
+                    ["id"] = id, ["no"] = 1, ["gid"] = goodsId, ["num"] = count, ["bind"] = 0, ["strength"] = 0, ["lucky"] = 0,
+                    ["info"] = Info(new Goods { id = id, goodsId = goodsId, total = count, location = 0 }),
+                });
+            int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            st.mail.Add(new JObject { ["id"] = id, ["state"] = 2, ["time"] = now, ["repurchase_status"] = 0, ["tilte"] = title, ["content"] = content, ["attachments"] = attachments });
+            PushTo(roleId, 44004, new JObject { ["count"] = st.mail.Count(m => (int)m["state"] != 1), ["infrom_time"] = now });
+        }
+
         static JObject MailList(Social st, byte type, int page)
         {
             var list = st.mail;
@@ -633,7 +854,7 @@ namespace GameServer
             {
                 ["type"] = type, ["curpage"] = Math.Max(page, 1), ["totalpage"] = Math.Max(1, (list.Count + 3) / 4),
                 ["unread"] = list.Count(m => (int)m["state"] != 1), ["total"] = list.Count,
-                ["list"] = new JArray(list.Select(m => m.DeepClone())),
+                ["list"] = new JArray(list.Skip((Math.Max(page, 1) - 1) * 4).Take(4).Select(m => m.DeepClone())),
             };
         }
 
@@ -648,7 +869,7 @@ namespace GameServer
         {
             long team = SocialOf(roleId).team;
             byte pos = team == 0 ? (byte)0 : teams[team].members[0] == roleId ? (byte)1 : (byte)2;
-            return new JObject { ["team_id"] = team, ["team_pos"] = pos, ["dungeon"] = 0, ["activity_state"] = 0 };
+            return new JObject { ["team_id"] = team, ["team_pos"] = pos, ["dungeon"] = team == 0 ? 0 : teams[team].dungeon, ["activity_state"] = 0 };
         }
 
         JObject Members(byte way, IEnumerable<long> ids) => new JObject

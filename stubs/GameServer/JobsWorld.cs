@@ -1,18 +1,623 @@
 // Stand-in for the game's servers: the world: other players in the scene and line, NPCs, monsters, skills and combat, drops and pick-up, collecting, pets.
 // Each reply is computed from the request and the character's state kept for the run.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
     public partial class Server
     {
+        // PlayerData.PlayerType as the client numbers it.
+        const byte T_PLAYER = 1, T_MONSTER = 2, T_NPC = 4;
+        // FightManager.UseSkillResultType.
+        const byte SKILL_OK = 0, SKILL_LESS_MP = 1, SKILL_CD = 2, SKILL_PUB_CD = 3, SKILL_BAD_TARGET = 7, SKILL_UNKNOWN = 8;
+        // PlayerProperty.IntPropertyUpdateType indices sent in 13018.
+        const byte P_EXP = 13, P_MAX_EXP = 14, P_LV = 15, P_HP = 22, P_HP_LIM = 23, P_MP = 25, P_MP_LIM = 26;
+        // A player may be hit only by one in all-PK mode: guild mode needs a guild and good-and-evil a red name, which no character here has.
+        const int PICK_SKILL = 160001, PEACE = 1, PK_ALL = 10, PK_CD_SECONDS = 60, RESPAWN_MS = 5000, DROP_OWN_SECONDS = 60;
+        static readonly byte[] PkModeList = { 1, 2, 3, 10 };   // PKModeManager.PKMode: peace, guild, good-and-evil, all
+
+        /// <summary>Where a character stands and what it has in the world.</summary>
+        class Place
+        {
+            public int scene, line = 1, x, y, dir;
+            public bool inScene;
+            public int hp = 100, hpMax = 100, mp = 50, mpMax = 50;
+            public long exp;
+            public byte pkMode = PEACE;
+            public long pkChangeAt;                                      // unix seconds when the mode may change again
+            public readonly Dictionary<int, long> cdUntil = new Dictionary<int, long>();   // ms
+            public long pubCdUntil;
+            public long nextBuffId = 1;
+        }
+
+        /// <summary>A character's skills: the level of each learned skill and the slot it sits in.</summary>
+        public class WorldSkills
+        {
+            public readonly Dictionary<int, int> level = new Dictionary<int, int>();
+            public readonly Dictionary<int, byte> slot = new Dictionary<int, byte>();
+        }
+
+        class Mob
+        {
+            public long id;
+            public JObject row;
+            public int x, y, hp, maxHp;
+            public bool dead;
+        }
+
+        class Drop
+        {
+            public long id, goodsId, owner;
+            public int x, y, count, bind, validTime, ownTime;
+        }
+
+        class World
+        {
+            public int scene, line;
+            public readonly List<Mob> mobs = new List<Mob>();
+            public readonly List<Drop> drops = new List<Drop>();
+        }
+
+        readonly Dictionary<long, Place> places = new Dictionary<long, Place>();
+        readonly Dictionary<long, WorldSkills> skills = new Dictionary<long, WorldSkills>();
+        readonly Dictionary<string, World> worlds = new Dictionary<string, World>();
+        long nextMobId = 1000001, nextDropId = 1;
+        readonly List<Timer> timers = new List<Timer>();
+
+        static long NowMs => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        static long NowSec => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        static long MaxExp(int level) => 100L * level;
+
+        Place PlaceOf(Role r)
+        {
+            if (!places.TryGetValue(r.id, out var p))
+                places[r.id] = p = new Place { scene = (int)settings.startSceneId, x = settings.startX, y = settings.startY };
+            return p;
+        }
+
+        /// <summary>The character's skills; a new one has its career's skills (SkillcfgTbl rows of its career, level 1) in slots 1, 2, 3...</summary>
+        public WorldSkills SkillsOf(Role r)
+        {
+            if (!skills.TryGetValue(r.id, out var ws))
+            {
+                skills[r.id] = ws = new WorldSkills();
+                byte slot = 1;
+                foreach (var id in Table("SkillcfgTbl").Where(row => (int?)row["career"] == r.career && (int?)row["level"] == 1).Select(row => (int)row["id"]).Distinct().OrderBy(id => id))
+                {
+                    ws.level[id] = 1;
+                    ws.slot[id] = slot++;
+                }
+            }
+            return ws;
+        }
+
+        /// <summary>The 14000 body: the character's skills with their level, slot and cooldown.</summary>
+        public JObject SkillListBody(Role r)
+        {
+            var ws = SkillsOf(r);
+            var p = PlaceOf(r);
+            return new JObject
+            {
+                ["public_skill_cd"] = p.pubCdUntil,
+                ["skills"] = new JArray(ws.level.Select(kv => new JObject
+                {
+                    ["pos_id"] = ws.slot.TryGetValue(kv.Key, out var slot) ? slot : (byte)0, ["skill_id"] = kv.Key,
+                    ["skill_cd"] = p.cdUntil.TryGetValue(kv.Key, out var cd) ? cd : 0, ["skill_level"] = kv.Value,
+                    ["status"] = 1, ["distince"] = (int?)SkillRow(kv.Key, kv.Value)?["distance"] ?? 1, ["fuwen_info"] = new JArray(),
+                })),
+            };
+        }
+
+        static JObject SkillRow(int id, int level) => Table("SkillcfgTbl").FirstOrDefault(row => (int?)row["id"] == id && (int?)row["level"] == level);
+
+        static JObject SceneRow(int scene) => Table("SceneTbl").FirstOrDefault(row => (int?)row["sceneId"] == scene);
+
         IEnumerable<Reply> WorldJob(Session s, int code, JObject req)
         {
+            var me = s.role;
             switch (code)
             {
+                case 12001: return Enter(s);
+                case 12002: return Move(s, (short?)req["pos_x"] ?? 0, (short?)req["pos_y"] ?? 0, (byte?)req["direction"] ?? 0, (byte?)req["mode"] ?? 0);
+                case 14000: return new[] { R(code, SkillListBody(me)) };
+                case 14001: return UseSkill(s, (int?)req["skill_id"] ?? 0, (byte?)req["use_type"] ?? 0, (long?)req["argv1"] ?? 0);
+                case 12501: return NpcTransfer(s, (int?)req["transfer_id"] ?? 0, (int?)req["param"] ?? 0);
+                case 12105: return PickUp(s, req["auto_ids"] as JArray ?? new JArray());
+                case 12901: return Collect(s, (long?)req["collect_id"] ?? 0);
+                case 13011: return new[] { R(code, new JObject { ["result"] = 1, ["modes"] = ModesOf(PlaceOf(me)) }) };
+                case 13012: return ChangePkMode(me, (byte?)req["new_mode"] ?? 0);
                 default: return null;
             }
+        }
+
+        // ---- scenes, lines, players ----
+
+        World WorldOf(int scene, int line)
+        {
+            var key = scene + "/" + line;
+            if (!worlds.TryGetValue(key, out var w))
+            {
+                worlds[key] = w = new World { scene = scene, line = line };
+                // The scene's monsters: MonDataTbl rows of the scene, `number` of each, on the row's
+                // listed cells or spread over its range.
+                foreach (var row in Table("MonDataTbl").Where(m => (int?)m["sceneId"] == scene))
+                {
+                    var cells = (row["range"]?["poslist"] as JArray ?? new JArray()).Select(c => ((int)c["x"], (int)c["y"])).ToList();
+                    int lx = (int?)row["range"]?["lt"]?["x"] ?? 0, ty = (int?)row["range"]?["lt"]?["y"] ?? 0;
+                    int rx = (int?)row["range"]?["rd"]?["x"] ?? lx, by = (int?)row["range"]?["rd"]?["y"] ?? ty;
+                    int n = (int?)row["number"] ?? 1;
+                    for (int i = 0; i < n; i++)
+                    {
+                        var cell = i < cells.Count ? cells[i]
+                            : (Math.Min(lx, rx) + i * 2 % (Math.Abs(rx - lx) + 1), Math.Min(ty, by) + i * 2 / (Math.Abs(rx - lx) + 1) % (Math.Abs(ty - by) + 1));
+                        int hp = Math.Max(1, (int?)row["hpPerBar"] ?? 100);
+                        w.mobs.Add(new Mob { id = nextMobId++, row = row, x = cell.Item1, y = cell.Item2, hp = hp, maxHp = hp });
+                    }
+                }
+            }
+            return w;
+        }
+
+        /// <summary>The other sessions standing in the same scene and line.</summary>
+        IEnumerable<Session> Near(Session s)
+        {
+            var p = PlaceOf(s.role);
+            return sessions.Where(o => o != s && o.role != null && o.role.id != s.role.id && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == p.scene && q.line == p.line).ToList();
+        }
+
+        void ToNear(Session s, int code, JObject body)
+        {
+            foreach (var o in Near(s))
+                Push(o, code, body);
+        }
+
+        JObject PlayerEntry(Role r)
+        {
+            var p = PlaceOf(r);
+            return new JObject
+            {
+                ["id"] = r.id, ["type"] = T_PLAYER, ["pos_x"] = p.x, ["pos_y"] = p.y, ["dir"] = p.dir, ["level"] = r.level, ["sex"] = r.sex,
+                ["career"] = r.career, ["force"] = 0, ["speed"] = 150, ["team_id"] = 0, ["hp"] = p.hp, ["hp_lim"] = p.hpMax, ["mp"] = p.mp,
+                ["mp_lim"] = p.mpMax, ["pk_color"] = 0, ["vip"] = 0, ["guild_id"] = 0, ["server_no"] = 1, ["mine"] = 0, ["pk_honor"] = 0,
+                ["guild_name"] = "", ["name"] = r.name, ["outlook_property"] = new JArray(), ["effects"] = new JArray(),
+            };
+        }
+
+        static JObject PlayersSyn(IEnumerable<JObject> entering, IEnumerable<long> leaving) =>
+            new JObject { ["player_enter_infos"] = new JArray(entering), ["del_player_ids"] = new JArray(leaving) };
+
+        static JObject MobEntry(Mob m) => new JObject
+        {
+            ["id"] = m.id, ["monster_id"] = (int)m.row["index"], ["speed"] = 150, ["dir"] = 0, ["pos_x"] = m.x, ["pos_y"] = m.y,
+            ["cur_hp"] = m.hp, ["max_hp"] = m.maxHp, ["effects"] = new JArray(),
+        };
+
+        static JObject DropEntry(Drop d) => new JObject
+        {
+            ["id"] = d.id, ["goods_id"] = d.goodsId, ["x"] = d.x, ["y"] = d.y, ["valid_time"] = d.validTime, ["owner_type"] = 1,
+            ["owner_id"] = new JArray(new JObject { ["time"] = d.ownTime, ["ids"] = new JArray(d.owner) }),
+        };
+
+        /// <summary>12001: the character enters its scene and line; it is told who and what is there, and the others see it come.</summary>
+        IEnumerable<Reply> Enter(Session s)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            p.inScene = true;
+            var w = WorldOf(p.scene, p.line);
+            var near = Near(s);
+            foreach (var o in near)
+                Push(o, 12101, PlayersSyn(new[] { PlayerEntry(me) }, new long[0]));
+            var npcs = (SceneRow(p.scene)?["npc"] as JArray ?? new JArray()).Select(n =>
+            {
+                var row = Table("NpcTbl").FirstOrDefault(t => (int?)t["npcDocId"] == (int?)n["npcDocId"]);
+                return new JObject
+                {
+                    ["npc_id"] = (int)n["npcDocId"], ["npc_doc_id"] = (int)n["npcDocId"], ["pos_x"] = (int?)n["pos"]?["x"] ?? 0,
+                    ["pos_y"] = (int?)n["pos"]?["y"] ?? 0, ["name"] = (string)row?["npcName"] ?? "", ["extra"] = new JArray(),
+                };
+            });
+            return new[]
+            {
+                R(12001, new JObject { ["scene_id"] = p.scene, ["line"] = p.line, ["direction"] = p.dir, ["pos_x"] = p.x, ["pos_y"] = p.y }),
+                R(12101, PlayersSyn(near.Select(o => PlayerEntry(o.role)), new long[0])),
+                R(12501, new JObject { ["npc_enter_infos"] = new JArray(npcs), ["del_npc_ids"] = new JArray() }),
+                R(12102, new JObject { ["mon_enter_info"] = new JArray(w.mobs.Where(m => !m.dead).Select(MobEntry)), ["del_mon_ids"] = new JArray() }),
+                R(12104, new JObject { ["add_goods"] = new JArray(w.drops.Select(DropEntry)), ["del_good_ids"] = new JArray() }),
+            };
+        }
+
+        /// <summary>The character leaves its scene (scene change or going offline): the others see it go.</summary>
+        void Leave(Session s)
+        {
+            if (s.role == null || !places.TryGetValue(s.role.id, out var p) || !p.inScene)
+                return;
+            ToNear(s, 12101, PlayersSyn(new JObject[0], new[] { s.role.id }));
+            p.inScene = false;
+        }
+
+        static byte[] Mask(int scene, out int columns, out int rows)
+        {
+            columns = rows = 0;
+            var maskId = (int?)SceneRow(scene)?["maskId"] ?? 0;
+            var path = Path.Combine(AppContext.BaseDirectory, "Resources", "MapMaskInfoTpl.json");
+            if (!File.Exists(path))
+                return null;
+            var tpl = (JObject.Parse(File.ReadAllText(path))["tpls"] as JArray ?? new JArray()).FirstOrDefault(t => (int?)t["maskID"] == maskId);
+            if (tpl == null)
+                return null;
+            columns = (int)tpl["column"];
+            rows = (int)tpl["row"];
+            return Convert.FromBase64String((string)tpl["mask"] ?? "");
+        }
+
+        static bool Walkable(int scene, int x, int y)
+        {
+            var mask = Mask(scene, out int columns, out int rows);
+            if (mask == null)
+                return true;
+            return x >= 0 && y >= 0 && x < columns && y < rows && !(y * columns + x < mask.Length && mask[y * columns + x] != 0);
+        }
+
+        static bool Inside(JToken range, int x, int y)
+        {
+            int x1 = (int)range["lt"]["x"], y1 = (int)range["lt"]["y"], x2 = (int)range["rd"]["x"], y2 = (int)range["rd"]["y"];
+            return x >= Math.Min(x1, x2) && x <= Math.Max(x1, x2) && y >= Math.Min(y1, y2) && y <= Math.Max(y1, y2);
+        }
+
+        /// <summary>12002: a step. A cell that cannot be walked is answered with the kept position (the client snaps back);
+        /// otherwise the others see the move (12301), and a step into a portal's range moves the character to its destination (12003).</summary>
+        IEnumerable<Reply> Move(Session s, int x, int y, byte dir, byte mode)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            if (!Walkable(p.scene, x, y))
+                return new[] { R(12002, new JObject { ["direction"] = p.dir, ["pos_x"] = p.x, ["pos_y"] = p.y, ["mode"] = mode }) };
+            p.x = x; p.y = y; p.dir = dir;
+            ToNear(s, 12301, new JObject { ["player_id"] = me.id, ["mode"] = mode, ["dir"] = dir, ["pos_x"] = x, ["pos_y"] = y });
+            foreach (var id in SceneRow(p.scene)?["elem"] as JArray ?? new JArray())
+            {
+                var portal = Table("TransferTbl").FirstOrDefault(t => (int?)t["transferId"] == (int)id);
+                var dest = portal?["destination"];
+                if (dest == null || (int?)dest["sceneId"] == 0 || SceneRow((int)dest["sceneId"]) == null || !Inside(portal["currentRange"], x, y))
+                    continue;
+                return MoveTo(s, dest, dir);
+            }
+            return new Reply[0];
+        }
+
+        /// <summary>12501 (MapNpcTransferReq): an NPC's travel (NpcTransferTbl row of that NPC) to its portal's destination, from the NPC's scene only.</summary>
+        IEnumerable<Reply> NpcTransfer(Session s, int transferId, int npcId)
+        {
+            var p = PlaceOf(s.role);
+            var travel = Table("NpcTransferTbl").FirstOrDefault(t => (int?)t["transferId"] == transferId && (int?)t["npcId"] == npcId);
+            var dest = Table("TransferTbl").FirstOrDefault(t => (int?)t["transferId"] == transferId)?["destination"];
+            var npcHere = (SceneRow(p.scene)?["npc"] as JArray ?? new JArray()).Any(n => (int?)n["npcDocId"] == npcId);
+            if (travel == null || dest == null || !npcHere || SceneRow((int?)dest["sceneId"] ?? 0) == null)
+                return new Reply[0];
+            return MoveTo(s, dest, p.dir);
+        }
+
+        /// <summary>Takes the character out of its scene to the middle of a destination range (12003; the client then enters it with 12001).</summary>
+        IEnumerable<Reply> MoveTo(Session s, JToken dest, int dir)
+        {
+            var p = PlaceOf(s.role);
+            Leave(s);
+            p.scene = (int)dest["sceneId"];
+            p.x = ((int)dest["lt"]["x"] + (int)dest["rd"]["x"]) / 2;
+            p.y = ((int)dest["lt"]["y"] + (int)dest["rd"]["y"]) / 2;
+            return new[] { R(12003, new JObject { ["scene_id"] = p.scene, ["x"] = p.x, ["y"] = p.y, ["dir"] = dir }) };
+        }
+
+        // ---- skills and combat ----
+
+        IEnumerable<Reply> UseSkill(Session s, int skillId, byte useType, long targetId)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            var ws = SkillsOf(me);
+            long now = NowMs;
+            int level = skillId == PICK_SKILL ? 1 : ws.level.TryGetValue(skillId, out var l) ? l : 0;
+            var cfg = level == 0 ? null : SkillRow(skillId, level);
+            Reply Result(byte result) => R(14001, new JObject
+            {
+                ["result"] = result, ["public_skill_cd"] = p.pubCdUntil, ["user_id"] = 0, ["skill_id"] = skillId,
+                ["skill_cd"] = p.cdUntil.TryGetValue(skillId, out var cd) ? cd : 0,
+            });
+            if (cfg == null)
+                return new[] { Result(SKILL_UNKNOWN) };
+            if (p.cdUntil.TryGetValue(skillId, out var until) && until > now)
+                return new[] { Result(SKILL_CD) };
+            if (p.pubCdUntil > now && skillId != PICK_SKILL)
+                return new[] { Result(SKILL_PUB_CD) };
+            int mpCost = (cfg["useCost"] as JArray ?? new JArray()).Where(c => (string)c["playerAttr"] == "mp").Sum(c => (int?)c["value"] ?? 0);
+            if (mpCost > p.mp)
+                return new[] { Result(SKILL_LESS_MP) };
+
+            var effects = cfg["useEffect"] as JArray ?? new JArray();
+            int damage = effects.Where(e => (int?)e["type"] == 1).Sum(e => int.TryParse((string)e["value"], out var v) ? v : 0);
+            var buffs = effects.Where(e => (int?)e["type"] == 2).Select(e => int.TryParse((string)e["value"], out var v) ? v : 0).Where(v => v > 0).ToList();
+            int target = (int?)cfg["target"] ?? 0;
+            bool onSelf = target == 1 || target == 2;
+            Mob mob = null;
+            Session victim = null;
+            if (!onSelf && damage > 0)
+            {
+                int reach = ((int?)cfg["distance"] ?? 1) + 2;
+                if (useType == T_MONSTER)
+                    mob = WorldOf(p.scene, p.line).mobs.FirstOrDefault(m => m.id == targetId && !m.dead && Math.Abs(m.x - p.x) <= reach && Math.Abs(m.y - p.y) <= reach);
+                else if (useType == T_PLAYER && p.pkMode == PK_ALL && ((int?)SceneRow(p.scene)?["pkType"] ?? 0) != 0)
+                    victim = Near(s).FirstOrDefault(o => o.role.id == targetId && PlaceOf(o.role).hp > 0
+                        && Math.Abs(PlaceOf(o.role).x - p.x) <= reach && Math.Abs(PlaceOf(o.role).y - p.y) <= reach);
+                if (mob == null && victim == null)
+                    return new[] { Result(SKILL_BAD_TARGET) };
+            }
+
+            p.cdUntil[skillId] = now + ((int?)cfg["cdTime"] ?? 0);
+            if (skillId != PICK_SKILL)
+                p.pubCdUntil = now + ((int?)cfg["pubCdTime"] ?? 0);
+            var replies = new List<Reply> { Result(SKILL_OK) };
+            if (mpCost > 0)
+            {
+                p.mp -= mpCost;
+                replies.Add(R(13018, new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = P_MP, ["data"] = p.mp }) }));
+            }
+            byte objType = mob != null ? T_MONSTER : victim != null ? T_PLAYER : T_PLAYER;
+            long objId = mob?.id ?? victim?.role.id ?? me.id;
+            int tx = mob?.x ?? (victim != null ? PlaceOf(victim.role).x : p.x), ty = mob?.y ?? (victim != null ? PlaceOf(victim.role).y : p.y);
+            ToNear(s, 12402, new JObject
+            {
+                ["user"] = new JObject { ["user_type"] = T_PLAYER, ["user_id"] = me.id, ["pos_x"] = p.x, ["pos_y"] = p.y, ["skill_id"] = skillId, ["obj_type"] = objType, ["obj_id"] = objId },
+                ["targets"] = new JArray(new JObject { ["pos_x"] = tx, ["pos_y"] = ty, ["target_type"] = objType, ["target_id"] = objId }),
+            });
+            foreach (var buffId in buffs)
+            {
+                var buff = Table("BuffcfgTbl").FirstOrDefault(b => (int?)b["id"] == buffId);
+                if (buff == null)
+                    continue;
+                // A timed buff (key 1 = valid type, 1 = time; key 2 = its end in ms), taken off when it ends.
+                long buffid = p.nextBuffId++, seconds = (int?)buff["validValue"] ?? 0;
+                replies.Add(R(13014, new JObject
+                {
+                    ["change_cause"] = 1,
+                    ["buff_info"] = new JArray(new JObject
+                    {
+                        ["buffid"] = buffid, ["buffcid"] = buffId, ["time"] = NowSec + seconds,
+                        ["key_value"] = new JArray(new JObject { ["key"] = 1, ["value"] = 1 }, new JObject { ["key"] = 2, ["value"] = NowMs + seconds * 1000 }),
+                    }),
+                }));
+                After(seconds * 1000, () =>
+                {
+                    if (sessions.Contains(s) && s.role == me)
+                        Push(s, 13015, new JObject { ["buffid"] = new JArray(buffid) });
+                });
+            }
+            if (mob != null)
+                replies.AddRange(HitMob(s, mob, skillId, damage));
+            else if (victim != null)
+                replies.AddRange(HitPlayer(s, victim, skillId, damage));
+            return replies;
+        }
+
+        JObject Hurt(Role attacker, byte type, long id, int skillId, int value, int before, int max) => new JObject
+        {
+            ["hurt_list"] = new JArray(new JObject
+            {
+                ["attack_type"] = T_PLAYER, ["attack_id"] = attacker.id, ["type"] = type, ["hurted_id"] = id, ["hurted_type"] = type,
+                ["skill_id"] = skillId, ["hurt_value"] = value, ["befor_hp"] = before, ["max_hp"] = max, ["owner_id"] = 0, ["owner_name"] = "",
+            }),
+        };
+
+        IEnumerable<Reply> HitMob(Session s, Mob mob, int skillId, int damage)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            var w = WorldOf(p.scene, p.line);
+            int before = mob.hp;
+            int hurt = Math.Min(damage, before);
+            mob.hp -= hurt;
+            var hurtBody = Hurt(me, T_MONSTER, mob.id, skillId, hurt, before, mob.maxHp);
+            ToNear(s, 12403, hurtBody);
+            var replies = new List<Reply> { R(12403, hurtBody) };
+            if (mob.hp > 0)
+                return replies;
+
+            // Death: its state, its leaving, the drops (the killer's for a while, then anyone's), the exp.
+            mob.dead = true;
+            var state = new JObject { ["obj_type"] = T_MONSTER, ["obj_id"] = mob.id, ["pos_x"] = mob.x, ["pos_y"] = mob.y, ["cur_hp"] = 0, ["max_hp"] = mob.maxHp, ["status"] = 1, ["behaviour"] = 0 };
+            var gone = new JObject { ["mon_enter_info"] = new JArray(), ["del_mon_ids"] = new JArray(mob.id) };
+            var dropped = new List<Drop>();
+            int slot = 0;
+            foreach (var reward in mob.row["commonDropGoods"] as JArray ?? new JArray())
+                foreach (var dest in reward["rewardInfoDest"] as JArray ?? new JArray())
+                    foreach (var good in dest["lists"] as JArray ?? new JArray())
+                    {
+                        var d = new Drop
+                        {
+                            id = nextDropId++, goodsId = (long?)good["itemId"] ?? 0, count = Math.Max(1, (int?)good["num"] ?? 1), bind = (int?)good["goodBindType"] ?? 0,
+                            owner = me.id, x = mob.x + slot % 2, y = mob.y + slot / 2, ownTime = (int)NowSec - 1, validTime = (int)NowSec + DROP_OWN_SECONDS,
+                        };
+                        slot++;
+                        if (!Walkable(p.scene, d.x, d.y)) { d.x = mob.x; d.y = mob.y; }
+                        dropped.Add(d);
+                    }
+            w.drops.AddRange(dropped);
+            var drops = new JObject { ["add_goods"] = new JArray(dropped.Select(DropEntry)), ["del_good_ids"] = new JArray() };
+            foreach (var o in Near(s))
+            {
+                Push(o, 12404, state);
+                Push(o, 12102, gone);
+                Push(o, 12104, drops);
+            }
+            replies.Add(R(12404, state));
+            replies.Add(R(12102, gone));
+            replies.Add(R(12104, drops));
+            int exp = (mob.row["rewardValues"] as JArray ?? new JArray()).Where(v => (string)v["valueType"] == "exp").Sum(v => (int?)v["value"] ?? 0);
+            replies.AddRange(GainExp(me, exp));
+            replies.AddRange(QuestKilled(s, (int?)mob.row["monid"] ?? 0));
+            Respawn(p.scene, p.line, mob);
+            return replies;
+        }
+
+        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed).</summary>
+        IEnumerable<Reply> GainExp(Role r, long exp)
+        {
+            if (exp <= 0)
+                return new Reply[0];
+            var p = PlaceOf(r);
+            p.exp += exp;
+            var changes = new JArray();
+            bool up = false;
+            while (p.exp >= MaxExp(r.level) && r.level < byte.MaxValue)
+            {
+                p.exp -= MaxExp(r.level);
+                r.level++;
+                p.hpMax += 20;
+                p.mpMax += 10;
+                up = true;
+            }
+            if (up)
+            {
+                p.hp = p.hpMax;
+                p.mp = p.mpMax;
+                changes.Add(new JObject { ["index"] = P_LV, ["data"] = r.level });
+                changes.Add(new JObject { ["index"] = P_MAX_EXP, ["data"] = MaxExp(r.level) });
+                changes.Add(new JObject { ["index"] = P_HP_LIM, ["data"] = p.hpMax });
+                changes.Add(new JObject { ["index"] = P_HP, ["data"] = p.hp });
+                changes.Add(new JObject { ["index"] = P_MP_LIM, ["data"] = p.mpMax });
+                changes.Add(new JObject { ["index"] = P_MP, ["data"] = p.mp });
+            }
+            changes.Add(new JObject { ["index"] = P_EXP, ["data"] = p.exp });
+            return new[] { R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = changes }) };
+        }
+
+        /// <summary>A dead monster comes back at full HP after a while, seen by everyone then in its scene.</summary>
+        void Respawn(int scene, int line, Mob mob) => After(RESPAWN_MS, () =>
+        {
+            mob.dead = false;
+            mob.hp = mob.maxHp;
+            var body = new JObject { ["mon_enter_info"] = new JArray(MobEntry(mob)), ["del_mon_ids"] = new JArray() };
+            foreach (var o in sessions.Where(o => o.role != null && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == scene && q.line == line).ToList())
+                Push(o, 12102, body);
+        });
+
+        /// <summary>Runs <paramref name="act"/> under the server's lock after <paramref name="ms"/> milliseconds.</summary>
+        void After(long ms, Action act)
+        {
+            Timer timer = null;
+            timer = new Timer(_ =>
+            {
+                lock (gate)
+                {
+                    timers.Remove(timer);
+                    act();
+                }
+                timer.Dispose();
+            });
+            timers.Add(timer);
+            timer.Change(ms, Timeout.Infinite);
+        }
+
+        IEnumerable<Reply> HitPlayer(Session s, Session victim, int skillId, int damage)
+        {
+            var me = s.role;
+            var q = PlaceOf(victim.role);
+            int before = q.hp;
+            int hurt = Math.Min(damage, before);
+            q.hp -= hurt;
+            var hurtBody = Hurt(me, T_PLAYER, victim.role.id, skillId, hurt, before, q.hpMax);
+            ToNear(s, 12403, hurtBody);
+            Push(victim, 13018, new JObject { ["obj_id"] = victim.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = q.hp }) });
+            if (q.hp == 0)
+                Push(victim, 12005, new JObject { ["killer_name"] = me.name });
+            return new[] { R(12403, hurtBody) };
+        }
+
+        // ---- drops, collecting ----
+
+        /// <summary>12105: the listed drops that lie in the character's scene and that it may take (its own, or anyone's after their time) go into the bag.</summary>
+        IEnumerable<Reply> PickUp(Session s, JArray ids)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            var w = WorldOf(p.scene, p.line);
+            var h = Of(me);
+            var picked = new List<Drop>();
+            var goods = new List<Goods>();
+            foreach (var id in ids)
+            {
+                var d = w.drops.FirstOrDefault(x => x.id == (long)id);
+                if (d == null || (d.owner != me.id && NowSec < d.validTime))
+                    continue;
+                var g = Add(h, BAG, d.goodsId, d.count, d.bind, 0);
+                if (g == null)
+                    break;   // bag full
+                goods.Add(g);
+                picked.Add(d);
+                w.drops.Remove(d);
+            }
+            if (picked.Count == 0)
+                return new[] { R(12105, new JObject { ["status"] = 0, ["goods_ids"] = new JArray() }, REFUSED) };
+            var gone = new JObject { ["add_goods"] = new JArray(), ["del_good_ids"] = new JArray(picked.Select(d => d.id)) };
+            ToNear(s, 12104, gone);
+            return new[] { R(12105, new JObject { ["status"] = 1, ["goods_ids"] = new JArray(picked.Select(d => d.id)) }), Changed(BAG, goods.ToArray()), R(12104, gone) };
+        }
+
+        /// <summary>12901: collecting at one of the scene's collect points (CollectDataTbl row): its cost in goods is taken from the bag, the time it takes is answered.</summary>
+        IEnumerable<Reply> Collect(Session s, long collectId)
+        {
+            var row = Table("CollectDataTbl").FirstOrDefault(c => (long?)c["id"] == collectId);
+            if (row == null)
+                return new[] { R(12901, new JObject { ["collect_id"] = collectId, ["time"] = 0 }, REFUSED) };
+            var h = Of(s.role);
+            var costs = (row["costGoods"] as JArray ?? new JArray()).Select(c => ((long)c["type"], (int?)c["num"] ?? 1)).ToList();
+            if (costs.Any(c => h.goods.Where(g => g.location == BAG && g.goodsId == c.Item1).Sum(g => g.total) < c.Item2))
+                return new[] { R(12901, new JObject { ["collect_id"] = collectId, ["time"] = 0 }, REFUSED) };
+            var changed = new List<Goods>();
+            foreach (var (goodsId, num) in costs)
+            {
+                int left = num;
+                foreach (var g in h.goods.Where(g => g.location == BAG && g.goodsId == goodsId).ToList())
+                {
+                    int take = Math.Min(left, g.total);
+                    g.total -= take;
+                    left -= take;
+                    if (g.total == 0)
+                        h.goods.Remove(g);
+                    changed.Add(g);
+                    if (left == 0)
+                        break;
+                }
+            }
+            var replies = new List<Reply> { R(12901, new JObject { ["collect_id"] = collectId, ["time"] = (int?)row["time"] ?? 0 }) };
+            if (changed.Count > 0)
+                replies.Add(Changed(BAG, changed.ToArray()));
+            return replies;
+        }
+
+        // ---- PK mode ----
+
+        static JArray ModesOf(Place p) => new JArray(PkModeList.Select(no => new JObject { ["no"] = no, ["state"] = no == p.pkMode ? 0 : 1 }));
+
+        /// <summary>13012: a change of PK mode, refused while the last change's cooldown runs; the cooldown end goes out as 13013.</summary>
+        IEnumerable<Reply> ChangePkMode(Role r, byte mode)
+        {
+            var p = PlaceOf(r);
+            if (!PkModeList.Contains(mode) || mode == p.pkMode || p.pkChangeAt > NowSec)
+                return new[] { R(13012, new JObject { ["result"] = 1, ["new_mode"] = p.pkMode }), R(13013, new JObject { ["time"] = p.pkChangeAt }) };
+            p.pkMode = mode;
+            p.pkChangeAt = NowSec + PK_CD_SECONDS;
+            return new[]
+            {
+                R(13012, new JObject { ["result"] = 0, ["new_mode"] = mode }),
+                R(13011, new JObject { ["result"] = 2, ["modes"] = ModesOf(p) }),
+                R(13013, new JObject { ["time"] = p.pkChangeAt }),
+            };
         }
     }
 }

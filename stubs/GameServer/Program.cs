@@ -33,11 +33,18 @@ namespace GameServer
         public long startSceneId = 1001;
         public int startX = 20;
         public int startY = 20;
+        /// <summary>The notice the platform greeting (10013) answers with; the login page's notice button shows it.</summary>
+        public string notice = "";
+        /// <summary>Where the accounts, characters and quick-login keys are kept across a restart (relative to the settings file); none if empty.</summary>
+        public string stateFile = "";
 
         public static Settings Load(string path)
         {
             path = path ?? Path.Combine(AppContext.BaseDirectory, "settings.json");
-            return File.Exists(path) ? JObject.Parse(File.ReadAllText(path)).ToObject<Settings>() : new Settings();
+            var settings = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)).ToObject<Settings>() : new Settings();
+            if (settings.stateFile.Length > 0)
+                settings.stateFile = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), settings.stateFile);
+            return settings;
         }
     }
 }

@@ -48,6 +48,7 @@ namespace GameServer
             this.settings = settings;
             this.log = log;
             listener = new TcpListener(IPAddress.Loopback, settings.port);
+            LoadAccounts();
         }
 
         public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -121,7 +122,7 @@ namespace GameServer
                 }
                 catch (IOException) { }
                 catch (ObjectDisposedException) { }
-                lock (gate) sessions.Remove(session);
+                lock (gate) { Leave(session); sessions.Remove(session); }
             }
         }
 
@@ -148,7 +149,7 @@ namespace GameServer
                     case 10030: return new[] { R(code, new JObject { ["server_count"] = 1, ["area_id"] = (int?)req["area_id"] ?? 0, ["page"] = 1, ["server_list"] = ServerList(req) }) };
                     case 10031: return new[] { R(code, new JObject { ["area_id"] = (int?)req["area_id"] ?? 0, ["page"] = (int?)req["page"] ?? 1, ["server_list"] = ServerList(req) }) };
                     case 10032: return new[] { R(code, new JObject { ["area_id"] = (int?)req["area_id"] ?? 0, ["server_list"] = ServerList(req) }) };
-                    case 10013: return new[] { R(code, new JObject { ["greeting"] = "" }) };
+                    case 10013: return new[] { R(code, new JObject { ["greeting"] = settings.notice }) };
                     case 10011: return new[] { R(code, CenterLogin(req)) };
                     case 10000: return new[] { R(code, RoleLogin(s, req)) };
                     case 10002: return new[] { R(code, new JObject { ["name"] = RandomName((int?)req["sex"] ?? 0) }) };
@@ -156,8 +157,7 @@ namespace GameServer
                     case 10004: return new[] { R(10004, Enter(s, (long?)req["user_id"] ?? 0)) };
                     case 10005: return new[] { R(10004, QuickEnter(s, req)) };
                     case 10007: return new[] { R(code, new JObject { ["role_list"] = RoleList(s.account) }) };
-                    case 13001: return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions()) };
-                    case 12001: return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["scene_id"] = settings.startSceneId, ["line"] = 1, ["direction"] = 0, ["pos_x"] = settings.startX, ["pos_y"] = settings.startY }) };
+                    case 13001: return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions(s.role)), R(13081, NewbieRecords(s.role)) };
                     case 10006: return new[] { R(code, new JObject { ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }) };
                     default: return HandleJob(s, code, req);
                 }
@@ -258,20 +258,24 @@ namespace GameServer
             role.lastLogin = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             var key = Guid.NewGuid().ToString("N");
             quickKeys[role.id] = key;
+            SaveAccounts();
             return new JObject { ["code"] = code, ["quick_login_key"] = key };
         }
 
-        // The functions open to a character (pushed as 31001 after its info): the settings (id 1).
-        static JObject OpenFunctions() => new JObject
+        // The functions open to a character (pushed as 31001 after its info and again on a level
+        // change): those of the client's FunctionOpenCfgTbl whose level condition ("up_lv") it meets.
+        static JObject OpenFunctions(Role r) => new JObject
         {
-            ["panel_id_list"] = new JArray(new JObject { ["id"] = 1, ["status"] = 1, ["notice"] = 0, ["effect"] = 0 }),
+            ["panel_id_list"] = new JArray(Table("FunctionOpenCfgTbl")
+                .Where(f => (string)f["fmOpenCond"]?["fmOpenWay"] == "up_lv" && int.TryParse((string)f["fmOpenCond"]["fmOpenAtom"], out int lv) && lv <= r.level)
+                .Select(f => new JObject { ["id"] = (int)f["id"], ["status"] = 1, ["notice"] = 0, ["effect"] = 0 })),
         };
 
         JObject PlayerInfo(Role r) => new JObject
         {
-            ["scene_id"] = settings.startSceneId, ["line"] = 1, ["x"] = settings.startX, ["y"] = settings.startY,
+            ["scene_id"] = PlaceOf(r).scene, ["line"] = PlaceOf(r).line, ["x"] = PlaceOf(r).x, ["y"] = PlaceOf(r).y,
             ["id"] = r.id, ["server_no"] = 1, ["sex"] = r.sex, ["lv"] = r.level, ["career"] = r.career,
-            ["exp"] = 0, ["max_exp"] = 100, ["coin"] = Of(r).coin, ["gold"] = Of(r).gold, ["bind_gold"] = Of(r).bindGold, ["hp"] = 100, ["hp_lim"] = 100, ["mp"] = 50, ["mp_lim"] = 50,
+            ["exp"] = PlaceOf(r).exp, ["max_exp"] = MaxExp(r.level), ["coin"] = Of(r).coin, ["gold"] = Of(r).gold, ["bind_gold"] = Of(r).bindGold, ["hp"] = PlaceOf(r).hp, ["hp_lim"] = PlaceOf(r).hpMax, ["mp"] = PlaceOf(r).mp, ["mp_lim"] = PlaceOf(r).mpMax,
             ["walk_speed"] = 150, ["run_speed"] = 250, ["create_time"] = r.createTime, ["nick_name"] = r.name,
             ["guild_name"] = "", ["icon_url"] = "", ["location_info"] = "", ["jpush_tag"] = "",
             ["outlook_property"] = new JArray(), ["buff_infos"] = new JArray(), ["stren"] = new JArray(),

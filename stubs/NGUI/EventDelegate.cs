@@ -25,7 +25,16 @@ public class EventDelegate
     public bool Execute()
     {
         if (mCallback == null && mTarget != null && !string.IsNullOrEmpty(mMethodName))
+        {
+            // An inspector method with parameters gets NGUI's default parameter values (none set here).
+            var method = mTarget.GetType().GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (method != null && method.GetParameters().Length > 0)
+            {
+                method.Invoke(mTarget, System.Array.ConvertAll(method.GetParameters(), p => p.ParameterType.IsValueType ? System.Activator.CreateInstance(p.ParameterType) : null));
+                return true;
+            }
             mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), mTarget, mMethodName);
+        }
         if (mCallback == null) return false;
         // A callback whose Unity object was destroyed is skipped, as NGUI's target check does.
         UnityEngine.Object target = mCallback.Target as UnityEngine.Object;

@@ -49,9 +49,10 @@ public abstract class UITweener : MonoBehaviour
     {
         float delta = Time.deltaTime;
         float time = Time.time;
+        // A tween (re)started this frame advances by this frame's time: a follower that restarts
+        // its tween every frame (CameraFollow) still moves.
         if (!mStarted)
         {
-            delta = 0f;
             mStarted = true;
             mStartTime = time + delay;
         }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Object, the base of every engine object. Identity by reference; a
-// destroyed object compares equal to null and is false as a bool; Instantiate clones (see Cloner);
+// destroyed object (and a component made with new, outside any GameObject) compares equal to null and is false as a bool; Instantiate clones (see Cloner);
 // Destroy takes effect at the end of the frame (see PlayerLoop).
 using System;
 using System.Collections.Generic;
@@ -22,7 +22,8 @@ namespace UnityEngine
         internal virtual string GetName() => m_Name ?? "";
         internal virtual void SetName(string value) { m_Name = value; }
 
-        internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
+        // A component made with new (not added to a GameObject) has no engine object: Unity compares it equal to null.
+        internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed || (o is Component c && c.m_GameObject == null);
 
         public static bool operator ==(Object x, Object y)
         {

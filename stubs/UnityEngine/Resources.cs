@@ -2,7 +2,8 @@
 // folder Resources next to the running code, or env UNITY_RESOURCES), looked up without regard to
 // case as Unity does: <path>.prefab is a view manifest (see Views), <path>.txt/.json/.xml/.bytes/.csv a
 // TextAsset (or, when a ScriptableObject type is asked for, that object filled from the JSON of its
-// public fields), <path>.png/.jpg a Texture2D. A missing path gives null. Loaded assets are cached.
+// public fields), <path>.png/.jpg a Texture2D, <path>.wav an AudioClip (its length from the WAV header).
+// A missing path gives null. Loaded assets are cached.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
         static readonly string[] TextExtensions = { ".txt", ".json", ".xml", ".bytes", ".csv", ".html", ".htm", ".yaml" };
         static readonly string[] ImageExtensions = { ".png", ".jpg", ".jpeg" };
+        static readonly string[] AudioExtensions = { ".wav" };
 
         public static Object Load(string path) => Load(path, typeof(Object));
 
@@ -63,7 +65,23 @@ namespace UnityEngine
                     });
                 }
             }
+            if (type == typeof(Object) || type == typeof(AudioClip))
+            {
+                foreach (string ext in AudioExtensions)
+                {
+                    string file = Locate(path + ext);
+                    if (file != null) return Cached(file, () => new AudioClip { name = assetName, m_Length = WavLength(File.ReadAllBytes(file)) });
+                }
+            }
             return null;
+        }
+
+        // Seconds of sound in a PCM WAV file: the data chunk's size over the byte rate.
+        static float WavLength(byte[] wav)
+        {
+            if (wav.Length < 44) return 0f;
+            int byteRate = BitConverter.ToInt32(wav, 28);
+            return byteRate > 0 ? BitConverter.ToInt32(wav, 40) / (float)byteRate : 0f;
         }
 
         // One asset object per file, as long as it is not unloaded or destroyed.

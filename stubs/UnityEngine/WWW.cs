@@ -38,6 +38,11 @@ namespace UnityEngine
                 if (uri.IsFile)
                 {
                     string path = uri.LocalPath;
+                    // The player's own StreamingAssets (what the build ships) are the folder
+                    // StreamingAssets under Resources, when the data folder has no copy.
+                    string shipped = path.StartsWith(Application.streamingAssetsPath + "/", StringComparison.Ordinal)
+                        ? Path.Combine(Application.resourcesRoot, "StreamingAssets", path.Substring(Application.streamingAssetsPath.Length + 1)) : null;
+                    if (!File.Exists(path) && shipped != null && File.Exists(shipped)) path = shipped;
                     if (!File.Exists(path)) m_Error = "Couldn't open file " + path;
                     else
                     {

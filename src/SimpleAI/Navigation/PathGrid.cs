@@ -93,12 +93,13 @@ namespace SimpleAI.Navigation
 		}
 
 		/// <summary>
-		/// The size x size box of nodes around center (size 3 gives center ±1), for Rect.Contains.
+		/// The box of nodes less than size steps from center (size 3 gives center ±2, so the node
+		/// GetDirectionPos puts 2 steps in front of an NPC is inside), for Rect.Contains.
 		/// </summary>
 		public Rect GetRect(Vector2 center, int size)
 		{
-			int half = size / 2;
-			return new Rect(center.x - half, center.y - half, size, size);
+			int reach = size - 1;
+			return new Rect(center.x - reach, center.y - reach, 2 * reach + 1, 2 * reach + 1);
 		}
 
 		/// <summary>

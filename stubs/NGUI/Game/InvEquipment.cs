@@ -1,7 +1,7 @@
 // Stand-in for the NGUI plugin: InvEquipment, the equipment holder of NGUI's inventory example as the
 // project uses it: one item per slot (InvGameItem.Slot), plus the project's additions (whose equipment
-// it is, the full list of the shown equipment). Compiled with the game's code, since it works on the
-// game's InvGameItem.
+// it is, the full list of the shown equipment; a change tells the equipment slots, EQUIPSLOT_UPDATE).
+// Compiled with the game's code, since it works on the game's InvGameItem.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -28,6 +28,8 @@ public class InvEquipment : MonoBehaviour
         else if (mItems.Length <= index) System.Array.Resize(ref mItems, index + 1);
         InvGameItem prev = mItems[index];
         mItems[index] = item;
+        // The equipment slots (UIEquipmentSlot) redraw from the holder on this event.
+        PrireLin.Managers.EventManager.instance.DispatchEvent(PrireLin.Managers.EventManager.instance, "EQUIPSLOT_UPDATE");
         return prev;
     }
 
@@ -35,6 +37,7 @@ public class InvEquipment : MonoBehaviour
     public void ClearEquip()
     {
         if (mItems != null) System.Array.Clear(mItems, 0, mItems.Length);
+        PrireLin.Managers.EventManager.instance.DispatchEvent(PrireLin.Managers.EventManager.instance, "EQUIPSLOT_UPDATE");
     }
 
     public InvGameItem GetItem(InvGameItem.Slot slot)

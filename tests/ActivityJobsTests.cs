@@ -1,0 +1,468 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using NetProtocol;
+using PrireLin.Managers;
+using PureMVC.Patterns;
+using Xunit;
+
+/// <summary>
+/// The activity jobs (41, 43, 46-53) against the game-server stand-in: a new character logged in
+/// through the client's own network (ServerItemsTests.World), then each job's own proxy, command
+/// or manager sends what the game sends and the reply lands in the client's state.
+/// </summary>
+public class ActivityJobsTests
+{
+    static void Pump(Func<bool> done) => ServerItemsTests.Pump(done);
+
+    static object[] Ask(int code, object req, int replyCode) => ServerItemsTests.World.Ask(code, req, replyCode);
+
+    /// <summary>A manager set up afresh (one an earlier test left set up is disposed first), as DataManager sets them up.</summary>
+    static T Fresh<T>() where T : ManagerTemplate<T>, new()
+    {
+        ManagerTemplate<T>.instance.Dispose();
+        ManagerTemplate<T>.instance.Init();
+        return ManagerTemplate<T>.instance;
+    }
+
+    /// <summary>A GM command of the stand-in (61002), as the chat sends it.</summary>
+    static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
+
+    static void Register(Proxy proxy, string commandName, Type command)
+    {
+        Facade.Instance.RegisterProxy(proxy);
+        Facade.Instance.RegisterCommand(commandName, command);
+    }
+
+    static void Remove(string proxyName, string commandName)
+    {
+        Facade.Instance.RemoveCommand(commandName);
+        Facade.Instance.RemoveProxy(proxyName);
+    }
+
+    /// <summary>
+    /// Lucky draw (41): the first single draw is free (LuckyManager's times show it used), the next
+    /// costs its 10 diamonds and the ten-draw 90; the prizes wait in the lucky bag and LuckyBagItem's
+    /// claim (LUCKY_GET_ITEM, 13073) moves one into the bag; the draws' points buy an exchange row
+    /// (LUCKY_EXCHANGE_REQ, 13066). With too few diamonds and coin the ten-draw is refused.
+    /// </summary>
+    [Fact]
+    public void LuckyDrawsCostTheirPriceAndPrizesGoFromTheLuckyBagToTheBag()
+    {
+        using (var w = new ServerItemsTests.World("Drawer"))
+        {
+            Fresh<LuckyManager>();
+            Register(new LuckyProxy(), LuckyCommand.NAME, typeof(LuckyCommand));
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            var wins = new List<PlayerLuckyResp>();
+            // Each reply once (a LuckyProxy an earlier start-up registered may pass it on too).
+            EventListener onWin = a => { if (!wins.Contains((PlayerLuckyResp)a[0])) wins.Add((PlayerLuckyResp)a[0]); };
+            EventManager.instance.AddEventListener(EventManager.instance, LuckyNotes.LUCKY_SUCCESS, onWin);
+            try
+            {
+                Gm("!money gold 110");
+                Pump(() => PlayerManager.me.gold == 110);
+                Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_REQ);
+                Pump(() => ManagerTemplate<LuckyManager>.instance.GetUsedLuckyTimes(1) == 1 && wins.Count == 1);
+                Assert.Equal(110, PlayerManager.me.gold);   // the free one
+                Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_REQ);
+                Pump(() => wins.Count == 2 && PlayerManager.me.gold == 100);
+                Facade.Instance.SendNotification(LuckyCommand.NAME, 2, LuckyNotes.LUCKY_REQ);
+                Pump(() => wins.Count == 3 && PlayerManager.me.gold == 10);
+                Assert.Equal(10, wins[2].item.Length);
+                var shown = ManagerTemplate<LuckyManager>.instance.GetLuckBaseCfg(1).showItemWarrior[0].itemlist;
+                Assert.All(wins.SelectMany(r => r.item), i => Assert.Contains(i.type, shown));
+
+                var prize = wins[2].item[0];
+                int before = items.SpecifyItemCount(prize.type);
+                Facade.Instance.SendNotification(LuckyCommand.NAME, new List<LuckyItemTypeNum> { prize }, LuckyNotes.LUCKY_GET_ITEM);
+                Pump(() => items.SpecifyItemCount(prize.type) == before + 1);
+
+                // Twelve prizes earned 120 lucky points: the 50-point exchange (LUCKY_EXCHANGE_REQ, 13066) gives a lucky charm.
+                int charms = items.SpecifyItemCount(900003);
+                Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_EXCHANGE_REQ);
+                Pump(() => items.SpecifyItemCount(900003) == charms + 1);
+
+                // 10 diamonds and 1000 coin buy no ten-draw (90 diamonds or 1800 coin).
+                var refused = (PlayerLuckyResp)Ask(13065, new PlayerLuckyReq { type = 2 }, 13065)[1];
+                Assert.Equal(1, refused.result);
+                Assert.Equal(10, PlayerManager.me.gold);
+            }
+            finally
+            {
+                EventManager.instance.RemoveEventListener(EventManager.instance, LuckyNotes.LUCKY_SUCCESS, onWin);
+                Remove(LuckyProxy.NAME, LuckyCommand.NAME);
+                ManagerTemplate<LuckyManager>.instance.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Slot machine (41): with no token the spin is refused; a spin (20056) takes the constant's
+    /// token and LaoHuJiMediator's state (20058) holds a prize of the table, which the claim (20057)
+    /// puts into the bag with its points.
+    /// </summary>
+    [Fact]
+    public void SlotMachineSpinTakesATokenAndPaysItsPrize()
+    {
+        using (var w = new ServerItemsTests.World("Spinner"))
+        {
+            Facade.Instance.RegisterMediator(new LaoHuJiMediator(null));
+            var luck = Fresh<LuckyRewardManager>();
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Assert.NotEqual(0, (int)Ask(20056, null, 20058)[0]);
+                Gm("!goods 900001 1");
+                Pump(() => items.SpecifyItemCount(900001) == 1 && luck.stateResp != null);
+                Assert.True(luck.CostEnough());
+                ProtocolManager.instance.SendMessage(20056, null);
+                Pump(() => luck.stateResp.reward != 0);
+                Assert.Equal(0, items.SpecifyItemCount(900001));
+                Assert.Equal(1, luck.stateResp.times);
+                var row = luck.dataOneArmBanditTbl.data.Single(r => r.id == luck.stateResp.reward);
+                ProtocolManager.instance.SendMessage(20057, new OneArmBanditRewardReq());
+                Pump(() => luck.stateResp.reward == 0 && items.SpecifyItemCount(row.reward.num1) >= row.reward.num2);
+            }
+            finally
+            {
+                Facade.Instance.RemoveMediator(LaoHuJiMediator.NAME);
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Vitality (43): today's sign-in makes its step reached; NewVitalityCommand's panel request
+    /// (13083) shows its points in TaskManager; claiming it (NEW_VITALITY_REWARD, 13084) pays its coin
+    /// and marks it claimed; a step not reached (two draws) is refused.
+    /// </summary>
+    [Fact]
+    public void VitalityShowsTodaysPointsAndPaysOnlyReachedSteps()
+    {
+        using (var w = new ServerItemsTests.World("Lively"))
+        {
+            Fresh<RewardManager>();
+            Register(new NewVitalityProxy(), NewVitalityCommand.NAME, typeof(NewVitalityCommand));
+            var tasks = ManagerTemplate<TaskManager>.instance;
+            tasks.playerLivenessDataResp = null;
+            try
+            {
+                Ask(13062, new PlayerSignReq(), 13061);
+                Facade.Instance.SendNotification(NewVitalityCommand.NAME, null, NewVitalityNotes.VITALITY_PANEL);
+                Pump(() => tasks.playerLivenessDataResp != null && tasks.playerLivenessDataResp.liveness == 10);
+                Assert.Equal(1, tasks.playerLivenessDataResp.reward_infos.Single(r => r.index == 1).status);
+                Assert.Equal(0, tasks.playerLivenessDataResp.reward_infos.Single(r => r.index == 2).status);
+
+                long coin = PlayerManager.me.coin;
+                Facade.Instance.SendNotification(NewVitalityCommand.NAME, new PlayerLivenessRewardReq { index = 1 }, NewVitalityNotes.VITALITY_REWARD);
+                Pump(() => tasks.playerLivenessDataResp.reward_infos.Single(r => r.index == 1).status == 2 && PlayerManager.me.coin == coin + 100);
+
+                var refused = Ask(13084, new PlayerLivenessRewardReq { index = 2 }, 13083);
+                Assert.NotEqual(0, (int)refused[0]);
+                Assert.Equal(coin + 100, PlayerManager.me.coin);
+            }
+            finally
+            {
+                Remove(NewVitalityProxy.NAME, NewVitalityCommand.NAME);
+                ManagerTemplate<RewardManager>.instance.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Opening carnival (46): NewActivityManager holds the two activities pushed at entering
+    /// (13367), the level one ready to claim and the draws one running; claiming it as
+    /// SevenDayActivityRewardItem does (13370) marks it claimed (13368) and pays its goods; the
+    /// running one is refused.
+    /// </summary>
+    [Fact]
+    public void CarnivalListsTwoActivitiesAndClaimsTheReadyOne()
+    {
+        using (var w = new ServerItemsTests.World("Carnival"))
+        {
+            Fresh<RedPointManager>();
+            var acts = Fresh<NewActivityManager>();
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Pump(() => acts.loginActivityResp != null);
+                var list = acts.loginActivityResp.activity_data;
+                Assert.Equal(new[] { 2, 1 }, list.OrderBy(e => e.id).Select(e => (int)e.status).ToArray());
+                int potions = items.SpecifyItemCount(400001);
+                ProtocolManager.Send((int)CSProtoID.ID_LoginActivityRewardReq, new LoginActivityRewardReq { id = new[] { 1 } });
+                Pump(() => acts.loginActivityResp.activity_data.Single(e => e.id == 1).status == 3 && items.SpecifyItemCount(400001) == potions + 1);
+                Assert.NotEqual(0, (int)Ask(13370, new LoginActivityRewardReq { id = new[] { 2 } }, 13370)[0]);
+            }
+            finally
+            {
+                acts.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Festival shop (47): MallManager holds the festival shop (7) pushed at entering; buying one
+    /// jade as FestivalShopItem does (BuyAllMallItem, 46025) takes its coin and counts the buy; over
+    /// the row's limit the buy is refused.
+    /// </summary>
+    [Fact]
+    public void FestivalShopBuysWithinItsLimit()
+    {
+        using (var w = new ServerItemsTests.World("Shopper"))
+        {
+            var mall = Fresh<MallManager>();
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Pump(() => mall.allShopData != null && mall.allShopData.ContainsKey((int)MallSubType.FestivalGift));
+                var jade = mall.allShopData[(int)MallSubType.FestivalGift].shop_goods_info.Single(g => g.goods_id == 900002);
+                mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = jade.shop_goods_id, num = 1, cost_type = "coin" });
+                Pump(() => items.SpecifyItemCount(900002) == 1 && PlayerManager.me.coin == 900);
+                Pump(() => mall.allShopData[(int)MallSubType.FestivalGift].shop_goods_info.Single(g => g.goods_id == 900002).buy_times == 1);
+                Assert.NotEqual(0, (int)Ask(46025, new BuyShopGoodsReq { shop_goods_id = jade.shop_goods_id, num = 5, cost_type = "coin" }, 46025)[0]);
+                Assert.Equal(900, PlayerManager.me.coin);
+            }
+            finally
+            {
+                mall.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Exchange and group buy (48): ExchangeActCommand's exchange (15561) swaps two jade for a
+    /// lantern; without the jade it is refused. Joining a group buy (NewActivityManager.peopleBuyReq,
+    /// 20053) takes its price, gives its goods and shows it bought (20055); a second join is refused.
+    /// </summary>
+    [Fact]
+    public void ExchangeSwapsGoodsAndGroupBuyJoinsOnce()
+    {
+        using (var w = new ServerItemsTests.World("Trader"))
+        {
+            Register(new ExchangeActProxy(), ExchangeActCommand.NAME, typeof(ExchangeActCommand));
+            Fresh<RedPointManager>();
+            var acts = Fresh<NewActivityManager>();
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Gm("!goods 900002 2");
+                Pump(() => items.SpecifyItemCount(900002) == 2);
+                Facade.Instance.SendNotification(ExchangeActCommand.NAME, new GoodsActivityComposeGoodsReq { compose_id = 1, compose_num = 1 }, "EXCHANGE_GET_REWARD");
+                Pump(() => items.SpecifyItemCount(900002) == 0 && items.SpecifyItemCount(900004) == 1);
+                Assert.NotEqual(0, (int)Ask(15561, new GoodsActivityComposeGoodsReq { compose_id = 1, compose_num = 1 }, 15561)[0]);
+
+                Pump(() => acts.peopleBuyInfoResp != null);
+                acts.peopleBuyReq(1);
+                Pump(() => acts.peopleBuyInfoResp.info.Single(i => i.id == 1).status == 1 && PlayerManager.me.coin == 850);
+                Assert.Equal(5, items.SpecifyItemCount(400001));
+                Assert.Equal(150, acts.peopleBuyInfoResp.integral);
+                Assert.NotEqual(0, (int)Ask(20053, new PeopleBuyReq { id = 1 }, 20055)[0]);
+                Assert.Equal(850, PlayerManager.me.coin);
+            }
+            finally
+            {
+                acts.Dispose();
+                Remove(ExchangeActProxy.NAME, ExchangeActCommand.NAME);
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Wheel and egg (49): RewardManager's spin (20018) costs its diamonds and stops on a cell of
+    /// the wheel; the pay-out (20021) puts that cell's goods into the bag. Breaking the silver egg as
+    /// BreakEggPanel does (20051) costs 100 coin, gives one of the row's outputs and counts the
+    /// egg (20050).
+    /// </summary>
+    [Fact]
+    public void WheelSpinAndEggBreakPayOutFromTheRows()
+    {
+        using (var w = new ServerItemsTests.World("Wheeler"))
+        {
+            var reward = Fresh<RewardManager>();
+            Fresh<RedPointManager>();
+            Fresh<NewActivityManager>();
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Assert.Equal(0, ((WheelStartResp)Ask(20018, new WheelStartReq { cost_type = 4 }, 20018)[1]).status);   // no diamonds
+                Gm("!money gold 20");
+                Pump(() => PlayerManager.me.gold == 20);
+                reward.GetWheelPanelInfoReq();
+                Pump(() => reward.nNewBigWheelResp != null);
+                var spin = (WheelStartResp)Ask(20018, new WheelStartReq { cost_type = 4 }, 20018)[1];
+                Assert.Equal(1, spin.status);
+                Pump(() => PlayerManager.me.gold == 0);
+                var cell = reward.nNewBigWheelResp.cell_info.Single(c => c.cell == spin.cell);
+                int had = items.SpecifyItemCount((int)cell.goods_id);
+                reward.GetWheelingGoods();
+                Pump(() => items.SpecifyItemCount((int)cell.goods_id) == had + cell.num);
+
+                var egg = (BreakEggResp)Ask(20051, new BreakEggReq { id = 1 }, 20051)[1];
+                Assert.Contains(egg.goods.goodsid, new long[] { 400001, 900003, 900004 });
+                Pump(() => PlayerManager.me.coin == 900 && ManagerTemplate<NewActivityManager>.instance.breakEggUsedTimes == 1);
+            }
+            finally
+            {
+                ManagerTemplate<NewActivityManager>.instance.Dispose();
+                reward.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Online gift (50): HolidayActivityManager's first load (20023) and OnlineGiftCommand's panel
+    /// request (20022) show the first step due at once; claiming it pays its coin and the next step
+    /// counts a minute from then; claiming that one early is refused.
+    /// </summary>
+    [Fact]
+    public void OnlineGiftStepsCountFromLoginAndEarlyClaimIsRefused()
+    {
+        using (var w = new ServerItemsTests.World("Online"))
+        {
+            var holiday = Fresh<HolidayActivityManager>();
+            Register(new OnlineGiftProxy(), OnlineGiftCommand.NAME, typeof(OnlineGiftCommand));
+            try
+            {
+                Facade.Instance.SendNotification(OnlineGiftCommand.NAME, null, OnlineGiftNotes.ONLINE_PANEL_INFO_REQ);
+                Pump(() => holiday.onlineActivityResponse != null);
+                Assert.Equal(101, holiday.onlineActivityResponse.index);
+                Assert.Equal(0, holiday.onlineActivityResponse.remaining_time);
+                long coin = PlayerManager.me.coin;
+                Facade.Instance.SendNotification(OnlineGiftCommand.NAME, null, OnlineGiftNotes.ONLINE_GET_REWARD);
+                Pump(() => holiday.onlineActivityResponse.index == 102 && PlayerManager.me.coin == coin + 100);
+                Assert.InRange(holiday.onlineActivityResponse.remaining_time, 50, 60);
+
+                var early = Ask(20023, null, 20023);
+                Assert.NotEqual(0, (int)early[0]);
+                Assert.Equal(0, ((ActivityOnlineTimeRewardResp)early[1]).status);
+            }
+            finally
+            {
+                Remove(OnlineGiftProxy.NAME, OnlineGiftCommand.NAME);
+                holiday.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Login gifts (51): the DailyLoginGift mediator asks for the data at registration
+    /// (DAILYLOGIN_GET_SERVER_GIFT_DATA -> 13108); today's gift is claimed once through TAKE_ITEM
+    /// (13109) with its slot tokens; a second claim is refused. The seven-day login data (13406)
+    /// shows day 1 in ActivityManager.
+    /// </summary>
+    [Fact]
+    public void DailyLoginGiftClaimsOnceAndSevenDayShowsDayOne()
+    {
+        using (var w = new ServerItemsTests.World("Gifted"))
+        {
+            var gifts = Fresh<DailyLoginGiftManager>();
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            // As DailyLoginGiftModule registers them: the proxy and the command before the mediator.
+            Register(new DailyLoginGiftProxy(), DailyLoginGiftCommand.NAME, typeof(DailyLoginGiftCommand));
+            Facade.Instance.RegisterMediator(new DailyLoginGiftMediator(null));
+            try
+            {
+                Pump(() => gifts.responeData != null);
+                Assert.Equal(1, gifts.responeData.login_reward_data.Single().status);
+                Facade.Instance.SendNotification(DailyLoginGiftCommand.NAME, new PlayerLoginRewardReq { index = 1 }, DailyLoginGiftNotes.TAKE_ITEM);
+                Pump(() => gifts.responeData.login_reward_data.Single().status == 2 && items.SpecifyItemCount(900001) == 3);
+                Assert.NotEqual(0, (int)Ask(13109, new PlayerLoginRewardReq { index = 1 }, 13108)[0]);
+                Assert.Equal(3, items.SpecifyItemCount(900001));
+
+                var seven = (LoginSevenResp)Ask(13407, new LoginSevenRewardReq { id = 2 }, 13406)[1];   // day 2 not reached
+                Assert.Equal(1, seven.id);
+                Assert.All(seven.info, i => Assert.Equal(0, i.is_receive));
+            }
+            finally
+            {
+                Facade.Instance.RemoveMediator(DailyLoginGiftMediator.NAME);
+                Remove(DailyLoginGiftProxy.NAME, DailyLoginGiftCommand.NAME);
+                gifts.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Sign-in (52): the sign-in page's REWARD_QIANDAO (RewardCommand -> RewardProxy, 13062) marks
+    /// today in RewardManager's state (13061) and pays the day's coin; a second sign-in today is
+    /// refused, as are the 3-day streak box (13064) after one day and a code the stand-in did not
+    /// issue (13085); the code mailed to the new character redeems once.
+    /// </summary>
+    [Fact]
+    public void SignInMarksTodayOnceAndUnknownCdkeyIsRefused()
+    {
+        using (var w = new ServerItemsTests.World("Signer"))
+        {
+            var reward = Fresh<RewardManager>();
+            Register(new RewardProxy(), RewardCommand.NAME, typeof(RewardCommand));
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            int today = DateTime.UtcNow.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)DateTime.UtcNow.DayOfWeek;
+            try
+            {
+                long coin = PlayerManager.me.coin;
+                Facade.Instance.SendNotification(RewardCommand.NAME, null, RewardNotes.REWARD_QIANDAO);
+                Pump(() => reward.getQianDaoTianShu() == 1 && PlayerManager.me.coin == coin + 50 * today);
+                Assert.True(reward.isHasQian(today));
+                // The 3-day box needs three days signed.
+                Assert.NotEqual(0, (int)Ask(13064, new PlayerSignAwardReq { day_count = 3 }, 13061)[0]);
+                Assert.False(reward.isLinQuJianPin(3));
+
+                var again = Ask(13062, new PlayerSignReq(), 13061);
+                Assert.NotEqual(0, (int)again[0]);
+                Assert.Single(((PlayerSignStateResp)again[1]).signed_days);
+                Assert.NotEqual(0, (int)Ask(13085, new PlayerCdkeyReq { cdk = "FREE-GIFT" }, 13085)[0]);
+                // The code mailed to the new character gives its gift pack once (REWARD_CDK, 13085).
+                string code = "GIFT" + PlayerManager.me.id;
+                Facade.Instance.SendNotification(RewardCommand.NAME, new PlayerCdkeyReq { cdk = code }, RewardCommand.REWARD_CDK);
+                Pump(() => items.SpecifyItemCount(900011) == 1);
+                Assert.NotEqual(0, (int)Ask(13085, new PlayerCdkeyReq { cdk = code }, 13085)[0]);
+            }
+            finally
+            {
+                Remove(RewardProxy.NAME, RewardCommand.NAME);
+                reward.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Find-back (53): NewActivityManager holds the missed activities pushed at entering (13308);
+    /// finding back the daily quests for coin as FindBackComfirmPanel sends it (13307) takes the
+    /// row's coin, gives the exp and drops the module from the list; a second time is refused.
+    /// </summary>
+    [Fact]
+    public void FindBackGivesAMissedActivitysExpForItsCost()
+    {
+        using (var w = new ServerItemsTests.World("Finder"))
+        {
+            Fresh<RedPointManager>();
+            var acts = Fresh<NewActivityManager>();
+            ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Pump(() => acts.findBackInfoResp != null);
+                var quests = acts.GetFindBackInfoById(1);
+                Assert.Equal(200, quests.coin);
+                long exp = PlayerManager.me.exp;
+                ProtocolManager.instance.SendMessage(13307, new PlayerRewardFindBackReq { id = 1, type = 1 });
+                Pump(() => acts.GetFindBackInfoById(1) == null && PlayerManager.me.coin == 800);
+                Pump(() => PlayerManager.me.exp == exp + 50 || PlayerManager.me.lv > 1);   // half the exp for coin (the row's coin rate)
+                Assert.NotEqual(0, (int)Ask(13307, new PlayerRewardFindBackReq { id = 1, type = 1 }, 13308)[0]);
+                Assert.Equal(800, PlayerManager.me.coin);
+            }
+            finally
+            {
+                acts.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+}

@@ -1,0 +1,211 @@
+using System;
+using System.Linq;
+using Config;
+using NetProtocol;
+using PrireLin.Managers;
+using PureMVC.Patterns;
+using Xunit;
+
+/// <summary>
+/// The quest and PvE/PvP jobs against the game-server stand-in: a new character logged in through
+/// the client's own network (ServerItemsTests.World), then each job's own proxy, command or
+/// manager sends what the game sends and the reply lands in the client's state.
+/// </summary>
+public class QuestJobsTests
+{
+    static void Pump(Func<bool> done) => ServerItemsTests.Pump(done);
+
+    /// <summary>
+    /// Quests: the list TaskManager asks for holds the first main quest; accepting it (TaskCommand
+    /// ACCEPT_TASK), talking to its NPC (TALK_FINISH, as TaskTalkView ends) and claiming it
+    /// (REWARD_TASK) pays its coin and hands over the next quest of the chain; a quest whose target
+    /// is not reached is refused.
+    /// </summary>
+    [Fact]
+    public void MainQuestIsAcceptedTalkedAndRewardedAndTheNextFollows()
+    {
+        using (var w = new ServerItemsTests.World("Quester"))
+        {
+            var tasks = ManagerTemplate<TaskManager>.instance;
+            tasks.Init();
+            Facade.Instance.RegisterProxy(new TaskProxy());
+            Facade.Instance.RegisterCommand(TaskCommand.NAME, typeof(TaskCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage((int)ProtocolStatu.C_TASK_LIST, null);
+                Pump(() => tasks.FindMainTask() != null);
+                Assert.Equal(1001, tasks.FindMainTask().tid);
+                Assert.Equal(TaskStatus.ACCEPT, tasks.FindMainTask().status);
+
+                Facade.Instance.SendNotification(TaskCommand.NAME, 1001L, TaskCommand.ACCEPT_TASK);
+                Pump(() => tasks.FindMainTask().status == TaskStatus.DOING);
+                var talk = tasks.GetTaskDetail(1001).target[0];  // the Guard
+                Facade.Instance.SendNotification(TaskCommand.NAME, talk, "TALK_FINISH");
+                Pump(() => tasks.FindMainTask().status == TaskStatus.DONE);
+
+                long coin = PlayerManager.me.coin;
+                Facade.Instance.SendNotification(TaskCommand.NAME, 1001L, "REWARD_TASK");
+                Pump(() => tasks.FindMainTask()?.tid == 1002);
+                Pump(() => PlayerManager.me.coin == coin + 200);
+                Assert.DoesNotContain(tasks.TaskList, t => t.tid == 1001);
+                Assert.Equal(TaskStatus.DOING, tasks.FindMainTask().status);  // taken automatically
+
+                // The wolves are not slain yet: no reward.
+                var refused = (TaskRewardResp)ServerItemsTests.World.Ask(42002, new TaskRewardReq { task_id = 1002 }, 42002)[1];
+                Assert.Equal(1, refused.result);
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(TaskCommand.NAME);
+                Facade.Instance.RemoveProxy(TaskProxy.NAME);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Arena: ArenaManager's ranking lists the character below the three mirrored guards with
+    /// them as opponents; a challenge sent as ArenaMediator sends it (ArenaCommand
+    /// ARENA_REQ_CHALLENGE) against a higher level is lost (rank kept, a try spent); one against an equal level is won
+    /// and the ranks swap. With no tries left,
+    /// CalCanChallenge sends a VIP-0 character to the VIP prompt instead of the server.
+    /// </summary>
+    [Fact]
+    public void ArenaChallengeSpendsATryAndAWinSwapsTheRanks()
+    {
+        using (var w = new ServerItemsTests.World("Gladiator"))
+        {
+            var arena = ManagerTemplate<ArenaManager>.instance;
+            arena.Init();
+            Facade.Instance.RegisterProxy(new ArenaProxy());
+            Facade.Instance.RegisterCommand(ArenaCommand.NAME, typeof(ArenaCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage(19100);
+                Pump(() => arena.ArenaInfo != null);
+                Assert.Equal(4, arena.ArenaInfo.rank);
+                Assert.Equal(new[] { 1, 2, 3 }, arena.ArenaFightList.Select(f => f.rank).ToArray());
+                int tries = arena.ArenaInfo.remain_count;
+
+                var guard2 = arena.ArenaFightList.Single(f => f.rank == 2);
+                Facade.Instance.SendNotification(ArenaCommand.NAME, new ArenaFightReq { defense_id = guard2.player_id, defenseRank = 2 }, ArenaProxy.ARENA_REQ_CHALLENGE);
+                Pump(() => arena.ArenaInfo.remain_count == tries - 1);
+                Assert.Equal(4, arena.ArenaInfo.rank);
+                Assert.Equal(1, arena.ArenaFightLogList[0].result);  // lost to the level-10 guard
+
+                var guard3 = arena.ArenaFightList.Single(f => f.rank == 3);
+                Facade.Instance.SendNotification(ArenaCommand.NAME, new ArenaFightReq { defense_id = guard3.player_id, defenseRank = 3 }, ArenaProxy.ARENA_REQ_CHALLENGE);
+                Pump(() => arena.ArenaInfo.rank == 3);
+                Assert.Equal(tries - 2, arena.ArenaInfo.remain_count);
+                Assert.Equal(0, arena.ArenaFightLogList[0].result);
+                Assert.Equal(new[] { 1, 2 }, arena.ArenaFightList.Select(f => f.rank).ToArray());
+
+                arena.ArenaInfo.remain_count = 0;
+                Assert.Equal(2, arena.CalCanChallenge());  // NEED_BUY_VIP
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(ArenaCommand.NAME);
+                Facade.Instance.RemoveProxy(ArenaProxy.NAME);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Escort: the escort lists come with the quest list on entering the world (EscortManager keeps
+    /// the common slot); opening the daily escort (21004, as DailyEscortPanel sends it) offers its
+    /// cart, taking it (21005) starts a cargo, handing it in at the path's NPC (EscortCommand
+    /// COMMIT_ESCORT) pays the cart's bounty and uses a try; a second commit of the finished cart
+    /// is refused.
+    /// </summary>
+    [Fact]
+    public void DailyEscortStartsAndIsHandedInForItsBounty()
+    {
+        using (var w = new ServerItemsTests.World("Carter"))
+        {
+            ManagerTemplate<TaskManager>.instance.Init();
+            var escort = ManagerTemplate<EscortManager>.instance;
+            escort.Init();
+            Facade.Instance.RegisterProxy(new EscortProxy());
+            Facade.Instance.RegisterCommand(EscortCommand.NAME, typeof(EscortCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage((int)ProtocolStatu.C_TASK_LIST, null);
+                Pump(() => escort.OpendDailyEscort_common != null && escort.CachedPlayerCargos != null);
+                Assert.Equal(0, escort.OpendDailyEscort_common.cargo_id);
+                Assert.Equal(2, escort.DailyEscortCommonLeftTime);
+
+                ProtocolManager.instance.SendMessage((int)ProtocolType.OpenDailyEscort, new OpenDailyEscortReq { id = 1 });
+                Pump(() => escort.OpendDailyEscort_common.id == 1);
+                Assert.Equal(501, escort.OpendDailyEscort_common.escort_id);
+                ProtocolManager.instance.SendMessage((int)ProtocolType.StartDailyEscort, new StartDailyEscortReq { id = 1, escort_id = escort.OpendDailyEscort_common.id });
+                Pump(() => escort.OpendDailyEscort_common.cargo_id != 0 && escort.CachedPlayerCargos.cargos.Length == 1);
+                var cargo = escort.CachedPlayerCargos.cargos[0];
+                Assert.Equal(501, cargo.escort_id);
+
+                Facade.Instance.SendNotification(EscortCommand.NAME, new CommitEscortReq { id = cargo.id, progress = 1 }, "COMMIT_ESCORT");
+                Pump(() => escort.CachedPlayerCargos.cargos.Length == 0 && escort.OpendDailyEscort_common.times == 1);
+                Assert.Equal(1, escort.DailyEscortCommonLeftTime);
+                Assert.Contains("\"goods_id\":850005", w.Log());
+
+                var again = ServerItemsTests.World.Ask(21001, new CommitEscortReq { id = cargo.id, progress = 1 }, 21002);
+                Assert.NotEqual(0, (int)again[0]);
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(EscortCommand.NAME);
+                Facade.Instance.RemoveProxy(EscortProxy.NAME);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Dungeon: entering the personal dungeon as PersonalDungeonItem sends it (32001) moves the
+    /// character to the dungeon's scene (12003); killing its wolves with the career's basic skill
+    /// (14001) counts the run's progress (32009) and settles it (32018 state 2, 32008, 32068) into
+    /// DungeonsManager, with one try used (32080); the HUD's quit goes back to town ( DungeonsCommand DUNGEONS_QUIT). The locked dungeon (level 20) is refused.
+    /// </summary>
+    [Fact]
+    public void PersonalDungeonIsClearedSettledAndLeft()
+    {
+        using (var w = new ServerItemsTests.World("Delver"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            dungeons.Init();
+            try
+            {
+                ProtocolManager.instance.SendMessage(32001, new DungeonEnterReq { dungeon_id = 3002, dungeon_layer = 1 });
+                Pump(() => w.Log().Contains("-> 32001 err=1"));
+                var moved = ServerItemsTests.World.Ask(32001, new DungeonEnterReq { dungeon_id = 3001, dungeon_layer = 1 }, 12003);
+                Assert.Equal(2001, ((MapPlayerChangeSceneResp)moved[1]).scene_id);
+                var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
+                Assert.Equal(3, mobs.mon_enter_info.Length);
+
+                foreach (var mob in mobs.mon_enter_info)
+                {
+                    // Walks up to the wolf (12002), then strikes it until it falls.
+                    ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = mob.pos_x, pos_y = mob.pos_y, direction = 0, mode = 0 });
+                    for (int i = 0; i < 40 && !w.Log().Contains("\"del_mon_ids\":[" + mob.id + "]"); i++)
+                    {
+                        ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = mob.id });
+                        ServerItemsTests.Pump(() => true);
+                        System.Threading.Thread.Sleep(150);
+                    }
+                }
+                ServerItemsTests.Pump(() => dungeons.nDungeonAccmplishedResp != null && dungeons.GetSingleDungeonTimes(3001)?.times == 1, w.Log);
+                Assert.Equal(3001, dungeons.nDungeonAccmplishedResp.dungeon_id);
+                Assert.True(dungeons.IsDungeonOver);
+
+                // The quit button of the dungeon's HUD (DungeonScenePlane.TryEnterTown).
+                Facade.Instance.RegisterProxy(new DungeonsProxy());
+                Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
+                Facade.Instance.SendNotification(DungeonsCommand.NAME, null, "DUNGEONS_QUIT");
+                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
+                Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
+            }
+        }
+    }
+}

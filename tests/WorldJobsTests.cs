@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using NetProtocol;
+using Newtonsoft.Json.Linq;
+using PrireLin.Managers;
+using PrireLin.Net.Protocol;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The world jobs against the game-server stand-in (GameServer.Server in-process): the client's own
+/// socket and protocol layer send what the hero's move, the skill buttons, the pick-up and the PK
+/// button send, and the replies come back as the client's message objects. A second player, where a
+/// job needs one, is a plain socket speaking the same framing.
+/// </summary>
+public class WorldJobsTests : IDisposable
+{
+    readonly StringWriter log = new StringWriter();
+    readonly GameServer.Server server;
+
+    public WorldJobsTests()
+    {
+        ProtocolManager.instance.Init(typeof(Command).Assembly);
+        if (PrireLin.ZALMERIOBaseEngine.instance == null)
+        {
+            Engine config = new GameObject("Engine").AddComponent<Engine>();
+            config.enabled = false;
+            config.iosType = IOSType.test;
+            ServerInfoType unused = ServerInfoConfig.CurConfig;
+            UnityEngine.Object.DestroyImmediate(config.gameObject);
+            new GameObject("Engine").AddComponent<PrireLin.ZALMERIOBaseEngine>();
+        }
+        server = new GameServer.Server(new GameServer.Settings { port = 0 }, log);
+        server.Start();
+        SocketManager.instance.Connect("127.0.0.1", server.Port);
+        Pump(() => SocketManager.instance.IsConnected);
+    }
+
+    public void Dispose()
+    {
+        SocketManager.instance.Close(false);
+        server.Stop();
+        PlayerLoop.Reset();
+    }
+
+    static void Step(int x, int y, byte mode = 1) =>
+        ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { direction = 3, pos_x = (short)x, pos_y = (short)y, mode = mode });
+
+    /// <summary>Job 58: steps are kept; a step on a wall is answered with the kept cell; a step into the town's portal moves the hero to the field (12003), where entering lists its monsters.
+    /// (Replies are awaited on the pushes after 12001, which other tests' scene listeners also take.)</summary>
+    [Fact]
+    public void WalkingIntoThePortalEntersTheField()
+    {
+        ServerSocialTests.Login("walker", "Walker");
+        // The town has no monsters; the character starts on the settings' cell (20, 20).
+        Assert.Empty(((MapMonsterSynResp)Ask(12001, new MapEnterReq { device = "" }, 12102)).mon_enter_info);
+
+        Step(21, 20);
+        var fix = (MapPlayerMoveResp)Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 0, pos_y = 0, mode = 1 });   // the border wall
+        Assert.Equal(21, fix.pos_x);
+        Assert.Equal(20, fix.pos_y);
+
+        var change = (MapPlayerChangeSceneResp)Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
+        Assert.Equal(1002, change.scene_id);
+        Assert.Equal(5, change.x);
+        Assert.NotEmpty(((MapMonsterSynResp)Ask(12001, new MapEnterReq { device = "" }, 12102)).mon_enter_info);
+    }
+
+    /// <summary>Job 14: entering the town brings its NPCs (12501) named and placed from NpcTbl and the scene's rows; the Guard's travel moves the hero.</summary>
+    [Fact]
+    public void EnteringTheTownBringsItsNpcs()
+    {
+        ServerSocialTests.Login("npcs", "Npcs");
+        var npcs = (MapNpcSynResp)Ask(12001, new MapEnterReq { device = "" }, 12501);
+        Assert.Equal(new[] { "Elder", "Guard", "Shopkeeper" }, npcs.npc_enter_infos.Select(n => n.name).OrderBy(n => n).ToArray());
+        Assert.Equal(new short[] { 24, 30, 24 }, npcs.npc_enter_infos.OrderBy(n => n.name).Select(n => n.pos_y).ToArray());
+
+        // The Guard's travel button (TransmitBT through NPCProxy) takes the hero to the field.
+        var travel = (MapPlayerChangeSceneResp)Ask(12501, new MapNpcTransferReq { transfer_id = 1, transfer_type = 1, param = 102 }, 12003);
+        Assert.Equal(1002, travel.scene_id);
+    }
+
+    /// <summary>Job 61: a second player entering is seen (12101), its steps are relayed (12301) and its going is seen.</summary>
+    [Fact]
+    public void OtherPlayersAppearMoveAndLeave()
+    {
+        ServerSocialTests.Login("seer", "Seer");
+        Ask(12001, new MapEnterReq { device = "" }, 12104);
+        MapPlayerSynResp seen;
+        long otherId;
+        using (var other = new OtherPlayer(server.Port, "walker2", "Other"))
+        {
+            otherId = other.id;
+            seen = (MapPlayerSynResp)Expect(12101, () => other.Send(12001, new JObject()));
+            Assert.Equal("Other", seen.player_enter_infos.Single().name);
+            var walk = (MapPlayerWalkResp)Expect(12301, () => other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 22, ["pos_y"] = 21, ["mode"] = 1 }));
+            Assert.Equal(otherId, walk.player_id);
+            Assert.Equal(22, walk.pos_x);
+            Assert.Equal(21, walk.pos_y);
+            seen = (MapPlayerSynResp)Expect(12101, () => other.Dispose());
+        }
+        Assert.Equal(new[] { otherId }, seen.del_player_ids);
+    }
+
+    /// <summary>Jobs 59/60: in the field the first skill hits a wolf (12403) until it dies (12404), drops (12104) and gives exp;
+    /// the pick-up puts the drop in the bag; a second cast at once is refused on cooldown; the guard skill gives its buff (13014).</summary>
+    [Fact]
+    public void SkillKillsAWolfAndThePickUpFillsTheBag()
+    {
+        ServerSocialTests.Login("fighter", "Fighter");
+        var skills = (GetSkillListResp)Ask(14000, null);
+        Assert.Equal(new[] { 10001, 10002, 10003 }, skills.skills.Select(s => s.skill_id).ToArray());
+        Ask(12001, new MapEnterReq { device = "" }, 12104);
+        Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
+        var monsters = (MapMonsterSynResp)Ask(12001, new MapEnterReq { device = "" }, 12102);
+        MonInfo wolf = monsters.mon_enter_info.First(m => m.monster_id == 1);
+        Step(wolf.pos_x - 1, wolf.pos_y, 0);
+
+        var hit = (MapSkillHurtResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = wolf.id }, 12403);
+        Assert.Equal(wolf.max_hp - 25, hit.hurt_list[0].befor_hp - hit.hurt_list[0].hurt_value);
+        var refused = (UseSkillResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = wolf.id });
+        Assert.Equal((byte)FightManager.UseSkillResultType.CD_RUN, refused.result);
+
+        MapRefreshObjResp dead = null;
+        ProtocolManager.AddListener(12404, a => dead = (MapRefreshObjResp)a[1]);
+        MapGoodSynResp drops = null;
+        ProtocolManager.AddListener(12104, a => drops = (MapGoodSynResp)a[1]);
+        while (dead == null)
+        {
+            Thread.Sleep(1100);
+            Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = wolf.id });
+            Pump(() => true);
+        }
+        Assert.Equal(1, dead.status);
+        Pump(() => drops != null && drops.add_goods.Length > 0);
+        Assert.Equal(850001, drops.add_goods[0].goods_id);
+
+        var bag = Expect(15140, () => ProtocolManager.instance.SendMessage(12105, new MapPickupGoodsReq { auto_ids = drops.add_goods.Select(g => g.id).ToArray() }));
+        Assert.Contains("850001", JsonFx.Json.JsonWriter.Serialize(bag));
+
+        Thread.Sleep(600);   // the public cooldown of the last hit
+        var buff = (PlayerBuffChangeResp)Ask(14001, new UseSkillReq { skill_id = 10003, use_type = 1, argv1 = 0 }, 13014);
+        Assert.Equal(1001, buff.buff_info[0].buffcid);
+    }
+
+    /// <summary>Job 54: the PK button's change is answered with the new mode and its cooldown (13013); a change inside the
+    /// cooldown is refused. In peace mode a skill at another player is refused; in all-PK mode in the field it hits.</summary>
+    [Fact]
+    public void PkModeGatesPlayerHits()
+    {
+        ServerSocialTests.Login("pker", "Pker");
+        using (var other = new OtherPlayer(server.Port, "victim", "Victim"))
+        {
+            Ask(12001, new MapEnterReq { device = "" }, 12104);
+            Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
+            Ask(12001, new MapEnterReq { device = "" }, 12104);
+            other.Send(12001, new JObject());
+            other.Wait(12001);
+            other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
+            other.Wait(12003);
+            other.Send(12001, new JObject());
+            Pump(() => other.Count(12001) == 2);
+
+            var peace = (UseSkillResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 1, argv1 = other.id });
+            Assert.Equal((byte)FightManager.UseSkillResultType.ERROR_TARGET, peace.result);
+
+            var cd = (PlayerChangeModeCdResp)Ask(13012, new PlayerChangeModeReq { new_mode = 10 }, 13013);
+            Assert.True(cd.time > DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            var again = (PlayerChangeModeResp)Ask(13012, new PlayerChangeModeReq { new_mode = 1 });
+            Assert.Equal(10, again.new_mode);
+
+            var hit = (MapSkillHurtResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 1, argv1 = other.id }, 12403);
+            Assert.Equal(other.id, hit.hurt_list[0].hurted_id);
+            Assert.Equal(75, (int)other.Wait(13018)["change_list"][0]["data"]);
+        }
+    }
+
+    /// <summary>Job 62: a scene's music (its sceneBgm) loops from the player's Sound bundle at the music volume, and a
+    /// change of the music setting (the settings' slider) changes its volume.</summary>
+    [Fact]
+    public void SceneMusicLoopsAndFollowsTheMusicSetting()
+    {
+        MusicManager.instance.Init();
+        SettingManager.instance.soundData.MusicValue = 0.5f;
+        MusicManager.instance.PlayMusic("town_bgm", 0);
+        AudioSource source = null;
+        for (int frame = 0; frame < 200 && source == null; frame++)
+        {
+            PlayerLoop.Frame();
+            source = UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(a => a.isPlaying && a.clip != null && a.clip.name == "town_bgm");
+        }
+        Assert.NotNull(source);
+        Assert.True(source.loop);
+        Assert.Equal(0.5f, source.volume);
+
+        SettingManager.instance.soundData.MusicValue = 0.2f;
+        EventManager.instance.DispatchEvent(MusicManager.instance, "UPDATE_SOUND_SETTING");
+        Assert.Equal(0.2f, source.volume);
+
+        MusicManager.instance.ClearMusic();
+        PlayerLoop.Frame();
+        Assert.False(source);
+    }
+
+    static object Ask(int code, object req, int replyCode = 0) => Expect(replyCode == 0 ? code : replyCode, () => ProtocolManager.instance.SendMessage(code, req));
+
+    /// <summary>Runs <paramref name="act"/> and waits for the next message of <paramref name="code"/>.</summary>
+    static object Expect(int code, Action act)
+    {
+        object[] got = null;
+        EventListener l = a => got = got ?? a;
+        ProtocolManager.AddListener(code, l);
+        try
+        {
+            act();
+            Pump(() => got != null);
+        }
+        finally
+        {
+            ProtocolManager.RemoveListener(code, l);
+        }
+        return got[1];
+    }
+
+    sealed class OtherPlayer : IDisposable
+    {
+        readonly TcpClient client;
+        readonly NetworkStream stream;
+        public readonly long id;
+        readonly ConcurrentQueue<System.Tuple<int, JObject>> received = new ConcurrentQueue<System.Tuple<int, JObject>>();
+
+        public OtherPlayer(int port, string account, string name)
+        {
+            client = new TcpClient("127.0.0.1", port);
+            stream = client.GetStream();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (GameServer.Framing.Read(stream, out int code, out JObject body))
+                        received.Enqueue(System.Tuple.Create(code, body));
+                }
+                catch (IOException) { }
+                catch (ObjectDisposedException) { }
+            }) { IsBackground = true }.Start();
+            Send(10011, new JObject { ["platform"] = "zalmerio", ["account_name"] = account });
+            string ticket = (string)Wait(10011)["ticket"];
+            Send(10000, new JObject { ["account_name"] = account, ["ticket"] = ticket });
+            Wait(10000);
+            Send(10001, new JObject { ["sex"] = 1, ["career"] = 200, ["user_name"] = name });
+            Wait(10004);
+            Send(10007, new JObject());
+            id = (long)Wait(10007)["role_list"][0]["user_id"];
+        }
+
+        public void Send(int code, JObject body)
+        {
+            byte[] bytes = GameServer.Framing.Write(code, 0, body);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        public int Count(int code) => received.Count(r => r.Item1 == code);
+
+        public JObject Wait(int code)
+        {
+            JObject found = null;
+            Pump(() => (found = received.Where(r => r.Item1 == code).Select(r => r.Item2).LastOrDefault()) != null);
+            return found;
+        }
+
+        public void Dispose() => client.Close();
+    }
+
+    static void Pump(Func<bool> done)
+    {
+        DateTime until = DateTime.UtcNow.AddSeconds(5);
+        while (!done() && DateTime.UtcNow < until)
+        {
+            SocketManager.instance.Update();
+            ProtocolManager.instance.Update();
+            Thread.Sleep(10);
+        }
+        Assert.True(done());
+    }
+}
