@@ -393,7 +393,7 @@ public class ActivityJobsTests
     /// Sign-in (52): the sign-in page's REWARD_QIANDAO (RewardCommand -> RewardProxy, 13062) marks
     /// today in RewardManager's state (13061) and pays the day's coin; a second sign-in today is
     /// refused, as are the 3-day streak box (13064) after one day and a code the stand-in did not
-    /// issue (13085); the code mailed to the new character redeems once.
+    /// issue (13085); a code it issued redeems once.
     /// </summary>
     [Fact]
     public void SignInMarksTodayOnceAndUnknownCdkeyIsRefused()
@@ -418,8 +418,9 @@ public class ActivityJobsTests
                 Assert.NotEqual(0, (int)again[0]);
                 Assert.Single(((PlayerSignStateResp)again[1]).signed_days);
                 Assert.NotEqual(0, (int)Ask(13085, new PlayerCdkeyReq { cdk = "FREE-GIFT" }, 13085)[0]);
-                // The code mailed to the new character gives its gift pack once (REWARD_CDK, 13085).
+                // A code the stand-in gave out (GM "!cdkey") gives its gift pack once (REWARD_CDK, 13085).
                 string code = "GIFT" + PlayerManager.me.id;
+                Ask(61002, new GmCmdReq { content = "!cdkey " + code }, 61002);
                 Facade.Instance.SendNotification(RewardCommand.NAME, new PlayerCdkeyReq { cdk = code }, RewardCommand.REWARD_CDK);
                 Pump(() => items.SpecifyItemCount(900011) == 1);
                 Assert.NotEqual(0, (int)Ask(13085, new PlayerCdkeyReq { cdk = code }, 13085)[0]);

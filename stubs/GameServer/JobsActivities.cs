@@ -36,7 +36,7 @@ namespace GameServer
             public int onlineBefore;                                                  // seconds online earlier today
             public int wheelIntegral, wheelTimes, wheelCell = -1;                    // big wheel: points, spins today, cell won and not yet paid
             public int wheelLast = 1;                                                 // the cell the pointer stopped at last (1..12)
-            public readonly List<int> wheelCells = new List<int>();                   // WheelCells row ids on the wheel now
+            public readonly List<int> wheelCells = new List<int>();                   // the cells on the wheel now (indexes of the wheel row's goods)
             public int eggTimes;                                                      // eggs broken today
             public int peopleIntegral;
             public readonly HashSet<int> peopleBought = new HashSet<int>();
@@ -52,7 +52,7 @@ namespace GameServer
 
         readonly Dictionary<long, Acts> acts = new Dictionary<long, Acts>();
         readonly Dictionary<object, int> greeted = new Dictionary<object, int>();     // sessions told the activity state, with the entering they were told at
-        readonly HashSet<string> issuedCdkeys = new HashSet<string>();                // codes the stand-in gave out (mailed, not yet redeemed)
+        readonly HashSet<string> issuedCdkeys = new HashSet<string>();                // codes the stand-in gave out (IssueCdkey), not yet redeemed
         readonly List<JObject> wheelBest = new List<JObject>();                       // diamond-wheel best prizes of all characters
         readonly Random luck = new Random();
 
@@ -66,19 +66,13 @@ namespace GameServer
         static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         static int Today0 => (int)new DateTimeOffset(DateTime.UtcNow.Date).ToUnixTimeSeconds();
 
-        /// <summary>The gift code mailed to a new character.</summary>
-        static string GiftCode(Role r) => "GIFT" + r.id;
+        /// <summary>Gives out a gift code (the GM command "!cdkey &lt;code&gt;"); 13085 redeems it once.</summary>
+        void IssueCdkey(string code) => issuedCdkeys.Add(code);
 
         Acts ActsOf(Role r)
         {
             if (!acts.TryGetValue(r.id, out var a))
-            {
                 acts[r.id] = a = new Acts { onlineSince = DateTime.UtcNow };
-                // A new character gets a gift code of its own by mail (13085 redeems it once).
-                string code = GiftCode(r);
-                issuedCdkeys.Add(code);
-                MailTo(r.id, "Gift code", "Redeem the code " + code + " in the weekly rewards panel.");
-            }
             if (a.day != DateTime.UtcNow.Date)
             {
                 a.day = DateTime.UtcNow.Date;

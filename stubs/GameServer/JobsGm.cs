@@ -4,6 +4,7 @@
 //   !goods <goodsId> <count>        adds goods (a GoodscfgTbl id) to the bag; pushes the bag update (15140)
 //   !money <coin|gold|bind_gold> <n> adds money of that type; pushes the money (13018)
 //   !mail <goodsId> <count>         puts a system mail with those goods attached in the mailbox (JobsSocial MailTo; pushes 44004)
+//   !cdkey <code>                   gives out a gift code that 13085 redeems once (JobsActivities IssueCdkey; a tip says so)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +47,9 @@ namespace GameServer
                     && Table("GoodscfgTbl").Any(g => (long?)g["id"] == n):
                     MailTo(s.role.id, "GM mail", "Goods from the GM.", n, (int)m);
                     return new Reply[0];
+                case "cdkey" when words.Length == 2:
+                    IssueCdkey(words[1]);
+                    return new[] { R(61002, new JObject { ["tips_id"] = 1, ["text_list"] = new JArray("Gift code " + words[1] + " issued") }) };
                 case "money" when words.Length == 3 && long.TryParse(words[2], out n) && n > 0:
                     switch (words[1].ToLowerInvariant())
                     {

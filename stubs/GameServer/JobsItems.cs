@@ -78,6 +78,7 @@ namespace GameServer
                 case 15809: return TearDown(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0);
                 case 46000: return new[] { R(code, new JObject { ["type"] = (int?)req["type"] ?? 0, ["time"] = 0, ["list"] = new JArray(MallRows.Where(m => m.type == ((int?)req["type"] ?? 0)).Select(MallInfo)) }) };
                 case 46001: return MallBuy(s, h, (long?)req["shopid"] ?? 0, (int?)req["currency_no"] ?? 0, Math.Max(1, (int?)req["number"] ?? 1));
+                case 41028: return new[] { R(41020, AuctionPage(req)) };  // the sell hall's page request, answered with the page
                 case 41022: return AuctionBuy(s, h, (long?)req["auction_item_id"] ?? 0);
                 case 41023: return PutOffShelves(s, h, (long?)req["auction_item_id"] ?? 0);
                 case 41000: return TradeRequest(s, (long?)req["player_id"] ?? 0);

@@ -28,7 +28,7 @@ namespace GameServer
             {
                 // Quests: the list, accept (0 -> 1), talk to an NPC target, reward (2 -> removed, the next main quest follows).
                 // The quest list is asked for on entering the world; the escort lists go with it.
-                case 42000: return new[] { R(code, QuestList(LIST_ALL, QuestsOf(me).tasks.Values)), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)) };
+                case 42000: return new[] { R(code, QuestList(LIST_ALL, QuestsOf(me).tasks.Values)), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(13326, MineState()), R(13327, MineTimes(me)) };
                 case 42001: return Accept(me, (long?)req["task_id"] ?? 0);
                 case 42010: return Talk(me, (int?)req["id"] ?? 0);
                 case 42002: return Reward(s, (long?)req["task_id"] ?? 0);
@@ -42,6 +42,10 @@ namespace GameServer
                 case 32001: return EnterDungeon(s, (int?)req["dungeon_id"] ?? 0, (int?)req["dungeon_layer"] ?? 1);
                 case 32002: return LeaveDungeon(s);
                 case 32067: return new[] { R(code, DungeonPicked(me)) };
+
+                // The rune mine (events hub): enter its scene when open and the level allows, leave back to town.
+                case 12006: return EnterMine(s);
+                case 32021: return LeaveMine(s);
 
                 // Daily escort: open it at its NPC (21004), take a cart (21005), hand it in along its path (21001).
                 case 21004: return OpenEscort(me, (int?)req["id"] ?? 0);
@@ -531,6 +535,45 @@ namespace GameServer
                 R(32002, new JObject { ["dungeon_id"] = (int)run.cfg["dungeonId"], ["dungeon_layer"] = (int)run.cfg["dungeonLayer"] }),
                 MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY),
             };
+        }
+    
+        // The rune mine: daily activity 11 of DataDailyActivityTbl (open all day when it lists no times),
+        // entered from function 85's level, in scene MineScene; each entry uses one of the day's tries (GoldenMineTimesResp).
+        const int MineActivity = 11, MineFunction = 85, MineScene = 2003, MineTries = 10;
+        readonly Dictionary<long, int> mineEntries = new Dictionary<long, int>();
+
+        static bool ActivityOpen(int activity)
+        {
+            var cfg = Table("DataDailyActivityTbl").FirstOrDefault(a => (int)a["activity"] == activity);
+            if (cfg == null)
+                return false;
+            var times = cfg["time"] as JArray ?? new JArray();
+            int now = DateTime.Now.Hour * 100 + DateTime.Now.Minute;
+            return times.Count == 0 || times.Any(t => (int)t["openTime"] <= now && now < (int)t["closeTime"]);
+        }
+
+        static int FunctionLevel(int id) =>
+            int.TryParse((string)Table("FunctionOpenCfgTbl").FirstOrDefault(f => (int)f["id"] == id)?["fmOpenCond"]?["fmOpenAtom"], out int lv) ? lv : int.MaxValue;
+
+        static JObject MineState() => new JObject { ["state"] = ActivityOpen(MineActivity) ? 1 : 0 };
+
+        JObject MineTimes(Role r) => new JObject { ["times"] = mineEntries.TryGetValue(r.id, out int n) ? n : 0, ["max_times"] = MineTries };
+
+        IEnumerable<Reply> EnterMine(Session s)
+        {
+            int used = mineEntries.TryGetValue(s.role.id, out int n) ? n : 0;
+            if (!ActivityOpen(MineActivity) || s.role.level < FunctionLevel(MineFunction) || used >= MineTries || SceneRow(MineScene) == null)
+                return new[] { R(13326, MineState(), REFUSED) };
+            mineEntries[s.role.id] = used + 1;
+            var at = (SceneRow(MineScene)["initPositions"] as JArray)?.FirstOrDefault();
+            return new[] { MoveTo(s, MineScene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY), R(13327, MineTimes(s.role)) };
+        }
+
+        IEnumerable<Reply> LeaveMine(Session s)
+        {
+            if (PlaceOf(s.role).scene != MineScene)
+                return new Reply[0];
+            return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the world: other players in the scene and line, NPCs, monsters, skills and combat, drops and pick-up, collecting, pets.
+// Stand-in for the game's servers: the world: other players in the scene and line, NPCs and their travel, monsters, skills and combat, drops and pick-up, PK modes.
 // Each reply is computed from the request and the character's state kept for the run.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ namespace GameServer
     public partial class Server
     {
         // PlayerData.PlayerType as the client numbers it.
-        const byte T_PLAYER = 1, T_MONSTER = 2, T_NPC = 4;
+        const byte T_PLAYER = 1, T_MONSTER = 2;
         // FightManager.UseSkillResultType.
         const byte SKILL_OK = 0, SKILL_LESS_MP = 1, SKILL_CD = 2, SKILL_PUB_CD = 3, SKILL_BAD_TARGET = 7, SKILL_UNKNOWN = 8;
         // PlayerProperty.IntPropertyUpdateType indices sent in 13018.
@@ -128,7 +128,6 @@ namespace GameServer
                 case 14001: return UseSkill(s, (int?)req["skill_id"] ?? 0, (byte?)req["use_type"] ?? 0, (long?)req["argv1"] ?? 0);
                 case 12501: return NpcTransfer(s, (int?)req["transfer_id"] ?? 0, (int?)req["param"] ?? 0);
                 case 12105: return PickUp(s, req["auto_ids"] as JArray ?? new JArray());
-                case 12901: return Collect(s, (long?)req["collect_id"] ?? 0);
                 case 13011: return new[] { R(code, new JObject { ["result"] = 1, ["modes"] = ModesOf(PlaceOf(me)) }) };
                 case 13012: return ChangePkMode(me, (byte?)req["new_mode"] ?? 0);
                 default: return null;
@@ -538,7 +537,7 @@ namespace GameServer
             return new[] { R(12403, hurtBody) };
         }
 
-        // ---- drops, collecting ----
+        // ---- drops ----
 
         /// <summary>12105: the listed drops that lie in the character's scene and that it may take (its own, or anyone's after their time) go into the bag.</summary>
         IEnumerable<Reply> PickUp(Session s, JArray ids)
@@ -566,38 +565,6 @@ namespace GameServer
             var gone = new JObject { ["add_goods"] = new JArray(), ["del_good_ids"] = new JArray(picked.Select(d => d.id)) };
             ToNear(s, 12104, gone);
             return new[] { R(12105, new JObject { ["status"] = 1, ["goods_ids"] = new JArray(picked.Select(d => d.id)) }), Changed(BAG, goods.ToArray()), R(12104, gone) };
-        }
-
-        /// <summary>12901: collecting at one of the scene's collect points (CollectDataTbl row): its cost in goods is taken from the bag, the time it takes is answered.</summary>
-        IEnumerable<Reply> Collect(Session s, long collectId)
-        {
-            var row = Table("CollectDataTbl").FirstOrDefault(c => (long?)c["id"] == collectId);
-            if (row == null)
-                return new[] { R(12901, new JObject { ["collect_id"] = collectId, ["time"] = 0 }, REFUSED) };
-            var h = Of(s.role);
-            var costs = (row["costGoods"] as JArray ?? new JArray()).Select(c => ((long)c["type"], (int?)c["num"] ?? 1)).ToList();
-            if (costs.Any(c => h.goods.Where(g => g.location == BAG && g.goodsId == c.Item1).Sum(g => g.total) < c.Item2))
-                return new[] { R(12901, new JObject { ["collect_id"] = collectId, ["time"] = 0 }, REFUSED) };
-            var changed = new List<Goods>();
-            foreach (var (goodsId, num) in costs)
-            {
-                int left = num;
-                foreach (var g in h.goods.Where(g => g.location == BAG && g.goodsId == goodsId).ToList())
-                {
-                    int take = Math.Min(left, g.total);
-                    g.total -= take;
-                    left -= take;
-                    if (g.total == 0)
-                        h.goods.Remove(g);
-                    changed.Add(g);
-                    if (left == 0)
-                        break;
-                }
-            }
-            var replies = new List<Reply> { R(12901, new JObject { ["collect_id"] = collectId, ["time"] = (int?)row["time"] ?? 0 }) };
-            if (changed.Count > 0)
-                replies.Add(Changed(BAG, changed.ToArray()));
-            return replies;
         }
 
         // ---- PK mode ----
