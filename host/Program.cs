@@ -3,7 +3,7 @@
 // hands the user's input from standard input to the stand-in, and prints the screen on request.
 //   type <path> <text>   types text into the UIInput of the object at <path>, or sets the value
 //                        (0..1) of the UISlider there
-//   click <path>         clicks the object at <path> (NGUI's OnClick)
+//   click <path>         clicks the object at <path> (NGUI's OnClick); the path may hold spaces
 //   tap <x> <y>          touches the screen at pixel (x, y) (origin bottom-left) and lifts: a press
 //                        and a release of the stand-in's Input, one frame apart
 //   joystick <dx> <dy>   holds the on-screen joystick pushed by (dx, dy) (each -1..1) until the
@@ -62,6 +62,8 @@ public static class Program
         var parts = command.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0)
             return "";
+        if (parts[0] == "click")
+            parts = command.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);  // a path may hold spaces ("Scroll View")
         switch (parts[0])
         {
             case "screen":

@@ -99,10 +99,18 @@ public class ActivityProxy : Proxy
     }
 
     /// <summary>
-    /// Sends nothing, so ACTIVITY_GET_ONLINE_REWARD has no effect.
+    /// Claims the first online reward that is ready.
     /// </summary>
     public void reqOnlineActivityReward()
     {
+        foreach (var reward in ActivityManager.instance.OnlineActivityData.reward)
+        {
+            if (reward.status == 1)
+            {
+                ProtocolManager.instance.SendMessage(13101, new OnlineRewardGetReq { id = reward.id });
+                return;
+            }
+        }
     }
 
     public void reqWifiActivityReward()

@@ -123,7 +123,7 @@ public class GuildBossView : UIViewBase,IViewDataUpdate
                 obj.name = info.cfg_id.ToString();
                 item = obj.GetComponent<GuildBossItem>();
                 item.SetData(info);
-                NGUITools.AddChild(itemTemplate.transform.parent.gameObject, obj);
+                NGUITools.AddChild(itemTemplate.transform.parent.gameObject, obj, false);
                 itemDict.Add(info.cfg_id, item);
                 bossItems.Add(item);
             }

@@ -28,6 +28,7 @@ public class OnlineActivityView : TakeRewardActivityView
 
     protected override void _GetReward()
     {
+        Facade.Instance.SendNotification(ActivityCommand.NAME, null, ActivityNotes.ACTIVITY_GET_ONLINE_REWARD);
     }
 
     private void UpdateTime()

@@ -8,8 +8,8 @@ public class RareWearCommand : SimpleCommand {
     public static string NAME = "RareWearCommand";
     
     /// <summary>
-    /// Only "RARE_WEAR_PRATICE_REQ" is handled; the body is the "mode#itemId" string from
-    /// RareWearProperty.
+    /// "RARE_WEAR_PRATICE_REQ" trains (the body is the "mode#itemId" string from RareWearProperty);
+    /// "RARE_WEAR_INFO_REQ" asks for the armour info (15562).
     /// </summary>
     public override void Execute(INotification notification)
     {
@@ -24,6 +24,9 @@ public class RareWearCommand : SimpleCommand {
                 proxy.ParticeRareWear(str);
             }
             break;
+            case RareWearNotes.RARE_WEAR_INFO_REQ:
+                (Facade.RetrieveProxy(RareWearProxy.NAME) as RareWearProxy).RareWearInfoReQ();
+                break;
         }
     }
 }

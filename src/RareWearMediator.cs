@@ -68,7 +68,7 @@ public class RareWearMediator: PureMVC.Patterns.Mediator
 
     public override void OnRegister()
     {
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(15562, OnGetRareWearInfoResp);
+        System.IO.File.AppendAllText("/tmp/growleft-dbg.txt", "reg\n"); PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(15562, OnGetRareWearInfoResp);
         PrireLin.Managers.EventManager.instance.AddEventListener(PrireLin.Managers.EventManager.instance, "FIRST_ENTER_MAP", FirstLoad, false, false);
     }
     public override void OnRemove()
@@ -98,10 +98,14 @@ public class RareWearMediator: PureMVC.Patterns.Mediator
         isInited = true;
 
         // The payload is expected at index 1 of the protocol arguments; any other type is ignored.
-        GodArmorResp resp = (args[1] as GodArmorResp);
+        System.IO.File.AppendAllText("/tmp/growleft-dbg.txt", "h " + args[1] + "\n"); GodArmorResp resp = (args[1] as GodArmorResp);
         if (resp != null)
         {
            _respinfo = resp;
+            ManagerTemplate<CrossServiceBattleManager>.instance.godArmorResp = resp;
+            Panel rarePanel = ManagerTemplate<UIManager>.instance.getPanel("UI/Prefab/RareEquip/RareComPanel");
+            if (rarePanel != null && rarePanel.GetComponentInChildren<NewRareWearView>() != null)
+                rarePanel.GetComponentInChildren<NewRareWearView>().refreshPanel(resp);
             // Red dots are updated even when the panel is closed, so the alert stays right after
             // the login request.
             if (_UI != null)

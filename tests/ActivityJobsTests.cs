@@ -351,6 +351,75 @@ public class ActivityJobsTests
     }
 
     /// <summary>
+    /// Online rewards (50): ActivityManager's state (13100, as it asks at login) has no step due
+    /// at first and a claim then is refused; the stand-in pushes the state again when the one-minute
+    /// step is due, and OnlineActivityView's claim (ACTIVITY_GET_ONLINE_REWARD -> 13101) takes it.
+    /// </summary>
+    [Fact]
+    public void OnlineRewardIsDueAfterItsMinuteAndClaimedOnce()
+    {
+        using (var w = new ServerItemsTests.World("OnlineAward"))
+        {
+            var acts = Fresh<ActivityManager>();
+            Register(new ActivityProxy(), ActivityCommand.NAME, typeof(ActivityCommand));
+            try
+            {
+                DateTime asked = DateTime.UtcNow;
+                ProtocolManager.instance.SendMessage(13100, null);
+                Pump(() => acts.OnlineActivityData != null);
+                Assert.False(acts.CanGetOnlineReward);
+                int first = acts.OnlineActivityData.reward[0].id;
+                var early = Ask(13101, new OnlineRewardGetReq { id = first }, 13101);
+                Assert.NotEqual(0, ((OnlineRewardGetResp)early[1]).result);
+
+                Pump(() => DateTime.UtcNow > asked.AddSeconds(30));
+                ServerItemsTests.Pump(() => acts.CanGetOnlineReward, w.Log);
+                Facade.Instance.SendNotification(ActivityCommand.NAME, null, ActivityNotes.ACTIVITY_GET_ONLINE_REWARD);
+                ServerItemsTests.Pump(() => acts.OnlineActivityData.reward[0].status == 2 && !acts.CanGetOnlineReward, w.Log);
+                var again = Ask(13101, new OnlineRewardGetReq { id = first }, 13101);
+                Assert.NotEqual(0, ((OnlineRewardGetResp)again[1]).result);
+            }
+            finally
+            {
+                Remove(ActivityProxy.NAME, ActivityCommand.NAME);
+                acts.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Opening ranking activities (46, ActivityPanel's seven-day page): ActivityManager asks for
+    /// the seven day configs (20002) and the progress (20000); the two table activities come back
+    /// running from the character's creation day, their rewards listed, the new character ranked
+    /// first by its level.
+    /// </summary>
+    [Fact]
+    public void OpeningActivitiesRunFromCreationAndRankTheCharacter()
+    {
+        using (var w = new ServerItemsTests.World("Opener"))
+        {
+            var acts = Fresh<ActivityManager>();
+            try
+            {
+                Pump(() => ManagerTemplate<PlayerManager>.instance.CheckOwnFunction(38));
+                acts.ReqSevenActivityServerData();
+                Pump(() => acts.ActivityServerInfoList.Count == 2 && acts.ActivityServerCfgList.Count == 7);
+                var sprint = acts.GetActivityServerInfoByDay(2);
+                Assert.Equal((int)ActivityManager.ActivityReactStatus.ACTIVITY_TIME_AVALIABLE, sprint.status);
+                Assert.Equal(1, sprint.rank_me);
+                Assert.Equal(PlayerManager.me.lv, sprint.rank_data);
+                Assert.InRange(sprint.end_time - sprint.begin_time, 3 * 86400 - 1, 3 * 86400);
+                Assert.Equal(2, acts.ActivityServerCfgList.Find(c => c.type == 1).rewards.Length);
+                Assert.Equal(acts.GetActivityDataByDay(1), acts.GetActivityDataByName(OTManager.instance.GetOT("ACTIVITY_DAY_1")));
+            }
+            finally
+            {
+                acts.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
     /// Login gifts (51): the DailyLoginGift mediator asks for the data at registration
     /// (DAILYLOGIN_GET_SERVER_GIFT_DATA -> 13108); today's gift is claimed once through TAKE_ITEM
     /// (13109) with its slot tokens; a second claim is refused. The seven-day login data (13406)
@@ -369,9 +438,9 @@ public class ActivityJobsTests
             try
             {
                 Pump(() => gifts.responeData != null);
-                Assert.Equal(1, gifts.responeData.login_reward_data.Single().status);
+                Assert.Equal(new[] { 1, 0, 0 }, gifts.responeData.login_reward_data.Select(d => (int)d.status));   // days 2 and 3 are still to come
                 Facade.Instance.SendNotification(DailyLoginGiftCommand.NAME, new PlayerLoginRewardReq { index = 1 }, DailyLoginGiftNotes.TAKE_ITEM);
-                Pump(() => gifts.responeData.login_reward_data.Single().status == 2 && items.SpecifyItemCount(900001) == 3);
+                Pump(() => gifts.responeData.login_reward_data.First().status == 2 && items.SpecifyItemCount(900001) == 3);
                 Assert.NotEqual(0, (int)Ask(13109, new PlayerLoginRewardReq { index = 1 }, 13108)[0]);
                 Assert.Equal(3, items.SpecifyItemCount(900001));
 

@@ -87,6 +87,88 @@ public class GrowthJobsTests
         }
     }
 
+    /// <summary>God-weapon refining (job 32): a refine takes its ore and coin and rolls a change that waits; keeping it makes it the
+    /// weapon's values; with no ore left a refine is refused.</summary>
+    [Fact]
+    public void GodWeaponRefineRollIsKept()
+    {
+        using (var world = new ServerItemsTests.World("Refiner"))
+        {
+            ItemManager items = ServerItemsTests.EnterWithBag(world);
+            var battle = ManagerTemplate<CrossServiceBattleManager>.instance;
+            battle.godWeaponPracInfoResp = null;
+            Facade.Instance.RegisterProxy(new RareWeaponProxy());
+            Facade.Instance.RegisterCommand(RareWeaponCommand.NAME, typeof(RareWeaponCommand));
+            Facade.Instance.RegisterMediator(new RareWeaponMediator(null));
+            try
+            {
+                Gm(world, "!goods 800001 3", () => Count(items, 800001) == 3);
+                Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponActReq { cfg_id = 1 }, RareWeaponNotes.RARE_WEAPON_ACTIVE_REQ);
+                Pump(() => Count(items, 800001) == 1, world);
+                Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponPracReq { cfg_id = 1, type = 0 }, RareWeaponNotes.RARE_WEAPON_REFRESH_REQ);
+                Func<GodWeaponPracInfo> sun = () => battle.godWeaponPracInfoResp?.god_weapon_prac_infos.First(w => w.cfg_id == 1);
+                Pump(() => sun() != null && sun().last_attrs.Length == 2, world);
+                var roll = sun().last_attrs.ToDictionary(a => a.index, a => a.data);
+                Assert.Equal(0, Count(items, 800001));
+                Assert.Equal(500, PlayerManager.me.coin);
+                Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponSaveReq { cfg_id = 1 }, RareWeaponNotes.RARE_WEAPON_REFRESH_KEEP_REQ);
+                Pump(() => sun().last_attrs.Length == 0, world);
+                Assert.Equal(roll, sun().cur_attrs.ToDictionary(a => a.index, a => a.data));
+                var refused = Listen(15567, () => Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponPracReq { cfg_id = 1, type = 0 }, RareWeaponNotes.RARE_WEAPON_REFRESH_REQ), world);
+                Assert.NotEqual(0, (int)refused[0]);
+                Assert.Equal(500, PlayerManager.me.coin);
+            }
+            finally
+            {
+                Facade.Instance.RemoveMediator(RareWeaponMediator.NAME);
+                Facade.Instance.RemoveCommand(RareWeaponCommand.NAME);
+                Facade.Instance.RemoveProxy(RareWeaponProxy.NAME);
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>God armour (job 32): the info request lists the two open pieces; a level paid with the second cost (coin) raises the
+    /// chosen piece; when the coin is short the level-up is refused and nothing is taken.</summary>
+    [Fact]
+    public void GodArmourLevelsWithCoinUntilShort()
+    {
+        using (var world = new ServerItemsTests.World("Armourer"))
+        {
+            ServerItemsTests.EnterWithBag(world);
+            var battle = ManagerTemplate<CrossServiceBattleManager>.instance;
+            battle.godArmorResp = null;
+            Facade.Instance.RegisterProxy(new RareWearProxy());
+            Facade.Instance.RegisterProxy(new RareWeaponProxy());
+            Facade.Instance.RegisterCommand(RareWearCommand.NAME, typeof(RareWearCommand));
+            Facade.Instance.RegisterMediator(new RareWearMediator(null));
+            try
+            {
+                Facade.Instance.SendNotification(RareWearCommand.NAME, null, RareWearNotes.RARE_WEAR_INFO_REQ);
+                Pump(() => battle.godArmorResp != null, world);
+                Assert.Equal(2, battle.godArmorResp.item_infos.Count(a => a.active_status == 1 && a.lv == 0));
+                battle.ChoiceRareWear = battle.GetCfgByIDandLV(1, 0);
+                string coin = "0#" + CurrencyUtil.P2G("coin");
+                Facade.Instance.SendNotification(RareWearCommand.NAME, coin, RareWearNotes.RARE_WEAR_PRATICE_REQ);
+                Pump(() => battle.godArmorResp.item_infos.First(a => a.id == 1).lv == 1, world);
+                Assert.Equal(400, PlayerManager.me.coin);
+                battle.ChoiceRareWear = battle.GetCfgByIDandLV(1, 1);
+                var refused = Listen(15563, () => Facade.Instance.SendNotification(RareWearCommand.NAME, coin, RareWearNotes.RARE_WEAR_PRATICE_REQ), world);
+                Assert.NotEqual(0, (int)refused[0]);
+                Assert.Equal(400, PlayerManager.me.coin);
+                Assert.Equal(1, battle.godArmorResp.item_infos.First(a => a.id == 1).lv);
+            }
+            finally
+            {
+                Facade.Instance.RemoveMediator(RareWearMediator.NAME);
+                Facade.Instance.RemoveCommand(RareWearCommand.NAME);
+                Facade.Instance.RemoveProxy(RareWeaponProxy.NAME);
+                Facade.Instance.RemoveProxy(RareWearProxy.NAME);
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
     /// <summary>Costumes (job 33): a costume bought with coin is owned, dressing it marks it worn, dressing it again takes it off.</summary>
     [Fact]
     public void CostumeIsBoughtDressedAndTakenOff()

@@ -111,7 +111,7 @@ public class QuestJobsTests
     }
 
     /// <summary>
-    /// Escort: the escort lists come with the quest list on entering the world (EscortManager keeps
+    /// Escort: the escort lists come with the world-boss rewards asked for on entering the world (EscortManager keeps
     /// the common slot); opening the daily escort (21004, as DailyEscortPanel sends it) offers its
     /// cart, taking it (21005) starts a cargo, handing it in at the path's NPC (EscortCommand
     /// COMMIT_ESCORT) pays the cart's bounty and uses a try; a second commit of the finished cart
@@ -129,7 +129,7 @@ public class QuestJobsTests
             Facade.Instance.RegisterCommand(EscortCommand.NAME, typeof(EscortCommand));
             try
             {
-                ProtocolManager.instance.SendMessage((int)ProtocolStatu.C_TASK_LIST, null);
+                ProtocolManager.instance.SendMessage(12903, null);  // as DungeonsManager asks on entering the world
                 Pump(() => escort.OpendDailyEscort_common != null && escort.CachedPlayerCargos != null);
                 Assert.Equal(0, escort.OpendDailyEscort_common.cargo_id);
                 Assert.Equal(2, escort.DailyEscortCommonLeftTime);
@@ -142,12 +142,12 @@ public class QuestJobsTests
                 var cargo = escort.CachedPlayerCargos.cargos[0];
                 Assert.Equal(501, cargo.escort_id);
 
-                Facade.Instance.SendNotification(EscortCommand.NAME, new CommitEscortReq { id = cargo.id, progress = 1 }, "COMMIT_ESCORT");
+                Facade.Instance.SendNotification(EscortCommand.NAME, new CommitEscortReq { id = cargo.id, progress = 102 }, "COMMIT_ESCORT");  // at the Guard, the path's NPC
                 Pump(() => escort.CachedPlayerCargos.cargos.Length == 0 && escort.OpendDailyEscort_common.times == 1);
                 Assert.Equal(1, escort.DailyEscortCommonLeftTime);
                 Assert.Contains("\"goods_id\":850005", w.Log());
 
-                var again = ServerItemsTests.World.Ask(21001, new CommitEscortReq { id = cargo.id, progress = 1 }, 21002);
+                var again = ServerItemsTests.World.Ask(21001, new CommitEscortReq { id = cargo.id, progress = 102 }, 21002);
                 Assert.NotEqual(0, (int)again[0]);
             }
             finally
@@ -199,6 +199,49 @@ public class QuestJobsTests
                 Facade.Instance.RegisterProxy(new DungeonsProxy());
                 Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
                 Facade.Instance.SendNotification(DungeonsCommand.NAME, null, "DUNGEONS_QUIT");
+                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
+                Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Events hub, rune mine: the mine's state and tries come with the world-boss rewards asked for on
+    /// entering the world (DungeonsManager keeps them); entering as GoldMinerPanel does (DungeonsCommand ENTER_GOLDEN_MINE, 12006) is
+    /// refused below the mine function's level 40, at level 40 (the stand-in's GM command) it moves
+    /// the character into the mine's scene and uses a try; the overlay's leave
+    /// (DUNGEONS_BOSSHOME_LEAVE, 32021) brings it back to town.
+    /// </summary>
+    [Fact]
+    public void RuneMineIsEnteredFromLevel40AndLeft()
+    {
+        using (var w = new ServerItemsTests.World("Miner"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            dungeons.Init();
+            Facade.Instance.RegisterProxy(new DungeonsProxy());
+            Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage(12903, null);
+                Pump(() => dungeons.timesResp != null && dungeons.stateResp != null);
+                Assert.Equal(1, dungeons.stateResp.state);
+                Assert.Equal(0, dungeons.timesResp.times);
+
+                Facade.Instance.SendNotification(DungeonsCommand.NAME, new GoldenMineEnterReq(), DungeonsNotes.ENTER_GOLDEN_MINE);
+                Pump(() => w.Log().Contains("-> 13326 err=1"));
+
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
+                ServerItemsTests.Pump(() => w.Log().Contains("{\"index\":15,\"data\":40}"), w.Log);
+                Facade.Instance.SendNotification(DungeonsCommand.NAME, new GoldenMineEnterReq(), DungeonsNotes.ENTER_GOLDEN_MINE);
+                Pump(() => dungeons.timesResp.times == 1);
+                Assert.Contains("-> 12003 err=0 {\"scene_id\":2003", w.Log());
+
+                Facade.Instance.SendNotification(DungeonsCommand.NAME, null, DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
                 Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
             }
             finally

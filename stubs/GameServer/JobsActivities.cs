@@ -127,7 +127,7 @@ namespace GameServer
                 case 20023: return OnlineClaim(me, a, h);
                 // Online rewards (OnlineAwardCfgTbl rows of index 1 and up: time = minutes online today) and the
                 // Wi-Fi gift (its row of index 0), once a day.
-                case 13100: return new[] { R(13100, OnlineRewards(a)) };
+                case 13100: OnlineDue(s, a); return new[] { R(13100, OnlineRewards(a)) };
                 case 13101: return OnlineRewardClaim(me, a, h, (int?)req["id"] ?? 0);
                 case 13102: return new[] { R(13102, Wifi(a)) };
                 case 13103:
@@ -169,6 +169,9 @@ namespace GameServer
                 case 20033: return new[] { R(20033, TimeAct(a, (int?)req["id"] ?? 0)) };
                 case 20034: return TimeActClaim(me, a, h, (int?)req["id"] ?? 0, (int?)req["reward_id"] ?? 0);
                 case 20011: return new[] { R(20011, OpenActivities((int?)req["id"] ?? 0, me)) };
+                // Opening ranking activities (ActivitycfgTbl: id = type, open/end day counted from the character's creation day).
+                case 20002: return new[] { R(20002, new JObject { ["data"] = OpeningCfg((int?)req["type"] ?? 0) }) };
+                case 20000: return new[] { R(20000, new JObject { ["data"] = new JArray(Table("ActivitycfgTbl").Select(r => OpeningInfo(me, r))) }) };
                 case 20041: return new[] { R(20041, new JObject { ["act_info"] = new JArray(), ["time_act_info"] = TimeAct(a, TeamworkAct)["time_act_info"] }) };
                 case 13370: return LoginActClaim(me, a, h, req["id"] as JArray);
                 case 20003: return new[] { R(20003, Rank((int?)req["type"] ?? 0, me)) };
@@ -197,7 +200,7 @@ namespace GameServer
         const long CdkeyGift = 900011;                    // goods a CDKEY gives (GoodscfgTbl row of this part)
 
         // Pushes what the client waits for after entering the world: draw counts, sign-in, eggs, seven-day login, carnival,
-        // find-back, slot machine, group buy, festival shop and the time activities running today.
+        // online and Wi-Fi gifts, find-back, slot machine, group buy, festival shop and the time activities running today.
         void Greet(Session s, Acts a)
         {
             var me = s.role;
@@ -213,6 +216,9 @@ namespace GameServer
             Push(s, 20050, new JObject { ["times"] = a.eggTimes });
             Push(s, 13406, Seven(me, a));
             Push(s, 13367, LoginAct(me, a));
+            OnlineDue(s, a);
+            Push(s, 13100, OnlineRewards(a));   // asked at login only once function 45 is listed, which 31001 tells after 13001
+            Push(s, 13102, Wifi(a));
             Push(s, 13308, FindBackInfo(me, a));
             Push(s, 13324, new JObject { ["is_hang"] = a.hang });   // after 13308: its UPDATE_EXP_FIND_VIEW shows the shortcut
             Push(s, 20058, SlotState(a));
@@ -527,6 +533,17 @@ namespace GameServer
             })),
         };
 
+        // Pushes the online state again when each step still to come is due (the client asks only at login).
+        void OnlineDue(Session s, Acts a)
+        {
+            foreach (var row in Table("OnlineAwardCfgTbl").Where(r => ((int?)r["index"] ?? 0) > 0))
+            {
+                int wait = ((int?)row["time"] ?? 0) * 60 - OnlineToday(a);
+                if (wait > 0)
+                    After(wait * 1000L + 500, () => { if (sessions.Contains(s)) Push(s, 13100, OnlineRewards(a)); });
+            }
+        }
+
         IEnumerable<Reply> OnlineRewardClaim(Role me, Acts a, Holdings h, int id)
         {
             var row = Table("OnlineAwardCfgTbl").FirstOrDefault(r => (int?)r["id"] == id && ((int?)r["index"] ?? 0) > 0);
@@ -539,15 +556,55 @@ namespace GameServer
             return replies;
         }
 
+        // ---- opening ranking activities (ActivityPanel's seven-day page) ----
+
+        JObject OpeningCfg(int type)
+        {
+            var row = Table("ActivitycfgTbl").FirstOrDefault(r => (int?)r["id"] == type);
+            return new JObject
+            {
+                ["type"] = type,
+                ["rewards"] = new JArray((row?["rewards"] as JArray ?? new JArray()).Select((w, i) => new JObject
+                {
+                    ["reward_cfg_index"] = i + 1, ["reward_cfg_conds"] = (string)w["condsParm"] ?? "",
+                    ["reward_cfg_data"] = new JArray((w["rewardData"] as JArray ?? new JArray()).Select(g => new JObject { ["goodsid"] = g["goodsid"], ["goodsnum"] = g["num"] })),
+                })),
+                ["active_reward"] = new JArray(),
+            };
+        }
+
+        // validConds.key says what is ranked: 1 = days logged in, 2 = level. Ranked among the characters online and me.
+        int OpeningScore(Role r, JToken row) => (int?)row["validConds"]?["key"] == 1 ? ActsOf(r).loginDays.Count : r.level;
+
+        JObject OpeningInfo(Role me, JToken row)
+        {
+            long open = new DateTimeOffset(DateTimeOffset.FromUnixTimeSeconds(me.createTime).UtcDateTime.Date).ToUnixTimeSeconds();
+            long begin = open + (((int?)row["openConds"]?["value"] ?? 1) - 1) * 86400L, end = open + ((int?)row["endConds"]?["value"] ?? 7) * 86400L;
+            var ranked = sessions.Select(o => o.role).Where(r => r != null && r.id != me.id).Distinct().Append(me)
+                .OrderByDescending(r => OpeningScore(r, row)).ThenBy(r => r.id).ToList();
+            return new JObject
+            {
+                ["type"] = (int)row["id"], ["name"] = (string)row["name"],
+                ["begin_time"] = begin, ["end_time"] = end,
+                ["status"] = Now < begin ? 4 : Now < end ? 1 : 3,
+                ["rank_me"] = ranked.IndexOf(me) + 1, ["rank_data"] = OpeningScore(me, row),
+                ["max_rank"] = 1, ["max_rank_name"] = ranked[0].name, ["max_rank_data"] = OpeningScore(ranked[0], row),
+                ["rewards"] = new JArray(), ["active_reward"] = new JArray(),
+            };
+        }
+
         // ---- login gifts ----
 
         JObject LoginGifts(Role me, Acts a) => new JObject
         {
             ["first_login_current_day"] = (short)((DateTime.UtcNow.Date - DateTimeOffset.FromUnixTimeSeconds(me.createTime).UtcDateTime.Date).TotalDays + 1),
             ["current_day"] = (short)a.loginDays.Count,
-            ["login_reward_data"] = new JArray(Enumerable.Range(1, a.loginDays.Count).Select(d => new JObject
+            // Every gift day of the table: claimed (2), reached (1) or still to come (0); a day whose
+            // row is a big gift (spree "1") is marked, as the exit panel looks for the next one.
+            ["login_reward_data"] = new JArray(Table("LoginRewardConfigTbl").Select(r => (int)r["id"]).OrderBy(d => d).Select(d => new JObject
             {
-                ["day"] = d, ["status"] = a.loginClaimed.Contains(d) ? 2 : 1, ["spree"] = 0,
+                ["day"] = d, ["status"] = a.loginClaimed.Contains(d) ? 2 : d <= a.loginDays.Count ? 1 : 0,
+                ["spree"] = (string)Table("LoginRewardConfigTbl").First(r => (int)r["id"] == d)["spree"]?["spree"] == "1" ? 1 : 0,
             })),
         };
 

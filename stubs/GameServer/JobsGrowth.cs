@@ -25,7 +25,12 @@ namespace GameServer
             ["outlook_property"] = new JArray(new JObject { ["property_id"] = slot, ["cfg_id"] = cfgId, ["fashion_id"] = 0, ["extra_data"] = new JArray() }),
         });
 
-        class GodWeapon { public int cfgId, state, lv, stage; }
+        class GodWeapon
+        {
+            public int cfgId, state, lv, stage;
+            // Refining (15567/15568): kept attribute values and the last roll waiting to be kept, by property name.
+            public readonly Dictionary<string, int> refined = new Dictionary<string, int>(), pending = new Dictionary<string, int>();
+        }
         class Wing { public int cfgId, star; public int[] points; }
         class Mount { public int cfgId, star, progress, status, operType; }
         class Card { public int id, star, num; }
@@ -66,9 +71,11 @@ namespace GameServer
                 case 15564: return new[] { R(code, GodWeapons(s.role, g)) };
                 case 15565: return GodWeaponActivate(s, g, Int("cfg_id"));
                 case 15566: return GodWeaponTrain(s, g, Int("cfg_id"));
-                case 15569: return new[] { R(code, new JObject { ["god_weapon_prac_infos"] = new JArray(((JArray)GodWeapons(s.role, g)["god_weapons"]).Select(w => new JObject { ["cfg_id"] = w["cfg_id"], ["state"] = w["state"], ["power"] = w["power"], ["cur_attrs"] = w["attrs"], ["last_attrs"] = new JArray() })) }) };
+                case 15569: return new[] { R(code, PracInfos(s.role, g)) };
+                case 15567: return GodWeaponRefine(s, g, Int("cfg_id"), Int("type"));
+                case 15568: return GodWeaponKeep(s, g, Int("cfg_id"));
                 case 15562: return new[] { R(code, GodArmours(g)) };
-                case 15563: return GodArmourTrain(s, g, Int("id"));
+                case 15563: return GodArmourTrain(s, g, Int("id"), Int("type"), Int("item"));
                 case 23002: return new[] { R(code, Fashions(s.role, g)) };
                 case 23001: return FashionActivate(s, g, Int("id"));
                 case 23003: return FashionDress(s, g, Int("id"));
@@ -193,24 +200,96 @@ namespace GameServer
             return replies;
         }
 
+        // ---- god-weapon refining (15569 info, 15567 refine, 15568 keep) ----
+
+        readonly Random refineLuck = new Random();
+
+        JObject PracInfos(Role r, Growth g) => new JObject
+        {
+            ["god_weapon_prac_infos"] = new JArray(Table("DataActiveGodWeaponCfgTbl").Where(c => (int)c["career"] == r.career).Select(c =>
+            {
+                g.weapons.TryGetValue((int)c["id"], out var w);
+                var limits = Row("DataRefreshGodWeaponCfgTbl", x => (int)x["id"] == (int)c["id"])?["limit"] as JArray ?? new JArray();
+                // Current values list every attribute the stage refines (0 until kept); the last roll lists what it changed.
+                var keys = limits.Select(l => (string)l["propertyType"]).Where(PropertyIndex.ContainsKey).ToList();
+                JObject Attr(string k, int v) => new JObject { ["index"] = PropertyIndex[k], ["data"] = v };
+                return new JObject
+                {
+                    ["cfg_id"] = (int)c["id"], ["state"] = w?.state ?? 0, ["power"] = w?.refined.Values.Sum() ?? 0,
+                    ["cur_attrs"] = new JArray(keys.Select(k => Attr(k, w != null && w.refined.TryGetValue(k, out int v) ? v : 0))),
+                    ["last_attrs"] = new JArray(keys.Where(k => w != null && w.pending.ContainsKey(k)).Select(k => Attr(k, w.pending[k]))),
+                };
+            })),
+        };
+
+        /// <summary>Refines an active god weapon: takes the stage's material and the coin (type 0) or gold (type 1) cost and rolls each attribute anew within its limit; the change waits for 15568.</summary>
+        IEnumerable<Reply> GodWeaponRefine(Session s, Growth g, int cfgId, int type)
+        {
+            g.weapons.TryGetValue(cfgId, out var w);
+            var cfg = w == null ? null : Row("DataRefreshGodWeaponCfgTbl", c => (int)c["id"] == cfgId);
+            var money = MoneyCost(cfg?["costMoney"]).Where(c => c.Item1 == (type == 1 ? "gold" : "coin")).Take(1);
+            var replies = new List<Reply>();
+            if (cfg == null || !Charge(s.role, GoodsCost(cfg["costGoods"]), money, replies))
+                return Refuse(replies, R(15567, new JObject(), REFUSED));
+            w.pending.Clear();
+            foreach (var l in (JArray)cfg["limit"])
+            {
+                string k = (string)l["propertyType"];
+                w.refined.TryGetValue(k, out int cur);
+                int roll = refineLuck.Next(0, (int)l["propertyValue"]);
+                w.pending[k] = (roll >= cur ? roll + 1 : roll) - cur;  // never the value it has
+            }
+            replies.Add(R(15569, PracInfos(s.role, g)));
+            return replies;
+        }
+
+        /// <summary>Keeps the last refining roll; refused when none waits.</summary>
+        IEnumerable<Reply> GodWeaponKeep(Session s, Growth g, int cfgId)
+        {
+            if (!g.weapons.TryGetValue(cfgId, out var w) || w.pending.Count == 0)
+                return new[] { R(15568, new JObject(), REFUSED) };
+            foreach (var p in w.pending)
+                w.refined[p.Key] = (w.refined.TryGetValue(p.Key, out int cur) ? cur : 0) + p.Value;
+            w.pending.Clear();
+            return new[] { R(15569, PracInfos(s.role, g)) };
+        }
+
         JObject GodArmours(Growth g) => new JObject
         {
             ["power"] = g.armours.Values.Sum() * 100,
             ["item_infos"] = new JArray(Table("DataGodEquipTbl").GroupBy(c => (int)c["id"]).Select(k =>
             {
                 g.armours.TryGetValue(k.Key, out int lv);
-                return new JObject { ["id"] = k.Key, ["active_status"] = lv > 0 ? 1 : 0, ["lv"] = lv, ["max_lv"] = k.Max(c => (int)c["lv"]), ["current_star"] = 0, ["power"] = lv * 100 };
+                // A piece with no recast condition at its first level is open from the start.
+                bool active = lv > 0 || !(k.First(c => (int)c["lv"] == 0)["recastCondition"] as JArray ?? new JArray()).Any();
+                return new JObject { ["id"] = k.Key, ["active_status"] = active ? 1 : 0, ["lv"] = lv, ["max_lv"] = k.Max(c => (int)c["lv"]), ["current_star"] = 0, ["power"] = lv * 100 };
             })),
         };
 
-        IEnumerable<Reply> GodArmourTrain(Session s, Growth g, int id)
+        /// <summary>Levels an open god armour: the current level's row holds the cost of the next, paid with its
+        /// first (item 1) or second (item 2) currency; type 1 (one key) goes on while it can pay, up to the stage's end.</summary>
+        IEnumerable<Reply> GodArmourTrain(Session s, Growth g, int id, int type, int item)
         {
-            g.armours.TryGetValue(id, out int lv);
-            var cfg = Row("DataGodEquipTbl", c => (int)c["id"] == id && (int)c["lv"] == lv + 1);
             var replies = new List<Reply>();
-            if (cfg == null || !Charge(s.role, GoodsCost(cfg["costGoods"]), MoneyCost(cfg["costCurrencys"]), replies))
-                return Refuse(replies, R(15563, new JObject(), REFUSED));
-            g.armours[id] = lv + 1;
+            var open = GodArmours(g)["item_infos"].FirstOrDefault(a => (int)a["id"] == id && (int)a["active_status"] == 1);
+            for (int done = 0; open != null; done++)
+            {
+                g.armours.TryGetValue(id, out int lv);
+                var cfg = Row("DataGodEquipTbl", c => (int)c["id"] == id && (int)c["lv"] == lv);
+                var cost = MoneyCost(cfg?["costCurrencys"]).Skip(item - 1).Take(1);
+                var tips = new List<Reply>();
+                if (cfg == null || Row("DataGodEquipTbl", c => (int)c["id"] == id && (int)c["lv"] == lv + 1) == null
+                    || (done > 0 && (type != 1 || (lv % 10) == 0)) || !Charge(s.role, GoodsCost(cfg["costGoods"]), cost, tips))
+                {
+                    if (done == 0)
+                        return Refuse(tips, R(15563, new JObject(), REFUSED));
+                    break;
+                }
+                replies.AddRange(tips);
+                g.armours[id] = lv + 1;
+            }
+            if (open == null)
+                return new[] { R(15563, new JObject(), REFUSED) };
             replies.Add(R(15562, GodArmours(g)));
             return replies;
         }

@@ -1,6 +1,7 @@
-// Stand-in for the game's servers: bag, equipment, shop, mall, auction, forging, mount, wing,
-// skill, VIP and recharge replies, each computed from the request and the player's goods and money
-// kept here per character for the run. A new character owns nothing but its starting coin; payment
+// Stand-in for the game's servers: bag, equipment, warehouse, NPC shop, mall, auction, trade,
+// forging, gems, rename, reincarnation, grow fund and recharge replies, each computed from the
+// request and the player's goods and money kept here per character for the run, with prices and
+// costs from the client's own tables. A new character owns nothing but its starting coin; payment
 // is never made (a recharge order is answered unpaid).
 using System;
 using System.Collections.Generic;
@@ -387,7 +388,7 @@ namespace GameServer
         }
 
         // Strengthening to level n+1 takes StrengthenTbl's row n+1: its successBase currency and its
-        // successBaseMaterial goods; a short purse or bag is refused (status 0) and nothing is taken.
+        // stone goods (what the forging page shows); a short purse or bag is refused (status 0) and nothing is taken.
         IEnumerable<Reply> Strengthen(Session s, Holdings h, long id)
         {
             var g = h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
@@ -398,7 +399,7 @@ namespace GameServer
                 return new[] { R(15554, Result(0)) };
             string currency = (string)row["successBase"]?["type"] ?? "coin";
             long price = (long?)row["successBase"]?["value"] ?? 0;
-            var materials = (row["successBaseMaterial"] as JArray ?? new JArray()).Select(m => ((long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0)).ToList();
+            var materials = (row["stone"] as JArray ?? new JArray()).Select(m => ((long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0)).ToList();
             long have = currency == "gold" ? h.gold : currency == "bind_gold" ? h.bindGold : h.coin;
             if (price > have || materials.Any(m => h.goods.Where(x => x.location == BAG && x.goodsId == m.Item1).Sum(x => x.total) < m.Item2))
                 return new[] { R(15554, Result(0)) };

@@ -27,15 +27,15 @@ namespace GameServer
             switch (code)
             {
                 // Quests: the list, accept (0 -> 1), talk to an NPC target, reward (2 -> removed, the next main quest follows).
-                // The quest list is asked for on entering the world; the escort lists go with it.
-                case 42000: return new[] { R(code, QuestList(LIST_ALL, QuestsOf(me).tasks.Values)), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(13326, MineState()), R(13327, MineTimes(me)) };
+                case 42000: return new[] { R(code, QuestList(LIST_ALL, QuestsOf(me).tasks.Values)) };
                 case 42001: return Accept(me, (long?)req["task_id"] ?? 0);
                 case 42010: return Talk(me, (int?)req["id"] ?? 0);
                 case 42002: return Reward(s, (long?)req["task_id"] ?? 0);
 
-                // Asked on entering the world: world-boss damage rewards and adventure encounters; this
-                // character has dealt no world-boss damage and met no adventure yet, so both lists are empty.
-                case 12903: return new[] { R(code, new JObject { ["rewards"] = new JArray() }) };
+                // Asked on entering the world (after the character's info): world-boss damage rewards and adventure
+                // encounters (this character has dealt no world-boss damage and met no adventure yet, so both lists
+                // are empty); the escort lists, the personal dungeons' tries and the rune mine's state go with them.
+                case 12903: return new[] { R(code, new JObject { ["rewards"] = new JArray() }), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(13326, MineState()), R(13327, MineTimes(me)) };
                 case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
 
                 // Dungeons: enter (the scene changes to the dungeon's), clear its monsters for the settlement, leave back to town.
@@ -47,7 +47,7 @@ namespace GameServer
                 case 12006: return EnterMine(s);
                 case 32021: return LeaveMine(s);
 
-                // Daily escort: open it at its NPC (21004), take a cart (21005), hand it in along its path (21001).
+                // Daily escort: open it at its NPC (21004), take a cart (21005), hand it in at its path's NPCs (21001).
                 case 21004: return OpenEscort(me, (int?)req["id"] ?? 0);
                 case 21005: return StartEscort(me, (int?)req["id"] ?? 0, (int?)req["escort_id"] ?? 0);
                 case 21001: return CommitEscort(s, (int?)req["id"] ?? 0, (int?)req["progress"] ?? 0);
@@ -380,17 +380,19 @@ namespace GameServer
             return new[] { R(21002, Cargos(me)), R(21003, DailyEscorts(me)) };
         }
 
-        // Handing the cart in at the next NPC of its path; at the path's end its reward is paid and a try is used.
-        IEnumerable<Reply> CommitEscort(Session s, int cargoId, int progress)
+        // Handing the cart in at the next NPC of its path (the request names that NPC, as the client's
+        // CommitEscortReq does); at the path's end its reward is paid and a try is used.
+        IEnumerable<Reply> CommitEscort(Session s, int cargoId, int npc)
         {
             var me = s.role;
             var e = EscortOf(me);
             var cargo = e.cargos.FirstOrDefault(c => (int)c["id"] == cargoId);
             var cart = cargo == null ? null : Table("DataSingleEscortTbl").FirstOrDefault(c => (int)c["id"] == (int)cargo["escort_id"]);
-            if (cart == null || progress != (int)cargo["progress"] + 1)
+            var path = cart?["path"] as JArray;
+            if (path == null || (int)cargo["progress"] >= path.Count || (int)path[(int)cargo["progress"]]["npc"] != npc)
                 return new[] { R(21002, Cargos(me), REFUSED) };
-            cargo["progress"] = progress;
-            if (progress < ((JArray)cart["path"]).Count)
+            cargo["progress"] = (int)cargo["progress"] + 1;
+            if ((int)cargo["progress"] < path.Count)
                 return new[] { R(21002, Cargos(me)) };
             e.cargos.Remove(cargo);
             e.cargo = 0;
