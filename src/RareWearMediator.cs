@@ -68,7 +68,7 @@ public class RareWearMediator: PureMVC.Patterns.Mediator
 
     public override void OnRegister()
     {
-        System.IO.File.AppendAllText("/tmp/growleft-dbg.txt", "reg\n"); PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(15562, OnGetRareWearInfoResp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(15562, OnGetRareWearInfoResp);
         PrireLin.Managers.EventManager.instance.AddEventListener(PrireLin.Managers.EventManager.instance, "FIRST_ENTER_MAP", FirstLoad, false, false);
     }
     public override void OnRemove()
@@ -98,7 +98,7 @@ public class RareWearMediator: PureMVC.Patterns.Mediator
         isInited = true;
 
         // The payload is expected at index 1 of the protocol arguments; any other type is ignored.
-        System.IO.File.AppendAllText("/tmp/growleft-dbg.txt", "h " + args[1] + "\n"); GodArmorResp resp = (args[1] as GodArmorResp);
+        GodArmorResp resp = (args[1] as GodArmorResp);
         if (resp != null)
         {
            _respinfo = resp;

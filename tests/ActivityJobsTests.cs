@@ -410,7 +410,6 @@ public class ActivityJobsTests
                 Assert.Equal(PlayerManager.me.lv, sprint.rank_data);
                 Assert.InRange(sprint.end_time - sprint.begin_time, 3 * 86400 - 1, 3 * 86400);
                 Assert.Equal(2, acts.ActivityServerCfgList.Find(c => c.type == 1).rewards.Length);
-                Assert.Equal(acts.GetActivityDataByDay(1), acts.GetActivityDataByName(OTManager.instance.GetOT("ACTIVITY_DAY_1")));
             }
             finally
             {

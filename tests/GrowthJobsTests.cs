@@ -147,12 +147,14 @@ public class GrowthJobsTests
                 Facade.Instance.SendNotification(RareWearCommand.NAME, null, RareWearNotes.RARE_WEAR_INFO_REQ);
                 Pump(() => battle.godArmorResp != null, world);
                 Assert.Equal(2, battle.godArmorResp.item_infos.Count(a => a.active_status == 1 && a.lv == 0));
-                battle.ChoiceRareWear = battle.GetCfgByIDandLV(1, 0);
+                // The armour the page shows (NewRareWearView.SetInfo sets it from the config of its level).
+                var armours = ConfigDataManage.getInstance().DataGodEquipTbl.data;
+                battle.ChoiceRareWear = armours.First(c => c.id == 1 && c.lv == 0);
                 string coin = "0#" + CurrencyUtil.P2G("coin");
                 Facade.Instance.SendNotification(RareWearCommand.NAME, coin, RareWearNotes.RARE_WEAR_PRATICE_REQ);
                 Pump(() => battle.godArmorResp.item_infos.First(a => a.id == 1).lv == 1, world);
                 Assert.Equal(400, PlayerManager.me.coin);
-                battle.ChoiceRareWear = battle.GetCfgByIDandLV(1, 1);
+                battle.ChoiceRareWear = armours.First(c => c.id == 1 && c.lv == 1);
                 var refused = Listen(15563, () => Facade.Instance.SendNotification(RareWearCommand.NAME, coin, RareWearNotes.RARE_WEAR_PRATICE_REQ), world);
                 Assert.NotEqual(0, (int)refused[0]);
                 Assert.Equal(400, PlayerManager.me.coin);

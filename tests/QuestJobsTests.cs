@@ -251,4 +251,52 @@ public class QuestJobsTests
             }
         }
     }
+
+    /// <summary>
+    /// Events hub, PK King: its schedule (12008, from the stand-in's clock and the activity's times) comes with the lists asked
+    /// for on entering the world (DungeonsManager keeps it); entering as KingOfPkView does (DungeonsCommand ENTER_PK, 12007) is
+    /// refused below function 84's level 40; at level 40 it follows the schedule: in a round (stage 2) the character moves to the
+    /// PK scene and the leave (DUNGEONS_BOSSHOME_LEAVE, 32021) brings it back to town; outside one (stage 0) it is refused.
+    /// </summary>
+    [Fact]
+    public void PkKingIsEnteredInItsRoundFromLevel40AndLeft()
+    {
+        using (var w = new ServerItemsTests.World("Champion"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            dungeons.Init();
+            Facade.Instance.RegisterProxy(new DungeonsProxy());
+            Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage(12903, null);
+                Pump(() => dungeons.pkSceneStageResp != null);
+                int stage = dungeons.pkSceneStageResp.stage;
+
+                Facade.Instance.SendNotification(DungeonsCommand.NAME, new PkMapEnterReq(), DungeonsNotes.ENTER_PK);
+                Pump(() => w.Log().Contains("-> 12008 err=1"));
+
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
+                ServerItemsTests.Pump(() => w.Log().Contains("{\"index\":15,\"data\":40}"), w.Log);
+                Facade.Instance.SendNotification(DungeonsCommand.NAME, new PkMapEnterReq(), DungeonsNotes.ENTER_PK);
+                if (stage == 2)
+                {
+                    Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2005"));
+                    Facade.Instance.SendNotification(DungeonsCommand.NAME, null, DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
+                    Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
+                }
+                else
+                {
+                    Assert.Equal(0, stage);
+                    Pump(() => w.Log().Split("-> 12008 err=1").Length == 3);
+                    Assert.DoesNotContain("\"scene_id\":2005", w.Log());
+                }
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
+                Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
+            }
+        }
+    }
 }

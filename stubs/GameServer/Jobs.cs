@@ -3,7 +3,7 @@
 // JobsGm.cs (the stand-in's own GM commands), JobsWorld.cs (scene, NPCs, monsters, combat),
 // JobsGrowth.cs (god weapons, costumes, mounts, wings, skills, ranks, medals, cards, achievements),
 // JobsActivities.cs (draws, activities, gifts, sign-in), JobsQuests.cs (quests, dungeons, camp war,
-// arena, escort), JobsGuildActs.cs (guild boss, manor stage), JobsSocial.cs (chat, mail, friends, party, guild) and JobsItems.cs (bag, shops,
+// arena, escort), JobsCross.cs (cross-server battle), JobsGuildActs.cs (guild boss, manor stage), JobsSocial.cs (chat, mail, friends, party, guild) and JobsItems.cs (bag, shops,
 // mall, auction, trade, recharge); each answers null for a code it does not serve.
 using System;
 using System.Collections.Generic;
@@ -20,7 +20,7 @@ namespace GameServer
             if (s.role == null)
                 return new Reply[0];
             return GmJob(s, code, req) ?? WorldJob(s, code, req) ?? GrowthJob(s, code, req) ?? ActivityJob(s, code, req)
-                ?? QuestJob(s, code, req) ?? GuildActJob(s, code, req) ?? SocialJob(s, code, req) ?? ItemJob(s, code, req) ?? new Reply[0];
+                ?? CampWarJob(s, code, req) ?? CrossJob(s, code, req) ?? QuestJob(s, code, req) ?? GuildActJob(s, code, req) ?? SocialJob(s, code, req) ?? ItemJob(s, code, req) ?? new Reply[0];
         }
 
         static readonly Dictionary<string, List<JObject>> tables = new Dictionary<string, List<JObject>>();

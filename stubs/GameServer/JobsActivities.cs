@@ -533,9 +533,13 @@ namespace GameServer
             })),
         };
 
+        readonly HashSet<Session> onlineTimed = new HashSet<Session>();   // sessions whose due steps are already timed
+
         // Pushes the online state again when each step still to come is due (the client asks only at login).
         void OnlineDue(Session s, Acts a)
         {
+            if (!onlineTimed.Add(s))
+                return;
             foreach (var row in Table("OnlineAwardCfgTbl").Where(r => ((int?)r["index"] ?? 0) > 0))
             {
                 int wait = ((int?)row["time"] ?? 0) * 60 - OnlineToday(a);

@@ -33,7 +33,7 @@ namespace GameServer
                     return guild == null ? new Reply[0] : new[] { R(40058, BossList(guild, me.id)), R(32022, GuildDungeonState(me)) };
                 }
                 // Resetting the guild dungeon's entries: as many resets a day as the VIP level's privilege 39 allows, once its entries are used up, each at the
-                // dungeon row's resetCost for that reset (the last one repeats); refused (tip 'no resets'/short purse) otherwise.
+                // dungeon row's resetCost for that reset (the last one repeats); refused (error 1) otherwise.
                 case 32072:
                 {
                     var row = GuildDungeonRow(me);
@@ -47,7 +47,8 @@ namespace GameServer
                     DungeonTimesOf(me).Remove((int)row["dungeonId"]);
                     return new[] { Money(me, h), R(32022, GuildDungeonState(me)) };
                 }
-                // Entering the open stage: one of the row's 'times' entries a day; none left, no guild or no open stage gives tip 'no entries'.
+                // Entering the open stage: one of the row's 'times' entries a day; none left, no guild or no open stage is refused (error 1).
+                // The fight in the boss's scene is not run here, so no stage is killed yet (killerId stays 0).
                 case 40051:
                 {
                     var guild = GuildOf(me.id);

@@ -35,7 +35,7 @@ namespace GameServer
                 // Asked on entering the world (after the character's info): world-boss damage rewards and adventure
                 // encounters (this character has dealt no world-boss damage and met no adventure yet, so both lists
                 // are empty); the escort lists, the personal dungeons' tries and the rune mine's state go with them.
-                case 12903: return new[] { R(code, new JObject { ["rewards"] = new JArray() }), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(13326, MineState()), R(13327, MineTimes(me)) };
+                case 12903: return new[] { R(code, new JObject { ["rewards"] = new JArray() }), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()) };
                 case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
 
                 // Dungeons: enter (the scene changes to the dungeon's), clear its monsters for the settlement, leave back to town.
@@ -46,6 +46,9 @@ namespace GameServer
                 // The rune mine (events hub): enter its scene when open and the level allows, leave back to town.
                 case 12006: return EnterMine(s);
                 case 32021: return LeaveMine(s);
+
+                // PK King (events hub): enter its scene while the day's round is open and the level allows (12008 is its schedule).
+                case 12007: return EnterPk(s);
 
                 // Daily escort: open it at its NPC (21004), take a cart (21005), hand it in at its path's NPCs (21001).
                 case 21004: return OpenEscort(me, (int?)req["id"] ?? 0);
@@ -571,9 +574,35 @@ namespace GameServer
             return new[] { MoveTo(s, MineScene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY), R(13327, MineTimes(s.role)) };
         }
 
+        // PK King: daily activity 5 of DataDailyActivityTbl, function 84's level, scene PkScene (KING_PVP).
+        // Its schedule (PkSceneStageResp) from the stand-in's clock: stage 2 (fighting, time = the round's end)
+        // inside one of today's times, else stage 0 (time = the next round's start).
+        const int PkActivity = 5, PkFunction = 84, PkScene = 2005;
+
+        static JObject PkStage()
+        {
+            var times = (Table("DataDailyActivityTbl").FirstOrDefault(a => (int)a["activity"] == PkActivity)?["time"] as JArray ?? new JArray()).Select(t => ((int)t["openTime"], (int)t["closeTime"])).ToList();
+            var now = DateTime.Now;
+            int hhmm = now.Hour * 100 + now.Minute;
+            Func<int, long> at = t => new DateTimeOffset(now.Date.AddHours(t / 100).AddMinutes(t % 100)).ToUnixTimeSeconds();
+            var open = times.Where(t => t.Item1 <= hhmm && hhmm < t.Item2).ToList();
+            if (open.Count > 0 || times.Count == 0)  // no times: open all day
+                return new JObject { ["stage"] = 2, ["time"] = at(open.Count > 0 ? open[0].Item2 : 2400) };
+            var next = times.Where(t => hhmm < t.Item1).Select(t => at(t.Item1)).DefaultIfEmpty(at(times.Min(t => t.Item1)) + 86400).First();
+            return new JObject { ["stage"] = 0, ["time"] = next };
+        }
+
+        IEnumerable<Reply> EnterPk(Session s)
+        {
+            if ((int)PkStage()["stage"] != 2 || s.role.level < FunctionLevel(PkFunction) || SceneRow(PkScene) == null)
+                return new[] { R(12008, PkStage(), REFUSED) };
+            var at = (SceneRow(PkScene)["initPositions"] as JArray)?.FirstOrDefault();
+            return new[] { MoveTo(s, PkScene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY), R(12008, PkStage()) };
+        }
+
         IEnumerable<Reply> LeaveMine(Session s)
         {
-            if (PlaceOf(s.role).scene != MineScene)
+            if (PlaceOf(s.role).scene != MineScene && PlaceOf(s.role).scene != PkScene)
                 return new Reply[0];
             return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
         }

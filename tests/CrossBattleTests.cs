@@ -1,0 +1,179 @@
+using System;
+using System.Linq;
+using NetProtocol;
+using PrireLin.Managers;
+using PureMVC.Patterns;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The cross-server battlefield (job 20) against the game-server stand-in: a new character logged
+/// in through the client's own network (ServerItemsTests.World), then CrossServiceBatlleCommand,
+/// CrossServiceBattleManager and the battle's panels send what the game sends and the replies land
+/// in CrossServiceBattleManager.
+/// </summary>
+public class CrossBattleTests
+{
+    static void Pump(ServerItemsTests.World w, Func<bool> done) => ServerItemsTests.Pump(done, w.Log);
+
+    static CrossServiceBattleManager Cross => ManagerTemplate<CrossServiceBattleManager>.instance;
+
+    static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+    static void InBattle(string name, Action<ServerItemsTests.World> job)
+    {
+        using (var w = new ServerItemsTests.World(name))
+        {
+            Cross.Init();
+            Facade.Instance.RegisterProxy(new CrossServiceBatlleProxy());
+            Facade.Instance.RegisterCommand(CrossServiceBatlleCommand.NAME, typeof(CrossServiceBatlleCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
+                Pump(w, () => PlayerManager.me.lv == 40);
+                job(w);
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(CrossServiceBatlleCommand.NAME);
+                Facade.Instance.RemoveProxy(CrossServiceBatlleProxy.NAME);
+            }
+        }
+    }
+
+    // ChooseBattleFieldItem's sign-up for a battlefield row.
+    static void Register(short type) =>
+        Facade.Instance.SendNotification(CrossServiceBatlleCommand.NAME, new CrossFightRegisterReq { id = type }, CrossServiceBatlleNotes.START_BATTLE_REQ);
+
+    static void RegisterAndEnter(ServerItemsTests.World w)
+    {
+        Register(1);
+        Pump(w, () => Cross.nBattleRegisterResp?.state == 2);
+        Facade.Instance.SendNotification(CrossServiceBatlleCommand.NAME, null, CrossServiceBatlleNotes.ENTER_BATTLE_REQ);
+        Pump(w, () => Cross.nBattleRegisterResp.state == 3);
+    }
+
+    /// <summary>
+    /// Sign-up: the battle is told open; the level-50 battlefield refuses a level-40 character; the
+    /// solo one queues it (state 1, place 1) and, its queue being full, opens the entry window
+    /// (state 2, ending in the future).
+    /// </summary>
+    [Fact]
+    public void SigningUpQueuesAndOpensTheEntryWindow()
+    {
+        InBattle("Skirmisher", w =>
+        {
+            Register(2);
+            Pump(w, () => w.Log().Contains("-> 11002 err=1") && Cross.nBattleStateResp != null);
+            Assert.Equal(1, Cross.nBattleStateResp.is_open);
+            Assert.Null(Cross.nBattleRegisterResp);
+
+            Register(1);
+            Pump(w, () => Cross.nBattleRegisterResp?.state == 2);
+            Assert.Contains("-> 11002 err=0 {\"id\":1,\"state\":1,\"index\":1,", w.Log());
+            Assert.True(Cross.nBattleRegisterResp.time > Now);
+        });
+    }
+
+    /// <summary>
+    /// Entering (CampEnterWarPage's ENTER_BATTLE_REQ): refused before the entry window; inside it
+    /// the character joins a side and the battle scene with the battle's type, end time and both
+    /// sides' honour at 0.
+    /// </summary>
+    [Fact]
+    public void EnteringJoinsASideWithTheBattleState()
+    {
+        InBattle("Raider", w =>
+        {
+            Facade.Instance.SendNotification(CrossServiceBatlleCommand.NAME, null, CrossServiceBatlleNotes.ENTER_BATTLE_REQ);
+            Pump(w, () => w.Log().Contains("-> 11003 err=1"));
+
+            RegisterAndEnter(w);
+            Pump(w, () => Cross.nCrossSceneHonorResp != null);
+            Assert.Equal(1, Cross.nCrossMyInfoResp.kingdom);
+            Assert.Equal(1, Cross.nCrossSceneStateResp.type);
+            Assert.True(Cross.nCrossSceneStateResp.end_time > Now);
+            Assert.Equal(0, Cross.nCrossSceneHonorResp.red_honor);
+            Assert.Contains("-> 12003 err=0 {\"scene_id\":2010", w.Log());
+        });
+    }
+
+    /// <summary>
+    /// Mining (12901, as ClickStone sends it): each crystal adds an ore up to the carry limit (3);
+    /// one more is refused. Handing in with too few ores is stopped by CrossNpcPanel with its tip
+    /// and nothing is sent.
+    /// </summary>
+    [Fact]
+    public void MiningCarriesOreUpToTheLimit()
+    {
+        InBattle("Miner", w =>
+        {
+            RegisterAndEnter(w);
+            Pump(w, () => Cross.nCrossMyInfoResp != null);
+            new GameObject("npc").AddComponent<CrossNpcPanel>().ClickEnterStone();
+            for (int i = 1; i <= 3; i++)
+            {
+                ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = 500 + i });
+                int n = i;
+                Pump(w, () => Cross.nCrossMyInfoResp.stone == n);
+            }
+            ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = 504 });
+            Pump(w, () => w.Log().Contains("-> 12901 err=1"));
+            Assert.Equal(3, Cross.nCrossMyInfoResp.stone);
+            Assert.DoesNotContain("<- 11008", w.Log());
+        });
+    }
+
+    /// <summary>
+    /// Handing in (CrossNpcPanel.ClickEnterStone → 11008): the ores become the side's honour (10 a
+    /// hand-in) and the player's points (10 an ore); the second hand-in reaches the solo field's
+    /// 20 honour and the battle's result names the player's side the winner.
+    /// </summary>
+    [Fact]
+    public void HandingInOreScoresHonourUntilTheSideWins()
+    {
+        InBattle("Hauler", w =>
+        {
+            RegisterAndEnter(w);
+            Pump(w, () => Cross.nCrossMyInfoResp != null);
+            var npc = new GameObject("npc").AddComponent<CrossNpcPanel>();
+            for (int round = 1; round <= 2; round++)
+            {
+                foreach (var id in new[] { 1, 2, 3 })
+                    ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = id });
+                Pump(w, () => Cross.nCrossMyInfoResp.stone == 3);
+                npc.ClickEnterStone();
+                int r = round;
+                Pump(w, () => Cross.nCrossMyInfoResp.t_stone == r && Cross.nCrossSceneHonorResp.red_honor == 10 * r);
+            }
+            Assert.Equal(60, Cross.nCrossMyInfoResp.p_stone);
+            Assert.Equal(0, Cross.nCrossMyInfoResp.stone);
+            Pump(w, () => Cross.nCrossFightResultResp != null);
+            Assert.Equal(1, Cross.nCrossFightResultResp.winner);
+            Assert.Equal(PlayerManager.me.id, Cross.nCrossFightResultResp.players.Single().id);
+        });
+    }
+
+    /// <summary>
+    /// Leaving a battle still on (11004, as CrossBattleScene.QuitBattleScene sends it): back to the town, the
+    /// sign-up state reset and a desertion cooldown in the future, during which signing up again
+    /// is refused.
+    /// </summary>
+    [Fact]
+    public void LeavingEarlyStartsTheCooldown()
+    {
+        InBattle("Deserter", w =>
+        {
+            RegisterAndEnter(w);
+            ProtocolManager.instance.SendMessage(11004, new CrossFightQuitReq());   // as CrossBattleScene.QuitBattleScene sends it
+            Pump(w, () => Cross.nBattleCdResp != null);
+            Assert.True(Cross.nBattleCdResp.time > Now);
+            Assert.Equal(0, Cross.nBattleRegisterResp.state);
+            Assert.Contains("-> 12003 err=0 {\"scene_id\":1001", w.Log());
+
+            Register(1);
+            Pump(w, () => w.Log().Contains("-> 11002 err=1"));
+            Assert.Equal(0, Cross.nBattleRegisterResp.state);
+        });
+    }
+}
