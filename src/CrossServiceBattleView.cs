@@ -40,7 +40,7 @@ public class CrossServiceBattleView : Panel {
     /// Re-reads the first config row on every enable so the rules and state reflect the manager's
     /// latest responses.
     /// </summary>
-    void OnEnable()
+    protected override void _OnEnable()
     {
         _cfg = ManagerTemplate<CrossServiceBattleManager>.instance.nCSBattleCfg.data[0];
         if (_cfg != null)
@@ -62,7 +62,7 @@ public class CrossServiceBattleView : Panel {
        
 
     }
-    void Start()
+    protected override void _Start()
     {
         // Every goto button shares one handler, which picks the action by the button's index in
         // the list.
@@ -110,7 +110,7 @@ public class CrossServiceBattleView : Panel {
         if (ManagerTemplate<CrossServiceBattleManager>.instance.nBattleStateResp.is_open == 1)
         {
             // Solo players pass; in a team only the leader may open battlefield selection.
-            if (ManagerTemplate<PartyManager>.instance.GetTeamInfoResp() != null && ManagerTemplate<PartyManager>.instance.IsMeLeader() == false)
+            if (ManagerTemplate<PartyManager>.instance.IsInParty() && ManagerTemplate<PartyManager>.instance.IsMeLeader() == false)
             {
                 TipsManager.ShowTip("只有队长才可以申请组队跨服战.");
                 return;

@@ -21,6 +21,9 @@ public class DailyActivityView : Panel
     /// <summary>Status of a taken reward (login days, growth plan).</summary>
     public const int STATUS_TAKEN = 2;
 
+    /// <summary>The growth fund a fund page shows (DataGrowFundTbl type: the level fund).</summary>
+    public const int GROW_FUND_TYPE = 1;
+
     protected override void _Init()
     {
         for (int i = 0; i < nTabs.Count; i++)
@@ -29,6 +32,16 @@ public class DailyActivityView : Panel
             if (nTabs[i] != null)
             {
                 Pool.GetComponent<UIEventListener>(nTabs[i]).onClick = go => ShowPart(index);
+            }
+        }
+        // A fund page loads its template when shown (FundViewTemplate.OnEnable) and names its tab
+        // when it returns here from the charge panel.
+        for (int i = 0; i < nPages.Count; i++)
+        {
+            FundViewTemplate fund = nPages[i] != null ? nPages[i].GetComponent<FundViewTemplate>() : null;
+            if (fund != null)
+            {
+                fund.setType(FundType.ONCE_FUND, GROW_FUND_TYPE, i);
             }
         }
         dailyHide();

@@ -18,7 +18,7 @@ public class WarehouseSlot : UIStorageSlot
         }
 
 
-        InvGameItem p = this.observedItem;
+        InvGameItem p = this.slotItem;
         if (p != null)
         {
             GoodsMoveStoreToBagReq req = new GoodsMoveStoreToBagReq();

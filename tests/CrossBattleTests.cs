@@ -31,6 +31,7 @@ public class CrossBattleTests
             {
                 ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
                 Pump(w, () => PlayerManager.me.lv == 40);
+                ProtocolManager.instance.SendMessage(12001, new MapEnterReq());   // in its scene, as MapSceneManager enters it
                 job(w);
             }
             finally
@@ -166,8 +167,7 @@ public class CrossBattleTests
         {
             RegisterAndEnter(w);
             ProtocolManager.instance.SendMessage(11004, new CrossFightQuitReq());   // as CrossBattleScene.QuitBattleScene sends it
-            Pump(w, () => Cross.nBattleCdResp != null);
-            Assert.True(Cross.nBattleCdResp.time > Now);
+            Pump(w, () => Cross.nBattleCdResp?.time > Now);
             Assert.Equal(0, Cross.nBattleRegisterResp.state);
             Assert.Contains("-> 12003 err=0 {\"scene_id\":1001", w.Log());
 

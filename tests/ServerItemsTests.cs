@@ -549,7 +549,7 @@ public class ServerItemsTests
 
     /// <summary>Grow fund (job 42): buying the level fund needs VIP 2 and 500 gold (DataGrowFundTbl); a new character is refused and keeps its gold.</summary>
     [Fact]
-    public void GrowFundIsRefusedWithoutTheVipLevel()
+    public void GrowFundIsBoughtOnlyBelowItsLevelLimit()
     {
         using (var world = new World("Saver"))
         {
@@ -558,10 +558,18 @@ public class ServerItemsTests
             {
                 ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money gold 600" });
                 Pump(() => PlayerManager.me.gold == 600, world.Log);
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 60" });
+                Pump(() => PlayerManager.me.lv == 60, world.Log);
                 object[] reply = World.Ask(13351, new PlayerGrowFundBuyReq { id = 1 }, 13350);
                 Assert.NotEqual(0, (int)reply[0]);
-                Assert.Empty(((PlayerGrowFundResp)reply[1]).funds);
                 Assert.Equal(600, PlayerManager.me.gold);
+
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 1" });
+                Pump(() => PlayerManager.me.lv == 1, world.Log);
+                reply = World.Ask(13351, new PlayerGrowFundBuyReq { id = 1 }, 13350);
+                Assert.Equal(0, (int)reply[0]);
+                Assert.Equal(new[] { 1 }, ((PlayerGrowFundResp)reply[1]).funds.Select(f => (int)f.fund_id));
+                Pump(() => PlayerManager.me.gold == 100, world.Log);
             }
             finally
             {
@@ -668,7 +676,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Warehouse (job 28) and selling (job 27): a bag item moved to the warehouse shows in ItemManager's warehouse; a sold one leaves the bag (it was added at no price, so the coin stays).</summary>
+    /// <summary>Warehouse (job 28) and selling (job 27): a bag item moved to the warehouse shows in ItemManager's warehouse; a sold one leaves the bag (it was added at no price, so the coin stays); the warehouse slot's move (WarehouseCommand) brings the kept one back.</summary>
     [Fact]
     public void MoveToWarehouseAndSellChangeTheStores()
     {
@@ -691,9 +699,17 @@ public class ServerItemsTests
                 Pump(() => items.BackpackList.Count == 0, world.Log);
                 Assert.Contains("-> 15521 err=0 {\"status\":1,\"sell_coin\":0,\"cur_coin\":1000}", world.Log());
                 Assert.Equal(1000, PlayerManager.me.coin);
+
+                Facade.Instance.RegisterProxy(new WarehouseProxy());
+                Facade.Instance.RegisterCommand(WarehouseCommand.NAME, typeof(WarehouseCommand));
+                Facade.Instance.SendNotification(WarehouseCommand.NAME, new GoodsMoveStoreToBagReq { ids = new[] { kept } }, WarehouseNotes.WAREHOUSE_MOVE_TO_BACKPACK);
+                Pump(() => items.WarehouseList.Count == 0 && items.BackpackList.Count == 1, world.Log);
+                Assert.Equal(kept, items.BackpackList[0].miteminfo.id);
             }
             finally
             {
+                Facade.Instance.RemoveCommand(WarehouseCommand.NAME);
+                Facade.Instance.RemoveProxy(WarehouseProxy.NAME);
                 LeaveBag();
             }
         }

@@ -30,9 +30,12 @@ namespace GameServer
 
         IEnumerable<Reply> CrossJob(Session s, int code, JObject req)
         {
-            // The battle's open state is told once a session is in the world (its first request reaching this part).
-            if (crossTold.Add(s))
+            // The battle's open state and the sign-up cooldown are told once the character stands in its scene (12001), on its next request.
+            if (PlaceOf(s.role).inScene && crossTold.Add(s))
+            {
                 Push(s, 11000, new JObject { ["is_open"] = CrossOpen(CrossRows().FirstOrDefault()) ? 1 : 0 });
+                Push(s, 11001, new JObject { ["time"] = (int)CrossOf(s.role).cdUntil });   // the desertion cooldown's end (0: none)
+            }
             switch (code)
             {
                 case 11002: return CrossRegister(s, (int?)req["id"] ?? 0);

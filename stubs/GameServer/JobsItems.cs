@@ -61,7 +61,7 @@ namespace GameServer
             var h = Of(s.role);
             switch (code)
             {
-                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG).Concat(((int?)req["location"] ?? BAG) == BAG ? new[] { R(13432, InnerInfo(h)) } : new Reply[0]);
+                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG).Concat(((int?)req["location"] ?? BAG) == BAG ? new[] { R(13432, InnerInfo(h)), R(15811, GemInfo(h)) } : new Reply[0]);
                 case 15142: return new[] { R(code, new JObject { ["cell_num"] = h.goods.Count(g => g.location == STONES) }) };
                 case 15532: return Sort(s, h, (int?)req["location"] ?? BAG);
                 case 15550: return Use(s, h, (long?)req["id"] ?? 0, (int?)req["num"] ?? 1);
@@ -685,12 +685,12 @@ namespace GameServer
             return new[] { R(41004, new JObject()) };
         }
 
-        // Grow fund: DataGrowFundTbl's row gives the gold cost and the VIP level asked; bought funds
-        // go out as 13350 (PlayerGrowFundResp). VIP comes only from recharge, which is never paid here.
+        // Grow fund: DataGrowFundTbl's row gives the gold cost and the level from which it can no
+        // longer be bought (the client's lvLimit); bought funds go out as 13350 (PlayerGrowFundResp).
         IEnumerable<Reply> GrowFundBuy(Session s, Holdings h, int fundId)
         {
             var row = Table("DataGrowFundTbl").FirstOrDefault(r => (int?)r["id"] == fundId);
-            if (row == null || h.funds.Contains(fundId) || h.vip < ((int?)row["level"] ?? 0) || !Pay(h, "gold", (int?)row["cost"] ?? 0))
+            if (row == null || h.funds.Contains(fundId) || s.role.level >= ((int?)row["level"] ?? 0) || !Pay(h, "gold", (int?)row["cost"] ?? 0))
                 return new[] { R(13350, FundState(h), REFUSED) };
             h.funds.Add(fundId);
             return new[] { R(13350, FundState(h)), Money(s.role, h) };
