@@ -532,6 +532,9 @@ public class ServerItemsTests
 
                     ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 1 });
                     other.Send(41003, new JObject { ["state"] = 1 });
+                    // A confirm counts only once both sides have locked: each sees the other's lock first.
+                    Assert.Equal(1, (int)other.Wait(41003)["state"]);
+                    Pump(() => world.Log().Contains("=> 41003 to Trader"), world.Log);
                     ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 2 });
                     other.Send(41003, new JObject { ["state"] = 2 });
                     Pump(() => items.SpecifyItemCount(410001) == 1 && items.SpecifyItemCount(420001) == 0, world.Log);
