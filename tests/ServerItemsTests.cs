@@ -481,6 +481,10 @@ public class ServerItemsTests
                     Assert.Equal(0, buyer.WaitErr(41022, 1));
                     Pump(() => PlayerManager.me.gold == 30 && auction.sellinfolist.Count == 1, world.Log);
                 }
+                // The seller's log lists the sale: goods, price and buyer.
+                ProtocolManager.instance.SendMessage(41026);
+                Pump(() => auction.loglist.Count == 1, world.Log);
+                Assert.Equal(new object[] { 420001L, 30L, (byte)2, "Buyer" }, new object[] { auction.loglist[0].item_type, auction.loglist[0].price, auction.loglist[0].op_type, auction.loglist[0].player_name });
 
                 proxy.reqPutOffShelve(new AuctionPutOffShelvesReq { auction_item_id = sword });
                 Pump(() => auction.sellinfolist.Count == 0 && items.SpecifyItemCount(100011) == 1, world.Log);

@@ -25,6 +25,12 @@ public class ServerSocialTests : IDisposable
 
     public ServerSocialTests()
     {
+        server = StartServer(log);
+    }
+
+    /// <summary>The client's protocol layer, a plain engine and a stand-in server on a free port, connected.</summary>
+    internal static GameServer.Server StartServer(StringWriter log)
+    {
         ProtocolManager.instance.Init(typeof(Command).Assembly);
         if (PrireLin.ZALMERIOBaseEngine.instance == null)
         {
@@ -37,10 +43,11 @@ public class ServerSocialTests : IDisposable
             UnityEngine.Object.DestroyImmediate(config.gameObject);
             new GameObject("Engine").AddComponent<PrireLin.ZALMERIOBaseEngine>();
         }
-        server = new GameServer.Server(new GameServer.Settings { port = 0 }, log);
+        var server = new GameServer.Server(new GameServer.Settings { port = 0 }, log);
         server.Start();
         SocketManager.instance.Connect("127.0.0.1", server.Port);
         Pump(() => SocketManager.instance.IsConnected);
+        return server;
     }
 
     public void Dispose()
@@ -657,7 +664,7 @@ public class ServerSocialTests : IDisposable
     }
 
     /// <summary>Another player on a socket of its own, logged in and holding a new character.</summary>
-    sealed class OtherPlayer : IDisposable
+    internal sealed class OtherPlayer : IDisposable
     {
         readonly TcpClient client;
         readonly NetworkStream stream;
@@ -696,6 +703,15 @@ public class ServerSocialTests : IDisposable
             stream.Write(bytes, 0, bytes.Length);
         }
 
+        public int Count(int code) => received.Count(r => r.Item1 == code);
+
+        /// <summary>The latest packet of that code received so far (waiting for a first one).</summary>
+        public JObject Last(int code)
+        {
+            Wait(code);
+            return received.Where(r => r.Item1 == code).Select(r => r.Item2).Last();
+        }
+
         public JObject Wait(int code)
         {
             JObject found = null;
@@ -710,7 +726,7 @@ public class ServerSocialTests : IDisposable
         public void Dispose() => client.Close();
     }
 
-    static void Pump(Func<bool> done)
+    internal static void Pump(Func<bool> done)
     {
         DateTime until = DateTime.UtcNow.AddSeconds(5);
         while (!done() && DateTime.UtcNow < until)

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Threading;
 using NetProtocol;
 using Newtonsoft.Json.Linq;
@@ -24,20 +22,7 @@ public class WorldJobsTests : IDisposable
 
     public WorldJobsTests()
     {
-        ProtocolManager.instance.Init(typeof(Command).Assembly);
-        if (PrireLin.ZALMERIOBaseEngine.instance == null)
-        {
-            Engine config = new GameObject("Engine").AddComponent<Engine>();
-            config.enabled = false;
-            config.iosType = IOSType.test;
-            ServerInfoType unused = ServerInfoConfig.CurConfig;
-            UnityEngine.Object.DestroyImmediate(config.gameObject);
-            new GameObject("Engine").AddComponent<PrireLin.ZALMERIOBaseEngine>();
-        }
-        server = new GameServer.Server(new GameServer.Settings { port = 0 }, log);
-        server.Start();
-        SocketManager.instance.Connect("127.0.0.1", server.Port);
-        Pump(() => SocketManager.instance.IsConnected);
+        server = ServerSocialTests.StartServer(log);
     }
 
     public void Dispose()
@@ -92,7 +77,7 @@ public class WorldJobsTests : IDisposable
         Ask(12001, new MapEnterReq { device = "" }, 12104);
         MapPlayerSynResp seen;
         long otherId;
-        using (var other = new OtherPlayer(server.Port, "walker2", "Other"))
+        using (var other = new ServerSocialTests.OtherPlayer(server.Port, "walker2", "Other"))
         {
             otherId = other.id;
             seen = (MapPlayerSynResp)Expect(12101, () => other.Send(12001, new JObject()));
@@ -153,7 +138,7 @@ public class WorldJobsTests : IDisposable
     public void PkModeGatesPlayerHits()
     {
         ServerSocialTests.Login("pker", "Pker");
-        using (var other = new OtherPlayer(server.Port, "victim", "Victim"))
+        using (var other = new ServerSocialTests.OtherPlayer(server.Port, "victim", "Victim"))
         {
             Ask(12001, new MapEnterReq { device = "" }, 12104);
             Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
@@ -175,7 +160,7 @@ public class WorldJobsTests : IDisposable
 
             var hit = (MapSkillHurtResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 1, argv1 = other.id }, 12403);
             Assert.Equal(other.id, hit.hurt_list[0].hurted_id);
-            Assert.Equal(75, (int)other.Wait(13018)["change_list"][0]["data"]);
+            Assert.Equal(75, (int)other.Last(13018)["change_list"][0]["data"]);
         }
     }
 
@@ -226,64 +211,5 @@ public class WorldJobsTests : IDisposable
         return got[1];
     }
 
-    sealed class OtherPlayer : IDisposable
-    {
-        readonly TcpClient client;
-        readonly NetworkStream stream;
-        public readonly long id;
-        readonly ConcurrentQueue<System.Tuple<int, JObject>> received = new ConcurrentQueue<System.Tuple<int, JObject>>();
-
-        public OtherPlayer(int port, string account, string name)
-        {
-            client = new TcpClient("127.0.0.1", port);
-            stream = client.GetStream();
-            new Thread(() =>
-            {
-                try
-                {
-                    while (GameServer.Framing.Read(stream, out int code, out JObject body))
-                        received.Enqueue(System.Tuple.Create(code, body));
-                }
-                catch (IOException) { }
-                catch (ObjectDisposedException) { }
-            }) { IsBackground = true }.Start();
-            Send(10011, new JObject { ["platform"] = "zalmerio", ["account_name"] = account });
-            string ticket = (string)Wait(10011)["ticket"];
-            Send(10000, new JObject { ["account_name"] = account, ["ticket"] = ticket });
-            Wait(10000);
-            Send(10001, new JObject { ["sex"] = 1, ["career"] = 200, ["user_name"] = name });
-            Wait(10004);
-            Send(10007, new JObject());
-            id = (long)Wait(10007)["role_list"][0]["user_id"];
-        }
-
-        public void Send(int code, JObject body)
-        {
-            byte[] bytes = GameServer.Framing.Write(code, 0, body);
-            stream.Write(bytes, 0, bytes.Length);
-        }
-
-        public int Count(int code) => received.Count(r => r.Item1 == code);
-
-        public JObject Wait(int code)
-        {
-            JObject found = null;
-            Pump(() => (found = received.Where(r => r.Item1 == code).Select(r => r.Item2).LastOrDefault()) != null);
-            return found;
-        }
-
-        public void Dispose() => client.Close();
-    }
-
-    static void Pump(Func<bool> done)
-    {
-        DateTime until = DateTime.UtcNow.AddSeconds(5);
-        while (!done() && DateTime.UtcNow < until)
-        {
-            SocketManager.instance.Update();
-            ProtocolManager.instance.Update();
-            Thread.Sleep(10);
-        }
-        Assert.True(done());
-    }
+    static void Pump(Func<bool> done) => ServerSocialTests.Pump(done);
 }

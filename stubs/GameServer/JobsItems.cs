@@ -34,6 +34,7 @@ namespace GameServer
             public readonly List<Goods> goods = new List<Goods>();
             public readonly Dictionary<(int column, int cell), long> gems = new Dictionary<(int, int), long>();
             public readonly List<int> funds = new List<int>();
+            public readonly List<JObject> auctionLogs = new List<JObject>();  // AuctionLog: op_type 1 bought, 2 sold
             public int vip;
             public int innerLv, innerValue, innerExchanges;
         }
@@ -99,7 +100,7 @@ namespace GameServer
                 case 41020: return new[] { R(code, AuctionPage(req)) };
                 case 41021: return PutOnShelves(s, h, (long?)req["item_id"] ?? 0, (int?)req["item_num"] ?? 0, (int?)req["unit_price"] ?? 0);
                 case 41024: return new[] { R(code, new JObject { ["self_sale_info_list"] = new JArray(auction.Where(l => l.seller == s.role.id).Select(ListingInfo)) }) };
-                case 41026: return new[] { R(code, new JObject { ["is_read"] = 1, ["auction_self_logs"] = new JArray() }) };
+                case 41026: return new[] { R(code, new JObject { ["is_read"] = 1, ["auction_self_logs"] = new JArray(h.auctionLogs) }) };
                 default: return null;
             }
         }
@@ -521,6 +522,9 @@ namespace GameServer
             auction.Remove(l);
             var seller = holdings[l.seller];
             seller.gold += price;
+            int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            h.auctionLogs.Add(AuctionLog(l, price, 1, RoleById(l.seller)?.name, now));
+            seller.auctionLogs.Add(AuctionLog(l, price, 2, s.role.name, now));
             var sellerSession = Online(l.seller);
             if (sellerSession != null)
             {
@@ -530,6 +534,11 @@ namespace GameServer
             }
             return new[] { R(41022, new JObject()), Changed(BAG, Add(h, BAG, l.goods.goodsId, l.goods.total, 0, l.goods.price)), Money(s.role, h), R(41020, AuctionPage(new JObject())) };
         }
+
+        static JObject AuctionLog(Listing l, long price, byte opType, string with, int time) => new JObject
+        {
+            ["item_type"] = l.goods.goodsId, ["num"] = l.goods.total, ["price"] = price, ["op_type"] = opType, ["player_name"] = with ?? "", ["op_time"] = time,
+        };
 
         IEnumerable<Reply> PutOffShelves(Session s, Holdings h, long listingId)
         {
