@@ -80,8 +80,8 @@ public class BossSearchView : UIViewBase, IViewDataUpdate
         {
             BossSearchData bsd = tbl.data[i];
             int killTime;
-            // isKillBoss is true while the boss is still up (SearchBossBt reads it the same way).
-            bool alive = ManagerTemplate<DungeonsManager>.instance.isKillBoss(bsd.sceneId, bsd.bossType, out killTime);
+            // isKillBoss is true once the boss is down (none of its kind left in the scene).
+            bool alive = !ManagerTemplate<DungeonsManager>.instance.isKillBoss(bsd.sceneId, bsd.bossType, out killTime);
             mRows[i].text = bsd.bossName + "  " + bsd.bossLeve + "  " + bsd.bossTime + "  " + (alive ? "[44fd6c]未击杀" : "[ff0000]已击杀");
         }
     }

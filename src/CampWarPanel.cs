@@ -85,6 +85,11 @@ public class CampWarPanel : Panel
             enterWarPage._isMonsterAtteck = true;
             nLab.text = "一大波BOSS级怪物出现在王城,\n打装备掉极品的好机会，还不快去！";
         }
+        else if (funType == "chicken")
+        {
+            enterWarPage._isEatChincken = true;
+            nLab.text = "吃鸡活动已经开启 ,是否立即前往？";
+        }
     }
 
     /// <summary>

@@ -154,6 +154,7 @@ public class ConfigDataManage
     public LuckyBaseConfigTplTbl LuckyBaseConfigTplTbl { get; private set; }
     public LuckyConfigTbl LuckyConfigTbl { get; private set; }
     public LvextendcellcfgTbl LvextendcellcfgTbl { get; private set; }
+    public MainLineDungeonAwardTbl MainLineDungeonAwardTbl { get; private set; }
     public MallDescTbl MallDescTbl { get; private set; }
     public MapMaskInfoTpl MapMaskInfoTpl { get; private set; }
     public MapResourceInfoTbl MapResourceInfoTbl { get; private set; }
@@ -369,6 +370,7 @@ public class ConfigDataManage
         Load<LuckyBaseConfigTplTbl>(t => LuckyBaseConfigTplTbl = t);
         Load<LuckyConfigTbl>(t => LuckyConfigTbl = t);
         Load<LvextendcellcfgTbl>(t => LvextendcellcfgTbl = t);
+        Load<MainLineDungeonAwardTbl>(t => MainLineDungeonAwardTbl = t);
         Load<MallDescTbl>(t => MallDescTbl = t);
         Load<MapMaskInfoTpl>(t => MapMaskInfoTpl = t);
         Load<MapResourceInfoTbl>(t => MapResourceInfoTbl = t);

@@ -507,6 +507,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
         _nDungeonChanllengeTbl = ConfigDataManage.getInstance().DungeonChallengecfgTbl;
 
         _duneonBossBuyTbl = ConfigDataManage.getInstance().DungeonBossBuyDataTbl;
+        _dungeonMainLineAwardTBL = ConfigDataManage.getInstance().MainLineDungeonAwardTbl;
         InitChapterAware();
 
         ProtocolManager.instance.AddProtocolListent(32004, ReceivedLatestDungeonInfos);
@@ -2146,7 +2147,12 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     /// </summary>
     public MainLineChapterInfo getChapterInfo(int Chapternum)
     {
-        return null;
+        // The chapter's cleared stages (layer = stars); a chapter is reached when it is the first,
+        // has a cleared stage, or the chapter before it is cleared to its last stage.
+        List<DungeonTemplate> stages = GetDungeonDataByChapter(Chapternum);
+        DungeonLayer[] layers = Array.FindAll(mianChapterInfo.dungeon_info, e => stages.Exists(d => d.dungeonId == e.dungeon_id));
+        bool reached = Chapternum == 1 || layers.Length > 0 || GetDungeonDataByChapter(Chapternum - 1).TrueForAll(d => getDungeonLayer(d.dungeonId) != null);
+        return reached ? new MainLineChapterInfo { chapter = (byte)Chapternum, dungeon_layers = layers } : null;
     }
 
     /// <summary>
@@ -2291,8 +2297,8 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     #region 副本信息初始化
 
     /// <summary>
-    /// Groups templates by dungeonId, which serves as the chapter key, keeping table order within
-    /// each group.
+    /// Groups templates by chapter, the hundreds of the dungeonId (stages 101, 102... make chapter 1),
+    /// keeping table order within each group.
     /// </summary>
     private void InitChapter()
     {
@@ -2300,9 +2306,9 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
 
         foreach (DungeonTemplate tempDB in _dungeonTBL.data)
         {
-            int chapter = tempDB.dungeonId;
+            int chapter = tempDB.dungeonId / 100;
             List<DungeonTemplate> list = null;
-            if (!_dungeonChapter.ContainsKey(tempDB.dungeonId))
+            if (!_dungeonChapter.ContainsKey(chapter))
             {
                 list = new List<DungeonTemplate>();
                 _dungeonChapter[chapter] = list;
@@ -2581,7 +2587,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
 
     public DungeonLayer getDungeonLayer(int dungeonId)
     {
-        return null;
+        return Array.Find(mianChapterInfo.dungeon_info, e => e.dungeon_id == dungeonId);
     }
 
     public int getDungeonLouNum(int dungeonId)
@@ -2760,7 +2766,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
 
     private void InitChapterAware()
     {
-        _dungeonMainLineAwardList = new List<DungeonMainLineAward>();
+        _dungeonMainLineAwardList = new List<DungeonMainLineAward>(_dungeonMainLineAwardTBL.data);
     }
 
     #endregion

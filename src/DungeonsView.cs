@@ -100,8 +100,8 @@ public class DungeonsView : Panel
             int xing;
             int passLevel;
             manager.GetDungeonPassXingNum(i + 1, out xing, out passLevel);
-            // A chapter opens once the one before it has been entered.
-            bool isSuo = i > 0 && manager.getChapterInfo(i) == null;
+            // A chapter opens once it is reached (the one before it cleared to its last stage).
+            bool isSuo = manager.getChapterInfo(i + 1) == null;
             // Three stars per stage of the chapter.
             bt.setXingNum(xing, manager.getMaxChapterJie(i + 1) * 3, isSuo, i);
             bt.setMask(i == curChapterNum);

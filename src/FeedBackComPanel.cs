@@ -33,11 +33,11 @@ public class FeedBackComPanel : Panel
 
     private List<FeedBackMyCfg> CfgList=new List<FeedBackMyCfg>();
     private List<FeedBackItem> nItemList = new List<FeedBackItem>();
-    void Start()
+    protected override void _Start()
     {
         nItem.SetActive(false);
     }
-    void OnEnable()
+    protected override void _OnEnable()
     {
         // All pooled rows are hidden first, so that rows left over from a longer earlier list do
         // not stay on screen.

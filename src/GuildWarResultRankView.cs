@@ -43,7 +43,7 @@ public class GuildWarResultRankView : MonoBehaviour
             JZLog.LogError("Server data error , rank data list is null !!!",string.Empty);
             return;
         }
-        bool isSuccess = mData.result == 1;
+        bool isSuccess = mData.result == 0;
         mSpriteFaild.gameObject.SetActive(!isSuccess);
         mSpriteSuccess.gameObject.SetActive(isSuccess);
         mTextureBg.color = !isSuccess ? Color.black : Color.white;

@@ -47,14 +47,15 @@ public class NPCMediator : Mediator {
 	#region 嘔諒ち簡
 
 	/// <summary>
-	/// Does nothing when the NPC panel is not loaded.
+	/// Does nothing when the NPC panel is not loaded. The NPC's function of that id (none for a
+	/// quest button) goes along, so the panel it opens gets the function's extra data.
 	/// </summary>
 	private void OnPushBT(int eventID)
 	{
 		NpcPanel panel = (NpcPanel)ManagerTemplate<UIManager>.instance.getPanel("UI/Prefab/Npc/NpcPanel");
 		if (panel != null)
 		{
-			panel.PushBT(eventID);
+			panel.PushBT(eventID, NpcManager.instance.getNpcTemplate().npcFunction.Find(e => e.functionId == eventID));
 		}
 	}
 	#endregion

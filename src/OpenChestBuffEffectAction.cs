@@ -25,6 +25,7 @@ public class OpenChestBuffEffectAction : ITickObject
         EffectAvatar = avatar;
         BuffInfo = buffData;
         lastMapID = MapSceneManager.curMapID;
+        CreateEffect();
     }
 
     private void CreateEffect()

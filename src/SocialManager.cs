@@ -509,7 +509,8 @@ public class SocialManager : ManagerTemplate<SocialManager>
 
     private void ReceivedAddFoeResp(params object[] args)
     {
-
+        FriendAddFoeResp resp = args[1] as FriendAddFoeResp;
+        TipsManager.ShowOTTip("friend_add_foe", resp.name);
     }
 
     public bool IsInBlackList(long id)

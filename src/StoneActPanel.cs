@@ -8,7 +8,7 @@ public class StoneActPanel : Panel {
 	public ClonePrefab nClone;
 	public UIButton nClosebt;
 	// Use this for initialization
-	void Start () {
+	protected override void _Start () {
 		Pool.GetComponent<UIEventListener> (nClosebt).onClick = ClosePanel;
 		// The cloned content is activated only once the close handler is wired.
 		nClone.SetActive(true);

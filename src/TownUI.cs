@@ -1201,6 +1201,7 @@ public class TownUI : MonoBehaviour
 
     public void UpdateMapChestUI()
     {
+        GetComponentInChildren<ActivityMapChestInfoView>(true).UpdateInfo(ManagerTemplate<MapChestManager>.instance.mapChestActivity);
     }
 
     private void initPlayerInfo()

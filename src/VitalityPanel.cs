@@ -109,7 +109,8 @@ public class VitalityPanel : Panel
         for (int i = 0; i < nVitalityBoxBt.Count; i++)
         {
             NetProtocol.PlayerLivenessRewardInfo rd = ManagerTemplate<RewardManager>.instance.getLivenessRewarInfo(i + 1);
-            Config.LivenessRewardData ld = null;
+            Config.LivenessData step = ManagerTemplate<RewardManager>.instance.GetLivenessData((byte)(i + 1));
+            Config.LivenessRewardData ld = new Config.LivenessRewardData { liveness = step.liveness.value, rewardCurrency = step.rewardCurrency, rewardGoods = step.rewardGoods };
             if (rd.status == 1)
             {
                 nRewardBt.isEnabled = true;

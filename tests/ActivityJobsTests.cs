@@ -42,12 +42,11 @@ public class ActivityJobsTests
 
     /// <summary>
     /// Lucky draw (41): the first single draw is free (LuckyManager's times show it used), the next
-    /// costs its 10 diamonds and the ten-draw 90; the prizes wait in the lucky bag and LuckyBagItem's
-    /// claim (LUCKY_GET_ITEM, 13073) moves one into the bag; the draws' points buy an exchange row
+    /// costs its 10 diamonds and the ten-draw 90; the prizes go into the bag; the draws' points buy an exchange row
     /// (LUCKY_EXCHANGE_REQ, 13066). With too few diamonds and coin the ten-draw is refused.
     /// </summary>
     [Fact]
-    public void LuckyDrawsCostTheirPriceAndPrizesGoFromTheLuckyBagToTheBag()
+    public void LuckyDrawsCostTheirPriceAndPrizesGoIntoTheBag()
     {
         using (var w = new ServerItemsTests.World("Drawer"))
         {
@@ -62,6 +61,8 @@ public class ActivityJobsTests
             {
                 Gm("!money gold 110");
                 Pump(() => PlayerManager.me.gold == 110);
+                var shown = ManagerTemplate<LuckyManager>.instance.GetLuckBaseCfg(1).showItemWarrior[0].itemlist;
+                var held = shown.Distinct().ToDictionary(id => id, id => items.SpecifyItemCount(id));
                 Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_REQ);
                 Pump(() => ManagerTemplate<LuckyManager>.instance.GetUsedLuckyTimes(1) == 1 && wins.Count == 1);
                 Assert.Equal(110, PlayerManager.me.gold);   // the free one
@@ -70,13 +71,9 @@ public class ActivityJobsTests
                 Facade.Instance.SendNotification(LuckyCommand.NAME, 2, LuckyNotes.LUCKY_REQ);
                 Pump(() => wins.Count == 3 && PlayerManager.me.gold == 10);
                 Assert.Equal(10, wins[2].item.Length);
-                var shown = ManagerTemplate<LuckyManager>.instance.GetLuckBaseCfg(1).showItemWarrior[0].itemlist;
                 Assert.All(wins.SelectMany(r => r.item), i => Assert.Contains(i.type, shown));
-
-                var prize = wins[2].item[0];
-                int before = items.SpecifyItemCount(prize.type);
-                Facade.Instance.SendNotification(LuckyCommand.NAME, new List<LuckyItemTypeNum> { prize }, LuckyNotes.LUCKY_GET_ITEM);
-                Pump(() => items.SpecifyItemCount(prize.type) == before + 1);
+                // The prizes went into the bag (the bag push 15140 reaches ItemManager).
+                Pump(() => held.All(kv => items.SpecifyItemCount(kv.Key) == kv.Value + wins.SelectMany(r => r.item).Where(i => i.type == kv.Key).Sum(i => i.num)));
 
                 // Twelve prizes earned 120 lucky points: the 50-point exchange (LUCKY_EXCHANGE_REQ, 13066) gives a lucky charm.
                 int charms = items.SpecifyItemCount(900003);
@@ -129,6 +126,92 @@ public class ActivityJobsTests
             {
                 Facade.Instance.RemoveMediator(LaoHuJiMediator.NAME);
                 ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Slot machine point shop (41): each prize taken adds its points (20063, LuckyRewardManager's
+    /// exchangeResp); the 30-point row (20064, as PointShopItem sends it) takes its points and gives
+    /// its lantern; the row whose material is the Lucky charm prize goes only once that prize was
+    /// won (its progress full), and then spends it.
+    /// </summary>
+    [Fact]
+    public void SlotPointShopTakesPointsAndWonPrizes()
+    {
+        using (var w = new ServerItemsTests.World("Pointer"))
+        {
+            Facade.Instance.RegisterMediator(new LaoHuJiMediator(null));
+            var luck = Fresh<LuckyRewardManager>();
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Gm("!goods 900001 3");
+                Pump(() => items.SpecifyItemCount(900001) == 3);
+                var prizes = new List<int>();
+                for (int spin = 1; spin <= 3; spin++)
+                {
+                    ProtocolManager.instance.SendMessage(20056, null);
+                    Pump(() => luck.stateResp != null && luck.stateResp.times == spin && luck.stateResp.reward != 0);
+                    prizes.Add(luck.stateResp.reward);
+                    ProtocolManager.instance.SendMessage(20057, new OneArmBanditRewardReq());
+                    Pump(() => luck.stateResp.reward == 0);
+                }
+                Pump(() => luck.exchangeResp != null && luck.exchangeResp.point >= 30);
+                int points = luck.exchangeResp.point, lanterns = items.SpecifyItemCount(900004);
+                ProtocolManager.instance.SendMessage(20064, new OneArmBanditExchangeReq { id = 1 });
+                Pump(() => luck.exchangeResp.point == points - 30 && items.SpecifyItemCount(900004) == lanterns + 1);
+
+                // Prize row 2 (Lucky charm, 20 points) is the material of exchange row 2 (10 points).
+                bool charmWon = prizes.Contains(2);
+                Assert.Equal(charmWon, PointShopItem.CheckItemState(2));
+                int stones = items.SpecifyItemCount(420001);
+                var second = Ask(20064, new OneArmBanditExchangeReq { id = 2 }, charmWon ? 20064 : 20063);
+                Assert.Equal(charmWon, (int)second[0] == 0);
+                Pump(() => items.SpecifyItemCount(420001) == stones + (charmWon ? 2 : 0));
+            }
+            finally
+            {
+                Facade.Instance.RemoveMediator(LaoHuJiMediator.NAME);
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Eat chicken (52): RewardManager holds the meal state pushed at entering (13201: the meal time
+    /// open now by the stand-in's clock, 12:00-14:00 and 18:00-20:00, else 0); eating as
+    /// EatChickenView does (REWARD_EATFOOD, 13200) is taken once in an open meal time, which puts out
+    /// the meal prompt's red point (UpdateShineFor_Eat); outside a meal time, or a second time, it is refused.
+    /// </summary>
+    [Fact]
+    public void EatChickenOnceInAnOpenMealTime()
+    {
+        using (var w = new ServerItemsTests.World("Eater"))
+        {
+            var reward = Fresh<RewardManager>();
+            Register(new RewardProxy(), RewardCommand.NAME, typeof(RewardCommand));
+            int hour = DateTime.UtcNow.Hour;
+            bool open = hour >= 12 && hour < 14 || hour >= 18 && hour < 20;
+            try
+            {
+                Facade.Instance.SendNotification(RewardCommand.NAME, null, RewardNotes.REWARD_EATFOOD);
+                Pump(() => reward.nChickenInfo != null && (!open || reward.nChickenInfo.timestamp >= reward.nChickenInfo.open_time));
+                Assert.Equal(open, reward.nChickenInfo.open_time != 0);
+                Assert.False(reward.UpdateShineFor_Eat());
+                long eaten = reward.nChickenInfo.timestamp;
+                Assert.Equal(open, eaten != 0);
+
+                var told = reward.nChickenInfo;
+                Facade.Instance.SendNotification(RewardCommand.NAME, null, RewardNotes.REWARD_EATFOOD);
+                Pump(() => reward.nChickenInfo != told);
+                Assert.Equal(eaten, reward.nChickenInfo.timestamp);
+                Assert.Contains("-> 13201 err=1", w.Log());
+            }
+            finally
+            {
+                Remove(RewardProxy.NAME, RewardCommand.NAME);
+                reward.Dispose();
             }
         }
     }
@@ -530,6 +613,84 @@ public class ActivityJobsTests
             finally
             {
                 acts.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+    /// <summary>
+    /// Maneki-neko (49): a draw (20075, as ManekiNekoPanel sends it) with too few diamonds is refused;
+    /// with them it takes the first WheelGoldDataTbl type-2 stage's 100 diamonds and wins one of its amounts,
+    /// which the claim (20076) pays; NewActivityManager passes both on to the panel (MANEKINEKO_PLAY_RESP).
+    /// A second claim with nothing won is refused.
+    /// </summary>
+    [Fact]
+    public void ManekiNekoTakesTheStageCostAndPaysTheWinOnce()
+    {
+        using (var w = new ServerItemsTests.World("Neko"))
+        {
+            Fresh<RedPointManager>();
+            var acts = Fresh<NewActivityManager>();
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            var seen = new List<object>();
+            EventListener onPlay = args => seen.Add(args[1]);
+            EventManager.instance.AddEventListener(acts, "MANEKINEKO_PLAY_RESP", onPlay);
+            try
+            {
+                Assert.Equal(1, (int)Ask(20075, new WheelGoldBuyPlayReq(), 20075)[0]);   // no diamonds
+                Gm("!money gold 150");
+                Pump(() => PlayerManager.me.gold == 150);
+                var play = (WheelGoldBuyPlayResp)Ask(20075, new WheelGoldBuyPlayReq(), 20075)[1];
+                Assert.Equal(1, play.id);
+                Assert.Contains(play.num, new[] { 80, 150, 300 });
+                Pump(() => PlayerManager.me.gold == 50);
+                Assert.Equal(1, ((WheelGoldBuyRewardResp)Ask(20076, new WheelGoldBuyRewardReq(), 20076)[1]).id);
+                Pump(() => PlayerManager.me.gold == 50 + play.num);
+                Assert.Contains(seen, r => r is WheelGoldBuyPlayResp);
+                Assert.Contains(seen, r => r is WheelGoldBuyRewardResp);
+                Assert.Equal(1, (int)Ask(20076, new WheelGoldBuyRewardReq(), 20076)[0]);
+            }
+            finally
+            {
+                EventManager.instance.RemoveEventListener(acts, "MANEKINEKO_PLAY_RESP", onPlay);
+                acts.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Feedback activities (46, FeedBackComPanel): MountManager holds the mount (26014) and gem (26015)
+    /// rows; inlaying a gem makes the one-gem row claimable, its claim (GetStoneRewardReq, 26016) pays
+    /// the row's 5 potions once; the three-gem row and a second claim are refused.
+    /// </summary>
+    [Fact]
+    public void FeedbackGemRowPaysOnceAfterAGemIsInlaid()
+    {
+        using (var w = new ServerItemsTests.World("Feedback"))
+        {
+            Fresh<RedPointManager>();
+            var mounts = Fresh<MountManager>();
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Gm("!goods 410001 1");
+                Pump(() => items.SpecifyItemCount(410001) == 1 && mounts.nStoneActResp != null && mounts.nMountActResp != null);
+                Assert.Equal(new[] { 1, 2 }, mounts.nMountActResp.activity_infos.Select(i => i.id).ToArray());
+                Assert.All(mounts.nStoneActResp.activity_infos, i => Assert.Equal(0, i.p_state));
+                long gem = items.BackpackList.First(i => i.miteminfo.goods_id == 410001).miteminfo.id;
+                ProtocolManager.instance.SendMessage(15808, new MosaicGemstoneReq { column = 1, cell = 1, goodsid = gem });
+                Pump(() => mounts.nStoneActResp.activity_infos.Single(i => i.id == 1).p_state == 1);
+
+                int potions = items.SpecifyItemCount(400001);
+                mounts.GetStoneRewardReq(2);
+                mounts.GetStoneRewardReq(1);
+                Pump(() => mounts.nStoneActResp.activity_infos.Single(i => i.id == 1).p_state == 2 && items.SpecifyItemCount(400001) == potions + 5);
+                Assert.Equal(0, mounts.nStoneActResp.activity_infos.Single(i => i.id == 2).p_state);
+                Assert.Equal(1, (int)Ask(26016, new GemstoneActivityRewardReq { id = 1 }, 26015)[0]);
+            }
+            finally
+            {
+                mounts.Dispose();
                 ServerItemsTests.LeaveBag();
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using Xunit;
@@ -36,6 +37,16 @@ public class CampWarTests
         ProtocolManager.instance.SendMessage(61002, new NetProtocol.GmCmdReq { content = "!level 40" });
         Pump(w, () => w.Log().Contains("{\"index\":15,\"data\":40}"));
     }
+
+    // The stand-in's GM !campwar: the war's clock moved to the start of a stage.
+    static void Stage(ServerItemsTests.World w, int stage)
+    {
+        var told = ManagerTemplate<CampWarManager>.instance.stageResp;
+        ProtocolManager.instance.SendMessage(61002, new NetProtocol.GmCmdReq { content = "!campwar " + stage });
+        Pump(w, () => ManagerTemplate<CampWarManager>.instance.stageResp is NetProtocol.CampStageResp now && now != told && now.stage == stage);
+    }
+
+    static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
     /// <summary>
     /// Joining (CampNpcRequestPage's CAMPWAR_APPLY_REQ): refused below the camp war's level 40; at
@@ -91,8 +102,76 @@ public class CampWarTests
     }
 
     /// <summary>
+    /// The war's stages: once in its scene (12001) the character is told the stage; NewCampWarPanel's
+    /// 18006 gives the next round's start (within a round); each stage change is told as it comes
+    /// (18013, the fight's end in five minutes), and a new round's gathering calls those who joined
+    /// (18004, CampWarPanel's prompt).
+    /// </summary>
+    [Fact]
+    public void StageChangesAreToldAsTheyCome()
+    {
+        InCampWar("Herald", w =>
+        {
+            var camp = ManagerTemplate<CampWarManager>.instance;
+            Level40(w);
+            ProtocolManager.instance.SendMessage(12001, new NetProtocol.MapEnterReq());
+            var time = (NetProtocol.CampBattleTimeResp)ServerItemsTests.World.Ask(18006, null, 18006)[1];
+            Assert.InRange(time.time, Now + 1, Now + 600);
+            Pump(w, () => camp.stageResp != null);
+
+            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
+            Pump(w, () => w.Log().Contains("-> 18000 err=0 {\"status\":1}"));
+            Stage(w, 2);
+            Assert.InRange(camp.stageResp.next_time - Now, 295, 300);
+            Assert.True(camp.CanJoinWar());
+            Stage(w, 1);
+            Assert.Contains("=> 18004 to Herald {\"status\":1}", w.Log());
+        });
+    }
+
+    /// <summary>
+    /// The gate (18016): in the siege field it stands at 100%; each hit on it (14001 at the gate
+    /// monster) tells its HP (25 of 100 a hit), down to 0 when it falls. With the gate down the flag
+    /// is taken in the fight: the taker holds the city (18012) and is its lord (18009, as
+    /// CampWarHonorView asks).
+    /// </summary>
+    [Fact]
+    public void TheGateLosesHpUnderHitsUntilItFalls()
+    {
+        InCampWar("Rammer", w =>
+        {
+            var camp = ManagerTemplate<CampWarManager>.instance;
+            Level40(w);
+            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
+            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_JOIN_REQ);
+            Pump(w, () => camp.gateHpResp != null);
+            Assert.Equal(100, camp.gateHpResp.percent);
+
+            var mobs = (NetProtocol.MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new NetProtocol.MapEnterReq(), 12102)[1];
+            var gate = mobs.mon_enter_info.Single(m => m.monster_id == 41);
+            ProtocolManager.instance.SendMessage(12002, new NetProtocol.MapPlayerMoveReq { pos_x = (short)(gate.pos_x - 1), pos_y = gate.pos_y });
+            for (int left = 75; left >= 0; left -= 25)
+            {
+                ProtocolManager.instance.SendMessage(14001, new NetProtocol.UseSkillReq { skill_id = 10001, use_type = 2, argv1 = gate.id });
+                int percent = left;
+                Pump(w, () => camp.gateHpResp.percent == percent);
+                System.Threading.Thread.Sleep(1100);   // the skill's cooldown
+            }
+
+            Stage(w, 2);
+            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_ROB_FLAG_REQ);
+            Pump(w, () => w.Log().Contains("-> 18001 err=0 {\"status\":1}") && camp.masterResp?.name == "Rammer");
+            Assert.InRange(camp.masterResp.time, Now + 1, Now + 300);
+            var lords = (NetProtocol.CampBattleLordsResp)ServerItemsTests.World.Ask(18009, null, 18009)[1];
+            Assert.Equal(1, lords.lords.Single().pos);
+            Assert.Equal("Rammer", lords.lords[0].info.nick_name);
+        });
+    }
+
+    /// <summary>
     /// Taking the flag (CampWarFlagPanel's CAMPWAR_ROB_FLAG_REQ): refused (0) outside the siege
-    /// field; in it, taken (1) only while the fight is on (stage 2), by the stand-in's clock.
+    /// field; in it, refused while the camp gathers (stage 1) and, in the fight (stage 2), while
+    /// the gate still stands; nobody is lord then (18009).
     /// </summary>
     [Fact]
     public void TheFlagIsTakenOnlyInTheFieldWhileTheFightIsOn()
@@ -107,9 +186,15 @@ public class CampWarTests
             Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
             Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_JOIN_REQ);
             Pump(w, () => camp.stageResp != null);
+            Stage(w, 1);
             Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_ROB_FLAG_REQ);
-            string taken = camp.stageResp.stage == 2 ? "1" : "0";
-            Pump(w, () => w.Log().Contains("-> 18001 err=0 {\"status\":" + taken + "}") && w.Log().Split("-> 18001").Length == 3);
+            Pump(w, () => w.Log().Split("-> 18001 err=0 {\"status\":0}").Length == 3);
+
+            Stage(w, 2);
+            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_ROB_FLAG_REQ);
+            Pump(w, () => w.Log().Split("-> 18001 err=0 {\"status\":0}").Length == 4);
+            Assert.Equal(100, camp.gateHpResp.percent);
+            Assert.Empty(((NetProtocol.CampBattleLordsResp)ServerItemsTests.World.Ask(18009, null, 18009)[1]).lords);
         });
     }
 }

@@ -99,27 +99,73 @@ public class CrossBattleTests
         });
     }
 
+    // The crystals the battle places (12503) once the character is in (11002 state 3), as MapFlagManager receives them.
+    static FlagInfo[] EnterWithCrystals(ServerItemsTests.World w)
+    {
+        MapFlagSynResp crystals = null;
+        EventListener onFlags = args => crystals = Cross.nBattleRegisterResp?.state == 3 ? crystals ?? args[1] as MapFlagSynResp : null;   // the sync after the jump in
+        ProtocolManager.AddListener(12503, onFlags);
+        try
+        {
+            RegisterAndEnter(w);
+            Pump(w, () => crystals != null && Cross.nCrossMyInfoResp != null);
+        }
+        finally
+        {
+            ProtocolManager.RemoveListener(12503, onFlags);
+        }
+        return crystals.flag_enter_infos;
+    }
+
+    // The walk next to a crystal (12002), as the path guide reports it.
+    static void WalkTo(FlagInfo crystal) =>
+        ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = crystal.pos_x, pos_y = (short)(crystal.pos_y + 1) });
+
+    // One crystal mined as the client does it: ClickStone's 12901 with the flag, then, once the progress bar
+    // (CollectingStateView) has run the collect's time, its 12901 with no flag.
+    static void Mine(ServerItemsTests.World w, FlagInfo crystal)
+    {
+        WalkTo(crystal);
+        int stones = Cross.nCrossMyInfoResp.stone;
+        ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = crystal.flag_id });
+        Pump(w, () => Cross.nMapCollectResp?.collect_id == crystal.flag_id);
+        System.Threading.Thread.Sleep(ConfigDataManage.getInstance().CollectDataTbl.data.Find(c => c.id == crystal.flag_cfg_id).time * 1000);
+        ProtocolManager.instance.SendMessage(12901, new MapCollectReq());
+        Pump(w, () => Cross.nCrossMyInfoResp.stone == stones + 1);
+    }
+
     /// <summary>
-    /// Mining (12901, as ClickStone sends it): each crystal adds an ore up to the carry limit (3);
-    /// one more is refused. Handing in with too few ores is stopped by CrossNpcPanel with its tip
-    /// and nothing is sent.
+    /// Mining: the battle places the scene's four crystals (DataSceneCollectRefreshTbl); a mining
+    /// ended before the collect's time gives nothing; a mined crystal is gone (for everyone) and
+    /// cannot be mined again; at the carry limit (3) a start is refused and the mining stopped
+    /// (12902). Handing in with too few ores is stopped by CrossNpcPanel and nothing is sent.
     /// </summary>
     [Fact]
     public void MiningCarriesOreUpToTheLimit()
     {
         InBattle("Miner", w =>
         {
-            RegisterAndEnter(w);
-            Pump(w, () => Cross.nCrossMyInfoResp != null);
+            var crystals = EnterWithCrystals(w);
+            Assert.Equal(4, crystals.Length);
+            Assert.All(crystals, c => Assert.Equal(1001, c.flag_cfg_id));
             new GameObject("npc").AddComponent<CrossNpcPanel>().ClickEnterStone();
-            for (int i = 1; i <= 3; i++)
-            {
-                ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = 500 + i });
-                int n = i;
-                Pump(w, () => Cross.nCrossMyInfoResp.stone == n);
-            }
-            ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = 504 });
-            Pump(w, () => w.Log().Contains("-> 12901 err=1"));
+
+            WalkTo(crystals[0]);
+            ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = crystals[0].flag_id });
+            ProtocolManager.instance.SendMessage(12901, new MapCollectReq());
+            Pump(w, () => w.Log().Contains("<- 12901 {\"collect_id\":0}") && w.Log().Contains("-> 12901 err=1"));
+            Assert.Equal(0, Cross.nCrossMyInfoResp.stone);
+
+            Mine(w, crystals[0]);
+            Assert.Contains("\"del_flag_ids\":[" + crystals[0].flag_id + "]", w.Log());
+            ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = crystals[0].flag_id });
+            Pump(w, () => w.Log().Contains("-> 12902 err=0 {\"collect_id\":" + crystals[0].flag_id));
+
+            Mine(w, crystals[1]);
+            Mine(w, crystals[2]);
+            WalkTo(crystals[3]);
+            ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = crystals[3].flag_id });
+            Pump(w, () => w.Log().Contains("-> 12902 err=0 {\"collect_id\":" + crystals[3].flag_id));
             Assert.Equal(3, Cross.nCrossMyInfoResp.stone);
             Assert.DoesNotContain("<- 11008", w.Log());
         });
@@ -135,19 +181,17 @@ public class CrossBattleTests
     {
         InBattle("Hauler", w =>
         {
-            RegisterAndEnter(w);
-            Pump(w, () => Cross.nCrossMyInfoResp != null);
+            var crystals = EnterWithCrystals(w);
             var npc = new GameObject("npc").AddComponent<CrossNpcPanel>();
             for (int round = 1; round <= 2; round++)
             {
-                foreach (var id in new[] { 1, 2, 3 })
-                    ProtocolManager.instance.SendMessage(12901, new MapCollectReq { collect_id = id });
-                Pump(w, () => Cross.nCrossMyInfoResp.stone == 3);
+                Mine(w, crystals[2 * round - 2]);
+                Mine(w, crystals[2 * round - 1]);
                 npc.ClickEnterStone();
                 int r = round;
                 Pump(w, () => Cross.nCrossMyInfoResp.t_stone == r && Cross.nCrossSceneHonorResp.red_honor == 10 * r);
             }
-            Assert.Equal(60, Cross.nCrossMyInfoResp.p_stone);
+            Assert.Equal(40, Cross.nCrossMyInfoResp.p_stone);
             Assert.Equal(0, Cross.nCrossMyInfoResp.stone);
             Pump(w, () => Cross.nCrossFightResultResp != null);
             Assert.Equal(1, Cross.nCrossFightResultResp.winner);

@@ -22,8 +22,8 @@ public class GuildActivityTests
         Pump(() => w.Log().Contains("\"content\":\"!money gold 500\""), w.Log);
         Assert.Equal(0, ((GuildCreateResp)ServerItemsTests.World.Ask(40003, new GuildCreateReq { name = "Hawks" }, 40003)[1]).result);
         ManagerTemplate<RedPointManager>.instance.Init();
+        ManagerTemplate<GuildManager>.instance.Dispose();   // a fresh manager (Dispose drops the instance)
         var guild = ManagerTemplate<GuildManager>.instance;
-        guild.Dispose();
         guild.Init();
         guild.GetGuildInfo();
         Pump(() => guild.bossDungeonResp != null && guild.mDGSSR != null, w.Log);
@@ -59,6 +59,70 @@ public class GuildActivityTests
     }
 
     /// <summary>
+    /// Guild boss fight: the open stage's entry (GuildBossItem's 40051) moves the character into the
+    /// stage's lair (GuildDungeonDataTbl scene 2006) where its boss stands; skill hits (14001) rank the
+    /// damage (40052 into GuildManager) and the kill finishes the stage with the character as killer,
+    /// opening the next. GuildBossRewardsUnit's claims (40059) give the clear reward and the rank-1
+    /// band's reward into the bag, each once; leaving (32021) goes back to the town. The kill also
+    /// counts in the guild boss raid (time activity 4).
+    /// </summary>
+    [Fact]
+    public void GuildBossIsKilledInItsLairAndItsRewardsTakenOnce()
+    {
+        using (var w = new ServerItemsTests.World("Slayer"))
+        {
+            var guild = FoundAGuild(w, "!level 20");
+            var mobs = new MapMonsterSynResp[1];
+            var bag = new System.Collections.Generic.List<GoodsPlayerGoodsUpdateResp>();
+            EventListener onMobs = a => mobs[0] = mobs[0] ?? (MapMonsterSynResp)a[1];
+            EventListener onBag = a => bag.Add((GoodsPlayerGoodsUpdateResp)a[1]);
+            ProtocolManager.AddListener(12102, onMobs);
+            ProtocolManager.AddListener(15140, onBag);
+            try
+            {
+                ProtocolManager.instance.SendMessage(40051, null);
+                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2006"), w.Log);
+                ProtocolManager.instance.SendMessage(12001, new MapEnterReq());
+                Pump(() => mobs[0] != null, w.Log);
+                var boss = mobs[0].mon_enter_info.Single();
+                ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = boss.pos_x, pos_y = boss.pos_y, direction = 0, mode = 0 });
+                for (int i = 0; i < 100 && guild.bossDungeonResp.boss_list[0].is_finish == 0; i++)
+                {
+                    ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = boss.id });
+                    ServerItemsTests.Pump(() => true);
+                    System.Threading.Thread.Sleep(150);
+                }
+                Pump(() => guild.bossDungeonResp.boss_list[0].is_finish == 1, w.Log);
+                var me = guild.guildDungeonRankResp.rank_players.Single();
+                Assert.Equal((1, PlayerManager.me.id, 150L), (me.rank, me.player_id, me.score));
+                var stages = guild.bossDungeonResp.boss_list;
+                Assert.Equal((PlayerManager.me.id, (byte)1), (stages[0].killer_id, stages[0].rank));
+                Assert.Equal(new byte[] { 0, 1 }, stages.Select(b => b.is_open));
+                // The kill counts in the guild boss raid (time activity 4, GuildBossActView's): its first reward (one kill) is due.
+                Pump(() => w.Log().Contains("\"rewards\":[{\"reward_id\":401,\"status\":1,\"progress\":1},{\"reward_id\":402,\"status\":0,\"progress\":1}]"), w.Log);
+
+                ProtocolManager.instance.SendMessage(40059, new GuildRewardReq { cfg_id = 1, type = (byte)GuildManager.REWARDS_TYPE.First });
+                Pump(() => bag.Count == 1 && guild.bossDungeonResp.boss_list[0].is_rewarded.Length == 1, w.Log);
+                Assert.Equal((420001L, 2), (bag[0].goods_list.Single().goods_id, (int)bag[0].goods_list.Single().total));
+                ProtocolManager.instance.SendMessage(40059, new GuildRewardReq { cfg_id = 1, type = (byte)GuildManager.REWARDS_TYPE.First });
+                Pump(() => w.Log().Contains("-> 40059 err=1"), w.Log);
+                ProtocolManager.instance.SendMessage(40059, new GuildRewardReq { cfg_id = 1, type = (byte)GuildManager.REWARDS_TYPE.Rank });
+                Pump(() => bag.Count == 2 && guild.bossDungeonResp.boss_list[0].is_rewarded.Length == 2, w.Log);
+                Assert.Equal((420002L, 2), (bag[1].goods_list.Single().goods_id, (int)bag[1].goods_list.Single().total));
+                Assert.Equal(new byte[] { 1, 2 }, guild.bossDungeonResp.boss_list[0].is_rewarded);
+
+                ProtocolManager.instance.SendMessage(32021, null);
+                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"), w.Log);
+            }
+            finally
+            {
+                ProtocolManager.RemoveListener(12102, onMobs);
+                ProtocolManager.RemoveListener(15140, onBag);
+            }
+        }
+    }
+
+    /// <summary>
     /// Manor war: the manor list (GuildProxy.GetManorListInfo, 40040) brings the war's stage (40045)
     /// into GuildManager: sign-up Monday to Friday, the fight on Saturday, rest on Sunday.
     /// </summary>
@@ -82,6 +146,83 @@ public class GuildActivityTests
             var day = DateTime.Now.DayOfWeek;
             Assert.Equal(day == DayOfWeek.Sunday ? 6 : day == DayOfWeek.Saturday ? 4 : 1, guild.manorStageInfo.stage);
             Assert.True(guild.manorStageInfo.time > 0);
+        }
+    }
+
+    /// <summary>
+    /// Manor war fight: a bid in the sign-up stage (AddPricePanelView's APPLY_AREA_FIGHT, 40041), then
+    /// in the fight stage (GM '!manor 4') GuildWarView's GOTO_GUILD_AREA (40046) moves the bidder into
+    /// Pine Manor (scene 2008) with the sides (40049: its guild attacks, nobody defends), the attacker's mark (buff 53, on the scene entry) and the
+    /// statues' HP (40048). Felling the defence statue wins the war (40066 result 0) and the manor
+    /// (40040 master); after the war (rest stage) its daily gift (40042) comes once, with the master's share.
+    /// </summary>
+    [Fact]
+    public void ManorWarIsWonByFellingTheDefenceStatue()
+    {
+        using (var w = new ServerItemsTests.World("Sieger"))
+        {
+            var guild = FoundAGuild(w, "!level 40");
+            var proxy = new GuildProxy();
+            Facade.Instance.RegisterProxy(proxy);
+            Facade.Instance.RegisterCommand(GuildCommand.NAME, typeof(GuildCommand));
+            var mobs = new MapMonsterSynResp[1];
+            EventListener onMobs = a => mobs[0] = mobs[0] ?? (MapMonsterSynResp)a[1];
+            ProtocolManager.AddListener(12102, onMobs);
+            try
+            {
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!manor 1" });
+                ProtocolManager.instance.SendMessage(40005, new DonateCurrencyReq { type = 1 });
+                Pump(() => w.Log().Contains("-> 40005 err=0 {\"type\":1,\"amount\":100,\"result\":0"), w.Log);
+                Facade.Instance.SendNotification(GuildCommand.NAME, new ApplyFightAreaObj { manorID = 101, price = 60 }, "APPLY_AREA_FIGHT");
+                Pump(() => guild.mGMIR?.manor_id == 101, w.Log);
+
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!manor 4" });
+                Pump(() => guild.manorStageInfo != null && guild.manorStageInfo.stage == 4, w.Log);
+                Facade.Instance.SendNotification(GuildCommand.NAME, null, "GOTO_GUILD_AREA");
+                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2008") && guild.guildWarFightInfoResp != null && guild.CurManorWarHpInfo != null, w.Log);
+                var info = guild.guildWarFightInfoResp;
+                Assert.Equal((PlayerManager.me.guild_id, "Hawks", 0, 200), ((long)info.attack_guild, info.attack_guild_name, info.defend_guild, info.defend_hp_max));
+                Assert.Equal((200, 200), (guild.CurManorWarHpInfo.attack_hp, guild.CurManorWarHpInfo.defend_hp));
+
+                ProtocolManager.instance.SendMessage(12001, new MapEnterReq());
+                Pump(() => mobs[0] != null && w.Log().Contains("\"buffcid\":53,"), w.Log);   // the attacker's mark AreaFightInfoView reads, on entering
+                var statue = mobs[0].mon_enter_info.Single(m => m.id == info.defend_boss);
+                ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = statue.pos_x, pos_y = statue.pos_y, direction = 0, mode = 0 });
+                for (int i = 0; i < 120 && guild.CurManorWarHpInfo.defend_hp > 0; i++)
+                {
+                    ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = statue.id });
+                    ServerItemsTests.Pump(() => true);
+                    System.Threading.Thread.Sleep(150);
+                }
+                Pump(() => w.Log().Contains("-> 40066 err=0 {\"result\":0,\"ranks\":[{\"rank\":1,\"player_id\":" + PlayerManager.me.id + ",\"damage\":200"), w.Log);
+                Assert.Equal(200, guild.CurManorWarHpInfo.attack_hp);
+
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!manor 6" });
+                Pump(() => guild.manorStageInfo.stage == 6, w.Log);
+                proxy.GetManorListInfo();
+                Pump(() => guild.MyGuildOwndManor != null, w.Log);
+                Assert.Equal(101, guild.MyGuildOwndManor.manor_id);
+                var bag = new System.Collections.Generic.List<GoodsPlayerGoodsUpdateResp>();
+                EventListener onBag = a => bag.Add((GoodsPlayerGoodsUpdateResp)a[1]);
+                ProtocolManager.AddListener(15140, onBag);
+                try
+                {
+                    proxy.GetGuildAreaGift();
+                    Pump(() => bag.Count == 1, w.Log);
+                    Assert.Equal(new[] { 400001L, 420001L }, bag[0].goods_list.Select(g => g.goods_id));
+                    Assert.Equal(1, ((GuildManorAwardResp)ServerItemsTests.World.Ask(40042, null, 40042)[1]).result);
+                }
+                finally
+                {
+                    ProtocolManager.RemoveListener(15140, onBag);
+                }
+            }
+            finally
+            {
+                ProtocolManager.RemoveListener(12102, onMobs);
+                Facade.Instance.RemoveCommand(GuildCommand.NAME);
+                Facade.Instance.RemoveProxy(GuildProxy.NAME);
+            }
         }
     }
 

@@ -210,6 +210,56 @@ public class QuestJobsTests
     }
 
     /// <summary>
+    /// Main-line chapters (DungeonsPanel): the chapters come from MainLineDungeonAwardTbl, the stand-in's
+    /// main-line state (32007) arrives with the lists asked for on entering the world; chapter 1 is
+    /// reached and chapter 2 not; the chapter map's start button enters stage 101 (DUNGEONS_FLOOR_ENTER),
+    /// its wolves fall, and the cleared stage with its stars and today's entry is in the chapter's state.
+    /// </summary>
+    [Fact]
+    public void MainLineStageClearedShowsInItsChapter()
+    {
+        using (var w = new ServerItemsTests.World("Chapter"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            dungeons.Init();
+            Facade.Instance.RegisterProxy(new DungeonsProxy());
+            Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage(12903, null);
+                Pump(() => dungeons.mianChapterInfo != null);
+                Assert.Equal(2, dungeons.AllMaxChapter());
+                Assert.Empty(dungeons.getChapterInfo(1).dungeon_layers);
+                Assert.Null(dungeons.getChapterInfo(2));
+                Assert.Equal(101, dungeons.GetCurChapterFirstDungeonID(1));
+
+                Facade.Instance.SendNotification(DungeonsCommand.NAME, new DungeonEnterReq { dungeon_id = 101, dungeon_layer = 0 }, DungeonsNotes.DUNGEONS_FLOOR_ENTER);
+                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2001"));
+                var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
+                foreach (var mob in mobs.mon_enter_info)
+                {
+                    ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = mob.pos_x, pos_y = mob.pos_y, direction = 0, mode = 0 });
+                    for (int i = 0; i < 40 && !w.Log().Contains("\"del_mon_ids\":[" + mob.id + "]"); i++)
+                    {
+                        ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = mob.id });
+                        ServerItemsTests.Pump(() => true);
+                        System.Threading.Thread.Sleep(150);
+                    }
+                }
+                ServerItemsTests.Pump(() => dungeons.getDungeonLayer(101) != null, w.Log);
+                Assert.Equal(3, dungeons.getChapterInfo(1).dungeon_layers.Single().layer);
+                Assert.Equal(1, dungeons.getDungeonCiShu(101));
+                Assert.Null(dungeons.getChapterInfo(2));
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
+                Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
+            }
+        }
+    }
+
+    /// <summary>
     /// Events hub, rune mine: the mine's state and tries come with the world-boss rewards asked for on
     /// entering the world (DungeonsManager keeps them); entering as GoldMinerPanel does (DungeonsCommand ENTER_GOLDEN_MINE, 12006) is
     /// refused below the mine function's level 40, at level 40 (the stand-in's GM command) it moves
@@ -297,6 +347,102 @@ public class QuestJobsTests
                 Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
                 Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
             }
+        }
+    }
+    /// <summary>
+    /// Daily (bounty) quests, NewTaskPanel's bounty tab (BangHuiTask): at function 103's level 30 (GM) the first daily quest
+    /// and the run's state (42014) reach TaskManager; accepting it (ACCEPT_TASK) takes it, claiming it undone is refused;
+    /// the star reroll (42009, as BangHuiTask sends it) pays the table's refresh cost and raises the stars; finishing the
+    /// day's runs at once (42012) with no bound gold is refused with the client's tip, with it the runs are paid
+    /// (42008), the quest goes and the run reads 5/5.
+    /// </summary>
+    [Fact]
+    public void DailyQuestRunIsRerolledAndFinishedAtOnce()
+    {
+        using (var w = new ServerItemsTests.World("Hunter"))
+        {
+            var tasks = ManagerTemplate<TaskManager>.instance;
+            tasks.Init();
+            Facade.Instance.RegisterProxy(new TaskProxy());
+            Facade.Instance.RegisterCommand(TaskCommand.NAME, typeof(TaskCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage((int)ProtocolStatu.C_TASK_LIST, null);
+                Pump(() => tasks.GetBangHuiTaskData() != null);
+                Assert.Null(tasks.getBangHuiTaskInfo());  // below level 30
+
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 30" });
+                Pump(() => tasks.getBangHuiTaskInfo() != null);
+                Assert.Equal(1201, tasks.getBangHuiTaskInfo().tid);
+                Assert.Equal(0, tasks.GetBangHuiTaskData().finish_times);
+                Assert.Equal(5, tasks.GetBangHuiTaskData().max_times);
+
+                Facade.Instance.SendNotification(TaskCommand.NAME, 1201L, TaskCommand.ACCEPT_TASK);
+                Pump(() => tasks.getBangHuiTaskInfo().status == TaskStatus.DOING);
+                Facade.Instance.SendNotification(TaskCommand.NAME, "12010", "REWARD_TASK_SPEC");
+                Pump(() => w.Log().Contains("-> 42002 err=0 {\"result\":1}"));
+
+                int star = tasks.GetBangHuiTaskData().star;
+                long coin = PlayerManager.me.coin;
+                ProtocolManager.instance.SendMessage(42009, null);
+                Pump(() => PlayerManager.me.coin == coin - 500);
+                Pump(() => tasks.GetBangHuiTaskData().star > star);
+
+                ProtocolManager.instance.SendMessage(42012, new DailyTaskOneKeyReq());
+                Pump(() => w.Log().Contains("\"tips_id\":261"));
+                Assert.Equal(0, tasks.GetBangHuiTaskData().finish_times);
+
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money bind_gold 50" });
+                Pump(() => PlayerManager.me.bind_gold == 50);
+                coin = PlayerManager.me.coin;
+                ProtocolManager.instance.SendMessage(42012, new DailyTaskOneKeyReq());
+                Pump(() => tasks.GetBangHuiTaskData().finish_times == 5);
+                ServerItemsTests.Pump(() => tasks.getBangHuiTaskInfo() == null && PlayerManager.me.coin >= coin + 5 * 240, w.Log);
+                Assert.Equal(0, PlayerManager.me.bind_gold);
+                Assert.Contains("-> 42008 err=0", w.Log());
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(TaskCommand.NAME);
+                Facade.Instance.RemoveProxy(TaskProxy.NAME);
+            }
+        }
+    }
+    /// <summary>
+    /// Field bosses (the events hub's boss tab, BossSearchView): the boss counts BossSearchView asks for (12607) reach
+    /// DungeonsManager with both field bosses up; after the Guard's travel to the field the Wolf King is struck down with
+    /// the career's basic skill, and the next count reads it as killed (isKillBoss) with its respawn time, the reliveTime
+    /// of its row after the kill, while the Boar Lord is still up.
+    /// </summary>
+    [Fact]
+    public void FieldBossKillIsCountedWithItsRespawnTime()
+    {
+        using (var w = new ServerItemsTests.World("Slayer"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            dungeons.Init();
+            int killTime;
+            ProtocolManager.instance.SendMessage(NetProtocol.CommandCode.OUTDOOR_MAP_BOSS_COUNT_REQ, null);
+            Pump(() => dungeons.nOmbc != null);
+            Assert.False(dungeons.isKillBoss(1002, 241, out killTime));
+
+            ServerItemsTests.World.Ask(12501, new MapNpcTransferReq { transfer_id = 1, transfer_type = 1, param = 102 }, 12003);  // the Guard's travel
+            var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
+            var boss = mobs.mon_enter_info.Single(m => m.monster_id == 31);  // MonDataTbl index 31, the Wolf King
+            ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = boss.pos_x, pos_y = boss.pos_y, direction = 0, mode = 0 });
+            long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            for (int i = 0; i < 60 && !w.Log().Contains("\"del_mon_ids\":[" + boss.id + "]"); i++)
+            {
+                ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = boss.id });
+                ServerItemsTests.Pump(() => true);
+                System.Threading.Thread.Sleep(150);
+            }
+            var old = dungeons.nOmbc;
+            ProtocolManager.instance.SendMessage(NetProtocol.CommandCode.OUTDOOR_MAP_BOSS_COUNT_REQ, null);
+            ServerItemsTests.Pump(() => dungeons.nOmbc != old, w.Log);
+            Assert.True(dungeons.isKillBoss(1002, 241, out killTime));
+            Assert.InRange(killTime, before + 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 60);
+            Assert.False(dungeons.isKillBoss(1002, 242, out killTime));
         }
     }
 }

@@ -158,10 +158,10 @@ public class ServerItemsTests
                 Assert.Contains("-> " + reply, world.Log());
 
             // The other requests of entering the world are answered from the character's state:
-            // the career's three skills, no level sales, no VIP rewards.
+            // the career's three skills, the level sales none bought, the VIP gifts none reached.
             Assert.Equal(3, ((GetSkillListResp)World.Ask(14000, null, 14000)[1]).skills.Length);
-            Assert.Empty(((LevelSaleListResp)World.Ask(46010, null, 46010)[1]).list);
-            Assert.Empty(((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list);
+            Assert.All(((LevelSaleListResp)World.Ask(46010, null, 46010)[1]).list, l => Assert.Equal(0, l.is_buy));
+            Assert.All(((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list, v => Assert.Equal(0, v.state));
         }
     }
 
@@ -429,7 +429,7 @@ public class ServerItemsTests
             {
                 ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallPageInfoReq(5);
                 Pump(() => mall.GetData(5) != null, world.Log);
-                Assert.Equal(3, mall.GetData(5).list.Length);
+                Assert.Equal(4, mall.GetData(5).list.Length);
                 MallShopInfo potion = mall.GetData(5).list.First(m => m.goods_id == 400002);
 
                 ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallBuyReq(new MallBuyshopReq { shopid = potion.id, currency_no = 1, number = 1 });
@@ -540,9 +540,14 @@ public class ServerItemsTests
                     Assert.Equal(1, (int)other.Wait(41003)["state"]);
                     Pump(() => world.Log().Contains("=> 41003 to Trader"), world.Log);
                     ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 2 });
+                    // The trade panel's "trade finished" tip (41011) must come after the bag's own "obtained" tip.
+                    int gotWhenFinished = -1;
+                    EventListener onFinish = args => gotWhenFinished = items.SpecifyItemCount(410001);
+                    EventManager.instance.AddEventListener(trade, "TRANSACTION_FINISH", onFinish);
                     other.Send(41003, new JObject { ["state"] = 2 });
-                    Pump(() => items.SpecifyItemCount(410001) == 1 && items.SpecifyItemCount(420001) == 0, world.Log);
-                    Assert.Contains("41011", world.Log());
+                    Pump(() => items.SpecifyItemCount(410001) == 1 && items.SpecifyItemCount(420001) == 0 && gotWhenFinished >= 0, world.Log);
+                    EventManager.instance.RemoveEventListener(trade, "TRANSACTION_FINISH", onFinish);
+                    Assert.Equal(1, gotWhenFinished);
                 }
             }
             finally
@@ -717,6 +722,137 @@ public class ServerItemsTests
             {
                 Facade.Instance.RemoveCommand(WarehouseCommand.NAME);
                 Facade.Instance.RemoveProxy(WarehouseProxy.NAME);
+                LeaveBag();
+            }
+        }
+    }
+    static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
+
+    /// <summary>Bag cells (15200): without the VIP level the next tier is refused; at VIP 1 the tier's bound-gold cost (CellbuycfgTbl) is taken and ItemManager's bag grows to the row's total.</summary>
+    [Fact]
+    public void BagCellsAreBoughtAtTheVipLevelAndTheBagGrows()
+    {
+        using (var world = new World("Roomy"))
+        {
+            ItemManager items = EnterWithBag(world);
+            try
+            {
+                Assert.Equal(40, items.backpackStorageSize);
+                Assert.Equal(0, ((GoodsBuyCellResp)World.Ask(15200, new GoodsBuyCellReq { vip_cell = 1 }, 15200)[1]).status);
+                Gm("!money bind_gold 60");
+                world.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
+                Pump(() => PlayerManager.me.vip == 1 && PlayerManager.me.bind_gold == 60, world.Log);
+                // The tier after next is not for sale before the next one.
+                Assert.Equal(0, ((GoodsBuyCellResp)World.Ask(15200, new GoodsBuyCellReq { vip_cell = 2 }, 15200)[1]).status);
+
+                Bag(BackPackNotes.BACKPACK_BUY_CELL, new GoodsBuyCellReq { vip_cell = 1 });
+                Pump(() => items.backpackStorageSize == 50 && PlayerManager.me.bind_gold == 10, world.Log);
+                Assert.Equal(1, ItemManager.backpackInfo.vip_cell);
+                // VIP 1 does not reach tier 2.
+                Assert.Equal(0, ((GoodsBuyCellResp)World.Ask(15200, new GoodsBuyCellReq { vip_cell = 2 }, 15200)[1]).status);
+            }
+            finally
+            {
+                LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>NPC shop (ShopComPanel): the shops (DataNewShopTbl/DataNewShopGoodsTbl) reach MallManager with the bag list; a buy takes the price times the count and counts the buys; goods with a level condition are refused below it.</summary>
+    [Fact]
+    public void NpcShopListsItsGoodsAndBuysWithinItsConditions()
+    {
+        using (var world = new World("Provider"))
+        {
+            MallManager mall = ManagerTemplate<MallManager>.instance;
+            mall.Init();
+            ItemManager items = EnterWithBag(world);
+            try
+            {
+                Pump(() => mall.allShopData.ContainsKey(1) && PlayerManager.me.coin > 0, world.Log);
+                Assert.Equal(5, mall.allShopData[1].shop_goods_info.Length);
+                long coin = PlayerManager.me.coin;
+                int potions = items.SpecifyItemCount(400003);
+                mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = 1002, num = 2, cost_type = "coin" });
+                Pump(() => mall.allShopData[1].shop_goods_info.First(g => g.shop_goods_id == 1002).buy_times == 2, world.Log);
+                Assert.Equal(coin - 40, PlayerManager.me.coin);
+                Assert.Equal(potions + 2, items.SpecifyItemCount(400003));
+
+                // The refining stone needs level 10 (buyCond key 4); the discounted draught costs 80 of its 100.
+                Assert.NotEqual(0, (int)World.Ask(46025, new BuyShopGoodsReq { shop_goods_id = 1004, num = 1, cost_type = "coin" }, 46025)[0]);
+                Assert.Equal(0, items.SpecifyItemCount(420002));
+                mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = 1003, num = 1, cost_type = "coin" });
+                Pump(() => PlayerManager.me.coin == coin - 40 - 80, world.Log);
+            }
+            finally
+            {
+                LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>Level sales (the mall's first tab): the list reaches MallManager; a sale of the character's level is bought once with gold at its discount; one above the level is refused.</summary>
+    [Fact]
+    public void LevelSalesAreBoughtOnceFromTheirLevel()
+    {
+        using (var world = new World("Bargainer"))
+        {
+            MallManager mall = ManagerTemplate<MallManager>.instance;
+            mall.Init();
+            ItemManager items = EnterWithBag(world);
+            Facade.Instance.RegisterProxy(new MallProxy());
+            Facade.Instance.RegisterCommand(MallCommand.NAME, typeof(MallCommand));
+            try
+            {
+                EventManager.instance.DispatchEvent(EventManager.instance, "FIRST_ENTER_MAP");
+                Pump(() => mall.GetLevelSaleList() != null && mall.GetLevelSaleList().Count > 0, world.Log);
+                LevelSaleGoods first = mall.GetLevelSaleList().First(l => l.level <= 1), high = mall.GetLevelSaleList().First(l => l.level > 1);
+                Gm("!money gold 30");
+                Pump(() => PlayerManager.me.gold == 30, world.Log);
+
+                Facade.Instance.SendNotification(MallCommand.NAME, new LevelSaleBuyReq { shopid = first.shopid, no = first.currency[0].no }, MallNotes.LEVEL_GOODS_BUY_REQ);
+                Pump(() => first.is_buy == 1 && items.SpecifyItemCount(first.goods.g) >= first.goods.n, world.Log);
+                Assert.Equal(30 - first.currency[0].value * first.discount / 100, PlayerManager.me.gold);
+                Assert.Equal(1, ((LevelSaleBuyResp)World.Ask(46011, new LevelSaleBuyReq { shopid = first.shopid, no = 1 }, 46011)[1]).result);
+                Assert.Equal(1, ((LevelSaleBuyResp)World.Ask(46011, new LevelSaleBuyReq { shopid = high.shopid, no = 1 }, 46011)[1]).result);
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(MallCommand.NAME);
+                Facade.Instance.RemoveProxy(MallProxy.NAME);
+                LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>VIP gifts (13071/13070): the table's gift levels are listed unreached at VIP 0; once the level is reached the gift is taken once into the bag.</summary>
+    [Fact]
+    public void VipGiftIsTakenOnceTheLevelIsReached()
+    {
+        using (var world = new World("Patron"))
+        {
+            ItemManager items = EnterWithBag(world);
+            Facade.Instance.RegisterProxy(new VipProxy());
+            Facade.Instance.RegisterCommand(VipCommand.NAME, typeof(VipCommand));
+            try
+            {
+                var list = ((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list;
+                Assert.Contains(list, v => v.level == 1 && v.state == 0);
+                int drafts = items.SpecifyItemCount(400002);
+                Facade.Instance.SendNotification(VipCommand.NAME, 1, VipNotes.GET_REWARD);
+                Pump(() => world.Log().Contains("-> 13071 err=1"), world.Log);
+                Assert.Equal(drafts, items.SpecifyItemCount(400002));
+
+                world.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
+                Pump(() => PlayerManager.me.vip == 1, world.Log);
+                Facade.Instance.SendNotification(VipCommand.NAME, 1, VipNotes.GET_REWARD);
+                Pump(() => items.SpecifyItemCount(400002) == drafts + 5, world.Log);
+                Assert.Contains(((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list, v => v.level == 1 && v.state == 2);
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(VipCommand.NAME);
+                Facade.Instance.RemoveProxy(VipProxy.NAME);
                 LeaveBag();
             }
         }

@@ -295,6 +295,61 @@ public class ServerSocialTests : IDisposable
     }
 
     /// <summary>
+    /// Enemies: another player in all-PK mode (13012) kills the hero in the field with skill hits
+    /// (14001 at a player); the killer becomes the hero's enemy: the new-enemy notice (16003,
+    /// SocialManager's tip) and the enemy list update (16006, group 2) reach SocialManager, and the
+    /// friend list (16002) keeps it as an enemy, not a friend.
+    /// </summary>
+    [Fact]
+    public void KillerInPkBecomesTheVictimsEnemy()
+    {
+        Login("foevictim", "Foevictim");
+        using (var other = new OtherPlayer(server.Port, "foekiller", "Foekiller"))
+        {
+            PlayerManager.instance.Init();
+            SocialManager.instance.Init();
+            object[] notice = null;
+            EventListener onFoe = a => notice = a;
+            ProtocolManager.AddListener(16003, onFoe);
+            try
+            {
+                PlayerManager.instance.getPlayerInfo();
+                Pump(() => PlayerManager.me != null && PlayerManager.me.nick_name == "Foevictim");
+                Ask(12001, new MapEnterReq { device = "" }, 12104);
+                Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
+                Ask(12001, new MapEnterReq { device = "" }, 12104);
+                other.Send(12001, new JObject());
+                other.Wait(12001);
+                other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
+                other.Wait(12003);
+                other.Send(12001, new JObject());
+                Pump(() => other.Count(12001) == 2);
+                other.Send(13012, new JObject { ["new_mode"] = 10 });
+                other.Wait(13013);
+                for (int i = 0; i < 12 && notice == null; i++)
+                {
+                    other.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
+                    Pump(() => true);
+                    System.Threading.Thread.Sleep(1100);
+                }
+                Pump(() => notice != null);
+                Assert.Equal("Foekiller", ((FriendAddFoeResp)notice[1]).name);
+                var enemies = SocialManager.instance.GetFriendInfoList(Social_NewPanel.MenuType.Enemy);
+                Pump(() => enemies.Count == 1);
+                Assert.Equal((other.id, (byte)2), (enemies[0].id, enemies[0].group_type));
+                Assert.Empty(SocialManager.instance.GetFriendInfoList(Social_NewPanel.MenuType.Friend));
+                Assert.Equal(2, ((FriendSelectResp)Ask(16002, null)).friend_info.Single(f => f.id == other.id).group_type);
+            }
+            finally
+            {
+                ProtocolManager.RemoveListener(16003, onFoe);
+                SocialManager.instance.Dispose();
+                PlayerManager.instance.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
     /// Party: the hero creates a party (13024, as PartyProxy.CreateParty sends it), invites another
     /// player (13025 -> the 13032 invitation), who agrees (13026) and shows up in PartyManager's
     /// member list; the hero hands over the lead (13029), is put out by the new leader (13030),
@@ -402,12 +457,13 @@ public class ServerSocialTests : IDisposable
                 Assert.Equal(0, ((GuildNoticeChangeResp)Ask(40017, new GuildNoticeChangeReq { notice = "Hunt at dawn" })).result);
                 Assert.Equal("Hunt at dawn", (string)other.Wait(40012)["info"]["notice"]);
 
-                // Manor war: a bid above the guild fund (the 100 the donation brought) is refused, one within it is listed.
-                Assert.Equal(1, ((GuildManorApplyResp)Ask(40041, new GuildManorApplyReq { manor_id = 1, price = 1000 })).result);
-                Assert.Equal(0, ((GuildManorApplyResp)Ask(40041, new GuildManorApplyReq { manor_id = 1, price = 60 })).result);
+                // Manor war (its sign-up stage): a bid above the guild fund (the 100 the donation brought) is refused, one within it is listed.
+                Assert.Equal(1, ((GuildManorStageResp)Ask(61002, new GmCmdReq { content = "!manor 1" }, 40045)).stage);
+                Assert.Equal(1, ((GuildManorApplyResp)Ask(40041, new GuildManorApplyReq { manor_id = 101, price = 1000 })).result);
+                Assert.Equal(0, ((GuildManorApplyResp)Ask(40041, new GuildManorApplyReq { manor_id = 101, price = 60 })).result);
                 var manors = (GuildManorInfoResp)Ask(40040, null);
-                Assert.Equal(1, manors.manor_id);
-                Assert.Equal("Wolves", manors.manor_info.Single(m => m.manor_id == 1).apply_list.Single().guildname);
+                Assert.Equal(101, manors.manor_id);
+                Assert.Equal("Wolves", manors.manor_info.Single(m => m.manor_id == 101).apply_list.Single().guildname);
             }
             finally
             {

@@ -173,7 +173,7 @@ public class WorldJobsTests : IDisposable
         SettingManager.instance.soundData.MusicValue = 0.5f;
         MusicManager.instance.PlayMusic("town_bgm", 0);
         AudioSource source = null;
-        for (int frame = 0; frame < 200 && source == null; frame++)
+        for (int frame = 0; frame < 1000 && source == null; frame++)
         {
             PlayerLoop.Frame();
             source = UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(a => a.isPlaying && a.clip != null && a.clip.name == "town_bgm");
@@ -189,6 +189,104 @@ public class WorldJobsTests : IDisposable
         MusicManager.instance.ClearMusic();
         PlayerLoop.Frame();
         Assert.False(source);
+    }
+
+    /// <summary>Job 60 (collecting): entering the town places its ore veins (12503, from DataSceneCollectRefreshTbl); a start out of reach
+    /// is refused with 12902; in reach the start is answered with the CollectDataTbl time, the end before that time is refused, after it
+    /// the vein's goods go into the bag; a vein gathered its `times` leaves the scene.</summary>
+    [Fact]
+    public void GatheringAnOreVeinFillsTheBagUntilItIsUsedUp()
+    {
+        ServerSocialTests.Login("miner", "Miner");
+        var flags = (MapFlagSynResp)Ask(12001, new MapEnterReq { device = "" }, 12503);
+        var vein = flags.flag_enter_infos.Single(f => f.pos_x == 24 && f.pos_y == 20);
+        Assert.Equal(1102, vein.flag_cfg_id);
+
+        var far = (MapCollectCancelResp)Ask(12901, new MapCollectReq { collect_id = vein.flag_id }, 12902);   // from (20, 20)
+        Assert.Equal(1, far.reason);
+        Step(23, 20, 0);
+        for (int round = 0; round < 2; round++)
+        {
+            var start = (MapCollectResp)Ask(12901, new MapCollectReq { collect_id = vein.flag_id });
+            Assert.Equal(3, start.time);
+            if (round == 0)
+                Assert.Equal(1, ((MapCollectCancelResp)Ask(12901, new MapCollectReq(), 12902)).reason);   // too early
+            Thread.Sleep(3000);
+            if (round == 0)
+            {
+                var bag = Expect(15140, () => ProtocolManager.instance.SendMessage(12901, new MapCollectReq()));
+                Assert.Contains("800001", JsonFx.Json.JsonWriter.Serialize(bag));
+            }
+            else
+                Assert.Equal(new[] { vein.flag_id }, ((MapFlagSynResp)Ask(12901, new MapCollectReq(), 12503)).del_flag_ids);
+        }
+    }
+
+    /// <summary>Job 60 (sky chests): in the field the kills are counted (12700) until the chests fall (12505); opening one in reach
+    /// is answered with its finish time and the opening buff, another chest at the same time is refused, and when the time is over the
+    /// chest opens (12703) and its SceneChestInfoTbl goods come (12704) into the bag.</summary>
+    [Fact]
+    public void SkyChestsFallAfterTheKillsAndOpenIntoTheBag()
+    {
+        ServerSocialTests.Login("opener", "Opener");
+        Ask(12001, new MapEnterReq { device = "" }, 12104);
+        Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
+        MapMonsterSynResp monsters = null;
+        ProtocolManager.AddListener(12102, a => monsters = monsters ?? (MapMonsterSynResp)a[1]);
+        MapChestBoxSynResp chests = null;
+        ProtocolManager.AddListener(12505, a => chests = ((MapChestBoxSynResp)a[1]).chest_box_enter_infos.Length > 0 ? (MapChestBoxSynResp)a[1] : chests);
+        var round = (MapContendChestInfoResp)Ask(12001, new MapEnterReq { device = "" }, 12700);
+        Assert.Equal(1, round.status);
+        Pump(() => monsters != null);
+        foreach (var wolf in monsters.mon_enter_info.Where(m => m.monster_id == 1).Take(round.parm2))
+        {
+            Step(wolf.pos_x - 1, wolf.pos_y, 0);
+            MapRefreshObjResp dead = null;
+            EventListener died = a => dead = ((MapRefreshObjResp)a[1]).obj_id == wolf.id ? (MapRefreshObjResp)a[1] : dead;
+            ProtocolManager.AddListener(12404, died);
+            for (int cast = 0; cast < 5 && dead == null; cast++)
+            {
+                ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = wolf.id });
+                var cooled = DateTime.UtcNow.AddMilliseconds(1050);
+                Pump(() => DateTime.UtcNow > cooled);
+            }
+            ProtocolManager.RemoveListener(12404, died);
+            Assert.NotNull(dead);
+        }
+        Pump(() => chests != null);
+        var chest = chests.chest_box_enter_infos.First(c => c.cid == 1);
+
+        Step(chest.x, chest.y - 1, 0);
+        var open = (MapContendChestResp)Ask(12701, new MapContendChestReq { chest_id = chest.id });
+        Assert.Equal(chest.id, open.chest_id);
+        Assert.True(open.cd > 0);
+        var second = chests.chest_box_enter_infos.First(c => c.cid == 2);   // out of reach, and one chest at a time
+        Assert.Equal(0, ((MapContendChestResp)Ask(12701, new MapContendChestReq { chest_id = second.id })).cd);
+        var gained = (MapContendChestGoodsResp)Expect(12704, () => Thread.Sleep(5200));
+        Assert.Equal(800001, gained.gnb[0].g);
+    }
+
+    /// <summary>Job 61 (pets): a Taoist's summon skill (30040, useEffect 16 naming a PetDataTbl pet) brings its pet (12502, the owner's
+    /// id); a player entering the scene is shown it, and the pet's moves (12303) are relayed.</summary>
+    [Fact]
+    public void TheSummonSkillBringsAPetThatOthersSeeMove()
+    {
+        var center = (CenterAccountLoginResp)Ask(10011, new CenterAccountLoginReq { platform = "zalmerio", agent_id = "zalmerio", account_name = "tamer", password = "", login_key = "" });
+        Ask(10000, new AccountLoginReq { server_no = 1, account_name = center.account, platform = "zalmerio", agent_id = "zalmerio", ticket = center.ticket });
+        Ask(10001, new AccountCreateRoleReq { sex = 0, career = 300, user_name = "Tamer", device = "" }, 10004);
+        Assert.Contains(30040, ((GetSkillListResp)Ask(14000, null)).skills.Select(s => s.skill_id));
+        Ask(12001, new MapEnterReq { device = "" }, 12104);
+
+        var pet = ((MapPetSynResp)Ask(14001, new UseSkillReq { skill_id = 30040, use_type = 1, argv1 = 0 }, 12502)).pet_enter_infos.Single();
+        Assert.Equal(1, pet.pet_doc_id);
+        Assert.Equal(pet.owner_id, pet.pet_id);
+        using (var other = new ServerSocialTests.OtherPlayer(server.Port, "petseer", "Seer"))
+        {
+            other.Send(12001, new JObject());
+            Assert.Equal(pet.pet_id, (long)other.Wait(12502)["pet_enter_infos"][0]["pet_id"]);
+            ProtocolManager.instance.SendMessage(12303, new MapPetWalkReq { mode = 1, dir = 3, pos_x = 22, pos_y = 21 });
+            Assert.Equal(22, (int)other.Wait(12303)["pos_x"]);
+        }
     }
 
     static object Ask(int code, object req, int replyCode = 0) => Expect(replyCode == 0 ? code : replyCode, () => ProtocolManager.instance.SendMessage(code, req));

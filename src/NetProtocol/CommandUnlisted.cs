@@ -1185,6 +1185,16 @@ namespace NetProtocol
     {
     }
 
+    [Cmd(26013, typeof(NotExistResponse), typeof(MountActivityRewardReq), "请求领取奇骑活动奖励")]
+    class MountActivityRewardReqCommand : Command
+    {
+    }
+
+    [Cmd(26016, typeof(NotExistResponse), typeof(GemstoneActivityRewardReq), "请求领取宝石活动奖励")]
+    class GemstoneActivityRewardReqCommand : Command
+    {
+    }
+
     [Cmd(26014, typeof(MountActivityInfoResp), typeof(NotExistRequest), "请求奇骑炎污活动信息返回")]
     class MountActivityInfoRespCommand : Command
     {

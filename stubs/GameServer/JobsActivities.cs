@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: activities: lucky draw and slot machine, vitality, operational and festival activities, exchange and group buy, wheels and eggs, online and login gifts, sign-in, find-back.
+// Stand-in for the game's servers: activities: lucky draw and slot machine, vitality, operational, feedback and festival activities, exchange and group buy, wheels, eggs and maneki-neko, online and login gifts, sign-in and power, find-back.
 // Each reply is computed from the request and the character's state kept for the run; draws and
 // spins pick from the client's own table rows by their weights and take the rows' costs. Activity
 // times are the stand-in's own day (from its clock), so every configured activity is open today.
@@ -17,9 +17,10 @@ namespace GameServer
             public DateTime day;                                                      // the day the daily counters are for
             public readonly Dictionary<int, int> luckyUsed = new Dictionary<int, int>();  // free draws used today, by LuckyConfig id
             public readonly Dictionary<int, int> luckyCd = new Dictionary<int, int>();    // next free draw (server seconds)
-            public readonly List<int[]> luckyBag = new List<int[]>();                 // goods won by draws, not yet taken: {goodsId, count}
+            public readonly List<int[]> luckyBag = new List<int[]>();                 // goods won by draws that the full bag could not take: {goodsId, count}
             public int luckyPoints;
             public int slotTimes, slotReward, slotPoints;                             // slot machine: spins today, prize waiting, points
+            public readonly Dictionary<int, int> slotWon = new Dictionary<int, int>();   // slot prizes taken and not yet spent on exchanges, by DataOneArmBanditTbl id
             public readonly Dictionary<string, int> deeds = new Dictionary<string, int>();  // today's actions counted for vitality, by name
             public readonly HashSet<int> livenessClaimed = new HashSet<int>();
             public int onlineStep;                                                    // online-gift steps claimed today
@@ -38,20 +39,32 @@ namespace GameServer
             public int wheelLast = 1;                                                 // the cell the pointer stopped at last (1..12)
             public readonly List<int> wheelCells = new List<int>();                   // the cells on the wheel now (indexes of the wheel row's goods)
             public int eggTimes;                                                      // eggs broken today
+            public readonly HashSet<int> feedbackClaimed = new HashSet<int>();        // feedback activity rows claimed: mount rows as id, gem rows as 1000 + id
+            public string feedbackSent = "";                                          // the feedback rows last pushed (26014 + 26015)
+            public readonly List<JObject> neko = new List<JObject>();                 // maneki-neko stages drawn: {id, num, state 1 = won, 2 = paid}
             public int peopleIntegral;
             public readonly HashSet<int> peopleBought = new HashSet<int>();
             public readonly HashSet<int> peopleExchanged = new HashSet<int>();
-            public readonly Dictionary<int, int> shopBought = new Dictionary<int, int>();  // festival shop buys, by shop goods id
             public readonly HashSet<int> loginActClaimed = new HashSet<int>();        // opening-carnival stages claimed
             public readonly HashSet<int> timeClaimed = new HashSet<int>();            // time-activity rewards claimed
             public readonly HashSet<int> findBackDone = new HashSet<int>();           // find-back modules taken today
             public byte hang = 1;                                                     // offline hanging on (13324)
             public long offline;                                                      // seconds offline before this login
+            public long chickenAte;                                                   // when the last meal was eaten (server seconds)
             public long lastSeen;                                                     // last request time (server seconds)
         }
 
         readonly Dictionary<long, Acts> acts = new Dictionary<long, Acts>();
         readonly Dictionary<object, int> greeted = new Dictionary<object, int>();     // sessions told the activity state, with the entering they were told at
+        readonly Dictionary<object, int> infoAsked = new Dictionary<object, int>();   // sessions that asked their character's info (13001), with that entering
+
+        // The client asks 13001 once its managers are set up (PlayerManager.getPlayerInfo after the data load); pushes sent
+        // earlier (at TaskManager's 42000 during the load) would reach no listener yet, so the activity state waits for it.
+        void InfoAsked(Session s)
+        {
+            if (s.role != null)
+                infoAsked[s] = s.role.lastLogin;
+        }
         readonly HashSet<string> issuedCdkeys = new HashSet<string>();                // codes the stand-in gave out (IssueCdkey), not yet redeemed
         readonly List<JObject> wheelBest = new List<JObject>();                       // diamond-wheel best prizes of all characters
         readonly Random luck = new Random();
@@ -99,12 +112,17 @@ namespace GameServer
             var me = s.role;
             var a = ActsOf(me);
             var h = Of(me);
-            if (!greeted.TryGetValue(s, out var told) || told != me.lastLogin)
+            if ((!greeted.TryGetValue(s, out var told) || told != me.lastLogin) && infoAsked.TryGetValue(s, out var asked) && asked == me.lastLogin)
             {
                 greeted[s] = me.lastLogin;
                 Greet(s, a);
             }
             a.lastSeen = Now;
+            // The feedback rows follow the mount's star and the inlaid gems, which other parts change (once the state is told).
+            if (greeted.TryGetValue(s, out var since) && since == me.lastLogin)
+                FeedbackChanged(s, a);
+            if (code == 15808 || code == 15809)
+                After(100, () => { if (sessions.Contains(s)) FeedbackChanged(s, a); });
             switch (code)
             {
                 // Lucky draw: free draws by the row's count and cool-down, else its goods cost, else its currency cost.
@@ -150,6 +168,8 @@ namespace GameServer
                 case 13062: return Sign(me, a, h, 0);
                 case 13063: return Sign(me, a, h, (byte?)req["day_of_week"] ?? 0);
                 case 13064: return SignBox(me, a, h, (byte?)req["day_count"] ?? 0);
+                // Eat chicken: one meal in each meal time (RewardProxy.SentEatFood).
+                case 13200: return EatChicken(a);
                 case 13085:
                 {
                     var cdk = ((string)req["cdk"] ?? "").Trim();
@@ -157,6 +177,16 @@ namespace GameServer
                         return new[] { R(13085, new JObject(), REFUSED) };
                     var got = Add(h, BAG, CdkeyGift, 1, 1, 0);
                     return new[] { R(13085, new JObject()), Changed(BAG, got) };
+                }
+
+                // "Become stronger" (PowerPanel): the power of each part, as the equipment (13018), mount (26000) and wing (27000) show it.
+                case 13006:
+                {
+                    var g = GrowthOf(me);
+                    return new[] { R(13006, new JObject { ["powers"] = new JArray(
+                        new JObject { ["id"] = 1, ["power"] = Power(me, h) },
+                        new JObject { ["id"] = 2, ["power"] = g.mount == null ? 0 : (g.mount.star + 1) * 100 },
+                        new JObject { ["id"] = 3, ["power"] = g.wing == null ? 0 : (g.wing.points.Sum() + 1) * 100 }) }) };
                 }
 
                 // Find-back: offline exp (module 0) and the activities of FindBackConfigDataTbl missed today.
@@ -176,11 +206,15 @@ namespace GameServer
                 case 13370: return LoginActClaim(me, a, h, req["id"] as JArray);
                 case 20003: return new[] { R(20003, Rank((int?)req["type"] ?? 0, me)) };
 
-                // Festival shop (shop 7 of DataNewShopGoodsTbl), exchanges and group buy.
-                case 46025: return ShopBuy(me, a, h, (int?)req["shop_goods_id"] ?? 0, (int?)req["num"] ?? 1, (string)req["cost_type"] ?? "");
+                // Exchanges and group buy (the festival shop, shop 7, is JobsItems.cs's).
                 case 15561: return Compose(me, h, (long?)req["compose_id"] ?? 0, (int?)req["compose_num"] ?? 1);
                 case 20053: return PeopleBuy(me, a, h, (int?)req["id"] ?? 0);
                 case 20054: return PeopleExchange(a, h);
+
+                // Feedback activities: mount stars (MountActivityCfgTbl, conds = star) and inlaid gems (GemstoneActivityCfgTbl, conds = gems).
+                case 26015: return new[] { R(26015, FeedbackGems(me, a)) };
+                case 26013: return FeedbackClaim(me, a, h, "MountActivityCfgTbl", (int?)req["id"] ?? 0, 0, 26014);
+                case 26016: return FeedbackClaim(me, a, h, "GemstoneActivityCfgTbl", (int?)req["id"] ?? 0, 1000, 26015);
 
                 // Wheels and eggs.
                 case 20019: return new[] { R(20019, WheelInfo(a)) };
@@ -189,9 +223,12 @@ namespace GameServer
                 case 20021: return WheelPay(a, h);
                 case 20051: return BreakEgg(me, a, h, (int?)req["id"] ?? 0);
                 case 20077: return new[] { R(20077, new JObject { ["op"] = (int?)req["op"] ?? 0, ["rewards"] = new JArray(wheelBest.Select(b => b.DeepClone())) }) };
-                // The diamond wheel and the maneki-neko turn on recharged diamonds; nothing is ever recharged here.
-                case 20072: case 20075: return new[] { R(code, new JObject { ["id"] = 0, ["num"] = 0 }, REFUSED) };
-                case 20073: case 20076: return new[] { R(code, new JObject { ["id"] = 0 }, REFUSED) };
+                // The diamond wheel spins once per 1000 diamonds recharged; nothing is ever recharged here.
+                case 20072: return new[] { R(code, new JObject { ["id"] = 0, ["num"] = 0 }, REFUSED), R(20071, DiamondWheel()) };
+                case 20073: return new[] { R(code, new JObject { ["id"] = 0 }, REFUSED) };
+                // Maneki-neko (WheelGoldDataTbl type 2): each stage costs its lv in diamonds and pays back a weighted amount.
+                case 20075: return NekoPlay(me, a, h);
+                case 20076: return NekoReward(me, a, h);
                 default: return null;
             }
         }
@@ -200,7 +237,7 @@ namespace GameServer
         const long CdkeyGift = 900011;                    // goods a CDKEY gives (GoodscfgTbl row of this part)
 
         // Pushes what the client waits for after entering the world: draw counts, sign-in, eggs, seven-day login, carnival,
-        // online and Wi-Fi gifts, find-back, slot machine, group buy, festival shop and the time activities running today.
+        // online and Wi-Fi gifts, find-back, slot machine, group buy and the time activities running today.
         void Greet(Session s, Acts a)
         {
             var me = s.role;
@@ -214,6 +251,10 @@ namespace GameServer
             Push(s, 13069, LuckyTimes(a));
             Push(s, 13061, SignState(a));
             Push(s, 20050, new JObject { ["times"] = a.eggTimes });
+            a.feedbackSent = "";
+            FeedbackChanged(s, a);   // the feedback rows (26014, 26015)
+            Push(s, 20071, DiamondWheel());
+            Push(s, 20074, new JObject { ["rewards"] = new JArray(a.neko.Select(n => n.DeepClone())) });
             Push(s, 13406, Seven(me, a));
             Push(s, 13367, LoginAct(me, a));
             OnlineDue(s, a);
@@ -224,7 +265,8 @@ namespace GameServer
             Push(s, 20058, SlotState(a));
             Push(s, 20063, SlotExchangeInfo(a));
             Push(s, 20055, PeopleInfo(a));
-            Push(s, 46024, new JObject { ["shop_info"] = new JArray(FestivalShop(a)) });
+            Push(s, 13201, ChickenInfo(a));
+            MealDue(s, a);
             foreach (var row in Table("TimeActivityConfigTbl"))
                 Push(s, 20033, TimeAct(a, (int)row["id"]));
         }
@@ -286,14 +328,22 @@ namespace GameServer
                     return refused;
             }
             var won = new JArray();
+            var moved = new List<Goods>();
             for (int i = 0; i < Math.Max(1, (int?)row["times"] ?? 1); i++)
             {
                 var pick = LuckyPick(me, (int?)row["type"] ?? 0);
                 if (pick == 0)
                     continue;
                 won.Add(new JObject { ["type"] = pick, ["num"] = 1 });
-                a.luckyBag.Add(new[] { pick, 1 });
+                // Into the bag (the client shows no lucky bag); a prize the full bag cannot take waits in the lucky bag (13073).
+                var g = Add(h, BAG, pick, 1, 1, 0);
+                if (g != null)
+                    moved.Add(g);
+                else
+                    a.luckyBag.Add(new[] { pick, 1 });
             }
+            if (moved.Count > 0)
+                replies.Add(Changed(BAG, moved.Distinct().ToArray()));
             a.luckyPoints += LuckyPointsPerDraw * won.Count;
             Deed(me, a, "lucky", won.Count);
             replies.Insert(0, R(13065, new JObject { ["result"] = 0, ["type"] = id, ["item"] = won }));
@@ -351,6 +401,47 @@ namespace GameServer
             return replies;
         }
 
+        // ---- eat chicken ----
+
+        // The meal times EatChickenView shows (12:00-14:00, 18:00-20:00, the stand-in's clock). The meal's stamina has no
+        // field in the client's PlayerAllInfo (13018 index 16 'sta' would be skipped), so a meal is only recorded.
+        static readonly int[][] MealHours = { new[] { 12, 14 }, new[] { 18, 20 } };
+
+        // The start of the meal time now open, 0 outside them.
+        static int MealStart()
+        {
+            var meal = MealHours.FirstOrDefault(m => DateTime.UtcNow.Hour >= m[0] && DateTime.UtcNow.Hour < m[1]);
+            return meal == null ? 0 : Today0 + meal[0] * 3600;
+        }
+
+        // RewardManager shows the meal prompt while a meal time is open (open_time) and the last meal is older (timestamp).
+        JObject ChickenInfo(Acts a) => new JObject { ["timestamp"] = a.chickenAte, ["open_time"] = MealStart() };
+
+        readonly HashSet<Session> mealTimed = new HashSet<Session>();     // sessions whose meal times today are already timed
+
+        // A meal time that opens while the character plays is pushed then (at login the client is still loading and
+        // shows no prompt).
+        void MealDue(Session s, Acts a)
+        {
+            if (!mealTimed.Add(s))
+                return;
+            foreach (var m in MealHours)
+            {
+                long wait = Today0 + m[0] * 3600L - Now;
+                if (wait > 0)
+                    After(wait * 1000 + 500, () => { if (sessions.Contains(s)) Push(s, 13201, ChickenInfo(a)); });
+            }
+        }
+
+        IEnumerable<Reply> EatChicken(Acts a)
+        {
+            int start = MealStart();
+            if (start == 0 || a.chickenAte >= start)
+                return new[] { R(13201, ChickenInfo(a), REFUSED) };
+            a.chickenAte = Now;
+            return new[] { R(13201, ChickenInfo(a)) };
+        }
+
         // ---- slot machine ----
 
         JObject SlotState(Acts a) => new JObject
@@ -358,7 +449,19 @@ namespace GameServer
             ["time"] = 0, ["times"] = a.slotTimes, ["max_times"] = SlotMaxTimes, ["reward"] = a.slotReward, ["fashions"] = new JArray(),
         };
 
-        JObject SlotExchangeInfo(Acts a) => new JObject { ["point"] = a.slotPoints, ["progress"] = new JArray() };
+        // Each exchange row's materials are slot prizes (DataOneArmBanditTbl ids, as PointShopItem shows them): taking one counts.
+        JObject SlotExchangeInfo(Acts a) => new JObject
+        {
+            ["point"] = a.slotPoints,
+            ["progress"] = new JArray(Table("DataOneArmBanditExchangeTbl").Where(r => (r["materials"] as JArray)?.Count > 0).Select(r => new JObject
+            {
+                ["id"] = (int)r["id"],
+                ["progress"] = new JArray(((JArray)r["materials"]).Select(m => new JObject
+                {
+                    ["type"] = (int)m["type"], ["num"] = Math.Min((int)m["num"], a.slotWon.TryGetValue((int)m["type"], out var n) ? n : 0), ["max"] = (int)m["num"],
+                })),
+            })),
+        };
 
         IEnumerable<Reply> SlotSpin(Role me, Acts a, Holdings h)
         {
@@ -382,6 +485,7 @@ namespace GameServer
                 return new[] { R(20058, SlotState(a), REFUSED) };
             a.slotReward = 0;
             a.slotPoints += (int?)row["point"] ?? 0;
+            a.slotWon[(int)row["id"]] = (a.slotWon.TryGetValue((int)row["id"], out var won) ? won : 0) + 1;
             // reward: num1 goods id, num2 count, num3 bind.
             var g = Add(h, BAG, (int?)row["reward"]?["num1"] ?? 0, (int?)row["reward"]?["num2"] ?? 1, (int?)row["reward"]?["num3"] ?? 1, 0);
             return new[] { R(20057, new JObject()), Changed(BAG, g), R(20058, SlotState(a)), R(20063, SlotExchangeInfo(a)) };
@@ -392,12 +496,15 @@ namespace GameServer
             var row = Table("DataOneArmBanditExchangeTbl").FirstOrDefault(r => (int?)r["id"] == id);
             int points = (int?)row?["point"] ?? 0;
             var mats = (row?["materials"] as JArray ?? new JArray()).ToList();
-            if (row == null || a.slotPoints < points || mats.Any(m => GoodsCount(h, (int)m["type"]) < (int)m["num"]))
+            if (row == null || a.slotPoints < points || mats.Any(m => (a.slotWon.TryGetValue((int)m["type"], out var n) ? n : 0) < (int)m["num"]))
+                return new[] { R(20063, SlotExchangeInfo(a), REFUSED) };
+            var g = Add(h, BAG, (int)row["reward"]["type"], (int)row["reward"]["num"], (int?)row["reward"]["isBind"] ?? 1, 0);
+            if (g == null)
                 return new[] { R(20063, SlotExchangeInfo(a), REFUSED) };
             a.slotPoints -= points;
-            var changed = mats.Select(m => Take(h, (int)m["type"], (int)m["num"])).ToList();
-            changed.Add(Add(h, BAG, (int)row["reward"]["type"], (int)row["reward"]["num"], (int?)row["reward"]["isBind"] ?? 1, 0));
-            return new[] { R(20064, new JObject()), Changed(BAG, changed.ToArray()), R(20063, SlotExchangeInfo(a)) };
+            foreach (var m in mats)
+                a.slotWon[(int)m["type"]] -= (int)m["num"];
+            return new[] { R(20064, new JObject()), Changed(BAG, g), R(20063, SlotExchangeInfo(a)) };
         }
 
         // ---- vitality ----
@@ -869,43 +976,7 @@ namespace GameServer
             return replies;
         }
 
-        // ---- festival shop, exchange and group buy ----
-
-        const int FestivalShopId = 7;                      // MallSubType.FestivalGift
-
-        IEnumerable<JObject> FestivalShop(Acts a)
-        {
-            var goods = Table("DataNewShopGoodsTbl").Where(r => (int?)r["shopId"] == FestivalShopId).ToList();
-            yield return new JObject
-            {
-                ["shop_id"] = FestivalShopId, ["refresh_times"] = 0, ["next_refresh_time"] = Today0 + 86400,
-                ["shop_goods_info"] = new JArray(goods.Select(r => new JObject
-                {
-                    ["shop_goods_id"] = (int)r["shopGoodsId"], ["goods_id"] = (long?)r["goods"]?["goodsId"] ?? 0, ["number"] = (int?)r["goods"]?["number"] ?? 1,
-                    ["bind"] = (int?)r["goods"]?["bind"] ?? 1, ["discount"] = (int?)r["discount"] ?? 100,
-                    ["buy_times"] = a.shopBought.TryGetValue((int)r["shopGoodsId"], out var n) ? n : 0, ["can_buy"] = 1,
-                    ["number_limit"] = new JObject { ["type"] = (int?)r["numberLimit"]?["key"] ?? 1, ["number"] = (int?)r["numberLimit"]?["number"] ?? 1 },
-                    ["shop_goods_name"] = (string)r["name"] ?? "",
-                    ["price"] = new JArray((r["price"] as JArray ?? new JArray()).Select(p => new JObject { ["type"] = (string)p["type"], ["value"] = (int?)p["price"] ?? 0 })),
-                    ["buy_conds"] = new JArray(),
-                })),
-            };
-        }
-
-        IEnumerable<Reply> ShopBuy(Role me, Acts a, Holdings h, int shopGoodsId, int num, string costType)
-        {
-            var row = Table("DataNewShopGoodsTbl").FirstOrDefault(r => (int?)r["shopGoodsId"] == shopGoodsId && (int?)r["shopId"] == FestivalShopId);
-            if (row == null)
-                return null;   // another shop's goods (the mall's)
-            int bought = a.shopBought.TryGetValue(shopGoodsId, out var n) ? n : 0;
-            var price = (row["price"] as JArray ?? new JArray()).FirstOrDefault(p => (string)p["type"] == costType) ?? (row["price"] as JArray)?.FirstOrDefault();
-            long cost = (long)((int?)price?["price"] ?? 0) * Math.Max(1, num) * ((int?)row["discount"] ?? 100) / 100;
-            if (num < 1 || bought + num > ((int?)row["numberLimit"]?["number"] ?? 1) || price == null || !Pay(h, (string)price["type"], cost))
-                return new[] { R(46025, new JObject(), REFUSED) };
-            var g = Add(h, BAG, (long?)row["goods"]?["goodsId"] ?? 0, ((int?)row["goods"]?["number"] ?? 1) * num, (int?)row["goods"]?["bind"] ?? 1, 0);
-            a.shopBought[shopGoodsId] = bought + num;
-            return new[] { R(46025, new JObject()), Changed(BAG, g), Money(me, h), R(46024, new JObject { ["shop_info"] = new JArray(FestivalShop(a)) }) };
-        }
+        // ---- exchange and group buy (the festival shop's 46024/46025 are JobsItems.cs's NPC shops) ----
 
         // Exchange (ActivitycomposecfgTbl): gives the cost goods and money, gets one goods of each package by its chances.
         IEnumerable<Reply> Compose(Role me, Holdings h, long id, int times)
@@ -1025,6 +1096,84 @@ namespace GameServer
         }
 
         // Breaking egg <id> (BreakEggDataTbl row): takes its goods and values (currencies), gives one of the career's outputs by chance.
+        // Feedback activity rows, running today (a_state 2): p_state 1 once the character's count reaches the row's conds, 2 when claimed.
+        JArray FeedbackRows(Acts a, string table, int key, int count) => new JArray(Table(table).Select(r => new JObject
+        {
+            ["id"] = (int)r["id"], ["a_state"] = 2, ["progress"] = count,
+            ["p_state"] = a.feedbackClaimed.Contains(key + (int)r["id"]) ? 2 : count >= ((int?)r["conds"] ?? 0) ? 1 : 0,
+        }));
+
+        JObject FeedbackMount(Role me, Acts a) => new JObject { ["activity_infos"] = FeedbackRows(a, "MountActivityCfgTbl", 0, GrowthOf(me).mount?.star ?? 0) };
+
+        // The gem rows' progress is the claims they have waiting (StoneActRewardItem: "can claim today").
+        JObject FeedbackGems(Role me, Acts a)
+        {
+            var rows = FeedbackRows(a, "GemstoneActivityCfgTbl", 1000, Of(me).gems.Count);
+            foreach (var r in rows)
+                r["progress"] = (int)r["p_state"] == 1 ? 1 : 0;
+            return new JObject { ["activity_infos"] = rows };
+        }
+
+        void FeedbackChanged(Session s, Acts a)
+        {
+            JObject mount = FeedbackMount(s.role, a), gems = FeedbackGems(s.role, a);
+            string now = mount.ToString() + gems;
+            if (now == a.feedbackSent)
+                return;
+            a.feedbackSent = now;
+            Push(s, 26014, mount);
+            Push(s, 26015, gems);
+        }
+
+        IEnumerable<Reply> FeedbackClaim(Role me, Acts a, Holdings h, string table, int id, int key, int infoCode)
+        {
+            JObject Info() => infoCode == 26014 ? FeedbackMount(me, a) : FeedbackGems(me, a);
+            var row = Table(table).FirstOrDefault(r => (int?)r["id"] == id);
+            var state = (Info()["activity_infos"] as JArray).FirstOrDefault(r => (int)r["id"] == id);
+            if (row == null || (int)state["p_state"] != 1)
+                return new[] { R(infoCode, Info(), REFUSED) };
+            a.feedbackClaimed.Add(key + id);
+            var replies = new List<Reply> { R(infoCode, Info()) };
+            a.feedbackSent = FeedbackMount(me, a).ToString() + FeedbackGems(me, a);
+            replies.AddRange(Reward(me, h, row["reward"] as JArray, null, 1, "type", "num", "num"));
+            return replies;
+        }
+
+        // The diamond wheel's state: diamonds recharged (never any: payment is never made) and the spins drawn.
+        static JObject DiamondWheel() => new JObject { ["recharge"] = 0, ["rewards"] = new JArray() };
+
+        // Draws the maneki-neko's next stage: the first type-2 row not drawn yet, once the last draw is paid.
+        IEnumerable<Reply> NekoPlay(Role me, Acts a, Holdings h)
+        {
+            var row = Table("WheelGoldDataTbl").Where(r => (int?)r["type"] == 2).OrderBy(r => (int)r["id"])
+                .FirstOrDefault(r => !a.neko.Any(n => (int)n["id"] == (int)r["id"]));
+            int cost = (int?)row?["lv"] ?? 0;
+            if (row == null || a.neko.Any(n => (int)n["state"] == 1) || h.gold < cost)
+            {
+                var refused = new List<Reply> { R(20075, new JObject { ["id"] = 0, ["num"] = 0 }, REFUSED) };
+                if (row != null && h.gold < cost)
+                    refused.Add(R(61002, new JObject { ["chat_id"] = 0, ["tips_id"] = 232, ["text_list"] = new JArray() }));
+                return refused;
+            }
+            h.gold -= cost;
+            var amounts = (row["rewards"] as JArray).Select(x => (int)x).ToList();
+            var weights = (row["weights"] as JArray)?.Select(x => (int)x).ToList() ?? amounts.Select(_ => 1).ToList();   // no weights: even chances
+            int num = amounts[Weighted(luck, weights)];
+            a.neko.Add(new JObject { ["id"] = (int)row["id"], ["num"] = num, ["state"] = 1 });
+            return new[] { R(20075, new JObject { ["id"] = (int)row["id"], ["num"] = num }), Money(me, h) };
+        }
+
+        // Pays the diamonds the last maneki-neko draw won.
+        IEnumerable<Reply> NekoReward(Role me, Acts a, Holdings h)
+        {
+            var won = a.neko.FirstOrDefault(n => (int)n["state"] == 1);
+            if (won == null)
+                return new[] { R(20076, new JObject { ["id"] = 0 }, REFUSED) };
+            won["state"] = 2;
+            h.gold += (int)won["num"];
+            return new[] { R(20076, new JObject { ["id"] = (int)won["id"] }), Money(me, h) };
+        }
+
         IEnumerable<Reply> BreakEgg(Role me, Acts a, Holdings h, int id)
         {
             var row = Table("BreakEggDataTbl").FirstOrDefault(r => (int?)r["id"] == id);

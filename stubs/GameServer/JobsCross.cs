@@ -21,7 +21,20 @@ namespace GameServer
             public byte state, kingdom;
             public long cdUntil;
             public int stone, handed, honour, points;
+            public long collecting, collectUntil;   // the crystal being mined and when the mining is done (ms)
         }
+
+        // A crystal of a battle: placed from the battle scene's DataSceneCollectRefreshTbl rows; mined, it is gone
+        // until the row's respawn seconds have passed.
+        class Crystal
+        {
+            public long id;
+            public int cfg, x, y, respawn;
+            public bool gone;
+        }
+
+        readonly Dictionary<int, List<Crystal>> crystals = new Dictionary<int, List<Crystal>>();   // battle type -> its crystals
+        long nextCrystalId = 3000001;
 
         readonly Dictionary<long, CrossState> cross = new Dictionary<long, CrossState>();
         readonly Dictionary<int, List<Session>> crossQueue = new Dictionary<int, List<Session>>();
@@ -42,7 +55,8 @@ namespace GameServer
                 case 11003: return CrossEnter(s);
                 case 11004: return CrossQuit(s);
                 case 11008: return CrossHandIn(s);
-                case 12901: return CrossCollect(s, (long?)req["collect_id"] ?? 0);
+                case 12901 when InCrossScene(s): return (long?)req["collect_id"] is long id && id != 0 ? CrossCollect(s, id) : CrossMined(s);
+                case 12902 when InCrossScene(s): return CrossCollectCancel(s);
             }
             return null;
         }
@@ -148,6 +162,7 @@ namespace GameServer
                 R(11006, CrossHonourBody(c.type)),
                 R(11002, CrossRegisterBody(c)),
                 MoveTo(s, scene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY),
+                R(12503, FlagSyn(CrystalsOf(c.type).Where(k => !k.gone), new long[0])),
             };
         }
 
@@ -161,6 +176,7 @@ namespace GameServer
             bool over = crossHonour.TryGetValue(c.type, out var h) && h.Max() >= (int?)row?["topHonourValue"];
             c.state = CROSS_NONE;
             c.stone = 0;
+            c.collecting = 0;
             var replies = new List<Reply> { MoveTo(s, c.backScene, c.backX, c.backY), R(11002, CrossRegisterBody(c)) };
             if (!over && CrossOpen(row))
             {
@@ -170,15 +186,93 @@ namespace GameServer
             return replies;
         }
 
-        // Mining a crystal in the battle: one ore a time, up to the row's carry limit.
+        bool InCrossScene(Session s) => cross.TryGetValue(s.role.id, out var c) && c.state == CROSS_ENTERED && PlaceOf(s.role).scene == ((int?)CrossRow(c.type)?["senceId"] ?? 0);
+
+        // The battle's crystals: each DataSceneCollectRefreshTbl row of its scene places `num` of its collect on the row's
+        // listed cells, else across its range.
+        List<Crystal> CrystalsOf(int type)
+        {
+            if (crystals.TryGetValue(type, out var list))
+                return list;
+            crystals[type] = list = new List<Crystal>();
+            int scene = (int?)CrossRow(type)?["senceId"] ?? 0;
+            foreach (var row in Table("DataSceneCollectRefreshTbl").Where(r => (int?)r["sceneId"] == scene))
+            {
+                var range = row["position"];
+                var cells = (range?["poslist"] as JArray ?? new JArray()).Select(c => ((int)c["x"], (int)c["y"])).ToList();
+                int lx = (int?)range?["lt"]?["x"] ?? 0, ty = (int?)range?["lt"]?["y"] ?? 0, rx = (int?)range?["rd"]?["x"] ?? lx, by = (int?)range?["rd"]?["y"] ?? ty;
+                for (int i = 0; i < ((int?)row["num"] ?? 1); i++)
+                {
+                    var cell = i < cells.Count ? cells[i] : (Math.Min(lx, rx) + i % (Math.Abs(rx - lx) + 1), Math.Min(ty, by) + i / (Math.Abs(rx - lx) + 1) % (Math.Abs(ty - by) + 1));
+                    list.Add(new Crystal { id = nextCrystalId++, cfg = (int)row["collectId"], x = cell.Item1, y = cell.Item2, respawn = (int?)row["respawn"] ?? 0 });
+                }
+            }
+            return list;
+        }
+
+        static JObject FlagSyn(IEnumerable<Crystal> entering, IEnumerable<long> leaving) => new JObject
+        {
+            ["flag_enter_infos"] = new JArray(entering.Select(k => new JObject
+            {
+                ["flag_id"] = k.id, ["flag_cfg_id"] = k.cfg, ["pos_x"] = k.x, ["pos_y"] = k.y, ["owner_type"] = 0, ["owner_id"] = new JArray(),
+            })),
+            ["del_flag_ids"] = new JArray(leaving),
+        };
+
+        // Mining starts at a crystal still standing within reach (2 cells), below the row's carry limit, one at a time;
+        // the reply gives the end of the mining (the collect's time, unix seconds). A refused start also stops the mining (12902).
         IEnumerable<Reply> CrossCollect(Session s, long collectId)
         {
             var c = CrossOf(s.role);
             var row = CrossRow(c.type);
-            if (c.state != CROSS_ENTERED || c.stone >= (int)row["mineCarryLimit"])
-                return new[] { R(12901, new JObject { ["collect_id"] = collectId, ["time"] = 0 }, REFUSED) };
+            var p = PlaceOf(s.role);
+            var k = CrystalsOf(c.type).FirstOrDefault(x => x.id == collectId && !x.gone);
+            var cfg = Table("CollectDataTbl").FirstOrDefault(r => (int?)r["id"] == k?.cfg);
+            if (k == null || cfg == null || Math.Abs(k.x - p.x) > 2 || Math.Abs(k.y - p.y) > 2 || c.stone >= (int)row["mineCarryLimit"] || c.collecting != 0)
+                return new[]
+                {
+                    R(12901, new JObject { ["collect_id"] = collectId, ["time"] = 0 }, REFUSED),
+                    R(12902, new JObject { ["collect_id"] = collectId, ["reason"] = 1 }),
+                };
+            int seconds = (int?)cfg["time"] ?? 0;
+            c.collecting = k.id;
+            c.collectUntil = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + seconds * 1000L - 500;
+            return new[] { R(12901, new JObject { ["collect_id"] = collectId, ["time"] = CrossNow() + seconds }) };
+        }
+
+        // The mining's end (12901 with no crystal, as the client's progress bar sends it once full): after the collect's time
+        // the ore is carried (11007) and the crystal is gone for everyone in the battle until it grows back.
+        IEnumerable<Reply> CrossMined(Session s)
+        {
+            var c = CrossOf(s.role);
+            var k = CrystalsOf(c.type).FirstOrDefault(x => x.id == c.collecting && !x.gone);
+            if (k == null || DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() < c.collectUntil)
+            {
+                c.collecting = 0;
+                return new[] { R(12901, new JObject { ["collect_id"] = 0, ["time"] = 0 }, REFUSED) };
+            }
+            c.collecting = 0;
             c.stone++;
-            return new[] { R(12901, new JObject { ["collect_id"] = collectId, ["time"] = 3 }), R(11007, CrossMyInfo(c)) };
+            k.gone = true;
+            int type = c.type;
+            var gone = FlagSyn(new Crystal[0], new[] { k.id });
+            foreach (var o in CrossIn(type).Where(o => o != s))
+                Push(o, 12503, gone);
+            After(k.respawn * 1000L, () =>
+            {
+                k.gone = false;
+                foreach (var o in CrossIn(type))
+                    Push(o, 12503, FlagSyn(new[] { k }, new long[0]));
+            });
+            return new[] { R(12503, gone), R(11007, CrossMyInfo(c)) };
+        }
+
+        IEnumerable<Reply> CrossCollectCancel(Session s)
+        {
+            var c = CrossOf(s.role);
+            long id = c.collecting;
+            c.collecting = 0;
+            return new[] { R(12902, new JObject { ["collect_id"] = id, ["reason"] = 0 }, id == 0 ? REFUSED : 0) };
         }
 
         // Handing in ore: at least mineHandNum carried, at most mineHandMaxTimes a battle; each hand-in gives the side

@@ -5,6 +5,8 @@
 //   !money <coin|gold|bind_gold> <n> adds money of that type; pushes the money (13018)
 //   !mail <goodsId> <count>         puts a system mail with those goods attached in the mailbox (JobsSocial MailTo; pushes 44004)
 //   !cdkey <code>                   gives out a gift code that 13085 redeems once (JobsActivities IssueCdkey; a tip says so)
+//   !manor <stage>                  moves the guild manor war to that stage (1 sign-up .. 4 fight, 5 over, 6 rest) for an hour (JobsGuildActs SetManorStage; pushes 40045)
+//   !campwar <stage>                moves the camp war's clock to the start of that stage (1 gathering, 2 fight) (JobsCampWar SetCampStage; pushes 18013)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +17,7 @@ namespace GameServer
     public partial class Server
     {
         // PlayerProperty.IntPropertyUpdateType index of the level.
-        const byte LEVEL = 15;
+        const byte LEVEL = 15, VIP = 60;
 
         IEnumerable<Reply> GmJob(Session s, int code, JObject req)
         {
@@ -47,6 +49,10 @@ namespace GameServer
                     && Table("GoodscfgTbl").Any(g => (long?)g["id"] == n):
                     MailTo(s.role.id, "GM mail", "Goods from the GM.", n, (int)m);
                     return new Reply[0];
+                case "manor" when words.Length == 2 && byte.TryParse(words[1], out byte stage) && stage >= 1 && stage <= 6:
+                    return SetManorStage(s, stage);
+                case "campwar" when words.Length == 2 && byte.TryParse(words[1], out byte campStage) && campStage >= 1 && campStage <= 2:
+                    return SetCampStage(s, campStage);
                 case "cdkey" when words.Length == 2:
                     IssueCdkey(words[1]);
                     return new[] { R(61002, new JObject { ["tips_id"] = 1, ["text_list"] = new JArray("Gift code " + words[1] + " issued") }) };

@@ -644,6 +644,8 @@ namespace GameServer
             var g = GrowthOf(s.role);
             g.events[EVENT_LEVEL] = s.role.level;
             yield return R(13339, new JObject { ["event_count"] = new JArray(new JObject { ["key"] = EVENT_LEVEL, ["subkey"] = 0, ["value"] = s.role.level }) });
+            foreach (var q in QuestLevelReached(s))
+                yield return q;
         }
 
         IEnumerable<Reply> AchievementClaim(Session s, Growth g, int id)

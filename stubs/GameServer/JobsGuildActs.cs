@@ -1,7 +1,12 @@
 // Stand-in for the game's servers: guild activities (job 9) — the guild boss stages of GuildDungeonDataTbl kept per
-// guild (40058 the stages with the character's entries, 40051 an entry into the open stage), the guild dungeon's
-// entries and resets (32022 with 40058, 32072 a reset) and the manor war's stage
-// (40045, pushed with the manor list 40040) from the stand-in's week.
+// guild (40058 the stages with the character's entries, 40051 an entry into the open stage's lair, where the boss is
+// a monster of the world hit by 14001: 40052 the damage ranking, the kill finishing the stage; 40059 the clear and
+// rank rewards, 32021 leaving the lair; each kill counts in the guild boss raid, time activity 4), the guild dungeon's
+// entries and resets (32022 with 40058, 32072 a reset) and the manor war: its stage (40045, pushed with the manor
+// list 40040) from the stand-in's week or a GM command; in the fight stage the top bidder of a manor (40041) fights its
+// master (none at first) in the manor's scene (40046 entering: 40049 the sides, 40048 the statues' HP); the side whose
+// statue (a monster of the world) falls loses, the winner holds the manor (40066 the result); the holder's members
+// take the manor's daily gift (40042).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +21,8 @@ namespace GameServer
             public long killerId;
             public string killer = "";
             public readonly Dictionary<long, int> entries = new Dictionary<long, int>();   // role id -> entries today
+            public readonly Dictionary<long, long> damage = new Dictionary<long, long>();  // role id -> damage done to the boss
+            public readonly Dictionary<long, List<byte>> rewarded = new Dictionary<long, List<byte>>();  // role id -> rewards taken (REWARDS_TYPE)
         }
 
         // Guild id -> its boss stages by GuildDungeonDataTbl id.
@@ -47,8 +54,8 @@ namespace GameServer
                     DungeonTimesOf(me).Remove((int)row["dungeonId"]);
                     return new[] { Money(me, h), R(32022, GuildDungeonState(me)) };
                 }
-                // Entering the open stage: one of the row's 'times' entries a day; none left, no guild or no open stage is refused (error 1).
-                // The fight in the boss's scene is not run here, so no stage is killed yet (killerId stays 0).
+                // Entering the open stage's lair (the row's scene, where its boss stands): one of the row's 'times' entries a day;
+                // none left, no guild or no open stage is refused (error 1).
                 case 40051:
                 {
                     var guild = GuildOf(me.id);
@@ -60,11 +67,82 @@ namespace GameServer
                     if (used >= (int)open["times"])
                         return new[] { R(code, new JObject(), 1) };
                     boss.entries[me.id] = used + 1;
-                    return new[] { R(40058, BossList(guild, me.id)) };
+                    int scene = (int)open["scene"];
+                    var at = (SceneRow(scene)?["initPositions"] as JArray)?.FirstOrDefault();
+                    long dayEnd = new DateTimeOffset(DateTime.Now.Date.AddDays(1)).ToUnixTimeSeconds();
+                    return new[]
+                    {
+                        MoveTo(s, scene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY),
+                        R(40058, BossList(guild, me.id)), R(40052, BossRank(boss)),
+                        R(40060, new JObject { ["time"] = (int)(dayEnd - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) }),
+                        R(12011, new JObject { ["time"] = dayEnd, ["times"] = new JArray() }),
+                        R(12602, new JObject { ["boss"] = new JArray(new JObject { ["type"] = (int)open["boss"], ["num"] = 1 }) }),
+                    };
+                }
+                // Leaving a guild boss lair (sceneType 9) for the town.
+                case 32021:
+                    if ((int?)SceneRow(PlaceOf(me).scene)?["sceneType"] != LairType)
+                        return null;
+                    return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
+                // A stage's rewards, once its boss is killed: type 1 the clear reward (personalRewards, for the killer or from the row's
+                // level), type 2 the reward of the damage rank's band (rankRewards); each once. Anything else is refused (error 1).
+                case 40059:
+                {
+                    var guild = GuildOf(me.id);
+                    int cfgId = (int?)req["cfg_id"] ?? 0;
+                    byte type = (byte?)req["type"] ?? 0;
+                    var row = Table("GuildDungeonDataTbl").FirstOrDefault(r => (int)r["id"] == cfgId);
+                    var boss = guild == null || row == null ? null : BossOf(guild, cfgId);
+                    if (boss == null || boss.killerId == 0 || boss.rewarded.TryGetValue(me.id, out var taken) && taken.Contains(type))
+                        return new[] { R(code, new JObject(), 1) };
+                    int rank = RankOf(boss, me.id);
+                    JToken items = type == 1 && (boss.killerId == me.id || me.level >= (int)row["finishRewardsNeedLv"]) ? row["personalRewards"]
+                        : type == 2 && rank > 0 ? (row["rankRewards"] as JArray)?.FirstOrDefault(b => (int)b["rank"] >= rank)?["guildDungeonRewardItem"] : null;
+                    if (items == null || !items.Any())
+                        return new[] { R(code, new JObject(), 1) };
+                    var h = Of(me);
+                    var got = items.Select(i => Add(h, BAG, (int)i["itemId"], (int)i["num"], (int?)i["isBind"] ?? 1, 0)).Where(g => g != null).ToArray();
+                    if (!boss.rewarded.ContainsKey(me.id))
+                        boss.rewarded[me.id] = new List<byte>();
+                    boss.rewarded[me.id].Add(type);
+                    return new[] { Changed(BAG, got), R(40058, BossList(guild, me.id)) };
                 }
                 // The manor list also brings the war's stage, which the apply view reads.
                 case 40040:
-                    return SocialJob(s, code, req).Concat(new[] { R(40045, ManorStage()) });
+                    return SocialJob(s, code, req).Concat(new[] { R(40045, ManorStage(me)) });
+                // Entering the manor war: in the fight stage, a member of a guild fighting for a manor goes to its scene and is told the
+                // sides and the statues' HP; a member of a manor's holder otherwise goes to its manor. Anything else is refused (result 1).
+                case 40046:
+                {
+                    var guild = GuildOf(me.id);
+                    var war = guild == null || (int)ManorStage(me)["stage"] != ManorFight ? null : ManorWars().FirstOrDefault(w => w.attacker == guild.id || w.defender == guild.id);
+                    short manor = war?.manor ?? (guild == null ? (short)0 : manorMasters.Where(m => m.Value == guild.id).Select(m => m.Key).FirstOrDefault());
+                    var row = Table("GuildAreaInfoTbl").FirstOrDefault(a => (int)a["id"] == manor);
+                    if (row == null || SceneRow((int)row["sceneId"]) == null)
+                        return new[] { R(code, new JObject { ["result"] = 1 }) };
+                    int scene = (int)row["sceneId"];
+                    var at = (SceneRow(scene)["initPositions"] as JArray)?.FirstOrDefault();
+                    var replies = new List<Reply> { R(code, new JObject { ["result"] = 0 }), MoveTo(s, scene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY) };
+                    if (war != null)
+                        replies.AddRange(new[] { R(40045, ManorStage(me)), R(40049, WarInfo(war, me)), R(40048, WarHp(war)) });
+                    return replies;
+                }
+                // The manor's daily gift, out of the war (sign-up or rest stage): for a member of its holder, once a day (the master also gets awardMaster).
+                case 40042:
+                {
+                    var guild = GuildOf(me.id);
+                    short manor = guild == null ? (short)0 : manorMasters.Where(m => m.Value == guild.id).Select(m => m.Key).FirstOrDefault();
+                    var row = Table("GuildAreaInfoTbl").FirstOrDefault(a => (int)a["id"] == manor);
+                    string today = DateTime.Now.ToString("yyyy-MM-dd");
+                    int stage = (int)ManorStage(me)["stage"];
+                    if (row == null || stage != ManorSignUp && stage != ManorRest || manorGifts.TryGetValue(me.id, out var day) && day == today)
+                        return new[] { R(code, new JObject { ["result"] = 1 }) };
+                    manorGifts[me.id] = today;
+                    var items = (row["awardCommon"] as JArray ?? new JArray()).Concat(Position(guild, me.id) == 1 ? row["awardMaster"] as JArray ?? new JArray() : new JArray());
+                    var h = Of(me);
+                    var got = items.Select(i => Add(h, BAG, (int)i["itemId"], (int)i["num"], (int?)i["isBind"] ?? 1, 0)).Where(g => g != null).ToArray();
+                    return new[] { R(code, new JObject { ["result"] = 0 }), Changed(BAG, got), R(40045, ManorStage(me)) };
+                }
             }
             return null;
         }
@@ -112,20 +190,233 @@ namespace GameServer
                     {
                         ["cfg_id"] = id, ["is_finish"] = boss.killerId != 0 ? 1 : 0, ["is_open"] = id == open ? 1 : 0,
                         ["enter_times"] = boss.entries.TryGetValue(roleId, out int n) ? n : 0, ["total_times"] = (int)r["times"],
-                        ["killer_id"] = boss.killerId, ["rank"] = 0, ["is_rewarded"] = new JArray(), ["killer"] = boss.killer,
+                        ["killer_id"] = boss.killerId, ["rank"] = RankOf(boss, roleId), ["killer"] = boss.killer,
+                        ["is_rewarded"] = new JArray(boss.rewarded.TryGetValue(roleId, out var taken) ? taken : new List<byte>()),
                     };
                 })),
             };
         }
 
-        // The manor war's week: sign-up Monday to Friday, the fight on Saturday, rest on Sunday; time = seconds to the next stage.
-        static JObject ManorStage()
+        const int LairType = 9;          // SceneTbl sceneType of a guild boss lair
+        const int GuildBossRaid = 4;     // the time activity of guild boss kills (GuildBossActView's)
+
+        // The damage ranking of a stage's boss (most damage first), and a character's place in it (0 = no damage done).
+        JObject BossRank(GuildBoss boss)
+        {
+            int n = 0;
+            return new JObject { ["rank_players"] = new JArray(boss.damage.OrderByDescending(d => d.Value).Select(d => new JObject
+            {
+                ["rank"] = ++n, ["player_id"] = d.Key, ["vip"] = 0, ["score"] = d.Value, ["name"] = RoleById(d.Key)?.name ?? "",
+            })) };
+        }
+
+        static int RankOf(GuildBoss boss, long roleId) =>
+            boss.damage.ContainsKey(roleId) ? boss.damage.Count(d => d.Value > boss.damage[roleId]) + 1 : 0;
+
+        /// <summary>The world's combat calls this on each hit of a monster (JobsWorld.HitMob, after its HP is taken): the guild boss
+        /// lairs' bosses and the manor wars' statues.</summary>
+        IEnumerable<Reply> GuildActHit(Session s, Mob mob, int hurt) =>
+            GuildBossHit(s, (int?)mob.row["monid"] ?? 0, hurt, mob.hp <= 0).Concat(ManorHit(s, hurt, mob.hp <= 0, mob));
+
+        /// <summary>
+        /// A hit on a monster (its MonDataTbl monid, the damage, whether it died). In a guild boss lair, a hit on the open stage's
+        /// boss of the character's guild counts in that stage's damage ranking (pushed to the guild's members there, 40052); its
+        /// death finishes the stage (the killer is kept) and the stages go to the guild's members online.
+        /// </summary>
+        IEnumerable<Reply> GuildBossHit(Session s, int monId, int hurt, bool killed)
+        {
+            var me = s.role;
+            int scene = PlaceOf(me).scene;
+            var guild = GuildOf(me.id);
+            var row = guild == null ? null : Table("GuildDungeonDataTbl").FirstOrDefault(r => (int)r["scene"] == scene && (int)r["boss"] == monId);
+            if (row == null || (int?)SceneRow(scene)?["sceneType"] != LairType)
+                return new Reply[0];
+            var boss = BossOf(guild, (int)row["id"]);
+            int open = Table("GuildDungeonDataTbl").OrderBy(r => (int)r["id"]).Select(r => (int)r["id"]).FirstOrDefault(id => BossOf(guild, id).killerId == 0);
+            if (open != (int)row["id"])
+                return new Reply[0];
+            boss.damage[me.id] = (boss.damage.TryGetValue(me.id, out long d) ? d : 0) + hurt;
+            var rank = BossRank(boss);
+            foreach (var o in guild.members.Where(m => m != me.id).Select(Online).Where(o => o != null && PlaceOf(o.role).scene == scene))
+                Push(o, 40052, rank);
+            var replies = new List<Reply> { R(40052, rank) };
+            if (!killed)
+                return replies;
+            boss.killerId = me.id;
+            boss.killer = me.name;
+            foreach (long m in guild.members.Where(m => m != me.id))
+                PushTo(m, 40058, BossList(guild, m));
+            // The guild boss raid (time activity GuildBossRaid) counts the kill for every member.
+            foreach (var r in guild.members.Select(RoleById).Where(r => r != null))
+            {
+                Deed(r, ActsOf(r), "time" + GuildBossRaid);
+                PushTo(r.id, 20033, TimeAct(ActsOf(r), GuildBossRaid));
+            }
+            replies.Add(R(40058, BossList(guild, me.id)));
+            replies.Add(R(12602, new JObject { ["boss"] = new JArray(new JObject { ["type"] = monId, ["num"] = 0 }) }));
+            return replies;
+        }
+
+        const byte ManorSignUp = 1, ManorFight = 4, ManorRest = 6;
+        const int AttackerMark = 53;   // BuffcfgTbl id of the manor war attacker's mark
+
+        class ManorWar
+        {
+            public short manor;
+            public long attacker, defender;                          // guild ids (defender 0: the manor has no holder)
+            public bool over;
+        }
+
+        byte manorStageSet;                                           // the stage a GM command set (0: the week's clock)
+        long manorStageUntil;
+        readonly Dictionary<short, long> manorMasters = new Dictionary<short, long>();   // manor -> the guild holding it
+        readonly Dictionary<short, ManorWar> manorWars = new Dictionary<short, ManorWar>();
+        readonly Dictionary<long, string> manorGifts = new Dictionary<long, string>();   // role id -> the day its manor gift was taken
+
+        // The manor war's week: sign-up Monday to Friday, the fight on Saturday, rest on Sunday (or the stage a GM command set);
+        // time = when the next stage begins (unix seconds); can_reward: the character's guild holds a manor whose gift it has not taken today.
+        JObject ManorStage(Role r)
         {
             var now = DateTime.Now;
             int day = ((int)now.DayOfWeek + 6) % 7;                    // Monday 0 .. Sunday 6
-            byte stage = day < 5 ? (byte)1 : day == 5 ? (byte)4 : (byte)6;
+            byte stage = day < 5 ? ManorSignUp : day == 5 ? ManorFight : ManorRest;
             int next = day < 5 ? 5 : day + 1;
-            return new JObject { ["stage"] = stage, ["time"] = (int)(now.Date.AddDays(next - day) - now).TotalSeconds, ["can_reward"] = 0 };
+            long until = new DateTimeOffset(now.Date.AddDays(next - day)).ToUnixTimeSeconds();
+            var guild = GuildOf(r.id);
+            bool gift = guild != null && manorMasters.ContainsValue(guild.id) && !(manorGifts.TryGetValue(r.id, out var d) && d == now.ToString("yyyy-MM-dd"));
+            return new JObject
+            {
+                ["stage"] = manorStageSet != 0 ? manorStageSet : stage, ["time"] = manorStageSet != 0 ? manorStageUntil : until, ["can_reward"] = gift ? 1 : 0,
+            };
         }
+
+        /// <summary>!manor &lt;stage&gt; (JobsGm.cs): the manor war goes to that stage for an hour; everyone online is told (40045).
+        /// A new sign-up clears the last war's bids; the fight begins the wars of the manors bid for.</summary>
+        IEnumerable<Reply> SetManorStage(Session s, byte stage)
+        {
+            manorStageSet = stage;
+            manorStageUntil = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3600;
+            if (stage == ManorSignUp)
+            {
+                manorBids.Clear();
+                manorWars.Clear();
+            }
+            foreach (var o in sessions.Where(o => o != s && o.role != null).ToList())
+                Push(o, 40045, ManorStage(o.role));
+            return new[] { R(40045, ManorStage(s.role)) };
+        }
+
+        // The wars of the fight stage: each manor bid for, its top bidder against its holder.
+        IEnumerable<ManorWar> ManorWars()
+        {
+            foreach (var bid in manorBids.Where(b => b.Value.Count > 0 && !manorWars.ContainsKey(b.Key)).ToList())
+                manorWars[bid.Key] = new ManorWar
+                {
+                    manor = bid.Key, attacker = bid.Value.OrderByDescending(x => x.Value).First().Key,
+                    defender = manorMasters.TryGetValue(bid.Key, out long g) ? g : 0,
+                };
+            return manorWars.Values.Where(w => !w.over);
+        }
+
+        // A side's statue in the manor's scene (the area row's attBoss/defBoss: MonDataTbl index).
+        Mob Statue(ManorWar war, bool attacker)
+        {
+            var row = Table("GuildAreaInfoTbl").First(a => (int)a["id"] == war.manor);
+            int index = (int)row[attacker ? "attBoss" : "defBoss"];
+            return WorldOf((int)row["sceneId"], 1).mobs.FirstOrDefault(m => (int)m.row["index"] == index);
+        }
+
+        JObject WarInfo(ManorWar war, Role r)
+        {
+            Mob att = Statue(war, true), def = Statue(war, false);
+            return new JObject
+            {
+                ["attack_guild"] = war.attacker, ["attack_boss"] = att?.id ?? 0, ["attack_hp_max"] = att?.maxHp ?? 0,
+                ["defend_guild"] = war.defender, ["defend_boss"] = def?.id ?? 0, ["defend_hp_max"] = def?.maxHp ?? 0,
+                ["prepare_time"] = 0, ["fight_time"] = (int)Math.Max(0, (long)ManorStage(r)["time"] - DateTimeOffset.UtcNow.ToUnixTimeSeconds()),
+                ["attack_guild_name"] = guilds.FirstOrDefault(g => g.id == war.attacker)?.name ?? "", ["defend_guild_name"] = guilds.FirstOrDefault(g => g.id == war.defender)?.name ?? "",
+            };
+        }
+
+        /// <summary>The world's scene entry (12001) calls this: in the scene of a manor war being fought, a member of its sides is told
+        /// the sides and the HP again, and an attacker gets the attacker's mark (BuffcfgTbl 53, dataType 53: AreaFightInfoView reads hasBuffByType(53)) for the war's time left.</summary>
+        IEnumerable<Reply> ManorEnter(Session s)
+        {
+            var me = s.role;
+            var guild = GuildOf(me.id);
+            var row = Table("GuildAreaInfoTbl").FirstOrDefault(a => (int)a["sceneId"] == PlaceOf(me).scene);
+            var war = guild == null || row == null || (int)ManorStage(me)["stage"] != ManorFight ? null
+                : ManorWars().FirstOrDefault(w => w.manor == (int)row["id"] && (w.attacker == guild.id || w.defender == guild.id));
+            if (war == null)
+                return new Reply[0];
+            long until = (long)ManorStage(me)["time"];
+            var replies = new List<Reply>();
+            if (war.attacker == guild.id)
+                replies.Add(R(13014, new JObject
+                {
+                    ["change_cause"] = 1,
+                    ["buff_info"] = new JArray(new JObject
+                    {
+                        ["buffid"] = PlaceOf(me).nextBuffId++, ["buffcid"] = AttackerMark, ["time"] = until,
+                        ["key_value"] = new JArray(new JObject { ["key"] = 1, ["value"] = 1 }, new JObject { ["key"] = 2, ["value"] = until * 1000 }),
+                    }),
+                }));
+            replies.Add(R(40049, WarInfo(war, me)));
+            replies.Add(R(40048, WarHp(war)));
+            return replies;
+        }
+
+        JObject WarHp(ManorWar war) => new JObject { ["attack_hp"] = Statue(war, true)?.hp ?? 0, ["defend_hp"] = Statue(war, false)?.hp ?? 0 };
+
+        /// <summary>A hit on a statue of a manor war being fought in the character's scene, by a member of one of its sides: everyone
+        /// there is told the sides with the time left (40049) and the HP (40048); when a statue falls the other side wins (40066 to both sides, most damage first), and holds the manor.</summary>
+        IEnumerable<Reply> ManorHit(Session s, int hurt, bool killed, Mob mob)
+        {
+            var me = s.role;
+            var guild = GuildOf(me.id);
+            var war = guild == null || (int)ManorStage(me)["stage"] != ManorFight ? null
+                : ManorWars().FirstOrDefault(w => (w.attacker == guild.id || w.defender == guild.id) && (Statue(w, true) == mob || Statue(w, false) == mob));
+            if (war == null)
+                return new Reply[0];
+            warDamage[me.id] = (warDamage.TryGetValue(me.id, out long d) ? d : 0) + hurt;
+            var hp = WarHp(war);
+            if (killed)
+                hp[mob == Statue(war, true) ? "attack_hp" : "defend_hp"] = 0;
+            var info = WarInfo(war, me);
+            ToNear(s, 40049, info);
+            ToNear(s, 40048, hp);
+            var replies = new List<Reply> { R(40049, info), R(40048, hp) };
+            if (!killed)
+                return replies;
+            war.over = true;
+            long winner = mob == Statue(war, true) ? war.defender : war.attacker;
+            if (winner != 0)
+                manorMasters[war.manor] = winner;
+            else
+                manorMasters.Remove(war.manor);
+            foreach (long side in new[] { war.attacker, war.defender }.Where(g => g != 0))
+            {
+                var members = guilds.FirstOrDefault(g => g.id == side)?.members ?? new List<long>();
+                var enemies = guilds.FirstOrDefault(g => g.id == (side == war.attacker ? war.defender : war.attacker))?.members ?? new List<long>();
+                int n = 0;
+                var result = new JObject
+                {
+                    ["result"] = side == winner ? 0 : 1,
+                    ["ranks"] = new JArray(members.Concat(enemies).Where(warDamage.ContainsKey).Select(id => new JObject
+                    {
+                        ["rank"] = ++n, ["player_id"] = id, ["damage"] = warDamage[id], ["kill"] = 0, ["assist"] = 0, ["death"] = 0, ["name"] = RoleById(id)?.name ?? "",
+                    })),
+                };
+                foreach (long m in members.Where(m => m != me.id))
+                    PushTo(m, 40066, result);
+                if (members.Contains(me.id))
+                    replies.Add(R(40066, result));
+            }
+            foreach (long id in guilds.Where(g => g.id == war.attacker || g.id == war.defender).SelectMany(g => g.members))
+                warDamage.Remove(id);
+            return replies;
+        }
+
+        readonly Dictionary<long, long> warDamage = new Dictionary<long, long>();   // role id -> damage done to a statue in the war
     }
 }

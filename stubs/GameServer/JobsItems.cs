@@ -1,5 +1,5 @@
-// Stand-in for the game's servers: bag, equipment, warehouse, NPC shop, mall, auction, trade,
-// forging, gems, rename, reincarnation, grow fund and recharge replies, each computed from the
+// Stand-in for the game's servers: bag (and its cells), equipment, warehouse, NPC shops, mall and level
+// sales, auction, trade, forging, gems, rename, reincarnation, grow fund, VIP gifts and recharge replies, each computed from the
 // request and the player's goods and money kept here per character for the run, with prices and
 // costs from the client's own tables. A new character owns nothing but its starting coin; payment
 // is never made (a recharge order is answered unpaid).
@@ -36,6 +36,10 @@ namespace GameServer
             public readonly List<int> funds = new List<int>();
             public readonly List<JObject> auctionLogs = new List<JObject>();  // AuctionLog: op_type 1 bought, 2 sold
             public int vip;
+            public readonly Dictionary<int, (DateTime day, int count)> shopBought = new Dictionary<int, (DateTime, int)>();  // NPC shop buys (46025), by shop goods id
+            public readonly HashSet<long> levelSalesBought = new HashSet<long>();  // level sale ids bought (46011)
+            public readonly HashSet<int> vipRewardsTaken = new HashSet<int>();      // VIP levels whose gift was taken
+            public int bagCells = BAG_CELLS, vipCells;  // the bag's size and the cell tiers bought (15200, CellbuycfgTbl)
             public int innerLv, innerValue, innerExchanges;
         }
 
@@ -62,7 +66,8 @@ namespace GameServer
             var h = Of(s.role);
             switch (code)
             {
-                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG).Concat(((int?)req["location"] ?? BAG) == BAG ? new[] { R(13432, InnerInfo(h)), R(15811, GemInfo(h)) } : new Reply[0]);
+                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG).Concat(((int?)req["location"] ?? BAG) == BAG ? new[] { R(13432, InnerInfo(h)), R(15811, GemInfo(h)), R(46024, NewShops(h, Table("DataNewShopTbl").Select(r => (int)r["id"]))) } : new Reply[0]);
+                case 15200: return BuyCells(s, h, (int?)req["vip_cell"] ?? 0);
                 case 15142: return new[] { R(code, new JObject { ["cell_num"] = h.goods.Count(g => g.location == STONES) }) };
                 case 15532: return Sort(s, h, (int?)req["location"] ?? BAG);
                 case 15550: return Use(s, h, (long?)req["id"] ?? 0, (int?)req["num"] ?? 1);
@@ -79,6 +84,7 @@ namespace GameServer
                 case 15808: return Inlay(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0, (long?)req["goodsid"] ?? 0);
                 case 15809: return TearDown(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0);
                 case 46000: return new[] { R(code, new JObject { ["type"] = (int?)req["type"] ?? 0, ["time"] = 0, ["list"] = new JArray(MallRows.Where(m => m.type == ((int?)req["type"] ?? 0)).Select(MallInfo)) }) };
+                case 46025: return NewShopBuy(s, h, (int?)req["shop_goods_id"] ?? 0, (int?)req["num"] ?? 0, (string)req["cost_type"] ?? "");
                 case 46001: return MallBuy(s, h, (long?)req["shopid"] ?? 0, (int?)req["currency_no"] ?? 0, Math.Max(1, (int?)req["number"] ?? 1));
                 case 41028: return new[] { R(41020, AuctionPage(req)) };  // the sell hall's page request, answered with the page
                 case 41022: return AuctionBuy(s, h, (long?)req["auction_item_id"] ?? 0);
@@ -93,8 +99,10 @@ namespace GameServer
                 case 15800: return Decompose(s, h, req["id"] as JArray ?? new JArray());
                 case 13430: return InnerExchange(s, h);
                 case 13431: return InnerLevelUp(s, h);
-                case 46010: return new[] { R(code, new JObject { ["list"] = new JArray() }) };
-                case 13071: return new[] { R(code, new JObject { ["way"] = 0, ["list"] = new JArray() }) };
+                case 46010: return new[] { R(code, new JObject { ["list"] = new JArray(LevelSales.Select(l => LevelSaleInfo(l, h))) }) };
+                case 46011: return LevelSaleBuy(s, h, (long?)req["shopid"] ?? 0, (int?)req["no"] ?? 0);
+                case 13071: return new[] { R(code, VipRewards(h)) };
+                case 13070: return VipRewardTake(s, h, (int?)req["level"] ?? 0);
                 case 13005: return new[] { R(code, new JObject { ["recharge_order"] = new JObject { ["recharge_type"] = (int?)req["recharge_type"] ?? 0, ["index"] = (int?)req["index"] ?? 0, ["amount"] = (int?)req["money"] ?? 0, ["status"] = 0 } }) };
                 case 46003: return new[] { R(code, new JObject { ["id"] = (int?)req["id"] ?? 0, ["result"] = REFUSED }) };  // nothing recharged, so no recharge gift
                 case 41020: return new[] { R(code, AuctionPage(req)) };
@@ -131,10 +139,10 @@ namespace GameServer
         IEnumerable<Reply> StoreList(Session s, Holdings h, int location)
         {
             var inStore = h.goods.Where(g => g.location == location).ToList();
-            int max = location == BAG ? BAG_CELLS : location == WAREHOUSE ? WAREHOUSE_CELLS : inStore.Count;
+            int max = location == BAG ? h.bagCells : location == WAREHOUSE ? WAREHOUSE_CELLS : inStore.Count;
             var reply = R(15510, new JObject
             {
-                ["location"] = location, ["use_cell"] = inStore.Count, ["max_cell"] = max, ["vip_cell"] = 0,
+                ["location"] = location, ["use_cell"] = inStore.Count, ["max_cell"] = max, ["vip_cell"] = location == BAG ? h.vipCells : 0,
                 ["goods_list"] = new JArray(inStore.Select(Info)),
             });
             return new[] { reply };
@@ -152,7 +160,7 @@ namespace GameServer
                 stack.total += count;
                 return stack;
             }
-            if (h.goods.Count(g => g.location == location) >= BAG_CELLS)
+            if (h.goods.Count(g => g.location == location) >= (location == BAG ? h.bagCells : BAG_CELLS))
                 return null;
             var g = new Goods { id = nextGoodsId++, goodsId = goodsId, total = count, bind = bind, location = location, price = price };
             g.cell = FreeCell(h, location);
@@ -202,6 +210,28 @@ namespace GameServer
                 last = g;
             }
             return last;
+        }
+
+        // Bag cells: tier n of CellbuycfgTbl (vipLv n, bought in order) needs VIP level n; its cost is taken in bound
+        // gold, or in gold when the bound gold is short (the cost the client's dialog shows); the bag grows to the
+        // row's totalCell, and the client asks for the bag (15510) again on status 1.
+        IEnumerable<Reply> BuyCells(Session s, Holdings h, int tier)
+        {
+            var row = Table("CellbuycfgTbl").FirstOrDefault(r => (int?)r["vipLv"] == tier);
+            int Cost(string type) => (int?)(row?["buyGold"] as JArray)?.FirstOrDefault(c => (string)c["type"] == type)?["num"] ?? 0;
+            bool paid = row != null && tier == h.vipCells + 1 && h.vip >= tier
+                && (h.bindGold >= Cost("bind_gold") ? Pay(h, "bind_gold", Cost("bind_gold")) : Pay(h, "gold", Cost("gold")));
+            if (paid)
+            {
+                h.vipCells = tier;
+                h.bagCells = (int?)row["totalCell"] ?? h.bagCells;
+            }
+            var body = new JObject
+            {
+                ["vip_cell"] = h.vipCells, ["status"] = paid ? 1 : 0,
+                ["total_num"] = Table("CellbuycfgTbl").Count(r => (int?)r["vipLv"] > h.vipCells),  // tiers still to buy
+            };
+            return paid ? new[] { R(15200, body), Money(s.role, h) } : new[] { R(15200, body, REFUSED) };
         }
 
         IEnumerable<Reply> Sort(Session s, Holdings h, int location)
@@ -266,7 +296,7 @@ namespace GameServer
             foreach (var id in ids ?? new JArray())
             {
                 var g = h.goods.FirstOrDefault(x => x.id == (long)id && x.location == from);
-                if (g == null || h.goods.Count(x => x.location == to) >= (to == BAG ? BAG_CELLS : WAREHOUSE_CELLS))
+                if (g == null || h.goods.Count(x => x.location == to) >= (to == BAG ? h.bagCells : WAREHOUSE_CELLS))
                     continue;
                 var left = new Goods { id = g.id, goodsId = g.goodsId, total = 0, location = from, cell = g.cell };
                 g.location = to;
@@ -358,7 +388,7 @@ namespace GameServer
         IEnumerable<Reply> Unequip(Session s, Holdings h, long id)
         {
             var g = h.goods.FirstOrDefault(x => x.id == id && x.location == EQUIPMENT);
-            if (g == null || h.goods.Count(x => x.location == BAG) >= BAG_CELLS)
+            if (g == null || h.goods.Count(x => x.location == BAG) >= h.bagCells)
                 return new[] { R(15531, new JObject { ["status"] = g == null ? 1 : 2, ["equip_id"] = id }) };
             int slot = g.cell;
             g.location = BAG;
@@ -471,7 +501,7 @@ namespace GameServer
         IEnumerable<Reply> TearDown(Session s, Holdings h, int column, int cell)
         {
             var socket = Table("CfgGemstoneCellMosaicTbl").FirstOrDefault(r => (int?)r["column"] == column && (int?)r["cell"] == cell);
-            if (socket == null || !h.gems.TryGetValue((column, cell), out long gem) || h.goods.Count(x => x.location == BAG) >= BAG_CELLS || !PayAll(h, socket["tearDownCost"]))
+            if (socket == null || !h.gems.TryGetValue((column, cell), out long gem) || h.goods.Count(x => x.location == BAG) >= h.bagCells || !PayAll(h, socket["tearDownCost"]))
                 return new[] { R(15811, GemInfo(h), REFUSED) };
             h.gems.Remove((column, cell));
             return new[] { Changed(BAG, Add(h, BAG, gem, 1, 0, SellPrice(gem))), R(15811, GemInfo(h)), Money(s.role, h), PowerPush(s.role, h) };
@@ -489,6 +519,8 @@ namespace GameServer
             new MallRow { id = 3, type = 5, goodsId = 291001, price = 100, currency = "gold" },
             new MallRow { id = 4, type = 6, goodsId = 400001, price = 5, currency = "bind_gold" },
             new MallRow { id = 5, type = 6, goodsId = 410001, price = 50, currency = "bind_gold" },
+            new MallRow { id = 6, type = 5, goodsId = 900001, price = 10, currency = "gold" },       // slot token (the slot machine's where-from)
+            new MallRow { id = 7, type = 6, goodsId = 800001, price = 20, currency = "bind_gold" },  // god ore (the refine's where-from)
         };
 
         static JObject MallInfo(MallRow m) => new JObject
@@ -500,6 +532,129 @@ namespace GameServer
             ["buy_conds"] = new JArray(),
         };
 
+        // NPC shops (ShopComPanel, MallManager.allShopData): each DataNewShopTbl shop with its DataNewShopGoodsTbl goods,
+        // pushed as 46024 with the bag list and again after a buy. A buy (46025) must meet the goods' buyCond (key 4 level,
+        // 1 VIP level; the client shows the first as "Lv n") and its numberLimit (key 1 a day, 2 in all), and pays the price in the chosen currency
+        // at the goods' discount. can_buy is 1 once the limit is reached (the client shows it sold and disables buying).
+        JObject NewShops(Holdings h, IEnumerable<int> shopIds) => new JObject
+        {
+            ["shop_info"] = new JArray(shopIds.Select(shopId => new JObject
+            {
+                ["shop_id"] = shopId, ["refresh_times"] = 0, ["next_refresh_time"] = 0,
+                ["shop_goods_info"] = new JArray(Table("DataNewShopGoodsTbl").Where(g => (int?)g["shopId"] == shopId).OrderBy(g => (int?)g["position"] ?? 0).Select(g =>
+                {
+                    int id = (int)g["shopGoodsId"], bought = ShopBought(h, g), limit = (int?)g["numberLimit"]?["number"] ?? 1;
+                    return new JObject
+                    {
+                        ["shop_goods_id"] = id, ["goods_id"] = (long?)g["goods"]?["goodsId"] ?? 0, ["number"] = (int?)g["goods"]?["number"] ?? 1,
+                        ["bind"] = (int?)g["goods"]?["bind"] ?? 1, ["discount"] = (int?)g["discount"] ?? 100, ["buy_times"] = bought, ["can_buy"] = bought >= limit ? 1 : 0,
+                        ["number_limit"] = new JObject { ["type"] = (int?)g["numberLimit"]?["key"] ?? 2, ["number"] = limit },
+                        ["shop_goods_name"] = (string)g["name"] ?? "",
+                        ["price"] = new JArray((g["price"] as JArray ?? new JArray()).Select(p => new JObject { ["type"] = (string)p["type"], ["value"] = (int?)p["price"] ?? 0 })),
+                        ["buy_conds"] = new JArray((g["buyCond"] as JArray ?? new JArray()).Select(c => new JObject { ["type"] = (int?)c["key"] ?? 0, ["opear"] = (int?)c["opear"] ?? 0, ["value"] = long.TryParse((string)c["value"], out long v) ? v : 0 })),
+                    };
+                })),
+            })),
+        };
+
+        /// <summary>The buys of a shop goods row that count against its numberLimit: key 1 counts today's only, key 2 all.</summary>
+        static int ShopBought(Holdings h, JToken row) =>
+            !h.shopBought.TryGetValue((int)row["shopGoodsId"], out var b) ? 0 : (int?)row["numberLimit"]?["key"] == 1 && b.day != DateTime.UtcNow.Date ? 0 : b.count;
+
+        IEnumerable<Reply> NewShopBuy(Session s, Holdings h, int shopGoodsId, int num, string costType)
+        {
+            var row = Table("DataNewShopGoodsTbl").FirstOrDefault(r => (int?)r["shopGoodsId"] == shopGoodsId);
+            var price = (row?["price"] as JArray)?.FirstOrDefault(p => (string)p["type"] == costType);
+            int bought = row == null ? 0 : ShopBought(h, row);
+            bool condsMet = row != null && (row["buyCond"] as JArray ?? new JArray()).All(c =>
+            {
+                long need = long.TryParse((string)c["value"], out long v) ? v : 0;
+                return (int?)c["key"] == 4 ? s.role.level >= need : (int?)c["key"] == 1 ? h.vip >= need : false;
+            });
+            long cost = (long)((int?)price?["price"] ?? 0) * num * ((int?)row?["discount"] ?? 100) / 100;
+            if (price == null || num < 1 || bought + num > ((int?)row["numberLimit"]?["number"] ?? 1) || !condsMet
+                || h.goods.Count(x => x.location == BAG) >= h.bagCells || !Pay(h, costType, cost))
+                return new[] { R(46025, new JObject(), REFUSED) };
+            long goodsId = (long?)row["goods"]?["goodsId"] ?? 0;
+            var g = Add(h, BAG, goodsId, ((int?)row["goods"]?["number"] ?? 1) * num, (int?)row["goods"]?["bind"] ?? 1, SellPrice(goodsId));
+            h.shopBought[shopGoodsId] = (DateTime.UtcNow.Date, bought + num);
+            return new[] { R(46025, new JObject()), Changed(BAG, g), Money(s.role, h), R(46024, NewShops(h, new[] { (int)row["shopId"] })) };
+        }
+
+        // Level sales (the mall's first tab, MallShopView.LimitLevelUpdate): the client has no table of them, so, as the
+        // mall's rows, they are the stand-in's own. Each is bought once (46011), from its level, for value * discount / 100
+        // of its currency (the price the client shows).
+        class LevelSale
+        {
+            public long id, goodsId;
+            public int level, discount, count, value;
+            public string currency;
+        }
+
+        static readonly LevelSale[] LevelSales =
+        {
+            new LevelSale { id = 1, level = 1, discount = 50, goodsId = 400002, count = 5, currency = "gold", value = 40 },
+            new LevelSale { id = 2, level = 1, discount = 50, goodsId = 420001, count = 10, currency = "gold", value = 20 },
+            new LevelSale { id = 3, level = 10, discount = 60, goodsId = 410001, count = 1, currency = "gold", value = 100 },
+            new LevelSale { id = 4, level = 10, discount = 60, goodsId = 420002, count = 5, currency = "gold", value = 50 },
+        };
+
+        static JObject LevelSaleInfo(LevelSale l, Holdings h) => new JObject
+        {
+            ["shopid"] = l.id, ["level"] = l.level, ["discount"] = l.discount, ["is_buy"] = h.levelSalesBought.Contains(l.id) ? 1 : 0,
+            ["goods"] = new JObject { ["g"] = l.goodsId, ["n"] = l.count, ["b"] = 0 },
+            ["currency"] = new JArray(new JObject { ["no"] = 1, ["value"] = l.value, ["type"] = l.currency }),
+        };
+
+        IEnumerable<Reply> LevelSaleBuy(Session s, Holdings h, long id, int no)
+        {
+            var l = LevelSales.FirstOrDefault(x => x.id == id);
+            if (l == null || no != 1 || h.levelSalesBought.Contains(id) || s.role.level < l.level || h.goods.Count(x => x.location == BAG) >= h.bagCells
+                || !Pay(h, l.currency, (long)l.value * l.discount / 100))
+                return new[] { R(46011, new JObject { ["result"] = REFUSED, ["shopid"] = id }, REFUSED) };
+            h.levelSalesBought.Add(id);
+            return new[] { R(46011, new JObject { ["result"] = 0, ["shopid"] = id }), Changed(BAG, Add(h, BAG, l.goodsId, l.count, 0, SellPrice(l.goodsId))), Money(s.role, h) };
+        }
+
+        /// <summary>
+        /// The VIP level a paid recharge would give. Nothing here is ever paid, so only a test sets it; the level (13018)
+        /// and the VIP gifts (13071) are pushed to the character's session.
+        /// </summary>
+        public void SetVipForTest(string roleName, int level)
+        {
+            Session s;
+            lock (sessions) s = sessions.First(x => x.role?.name == roleName);
+            Holdings h = Of(s.role);
+            h.vip = level;
+            Push(s, 13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = VIP, ["data"] = level }) });
+            Push(s, 13071, VipRewards(h));
+        }
+
+        // VIP gifts (13071, VipManager.rewardList): one entry per VipDataTbl level with a reward, 1 (to take) once the
+        // character's VIP level reaches it, 2 when taken, 0 before.
+        JObject VipRewards(Holdings h) => new JObject
+        {
+            ["way"] = 0,
+            ["list"] = new JArray(Table("VipDataTbl").Where(v => (v["reward"] as JArray)?.Count > 0).Select(v =>
+            {
+                int level = (int)v["level"];
+                return new JObject { ["level"] = level, ["state"] = h.vipRewardsTaken.Contains(level) ? 2 : level <= h.vip ? 1 : 0 };
+            })),
+        };
+
+        // Taking a VIP level's gift (VipView's award button): the row's reward for the character's career goes to the bag,
+        // and the list (13071) says it is taken; a level not reached, taken or without a reward changes nothing.
+        IEnumerable<Reply> VipRewardTake(Session s, Holdings h, int level)
+        {
+            var row = Table("VipDataTbl").FirstOrDefault(v => (int?)v["level"] == level);
+            var reward = (row?["reward"] as JArray)?.FirstOrDefault(c => (int?)c["career"] == 0 || (int?)c["career"] == s.role.career);
+            if (reward == null || level > h.vip || h.vipRewardsTaken.Contains(level))
+                return new[] { R(13071, VipRewards(h), REFUSED) };
+            h.vipRewardsTaken.Add(level);
+            var added = (reward["reward"] as JArray ?? new JArray()).Select(g => Add(h, BAG, (long?)g["gid"] ?? 0, (int?)g["number"] ?? 1, (int?)g["bind"] ?? 1, SellPrice((long?)g["gid"] ?? 0))).ToArray();
+            return new[] { R(13071, VipRewards(h)), Changed(BAG, added) };
+        }
+
         IEnumerable<Reply> MallBuy(Session s, Holdings h, long shopId, int currencyNo, int number)
         {
             var m = MallRows.FirstOrDefault(x => x.id == shopId);
@@ -508,7 +663,7 @@ namespace GameServer
                 ["result"] = result, ["shopid"] = shopId, ["currency_no"] = currencyNo, ["number"] = number,
                 ["type"] = m?.type ?? 0, ["shopinfo"] = m == null ? new JObject { ["id"] = shopId } : MallInfo(m),
             };
-            if (m == null || h.goods.Count(x => x.location == BAG) >= BAG_CELLS || !Pay(h, m.currency, (long)m.price * number))
+            if (m == null || h.goods.Count(x => x.location == BAG) >= h.bagCells || !Pay(h, m.currency, (long)m.price * number))
                 return new[] { R(46001, Result(REFUSED), REFUSED) };
             return new[] { R(46001, Result(0)), Changed(BAG, Add(h, BAG, m.goodsId, number, m.currency == "gold" ? 0 : 1, SellPrice(m.goodsId))), Money(s.role, h) };
         }
@@ -517,7 +672,7 @@ namespace GameServer
         {
             var l = auction.FirstOrDefault(x => x.id == listingId);
             long price = l == null ? 0 : (long)l.unitPrice * l.goods.total;
-            if (l == null || l.seller == s.role.id || h.goods.Count(x => x.location == BAG) >= BAG_CELLS || !Pay(h, "gold", price))
+            if (l == null || l.seller == s.role.id || h.goods.Count(x => x.location == BAG) >= h.bagCells || !Pay(h, "gold", price))
                 return new[] { R(41022, new JObject(), REFUSED) };
             auction.Remove(l);
             var seller = holdings[l.seller];
@@ -543,7 +698,7 @@ namespace GameServer
         IEnumerable<Reply> PutOffShelves(Session s, Holdings h, long listingId)
         {
             var l = auction.FirstOrDefault(x => x.id == listingId && x.seller == s.role.id);
-            if (l == null || h.goods.Count(x => x.location == BAG) >= BAG_CELLS)
+            if (l == null || h.goods.Count(x => x.location == BAG) >= h.bagCells)
                 return new[] { R(41023, new JObject(), REFUSED) };
             auction.Remove(l);
             return new[]
@@ -652,9 +807,11 @@ namespace GameServer
             var mine = Of(s.role); var theirs = Of(partner.role);
             var gaveMine = Swap(mine, theirs, t.offers[me], out var toThem);
             var gaveTheirs = Swap(theirs, mine, t.offers[them], out var toMe);
-            Push(partner, 41011, new JObject());
+            // The bag changes go first: their "obtained" pop tip would otherwise replace the trade panel's
+            // own "trade finished" tip, which 41011 shows as the panel closes.
             Push(partner, 15140, Changed(BAG, gaveTheirs.Concat(toThem).ToArray()).body);
-            return new[] { R(41011, new JObject()), Changed(BAG, gaveMine.Concat(toMe).ToArray()) };
+            Push(partner, 41011, new JObject());
+            return new[] { Changed(BAG, gaveMine.Concat(toMe).ToArray()), R(41011, new JObject()) };
         }
 
         /// <summary>Moves offered goods from one holding's bag to another's; returns the giver's changed stacks and, in added, the receiver's new ones.</summary>

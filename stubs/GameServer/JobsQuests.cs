@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: quests, personal dungeons, daily escort, arena, and the world-boss/adventure lists asked for on entering the world.
+// Stand-in for the game's servers: quests (main, side, daily bounty), personal dungeons, field bosses, daily escort, arena, and the world-boss/adventure lists asked for on entering the world.
 // Each reply is computed from the request and the character's state kept for the run.
 using System;
 using System.Collections.Generic;
@@ -27,16 +27,23 @@ namespace GameServer
             switch (code)
             {
                 // Quests: the list, accept (0 -> 1), talk to an NPC target, reward (2 -> removed, the next main quest follows).
-                case 42000: return new[] { R(code, QuestList(LIST_ALL, QuestsOf(me).tasks.Values)) };
+                case 42000: GiveDaily(me, QuestsOf(me)); return new[] { R(code, QuestList(LIST_ALL, QuestsOf(me).tasks.Values)), R(42014, DailyInfo(me)) };
                 case 42001: return Accept(me, (long?)req["task_id"] ?? 0);
                 case 42010: return Talk(me, (int?)req["id"] ?? 0);
-                case 42002: return Reward(s, (long?)req["task_id"] ?? 0);
+                case 42002: return Reward(s, (long?)req["task_id"] ?? 0, (int?)req["draw_type"] ?? 0);
+
+                // The daily (bounty) quest run of NewTaskPanel's bounty tab: raise the stars (42009), finish the day's runs at once (42012).
+                case 42009: return DailyStars(me);
+                case 42012: return DailyOneKey(s);
 
                 // Asked on entering the world (after the character's info): world-boss damage rewards and adventure
                 // encounters (this character has dealt no world-boss damage and met no adventure yet, so both lists
                 // are empty); the escort lists, the personal dungeons' tries and the rune mine's state go with them.
-                case 12903: return new[] { R(code, new JObject { ["rewards"] = new JArray() }), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()) };
+                case 12903: return new[] { R(code, new JObject { ["rewards"] = new JArray() }), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()) };
                 case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
+
+                // Field bosses (the events hub's boss tab, BossSearchView): each boss scene's bosses alive on the character's line and the dead ones' kill and respawn times.
+                case 12607: return new[] { R(code, FieldBosses(me)) };
 
                 // Dungeons: enter (the scene changes to the dungeon's), clear its monsters for the settlement, leave back to town.
                 case 32001: return EnterDungeon(s, (int?)req["dungeon_id"] ?? 0, (int?)req["dungeon_layer"] ?? 1);
@@ -125,6 +132,7 @@ namespace GameServer
         /// <summary>Pushes for the quests and the dungeon run a monster's death moves on (the world's combat calls it with the monster's MonDataTbl monid).</summary>
         IEnumerable<Reply> QuestKilled(Session s, int monDocId)
         {
+            BossKilled(s, monDocId);
             var done = DungeonKill(s, monDocId);
             var moved = QuestsOf(s.role).tasks.Values.Where(t => (int)t["status"] == TASK_DOING).ToList();
             moved = moved.Where(t => Count(t, TARGET_MONSTER, monDocId, 1)).ToList();
@@ -169,7 +177,7 @@ namespace GameServer
                 task["status"] = TASK_REWARD;
         }
 
-        IEnumerable<Reply> Reward(Session s, long id)
+        IEnumerable<Reply> Reward(Session s, long id, int drawType = 0)
         {
             var me = s.role;
             var book = QuestsOf(me);
@@ -178,15 +186,31 @@ namespace GameServer
             var cfg = Table("TaskcfgTbl").FirstOrDefault(q => (long)q["id"] == id);
             if (held == null || cfg == null || (int)held["status"] != TASK_REWARD)
                 return new[] { R(42002, new JObject { ["result"] = REFUSED }) };
-            book.tasks.Remove(id);
             var h = Of(me);
-            var replies = new List<Reply> { R(42002, new JObject { ["result"] = 0 }), R(42000, QuestList(LIST_DELETE, new[] { held })) };
+            var replies = new List<Reply>();
+            // A daily quest's currencies grow with the run's stars; the double claim pays the first affordable cost of the table's multiRewardCost.
+            double factor = (int)cfg["type"] == TYPE_DAILY ? DailyFactor(me) : 1;
+            if ((int)cfg["type"] == TYPE_DAILY && drawType == 1)
+            {
+                var multi = DailyCfg()?["multiRewardCost"]?[0];
+                var costs = MoneyCost(multi?["cost"]).ToList();
+                var pay = costs.Where(c => Purse(h, c.Item1) >= c.Item2).Take(1).DefaultIfEmpty(costs.FirstOrDefault());
+                if (multi == null || !Charge(me, new (long, int)[0], pay, replies))
+                    return Refuse(replies, R(42002, new JObject { ["result"] = REFUSED }));
+                factor *= (int)multi["rate"];
+            }
+            book.tasks.Remove(id);
+            replies.Add(R(42002, new JObject { ["result"] = 0 }));
+            replies.Add(R(42000, QuestList(LIST_DELETE, new[] { held })));
             var changed = new List<Goods>();
             foreach (JObject t in held["target"].Where(t => (int)t["type"] == TARGET_ITEM))
                 changed.AddRange(TakeGoods(h, (int)t["id"], (int)t["destnum"]));
             var data = cfg["reward"]?[0]?["data"];
             foreach (var c in data?["currency"] ?? new JArray())
-                GiveMoney(h, (string)c["currency"], (int)c["count"]);
+                if ((string)c["currency"] == "exp")
+                    replies.AddRange(GainExp(me, (long)((int)c["count"] * factor)));
+                else
+                    GiveMoney(h, (string)c["currency"], (long)((int)c["count"] * factor));
             foreach (var g in data?["goods"] ?? new JArray())
                 changed.Add(Add(h, BAG, (int)g["gid"], (int)g["number"], (int)g["bind"], 0));
             replies.Add(Money(me, h));
@@ -200,6 +224,8 @@ namespace GameServer
                     Progress(me, task);
                 replies.Add(R(42000, QuestList(LIST_ADD, new[] { task })));
             }
+            if ((int)cfg["type"] == TYPE_DAILY)
+                replies.AddRange(DailyDone(me, book, 1));
             return replies;
         }
 
@@ -226,6 +252,186 @@ namespace GameServer
             return changed;
         }
     
+        // Field bosses: the BossSearchDataTbl bosses (bossType = MonDataTbl monid) in their scenes' worlds; a kill is recorded
+        // (when) and the boss is due back its MonDataTbl reliveTime (seconds) later.
+        class BossKill
+        {
+            public long die, relive;
+        }
+
+        readonly Dictionary<string, BossKill> bossKills = new Dictionary<string, BossKill>();
+
+        void BossKilled(Session s, int monId)
+        {
+            var p = PlaceOf(s.role);
+            var row = Table("MonDataTbl").FirstOrDefault(m => (int?)m["sceneId"] == p.scene && (int?)m["monid"] == monId);
+            if (row == null || !Table("BossSearchDataTbl").Any(b => (int)b["sceneId"] == p.scene && (int)b["bossType"] == monId))
+                return;
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            int relive = int.TryParse((string)row["reliveTime"], out int secs) && secs > 0 ? secs : RESPAWN_MS / 1000;  // as the world's Respawn
+            bossKills[p.scene + "/" + p.line + "/" + monId] = new BossKill { die = now, relive = now + relive };
+        }
+
+        JObject FieldBosses(Role me)
+        {
+            var list = new JArray();
+            foreach (var scene in Table("BossSearchDataTbl").Select(b => (int)b["sceneId"]).Distinct())
+            {
+                int line = PlaceOf(me).scene == scene ? PlaceOf(me).line : 1;
+                var mobs = WorldOf(scene, line).mobs;
+                var bosses = Table("BossSearchDataTbl").Where(b => (int)b["sceneId"] == scene).Select(b => (int)b["bossType"]).Distinct().ToList();
+                list.Add(new JObject
+                {
+                    ["scene_id"] = scene, ["line"] = line,
+                    ["boss"] = new JArray(bosses.Select(b => new JObject { ["type"] = b, ["num"] = mobs.Count(m => (int?)m.row["monid"] == b && !m.dead) })),
+                    ["boss_relive"] = new JArray(bosses.Where(b => mobs.Any(m => (int?)m.row["monid"] == b && m.dead) && bossKills.ContainsKey(scene + "/" + line + "/" + b))
+                        .Select(b => new JObject { ["boss"] = b, ["die"] = bossKills[scene + "/" + line + "/" + b].die, ["relive"] = bossKills[scene + "/" + line + "/" + b].relive })),
+                });
+            }
+            return new JObject { ["boss"] = list };
+        }
+
+        // The daily (bounty) quests: one at a time from TaskcfgTbl type 2 (in id order, round after round) once function
+        // TaskTaofa's level is reached; each run has stars (the reward grows by DailyTaskStarDataTbl's percent for it),
+        // DailyTaskConfigDataTbl's maxTimes runs a day, its star chances (comma-separated weights for star 1, 2, ...).
+        class DailyRun
+        {
+            public int star, finished, next;
+        }
+
+        const int TYPE_DAILY = 2, DailyFunction = 103;
+        readonly Dictionary<long, DailyRun> dailyRuns = new Dictionary<long, DailyRun>();
+        readonly Random dailyRoll = new Random();
+
+        static JObject DailyCfg() => Table("DailyTaskConfigDataTbl").FirstOrDefault();
+
+        // A star from the weights of a chance string, among the stars above 'above' (the highest of them when none has weight).
+        int RollStar(string chances, int above)
+        {
+            var w = (chances ?? "").Split(',').Select(x => int.TryParse(x, out int n) ? n : 0).ToList();
+            int max = (int?)DailyCfg()?["maxStar"] ?? 1;
+            var stars = Enumerable.Range(above + 1, Math.Max(0, max - above)).Select(st => (st, weight: st <= w.Count ? w[st - 1] : 0)).ToList();
+            int total = stars.Sum(x => x.weight);
+            if (total == 0)
+                return Math.Min(max, above + 1);
+            int roll = dailyRoll.Next(total);
+            foreach (var x in stars)
+                if ((roll -= x.weight) < 0)
+                    return x.st;
+            return max;
+        }
+
+        DailyRun DailyOf(Role r)
+        {
+            if (!dailyRuns.TryGetValue(r.id, out var run))
+                dailyRuns[r.id] = run = new DailyRun { star = RollStar((string)DailyCfg()?["starInitChance"], 0) };
+            return run;
+        }
+
+        JObject DailyInfo(Role r) => new JObject { ["star"] = DailyOf(r).star, ["finish_times"] = DailyOf(r).finished, ["max_times"] = (int?)DailyCfg()?["maxTimes"] ?? 0 };
+
+        double DailyFactor(Role r)
+        {
+            var bonus = DailyStarBonus.Value;
+            int star = DailyOf(r).star;
+            return 1 + (star >= 1 && star <= bonus.Count ? bonus[star - 1] : 0) / 100.0;
+        }
+
+        // DailyTaskStarDataTbl is a list of bare percents (Table() keeps only row objects).
+        static readonly Lazy<List<int>> DailyStarBonus = new Lazy<List<int>>(() =>
+        {
+            var path = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "DailyTaskStarDataTbl.json");
+            return System.IO.File.Exists(path) ? JObject.Parse(System.IO.File.ReadAllText(path))["data"].Select(v => (int)v).ToList() : new List<int>();
+        });
+
+        // Hands out the next daily quest when the function is open, none is held and runs are left; returns it (or null).
+        JObject GiveDaily(Role r, QuestBook book)
+        {
+            var run = DailyOf(r);
+            var rows = Table("TaskcfgTbl").Where(q => (int)q["type"] == TYPE_DAILY).OrderBy(q => (int)q["id"]).ToList();
+            if (r.level < FunctionLevel(DailyFunction) || rows.Count == 0 || run.finished >= ((int?)DailyCfg()?["maxTimes"] ?? 0)
+                || book.tasks.Values.Any(t => (int)t["type"] == TYPE_DAILY))
+                return null;
+            var task = Give(r, book, rows[run.next++ % rows.Count]);
+            if ((int)task["status"] == TASK_DOING)
+                Progress(r, task);
+            return task;
+        }
+
+        // Runs finished: counted, a new star is rolled for the next run, and the next daily quest follows.
+        IEnumerable<Reply> DailyDone(Role r, QuestBook book, int runs)
+        {
+            var run = DailyOf(r);
+            run.finished = Math.Min((int?)DailyCfg()?["maxTimes"] ?? 0, run.finished + runs);
+            run.star = RollStar((string)DailyCfg()?["starInitChance"], 0);
+            var task = GiveDaily(r, book);
+            var replies = new List<Reply> { R(42014, DailyInfo(r)) };
+            if (task != null)
+                replies.Add(R(42000, QuestList(LIST_ADD, new[] { task })));
+            return replies;
+        }
+
+        /// <summary>Pushes for a level reached (JobsGrowth's LevelReached calls it): the daily quest when its function opens.</summary>
+        IEnumerable<Reply> QuestLevelReached(Session s)
+        {
+            var task = GiveDaily(s.role, QuestsOf(s.role));
+            return task == null ? new Reply[0] : new[] { R(42000, QuestList(LIST_ADD, new[] { task })), R(42014, DailyInfo(s.role)) };
+        }
+
+        // Raising the run's stars (BangHuiTask's reroll): refreshCost[0] is paid, a higher star is rolled from starRefreshChance.
+        IEnumerable<Reply> DailyStars(Role me)
+        {
+            var cfg = DailyCfg();
+            var run = DailyOf(me);
+            var replies = new List<Reply>();
+            if (cfg == null || run.star >= (int)cfg["maxStar"] || !QuestsOf(me).tasks.Values.Any(t => (int)t["type"] == TYPE_DAILY)
+                || !Charge(me, new (long, int)[0], MoneyCost(cfg["refreshCost"]).Take(1), replies))
+                return Refuse(replies, R(42014, DailyInfo(me), REFUSED));
+            run.star = RollStar((string)cfg["starRefreshChance"], run.star);
+            replies.Add(R(42014, DailyInfo(me)));
+            return replies;
+        }
+
+        // Finishing the day's remaining runs at once: oneKeyCost's first affordable currency times the runs left; each run
+        // pays the held daily quest's currencies at its stars (the totals go out as 42008).
+        IEnumerable<Reply> DailyOneKey(Session s)
+        {
+            var me = s.role;
+            var cfg = DailyCfg();
+            var book = QuestsOf(me);
+            var run = DailyOf(me);
+            var held = book.tasks.Values.FirstOrDefault(t => (int)t["type"] == TYPE_DAILY);
+            int left = ((int?)cfg?["maxTimes"] ?? 0) - run.finished;
+            var h = Of(me);
+            var costs = MoneyCost(cfg?["oneKeyCost"]).Select(c => (c.Item1, c.Item2 * left)).ToList();
+            var pay = costs.Where(c => Purse(h, c.Item1) >= c.Item2).Take(1).DefaultIfEmpty(costs.FirstOrDefault());
+            var replies = new List<Reply>();
+            if (held == null || left <= 0 || costs.Count == 0 || !Charge(me, new (long, int)[0], pay, replies))
+                return Refuse(replies, R(42014, DailyInfo(me), REFUSED));
+            var data = Table("TaskcfgTbl").FirstOrDefault(q => (long)q["id"] == (long)held["id"])?["reward"]?[0]?["data"];
+            double factor = DailyFactor(me);
+            long exp = 0, coin = 0;
+            foreach (var c in data?["currency"] ?? new JArray())
+            {
+                long n = (long)((int)c["count"] * factor) * left;
+                if ((string)c["currency"] == "exp")
+                    exp += n;
+                else
+                {
+                    GiveMoney(h, (string)c["currency"], n);
+                    if ((string)c["currency"] == "coin")
+                        coin += n;
+                }
+            }
+            book.tasks.Remove((long)held["id"]);
+            replies.Add(R(42000, QuestList(LIST_DELETE, new[] { held })));
+            replies.AddRange(GainExp(me, exp));
+            replies.Add(Money(me, h));
+            replies.Add(R(42008, new JObject { ["all_exp"] = exp, ["all_bind_coin"] = coin }));
+            replies.AddRange(DailyDone(me, book, left));
+            return replies;
+        }
+
         // Arena: one ranking for the run (index 0 = rank 1), started with three mirrored guards;
         // each character's tries and wins.
         class ArenaEntry
@@ -434,6 +640,49 @@ namespace GameServer
             ["info"] = new JArray(DungeonTimesOf(r).Select(t => new JObject { ["dungeon_id"] = t.Key, ["times"] = t.Value })),
         };
 
+        // The main-line chapters' stages (DungeonTbl type 1): each cleared stage with its best stars
+        // (layer) and time, and today's entries of each stage.
+        const int MainLineType = 1;
+        readonly Dictionary<long, Dictionary<int, (int star, int time)>> mainLineBest = new Dictionary<long, Dictionary<int, (int star, int time)>>();
+
+        JObject MainLine(Role r)
+        {
+            var best = mainLineBest.TryGetValue(r.id, out var b) ? b : new Dictionary<int, (int star, int time)>();
+            var stages = Table("DungeonTbl").Where(d => (int)d["type"] == MainLineType).ToList();
+            return new JObject
+            {
+                ["dungeon_info"] = new JArray(best.Select(c => new JObject { ["dungeon_id"] = c.Key, ["layer"] = c.Value.star, ["time"] = c.Value.time })),
+                ["daily_times"] = new JArray(stages.Where(d => DungeonTimesOf(r).ContainsKey((int)d["dungeonId"])).Select(d => new JObject
+                {
+                    ["dungeon_id"] = (int)d["dungeonId"], ["layer"] = (int)d["dungeonLayer"], ["time"] = best.TryGetValue((int)d["dungeonId"], out var c) ? c.time : 0,
+                    ["times"] = DungeonTimesOf(r)[(int)d["dungeonId"]], ["extra_times"] = 0,
+                })),
+                ["reset_times"] = new JArray(),
+            };
+        }
+
+        // Each chapter's field map (MainLineDungeonAwardTbl sceneId) on its one line, with the players standing in it.
+        JObject ChapterLines() => new JObject
+        {
+            ["line_infos"] = new JArray(Table("MainLineDungeonAwardTbl").Select(c => new JObject
+            {
+                ["chapter"] = (int)c["chapter"],
+                ["lines"] = new JArray(new JObject
+                {
+                    ["line"] = 1, ["line_info"] = 0,
+                    ["player_count"] = sessions.Count(o => o.role != null && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == (int)c["sceneId"]),
+                }),
+            })),
+        };
+
+        // A cleared main-line stage keeps its best stars and time.
+        void MainLineCleared(Role r, int id, int star, int secs)
+        {
+            if (!mainLineBest.TryGetValue(r.id, out var best))
+                mainLineBest[r.id] = best = new Dictionary<int, (int star, int time)>();
+            best[id] = best.TryGetValue(id, out var was) ? (Math.Max(was.star, star), Math.Min(was.time, secs)) : (star, secs);
+        }
+
         // The character leaves its scene for another (the world's scene change, 12003).
         Reply MoveTo(Session s, int scene, int x, int y)
         {
@@ -469,7 +718,7 @@ namespace GameServer
         }
 
         // A kill in a dungeon run; when the dungeon's success conditions are met the run is settled:
-        // a try is used, its output goes to the bag, and the settlement (32008, 32068) is pushed.
+        // a try is used, its output goes to the bag, and the settlement (32008, 32068) is pushed, with stars by the dungeon's star times.
         IEnumerable<Reply> DungeonKill(Session s, int monId)
         {
             if (!dungeonRuns.TryGetValue(s.role.id, out var run) || run.done || PlaceOf(s.role).scene != (int)run.cfg["sceneId"])
@@ -486,18 +735,24 @@ namespace GameServer
             var h = Of(s.role);
             var got = output.Select(g => Add(h, BAG, (int)g, 1, 1, 0)).Where(g => g != null).ToArray();
             short secs = (short)Math.Min(short.MaxValue, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - run.start);
+            int star = secs <= (int)run.cfg["threeStarsTime"] ? 3 : secs <= (int)run.cfg["twoStarsTime"] ? 2 : 1;
             var replies = new List<Reply>
             {
                 R(32009, DungeonProgress(run)),
                 R(32018, new JObject { ["dungeon_id"] = id, ["layer"] = (int)run.cfg["dungeonLayer"], ["state"] = 2, ["finish_time"] = 0 }),
-                R(32008, new JObject { ["dungeon_id"] = id, ["time"] = secs, ["star"] = 3 }),
+                R(32008, new JObject { ["dungeon_id"] = id, ["time"] = secs, ["star"] = star }),
                 R(32068, new JObject
                 {
-                    ["time"] = secs, ["star"] = 3, ["curs"] = new JArray(),
+                    ["time"] = secs, ["star"] = star, ["curs"] = new JArray(),
                     ["goods"] = new JArray(new JObject { ["index"] = 1, ["goods"] = new JArray(output.Select(g => new JObject { ["id"] = (int)g, ["num"] = 1, ["is_bind"] = 1 })) }),
                 }),
                 R(32080, SingleDungeons(s.role)),
             };
+            if ((int)run.cfg["type"] == MainLineType)
+            {
+                MainLineCleared(s.role, id, star, secs);
+                replies.Add(R(32007, MainLine(s.role)));
+            }
             if (got.Length > 0)
                 replies.Add(Changed(BAG, got));
             return replies;
@@ -603,7 +858,7 @@ namespace GameServer
         IEnumerable<Reply> LeaveMine(Session s)
         {
             if (PlaceOf(s.role).scene != MineScene && PlaceOf(s.role).scene != PkScene)
-                return new Reply[0];
+                return null;
             return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for the game's servers: chat, mail, friends, party (and the team-dungeon lists), guilds
-// (members, donations, notice, manor war bids), rankings, inspecting a player and newbie-guide records, each computed from the request and the state kept here for the run (per
+// Stand-in for the game's servers: chat, mail, friends (and the enemies a PK kill makes), party (and the team-dungeon lists), guilds
+// (members, donations, notice, event log, manor war bids), rankings, inspecting a player and newbie-guide records, each computed from the request and the state kept here for the run (per
 // character, keyed by role id).
 using System;
 using System.Collections.Generic;
@@ -15,6 +15,7 @@ namespace GameServer
         {
             public readonly List<long> friends = new List<long>();
             public readonly List<long> blocked = new List<long>();
+            public readonly List<long> foes = new List<long>();       // the characters that killed this one in PK (its enemies)
             public readonly List<JObject> mail = new List<JObject>();  // MailInfo
             public long team;                                         // 0 = no party
             public long guild;                                        // 0 = no guild
@@ -181,7 +182,8 @@ namespace GameServer
                         replies.Add(R(16006, new JObject { ["friend_info"] = added }));
                     return replies;
                 }
-                case 16002: return new[] { R(code, new JObject { ["friend_info"] = new JArray(st.friends.Select(RoleById).Where(r => r != null).Select(r => FriendInfo(r, 1))) }) };
+                case 16002: return new[] { R(code, new JObject { ["friend_info"] = new JArray(st.friends.Select(RoleById).Where(r => r != null).Select(r => FriendInfo(r, 1))
+                    .Concat(st.foes.Select(RoleById).Where(r => r != null).Select(r => FriendInfo(r, 2)))) }) };
                 case 16013:
                 {
                     // Characters the player is not yet friends with, those online first, at most 10.
@@ -194,7 +196,7 @@ namespace GameServer
                 case 16004:
                 {
                     long id = (long?)req["id"] ?? 0;
-                    return new[] { R(code, new JObject { ["id"] = id, ["status"] = st.friends.Remove(id) ? 0 : 1 }) };
+                    return new[] { R(code, new JObject { ["id"] = id, ["status"] = st.friends.Remove(id) || st.foes.Remove(id) ? 0 : 1 }) };
                 }
                 case 61012:
                 case 61014:
@@ -453,7 +455,7 @@ namespace GameServer
                     st.donate += gain;
                     guild.fund += cfg["guildRewardCurrency"]?.Sum(c => (int)c["value"]) ?? 0;
                     st.donations[type] = (byte)((st.donations.TryGetValue(type, out var n) ? n : 0) + 1);
-                    GuildEvent(guild, 3, me.name, (string)cfg["name"]);
+                    GuildEvent(guild, 5, me.name, type + "");
                     return new[]
                     {
                         R(code, new JObject { ["type"] = type, ["amount"] = (int)cost["value"], ["result"] = 0, ["donate"] = st.donate, ["count"] = done + 1 }),
@@ -488,8 +490,8 @@ namespace GameServer
                         PushTo(m, 40012, new JObject { ["info"] = GuildDetail(SocialOf(m)) });
                     return new[] { R(code, new JObject { ["result"] = 0 }), R(40012, new JObject { ["info"] = GuildDetail(st) }) };
                 }
-                // Manor war: the manors of GuildAreaInfoTbl with their masters and bidders (40040), and a bid (40041)
-                // by a guild's master or vice master, paid from the guild fund, for a manor its level allows.
+                // Manor war: the manors of GuildAreaInfoTbl with their masters and bidders (40040), and a bid (40041) in the sign-up
+                // stage by a guild's master or vice master, paid from the guild fund, for a manor its level allows.
                 case 40040: return new[] { R(code, ManorInfo(GuildOf(me.id))) };
                 case 40041:
                 {
@@ -497,7 +499,7 @@ namespace GameServer
                     short manor = (short?)req["manor_id"] ?? 0;
                     int price = (int?)req["price"] ?? 0;
                     var row = Table("GuildAreaInfoTbl").FirstOrDefault(a => (int)a["id"] == manor);
-                    bool ok = row != null && guild != null && Position(guild, me.id) <= 2 && guild.level >= (int)row["reqGuildLv"]
+                    bool ok = row != null && guild != null && Position(guild, me.id) <= 2 && guild.level >= (int)row["reqGuildLv"] && (int)ManorStage(me)["stage"] == ManorSignUp
                         && price > 0 && price <= guild.fund && !manorBids.Values.Any(b => b.ContainsKey(guild.id));
                     if (!ok)
                         return new[] { R(code, new JObject { ["result"] = 1 }) };
@@ -550,7 +552,7 @@ namespace GameServer
                     if (guild.members.Count == 0)
                         guilds.Remove(guild);
                     st.guild = 0;
-                    GuildEvent(guild, 5, me.name);
+                    GuildEvent(guild, 3, me.name);
                     foreach (long m in guild.members)
                         PushTo(m, 40001, new JObject { ["type"] = 1, ["list"] = new JArray(guild.members.Select(x => GuildMember(x, true))) });
                     return new[] { R(code, new JObject { ["result"] = 0 }), R(40012, new JObject { ["info"] = GuildDetail(st) }) }.Concat(GuildProps(me, null));
@@ -591,7 +593,8 @@ namespace GameServer
             JObject Name(long id) => new JObject { ["guildid"] = id, ["guildname"] = guilds.FirstOrDefault(g => g.id == id)?.name ?? "" };
             return new JObject
             {
-                ["manor_id"] = applied.Value == null ? 0 : applied.Key, ["apply_time"] = 0, ["price"] = applied.Value == null ? 0 : applied.Value[mine.id],
+                ["manor_id"] = applied.Value == null ? manorMasters.Where(x => mine != null && x.Value == mine.id).Select(x => x.Key).FirstOrDefault() : applied.Key,
+                ["apply_time"] = 0, ["price"] = applied.Value == null ? 0 : applied.Value[mine.id],
                 ["manor_info"] = new JArray(Table("GuildAreaInfoTbl").Select(a =>
                 {
                     short id = (short)(int)a["id"];
@@ -599,7 +602,8 @@ namespace GameServer
                     long top = bids.OrderByDescending(x => x.Value).Select(x => x.Key).FirstOrDefault();
                     return new JObject
                     {
-                        ["manor_id"] = id, ["capture_time"] = 0, ["lv"] = 0, ["master"] = Name(0), ["attacker"] = Name(top), ["defender"] = Name(0),
+                        ["manor_id"] = id, ["capture_time"] = 0, ["lv"] = 0, ["master"] = Name(manorMasters.TryGetValue(id, out long m) ? m : 0), ["attacker"] = Name(top),
+                        ["defender"] = Name(manorMasters.TryGetValue(id, out m) ? m : 0),
                         ["apply_list"] = new JArray(bids.Keys.Select(Name)),
                     };
                 })),
@@ -610,7 +614,8 @@ namespace GameServer
 
         static int GuildLimit(Guild g) => (int?)Table("GuildUpgradeInfoTbl").FirstOrDefault(u => (int)u["level"] == g.level)?["numLimit"] ?? GuildMax;
 
-        // A guild event (EventInfo; GuildLogConfigTbl types: 1 founded, 2 joined, 3 donated, 4 levelled up, 5 left, 6 appointed).
+        // A guild event (EventInfo; GuildLogConfigTbl types: 1 founded, 2 joined, 3 left, 4 levelled up, 5 donated (name, GuildDonateTbl id, as
+        // GuildLogView reads it), 6 appointed, 7 manor bid).
         static void GuildEvent(Guild g, byte type, params string[] data)
         {
             g.events.Add(new JObject { ["time"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["type"] = type, ["data"] = new JArray(data) });
@@ -687,7 +692,7 @@ namespace GameServer
                             g.members.Remove(id);
                             g.positions.Remove(id);
                             SocialOf(id).guild = 0;
-                            GuildEvent(g, 5, r.name);
+                            GuildEvent(g, 3, r.name);
                             var to = Online(id);
                             if (to != null)
                                 foreach (var j in GuildProps(r, null).Concat(new[] { R(40012, new JObject { ["info"] = GuildDetail(SocialOf(id)) }) }))
@@ -856,6 +861,18 @@ namespace GameServer
                 ["unread"] = list.Count(m => (int)m["state"] != 1), ["total"] = list.Count,
                 ["list"] = new JArray(list.Skip((Math.Max(page, 1) - 1) * 4).Take(4).Select(m => m.DeepClone())),
             };
+        }
+
+        /// <summary>A character killed by another in PK (the world's combat calls this): the killer becomes its enemy, as its
+        /// enemy list (16006, group 2) and the new-enemy notice (16003) say.</summary>
+        void Foe(Session victim, Role killer)
+        {
+            var st = SocialOf(victim.role.id);
+            if (st.foes.Contains(killer.id))
+                return;
+            st.foes.Add(killer.id);
+            Push(victim, 16003, new JObject { ["name"] = killer.name });
+            Push(victim, 16006, new JObject { ["friend_info"] = new JArray(FriendInfo(killer, 2)) });
         }
 
         JObject FriendInfo(Role r, byte group) => new JObject

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the world: other players in the scene and line, NPCs and their travel, monsters, skills and combat, drops and pick-up, PK modes.
+// Stand-in for the game's servers: the world: other players in the scene and line, NPCs and their travel, monsters, skills and combat, drops and pick-up, collect points, the sky-chest round of the field, summoned pets, PK modes.
 // Each reply is computed from the request and the character's state kept for the run.
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,8 @@ namespace GameServer
         // PlayerProperty.IntPropertyUpdateType indices sent in 13018.
         const byte P_EXP = 13, P_MAX_EXP = 14, P_LV = 15, P_HP = 22, P_HP_LIM = 23, P_MP = 25, P_MP_LIM = 26;
         // A player may be hit only by one in all-PK mode: guild mode needs a guild and good-and-evil a red name, which no character here has.
+        // A skill's useEffect of type 16 (the client's ConfigGroup.EFFECT_TYPE_SUMMON) summons the PetDataTbl pet its value names.
+        const int SKILL_EFFECT_SUMMON = 16;
         const int PICK_SKILL = 160001, PEACE = 1, PK_ALL = 10, PK_CD_SECONDS = 60, RESPAWN_MS = 5000, DROP_OWN_SECONDS = 60;
         static readonly byte[] PkModeList = { 1, 2, 3, 10 };   // PKModeManager.PKMode: peace, guild, good-and-evil, all
 
@@ -33,6 +35,9 @@ namespace GameServer
             public readonly Dictionary<int, long> cdUntil = new Dictionary<int, long>();   // ms
             public long pubCdUntil;
             public long nextBuffId = 1;
+            public int petDoc, petX, petY, petDir;                       // the summoned pet (0: none); its id on the map is the owner's
+            public Point collecting;                                     // the collect point being gathered (12901), and since when (ms)
+            public long collectAt;
         }
 
         /// <summary>A character's skills: the level of each learned skill and the slot it sits in.</summary>
@@ -56,17 +61,42 @@ namespace GameServer
             public int x, y, count, bind, validTime, ownTime;
         }
 
+        /// <summary>A collect point (a flag on the client): a DataSceneCollectRefreshTbl row's placement of a CollectDataTbl row.</summary>
+        class Point
+        {
+            public long id, holder;
+            public JObject refresh, collect;
+            public int x, y, left;
+            public bool gone;
+        }
+
+        /// <summary>A sky chest (SceneChestInfoTbl row cid) and who is opening it.</summary>
+        class Chest
+        {
+            public long id, cid, opener, buffId;
+            public int x, y;
+        }
+
         class World
         {
             public int scene, line;
+            public readonly List<Chest> chests = new List<Chest>();
+            public byte chestStatus = CHEST_KILLING;                    // the sky-chest round: kills counted, then chests out until chestEnd
+            public int kills, chestEnd;
             public readonly List<Mob> mobs = new List<Mob>();
             public readonly List<Drop> drops = new List<Drop>();
+            public readonly List<Point> points = new List<Point>();
         }
 
         readonly Dictionary<long, Place> places = new Dictionary<long, Place>();
         readonly Dictionary<long, WorldSkills> skills = new Dictionary<long, WorldSkills>();
         readonly Dictionary<string, World> worlds = new Dictionary<string, World>();
-        long nextMobId = 1000001, nextDropId = 1;
+        long nextMobId = 1000001, nextDropId = 1, nextPointId = 2000001, nextChestId = 3000001;
+        // The field's sky-chest round (MapContendChestInfoResp.status 1: kills counted up to CHEST_KILLS; 2: a chest of each
+        // SceneChestInfoTbl row lies out for CHEST_ROUND_SECONDS, and kills give CHEST_EXP_TIMES the exp); opening one takes
+        // CHEST_OPEN_SECONDS under the buff of BuffcfgTbl dataType 52.
+        const byte CHEST_KILLING = 1, CHEST_OUT = 2, SCENE_FIELD = 2;
+        const int CHEST_EXP_TIMES = 4, CHEST_KILLS = 3, CHEST_ROUND_SECONDS = 300, CHEST_OPEN_SECONDS = 5, CHEST_REACH = 4;
         readonly List<Timer> timers = new List<Timer>();
 
         static long NowMs => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -128,6 +158,12 @@ namespace GameServer
                 case 14001: return UseSkill(s, (int?)req["skill_id"] ?? 0, (byte?)req["use_type"] ?? 0, (long?)req["argv1"] ?? 0);
                 case 12501: return NpcTransfer(s, (int?)req["transfer_id"] ?? 0, (int?)req["param"] ?? 0);
                 case 12105: return PickUp(s, req["auto_ids"] as JArray ?? new JArray());
+                case 12303: return PetWalk(s, (byte?)req["mode"] ?? 0, (short?)req["dir"] ?? 0, (short?)req["pos_x"] ?? 0, (short?)req["pos_y"] ?? 0);
+                case 12701: return OpenChest(s, (long?)req["chest_id"] ?? 0);
+                case 12702: return CancelChest(s);
+                // The cross-server battle's crystals are JobsCross.cs's.
+                case 12901: return CrossScene(PlaceOf(me).scene) ? null : Collect(s, (long?)req["collect_id"] ?? 0);
+                case 12902: return CrossScene(PlaceOf(me).scene) ? null : CollectCancel(s, (long?)req["collect_id"] ?? 0);
                 case 13011: return new[] { R(code, new JObject { ["result"] = 1, ["modes"] = ModesOf(PlaceOf(me)) }) };
                 case 13012: return ChangePkMode(me, (byte?)req["new_mode"] ?? 0);
                 default: return null;
@@ -156,6 +192,17 @@ namespace GameServer
                             : (Math.Min(lx, rx) + i * 2 % (Math.Abs(rx - lx) + 1), Math.Min(ty, by) + i * 2 / (Math.Abs(rx - lx) + 1) % (Math.Abs(ty - by) + 1));
                         int hp = Math.Max(1, (int?)row["hpPerBar"] ?? 100);
                         w.mobs.Add(new Mob { id = nextMobId++, row = row, x = cell.Item1, y = cell.Item2, hp = hp, maxHp = hp });
+                    }
+                }
+                // The scene's collect points: `num` of each DataSceneCollectRefreshTbl row, on its listed cells or its range's corner.
+                foreach (var row in Table("DataSceneCollectRefreshTbl").Where(c => (int?)c["sceneId"] == scene && !CrossScene(scene)))
+                {
+                    var collect = Table("CollectDataTbl").FirstOrDefault(c => (int?)c["id"] == (int?)row["collectId"]);
+                    var cells = (row["position"]?["poslist"] as JArray ?? new JArray()).Select(c => ((int)c["x"], (int)c["y"])).ToList();
+                    for (int i = 0; collect != null && i < ((int?)row["num"] ?? 1); i++)
+                    {
+                        var cell = i < cells.Count ? cells[i] : ((int?)row["position"]?["lt"]?["x"] ?? 0, (int?)row["position"]?["lt"]?["y"] ?? 0);
+                        w.points.Add(new Point { id = nextPointId++, refresh = row, collect = collect, x = cell.Item1, y = cell.Item2, left = Math.Max(1, (int?)collect["times"] ?? 1) });
                     }
                 }
             }
@@ -196,6 +243,13 @@ namespace GameServer
             ["cur_hp"] = m.hp, ["max_hp"] = m.maxHp, ["effects"] = new JArray(),
         };
 
+        static JObject PointEntry(Point pt) => new JObject
+        {
+            ["flag_id"] = pt.id, ["flag_cfg_id"] = (int)pt.collect["id"], ["pos_x"] = pt.x, ["pos_y"] = pt.y, ["owner_type"] = 0, ["owner_id"] = new JArray(),
+        };
+
+        static bool CrossScene(int scene) => (int?)SceneRow(scene)?["sceneType"] == 10;
+
         static JObject DropEntry(Drop d) => new JObject
         {
             ["id"] = d.id, ["goods_id"] = d.goodsId, ["x"] = d.x, ["y"] = d.y, ["valid_time"] = d.validTime, ["owner_type"] = 1,
@@ -211,7 +265,11 @@ namespace GameServer
             var w = WorldOf(p.scene, p.line);
             var near = Near(s);
             foreach (var o in near)
+            {
                 Push(o, 12101, PlayersSyn(new[] { PlayerEntry(me) }, new long[0]));
+                if (p.petDoc != 0)
+                    Push(o, 12502, PetsSyn(new[] { me }, new long[0]));
+            }
             var npcs = (SceneRow(p.scene)?["npc"] as JArray ?? new JArray()).Select(n =>
             {
                 var row = Table("NpcTbl").FirstOrDefault(t => (int?)t["npcDocId"] == (int?)n["npcDocId"]);
@@ -228,7 +286,9 @@ namespace GameServer
                 R(12501, new JObject { ["npc_enter_infos"] = new JArray(npcs), ["del_npc_ids"] = new JArray() }),
                 R(12102, new JObject { ["mon_enter_info"] = new JArray(w.mobs.Where(m => !m.dead).Select(MobEntry)), ["del_mon_ids"] = new JArray() }),
                 R(12104, new JObject { ["add_goods"] = new JArray(w.drops.Select(DropEntry)), ["del_good_ids"] = new JArray() }),
-            };
+                R(12503, new JObject { ["flag_enter_infos"] = new JArray(w.points.Where(pt => !pt.gone).Select(PointEntry)), ["del_flag_ids"] = new JArray() }),
+                R(12502, PetsSyn(new[] { me }.Concat(near.Select(o => o.role)).Where(r => PlaceOf(r).petDoc != 0), new long[0])),
+            }.Concat(ChestScene(p.scene) ? new[] { R(12700, ChestRound(w)), R(12505, ChestsSyn(w.chests, new long[0])) } : new Reply[0]).Concat(ManorEnter(s));
         }
 
         /// <summary>The character leaves its scene (scene change or going offline): the others see it go.</summary>
@@ -237,6 +297,8 @@ namespace GameServer
             if (s.role == null || !places.TryGetValue(s.role.id, out var p) || !p.inScene)
                 return;
             ToNear(s, 12101, PlayersSyn(new JObject[0], new[] { s.role.id }));
+            if (p.petDoc != 0)
+                ToNear(s, 12502, PetsSyn(new Role[0], new[] { s.role.id }));
             p.inScene = false;
         }
 
@@ -374,6 +436,17 @@ namespace GameServer
                 ["user"] = new JObject { ["user_type"] = T_PLAYER, ["user_id"] = me.id, ["pos_x"] = p.x, ["pos_y"] = p.y, ["skill_id"] = skillId, ["obj_type"] = objType, ["obj_id"] = objId },
                 ["targets"] = new JArray(new JObject { ["pos_x"] = tx, ["pos_y"] = ty, ["target_type"] = objType, ["target_id"] = objId }),
             });
+            var summon = effects.Where(e => (int?)e["type"] == SKILL_EFFECT_SUMMON).Select(e => int.TryParse((string)e["value"], out var v) ? v : 0)
+                .FirstOrDefault(v => Table("PetDataTbl").Any(row => (int?)row["petDocId"] == v));
+            if (summon != 0)
+            {
+                // The pet comes beside its owner; a pet already out is replaced.
+                p.petDoc = summon;
+                p.petX = p.x; p.petY = p.y; p.petDir = p.dir;
+                var pet = PetsSyn(new[] { me }, new long[0]);
+                ToNear(s, 12502, pet);
+                replies.Add(R(12502, pet));
+            }
             foreach (var buffId in buffs)
             {
                 var buff = Table("BuffcfgTbl").FirstOrDefault(b => (int?)b["id"] == buffId);
@@ -423,6 +496,8 @@ namespace GameServer
             var hurtBody = Hurt(me, T_MONSTER, mob.id, skillId, hurt, before, mob.maxHp);
             ToNear(s, 12403, hurtBody);
             var replies = new List<Reply> { R(12403, hurtBody) };
+            replies.AddRange(GuildActHit(s, mob, hurt));
+            replies.AddRange(CampGateHit(s, mob));
             if (mob.hp > 0)
                 return replies;
 
@@ -457,8 +532,11 @@ namespace GameServer
             replies.Add(R(12102, gone));
             replies.Add(R(12104, drops));
             int exp = (mob.row["rewardValues"] as JArray ?? new JArray()).Where(v => (string)v["valueType"] == "exp").Sum(v => (int?)v["value"] ?? 0);
+            if (ChestScene(p.scene) && w.chestStatus == CHEST_OUT)
+                exp *= CHEST_EXP_TIMES;   // the chest round's four-fold exp, as ActivityMapChestInfoView tells
             replies.AddRange(GainExp(me, exp));
             replies.AddRange(QuestKilled(s, (int?)mob.row["monid"] ?? 0));
+            replies.AddRange(ChestKill(s, w));
             Respawn(p.scene, p.line, mob);
             return replies;
         }
@@ -495,8 +573,8 @@ namespace GameServer
             return new[] { R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = changes }) };
         }
 
-        /// <summary>A dead monster comes back at full HP after a while, seen by everyone then in its scene.</summary>
-        void Respawn(int scene, int line, Mob mob) => After(RESPAWN_MS, () =>
+        /// <summary>A dead monster comes back at full HP after its MonDataTbl reliveTime (seconds; RESPAWN_MS when none), seen by everyone then in its scene.</summary>
+        void Respawn(int scene, int line, Mob mob) => After(int.TryParse((string)mob.row["reliveTime"], out int secs) && secs > 0 ? secs * 1000L : RESPAWN_MS, () =>
         {
             mob.dead = false;
             mob.hp = mob.maxHp;
@@ -533,7 +611,10 @@ namespace GameServer
             ToNear(s, 12403, hurtBody);
             Push(victim, 13018, new JObject { ["obj_id"] = victim.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = q.hp }) });
             if (q.hp == 0)
+            {
                 Push(victim, 12005, new JObject { ["killer_name"] = me.name });
+                Foe(victim, me);
+            }
             return new[] { R(12403, hurtBody) };
         }
 
@@ -564,7 +645,238 @@ namespace GameServer
                 return new[] { R(12105, new JObject { ["status"] = 0, ["goods_ids"] = new JArray() }, REFUSED) };
             var gone = new JObject { ["add_goods"] = new JArray(), ["del_good_ids"] = new JArray(picked.Select(d => d.id)) };
             ToNear(s, 12104, gone);
-            return new[] { R(12105, new JObject { ["status"] = 1, ["goods_ids"] = new JArray(picked.Select(d => d.id)) }), Changed(BAG, goods.ToArray()), R(12104, gone) };
+            return new[] { R(12105, new JObject { ["status"] = 1, ["goods_ids"] = new JArray(picked.Select(d => d.id)) }), Changed(BAG, goods.ToArray()), R(12104, gone) }
+                .Concat(QuestGoodsChanged(s));
+        }
+
+        // ---- pets ----
+
+        JObject PetsSyn(IEnumerable<Role> owners, IEnumerable<long> leaving) => new JObject
+        {
+            ["pet_enter_infos"] = new JArray(owners.Select(r =>
+            {
+                var q = PlaceOf(r);
+                return new JObject
+                {
+                    ["pet_id"] = r.id, ["pet_doc_id"] = q.petDoc, ["lv"] = r.level, ["speed"] = 150, ["dir"] = q.petDir, ["pos_x"] = q.petX, ["pos_y"] = q.petY,
+                    ["cur_hp"] = q.hpMax, ["max_hp"] = q.hpMax, ["owner_id"] = r.id, ["owner_name"] = r.name, ["effects"] = new JArray(),
+                };
+            })),
+            ["del_pet_ids"] = new JArray(leaving),
+        };
+
+        /// <summary>12303: the character's pet moves (mode 2: it flies to its owner); everyone in the scene sees it, a walk onto a cell that
+        /// cannot be walked or with no pet out is refused.</summary>
+        IEnumerable<Reply> PetWalk(Session s, byte mode, short dir, short x, short y)
+        {
+            var p = PlaceOf(s.role);
+            if (p.petDoc == 0 || !Walkable(p.scene, x, y))
+                return new[] { R(12303, new JObject { ["pet_id"] = s.role.id, ["mode"] = 2, ["dir"] = p.petDir, ["pos_x"] = p.petX, ["pos_y"] = p.petY }, p.petDoc == 0 ? REFUSED : 0) };
+            p.petX = x; p.petY = y; p.petDir = dir;
+            var walk = new JObject { ["pet_id"] = s.role.id, ["mode"] = mode, ["dir"] = dir, ["pos_x"] = x, ["pos_y"] = y };
+            ToNear(s, 12303, walk);
+            return new[] { R(12303, walk) };
+        }
+
+        // ---- collect points ----
+
+        /// <summary>12901: collect_id names a point to start gathering (answered with the gathering time); 0 ends the gathering
+        /// once that time has run: the refresh row's goods go into the bag, and a point gathered its CollectDataTbl `times`
+        /// leaves the scene until its `respawn` seconds are over. A refused start also gets 12902, which frees the client's
+        /// collecting state.</summary>
+        IEnumerable<Reply> Collect(Session s, long collectId)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            var w = WorldOf(p.scene, p.line);
+            long now = NowMs;
+            IEnumerable<Reply> Refused(long id) => new[]
+            {
+                R(12901, new JObject { ["collect_id"] = id, ["time"] = 0 }, REFUSED), R(12902, new JObject { ["collect_id"] = id, ["reason"] = 1 }),
+            };
+            bool Near(Point pt) => w.points.Contains(pt) && !pt.gone && Math.Abs(pt.x - p.x) <= 2 && Math.Abs(pt.y - p.y) <= 2;
+            int Seconds(Point pt) => (int?)pt.collect["time"] ?? 0;
+            if (collectId != 0)
+            {
+                var pt = w.points.FirstOrDefault(x => x.id == collectId);
+                // One gatherer at a time unless the collect row allows more (isConcurrency).
+                bool taken = pt != null && pt.holder != 0 && pt.holder != me.id && (int?)pt.collect["isConcurrency"] != 1
+                    && places.TryGetValue(pt.holder, out var q) && q.collecting == pt;
+                if (pt == null || !Near(pt) || taken)
+                    return Refused(collectId);
+                p.collecting = pt;
+                p.collectAt = now;
+                pt.holder = me.id;
+                return new[] { R(12901, new JObject { ["collect_id"] = pt.id, ["time"] = Seconds(pt) }) };
+            }
+            var done = p.collecting;
+            if (done == null || !Near(done) || now < p.collectAt + Seconds(done) * 1000L - 500)
+                return Refused(done?.id ?? 0);
+            p.collecting = null;
+            done.holder = 0;
+            var h = Of(me);
+            var goods = new List<Goods>();
+            foreach (var good in RewardGoods(done.refresh["goods"]))
+            {
+                var g = Add(h, BAG, (long?)good["itemId"] ?? 0, Math.Max(1, (int?)good["num"] ?? 1), (int?)good["goodBindType"] ?? 0, 0);
+                if (g == null)
+                    return Refused(done.id);   // bag full
+                goods.Add(g);
+            }
+            var replies = new List<Reply> { Changed(BAG, goods.ToArray()) };
+            if (--done.left <= 0)
+            {
+                done.gone = true;
+                var gone = new JObject { ["flag_enter_infos"] = new JArray(), ["del_flag_ids"] = new JArray(done.id) };
+                ToNear(s, 12503, gone);
+                replies.Add(R(12503, gone));
+                int scene = p.scene, line = p.line;
+                After(Math.Max(1, (int?)done.refresh["respawn"] ?? 1) * 1000L, () =>
+                {
+                    done.gone = false;
+                    done.left = Math.Max(1, (int?)done.collect["times"] ?? 1);
+                    var back = new JObject { ["flag_enter_infos"] = new JArray(PointEntry(done)), ["del_flag_ids"] = new JArray() };
+                    foreach (var o in sessions.Where(o => o.role != null && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == scene && q.line == line).ToList())
+                        Push(o, 12503, back);
+                });
+            }
+            replies.AddRange(QuestGoodsChanged(s));
+            return replies;
+        }
+
+        /// <summary>12902: the character stops gathering.</summary>
+        IEnumerable<Reply> CollectCancel(Session s, long collectId)
+        {
+            var p = PlaceOf(s.role);
+            var pt = p.collecting;
+            if (pt == null || (collectId != 0 && collectId != pt.id))
+                return new[] { R(12902, new JObject { ["collect_id"] = collectId, ["reason"] = 0 }, REFUSED) };
+            p.collecting = null;
+            pt.holder = 0;
+            return new[] { R(12902, new JObject { ["collect_id"] = pt.id, ["reason"] = 0 }) };
+        }
+
+        /// <summary>The goods of a RewardInfo list (a table's reward rows): each destination's list entries.</summary>
+        static IEnumerable<JToken> RewardGoods(JToken rewards) =>
+            (rewards as JArray ?? new JArray()).SelectMany(r => r["rewardInfoDest"] as JArray ?? new JArray()).SelectMany(d => d["lists"] as JArray ?? new JArray());
+
+        // ---- sky chests ----
+
+        static bool ChestScene(int scene) => (int?)SceneRow(scene)?["sceneType"] == SCENE_FIELD && Table("SceneChestInfoTbl").Count > 0;
+
+        static JObject ChestRound(World w) => new JObject
+        {
+            ["status"] = w.chestStatus, ["begin_time"] = w.chestStatus == CHEST_OUT ? w.chestEnd - CHEST_ROUND_SECONDS : 0, ["end_time"] = w.chestEnd,
+            ["parm1"] = w.chestStatus == CHEST_OUT ? w.chests.Count : w.kills, ["parm2"] = CHEST_KILLS,
+        };
+
+        static JObject ChestsSyn(IEnumerable<Chest> entering, IEnumerable<long> leaving) => new JObject
+        {
+            ["chest_box_enter_infos"] = new JArray(entering.Select(c => new JObject { ["id"] = c.id, ["x"] = c.x, ["y"] = c.y, ["cid"] = c.cid })),
+            ["del_chest_box_ids"] = new JArray(leaving),
+        };
+
+        void ToScene(World w, int code, JObject body)
+        {
+            foreach (var o in sessions.Where(o => o.role != null && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == w.scene && q.line == w.line).ToList())
+                Push(o, code, body);
+        }
+
+        /// <summary>A kill in a field counts toward its sky chests; the last needed kill drops a chest of each SceneChestInfoTbl row on the
+        /// scene's monster ranges, which stay until the round ends and the counting starts again.</summary>
+        IEnumerable<Reply> ChestKill(Session s, World w)
+        {
+            if (!ChestScene(w.scene) || w.chestStatus != CHEST_KILLING)
+                return new Reply[0];
+            if (++w.kills >= CHEST_KILLS)
+            {
+                var ranges = Table("MonDataTbl").Where(m => (int?)m["sceneId"] == w.scene).Select(m => m["range"]).ToList();
+                int i = 0;
+                foreach (var row in Table("SceneChestInfoTbl"))
+                {
+                    var range = ranges[i % ranges.Count];
+                    w.chests.Add(new Chest
+                    {
+                        id = nextChestId++, cid = (int)row["id"], x = ((int)range["lt"]["x"] + (int)range["rd"]["x"]) / 2 + i / ranges.Count,
+                        y = ((int)range["lt"]["y"] + (int)range["rd"]["y"]) / 2,
+                    });
+                    i++;
+                }
+                w.chestStatus = CHEST_OUT;
+                w.chestEnd = (int)NowSec + CHEST_ROUND_SECONDS;
+                ToScene(w, 12505, ChestsSyn(w.chests, new long[0]));
+                After(CHEST_ROUND_SECONDS * 1000L, () =>
+                {
+                    ToScene(w, 12505, ChestsSyn(new Chest[0], w.chests.Select(c => c.id)));
+                    w.chests.Clear();
+                    w.chestStatus = CHEST_KILLING;
+                    w.kills = 0;
+                    w.chestEnd = 0;
+                    ToScene(w, 12700, ChestRound(w));
+                });
+            }
+            ToScene(w, 12700, ChestRound(w));
+            return new Reply[0];
+        }
+
+        /// <summary>12701: opening a chest in reach that nobody else is opening: the opening buff (BuffcfgTbl dataType 52) and, after
+        /// CHEST_OPEN_SECONDS, the chest opens for everyone in the scene (12703) and its SceneChestInfoTbl goods and coin go to the opener (12704).</summary>
+        IEnumerable<Reply> OpenChest(Session s, long chestId)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            var w = WorldOf(p.scene, p.line);
+            var chest = w.chests.FirstOrDefault(c => c.id == chestId);
+            var buff = Table("BuffcfgTbl").FirstOrDefault(b => (int?)b["dataType"] == 52);
+            if (chest == null || buff == null || Math.Abs(chest.x - p.x) > CHEST_REACH || Math.Abs(chest.y - p.y) > CHEST_REACH
+                || (chest.opener != 0 && chest.opener != me.id) || w.chests.Any(c => c != chest && c.opener == me.id))
+                return new[] { R(12701, new JObject { ["chest_id"] = chestId, ["cd"] = 0 }, REFUSED) };
+            chest.opener = me.id;
+            long finish = NowSec + CHEST_OPEN_SECONDS, buffId = chest.buffId = p.nextBuffId++;
+            After(CHEST_OPEN_SECONDS * 1000L, () =>
+            {
+                if (chest.opener != me.id || chest.buffId != buffId || !w.chests.Contains(chest) || !sessions.Contains(s))
+                    return;
+                w.chests.Remove(chest);
+                Push(s, 13015, new JObject { ["buffid"] = new JArray(buffId) });
+                ToScene(w, 12703, new JObject { ["chest_id"] = chest.id, ["reason"] = 2 });
+                var row = Table("SceneChestInfoTbl").First(r => (int)r["id"] == chest.cid);
+                var h = Of(me);
+                var goods = new List<Goods>();
+                foreach (var g in row["goods"] as JArray ?? new JArray())
+                    goods.Add(Add(h, BAG, (long)g["g"], (int)g["n"], (int?)g["b"] ?? 0, 0));
+                h.coin += (row["currency"] as JArray ?? new JArray()).Where(c => (string)c["c"] == "coin").Sum(c => (int?)c["v"] ?? 0);
+                Push(s, 12704, new JObject { ["chest_id"] = chest.id, ["gnb"] = row["goods"]?.DeepClone() ?? new JArray() });
+                var bag = Changed(BAG, goods.Where(g => g != null).ToArray());
+                Push(s, bag.code, bag.body);
+                var money = Money(me, h);
+                Push(s, money.code, money.body);
+                ToScene(w, 12700, ChestRound(w));
+            });
+            return new[]
+            {
+                R(12701, new JObject { ["chest_id"] = chest.id, ["cd"] = finish }),
+                R(13014, new JObject
+                {
+                    ["change_cause"] = 1,
+                    ["buff_info"] = new JArray(new JObject
+                    {
+                        ["buffid"] = buffId, ["buffcid"] = (int)buff["id"], ["time"] = finish,
+                        ["key_value"] = new JArray(new JObject { ["key"] = 1, ["value"] = 1 }, new JObject { ["key"] = 2, ["value"] = finish * 1000 }),
+                    }),
+                }),
+            };
+        }
+
+        /// <summary>12702: the opener stops (the count-down view closed early); the chest is free again and the buff goes.</summary>
+        IEnumerable<Reply> CancelChest(Session s)
+        {
+            var p = PlaceOf(s.role);
+            var chest = WorldOf(p.scene, p.line).chests.FirstOrDefault(c => c.opener == s.role.id);
+            if (chest == null)
+                return new[] { R(12702, new JObject { ["chest_id"] = 0, ["reason"] = 0 }, REFUSED) };
+            chest.opener = 0;
+            return new[] { R(12702, new JObject { ["chest_id"] = chest.id, ["reason"] = 0 }), R(13015, new JObject { ["buffid"] = new JArray(chest.buffId) }) };
         }
 
         // ---- PK mode ----

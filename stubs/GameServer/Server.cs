@@ -68,6 +68,7 @@ namespace GameServer
                 }
                 catch (SocketException) { }
                 catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }  // stopped between two accepts
             }) { IsBackground = true }.Start();
         }
 
@@ -157,7 +158,7 @@ namespace GameServer
                     case 10004: return new[] { R(10004, Enter(s, (long?)req["user_id"] ?? 0)) };
                     case 10005: return new[] { R(10004, QuickEnter(s, req)) };
                     case 10007: return new[] { R(code, new JObject { ["role_list"] = RoleList(s.account) }) };
-                    case 13001: return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions(s.role)), R(13081, NewbieRecords(s.role)) };
+                    case 13001: InfoAsked(s); return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions(s.role)), R(13081, NewbieRecords(s.role)) };
                     case 10006: return new[] { R(code, new JObject { ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }) };
                     default: return HandleJob(s, code, req);
                 }
@@ -276,7 +277,7 @@ namespace GameServer
             ["scene_id"] = PlaceOf(r).scene, ["line"] = PlaceOf(r).line, ["x"] = PlaceOf(r).x, ["y"] = PlaceOf(r).y,
             ["id"] = r.id, ["server_no"] = 1, ["sex"] = r.sex, ["lv"] = r.level, ["career"] = r.career,
             ["exp"] = PlaceOf(r).exp, ["max_exp"] = MaxExp(r.level), ["coin"] = Of(r).coin, ["gold"] = Of(r).gold, ["bind_gold"] = Of(r).bindGold, ["hp"] = PlaceOf(r).hp, ["hp_lim"] = PlaceOf(r).hpMax, ["mp"] = PlaceOf(r).mp, ["mp_lim"] = PlaceOf(r).mpMax,
-            ["walk_speed"] = 150, ["run_speed"] = 250, ["create_time"] = r.createTime, ["nick_name"] = r.name,
+            ["walk_speed"] = 150, ["run_speed"] = 250, ["create_time"] = r.createTime, ["nick_name"] = r.name, ["vip"] = Of(r).vip,
             ["guild_name"] = "", ["icon_url"] = "", ["location_info"] = "", ["jpush_tag"] = "",
             ["outlook_property"] = new JArray(), ["buff_infos"] = new JArray(), ["stren"] = new JArray(),
         };

@@ -86,8 +86,10 @@ namespace UnityEngine
         // Destroys every object and clears the stand-in's statics and Time (for tests).
         public static void Reset()
         {
-            foreach (GameObject go in s_Objects.ToArray())
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null) DestroyNow(go);
+            // Objects an OnDestroy makes during the teardown (a singleton asked for again) go too.
+            while (s_Objects.Exists(go => !go.m_Destroyed && go.m_Transform.m_Parent == null))
+                foreach (GameObject go in s_Objects.ToArray())
+                    if (!go.m_Destroyed && go.m_Transform.m_Parent == null) DestroyNow(go);
             s_Objects.Clear();
             s_Behaviours.Clear();
             s_Coroutines.Clear();
