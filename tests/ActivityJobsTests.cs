@@ -695,4 +695,43 @@ public class ActivityJobsTests
             }
         }
     }
+
+    /// <summary>
+    /// Festival tabs 0, 2, 3, 13 and 25 (VIP cards, daily first and single recharge, recharge rebate, weekly rank), nothing paid:
+    /// NewActivityManager holds both cards pushed at entering (20009) unbought, so claiming a card's reward (20012) is refused;
+    /// WeeklyInfoReQ (20032) fetches this week and then last week, the character unranked with nothing recharged.
+    /// </summary>
+    [Fact]
+    public void FestivalRechargeTabsShowTheUnpaidState()
+    {
+        using (var w = new ServerItemsTests.World("Cardless"))
+        {
+            Fresh<RedPointManager>();
+            var acts = Fresh<NewActivityManager>();
+            ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Pump(() => acts.CIR != null);
+                Assert.Equal(new[] { 1, 2 }, acts.CIR.card_infos.Select(c => c.id).OrderBy(i => i).ToArray());
+                Assert.All(acts.CIR.card_infos, c => Assert.Equal(0, c.card_state));
+                Assert.NotEqual(0, (int)Ask(20012, new GetCardRewardReq { id = 1 }, 20009)[0]);
+                // Daily first and single recharge (tabs 2, 3): open, every pack unpaid, so a daily pack's claim (20028) is refused.
+                Pump(() => acts.IsDailyFristRecharge && SingleRechargeLogic.isSingleRechargeIsHave());
+                Assert.All(acts.nDailyChargeResp.continue_recharge_info, i => Assert.Equal((int)RP_state.PAY_NOT_GIVE, i.p_state));
+                Assert.NotEqual(0, (int)Ask(20028, new DayChargeActivityRewardReq { id = 101 }, 20031)[0]);
+                // Recharge rebate (tab 13): running, nothing recharged, no tier reached, so a tier's claim (20017) is refused.
+                Pump(() => acts.accumulativeActRespDic.ContainsKey(2));
+                Assert.All(acts.accumulativeActRespDic[2].rewards, r => Assert.Equal(0, r.status));
+                Assert.NotEqual(0, (int)Ask(20017, new ExchangeAccumulationRewardReq { type = 2, reward_id = unchecked((byte)301) }, 20016)[0]);
+                acts.WeeklyInfoReQ(0);
+                Pump(() => acts.nWeeklyChargeResp_Now != null && acts.nWeeklChargeResp_Bef != null);
+                Assert.All(new[] { acts.nWeeklyChargeResp_Now, acts.nWeeklChargeResp_Bef }, r => { Assert.Empty(r.datas); Assert.Equal(0, r.myRank.rank); Assert.Equal(0, r.myRank.num); });
+            }
+            finally
+            {
+                acts.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
 }

@@ -290,4 +290,44 @@ public class GuildActivityTests
             Pump(() => PlayerManager.me.gold == gold - 20, w.Log);
         }
     }
+
+    /// <summary>
+    /// Guild skills: GuildSkillUnit's learn (40076) takes a level's first cost (GuildSkillDataTbl): skill 1
+    /// (contribution) is refused with none, learnt after a coin donation (40005) and its bonus reaches
+    /// GuildManager's properties; skill 2 (coin) is learnt, and its level 2 is refused while the guild is
+    /// below that row's guild level, though the coin suffices. The learnt levels come back with the
+    /// guild's details (40075).
+    /// </summary>
+    [Fact]
+    public void GuildSkillsAreLearntForContributionOrCoin()
+    {
+        using (var w = new ServerItemsTests.World("Sage"))
+        {
+            var guild = FoundAGuild(w, "!level 20");
+            ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money coin 1000" });
+            Pump(() => PlayerManager.me.coin >= 1000, w.Log);
+            Assert.Equal(new[] { 1, 2 }, guild.guildSkillIds);
+            Assert.False(guild.CanLearnGuildSkill(guild.GetGuildSkillConfig(1, 1)));
+            ProtocolManager.instance.SendMessage(40076, new GuildLearnSkillReq { id = 1 });
+            Pump(() => w.Log().Contains("-> 40076 err=1"), w.Log);
+
+            ProtocolManager.instance.SendMessage(40005, new DonateCurrencyReq { type = 1 });
+            Pump(() => PlayerManager.me.donate == 10, w.Log);
+            Assert.True(guild.CanLearnGuildSkill(guild.GetGuildSkillConfig(1, 1)));
+            ProtocolManager.instance.SendMessage(40076, new GuildLearnSkillReq { id = 1 });
+            Pump(() => guild.GetLearntGuildSkillLevel(1) == 1 && PlayerManager.me.donate == 0, w.Log);
+            Assert.Equal(50, guild.guildSkillProopertiesMap["hp_lim"]);
+
+            int coin = PlayerManager.me.coin;
+            ProtocolManager.instance.SendMessage(40076, new GuildLearnSkillReq { id = 2 });
+            Pump(() => guild.GetLearntGuildSkillLevel(2) == 1 && PlayerManager.me.coin == coin - 200, w.Log);
+            ProtocolManager.instance.SendMessage(40076, new GuildLearnSkillReq { id = 2 });
+            Pump(() => w.Log().Split(new[] { "-> 40076 err=1" }, StringSplitOptions.None).Length == 3, w.Log);
+            Assert.Equal(1, guild.GetLearntGuildSkillLevel(2));
+            Assert.Equal(coin - 200, PlayerManager.me.coin);
+
+            guild.GetGuildInfo();
+            Pump(() => w.Log().Contains("-> 40075 err=0 {\"skills\":[{\"id\":1,\"lv\":1},{\"id\":2,\"lv\":1}]}"), w.Log);
+        }
+    }
 }

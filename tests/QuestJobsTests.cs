@@ -445,4 +445,61 @@ public class QuestJobsTests
             Assert.False(dungeons.isKillBoss(1002, 242, out killTime));
         }
     }
+
+    /// <summary>
+    /// Events hub, world boss: its damage tiers (12903, as WorldBossRewardPanel asks) stay unclaimable and a claim (12904)
+    /// is refused before any damage; once it is open (!worldboss, 12801), the join (CampWarCommand CAMPWAR_JOIN_REQ, as
+    /// WorldBossView's nGo sends) brings a level-30 character to its Molten Fort, the hits on its boss rank the character
+    /// (32056), and the 200-damage tier becomes claimable, is claimed once into the bag and shows claimed.
+    /// </summary>
+    [Fact]
+    public void WorldBossDamageUnlocksItsRewardTier()
+    {
+        using (var w = new ServerItemsTests.World("Titan"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            dungeons.Init();
+            Facade.Instance.RegisterProxy(new CampWarProxy());
+            Facade.Instance.RegisterCommand(CampWarCommand.NAME, typeof(CampWarCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage(12903, null);
+                Pump(() => dungeons.GetWorldBossReward(200) != null && dungeons.nWBOSR != null);
+                Assert.Equal(0, dungeons.GetWorldBossReward(200).status);
+                ProtocolManager.instance.SendMessage(12904, new WorldBossDamaGetReq { cfg = 200 });
+                Pump(() => w.Log().Contains("-> 12904 err=1"));
+
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 30" });
+                ServerItemsTests.Pump(() => w.Log().Contains("{\"index\":15,\"data\":30}"), w.Log);
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!worldboss" });
+                Pump(() => dungeons.nWBOSR.state == 2);
+                Facade.Instance.SendNotification(CampWarCommand.NAME, null, "CAMPWAR_JOIN_REQ");
+                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2011"));
+
+                var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
+                var boss = mobs.mon_enter_info.Single(m => m.monster_id == 51);  // MonDataTbl index 51, the Molten Tyrant
+                ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = boss.pos_x, pos_y = boss.pos_y, direction = 0, mode = 0 });
+                for (int i = 0; i < 200 && (dungeons.nWBRR == null || dungeons.nWBRR.rank_me.hurt < 200); i++)
+                {
+                    ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = boss.id });
+                    ServerItemsTests.Pump(() => true);
+                    System.Threading.Thread.Sleep(150);
+                }
+                Pump(() => dungeons.nWBRR.rank_me.hurt >= 200);
+                Assert.Equal(1, dungeons.nWBRR.rank_me.order);
+
+                ProtocolManager.instance.SendMessage(12903, null);
+                Pump(() => dungeons.GetWorldBossReward(200).status == 1);
+                Assert.Equal(0, dungeons.GetWorldBossReward(1000).status);
+                ProtocolManager.instance.SendMessage(12904, new WorldBossDamaGetReq { cfg = 200 });
+                Pump(() => dungeons.GetWorldBossReward(200).status == 2);
+                Assert.Contains("\"goods_id\":800001,\"total\":2", w.Log());
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(CampWarCommand.NAME);
+                Facade.Instance.RemoveProxy(CampWarProxy.NAME);
+            }
+        }
+    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: activities: lucky draw and slot machine, vitality, operational, feedback and festival activities, exchange and group buy, wheels, eggs and maneki-neko, online and login gifts, sign-in and power, find-back.
+// Stand-in for the game's servers: activities: lucky draw and slot machine, vitality, operational, feedback and festival activities, exchange and group buy, wheels, eggs and maneki-neko, online and login gifts, sign-in and power, find-back, VIP cards and recharge activities (shown unpaid: payment is never made).
 // Each reply is computed from the request and the character's state kept for the run; draws and
 // spins pick from the client's own table rows by their weights and take the rows' costs. Activity
 // times are the stand-in's own day (from its clock), so every configured activity is open today.
@@ -229,6 +229,14 @@ namespace GameServer
                 // Maneki-neko (WheelGoldDataTbl type 2): each stage costs its lv in diamonds and pays back a weighted amount.
                 case 20075: return NekoPlay(me, a, h);
                 case 20076: return NekoReward(me, a, h);
+                // VIP month/year cards (CardConfigTbl) and the weekly recharge rank: a card is held and a rank is earned only by
+                // a paid recharge, and payment is never made here, so no card's reward can be claimed.
+                case 20012: return new[] { R(20009, CardInfos(), REFUSED) };
+                case 20032: return new[] { R(20032, WeekRank(me, h, (int?)req["type"] ?? 0)) };
+                // Daily first recharge: a pack is claimable only once recharged today, and nothing is.
+                case 20028: return new[] { R(20031, RechargeActs(1, 2, 0), REFUSED) };
+                // Recharge rebate (RechargeConsumeActivityConfigTbl type 2): a tier is claimable once the diamonds recharged reach it.
+                case 20017: return new[] { R(20016, RechargeRebate(), REFUSED) };
                 default: return null;
             }
         }
@@ -254,6 +262,10 @@ namespace GameServer
             a.feedbackSent = "";
             FeedbackChanged(s, a);   // the feedback rows (26014, 26015)
             Push(s, 20071, DiamondWheel());
+            Push(s, 20009, CardInfos());
+            Push(s, 20031, RechargeActs(1, 2, 0));   // daily first recharge (NewRechargeConsumeActivityConfigTbl 1): running, every pack unpaid
+            Push(s, 20030, RechargeActs(2, 3, 4));   // single recharge (2): running, each reward in progress, its daily times left
+            Push(s, 20016, RechargeRebate());        // recharge rebate (festival tab 13): running this week, nothing recharged
             Push(s, 20074, new JObject { ["rewards"] = new JArray(a.neko.Select(n => n.DeepClone())) });
             Push(s, 13406, Seven(me, a));
             Push(s, 13367, LoginAct(me, a));
@@ -1138,6 +1150,46 @@ namespace GameServer
             replies.AddRange(Reward(me, h, row["reward"] as JArray, null, 1, "type", "num", "num"));
             return replies;
         }
+
+        // The VIP cards (CardConfigTbl rows) as the character holds them: not bought (card_state 0), as only a paid recharge buys one.
+        JObject CardInfos() => new JObject { ["card_infos"] = new JArray(Table("CardConfigTbl").Select(r => new JObject
+        {
+            ["id"] = r["id"], ["card_state"] = 0, ["is_in_gold"] = 0, ["valid_time"] = 0, ["reward_state"] = 0,
+            ["reward_type"] = (string)r["reward"]?["rewtype"] == "gold" ? 299992 : 299993, ["reward_num"] = (int?)r["reward"]?["num"] ?? 0,
+            ["gold_desc"] = $"{(int?)r["firstReward"] ?? 0} gold at once, then {(int?)r["reward"]?["num"] ?? 0} a day for {(int?)r["rewardTimes"] ?? 0} days",
+        })) };
+
+        // The reward rows of a recharge activity (NewRechargeConsumeActivityConfigTbl row, its RechargeConsumeActivityRewardConfigTbl
+        // rewards), open today (actState), none recharged for (progress 0, payState); max = the times a reward can still be had today.
+        JObject RechargeActs(int activity, int actState, int payState) => new JObject { ["continue_recharge_info"] = new JArray(
+            (Table("NewRechargeConsumeActivityConfigTbl").FirstOrDefault(r => (int?)r["id"] == activity)?["rewards"] as JArray ?? new JArray()).Select(x => (int)x)
+            .Select(id => Table("RechargeConsumeActivityRewardConfigTbl").FirstOrDefault(r => (int?)r["id"] == id)).Where(r => r != null)
+            .Select(r => new JObject { ["id"] = r["id"], ["a_state"] = actState, ["max"] = (int?)r["accLimit"]?["number"] ?? 1, ["progress"] = 0, ["p_state"] = payState })) };
+
+        // The recharge rebate running this week: its tiers (the row's rewards) are reached by the diamonds recharged in it, and none
+        // is, as payment is never made here (amount 0, each tier status 0; 1 would be claimable).
+        JObject RechargeRebate()
+        {
+            var act = Table("RechargeConsumeActivityConfigTbl").FirstOrDefault(r => (int?)r["type"] == 2);
+            int amount = 0;
+            return new JObject
+            {
+                ["amount"] = amount, ["status"] = act == null ? 0 : 1, ["activity_id"] = (int?)act?["id"] ?? 0, ["type"] = 2,
+                ["start_time"] = Today0, ["end_time"] = Today0 + 7 * 86400,
+                ["rewards"] = new JArray((act?["rewards"] as JArray ?? new JArray()).Select(x => (int)x)
+                    .Select(id => Table("RechargeConsumeActivityRewardConfigTbl").FirstOrDefault(r => (int?)r["id"] == id)).Where(r => r != null)
+                    .Select(r => new JObject { ["id"] = r["id"], ["status"] = amount >= ((int?)r["conditions"]?[0]?["value"] ?? 0) ? 1 : 0 })),
+            };
+        }
+
+        // This week's (type 0) or last week's (1) recharge rank: it lists the characters that recharged that week, and none has
+        // (payment is never made here), so the list is empty and the caller's own row is unranked (rank 0, nothing recharged).
+        JObject WeekRank(Role me, Holdings h, int type) => new JObject
+        {
+            ["type"] = type, ["datas"] = new JArray(),
+            ["myRank"] = new JObject { ["rank"] = 0, ["num"] = 0, ["id"] = me.id, ["career"] = me.career, ["sex"] = me.sex, ["level"] = me.level,
+                ["power"] = Power(me, h), ["vip"] = h.vip, ["card"] = 0, ["name"] = me.name, ["guild_name"] = "" },
+        };
 
         // The diamond wheel's state: diamonds recharged (never any: payment is never made) and the spins drawn.
         static JObject DiamondWheel() => new JObject { ["recharge"] = 0, ["rewards"] = new JArray() };

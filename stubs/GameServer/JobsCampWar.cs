@@ -38,7 +38,7 @@ namespace GameServer
             {
                 case 18000: return ApplyCampWar(s);
                 case 18001: return RobFlag(s);
-                case 18002: return EnterCampWar(s);
+                case 18002: return EnterWorldBoss(s) ?? EnterCampWar(s);
                 case 18003: return new[] { R(code, FlagStatus()) };
                 case 18006: return new[] { R(code, new JObject { ["time"] = CampNextRound() }) };
                 case 18009: return new[] { R(code, CampLords()) };

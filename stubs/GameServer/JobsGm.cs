@@ -7,6 +7,7 @@
 //   !cdkey <code>                   gives out a gift code that 13085 redeems once (JobsActivities IssueCdkey; a tip says so)
 //   !manor <stage>                  moves the guild manor war to that stage (1 sign-up .. 4 fight, 5 over, 6 rest) for an hour (JobsGuildActs SetManorStage; pushes 40045)
 //   !campwar <stage>                moves the camp war's clock to the start of that stage (1 gathering, 2 fight) (JobsCampWar SetCampStage; pushes 18013)
+//   !worldboss                      opens the world boss for its half hour from now (JobsQuests OpenWorldBoss; pushes 12801 state 2)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,6 +54,8 @@ namespace GameServer
                     return SetManorStage(s, stage);
                 case "campwar" when words.Length == 2 && byte.TryParse(words[1], out byte campStage) && campStage >= 1 && campStage <= 2:
                     return SetCampStage(s, campStage);
+                case "worldboss" when words.Length == 1:
+                    return OpenWorldBoss(s);
                 case "cdkey" when words.Length == 2:
                     IssueCdkey(words[1]);
                     return new[] { R(61002, new JObject { ["tips_id"] = 1, ["text_list"] = new JArray("Gift code " + words[1] + " issued") }) };

@@ -6,7 +6,9 @@
 // list 40040) from the stand-in's week or a GM command; in the fight stage the top bidder of a manor (40041) fights its
 // master (none at first) in the manor's scene (40046 entering: 40049 the sides, 40048 the statues' HP); the side whose
 // statue (a monster of the world) falls loses, the winner holds the manor (40066 the result); the holder's members
-// take the manor's daily gift (40042).
+// take the manor's daily gift (40042). Guild skills: a member learns the next level of a GuildSkillDataTbl skill (40076)
+// for its cost in contribution or money; the learnt levels go out (40075) with the guild's details (40012). Welcome gifts: a new
+// member's arrival is told to the others (40072), who may give it a gift (40070) for coin or diamonds, a few a week (40071).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -107,6 +109,61 @@ namespace GameServer
                     boss.rewarded[me.id].Add(type);
                     return new[] { Changed(BAG, got), R(40058, BossList(guild, me.id)) };
                 }
+                // Learning a guild skill's next level (GuildSkillDataTbl, the character's career): a guild member whose guild and own level
+                // reach the row's guildLv/playerLv pays its first cost (curs[0]: contribution 'donate' or money); anything else is refused (error 1).
+                case 40076:
+                {
+                    var guild = GuildOf(me.id);
+                    short id = (short?)req["id"] ?? 0;
+                    var learnt = GuildSkillsOf(me.id);
+                    learnt.TryGetValue(id, out short lv);
+                    var row = Table("GuildSkillDataTbl").FirstOrDefault(r => (int)r["id"] == id && (int)r["career"] == me.career && (int)r["lv"] == lv + 1);
+                    var cost = (row?["curs"] as JArray)?.FirstOrDefault();
+                    var h = Of(me);
+                    var st = SocialOf(me.id);
+                    string cur = (string)cost?["type"];
+                    int num = (int?)cost?["num"] ?? 0;
+                    if (guild == null || cost == null || guild.level < (int)row["guildLv"] || me.level < (int)row["playerLv"]
+                        || (cur == "donate" ? st.donate < num : !Pay(h, cur, num)))
+                        return new[] { R(code, new JObject { ["id"] = id, ["lv"] = lv }, 1) };
+                    learnt[id] = (short)(lv + 1);
+                    if (cur == "donate")
+                        st.donate -= num;
+                    return new[]
+                    {
+                        cur == "donate" ? R(13018, new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = 63, ["data"] = st.donate }) }) : Money(me, h),
+                        R(code, new JObject { ["id"] = id, ["lv"] = lv + 1 }),
+                    };
+                }
+                // A welcome gift to a new member (GuildPresentGiftsPanel, DataGuildPresentTbl's first row): way 1 for coinCost coin, way 2 for
+                // goldCost diamonds, at most outWeekNum a week, to a member who joined while the giver was in the guild; the giver gets
+                // outCoinRew / outGoldRew (+ outGoldRewEx), the newcomer comCoinRew / comGoldRew (+ comGoldRewEx) up to comWeekNum a week.
+                // Anything else is refused (40071 error 1).
+                case 40070:
+                {
+                    var row = Table("DataGuildPresentTbl").FirstOrDefault();
+                    long to = (long?)req["playerId"] ?? 0;
+                    byte way = (byte?)req["way"] ?? 0;
+                    var guild = GuildOf(me.id);
+                    var mine = PresentOf(me.id);
+                    var h = Of(me);
+                    if (row == null || guild == null || GuildOf(to) != guild || !mine.due.Contains(to) || mine.given >= (int)row["outWeekNum"] || me.level < (int)row["outGiftLv"]
+                        || (way != 1 && way != 2) || !Pay(h, way == 1 ? "coin" : "gold", (int)row[way == 1 ? "coinCost" : "goldCost"]))
+                        return new[] { R(40071, PresentStatus(me.id), 1) };
+                    mine.due.Remove(to);
+                    mine.given++;
+                    var got = PresentRewards(h, row, "out", way);
+                    var them = PresentOf(to);
+                    var other = RoleById(to);
+                    if (other != null && them.received < (int)row["comWeekNum"] && other.level >= (int)row["comGiftLv"])
+                    {
+                        them.received++;
+                        var theirs = PresentRewards(Of(other), row, "com", way);
+                        var bag = Changed(BAG, theirs);
+                        PushTo(to, bag.code, bag.body);
+                    }
+                    return new[] { Money(me, h), Changed(BAG, got), R(40071, PresentStatus(me.id)) };
+                }
                 // The manor list also brings the war's stage, which the apply view reads.
                 case 40040:
                     return SocialJob(s, code, req).Concat(new[] { R(40045, ManorStage(me)) });
@@ -151,6 +208,63 @@ namespace GameServer
         readonly Dictionary<long, int> guildDungeonResets = new Dictionary<long, int>();
 
         // The guild dungeon (DungeonTbl type 1004) for the character's level: the row with the highest reqLevel it reaches.
+        // Role id -> its learnt guild skills (GuildSkillDataTbl id -> level); 40075 lists them with the guild's details.
+        readonly Dictionary<long, Dictionary<short, short>> guildSkills = new Dictionary<long, Dictionary<short, short>>();
+
+        Dictionary<short, short> GuildSkillsOf(long roleId)
+        {
+            if (!guildSkills.TryGetValue(roleId, out var learnt))
+                guildSkills[roleId] = learnt = new Dictionary<short, short>();
+            return learnt;
+        }
+
+        JObject GuildSkillList(Role r) => new JObject { ["skills"] = new JArray(GuildSkillsOf(r.id).Select(k => new JObject { ["id"] = k.Key, ["lv"] = k.Value })) };
+
+        // Welcome gifts (DataGuildPresentTbl): each member's new members still due a gift and this week's gifts given and received.
+        class Present
+        {
+            public string week = "";
+            public int given, received;
+            public readonly List<long> due = new List<long>();
+        }
+        readonly Dictionary<long, Present> presents = new Dictionary<long, Present>();
+
+        Present PresentOf(long roleId)
+        {
+            string week = System.Globalization.ISOWeek.GetWeekOfYear(DateTime.Now) + "/" + DateTime.Now.Year;
+            if (!presents.TryGetValue(roleId, out var p))
+                presents[roleId] = p = new Present();
+            if (p.week != week)
+            {
+                p.week = week;
+                p.given = p.received = 0;
+            }
+            return p;
+        }
+
+        // GuildPresentStatusResp: out_num the gifts given this week (the client shows outWeekNum - out_num left), com_num those received.
+        JObject PresentStatus(long roleId) => new JObject { ["out_num"] = PresentOf(roleId).given, ["com_num"] = PresentOf(roleId).received };
+
+        // A new member joined: every other member is due a welcome gift to it and is told (40071 status, 40072 the newcomer).
+        void PresentNewMember(Guild g, long id, string name)
+        {
+            foreach (long m in g.members.Where(m => m != id))
+            {
+                PresentOf(m).due.Add(id);
+                PushTo(m, 40071, PresentStatus(m));
+                PushTo(m, 40072, new JObject { ["playerid"] = id, ["playername"] = name });
+            }
+        }
+
+        // A gift's rewards for one side ("out" the giver, "com" the newcomer) into the bag: way 1 the coin reward, way 2 the gold one and its extras.
+        Goods[] PresentRewards(Holdings h, JObject row, string side, byte way)
+        {
+            var rewards = new List<JToken> { row[side + (way == 1 ? "CoinRew" : "GoldRew")] };
+            if (way == 2)
+                rewards.AddRange(row[side + "GoldRewEx"] as JArray ?? new JArray());
+            return rewards.Where(r => r != null && r.Type == JTokenType.Object).Select(r => Add(h, BAG, (int)r["gid"], (int)r["number"], (int?)r["bind"] ?? 1, 0)).Where(g => g != null).ToArray();
+        }
+
         static JObject GuildDungeonRow(Role r) => Table("DungeonTbl").Where(d => (int)d["type"] == 1004 && (int)d["reqLevel"] <= r.level)
             .OrderByDescending(d => (int)d["reqLevel"]).FirstOrDefault();
 

@@ -36,11 +36,14 @@ namespace GameServer
                 case 42009: return DailyStars(me);
                 case 42012: return DailyOneKey(s);
 
-                // Asked on entering the world (after the character's info): world-boss damage rewards and adventure
-                // encounters (this character has dealt no world-boss damage and met no adventure yet, so both lists
-                // are empty); the escort lists, the personal dungeons' tries and the rune mine's state go with them.
-                case 12903: return new[] { R(code, new JObject { ["rewards"] = new JArray() }), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()) };
+                // Asked on entering the world (after the character's info) and by the world boss's reward panel: the world boss's
+                // damage reward tiers (from today's damage) and its open state; adventure encounters (none met yet, an empty list);
+                // the escort lists, the personal dungeons' tries and the rune mine's state go with them.
+                case 12903: return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()) };
                 case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
+
+                // The world boss's damage reward tier claim (cfg = the tier's damVal).
+                case 12904: return ClaimBossReward(me, (int?)req["cfg"] ?? 0);
 
                 // Field bosses (the events hub's boss tab, BossSearchView): each boss scene's bosses alive on the character's line and the dead ones' kill and respawn times.
                 case 12607: return new[] { R(code, FieldBosses(me)) };
@@ -860,6 +863,108 @@ namespace GameServer
             if (PlaceOf(s.role).scene != MineScene && PlaceOf(s.role).scene != PkScene)
                 return null;
             return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
+        }
+
+        // The world boss: daily activity 3 of DataDailyActivityTbl, function 63's level; while it is open, the camp war's
+        // join (18002) of a character not signed up for the camp war goes to scene BossScene (a Molten Fort, sceneType 4),
+        // where the boss (monid Boss) stands. Each character's damage to it today counts toward DataWorldBossDamageAwardTbl's tiers.
+        const int BossActivity = 3, BossFunction = 63, BossScene = 2011, Boss = 261;
+
+        class BossDamage
+        {
+            public string name;
+            public DateTime day;
+            public long dam;
+            public readonly HashSet<int> claimed = new HashSet<int>();
+        }
+
+        readonly Dictionary<long, BossDamage> bossDamage = new Dictionary<long, BossDamage>();
+
+        BossDamage BossDamageOf(Role r)
+        {
+            if (!bossDamage.TryGetValue(r.id, out var d) || d.day != DateTime.Today)
+                bossDamage[r.id] = d = new BossDamage { name = r.name, day = DateTime.Today };
+            return d;
+        }
+
+        // Open inside activity 3's times, or until the GM's opening (!worldboss) runs out.
+        DateTime bossOpenedUntil;
+        bool BossOpen() => ActivityOpen(BossActivity) || DateTime.Now < bossOpenedUntil;
+
+        JObject BossState() => new JObject { ["state"] = BossOpen() ? 1 : 0 };
+
+        // The GM's opening: open for BossOpenMinutes from now; everyone in the world is told it has just opened (state 2).
+        const int BossOpenMinutes = 30;
+
+        IEnumerable<Reply> OpenWorldBoss(Session s)
+        {
+            bossOpenedUntil = DateTime.Now.AddMinutes(BossOpenMinutes);
+            foreach (var o in sessions.Where(o => o != s && o.role != null).ToList())
+                Push(o, 12801, new JObject { ["state"] = 2 });
+            return new[] { R(12801, new JObject { ["state"] = 2 }) };
+        }
+
+        // Each tier: today's damage up to the tier's, 1 = to claim once reached, 2 = claimed.
+        JObject BossRewards(Role me)
+        {
+            var d = BossDamageOf(me);
+            return new JObject
+            {
+                ["rewards"] = new JArray(Table("DataWorldBossDamageAwardTbl").Select(t => (int)t["damVal"]).Select(v => new JObject
+                {
+                    ["cfg_dam"] = v, ["dam"] = (int)Math.Min(d.dam, v), ["status"] = d.claimed.Contains(v) ? 2 : d.dam >= v ? 1 : 0,
+                })),
+            };
+        }
+
+        IEnumerable<Reply> ClaimBossReward(Role me, int cfg)
+        {
+            var tier = Table("DataWorldBossDamageAwardTbl").FirstOrDefault(t => (int)t["damVal"] == cfg);
+            var d = BossDamageOf(me);
+            if (tier == null || d.claimed.Contains(cfg) || d.dam < cfg)
+                return new[] { R(12904, new JObject(), REFUSED) };
+            d.claimed.Add(cfg);
+            var h = Of(me);
+            var got = (tier["damAward"] as JArray ?? new JArray()).Select(a => Add(h, BAG, (int)a["type"], (int)a["num"], (int?)a["isBind"] ?? 1, 0)).Where(g => g != null).ToArray();
+            var replies = new List<Reply> { R(12904, new JObject()), R(12903, BossRewards(me)) };
+            if (got.Length > 0)
+                replies.Add(Changed(BAG, got));
+            return replies;
+        }
+
+        // The camp war's join while the world boss is open, for those not signed up for the camp war: the jump to the boss's scene
+        // (refused below function 63's level); null otherwise, for the camp war's own join.
+        IEnumerable<Reply> EnterWorldBoss(Session s)
+        {
+            if (!BossOpen() || campJoined.ContainsKey(s.role.id) || SceneRow(BossScene) == null)
+                return null;
+            if (s.role.level < FunctionLevel(BossFunction))
+                return new[] { R(18002, new JObject(), REFUSED) };
+            var at = (SceneRow(BossScene)["initPositions"] as JArray)?.FirstOrDefault();
+            return new[] { MoveTo(s, BossScene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY), R(12801, BossState()), R(32056, BossRank(s.role)) };
+        }
+
+        // A hit on the world boss while it is open: the damage counts for today, the ranking goes to everyone in its scene.
+        IEnumerable<Reply> WorldBossHit(Session s, Mob mob, int hurt)
+        {
+            if (PlaceOf(s.role).scene != BossScene || (int?)mob.row["monid"] != Boss || !BossOpen())
+                return new Reply[0];
+            BossDamageOf(s.role).dam += hurt;
+            foreach (var o in sessions.Where(o => o != s && o.role != null && PlaceOf(o.role).scene == BossScene).ToList())
+                Push(o, 32056, BossRank(o.role));
+            return new[] { R(32056, BossRank(s.role)) };
+        }
+
+        JObject BossRank(Role me)
+        {
+            var today = bossDamage.Where(b => b.Value.day == DateTime.Today && b.Value.dam > 0).OrderByDescending(b => b.Value.dam).ToList();
+            Func<int, JObject> entry = i => new JObject { ["order"] = i + 1, ["hurt"] = today[i].Value.dam, ["nick_name"] = today[i].Value.name };
+            int mine = today.FindIndex(b => b.Key == me.id);
+            return new JObject
+            {
+                ["rank_list"] = new JArray(Enumerable.Range(0, today.Count).Select(entry)),
+                ["rank_me"] = mine >= 0 ? entry(mine) : new JObject { ["order"] = 0, ["hurt"] = 0, ["nick_name"] = me.name },
+            };
         }
     }
 }

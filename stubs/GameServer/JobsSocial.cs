@@ -535,7 +535,7 @@ namespace GameServer
                     }
                     return new[] { R(code, new JObject { ["result"] = result }) };
                 }
-                case 40012: return new[] { R(code, new JObject { ["info"] = GuildDetail(st) }) };
+                case 40012: return new[] { R(code, new JObject { ["info"] = GuildDetail(st) }), R(40075, GuildSkillList(me)), R(40071, PresentStatus(me.id)) };
                 case 40013: return new[] { R(code, new JObject { ["info"] = GuildMember(me.id, false) }) };
                 case 40001:
                 {
@@ -650,6 +650,7 @@ namespace GameServer
                 other.applicants.Remove(id);
             g.members.Add(id);
             GuildEvent(g, 2, name);
+            PresentNewMember(g, id, name);
             MailTo(id, "Guild", "Welcome to the guild " + g.name + ".");
             foreach (long m in g.members.Where(m => m != id))
                 PushTo(m, 40001, new JObject { ["type"] = 1, ["list"] = new JArray(g.members.Select(x => GuildMember(x, true))) });

@@ -498,6 +498,7 @@ namespace GameServer
             var replies = new List<Reply> { R(12403, hurtBody) };
             replies.AddRange(GuildActHit(s, mob, hurt));
             replies.AddRange(CampGateHit(s, mob));
+            replies.AddRange(WorldBossHit(s, mob, hurt));
             if (mob.hp > 0)
                 return replies;
 
