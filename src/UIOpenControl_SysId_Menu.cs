@@ -1,5 +1,5 @@
-/// <summary>Function id of the duke system.</summary>
+/// <summary>Function id of the duke system (ConfigGroup.FM_MODULE_DUKE).</summary>
 public enum UIOpenControl_SysId_Menu
 {
-    duke = 114
+    duke = 96
 }

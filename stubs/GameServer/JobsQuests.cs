@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: quests (main, side, daily bounty), personal dungeons, field bosses, daily escort, arena, and the world-boss/adventure lists asked for on entering the world.
+// Stand-in for the game's servers: quests (main, side, daily bounty), personal dungeons, field bosses, daily escort, arena, the events hub's world boss, underground palace and monster siege, and the adventure list asked for on entering the world.
 // Each reply is computed from the request and the character's state kept for the run.
 using System;
 using System.Collections.Generic;
@@ -39,8 +39,14 @@ namespace GameServer
                 // Asked on entering the world (after the character's info) and by the world boss's reward panel: the world boss's
                 // damage reward tiers (from today's damage) and its open state; adventure encounters (none met yet, an empty list);
                 // the escort lists, the personal dungeons' tries and the rune mine's state go with them.
-                case 12903: return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()) };
+                case 12903: return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()) };
                 case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
+
+                // The underground palace (events hub): enter its scene (left by 32021 as the mine).
+                case 32078: return EnterPalace(s);
+
+                // The monster siege (events hub): enter the Molten Fort while it is on.
+                case 12510: return EnterSiege(s);
 
                 // The world boss's damage reward tier claim (cfg = the tier's damVal).
                 case 12904: return ClaimBossReward(me, (int?)req["cfg"] ?? 0);
@@ -860,9 +866,49 @@ namespace GameServer
 
         IEnumerable<Reply> LeaveMine(Session s)
         {
-            if (PlaceOf(s.role).scene != MineScene && PlaceOf(s.role).scene != PkScene)
+            if (PlaceOf(s.role).scene != MineScene && PlaceOf(s.role).scene != PkScene && PlaceOf(s.role).scene != (int?)PalaceCfg()?["scene"])
                 return null;
             return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
+        }
+
+        // The monster siege: daily activity 2 of DataDailyActivityTbl (state 1 inside its times), function 52's level, in the Molten Fort.
+        const int SiegeActivity = 2, SiegeFunction = 52;
+
+        static JObject SiegeState() => new JObject { ["state"] = ActivityOpen(SiegeActivity) ? 1 : 0 };
+
+        IEnumerable<Reply> EnterSiege(Session s)
+        {
+            if (!ActivityOpen(SiegeActivity) || s.role.level < FunctionLevel(SiegeFunction) || SceneRow(BossScene) == null)
+                return new[] { R(12605, SiegeState(), REFUSED) };
+            var at = (SceneRow(BossScene)["initPositions"] as JArray)?.FirstOrDefault();
+            return new[] { MoveTo(s, BossScene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY), R(12605, SiegeState()) };
+        }
+
+        // The underground palace: daily activity 10 of DataDailyActivityTbl, DataUndergroundPalaceTbl row 4001 (its scene, level and
+        // rebirth level, entry cost: bound gold first, then gold; free for the character's first timeDay days), function 114's level.
+        const int PalaceActivity = 10, PalaceFunction = 114, PalaceId = 4001;
+
+        static JObject PalaceCfg() => Table("DataUndergroundPalaceTbl").FirstOrDefault(p => (int)p["id"] == PalaceId);
+
+        IEnumerable<Reply> EnterPalace(Session s)
+        {
+            var cfg = PalaceCfg();
+            var me = s.role;
+            if (cfg == null || !ActivityOpen(PalaceActivity) || me.level < Math.Max(FunctionLevel(PalaceFunction), (int)cfg["level"]) || SceneRow((int)cfg["scene"]) == null)
+                return new[] { R(32078, new JObject(), REFUSED) };
+            bool free = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - me.createTime < 86400L * ((int?)cfg["timeDay"] ?? 0);
+            long cost = free ? 0 : (cfg["cost"] as JArray ?? new JArray()).Where(c => (string)c["valueType"] == "gold").Sum(c => (long)c["num"]);
+            var h = Of(me);
+            if (h.bindGold + h.gold < cost)
+                return new[] { R(32078, new JObject(), REFUSED) };
+            long fromBound = Math.Min(h.bindGold, cost);
+            h.bindGold -= fromBound;
+            h.gold -= cost - fromBound;
+            var at = (SceneRow((int)cfg["scene"])["initPositions"] as JArray)?.FirstOrDefault();
+            var replies = new List<Reply> { R(32078, new JObject()), MoveTo(s, (int)cfg["scene"], (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY) };
+            if (cost > 0)
+                replies.Add(Money(me, h));
+            return replies;
         }
 
         // The world boss: daily activity 3 of DataDailyActivityTbl, function 63's level; while it is open, the camp war's
