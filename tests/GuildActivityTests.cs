@@ -244,9 +244,7 @@ public class GuildActivityTests
 
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
             dungeons.Init();
-            Facade.Instance.RegisterProxy(new DungeonsProxy());
-            Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
-            try
+            using (new QuestJobsTests.DungeonsRegistered())
             {
                 var cfg = dungeons.GetCurDungeonDataByLv(PlayerManager.me.lv, (int)DungeonsType.DUNGEON_GUILD);
                 Assert.Equal(3101, cfg.dungeonId);
@@ -275,11 +273,6 @@ public class GuildActivityTests
                     }
                 }
                 Pump(() => dungeons.GetSingleDungeonTimes(3101)?.times == 1, w.Log);
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
-                Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
             }
 
             guild.GetGuildInfo();

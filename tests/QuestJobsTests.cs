@@ -15,6 +15,22 @@ public class QuestJobsTests
 {
     static void Pump(Func<bool> done) => ServerItemsTests.Pump(done);
 
+    /// <summary>DungeonsProxy and DungeonsCommand registered as the dungeons module does, until disposed.</summary>
+    internal sealed class DungeonsRegistered : IDisposable
+    {
+        public DungeonsRegistered()
+        {
+            Facade.Instance.RegisterProxy(new DungeonsProxy());
+            Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
+        }
+
+        public void Dispose()
+        {
+            Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
+            Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
+        }
+    }
+
     /// <summary>
     /// Quests: the list TaskManager asks for holds the first main quest; accepting it (TaskCommand
     /// ACCEPT_TASK), talking to its NPC (TALK_FINISH, as TaskTalkView ends) and claiming it
@@ -222,9 +238,7 @@ public class QuestJobsTests
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
             dungeons.Init();
-            Facade.Instance.RegisterProxy(new DungeonsProxy());
-            Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
-            try
+            using (new QuestJobsTests.DungeonsRegistered())
             {
                 ProtocolManager.instance.SendMessage(12903, null);
                 Pump(() => dungeons.mianChapterInfo != null);
@@ -251,11 +265,6 @@ public class QuestJobsTests
                 Assert.Equal(1, dungeons.getDungeonCiShu(101));
                 Assert.Null(dungeons.getChapterInfo(2));
             }
-            finally
-            {
-                Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
-                Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
-            }
         }
     }
 
@@ -273,9 +282,7 @@ public class QuestJobsTests
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
             dungeons.Init();
-            Facade.Instance.RegisterProxy(new DungeonsProxy());
-            Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
-            try
+            using (new QuestJobsTests.DungeonsRegistered())
             {
                 ProtocolManager.instance.SendMessage(12903, null);
                 Pump(() => dungeons.timesResp != null && dungeons.stateResp != null);
@@ -294,11 +301,6 @@ public class QuestJobsTests
                 Facade.Instance.SendNotification(DungeonsCommand.NAME, null, DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
                 Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
             }
-            finally
-            {
-                Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
-                Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
-            }
         }
     }
 
@@ -315,9 +317,7 @@ public class QuestJobsTests
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
             dungeons.Init();
-            Facade.Instance.RegisterProxy(new DungeonsProxy());
-            Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
-            try
+            using (new QuestJobsTests.DungeonsRegistered())
             {
                 ProtocolManager.instance.SendMessage(12903, null);
                 Pump(() => dungeons.pkSceneStageResp != null);
@@ -341,11 +341,6 @@ public class QuestJobsTests
                     Pump(() => w.Log().Split("-> 12008 err=1").Length == 3);
                     Assert.DoesNotContain("\"scene_id\":2005", w.Log());
                 }
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
-                Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
             }
         }
     }

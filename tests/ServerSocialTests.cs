@@ -315,15 +315,7 @@ public class ServerSocialTests : IDisposable
             {
                 PlayerManager.instance.getPlayerInfo();
                 Pump(() => PlayerManager.me != null && PlayerManager.me.nick_name == "Foevictim");
-                Ask(12001, new MapEnterReq { device = "" }, 12104);
-                Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
-                Ask(12001, new MapEnterReq { device = "" }, 12104);
-                other.Send(12001, new JObject());
-                other.Wait(12001);
-                other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
-                other.Wait(12003);
-                other.Send(12001, new JObject());
-                Pump(() => other.Count(12001) == 2);
+                IntoTheFieldTogether(other);
                 other.Send(13012, new JObject { ["new_mode"] = 10 });
                 other.Wait(13013);
                 for (int i = 0; i < 12 && notice == null; i++)
@@ -698,6 +690,23 @@ public class ServerSocialTests : IDisposable
         Assert.Empty(roles.role_list);
         var enter = (AccountEnterResp)Ask(10001, new AccountCreateRoleReq { sex = 0, career = 100, user_name = name, device = "" }, 10004);
         Assert.Equal(GameServer.Server.NEW_ROLE, enter.code);
+    }
+
+    /// <summary>
+    /// Both characters enter the town, walk onto the portal at (37, 20) and enter the field behind it,
+    /// where each sees the other.
+    /// </summary>
+    internal static void IntoTheFieldTogether(OtherPlayer other)
+    {
+        Ask(12001, new MapEnterReq { device = "" }, 12104);
+        Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
+        Ask(12001, new MapEnterReq { device = "" }, 12104);
+        other.Send(12001, new JObject());
+        other.Wait(12001);
+        other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
+        other.Wait(12003);
+        other.Send(12001, new JObject());
+        Pump(() => other.Count(12001) == 2);
     }
 
     /// <summary>Sends a request through ProtocolManager and waits for the reply of <paramref name="replyCode"/>.</summary>

@@ -140,15 +140,7 @@ public class WorldJobsTests : IDisposable
         ServerSocialTests.Login("pker", "Pker");
         using (var other = new ServerSocialTests.OtherPlayer(server.Port, "victim", "Victim"))
         {
-            Ask(12001, new MapEnterReq { device = "" }, 12104);
-            Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
-            Ask(12001, new MapEnterReq { device = "" }, 12104);
-            other.Send(12001, new JObject());
-            other.Wait(12001);
-            other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
-            other.Wait(12003);
-            other.Send(12001, new JObject());
-            Pump(() => other.Count(12001) == 2);
+            ServerSocialTests.IntoTheFieldTogether(other);
 
             var peace = (UseSkillResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 1, argv1 = other.id });
             Assert.Equal((byte)FightManager.UseSkillResultType.ERROR_TARGET, peace.result);
