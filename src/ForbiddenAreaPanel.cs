@@ -23,8 +23,8 @@ public class ForbiddenAreaPanel : MonoBehaviour
 
 	void Start()
     {
-       
-    
+        Pool.GetComponent<UIEventListener>(leftBtn).onClick = OnClickLeftBtn;
+        Pool.GetComponent<UIEventListener>(rightBtn).onClick = OnClickRightBtn;
     }
 
     void OnEnable()

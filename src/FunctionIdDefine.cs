@@ -1,5 +1,5 @@
-/// <summary>Function id of the guild nugget dungeon: the main-line dungeon function its red point hangs under (FunctionHider.FunctionModule's).</summary>
+/// <summary>Function id of the guild nugget dungeon: FloorPanel's 经验副本 entry (NuggetsPanel, red point GUILD_NUGGEST).</summary>
 public enum FunctionIdDefine
 {
-    GUILD_NUGGET = (int)FunctionHider.FunctionModule.FM_MODULE_DUNGEON_MAIN_LINE
+    GUILD_NUGGET = 89
 }

@@ -332,6 +332,11 @@ public class GuildStorageView : CommonStorage
         base.GetSlot(go);
         slots.Add(go.GetComponent<GuildStorageItemSlot>());
     }
+
+    protected override void ClearStorage()
+    {
+        slots.Clear();
+    }
 	
 	#region OnDestroy
 	private void	OnDestroy()

@@ -39,7 +39,7 @@ public class ProgressPanel : Panel {
 
     private void _OnUserInput(params object[] args) {
         StopAllCoroutines();
-        ManagerTemplate<UIManager>.instance.CloseUIPanel(name);
+        ManagerTemplate<UIManager>.instance.CloseUIPanel(this);
     }
 
     public void StartTimer(int duration, Action endAction = null) {
@@ -74,7 +74,7 @@ public class ProgressPanel : Panel {
                     _endAction();
                 }
                 yield return 0;
-                ManagerTemplate<UIManager>.instance.CloseUIPanel(name);
+                ManagerTemplate<UIManager>.instance.CloseUIPanel(this);
             }
         }
     }

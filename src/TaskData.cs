@@ -4,14 +4,15 @@
 public class TaskData
 {
     /// <summary>
-    /// Escort kinds as CfgSingleEscort.type gives them. The daily ones share the task tracker's
-    /// daily-escort tab numbers (EscortManager.GuildToTarget selects tab 6 for Daily and 7 for
-    /// DailyInfo); Single is the plain escort task.
+    /// Escort kinds as CfgSingleEscort.type gives them: Single is the plain escort task, Daily the
+    /// daily common escort's cart (DailyEscortPanel and NpcManager ask for cargos of type 2),
+    /// DailyInfo the daily information escort's letter (type 3). EscortManager.GuildToTarget maps
+    /// the daily ones to the task tracker's tabs 6 and 7.
     /// </summary>
     public static class SingleEscortType
     {
         public const int Single = 1;
-        public const int Daily = TaskShotcutInfoPos.TASK_EX_TYPE_DAILY_ESCORT_COMMON;
-        public const int DailyInfo = TaskShotcutInfoPos.TASK_EX_TYPE_DAILY_ESCORT_INFO;
+        public const int Daily = 2;
+        public const int DailyInfo = 3;
     }
 }

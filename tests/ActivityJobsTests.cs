@@ -734,4 +734,98 @@ public class ActivityJobsTests
             }
         }
     }
+
+    /// <summary>
+    /// Growth gifts (the daily activities' growth tab, NewActivityGrowUpPanel): ActivityProxy keeps the state pushed at
+    /// entering (20014), neither gift due, so the level gift's claim is refused; at level 30 the claim as
+    /// NewActivityGrowUpItem sends it (GROW_GIFT_GET_REWARD, 20015) puts the row's goods into the bag and marks it taken,
+    /// and a second claim is refused, as is the all-star gift while chapter 1 has no stars.
+    /// </summary>
+    [Fact]
+    public void GrowthGiftIsPaidOnceAtItsLevel()
+    {
+        using (var w = new ServerItemsTests.World("Grower"))
+        {
+            Fresh<RedPointManager>();
+            var acts = Fresh<NewActivityManager>();
+            Register(new ActivityProxy(), ActivityCommand.NAME, typeof(ActivityCommand));
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            try
+            {
+                Pump(() => acts.growGiftInfoResp != null);
+                Assert.Equal(new[] { 1, 2 }, acts.growGiftInfoResp.state.Select(g => (int)g.type).OrderBy(t => t).ToArray());
+                Assert.All(acts.growGiftInfoResp.state, g => Assert.Equal(0, g.state));
+                Assert.NotEqual(0, (int)Ask(20015, new GetGrowGiftReq { type = 1 }, 20014)[0]);
+
+                Gm("!level 30");
+                Pump(() => PlayerManager.me.lv == 30);
+                int ore = items.SpecifyItemCount(800001);
+                Facade.Instance.SendNotification(ActivityCommand.NAME, (byte)1, ActivityNotes.GROW_GIFT_GET_REWARD);   // ActivityGrowUpGiftType.UP_LEVEL
+                Pump(() => acts.growGiftInfoResp.state.First(g => g.type == 1).state == 2 && items.SpecifyItemCount(800001) == ore + 5);
+                Assert.NotEqual(0, (int)Ask(20015, new GetGrowGiftReq { type = 1 }, 20014)[0]);
+                Assert.Equal(ore + 5, items.SpecifyItemCount(800001));
+                Assert.NotEqual(0, (int)Ask(20015, new GetGrowGiftReq { type = 2 }, 20014)[0]);
+            }
+            finally
+            {
+                Remove(ActivityProxy.NAME, ActivityCommand.NAME);
+                acts.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The guild's Wonderland tree (guild activity 4, WonderlandTreePanel): GuildManager holds the tree its guild info asks for
+    /// (40061), level 1 like the guild. A spirit dew watering (GoodsItem's 40062) takes the dew, grows the tree 20 and one
+    /// green fruit, which once ripe the collect (FuirtCreater's 40063) turns into its coin, potions and contribution; the coin
+    /// watering (WonderlandTreePanel's) takes 100 coin and a second one that day is refused; the week's 30 reached, its
+    /// first reward (40064) is paid once and the 100 one is refused.
+    /// </summary>
+    [Fact]
+    public void GuildTreeGrowsByWateringAndPaysFruitsAndTheWeekReward()
+    {
+        using (var w = new ServerItemsTests.World("Waterer"))
+        {
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            var guild = GuildActivityTests.FoundAGuild(w, "!level 20");
+            try
+            {
+                Pump(() => guild.guildTreeInfo != null);
+                Assert.Equal(1, guild.guildTreeInfo.info.level);
+                Assert.Equal(new byte[] { 1, 1, 3 }, new[] { guild.guildTreeInfo.info.coin_surplus_times, guild.guildTreeInfo.info.diamond_surplus_times, guild.guildTreeInfo.info.goods_surplus_times });
+
+                Gm("!goods 800031 1");
+                Pump(() => items.SpecifyItemCount(800031) == 1);
+                ProtocolManager.instance.SendMessage(40062, new GuildTreeCultureReq { type = 3, cost_id = 800031 });
+                Pump(() => guild.guildTreeInfo.info.height == 20 && guild.guildTreeInfo.info.fruits.Length == 1 && items.SpecifyItemCount(800031) == 0);
+                var fruit = guild.guildTreeInfo.info.fruits[0];
+                Assert.Equal(1, fruit.fruit_id);
+                Assert.NotEqual(0, (int)Ask(40063, null, 40061)[0]);   // not ripe yet
+                Pump(() => DateTimeOffset.UtcNow.ToUnixTimeSeconds() > fruit.time);
+                long coin = PlayerManager.me.coin;
+                int potions = items.SpecifyItemCount(400001);
+                ProtocolManager.instance.SendMessage(40063, null);
+                Pump(() => guild.guildTreeInfo.info.fruits.Length == 0 && PlayerManager.me.coin == coin + 50 && items.SpecifyItemCount(400001) == potions + 2 && PlayerManager.me.donate == 5);
+
+                ProtocolManager.instance.SendMessage(40062, new GuildTreeCultureReq { type = 1, cost_id = 0 });
+                Pump(() => guild.guildTreeInfo.info.height == 30 && guild.guildTreeInfo.info.coin_surplus_times == 0 && PlayerManager.me.coin == coin - 50);
+                Assert.NotEqual(0, (int)Ask(40062, new GuildTreeCultureReq { type = 1, cost_id = 0 }, 40061)[0]);
+                Assert.Equal(coin - 50, PlayerManager.me.coin);
+
+                Assert.Equal(new byte[] { 1, 0 }, guild.guildTreeInfo.info.rewards.Select(r => r.status).ToArray());
+                potions = items.SpecifyItemCount(400001);
+                ProtocolManager.instance.SendMessage(40064, new GuildTreeRewardReq { rewardId = 1 });
+                Pump(() => guild.guildTreeInfo.info.rewards[0].status == 2 && items.SpecifyItemCount(400001) == potions + 3);
+                Assert.NotEqual(0, (int)Ask(40064, new GuildTreeRewardReq { rewardId = 1 }, 40061)[0]);
+                Assert.NotEqual(0, (int)Ask(40064, new GuildTreeRewardReq { rewardId = 2 }, 40061)[0]);
+                Assert.Equal(potions + 3, items.SpecifyItemCount(400001));
+            }
+            finally
+            {
+                ManagerTemplate<GuildManager>.instance.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
 }

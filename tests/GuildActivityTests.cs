@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using NetProtocol;
+using Newtonsoft.Json.Linq;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using Xunit;
@@ -15,7 +16,7 @@ public class GuildActivityTests
 {
     static void Pump(Func<bool> done, Func<string> log) => ServerItemsTests.Pump(done, log);
 
-    static GuildManager FoundAGuild(ServerItemsTests.World w, string level)
+    internal static GuildManager FoundAGuild(ServerItemsTests.World w, string level)
     {
         ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = level });
         ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money gold 500" });
@@ -154,7 +155,9 @@ public class GuildActivityTests
     /// in the fight stage (GM '!manor 4') GuildWarView's GOTO_GUILD_AREA (40046) moves the bidder into
     /// Pine Manor (scene 2008) with the sides (40049: its guild attacks, nobody defends), the attacker's mark (buff 53, on the scene entry) and the
     /// statues' HP (40048). Felling the defence statue wins the war (40066 result 0) and the manor
-    /// (40040 master); after the war (rest stage) its daily gift (40042) comes once, with the master's share.
+    /// (40040 master, with its capture time) and its sky chests (12505, then the call to them, 40065, which takes the member there);
+    /// after the war (rest stage) its daily gift (40042) comes once, with the master's share, and the master
+    /// summons the manor's guardian (40043, GuildAreaInfoTbl boss) into the manor once a day.
     /// </summary>
     [Fact]
     public void ManorWarIsWonByFellingTheDefenceStatue()
@@ -196,12 +199,16 @@ public class GuildActivityTests
                 }
                 Pump(() => w.Log().Contains("-> 40066 err=0 {\"result\":0,\"ranks\":[{\"rank\":1,\"player_id\":" + PlayerManager.me.id + ",\"damage\":200"), w.Log);
                 Assert.Equal(200, guild.CurManorWarHpInfo.attack_hp);
+                // The win brings the manor's first wave of sky chests (SceneChestInfoTbl rows 1 and 2) and, after the result, the call to them (40065).
+                Pump(() => w.Log().Contains("-> 40065 err=0 {}") && w.Log().Contains("\"chest_box_enter_infos\":[{\"id\":"), w.Log);
+                Assert.True(w.Log().IndexOf("-> 40065 err=0 {}") > w.Log().IndexOf("-> 40066 err=0"));
 
                 ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!manor 6" });
                 Pump(() => guild.manorStageInfo.stage == 6, w.Log);
                 proxy.GetManorListInfo();
                 Pump(() => guild.MyGuildOwndManor != null, w.Log);
                 Assert.Equal(101, guild.MyGuildOwndManor.manor_id);
+                Assert.True(guild.mGMIR.manor_info.Single(m => m.manor_id == 101).capture_time > 0);
                 var bag = new System.Collections.Generic.List<GoodsPlayerGoodsUpdateResp>();
                 EventListener onBag = a => bag.Add((GoodsPlayerGoodsUpdateResp)a[1]);
                 ProtocolManager.AddListener(15140, onBag);
@@ -216,6 +223,16 @@ public class GuildActivityTests
                 {
                     ProtocolManager.RemoveListener(15140, onBag);
                 }
+
+                // The steward's guardian (GuildAreaNPCPanelView's GET_GUILD_AREA_BOSS, 40043) comes into the manor the master stands in, once a day.
+                Facade.Instance.SendNotification(GuildCommand.NAME, null, "GET_GUILD_AREA_BOSS");
+                Pump(() => w.Log().Contains("-> 40043 err=0 {\"result\":0}") && w.Log().Contains("\"monster_id\":27,"), w.Log);
+                ProtocolManager.instance.SendMessage(40043, null);
+                Pump(() => w.Log().Contains("-> 40043 err=0 {\"result\":1}"), w.Log);
+
+                // CampWarPanel's "manor" prompt (40065) takes the holder to its manor while the chests last.
+                ProtocolManager.instance.SendMessage(40065, null);
+                Pump(() => w.Log().Split(new[] { "-> 12003 err=0 {\"scene_id\":2008" }, StringSplitOptions.None).Length == 3, w.Log);
             }
             finally
             {
@@ -287,7 +304,7 @@ public class GuildActivityTests
     /// <summary>
     /// Guild skills: GuildSkillUnit's learn (40076) takes a level's first cost (GuildSkillDataTbl): skill 1
     /// (contribution) is refused with none, learnt after a coin donation (40005) and its bonus reaches
-    /// GuildManager's properties; skill 2 (coin) is learnt, and its level 2 is refused while the guild is
+    /// GuildManager's properties and the power (PowercfgTbl weights: Max HP +50 is 5, Attack +10 is 10); skill 2 (coin) is learnt, and its level 2 is refused while the guild is
     /// below that row's guild level, though the coin suffices. The learnt levels come back with the
     /// guild's details (40075).
     /// </summary>
@@ -308,12 +325,12 @@ public class GuildActivityTests
             Pump(() => PlayerManager.me.donate == 10, w.Log);
             Assert.True(guild.CanLearnGuildSkill(guild.GetGuildSkillConfig(1, 1)));
             ProtocolManager.instance.SendMessage(40076, new GuildLearnSkillReq { id = 1 });
-            Pump(() => guild.GetLearntGuildSkillLevel(1) == 1 && PlayerManager.me.donate == 0, w.Log);
+            Pump(() => guild.GetLearntGuildSkillLevel(1) == 1 && PlayerManager.me.donate == 0 && PlayerManager.me.power == 5, w.Log);
             Assert.Equal(50, guild.guildSkillProopertiesMap["hp_lim"]);
 
             int coin = PlayerManager.me.coin;
             ProtocolManager.instance.SendMessage(40076, new GuildLearnSkillReq { id = 2 });
-            Pump(() => guild.GetLearntGuildSkillLevel(2) == 1 && PlayerManager.me.coin == coin - 200, w.Log);
+            Pump(() => guild.GetLearntGuildSkillLevel(2) == 1 && PlayerManager.me.coin == coin - 200 && PlayerManager.me.power == 15, w.Log);
             ProtocolManager.instance.SendMessage(40076, new GuildLearnSkillReq { id = 2 });
             Pump(() => w.Log().Split(new[] { "-> 40076 err=1" }, StringSplitOptions.None).Length == 3, w.Log);
             Assert.Equal(1, guild.GetLearntGuildSkillLevel(2));
@@ -321,6 +338,61 @@ public class GuildActivityTests
 
             guild.GetGuildInfo();
             Pump(() => w.Log().Contains("-> 40075 err=0 {\"skills\":[{\"id\":1,\"lv\":1},{\"id\":2,\"lv\":1}]}"), w.Log);
+        }
+    }
+    /// <summary>
+    /// Red envelopes: GuildRedPaperSendPanel's request (40078, GuildRedEnvolopeDataTbl row 2) takes its 200 diamonds, gives its
+    /// reward goods and lands in the sender's GuildManager list; a member who joined (40009, approved as GuildProxy.ApplyPass
+    /// does) gets it pushed and opens it (40079 op 1) for one share of 20 bound diamonds, listed as its taker; opening it again
+    /// gives nothing more, and a send the purse cannot pay is refused with nothing taken.
+    /// </summary>
+    [Fact]
+    public void RedEnvelopeIsSentAndAMemberTakesOneShare()
+    {
+        using (var w = new ServerItemsTests.World("Giver"))
+        {
+            var guild = FoundAGuild(w, "!level 40");
+            using (var other = new ServerSocialTests.OtherPlayer(w.server.Port, "taker", "Taker"))
+            {
+                other.Send(40009, new JObject { ["gid"] = PlayerManager.me.guild_id });
+                other.Wait(40009);
+                ProtocolManager.instance.SendMessage(40007, new MemberManageReq { type = 2, pids = new[] { other.id } });
+                other.Wait(40012);
+
+                long gold = PlayerManager.me.gold;
+                var bag = new System.Collections.Generic.List<GoodsPlayerGoodsUpdateResp>();
+                EventListener onBag = a => bag.Add((GoodsPlayerGoodsUpdateResp)a[1]);
+                ProtocolManager.AddListener(15140, onBag);
+                try
+                {
+                    ProtocolManager.Send(40078, new GuildRedEnvolopeGiveReq { cfg_id = 2, greeting = "Good luck" });
+                    Pump(() => guild.guildRedEnvolopes.Count == 1 && bag.Count == 1 && PlayerManager.me.gold == gold - 200, w.Log);
+                }
+                finally
+                {
+                    ProtocolManager.RemoveListener(15140, onBag);
+                }
+                Assert.Equal((900003L, 5), (bag[0].goods_list.Single().goods_id, (int)bag[0].goods_list.Single().total));
+                var sent = guild.guildRedEnvolopes.Single();
+                Assert.Equal(("Good luck", (byte)0), (sent.greeting, sent.state));
+
+                var pushed = other.Wait(40078)["red_envolope"];
+                Assert.Equal(((int)sent.id, "Giver", 0), ((int)pushed["id"], (string)pushed["sender_name"], (int)pushed["state"]));
+                other.Send(40079, new JObject { ["id"] = sent.id, ["op"] = 1 });
+                var taken = other.Wait(40079);
+                Assert.Equal((1, "Taker"), ((int)taken["state"], (string)taken["detail"].Single()["nickname"]));
+                Assert.Equal(20, (int)other.Last(13018)["change_list"].Single(c => (int)c["index"] == 7)["data"]);
+                int moneyPushes = other.Count(13018);
+                other.Send(40079, new JObject { ["id"] = sent.id, ["op"] = 1 });
+                Pump(() => other.Count(40079) == 2, w.Log);
+                Assert.Equal(moneyPushes, other.Count(13018));
+
+                ProtocolManager.Send(40078, new GuildRedEnvolopeGiveReq { cfg_id = 2, greeting = "" });
+                Pump(() => guild.guildRedEnvolopes.Count == 2, w.Log);
+                ProtocolManager.Send(40078, new GuildRedEnvolopeGiveReq { cfg_id = 1, greeting = "" });
+                Pump(() => w.Log().Contains("-> 40078 err=1"), w.Log);
+                Assert.Equal((0L, 2), ((long)PlayerManager.me.gold, guild.guildRedEnvolopes.Count));
+            }
         }
     }
 }

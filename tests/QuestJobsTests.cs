@@ -129,9 +129,8 @@ public class QuestJobsTests
     /// <summary>
     /// Escort: the escort lists come with the world-boss rewards asked for on entering the world (EscortManager keeps
     /// the common slot); opening the daily escort (21004, as DailyEscortPanel sends it) offers its
-    /// cart, taking it (21005) starts a cargo, handing it in at the path's NPC (EscortCommand
-    /// COMMIT_ESCORT) pays the cart's bounty and uses a try; a second commit of the finished cart
-    /// is refused.
+    /// cart, taking it (21005) starts a cargo, handing it in at the path's last NPC (EscortRewardPanel's
+    /// btnGet) pays the cart's bounty and uses a try; a second commit of the finished cart is refused.
     /// </summary>
     [Fact]
     public void DailyEscortStartsAndIsHandedInForItsBounty()
@@ -158,7 +157,12 @@ public class QuestJobsTests
                 var cargo = escort.CachedPlayerCargos.cargos[0];
                 Assert.Equal(501, cargo.escort_id);
 
-                Facade.Instance.SendNotification(EscortCommand.NAME, new CommitEscortReq { id = cargo.id, progress = 102 }, "COMMIT_ESCORT");  // at the Guard, the path's NPC
+                // At the Guard, the path's last NPC, NpcManager opens the reward panel with the escort type; its btnGet hands the cart in.
+                var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/DailyActivity/EscortRewardPanel") as UnityEngine.GameObject).GetComponent<EscortRewardPanel>();
+                panel.SetFunType("1");
+                Pump(() => panel.txtDec.text != "");
+                Assert.Equal("The cargo arrived safely.", panel.txtDec.text);
+                Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(panel.btnGet.transform)));
                 Pump(() => escort.CachedPlayerCargos.cargos.Length == 0 && escort.OpendDailyEscort_common.times == 1);
                 Assert.Equal(1, escort.DailyEscortCommonLeftTime);
                 Assert.Contains("\"goods_id\":850005", w.Log());
@@ -171,6 +175,36 @@ public class QuestJobsTests
                 Facade.Instance.RemoveCommand(EscortCommand.NAME);
                 Facade.Instance.RemoveProxy(EscortProxy.NAME);
             }
+        }
+    }
+
+    /// <summary>
+    /// Escort refresh (DailyEscortPanel's btnRefresh, 21006, one-key): without an escort writ it is refused and the
+    /// offered cart stays; with writs one is spent and the better cart is offered, which EscortManager's common slot
+    /// takes for the best quality; at the best cart a further refresh is refused and no writ is spent.
+    /// </summary>
+    [Fact]
+    public void EscortRefreshSpendsAWritForTheBetterCart()
+    {
+        using (var w = new ServerItemsTests.World("Reroller"))
+        {
+            ManagerTemplate<TaskManager>.instance.Init();
+            var escort = ManagerTemplate<EscortManager>.instance;
+            escort.Init();
+            ProtocolManager.instance.SendMessage((int)ProtocolType.OpenDailyEscort, new OpenDailyEscortReq { id = 1 });
+            Pump(() => escort.OpendDailyEscort_common != null && escort.OpendDailyEscort_common.id == 1);
+            var refresh = new RefreshDailyEscortReq { id = 1, is_onekey = 1 };
+            Assert.NotEqual(0, (int)ServerItemsTests.World.Ask((int)ProtocolType.RefreshDailyEscort, refresh, 21006)[0]);
+            Assert.Equal(501, escort.OpendDailyEscort_common.escort_id);
+
+            ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!goods 850006 2" });
+            Pump(() => w.Log().Contains("\"goods_id\":850006"));
+            Assert.Equal(0, (int)ServerItemsTests.World.Ask((int)ProtocolType.RefreshDailyEscort, refresh, 21006)[0]);
+            Pump(() => escort.OpendDailyEscort_common.escort_id == 502);
+            Assert.True(escort.IsCurDailyEscortCommonMaxQualiyt);
+            Assert.Contains("\"goods_id\":850006,\"total\":1", w.Log());
+            Assert.NotEqual(0, (int)ServerItemsTests.World.Ask((int)ProtocolType.RefreshDailyEscort, refresh, 21006)[0]);
+            Assert.DoesNotContain("\"goods_id\":850006,\"total\":0", w.Log());
         }
     }
 
@@ -438,6 +472,40 @@ public class QuestJobsTests
             Assert.True(dungeons.isKillBoss(1002, 241, out killTime));
             Assert.InRange(killTime, before + 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 60);
             Assert.False(dungeons.isKillBoss(1002, 242, out killTime));
+        }
+    }
+
+    /// <summary>
+    /// Underground palace bosses (its scene's monster list, UndergroundPalaceMonsterListPanel, reads them through
+    /// DungeonsManager.isKillBoss): after entering the palace (32078, as UndergroundPalacePanel's btnGo sends) the
+    /// Palace Lord is struck down with the career's basic skill, and the kill itself pushes the boss counts (12607,
+    /// unasked) that read it as killed with its row's respawn time, while the Palace Warden is still up.
+    /// </summary>
+    [Fact]
+    public void PalaceBossKillIsPushedWithItsRespawnTime()
+    {
+        using (var w = new ServerItemsTests.World("Delver"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            dungeons.Init();
+            int killTime;
+            ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 20" });
+            Pump(() => PlayerManager.me.lv == 20);
+            Assert.Equal(0, (int)ServerItemsTests.World.Ask(32078, null, 12003)[0]);
+            var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
+            var boss = mobs.mon_enter_info.Single(m => m.monster_id == 53);  // MonDataTbl index 53, the Palace Lord
+            ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = boss.pos_x, pos_y = boss.pos_y, direction = 0, mode = 0 });
+            long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            for (int i = 0; i < 100 && !w.Log().Contains("\"del_mon_ids\":[" + boss.id + "]"); i++)
+            {
+                ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = boss.id });
+                ServerItemsTests.Pump(() => true);
+                System.Threading.Thread.Sleep(150);
+            }
+            Pump(() => dungeons.nOmbc != null);
+            Assert.True(dungeons.isKillBoss(2012, 272, out killTime));
+            Assert.InRange(killTime, before + 120, DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 120);
+            Assert.False(dungeons.isKillBoss(2012, 273, out killTime));
         }
     }
 

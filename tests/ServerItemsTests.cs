@@ -429,7 +429,7 @@ public class ServerItemsTests
             {
                 ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallPageInfoReq(5);
                 Pump(() => mall.GetData(5) != null, world.Log);
-                Assert.Equal(4, mall.GetData(5).list.Length);
+                Assert.Equal(5, mall.GetData(5).list.Length);
                 MallShopInfo potion = mall.GetData(5).list.First(m => m.goods_id == 400002);
 
                 ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallBuyReq(new MallBuyshopReq { shopid = potion.id, currency_no = 1, number = 1 });
@@ -770,7 +770,7 @@ public class ServerItemsTests
             try
             {
                 Pump(() => mall.allShopData.ContainsKey(1) && PlayerManager.me.coin > 0, world.Log);
-                Assert.Equal(5, mall.allShopData[1].shop_goods_info.Length);
+                Assert.Equal(6, mall.allShopData[1].shop_goods_info.Length);
                 long coin = PlayerManager.me.coin;
                 int potions = items.SpecifyItemCount(400003);
                 mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = 1002, num = 2, cost_type = "coin" });

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: activities: lucky draw and slot machine, vitality, operational, feedback and festival activities, exchange and group buy, wheels, eggs and maneki-neko, online and login gifts, sign-in and power, find-back, VIP cards and recharge activities (shown unpaid: payment is never made).
+// Stand-in for the game's servers: activities: lucky draw and slot machine, vitality, operational, feedback and festival activities, exchange and group buy, wheels, eggs and maneki-neko, online and login gifts, sign-in and power, find-back, growth gifts, the guild's Wonderland tree, VIP cards and recharge activities (shown unpaid: payment is never made).
 // Each reply is computed from the request and the character's state kept for the run; draws and
 // spins pick from the client's own table rows by their weights and take the rows' costs. Activity
 // times are the stand-in's own day (from its clock), so every configured activity is open today.
@@ -52,6 +52,8 @@ namespace GameServer
             public long offline;                                                      // seconds offline before this login
             public long chickenAte;                                                   // when the last meal was eaten (server seconds)
             public long lastSeen;                                                     // last request time (server seconds)
+            public readonly HashSet<int> growClaimed = new HashSet<int>();            // growth gifts claimed, by GrowGiftDataTbl type
+            public string growSent = "";                                              // the growth-gift state last pushed (20014)
         }
 
         readonly Dictionary<long, Acts> acts = new Dictionary<long, Acts>();
@@ -120,7 +122,10 @@ namespace GameServer
             a.lastSeen = Now;
             // The feedback rows follow the mount's star and the inlaid gems, which other parts change (once the state is told).
             if (greeted.TryGetValue(s, out var since) && since == me.lastLogin)
+            {
                 FeedbackChanged(s, a);
+                GrowGiftChanged(s, a);   // the level and the main-line stars, which other parts change
+            }
             if (code == 15808 || code == 15809)
                 After(100, () => { if (sessions.Contains(s)) FeedbackChanged(s, a); });
             switch (code)
@@ -168,6 +173,13 @@ namespace GameServer
                 case 13062: return Sign(me, a, h, 0);
                 case 13063: return Sign(me, a, h, (byte?)req["day_of_week"] ?? 0);
                 case 13064: return SignBox(me, a, h, (byte?)req["day_count"] ?? 0);
+                // Growth gifts (the daily activities' growth tab): one per GrowGiftDataTbl type, once its condition is met.
+                case 20015: return GrowGiftClaim(me, a, h, (int?)req["type"] ?? 0);
+                // The guild's Wonderland tree (guild activity 4): its state, watering, collecting ripe fruits, the week's height rewards.
+                case 40061: return new[] { R(40061, TreeInfo(me)) };
+                case 40062: return TreeCulture(me, h, (int?)req["type"] ?? 0, (int?)req["cost_id"] ?? 0);
+                case 40063: return TreeCollect(me, h);
+                case 40064: return TreeReward(me, h, (int?)req["rewardId"] ?? 0);
                 // Eat chicken: one meal in each meal time (RewardProxy.SentEatFood).
                 case 13200: return EatChicken(a);
                 case 13085:
@@ -279,6 +291,8 @@ namespace GameServer
             Push(s, 20055, PeopleInfo(a));
             Push(s, 13201, ChickenInfo(a));
             MealDue(s, a);
+            a.growSent = "";
+            GrowGiftChanged(s, a);   // the growth gifts (20014)
             foreach (var row in Table("TimeActivityConfigTbl"))
                 Push(s, 20033, TimeAct(a, (int)row["id"]));
         }
@@ -452,6 +466,212 @@ namespace GameServer
                 return new[] { R(13201, ChickenInfo(a), REFUSED) };
             a.chickenAte = Now;
             return new[] { R(13201, ChickenInfo(a)) };
+        }
+
+        // ---- growth gifts ----
+
+        // GrowGiftDataTbl has one gift per ActivityGrowUpGiftType (the client's two kinds): type 1 (UP_LEVEL) is due from
+        // GrowGiftLevel, type 2 (ALL_STAR) once every main-line stage of chapter GrowGiftChapter is cleared with GrowGiftStars
+        // stars. State 0 = not yet, 1 = due (GrowAwardState.CAN_GET), 2 = claimed.
+        const int GrowGiftLevel = 30, GrowGiftChapter = 1, GrowGiftStars = 3;
+
+        bool GrowGiftDue(Role r, int type)
+        {
+            if (type == 1)
+                return r.level >= GrowGiftLevel;
+            if (type != 2)
+                return false;
+            var best = mainLineBest.TryGetValue(r.id, out var b) ? b : new Dictionary<int, (int star, int time)>();
+            var stages = Table("DungeonTbl").Where(d => (int)d["type"] == MainLineType && (int)d["dungeonId"] / 100 == GrowGiftChapter).Select(d => (int)d["dungeonId"]).ToList();
+            return stages.Count > 0 && stages.All(id => best.TryGetValue(id, out var c) && c.star >= GrowGiftStars);
+        }
+
+        JObject GrowGifts(Role r, Acts a) => new JObject
+        {
+            ["state"] = new JArray(Table("GrowGiftDataTbl").Select(g => new JObject
+            {
+                ["type"] = (int)g["type"], ["id"] = (int)g["id"],
+                ["state"] = a.growClaimed.Contains((int)g["type"]) ? 2 : GrowGiftDue(r, (int)g["type"]) ? 1 : 0,
+            })),
+        };
+
+        void GrowGiftChanged(Session s, Acts a)
+        {
+            string now = GrowGifts(s.role, a).ToString();
+            if (now == a.growSent)
+                return;
+            a.growSent = now;
+            Push(s, 20014, GrowGifts(s.role, a));
+        }
+
+        // 20015 has no reply of its own: the new state (20014) follows, with the goods; a gift not due or taken is refused.
+        IEnumerable<Reply> GrowGiftClaim(Role me, Acts a, Holdings h, int type)
+        {
+            var row = Table("GrowGiftDataTbl").FirstOrDefault(g => (int)g["type"] == type);
+            if (row == null || a.growClaimed.Contains(type) || !GrowGiftDue(me, type))
+                return new[] { R(20014, GrowGifts(me, a), REFUSED) };
+            a.growClaimed.Add(type);
+            var got = (row["reward"] as JArray ?? new JArray()).Select(g => Add(h, BAG, (long)g["type"], (int)g["num"], (int?)g["isBind"] ?? 1, 0)).ToArray();
+            a.growSent = GrowGifts(me, a).ToString();
+            return new[] { Changed(BAG, got), R(20014, GrowGifts(me, a)) };
+        }
+
+        // ---- the guild's Wonderland tree ----
+
+        // The tree grows with its guild: its level is the guild's level (the DataGuildTree* rows by level). A member waters it (40062)
+        // with coin, diamonds or a dew (the level's DataGuildTreeTbl row of cost type 1 coin, 2 gold, 3 goods) as many times a day as
+        // DataGuildTreeFruitNumMaxTbl gives; each watering adds the row's height to the tree and to this week's height and grows the
+        // member's fruits (fruitNum picked by their ration, and needFruits), up to the level's number. A fruit ripens after its
+        // DataGuildTreeFruitTbl time and is collected (40063) for its goods, currency and guild contribution. Each member claims the
+        // week's height rewards (DataGuildTreeWeekRewardTbl) once a week (40064). Every change is told as 40061.
+        class Tree { public int height, weekHeight; public DateTime week; }
+        class TreeCare
+        {
+            public DateTime day, week;                                                // the day the waterings count for, the week the rewards do
+            public int coin, gold, goods;                                             // waterings today by cost type
+            public readonly HashSet<int> rewards = new HashSet<int>();                // week rewards claimed this week
+            public readonly List<JObject> fruits = new List<JObject>();               // GuildTreeFruitsInfo: id (place), fruit_id, time (ripe, server seconds)
+            public int nextFruit = 1;
+        }
+        readonly Dictionary<long, Tree> trees = new Dictionary<long, Tree>();           // by guild id
+        readonly Dictionary<long, TreeCare> treeCare = new Dictionary<long, TreeCare>(); // by character id
+
+        static DateTime WeekStart => DateTime.UtcNow.Date.AddDays(-(((int)DateTime.UtcNow.DayOfWeek + 6) % 7));
+
+        Tree TreeOf(Guild g)
+        {
+            if (!trees.TryGetValue(g.id, out var t))
+                trees[g.id] = t = new Tree { week = WeekStart };
+            if (t.week != WeekStart)
+            {
+                t.week = WeekStart;
+                t.weekHeight = 0;
+            }
+            return t;
+        }
+
+        TreeCare CareOf(Role r)
+        {
+            if (!treeCare.TryGetValue(r.id, out var c))
+                treeCare[r.id] = c = new TreeCare { day = DateTime.UtcNow.Date, week = WeekStart };
+            if (c.day != DateTime.UtcNow.Date)
+            {
+                c.day = DateTime.UtcNow.Date;
+                c.coin = c.gold = c.goods = 0;
+            }
+            if (c.week != WeekStart)
+            {
+                c.week = WeekStart;
+                c.rewards.Clear();
+            }
+            return c;
+        }
+
+        // A character with no guild has no tree: level 0, nothing to water.
+        JObject TreeInfo(Role me)
+        {
+            var g = GuildOf(me.id);
+            var t = g == null ? new Tree() : TreeOf(g);
+            var c = CareOf(me);
+            int level = g == null ? 0 : g.level;
+            var max = Table("DataGuildTreeFruitNumMaxTbl").FirstOrDefault(m => (int)m["lv"] == level);
+            int Left(string field, int used) => Math.Max(0, ((int?)max?[field] ?? 0) - used);
+            return new JObject
+            {
+                ["info"] = new JObject
+                {
+                    ["level"] = level, ["height"] = t.height, ["week_height"] = t.weekHeight,
+                    ["diamond_surplus_times"] = Left("diamondCaltureMaxTimes", c.gold), ["coin_surplus_times"] = Left("coinCaltureMaxTimes", c.coin),
+                    ["goods_surplus_times"] = Left("goodsCaltureMaxTimes", c.goods),
+                    ["rewards"] = new JArray(Table("DataGuildTreeWeekRewardTbl").Select(w => new JObject
+                    {
+                        ["rewrad_id"] = (int)w["id"],
+                        ["status"] = c.rewards.Contains((int)w["id"]) ? 2 : g != null && t.weekHeight >= (int)w["height"] ? 1 : 0,
+                    })),
+                    ["fruits"] = new JArray(c.fruits.Select(f => f.DeepClone())),
+                },
+            };
+        }
+
+        IEnumerable<Reply> TreeCulture(Role me, Holdings h, int type, int costId)
+        {
+            var g = GuildOf(me.id);
+            var c = CareOf(me);
+            var row = g == null ? null : Table("DataGuildTreeTbl").FirstOrDefault(r => (int)r["level"] == g.level && (int)r["costType"] == type && (int)r["costId"] == costId);
+            var max = g == null ? null : Table("DataGuildTreeFruitNumMaxTbl").FirstOrDefault(m => (int)m["lv"] == g.level);
+            int used = type == 1 ? c.coin : type == 2 ? c.gold : c.goods;
+            string times = type == 1 ? "coinCaltureMaxTimes" : type == 2 ? "diamondCaltureMaxTimes" : "goodsCaltureMaxTimes";
+            var need = (row?["needFruits"] as JArray ?? new JArray()).SelectMany(n => Enumerable.Repeat((int)n["type"], (int)n["num"])).ToList();
+            if (row == null || max == null || used >= (int)max[times] || c.fruits.Count + (int)row["fruitNum"] + need.Count > (int)max["num"])
+                return new[] { R(40061, TreeInfo(me), REFUSED) };
+            var replies = new List<Reply>();
+            if (type == 3)
+            {
+                var taken = Take(h, costId, (int)row["num"]);
+                if (taken == null)
+                    return new[] { R(40061, TreeInfo(me), REFUSED) };
+                replies.Add(Changed(BAG, taken));
+            }
+            else if (!Pay(h, type == 1 ? "coin" : "gold", (int)row["num"]))
+                return new[] { R(40061, TreeInfo(me), REFUSED) };
+            else
+                replies.Add(Money(me, h));
+            if (type == 1) c.coin++; else if (type == 2) c.gold++; else c.goods++;
+            var t = TreeOf(g);
+            t.height += (int)row["height"];
+            t.weekHeight += (int)row["height"];
+            var kinds = (row["fruits"] as JArray ?? new JArray()).ToList();
+            for (int i = 0; i < (int)row["fruitNum"] && kinds.Count > 0; i++)
+                need.Add((int)kinds[Math.Max(0, Weighted(luck, kinds.Select(k => (int)k["ration"]).ToList()))]["type"]);
+            foreach (int kind in need)
+            {
+                var cfg = Table("DataGuildTreeFruitTbl").FirstOrDefault(f => (int)f["id"] == kind);
+                c.fruits.Add(new JObject { ["id"] = c.nextFruit++, ["fruit_id"] = kind, ["time"] = Now + ((int?)cfg?["time"] ?? 0) });
+            }
+            // Everyone in the guild sees the tree grow.
+            foreach (long member in g.members.Where(m => m != me.id))
+                PushTo(member, 40061, TreeInfo(RoleById(member)));
+            replies.Add(R(40061, TreeInfo(me)));
+            return replies;
+        }
+
+        IEnumerable<Reply> TreeCollect(Role me, Holdings h)
+        {
+            var c = CareOf(me);
+            var ripe = c.fruits.Where(f => (long)f["time"] <= Now).ToList();
+            if (GuildOf(me.id) == null || ripe.Count == 0)
+                return new[] { R(40061, TreeInfo(me), REFUSED) };
+            var got = new List<Goods>();
+            var st = SocialOf(me.id);
+            foreach (var f in ripe)
+            {
+                c.fruits.Remove(f);
+                var cfg = Table("DataGuildTreeFruitTbl").FirstOrDefault(r => (int)r["id"] == (int)f["fruit_id"]);
+                foreach (var goods in cfg?["goods"] as JArray ?? new JArray())
+                    got.Add(Add(h, BAG, (long)goods["goodsId"], (int)goods["num"], (int?)goods["bind"] ?? 1, 0));
+                foreach (var cur in cfg?["currency"] as JArray ?? new JArray())
+                    Earn(h, (string)cur["type"], (int)cur["price"]);
+                foreach (var cur in (cfg?["guildCurrency"] as JArray ?? new JArray()).Where(x => (string)x["type"] == "donate"))
+                    st.donate += (int)cur["price"];
+            }
+            return new[]
+            {
+                Changed(BAG, got.Distinct().ToArray()), Money(me, h),
+                R(13018, new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = 63, ["data"] = st.donate }) }),
+                R(40061, TreeInfo(me)),
+            };
+        }
+
+        IEnumerable<Reply> TreeReward(Role me, Holdings h, int id)
+        {
+            var g = GuildOf(me.id);
+            var c = CareOf(me);
+            var row = Table("DataGuildTreeWeekRewardTbl").FirstOrDefault(w => (int)w["id"] == id);
+            if (g == null || row == null || c.rewards.Contains(id) || TreeOf(g).weekHeight < (int)row["height"])
+                return new[] { R(40061, TreeInfo(me), REFUSED) };
+            c.rewards.Add(id);
+            var got = (row["rewards"] as JArray ?? new JArray()).Select(r => Add(h, BAG, (long)r["goodsId"], (int)r["num"], (int?)r["bind"] ?? 1, 0)).ToArray();
+            return new[] { Changed(BAG, got), R(40061, TreeInfo(me)) };
         }
 
         // ---- slot machine ----
@@ -1207,7 +1427,7 @@ namespace GameServer
                     refused.Add(R(61002, new JObject { ["chat_id"] = 0, ["tips_id"] = 232, ["text_list"] = new JArray() }));
                 return refused;
             }
-            h.gold -= cost;
+            Pay(h, "gold", cost);
             var amounts = (row["rewards"] as JArray).Select(x => (int)x).ToList();
             var weights = (row["weights"] as JArray)?.Select(x => (int)x).ToList() ?? amounts.Select(_ => 1).ToList();   // no weights: even chances
             int num = amounts[Weighted(luck, weights)];

@@ -5,8 +5,10 @@
 // entries and resets (32022 with 40058, 32072 a reset) and the manor war: its stage (40045, pushed with the manor
 // list 40040) from the stand-in's week or a GM command; in the fight stage the top bidder of a manor (40041) fights its
 // master (none at first) in the manor's scene (40046 entering: 40049 the sides, 40048 the statues' HP); the side whose
-// statue (a monster of the world) falls loses, the winner holds the manor (40066 the result); the holder's members
-// take the manor's daily gift (40042). Guild skills: a member learns the next level of a GuildSkillDataTbl skill (40076)
+// statue (a monster of the world) falls loses, the winner holds the manor (40066 the result) and its sky chests come out in waves
+// (40065 calls its members there, 12505 the chests, opened as the field's); the holder's members
+// take the manor's daily gift (40042) and its master or vice masters summon the manor's guardian once a day (40043). Red envelopes: a member
+// sends one for its cost (40078, to every member), the others take its shares (40079); the list comes with the guild's details (40077). Guild skills: a member learns the next level of a GuildSkillDataTbl skill (40076)
 // for its cost in contribution or money; the learnt levels go out (40075) with the guild's details (40012). Welcome gifts: a new
 // member's arrival is told to the others (40072), who may give it a gift (40070) for coin or diamonds, a few a week (40071).
 using System;
@@ -110,7 +112,8 @@ namespace GameServer
                     return new[] { Changed(BAG, got), R(40058, BossList(guild, me.id)) };
                 }
                 // Learning a guild skill's next level (GuildSkillDataTbl, the character's career): a guild member whose guild and own level
-                // reach the row's guildLv/playerLv pays its first cost (curs[0]: contribution 'donate' or money); anything else is refused (error 1).
+                // reach the row's guildLv/playerLv pays its first cost (curs[0]: contribution 'donate' or money), and its power grows by the level's attrs (13018);
+                // anything else is refused (error 1).
                 case 40076:
                 {
                     var guild = GuildOf(me.id);
@@ -132,7 +135,7 @@ namespace GameServer
                     return new[]
                     {
                         cur == "donate" ? R(13018, new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = 63, ["data"] = st.donate }) }) : Money(me, h),
-                        R(code, new JObject { ["id"] = id, ["lv"] = lv + 1 }),
+                        R(code, new JObject { ["id"] = id, ["lv"] = lv + 1 }), PowerPush(me, h),
                     };
                 }
                 // A welcome gift to a new member (GuildPresentGiftsPanel, DataGuildPresentTbl's first row): way 1 for coinCost coin, way 2 for
@@ -164,11 +167,94 @@ namespace GameServer
                     }
                     return new[] { Money(me, h), Changed(BAG, got), R(40071, PresentStatus(me.id)) };
                 }
+                // The guild's details also bring its red envelopes (40077), as GuildActivityPanel opens.
+                case 40012:
+                    return SocialJob(s, code, req).Concat(new[] { R(40077, EnvelopeList(me)) });
+                // Sending a red envelope (GuildRedPaperSendPanel): a guild member pays the GuildRedEnvolopeDataTbl row's cost and gets its
+                // reward goods; the envelope (num shares, a day to take them) goes to every member (40078). Anything else is refused (error 1).
+                case 40078:
+                {
+                    var guild = GuildOf(me.id);
+                    var cfg = EnvelopeCfg((int?)req["cfg_id"] ?? 0);
+                    var h = Of(me);
+                    if (guild == null || cfg == null || !Pay(h, (string)cfg["cost"]["type"], (int)cfg["cost"]["num"]))
+                        return new[] { R(code, new JObject(), 1) };
+                    var e = new Envelope { id = nextEnvelopeId++, cfgId = (int)cfg["id"], senderId = me.id, senderName = me.name, greeting = (string)req["greeting"] ?? "", time = (int)NowSec };
+                    e.timeout = e.time + EnvelopeSeconds;
+                    EnvelopesOf(guild).Add(e);
+                    var got = (cfg["reward"] as JArray ?? new JArray()).Select(i => Add(h, BAG, (int)i["type"], (int)i["num"], (int?)i["isBind"] ?? 1, 0)).Where(g => g != null).ToArray();
+                    foreach (long m in guild.members.Where(m => m != me.id))
+                        PushTo(m, code, new JObject { ["red_envolope"] = EnvelopeInfo(e, m) });
+                    return new[] { Money(me, h), Changed(BAG, got), R(code, new JObject { ["red_envolope"] = EnvelopeInfo(e, me.id) }) };
+                }
+                // Opening a red envelope of the guild (op 1, as its claim buttons send) takes one share, the row's content, while shares are left,
+                // once a member; any other op only looks. Both answer the envelope's state for the character and its takers; an unknown one is refused.
+                case 40079:
+                {
+                    var guild = GuildOf(me.id);
+                    int id = (int?)req["id"] ?? 0;
+                    var e = guild == null ? null : EnvelopesOf(guild).FirstOrDefault(x => x.id == id);
+                    if (e == null)
+                        return new[] { R(code, new JObject { ["id"] = id }, 1) };
+                    var replies = new List<Reply>();
+                    if ((int?)req["op"] == 1 && EnvelopeState(e, me.id) == 0)
+                    {
+                        var content = EnvelopeCfg(e.cfgId)["content"];
+                        var h = Of(me);
+                        e.takers.Add((me.id, me.name, (int)NowSec));
+                        Earn(h, (string)content["type"], (int)content["num"]);
+                        replies.Add(Money(me, h));
+                    }
+                    replies.Add(R(code, new JObject
+                    {
+                        ["id"] = e.id, ["state"] = EnvelopeState(e, me.id),
+                        ["detail"] = new JArray(e.takers.Select(t => new JObject { ["time"] = t.time, ["badge"] = 0, ["nickname"] = t.name })),
+                    }));
+                    return replies;
+                }
+                // Summoning the manor's guardian (GuildAreaNPCPanel): the master or a vice master of its holder, out of the war (sign-up or rest),
+                // once a day; the GuildAreaInfoTbl row's boss (a MonDataTbl row of the manor's scene, number 0: only a summons places it) comes
+                // into the manor, seen by everyone there (12102), and does not come back once killed. Anything else is refused (result 1).
+                case 40043:
+                {
+                    var guild = GuildOf(me.id);
+                    short manor = guild == null ? (short)0 : manorMasters.Where(m => m.Value == guild.id).Select(m => m.Key).FirstOrDefault();
+                    var row = Table("GuildAreaInfoTbl").FirstOrDefault(a => (int)a["id"] == manor);
+                    var boss = row == null ? null : Table("MonDataTbl").FirstOrDefault(m => (int)m["index"] == (int)row["boss"]);
+                    string today = DateTime.Now.ToString("yyyy-MM-dd");
+                    int stage = (int)ManorStage(me)["stage"];
+                    if (boss == null || Position(guild, me.id) > 2 || stage != ManorSignUp && stage != ManorRest || manorBosses.TryGetValue(guild.id, out var day) && day == today)
+                        return new[] { R(code, new JObject { ["result"] = 1 }) };
+                    manorBosses[guild.id] = today;
+                    int scene = (int)row["sceneId"];
+                    var at = (boss["range"]?["poslist"] as JArray)?.FirstOrDefault() ?? boss["range"]?["lt"];
+                    int hp = Math.Max(1, (int?)boss["hpPerBar"] ?? 100);
+                    var mob = new Mob { id = nextMobId++, row = boss, x = (int?)at?["x"] ?? 0, y = (int?)at?["y"] ?? 0, hp = hp, maxHp = hp };
+                    WorldOf(scene, 1).mobs.Add(mob);
+                    summoned.Add(mob);
+                    var syn = new JObject { ["mon_enter_info"] = new JArray(MobEntry(mob)), ["del_mon_ids"] = new JArray() };
+                    foreach (var o in sessions.Where(o => o != s && o.role != null && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == scene && q.line == 1).ToList())
+                        Push(o, 12102, syn);
+                    var mine = PlaceOf(me);
+                    return mine.inScene && mine.scene == scene && mine.line == 1 ? new[] { R(code, new JObject { ["result"] = 0 }), R(12102, syn) } : new[] { R(code, new JObject { ["result"] = 0 }) };
+                }
+                // Going to collect the manor's sky chests (CampWarPanel's "manor" prompt): a member of the manor's holder, while its chests last
+                // (boxClean seconds from the capture), goes to the manor (12003; no 40065 back, which would bring the prompt again). Otherwise a tip.
+                case 40065:
+                {
+                    var guild = GuildOf(me.id);
+                    short manor = guild == null ? (short)0 : manorMasters.Where(m => m.Value == guild.id).Select(m => m.Key).FirstOrDefault();
+                    var row = Table("GuildAreaInfoTbl").FirstOrDefault(a => (int)a["id"] == manor);
+                    if (row == null || !manorCaptures.TryGetValue(manor, out long at) || NowSec - at >= (int)row["boxClean"])
+                        return new[] { R(61002, new JObject { ["tips_id"] = 1, ["text_list"] = new JArray("No chests are left in your manor") }) };
+                    var pos = (SceneRow((int)row["sceneId"])["initPositions"] as JArray)?.FirstOrDefault();
+                    return new[] { MoveTo(s, (int)row["sceneId"], (int?)pos?["x"] ?? settings.startX, (int?)pos?["y"] ?? settings.startY) };
+                }
                 // The manor list also brings the war's stage, which the apply view reads.
                 case 40040:
                     return SocialJob(s, code, req).Concat(new[] { R(40045, ManorStage(me)) });
                 // Entering the manor war: in the fight stage, a member of a guild fighting for a manor goes to its scene and is told the
-                // sides and the statues' HP; a member of a manor's holder otherwise goes to its manor. Anything else is refused (result 1).
+                // sides and the statues' HP; a member of a manor's holder otherwise goes to its manor. Both are told the war's stage (the steward's panel reads it). Anything else is refused (result 1).
                 case 40046:
                 {
                     var guild = GuildOf(me.id);
@@ -179,9 +265,9 @@ namespace GameServer
                         return new[] { R(code, new JObject { ["result"] = 1 }) };
                     int scene = (int)row["sceneId"];
                     var at = (SceneRow(scene)["initPositions"] as JArray)?.FirstOrDefault();
-                    var replies = new List<Reply> { R(code, new JObject { ["result"] = 0 }), MoveTo(s, scene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY) };
+                    var replies = new List<Reply> { R(code, new JObject { ["result"] = 0 }), MoveTo(s, scene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY), R(40045, ManorStage(me)) };
                     if (war != null)
-                        replies.AddRange(new[] { R(40045, ManorStage(me)), R(40049, WarInfo(war, me)), R(40048, WarHp(war)) });
+                        replies.AddRange(new[] { R(40049, WarInfo(war, me)), R(40048, WarHp(war)) });
                     return replies;
                 }
                 // The manor's daily gift, out of the war (sign-up or rest stage): for a member of its holder, once a day (the master also gets awardMaster).
@@ -204,6 +290,47 @@ namespace GameServer
             return null;
         }
 
+        // Red envelopes (GuildRedEnvolopeDataTbl): guild id -> its envelopes, oldest first.
+        class Envelope
+        {
+            public int id, cfgId, time, timeout;
+            public long senderId;
+            public string senderName = "", greeting = "";
+            public readonly List<(long id, string name, int time)> takers = new List<(long id, string name, int time)>();
+        }
+        readonly Dictionary<long, List<Envelope>> envelopes = new Dictionary<long, List<Envelope>>();
+        int nextEnvelopeId = 1;
+        const int EnvelopeSeconds = 24 * 3600, MaxEnvelopes = 10;   // an envelope's time to take it; the newest the list brings (GuildManager.MAX_GUILD_RED_ENVOLOPE_NUM)
+
+        List<Envelope> EnvelopesOf(Guild g)
+        {
+            if (!envelopes.TryGetValue(g.id, out var list))
+                envelopes[g.id] = list = new List<Envelope>();
+            return list;
+        }
+
+        static JObject EnvelopeCfg(int id) => Table("GuildRedEnvolopeDataTbl").FirstOrDefault(r => (int)r["id"] == id);
+
+        // An envelope's state for a character (GuildRedEnvolopeInfo.state): 0 to take, 1 taken by it, 2 all shares taken, 3 out of time.
+        static byte EnvelopeState(Envelope e, long roleId) =>
+            e.takers.Any(t => t.id == roleId) ? (byte)1 : e.takers.Count >= (int)EnvelopeCfg(e.cfgId)["num"] ? (byte)2 : e.timeout <= NowSec ? (byte)3 : (byte)0;
+
+        static JObject EnvelopeInfo(Envelope e, long roleId) => new JObject
+        {
+            ["id"] = e.id, ["cfg_id"] = e.cfgId, ["sender_id"] = e.senderId, ["time"] = e.time, ["timeout"] = e.timeout, ["state"] = EnvelopeState(e, roleId),
+            ["sender_name"] = e.senderName, ["icon"] = "", ["greeting"] = e.greeting,
+        };
+
+        // The guild's red envelopes still in time, for a character (the newest MaxEnvelopes).
+        JObject EnvelopeList(Role r)
+        {
+            var live = GuildOf(r.id) == null ? new List<Envelope>() : EnvelopesOf(GuildOf(r.id)).Where(e => e.timeout > NowSec).ToList();
+            return new JObject { ["red_envolopes"] = new JArray(live.Skip(Math.Max(0, live.Count - MaxEnvelopes)).Select(e => EnvelopeInfo(e, r.id))) };
+        }
+
+        readonly Dictionary<long, string> manorBosses = new Dictionary<long, string>();   // guild id -> the day it last summoned its manor's guardian
+        readonly HashSet<Mob> summoned = new HashSet<Mob>();                              // summoned guardians still standing
+
         // Role id -> the guild dungeon's resets today.
         readonly Dictionary<long, int> guildDungeonResets = new Dictionary<long, int>();
 
@@ -217,6 +344,10 @@ namespace GameServer
                 guildSkills[roleId] = learnt = new Dictionary<short, short>();
             return learnt;
         }
+
+        /// <summary>The attributes of the character's learnt guild skills (the attrs of each skill's learnt level, GuildSkillDataTbl), which its power counts (JobsItems.Power).</summary>
+        IEnumerable<JToken> GuildSkillAttrs(Role r) => GuildSkillsOf(r.id).SelectMany(k => Table("GuildSkillDataTbl")
+            .Where(row => (int)row["id"] == k.Key && (int)row["career"] == r.career && (int)row["lv"] == k.Value).SelectMany(row => row["attrs"]?["attr"] as JArray ?? new JArray()));
 
         JObject GuildSkillList(Role r) => new JObject { ["skills"] = new JArray(GuildSkillsOf(r.id).Select(k => new JObject { ["id"] = k.Key, ["lv"] = k.Value })) };
 
@@ -330,7 +461,15 @@ namespace GameServer
         /// <summary>The world's combat calls this on each hit of a monster (JobsWorld.HitMob, after its HP is taken): the guild boss
         /// lairs' bosses and the manor wars' statues.</summary>
         IEnumerable<Reply> GuildActHit(Session s, Mob mob, int hurt) =>
-            GuildBossHit(s, (int?)mob.row["monid"] ?? 0, hurt, mob.hp <= 0).Concat(ManorHit(s, hurt, mob.hp <= 0, mob));
+            GuildBossHit(s, (int?)mob.row["monid"] ?? 0, hurt, mob.hp <= 0).Concat(ManorHit(s, hurt, mob.hp <= 0, mob)).Concat(GuardianFell(s, mob));
+
+        /// <summary>A summoned manor guardian leaves its world at its death (the world brings back only the monsters still in it).</summary>
+        IEnumerable<Reply> GuardianFell(Session s, Mob mob)
+        {
+            if (mob.hp <= 0 && summoned.Remove(mob))
+                WorldOf(PlaceOf(s.role).scene, PlaceOf(s.role).line).mobs.Remove(mob);
+            return new Reply[0];
+        }
 
         /// <summary>
         /// A hit on a monster (its MonDataTbl monid, the damage, whether it died). In a guild boss lair, a hit on the open stage's
@@ -452,7 +591,7 @@ namespace GameServer
             };
         }
 
-        /// <summary>The world's scene entry (12001) calls this: in the scene of a manor war being fought, a member of its sides is told
+        /// <summary>The world's scene entry (12001) calls this: in a manor's scene the sky chests lying out are shown (12505); in the scene of a manor war being fought, a member of its sides is told
         /// the sides and the HP again, and an attacker gets the attacker's mark (BuffcfgTbl 53, dataType 53: AreaFightInfoView reads hasBuffByType(53)) for the war's time left.</summary>
         IEnumerable<Reply> ManorEnter(Session s)
         {
@@ -461,10 +600,13 @@ namespace GameServer
             var row = Table("GuildAreaInfoTbl").FirstOrDefault(a => (int)a["sceneId"] == PlaceOf(me).scene);
             var war = guild == null || row == null || (int)ManorStage(me)["stage"] != ManorFight ? null
                 : ManorWars().FirstOrDefault(w => w.manor == (int)row["id"] && (w.attacker == guild.id || w.defender == guild.id));
-            if (war == null)
-                return new Reply[0];
-            long until = (long)ManorStage(me)["time"];
+            var chests = WorldOf(PlaceOf(me).scene, PlaceOf(me).line).chests;
             var replies = new List<Reply>();
+            if (row != null && chests.Count > 0)
+                replies.Add(R(12505, ChestsSyn(chests, new long[0])));
+            if (war == null)
+                return replies;
+            long until = (long)ManorStage(me)["time"];
             if (war.attacker == guild.id)
                 replies.Add(R(13014, new JObject
                 {
@@ -528,7 +670,45 @@ namespace GameServer
             }
             foreach (long id in guilds.Where(g => g.id == war.attacker || g.id == war.defender).SelectMany(g => g.members))
                 warDamage.Remove(id);
+            if (winner != 0)
+                replies.AddRange(ManorChests(s, war.manor, winner));
             return replies;
+        }
+
+        readonly Dictionary<short, long> manorCaptures = new Dictionary<short, long>();   // manor -> when its holder took it (unix seconds; 40040 capture_time)
+
+        /// <summary>A manor's sky chests after its capture (GuildAreaInfoTbl): boxWaveCount waves, boxRefresh seconds apart from the capture, of a
+        /// chest of each SceneChestInfoTbl row in the manor's scene, opened as the field's are (12701); those left go at boxClean. The holder's
+        /// members online are asked to come (40065, after the war's result).</summary>
+        IEnumerable<Reply> ManorChests(Session s, short manor, long holder)
+        {
+            var row = Table("GuildAreaInfoTbl").First(a => (int)a["id"] == manor);
+            var w = WorldOf((int)row["sceneId"], 1);
+            long captured = manorCaptures[manor] = NowSec;
+            bool Current() => manorCaptures.TryGetValue(manor, out long at) && at == captured;
+            for (int k = 0; k < (int)row["boxWaveCount"]; k++)
+            {
+                int wave = k;
+                After(wave * (int)row["boxRefresh"] * 1000L, () =>
+                {
+                    if (!Current())
+                        return;
+                    var added = Table("SceneChestInfoTbl").Select((c, i) => new Chest { id = nextChestId++, cid = (int)c["id"], x = 8 + 2 * i, y = 22 + wave }).ToList();
+                    w.chests.AddRange(added);
+                    ToScene(w, 12505, ChestsSyn(added, new long[0]));
+                });
+            }
+            After((int)row["boxClean"] * 1000L, () =>
+            {
+                if (!Current())
+                    return;
+                ToScene(w, 12505, ChestsSyn(new Chest[0], w.chests.Select(c => c.id).ToList()));
+                w.chests.Clear();
+            });
+            var members = guilds.FirstOrDefault(g => g.id == holder)?.members ?? new List<long>();
+            foreach (long m in members.Where(m => m != s.role.id))
+                PushTo(m, 40065, new JObject());
+            return members.Contains(s.role.id) ? new[] { R(40065, new JObject()) } : new Reply[0];
         }
 
         readonly Dictionary<long, long> warDamage = new Dictionary<long, long>();   // role id -> damage done to a statue in the war

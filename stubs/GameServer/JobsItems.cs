@@ -41,6 +41,7 @@ namespace GameServer
             public readonly HashSet<int> vipRewardsTaken = new HashSet<int>();      // VIP levels whose gift was taken
             public int bagCells = BAG_CELLS, vipCells;  // the bag's size and the cell tiers bought (15200, CellbuycfgTbl)
             public int innerLv, innerValue, innerExchanges;
+            public readonly Dictionary<DateTime, long> goldSpent = new Dictionary<DateTime, long>();  // diamonds (gold) paid, by day (the spending rebate)
         }
 
         class Listing
@@ -184,7 +185,7 @@ namespace GameServer
             long have = currency == "gold" ? h.gold : currency == "bind_gold" ? h.bindGold : h.coin;
             if (amount < 0 || amount > have)
                 return false;
-            if (currency == "gold") h.gold -= amount;
+            if (currency == "gold") { h.gold -= amount; h.goldSpent[DateTime.UtcNow.Date] = (h.goldSpent.TryGetValue(DateTime.UtcNow.Date, out var day) ? day : 0) + amount; }
             else if (currency == "bind_gold") h.bindGold -= amount;
             else h.coin -= amount;
             return true;
@@ -330,7 +331,7 @@ namespace GameServer
 
         static int SellPrice(long goodsId) => (int?)GoodsRow(goodsId)?["sellPrice"] ?? 0;
 
-        /// <summary>The character's power: each worn piece's properties (and +10% a strengthening level) weighed by PowercfgTbl, plus inlaid gems.</summary>
+        /// <summary>The character's power: each worn piece's properties (and +10% a strengthening level) weighed by PowercfgTbl, plus inlaid gems and learnt guild skills.</summary>
         long Power(Role r, Holdings h)
         {
             var weights = Table("PowercfgTbl").Where(w => (int?)w["career"] == r.career).ToDictionary(w => (string)w["propertyname"], w => (int?)w["propertyvalue"] ?? 0);
@@ -341,6 +342,8 @@ namespace GameServer
             foreach (var gem in h.gems.Values)
                 foreach (var p in GoodsRow(gem)?["otherProperty"] ?? new JArray())
                     power += (weights.TryGetValue((string)p["propertyName"] ?? "", out int w) ? w : 0) * ((int?)p["num"] ?? 0) / 100;
+            foreach (var p in GuildSkillAttrs(r))
+                power += (weights.TryGetValue((string)p["propertyType"] ?? "", out int w) ? w : 0) * ((int?)p["propertyValue"] ?? 0) / 100;
             return power;
         }
 
@@ -521,6 +524,7 @@ namespace GameServer
             new MallRow { id = 5, type = 6, goodsId = 410001, price = 50, currency = "bind_gold" },
             new MallRow { id = 6, type = 5, goodsId = 900001, price = 10, currency = "gold" },       // slot token (the slot machine's where-from)
             new MallRow { id = 7, type = 6, goodsId = 800001, price = 20, currency = "bind_gold" },  // god ore (the refine's where-from)
+            new MallRow { id = 8, type = 5, goodsId = 900021, price = 10, currency = "gold" },       // treasure map (the treasure hunt's where-from)
         };
 
         static JObject MallInfo(MallRow m) => new JObject

@@ -38,8 +38,8 @@ namespace GameServer
 
                 // Asked on entering the world (after the character's info) and by the world boss's reward panel: the world boss's
                 // damage reward tiers (from today's damage) and its open state; adventure encounters (none met yet, an empty list);
-                // the escort lists, the personal dungeons' tries and the rune mine's state go with them.
-                case 12903: return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()) };
+                // the escort lists, the personal dungeons' tries, the rune mine's state, the experience (guild) dungeon's entries (32022) and the treasure realms' tries (32014, JobsFloor.cs) go with them.
+                case 12903: return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()), R(32022, GuildDungeonState(me)), R(32014, RealmTimes(me)) };
                 case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
 
                 // The underground palace (events hub): enter its scene (left by 32021 as the mine).
@@ -66,8 +66,9 @@ namespace GameServer
                 // PK King (events hub): enter its scene while the day's round is open and the level allows (12008 is its schedule).
                 case 12007: return EnterPk(s);
 
-                // Daily escort: open it at its NPC (21004), take a cart (21005), hand it in at its path's NPCs (21001).
+                // Daily escort: open it at its NPC (21004), refresh the cart offered (21006), take a cart (21005), hand it in at its path's NPCs (21001).
                 case 21004: return OpenEscort(me, (int?)req["id"] ?? 0);
+                case 21006: return RefreshEscort(me, (int?)req["id"] ?? 0, (int?)req["is_onekey"] ?? 0);
                 case 21005: return StartEscort(me, (int?)req["id"] ?? 0, (int?)req["escort_id"] ?? 0);
                 case 21001: return CommitEscort(s, (int?)req["id"] ?? 0, (int?)req["progress"] ?? 0);
 
@@ -141,8 +142,7 @@ namespace GameServer
         /// <summary>Pushes for the quests and the dungeon run a monster's death moves on (the world's combat calls it with the monster's MonDataTbl monid).</summary>
         IEnumerable<Reply> QuestKilled(Session s, int monDocId)
         {
-            BossKilled(s, monDocId);
-            var done = DungeonKill(s, monDocId);
+            var done = BossKilled(s, monDocId).Concat(DungeonKill(s, monDocId));
             var moved = QuestsOf(s.role).tasks.Values.Where(t => (int)t["status"] == TASK_DOING).ToList();
             moved = moved.Where(t => Count(t, TARGET_MONSTER, monDocId, 1)).ToList();
             return moved.Count == 0 ? done : done.Concat(new[] { R(42000, QuestList(LIST_MODIFY, moved)) });
@@ -261,8 +261,9 @@ namespace GameServer
             return changed;
         }
     
-        // Field bosses: the BossSearchDataTbl bosses (bossType = MonDataTbl monid) in their scenes' worlds; a kill is recorded
-        // (when) and the boss is due back its MonDataTbl reliveTime (seconds) later.
+        // Field bosses: the BossSearchDataTbl bosses (bossType = MonDataTbl monid) in their scenes' worlds, and the underground
+        // palace's and the boss home floors' (their scenes' MonDataTbl type 3 monsters, as their lists show them); a kill is recorded (when) and the
+        // boss is due back its MonDataTbl reliveTime (seconds) later. Everyone in the scene is told at once (12607).
         class BossKill
         {
             public long die, relive;
@@ -270,25 +271,36 @@ namespace GameServer
 
         readonly Dictionary<string, BossKill> bossKills = new Dictionary<string, BossKill>();
 
-        void BossKilled(Session s, int monId)
+        static IEnumerable<int> BossScenes() =>
+            Table("BossSearchDataTbl").Select(b => (int)b["sceneId"]).Concat(new[] { (int?)PalaceCfg()?["scene"] ?? 0 })
+                .Concat(Table("BossHomeDataTbl").Select(b => (int)b["scene"])).Where(sc => sc != 0).Distinct();
+
+        static List<int> BossesOf(int scene) => Table("BossSearchDataTbl").Any(b => (int)b["sceneId"] == scene)
+            ? Table("BossSearchDataTbl").Where(b => (int)b["sceneId"] == scene).Select(b => (int)b["bossType"]).Distinct().ToList()
+            : Table("MonDataTbl").Where(m => (int?)m["sceneId"] == scene && (int?)m["type"] == 3).Select(m => (int)m["monid"]).Distinct().ToList();
+
+        IEnumerable<Reply> BossKilled(Session s, int monId)
         {
             var p = PlaceOf(s.role);
             var row = Table("MonDataTbl").FirstOrDefault(m => (int?)m["sceneId"] == p.scene && (int?)m["monid"] == monId);
-            if (row == null || !Table("BossSearchDataTbl").Any(b => (int)b["sceneId"] == p.scene && (int)b["bossType"] == monId))
-                return;
+            if (row == null || !BossScenes().Contains(p.scene) || !BossesOf(p.scene).Contains(monId))
+                return new Reply[0];
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             int relive = int.TryParse((string)row["reliveTime"], out int secs) && secs > 0 ? secs : RESPAWN_MS / 1000;  // as the world's Respawn
             bossKills[p.scene + "/" + p.line + "/" + monId] = new BossKill { die = now, relive = now + relive };
+            foreach (var o in sessions.Where(o => o != s && o.role != null && PlaceOf(o.role).scene == p.scene && PlaceOf(o.role).line == p.line).ToList())
+                Push(o, 12607, FieldBosses(o.role));
+            return new[] { R(12607, FieldBosses(s.role)) };
         }
 
         JObject FieldBosses(Role me)
         {
             var list = new JArray();
-            foreach (var scene in Table("BossSearchDataTbl").Select(b => (int)b["sceneId"]).Distinct())
+            foreach (var scene in BossScenes())
             {
                 int line = PlaceOf(me).scene == scene ? PlaceOf(me).line : 1;
                 var mobs = WorldOf(scene, line).mobs;
-                var bosses = Table("BossSearchDataTbl").Where(b => (int)b["sceneId"] == scene).Select(b => (int)b["bossType"]).Distinct().ToList();
+                var bosses = BossesOf(scene);
                 list.Add(new JObject
                 {
                     ["scene_id"] = scene, ["line"] = line,
@@ -536,7 +548,7 @@ namespace GameServer
             var h = Of(me);
             if (count <= 0 || h.gold < (long)count * ArenaTryCost)
                 return new[] { R(19103, new JObject { ["result"] = REFUSED, ["buy"] = e.buy, ["remain_count"] = e.remain, ["max_count"] = ArenaTries, ["buy_count"] = e.buy }) };
-            h.gold -= (long)count * ArenaTryCost;
+            Pay(h, "gold", (long)count * ArenaTryCost);
             e.buy += count;
             e.remain += count;
             return new[] { R(19103, new JObject { ["result"] = 0, ["buy"] = count, ["remain_count"] = e.remain, ["max_count"] = ArenaTries, ["buy_count"] = e.buy }), Money(me, h) };
@@ -579,6 +591,35 @@ namespace GameServer
             e.id = id;
             e.escortId = (int)cfg["escorts"][0]["id"];
             return new[] { R(21003, DailyEscorts(me)) };
+        }
+
+        // Refreshing the offered cart: each roll pays the escort's refreshCost[0] in goods and offers another of its carts (weighted
+        // by their num); one-key rolls until the best colour of its carts is offered or the goods run short. Only before the cart is taken.
+        readonly Random escortRoll = new Random();
+
+        IEnumerable<Reply> RefreshEscort(Role me, int id, int oneKey)
+        {
+            var e = EscortOf(me);
+            var cfg = DailyEscortCfg(id);
+            var cost = cfg?["refreshCost"]?.FirstOrDefault();
+            var carts = (cfg?["escorts"] as JArray ?? new JArray()).Select(x => (row: Table("DataSingleEscortTbl").FirstOrDefault(c => (int)c["id"] == (int)x["id"]), weight: (int)x["num"]))
+                .Where(x => x.row != null).ToList();
+            var h = Of(me);
+            Func<bool> affordable = () => h.goods.Where(g => g.location == BAG && g.goodsId == (int)cost["id"]).Sum(g => g.total) >= (int)cost["num"];
+            Func<int> colour = () => (int?)carts.FirstOrDefault(x => (int)x.row["id"] == e.escortId).row?["color"] ?? 0;
+            int best = carts.Select(x => (int)x.row["color"]).DefaultIfEmpty(0).Max();
+            if (cost == null || e.id != id || e.cargo != 0 || carts.Count < 2 || colour() >= best || !affordable())
+                return new[] { R(21006, new JObject { ["type"] = 1, ["to"] = e.escortId }, REFUSED) };
+            var spent = new List<Goods>();
+            do
+            {
+                spent.AddRange(TakeGoods(h, (int)cost["id"], (int)cost["num"]));
+                var others = carts.Where(x => (int)x.row["id"] != e.escortId).ToList();
+                int roll = escortRoll.Next(Math.Max(1, others.Sum(x => x.weight)));
+                e.escortId = (int)(others.FirstOrDefault(x => (roll -= x.weight) < 0).row ?? others[0].row)["id"];
+            }
+            while (oneKey == 1 && colour() < best && affordable());
+            return new[] { R(21006, new JObject { ["type"] = 1, ["to"] = e.escortId }), Changed(BAG, spent.Distinct().ToArray()), R(21003, DailyEscorts(me)) };  // the bag first: the panel counts the writs left on 21003
         }
 
         // Taking the offered cart (or another of the escort's carts): it starts at progress 0 with its time limit.
@@ -649,8 +690,15 @@ namespace GameServer
             ["info"] = new JArray(DungeonTimesOf(r).Select(t => new JObject { ["dungeon_id"] = t.Key, ["times"] = t.Value })),
         };
 
+        // The VIP dungeons' (DungeonTbl type 1005) entries today (DungeonVipInfoResp).
+        JObject VipDungeons(Role r) => new JObject
+        {
+            ["info"] = new JArray(Table("DungeonTbl").Where(d => (int)d["type"] == 1005 && DungeonTimesOf(r).ContainsKey((int)d["dungeonId"]))
+                .Select(d => new JObject { ["dungeon_id"] = (int)d["dungeonId"], ["times"] = DungeonTimesOf(r)[(int)d["dungeonId"]], ["is_kill"] = 1 })),
+        };
+
         // The main-line chapters' stages (DungeonTbl type 1): each cleared stage with its best stars
-        // (layer) and time, and today's entries of each stage.
+        // (layer) and time, and today's entries of each stage; the story dungeons' layers (JobsFloor.cs) go with them.
         const int MainLineType = 1;
         readonly Dictionary<long, Dictionary<int, (int star, int time)>> mainLineBest = new Dictionary<long, Dictionary<int, (int star, int time)>>();
 
@@ -660,12 +708,12 @@ namespace GameServer
             var stages = Table("DungeonTbl").Where(d => (int)d["type"] == MainLineType).ToList();
             return new JObject
             {
-                ["dungeon_info"] = new JArray(best.Select(c => new JObject { ["dungeon_id"] = c.Key, ["layer"] = c.Value.star, ["time"] = c.Value.time })),
+                ["dungeon_info"] = new JArray(best.Select(c => new JObject { ["dungeon_id"] = c.Key, ["layer"] = c.Value.star, ["time"] = c.Value.time }).Concat(DramaCleared(r))),
                 ["daily_times"] = new JArray(stages.Where(d => DungeonTimesOf(r).ContainsKey((int)d["dungeonId"])).Select(d => new JObject
                 {
                     ["dungeon_id"] = (int)d["dungeonId"], ["layer"] = (int)d["dungeonLayer"], ["time"] = best.TryGetValue((int)d["dungeonId"], out var c) ? c.time : 0,
                     ["times"] = DungeonTimesOf(r)[(int)d["dungeonId"]], ["extra_times"] = 0,
-                })),
+                }).Concat(DramaTimes(r))),
                 ["reset_times"] = new JArray(),
             };
         }
@@ -707,9 +755,8 @@ namespace GameServer
         {
             var me = s.role;
             var cfg = Table("DungeonTbl").FirstOrDefault(d => (int)d["dungeonId"] == id && (int)d["dungeonLayer"] == layer);
-            var times = DungeonTimesOf(me);
-            bool levelOk = cfg != null && (cfg["conds"] as JArray ?? new JArray()).All(c => (int)c["type"] != 1 || me.level >= (int)c["value"]);
-            if (cfg == null || !levelOk || dungeonRuns.ContainsKey(me.id) || times.TryGetValue(id, out int used) && used >= (int)cfg["enterCount"])
+            bool levelOk = cfg != null && (cfg["conds"] as JArray ?? new JArray()).All(c => (int)c["type"] == 1 ? me.level >= (int)c["value"] : (int)c["type"] != 3 || Of(me).vip >= (int)c["value"]);  // 3: the VIP level
+            if (cfg == null || !levelOk || dungeonRuns.ContainsKey(me.id) || TriesUsed(me, cfg) >= (int)cfg["enterCount"])
                 return new[] { R(32001, new JObject { ["dungeon_id"] = id, ["dungeon_layer"] = layer }, REFUSED) };
             dungeonRuns[me.id] = new DungeonRun
             {
@@ -738,8 +785,7 @@ namespace GameServer
                 return new[] { R(32009, DungeonProgress(run)) };
             run.done = true;
             int id = (int)run.cfg["dungeonId"];
-            var times = DungeonTimesOf(s.role);
-            times[id] = (times.TryGetValue(id, out int t) ? t : 0) + 1;
+            UseTry(s.role, run.cfg);
             var output = (run.cfg["mainOutput"] as JArray ?? new JArray()).FirstOrDefault(o => (int)o["id"] == s.role.career)?["nums"] as JArray ?? new JArray();
             var h = Of(s.role);
             var got = output.Select(g => Add(h, BAG, (int)g, 1, 1, 0)).Where(g => g != null).ToArray();
@@ -756,12 +802,16 @@ namespace GameServer
                     ["goods"] = new JArray(new JObject { ["index"] = 1, ["goods"] = new JArray(output.Select(g => new JObject { ["id"] = (int)g, ["num"] = 1, ["is_bind"] = 1 })) }),
                 }),
                 R(32080, SingleDungeons(s.role)),
+                R(32079, VipDungeons(s.role)),
             };
             if ((int)run.cfg["type"] == MainLineType)
             {
                 MainLineCleared(s.role, id, star, secs);
                 replies.Add(R(32007, MainLine(s.role)));
             }
+            if ((int)run.cfg["type"] == 1004)   // the guild (experience) dungeon's entries used
+                replies.Add(R(32022, GuildDungeonState(s.role)));
+            replies.AddRange(FloorCleared(s, run.cfg, secs));   // the dungeon hall's story layers and treasure realms (JobsFloor.cs)
             if (got.Length > 0)
                 replies.Add(Changed(BAG, got));
             return replies;
@@ -903,7 +953,7 @@ namespace GameServer
                 return new[] { R(32078, new JObject(), REFUSED) };
             long fromBound = Math.Min(h.bindGold, cost);
             h.bindGold -= fromBound;
-            h.gold -= cost - fromBound;
+            Pay(h, "gold", cost - fromBound);
             var at = (SceneRow((int)cfg["scene"])["initPositions"] as JArray)?.FirstOrDefault();
             var replies = new List<Reply> { R(32078, new JObject()), MoveTo(s, (int)cfg["scene"], (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY) };
             if (cost > 0)

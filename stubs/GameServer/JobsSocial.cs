@@ -524,7 +524,7 @@ namespace GameServer
                         : name.Length < 2 || name.Length > 8 ? (byte)6 : guilds.Any(g => g.name == name) ? (byte)7 : (byte)0;
                     if (result == 0)
                     {
-                        h.gold -= GuildCost;
+                        Pay(h, "gold", GuildCost);
                         var guild = new Guild { id = nextGuildId++, name = name };
                         guild.members.Add(me.id);
                         guilds.Add(guild);
@@ -602,7 +602,7 @@ namespace GameServer
                     long top = bids.OrderByDescending(x => x.Value).Select(x => x.Key).FirstOrDefault();
                     return new JObject
                     {
-                        ["manor_id"] = id, ["capture_time"] = 0, ["lv"] = 0, ["master"] = Name(manorMasters.TryGetValue(id, out long m) ? m : 0), ["attacker"] = Name(top),
+                        ["manor_id"] = id, ["capture_time"] = manorCaptures.TryGetValue(id, out long at) ? at : 0, ["lv"] = 0, ["master"] = Name(manorMasters.TryGetValue(id, out long m) ? m : 0), ["attacker"] = Name(top),
                         ["defender"] = Name(manorMasters.TryGetValue(id, out m) ? m : 0),
                         ["apply_list"] = new JArray(bids.Keys.Select(Name)),
                     };

@@ -499,6 +499,7 @@ namespace GameServer
             replies.AddRange(GuildActHit(s, mob, hurt));
             replies.AddRange(CampGateHit(s, mob));
             replies.AddRange(WorldBossHit(s, mob, hurt));
+            replies.AddRange(TeamDungeonHit(s, mob, hurt));
             if (mob.hp > 0)
                 return replies;
 
@@ -538,7 +539,9 @@ namespace GameServer
             replies.AddRange(GainExp(me, exp));
             replies.AddRange(QuestKilled(s, (int?)mob.row["monid"] ?? 0));
             replies.AddRange(ChestKill(s, w));
-            Respawn(p.scene, p.line, mob);
+            replies.AddRange(BossHomeKilled(s, mob));
+            if (w.mobs.Contains(mob))   // a summoned manor guardian, taken out at its death, does not come back
+                Respawn(p.scene, p.line, mob);
             return replies;
         }
 
@@ -852,7 +855,8 @@ namespace GameServer
                 Push(s, bag.code, bag.body);
                 var money = Money(me, h);
                 Push(s, money.code, money.body);
-                ToScene(w, 12700, ChestRound(w));
+                if (ChestScene(w.scene))   // a manor's chests (JobsGuildActs) have no kill-count round
+                    ToScene(w, 12700, ChestRound(w));
             });
             return new[]
             {
