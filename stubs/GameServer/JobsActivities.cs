@@ -657,8 +657,7 @@ namespace GameServer
             return new[]
             {
                 Changed(BAG, got.Distinct().ToArray()), Money(me, h),
-                R(13018, new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = 63, ["data"] = st.donate }) }),
-                R(40061, TreeInfo(me)),
+                Contribution(me), R(40061, TreeInfo(me)),
             };
         }
 

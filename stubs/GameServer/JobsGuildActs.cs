@@ -134,7 +134,7 @@ namespace GameServer
                         st.donate -= num;
                     return new[]
                     {
-                        cur == "donate" ? R(13018, new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = 63, ["data"] = st.donate }) }) : Money(me, h),
+                        cur == "donate" ? Contribution(me) : Money(me, h),
                         R(code, new JObject { ["id"] = id, ["lv"] = lv + 1 }), PowerPush(me, h),
                     };
                 }

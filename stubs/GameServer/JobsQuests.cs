@@ -605,7 +605,7 @@ namespace GameServer
             var carts = (cfg?["escorts"] as JArray ?? new JArray()).Select(x => (row: Table("DataSingleEscortTbl").FirstOrDefault(c => (int)c["id"] == (int)x["id"]), weight: (int)x["num"]))
                 .Where(x => x.row != null).ToList();
             var h = Of(me);
-            Func<bool> affordable = () => h.goods.Where(g => g.location == BAG && g.goodsId == (int)cost["id"]).Sum(g => g.total) >= (int)cost["num"];
+            Func<bool> affordable = () => GoodsCount(h, (int)cost["id"]) >= (int)cost["num"];
             Func<int> colour = () => (int?)carts.FirstOrDefault(x => (int)x.row["id"] == e.escortId).row?["color"] ?? 0;
             int best = carts.Select(x => (int)x.row["color"]).DefaultIfEmpty(0).Max();
             if (cost == null || e.id != id || e.cargo != 0 || carts.Count < 2 || colour() >= best || !affordable())

@@ -459,7 +459,7 @@ namespace GameServer
                     return new[]
                     {
                         R(code, new JObject { ["type"] = type, ["amount"] = (int)cost["value"], ["result"] = 0, ["donate"] = st.donate, ["count"] = done + 1 }),
-                        Money(me, h), R(13018, new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = 63, ["data"] = st.donate }) }),
+                        Money(me, h), Contribution(me),
                         R(40012, new JObject { ["info"] = GuildDetail(st) }), R(40013, new JObject { ["info"] = GuildMember(me.id, false) }),
                     };
                 }

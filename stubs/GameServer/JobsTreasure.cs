@@ -92,7 +92,7 @@ namespace GameServer
             var treasures = row?["treasures"] as JArray ?? new JArray();
             bool open = (OpenFunctions(me)["panel_id_list"] as JArray).Any(f => (int)f["id"] == TreasureFunction);
             if (row == null || !open || t.current != 0 || t.times >= (int)row["times"] + vipExtra || treasures.Count == 0
-                || h.goods.Where(g => g.location == BAG && g.goodsId == mapId).Sum(g => g.total) < mapNum || isDouble == 1 && doubleCost == null)
+                || GoodsCount(h, mapId) < mapNum || isDouble == 1 && doubleCost == null)
                 return new[] { R(13381, HuntState(t), REFUSED) };
             var replies = new List<Reply> { Changed(BAG, Take(h, mapId, mapNum)) };
             if (doubleCost != null)

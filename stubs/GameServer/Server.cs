@@ -203,10 +203,12 @@ namespace GameServer
 
         static readonly string[][] NameParts =
         {
-            new[] { "Liu", "Zhao", "Sun", "Zhou", "Wu", "Zheng" },
-            new[] { "Feng", "Yun", "Lei", "Shan", "Hai", "Lan" },
+            new[] { "Liu", "Ma", "Sun", "Zhu", "Wu", "Lin" },
+            new[] { "Fei", "Yun", "Lei", "Bo", "Hai", "Lan" },
         };
 
+        // CreateCharView.CreatChar takes only names of 2-6 characters: parts of up to 3 letters, and
+        // once the pairs run out a first part and a number under 1000.
         string RandomName(int sex)
         {
             string name;
@@ -215,7 +217,7 @@ namespace GameServer
                 nameCounter++;
                 name = NameParts[0][nameCounter % NameParts[0].Length] + NameParts[1][(nameCounter / NameParts[0].Length + sex) % NameParts[1].Length];
                 if (nameCounter > NameParts[0].Length * NameParts[1].Length)
-                    name += nameCounter;
+                    name = NameParts[0][nameCounter % NameParts[0].Length] + nameCounter % 1000;
             } while (NameTaken(name));
             return name;
         }
