@@ -29,20 +29,6 @@ public class BossHomeTests
 
     static void Click(Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
 
-    // Walks up to each monster (12002) and strikes it with the career's basic skill (14001) until it falls.
-    static void Slay(ServerItemsTests.World w, System.Collections.Generic.IEnumerable<MonInfo> mobs)
-    {
-        foreach (var mob in mobs)
-        {
-            ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = mob.pos_x, pos_y = mob.pos_y, direction = 0, mode = 0 });
-            for (int i = 0; i < 100 && !w.Log().Contains("\"del_mon_ids\":[" + mob.id + "]"); i++)
-            {
-                ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = mob.id });
-                ServerItemsTests.Pump(() => true);
-                System.Threading.Thread.Sleep(150);
-            }
-        }
-    }
 
     /// <summary>
     /// Boss home: the tab lists BossHomeDataTbl's two floors with their bosses alive (12607); a floor's
@@ -82,7 +68,7 @@ public class BossHomeTests
                     Pump(w, () => items.SpecifyItemCount(850021) == 0);
 
                     var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-                    Slay(w, mobs.mon_enter_info.Take(1));
+                    QuestJobsTests.Slay(w, mobs.mon_enter_info.Take(1));
                     Pump(w, () => dungeons.getBossExCount(3) == 1);
 
                     Facade.Instance.SendNotification(DungeonsCommand.NAME, null, DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
@@ -152,7 +138,7 @@ public class BossHomeTests
                 Click(panel.mButtonEnter);
                 Pump(w, () => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2001"));
                 var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-                Slay(w, mobs.mon_enter_info);
+                QuestJobsTests.Slay(w, mobs.mon_enter_info);
                 Pump(w, () => panel.mLabelTips.text.Contains("挑战次数：[ff0000]0/1"));
                 Assert.Equal("重置", panel.mButtonEnter.GetComponentInChildren<UILabel>().text);
             }

@@ -60,13 +60,7 @@ public class DungeonTeamTests
 
                 var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
                 var boss = mobs.mon_enter_info.Single(m => m.monster_id == 134);
-                ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = boss.pos_x, pos_y = boss.pos_y, direction = 0, mode = 0 });
-                for (int i = 0; i < 100 && dungeons.getTeamMapTime(2) == 0; i++)
-                {
-                    ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = boss.id });
-                    ServerItemsTests.Pump(() => true);
-                    System.Threading.Thread.Sleep(150);
-                }
+                QuestJobsTests.Slay(w, new[] { boss });
                 Pump(() => dungeons.getTeamMapTime(2) == 1, w.Log);
 
                 var reward = (DungeonTeamBossRewardResp)ServerItemsTests.World.Ask(32063, new DungeonTeamBossRewardReq(), 32063)[1];

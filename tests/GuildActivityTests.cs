@@ -279,16 +279,7 @@ public class GuildActivityTests
                 {
                     ProtocolManager.RemoveListener(12102, onMobs);
                 }
-                foreach (var mob in mobs[0].mon_enter_info)
-                {
-                    ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = mob.pos_x, pos_y = mob.pos_y, direction = 0, mode = 0 });
-                    for (int i = 0; i < 40 && !w.Log().Contains("\"del_mon_ids\":[" + mob.id + "]"); i++)
-                    {
-                        ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = mob.id });
-                        ServerItemsTests.Pump(() => true);
-                        System.Threading.Thread.Sleep(150);
-                    }
-                }
+                QuestJobsTests.Slay(w, mobs[0].mon_enter_info);
                 Pump(() => dungeons.GetSingleDungeonTimes(3101)?.times == 1, w.Log);
             }
 

@@ -15,6 +15,21 @@ public class QuestJobsTests
 {
     static void Pump(Func<bool> done) => ServerItemsTests.Pump(done);
 
+    // Walks up to each monster (12002) and strikes it with the career's basic skill (14001) until it falls.
+    internal static void Slay(ServerItemsTests.World w, System.Collections.Generic.IEnumerable<MonInfo> mobs)
+    {
+        foreach (var mob in mobs)
+        {
+            ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = mob.pos_x, pos_y = mob.pos_y, direction = 0, mode = 0 });
+            for (int i = 0; i < 100 && !w.Log().Contains("\"del_mon_ids\":[" + mob.id + "]"); i++)
+            {
+                ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = mob.id });
+                ServerItemsTests.Pump(() => true);
+                System.Threading.Thread.Sleep(150);
+            }
+        }
+    }
+
     /// <summary>DungeonsProxy and DungeonsCommand registered as the dungeons module does, until disposed.</summary>
     internal sealed class DungeonsRegistered : IDisposable
     {
@@ -230,17 +245,7 @@ public class QuestJobsTests
                 var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
                 Assert.Equal(3, mobs.mon_enter_info.Length);
 
-                foreach (var mob in mobs.mon_enter_info)
-                {
-                    // Walks up to the wolf (12002), then strikes it until it falls.
-                    ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = mob.pos_x, pos_y = mob.pos_y, direction = 0, mode = 0 });
-                    for (int i = 0; i < 40 && !w.Log().Contains("\"del_mon_ids\":[" + mob.id + "]"); i++)
-                    {
-                        ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = mob.id });
-                        ServerItemsTests.Pump(() => true);
-                        System.Threading.Thread.Sleep(150);
-                    }
-                }
+                Slay(w, mobs.mon_enter_info);
                 ServerItemsTests.Pump(() => dungeons.nDungeonAccmplishedResp != null && dungeons.GetSingleDungeonTimes(3001)?.times == 1, w.Log);
                 Assert.Equal(3001, dungeons.nDungeonAccmplishedResp.dungeon_id);
                 Assert.True(dungeons.IsDungeonOver);
@@ -284,16 +289,7 @@ public class QuestJobsTests
                 Facade.Instance.SendNotification(DungeonsCommand.NAME, new DungeonEnterReq { dungeon_id = 101, dungeon_layer = 0 }, DungeonsNotes.DUNGEONS_FLOOR_ENTER);
                 Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2001"));
                 var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-                foreach (var mob in mobs.mon_enter_info)
-                {
-                    ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = mob.pos_x, pos_y = mob.pos_y, direction = 0, mode = 0 });
-                    for (int i = 0; i < 40 && !w.Log().Contains("\"del_mon_ids\":[" + mob.id + "]"); i++)
-                    {
-                        ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = mob.id });
-                        ServerItemsTests.Pump(() => true);
-                        System.Threading.Thread.Sleep(150);
-                    }
-                }
+                Slay(w, mobs.mon_enter_info);
                 ServerItemsTests.Pump(() => dungeons.getDungeonLayer(101) != null, w.Log);
                 Assert.Equal(3, dungeons.getChapterInfo(1).dungeon_layers.Single().layer);
                 Assert.Equal(1, dungeons.getDungeonCiShu(101));
@@ -458,14 +454,8 @@ public class QuestJobsTests
             ServerItemsTests.World.Ask(12501, new MapNpcTransferReq { transfer_id = 1, transfer_type = 1, param = 102 }, 12003);  // the Guard's travel
             var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
             var boss = mobs.mon_enter_info.Single(m => m.monster_id == 31);  // MonDataTbl index 31, the Wolf King
-            ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = boss.pos_x, pos_y = boss.pos_y, direction = 0, mode = 0 });
             long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            for (int i = 0; i < 60 && !w.Log().Contains("\"del_mon_ids\":[" + boss.id + "]"); i++)
-            {
-                ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = boss.id });
-                ServerItemsTests.Pump(() => true);
-                System.Threading.Thread.Sleep(150);
-            }
+            Slay(w, new[] { boss });
             var old = dungeons.nOmbc;
             ProtocolManager.instance.SendMessage(NetProtocol.CommandCode.OUTDOOR_MAP_BOSS_COUNT_REQ, null);
             ServerItemsTests.Pump(() => dungeons.nOmbc != old, w.Log);
@@ -494,14 +484,8 @@ public class QuestJobsTests
             Assert.Equal(0, (int)ServerItemsTests.World.Ask(32078, null, 12003)[0]);
             var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
             var boss = mobs.mon_enter_info.Single(m => m.monster_id == 53);  // MonDataTbl index 53, the Palace Lord
-            ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = boss.pos_x, pos_y = boss.pos_y, direction = 0, mode = 0 });
             long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            for (int i = 0; i < 100 && !w.Log().Contains("\"del_mon_ids\":[" + boss.id + "]"); i++)
-            {
-                ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = boss.id });
-                ServerItemsTests.Pump(() => true);
-                System.Threading.Thread.Sleep(150);
-            }
+            Slay(w, new[] { boss });
             Pump(() => dungeons.nOmbc != null);
             Assert.True(dungeons.isKillBoss(2012, 272, out killTime));
             Assert.InRange(killTime, before + 120, DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 120);
