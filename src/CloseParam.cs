@@ -17,7 +17,7 @@ public class CloseParam
 
     public string name;
 
-    public string funEx;
+    public string funEx = "";
 
     public Action<object> callback;
 

@@ -161,13 +161,13 @@ public class TipsManager : ManagerTemplate<TipsManager>
 
 
 
-    public static void ShowTip(int tipsID, string group)
+    public static void ShowTip(int tipsID, string content)
     {
         NetProtocol.TipsResp resp = CreateResp();
         resp.tips_id = tipsID;
-        resp.text_list = new string[0];
+        resp.text_list = new string[1] { content };
 
-        ShowTip(resp, group);
+        ShowTip(resp);
     }
 
     public static void ShowTip(NetProtocol.TipsResp tipsResp, string group)
