@@ -16,6 +16,7 @@ namespace GameServer
         }
 
         readonly Dictionary<long, QuestBook> questBooks = new Dictionary<long, QuestBook>();
+        readonly Dictionary<Session, long> worldEntered = new Dictionary<Session, long>();   // the login whose world-entry pushes a session got
 
         const byte TASK_UNDO = 0, TASK_DOING = 1, TASK_REWARD = 2, TASK_LOCKED = 3;
         const byte LIST_ALL = 1, LIST_ADD = 2, LIST_MODIFY = 3, LIST_DELETE = 4;
@@ -36,10 +37,12 @@ namespace GameServer
                 case 42009: return DailyStars(me);
                 case 42012: return DailyOneKey(s);
 
-                // Asked on entering the world (after the character's info) and by the world boss's reward panel: the world boss's
-                // damage reward tiers (from today's damage) and its open state; adventure encounters (none met yet, an empty list);
-                // the escort lists, the personal dungeons' tries, the rune mine's state, the experience (guild) dungeon's entries (32022) and the treasure realms' tries (32014, JobsFloor.cs) go with them.
-                case 12903: return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()), R(32022, GuildDungeonState(me)), R(32014, RealmTimes(me)) };
+                // Asked on each scene load and by the world boss's reward panel: the world boss's damage reward tiers (from today's damage).
+                // The first after a login also carries the world-entry pushes: the world boss's open state; the escort lists, the personal dungeons' tries, the rune mine's state, the experience (guild) dungeon's entries (32022) and the treasure realms' tries (32014, JobsFloor.cs) go with them.
+                case 12903:
+                    if (worldEntered.TryGetValue(s, out var entered) && entered == me.lastLogin) return new[] { R(code, BossRewards(me)) };
+                    worldEntered[s] = me.lastLogin;
+                    return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13327, MineTimes(me)), R(13326, MineState()), R(12008, PkStage()), R(32022, GuildDungeonState(me)), R(32014, RealmTimes(me)) };
                 case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
 
                 // The underground palace (events hub): enter its scene (left by 32021 as the mine).
