@@ -89,7 +89,7 @@ public class CampWarTests
             Pump(w, () => w.Log().Contains("-> 18000 err=0 {\"status\":1}"));
             Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_JOIN_REQ);
             Pump(w, () => camp.guildRankResp != null);
-            Assert.Contains("-> 12003 err=0 {\"scene_id\":2004", w.Log());
+            Assert.Contains("-> 12003 err=0 {\"scene_id\":1050002", w.Log());
             Assert.True(camp.IsStartWar);
             Assert.True(camp.stageResp.next_time > DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             Assert.NotNull(camp.nCEIR);

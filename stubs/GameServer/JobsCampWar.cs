@@ -12,11 +12,11 @@ namespace GameServer
     {
         // The war runs in ten-minute rounds by the clock: the first five minutes gather the camp (stage 1, ready),
         // the last five fight (stage 2, start). Function 23 (camp war) gives the level to join.
-        const int CampWarFunction = 23, CampWarScene = 2004, CampRoundSeconds = 600, CampReadySeconds = 300;
+        const int CampWarFunction = 23, CampWarScene = 1050002, CampRoundSeconds = 600, CampReadySeconds = 300;
         const byte CAMP_OK = 1, CAMP_REPEAT = 4, STAGE_READY = 1, STAGE_START = 2;
 
         // The gate of the siege field: a monster of the field (MonDataTbl row of that monster id) whose HP is the gate's.
-        const int CampGateMonster = 251;
+        const int CampGateMonster = 1402001, TIP_CAMP_NOT_JOINED = 5801;
 
         readonly Dictionary<long, long> campJoined = new Dictionary<long, long>();   // role id -> unix seconds it joined
         readonly HashSet<Session> campTold = new HashSet<Session>();
@@ -170,7 +170,7 @@ namespace GameServer
         IEnumerable<Reply> EnterCampWar(Session s)
         {
             if (!campJoined.TryGetValue(s.role.id, out long joined) || SceneRow(CampWarScene) == null)
-                return new[] { R(18002, new JObject(), REFUSED) };
+                return new[] { R(18002, new JObject(), REFUSED), Tip(TIP_CAMP_NOT_JOINED) };
             var at = (SceneRow(CampWarScene)["initPositions"] as JArray)?.FirstOrDefault();
             int x = (int?)at?["x"] ?? settings.startX, y = (int?)at?["y"] ?? settings.startY;
             var moved = MoveTo(s, CampWarScene, x, y);

@@ -51,6 +51,10 @@ namespace GameServer
                 // The monster siege (events hub): enter the Molten Fort while it is on.
                 case 12510: return EnterSiege(s);
 
+                // Leaving the world boss's (and the monster siege's) Molten Fort back to the main city (DungeonScenePlane's quit).
+                case 12802 when PlaceOf(me).scene == BossScene && (int?)req["scene_id"] == (int)settings.startSceneId:
+                    return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
+
                 // The world boss's damage reward tier claim (cfg = the tier's damVal).
                 case 12904: return ClaimBossReward(me, (int?)req["cfg"] ?? 0);
 
@@ -79,6 +83,9 @@ namespace GameServer
                 case 19100:
                 case 19106: return new[] { R(19100, ArenaInfo(me)) };
                 case 19200: return ArenaFight(s, (long?)req["defense_id"] ?? 0);
+                case 19201: return ArenaReady(s);
+                case 19102: return ArenaTakeReward(me);
+                case 12803 when PlaceOf(me).scene == ArenaScene: return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
                 case 19103: return ArenaBuy(me, (int?)req["buy_count"] ?? 0);
                 case 13004:
                 {
@@ -460,12 +467,14 @@ namespace GameServer
         // each character's tries and wins.
         class ArenaEntry
         {
-            public int remain = ArenaTries, buy, win;
+            public int remain = ArenaTries, buy, win, best, stage;   // best: the best rank held; stage: the fight room's status (ArenaFightView)
+            public long rewardTaken;                                 // when the rank reward was last claimed (server seconds)
+            public Role fight;                                       // the opponent of the fight under way
             public readonly List<JObject> log = new List<JObject>();
         }
 
-        const int ArenaTries = 5, ArenaTryCost = 10, ArenaOpponents = 3;
-        const long ArenaToken = 850003;
+        const int ArenaTries = 5, ArenaTryCost = 10, ArenaOpponents = 3, ArenaScene = 2013, ArenaBestGold = 10, ArenaFightSeconds = 60;
+        const byte ARENA_READY = 1, ARENA_PREPARE = 2, ARENA_FIGHTING = 3, ARENA_OVER = 4, ARENA_WIN = 1, ARENA_LOSE = 2, ARENA_ATTACKED = 1, ARENA_DEFENDED = 2;
         readonly List<long> arenaRanks = new List<long>();
         readonly Dictionary<long, ArenaEntry> arena = new Dictionary<long, ArenaEntry>();
         List<Role> arenaMirrors;
@@ -500,20 +509,47 @@ namespace GameServer
             return new JObject
             {
                 ["rank"] = arenaRanks.IndexOf(r.id) + 1, ["remain_count"] = e.remain, ["max_count"] = ArenaTries, ["buy_count"] = e.buy, ["win_count"] = e.win,
-                ["rank_reward"] = new JObject { ["get_time"] = 0, ["rank"] = arenaRanks.IndexOf(r.id) + 1, ["reward_list"] = new JArray() },
+                ["rank_reward"] = new JObject { ["get_time"] = e.rewardTaken, ["rank"] = arenaRanks.IndexOf(r.id) + 1, ["reward_list"] = new JArray(ArenaRankReward(r).SelectMany(c => c["rewardGoods"] as JArray ?? new JArray()).Select(g => new JObject { ["goodsid"] = g["cfgId"], ["num"] = g["num"], ["bind"] = g["bind"] })) },
                 ["fight_list"] = ArenaTargets(r), ["fight_log"] = new JArray(e.log.Select(l => l.DeepClone())),
             };
         }
 
-        // A challenge is settled at once: the higher level wins (the challenger on a tie); a win over
-        // a better-ranked character swaps the two ranks. A try is spent either way; tokens are the prize.
+        // A challenge takes the challenger into the arena's scene (type 15), where the fight room goes ready -> prepare (each step
+        // asked by the client's 19201 as its countdowns end) -> fighting, and is settled as it starts: the higher level wins (the
+        // challenger on a tie); a win over a better-ranked character swaps the two ranks. A try is spent either way; the prize is
+        // ClashChallengeRewardDataTbl's for the defender's rank, and a new best rank adds bound gold for each place gained.
         IEnumerable<Reply> ArenaFight(Session s, long defenseId)
         {
             var me = s.role;
             var e = ArenaOf(me);
             var def = ArenaRole(defenseId);
-            if (e.remain <= 0 || def == null || def.id == me.id || !arenaRanks.Contains(def.id))
+            if (e.remain <= 0 || e.fight != null || def == null || def.id == me.id || !arenaRanks.Contains(def.id) || SceneRow(ArenaScene) == null)
                 return new[] { R(19200, new JObject(), REFUSED) };
+            e.fight = def;
+            e.stage = ARENA_READY;
+            var at = (SceneRow(ArenaScene)["initPositions"] as JArray)?.FirstOrDefault();
+            return new[]
+            {
+                R(19200, new JObject { ["defensePlayerInfo"] = PlayerInfo(def) }),
+                MoveTo(s, ArenaScene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY),
+                R(19202, new JObject { ["nowStatus"] = e.stage, ["finish_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3 }),
+            };
+        }
+
+        IEnumerable<Reply> ArenaReady(Session s)
+        {
+            var me = s.role;
+            var e = ArenaOf(me);
+            var def = e.fight;
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            if (def == null || PlaceOf(me).scene != ArenaScene)
+                return new Reply[0];
+            if (e.stage == ARENA_READY)
+            {
+                e.stage = ARENA_PREPARE;
+                return new[] { R(19202, new JObject { ["nowStatus"] = e.stage, ["finish_time"] = now + 3 }) };
+            }
+            e.fight = null;
             int myRank = arenaRanks.IndexOf(me.id) + 1, defRank = arenaRanks.IndexOf(def.id) + 1;
             bool won = me.level >= def.level;
             if (won && defRank < myRank)
@@ -522,26 +558,60 @@ namespace GameServer
                 arenaRanks[myRank - 1] = def.id;
             }
             e.remain--;
-            if (won) e.win++;
-            int newRank = arenaRanks.IndexOf(me.id) + 1;
-            var log = new JObject
+            e.win = won ? e.win + 1 : 0;
+            int newRank = arenaRanks.IndexOf(me.id) + 1, lastBest = e.best > 0 ? e.best : myRank;
+            e.best = Math.Min(lastBest, newRank);
+            int gold = (lastBest - e.best) * ArenaBestGold;
+            e.log.Insert(0, ArenaLog(ARENA_ATTACKED, def, won, newRank, newRank != myRank));
+            if (arena.TryGetValue(def.id, out var d))
             {
-                ["way"] = 0, ["opp_id"] = def.id, ["result"] = won ? 0 : 1, ["new_rank"] = newRank,
-                ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["is_rank_change"] = newRank != myRank ? 1 : 0, ["opp_name"] = def.name,
-            };
-            e.log.Insert(0, log);
+                d.win = won ? 0 : d.win;
+                d.log.Insert(0, ArenaLog(ARENA_DEFENDED, me, !won, arenaRanks.IndexOf(def.id) + 1, newRank != myRank));
+            }
             var h = Of(me);
-            var token = Add(h, BAG, ArenaToken, won ? 3 : 1, 1, 0);
+            h.bindGold += gold;
+            var prize = Table("ClashChallengeRewardDataTbl").FirstOrDefault(c => (int)c["min"] <= defRank && defRank <= (int)c["max"]);
+            var got = (prize?[won ? "win" : "lose"] as JArray ?? new JArray()).Select(g => Add(h, BAG, (int)g["type"], (int)g["num"], (int)g["isBind"], 0)).Where(g => g != null).ToArray();
             var info = ArenaInfo(me);
-            info["fight_log"] = log;
+            info["fight_log"] = e.log[0];
             var replies = new List<Reply>
             {
-                R(19200, new JObject { ["defensePlayerInfo"] = PlayerInfo(def) }),
-                R(19005, new JObject { ["result"] = won ? 0 : 1, ["atk_pre_rank"] = myRank, ["atk_over_rank"] = newRank, ["def_rank"] = defRank, ["lastMaxRank"] = myRank, ["thisMaxRank"] = newRank, ["reward"] = won ? 3 : 1 }),
-                R(19101, info),
+                R(19202, new JObject { ["nowStatus"] = ARENA_FIGHTING, ["finish_time"] = now + ArenaFightSeconds }),
+                R(19204, new JObject { ["obj_id"] = def.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = won ? 0 : PlaceOf(def).hp }) }),
+                R(19202, new JObject { ["nowStatus"] = ARENA_OVER, ["finish_time"] = now }),
+                R(19005, new JObject { ["result"] = won ? ARENA_WIN : ARENA_LOSE, ["atk_pre_rank"] = myRank, ["atk_over_rank"] = newRank, ["def_rank"] = defRank, ["lastMaxRank"] = lastBest, ["thisMaxRank"] = e.best, ["reward"] = gold }),
+                R(19101, info), Money(me, h),
             };
-            if (token != null)
-                replies.Add(Changed(BAG, token));
+            if (got.Length > 0)
+                replies.Add(Changed(BAG, got));
+            return replies;
+        }
+
+        JObject ArenaLog(byte way, Role opp, bool won, int rank, bool changed) => new JObject
+        {
+            ["way"] = way, ["opp_id"] = opp.id, ["result"] = won ? ARENA_WIN : ARENA_LOSE, ["new_rank"] = rank,
+            ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["is_rank_change"] = changed ? 1 : 2, ["opp_name"] = opp.name,
+        };
+
+        // The rank reward rows (ClashrewardcfgTbl) the character's rank falls in.
+        IEnumerable<JObject> ArenaRankReward(Role r) => Table("ClashrewardcfgTbl").Where(c => (int)c["rankHead"] <= arenaRanks.IndexOf(r.id) + 1 && arenaRanks.IndexOf(r.id) + 1 <= (int)c["rankEnd"]);
+
+        // The day's rank reward: its goods and money, once until the next day (rank_reward_time, when it can be claimed again).
+        IEnumerable<Reply> ArenaTakeReward(Role me)
+        {
+            var e = ArenaOf(me);
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), next = new DateTimeOffset(DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeSeconds();
+            var rows = ArenaRankReward(me).ToList();
+            if (rows.Count == 0 || e.rewardTaken >= now)
+                return new[] { R(19102, new JObject { ["result"] = REFUSED, ["rank_reward_time"] = e.rewardTaken }) };
+            e.rewardTaken = next;
+            var h = Of(me);
+            foreach (var m in rows.SelectMany(c => c["rewardCurrencyMoney"] as JArray ?? new JArray()))
+                Earn(h, (string)m["currencyId"], (int)m["num"]);
+            var got = rows.SelectMany(c => c["rewardGoods"] as JArray ?? new JArray()).Select(g => Add(h, BAG, (int)g["cfgId"], (int)g["num"], (int)g["bind"], 0)).Where(g => g != null).ToArray();
+            var replies = new List<Reply> { R(19102, new JObject { ["result"] = 0, ["rank_reward_time"] = e.rewardTaken }), Money(me, h) };
+            if (got.Length > 0)
+                replies.Add(Changed(BAG, got));
             return replies;
         }
 
