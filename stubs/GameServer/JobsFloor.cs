@@ -25,6 +25,9 @@ namespace GameServer
         readonly Dictionary<long, Dictionary<(int id, int layer), DramaLayer>> dramaLayers = new Dictionary<long, Dictionary<(int id, int layer), DramaLayer>>();
         // The fastest clear of each story layer among all characters.
         readonly Dictionary<(int id, int layer), (int secs, string name)> dramaFastest = new Dictionary<(int id, int layer), (int secs, string name)>();
+        // Each character's treasure realms: tries bought back and resets done.
+        readonly Dictionary<(long role, int id), (int bought, int resets)> realmDeals = new Dictionary<(long role, int id), (int bought, int resets)>();
+        const int VIP_REALM_BUYS = 17;
 
         IEnumerable<Reply> FloorJob(Session s, int code, JObject req)
         {
@@ -34,6 +37,9 @@ namespace GameServer
                 case 32025: return new[] { R(code, DramaLayerInfo(s.role, (int?)req["dungeon"] ?? 0, (int?)req["layer"] ?? 1)) };
                 // Its quick clear (wipe) of a layer once cleared within the layer's oneKeyTime.
                 case 32015: return DramaSweep(s.role, (int?)req["dungeon"] ?? 0, (int?)req["layer"] ?? 1, (int?)req["times"] ?? 1);
+                // A treasure realm's try bought back (ForbiddenItem's buy) or its tries reset (its reset).
+                case 32071: return RealmBuy(s.role, (int?)req["dungeon_id"] ?? 0);
+                case 32075: return RealmReset(s.role, (int?)req["dungeon"] ?? 0);
                 default: return null;
             }
         }
@@ -139,8 +145,43 @@ namespace GameServer
             ["times"] = new JArray(Table("DungeonTbl").Where(d => (int)d["type"] == RealmType).Select(d => (int)d["dungeonId"]).Distinct().Select(id =>
             {
                 int used = DungeonTimesOf(r).TryGetValue(id, out int n) ? n : 0;
-                return new JObject { ["dungeon_id"] = id, ["times"] = used, ["reset_times"] = 0, ["free_times"] = used };
+                return new JObject { ["dungeon_id"] = id, ["times"] = used, ["reset_times"] = realmDeals.TryGetValue((r.id, id), out var d) ? d.resets : 0, ["free_times"] = used };
             })),
         };
+
+        // A spent try bought back (the tries are counted in bytes, so never beyond the day's count): as many a day as the VIP level's privilege 17 allows, each at DungeonBossBuyDataTbl's price for
+        // that purchase (the last row beyond them).
+        IEnumerable<Reply> RealmBuy(Role me, int id)
+        {
+            var cfg = Table("DungeonTbl").FirstOrDefault(d => (int)d["type"] == RealmType && (int)d["dungeonId"] == id);
+            realmDeals.TryGetValue((me.id, id), out var deal);
+            var h = Of(me);
+            int allowed = int.TryParse((string)(Table("VipDataTbl").FirstOrDefault(v => (int)v["level"] == h.vip)?["privilege"] as JArray)?.FirstOrDefault(p => (int)p["function"] == VIP_REALM_BUYS)?["parms"], out int n) ? n : 0;
+            var price = Table("DungeonBossBuyDataTbl").Where(b => (int)b["count"] <= deal.bought + 1).OrderBy(b => (int)b["count"]).LastOrDefault()?["price"];
+            if (cfg == null || price == null || deal.bought >= allowed || TriesUsed(me, cfg) == 0)
+                return new[] { Tip(TIP_TEXT, deal.bought >= allowed ? "No more tries to buy today" : "No spent try to buy back") };
+            if (!Pay(h, (string)price["type"], (int)price["num"]))
+                return new[] { Tip(TIP_TEXT, "Not enough diamonds") };
+            DungeonTimesOf(me)[id] = TriesUsed(me, cfg) - 1;
+            realmDeals[(me.id, id)] = (deal.bought + 1, deal.resets);
+            return new[] { Money(me, h), R(32014, RealmTimes(me)) };
+        }
+
+        // All of today's tries back, for the realm's resetCost of that reset (its last beyond them; free with none).
+        IEnumerable<Reply> RealmReset(Role me, int id)
+        {
+            var cfg = Table("DungeonTbl").FirstOrDefault(d => (int)d["type"] == RealmType && (int)d["dungeonId"] == id);
+            realmDeals.TryGetValue((me.id, id), out var deal);
+            var costs = cfg?["resetCost"] as JArray ?? new JArray();
+            var cost = costs.Count == 0 ? null : costs[Math.Min(deal.resets, costs.Count - 1)];
+            var h = Of(me);
+            if (cfg == null || TriesUsed(me, cfg) == 0)
+                return new[] { Tip(TIP_TEXT, "No try to reset") };
+            if (cost != null && !Pay(h, (string)cost["type"], (int)cost["num"]))
+                return new[] { Tip(TIP_TEXT, "Not enough " + (string)cost["type"]) };
+            DungeonTimesOf(me)[id] = 0;
+            realmDeals[(me.id, id)] = (deal.bought, deal.resets + 1);
+            return new[] { Money(me, h), R(32014, RealmTimes(me)) };
+        }
     }
 }
