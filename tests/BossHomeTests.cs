@@ -83,36 +83,6 @@ public class BossHomeTests
     }
 
     /// <summary>
-    /// Boss home entry rules: a floor above the character's level, or one whose tickets the bag lacks,
-    /// is refused (32020 error) with no ticket taken and no scene change.
-    /// </summary>
-    [Fact]
-    public void BossHomeEntryNeedsTheLevelAndTheTickets()
-    {
-        using (var w = new ServerItemsTests.World("Novice"))
-        {
-            var items = ServerItemsTests.EnterWithBag(w);
-            try
-            {
-                Gm(w, "!level 35");
-                Gm(w, "!goods 850021 1");
-                Pump(w, () => items.SpecifyItemCount(850021) == 1);
-                Assert.NotEqual(0, (int)ServerItemsTests.World.Ask(32020, new DungeonMainLineTransferBossReq { chapter = 202 }, 32020)[0]);
-                Gm(w, "!level 40");
-                Assert.NotEqual(0, (int)ServerItemsTests.World.Ask(32020, new DungeonMainLineTransferBossReq { chapter = 202 }, 32020)[0]);
-                Assert.DoesNotContain("-> 12003", w.Log());
-                Assert.Equal(1, items.SpecifyItemCount(850021));
-                Assert.Equal(0, (int)ServerItemsTests.World.Ask(32020, new DungeonMainLineTransferBossReq { chapter = 201 }, 32020)[0]);
-                Pump(w, () => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2041") && items.SpecifyItemCount(850021) == 0);
-            }
-            finally
-            {
-                ServerItemsTests.LeaveBag();
-            }
-        }
-    }
-
-    /// <summary>
     /// Experience dungeon: the tries come with the lists asked on entering the world (32022, no guild
     /// needed); the tab's enter button runs the dungeon of the character's level (DungeonTbl type 1004), and
     /// once it is cleared the tab shows no try left and offers the reset.

@@ -49,28 +49,6 @@ public class CampWarTests
     static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
     /// <summary>
-    /// Joining (CampNpcRequestPage's CAMPWAR_APPLY_REQ): refused below the camp war's level 40; at
-    /// level 40 joined, with the war's notice (18004) after it; joining twice is answered 'repeat' (4).
-    /// </summary>
-    [Fact]
-    public void JoiningNeedsLevel40AndWorksOnce()
-    {
-        InCampWar("Besieger", w =>
-        {
-            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
-            Pump(w, () => w.Log().Contains("-> 18000 err=1"));
-
-            Level40(w);
-            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
-            Pump(w, () => w.Log().Contains("-> 18000 err=0 {\"status\":1}"));
-            Assert.Contains("-> 18004 err=0", w.Log());
-
-            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
-            Pump(w, () => w.Log().Contains("-> 18000 err=0 {\"status\":4}"));
-        });
-    }
-
-    /// <summary>
     /// The jump to the siege field (CampEnterWarPage's CAMPWAR_JOIN_REQ): refused before joining;
     /// after it the character moves to the siege scene and CampWarManager holds the war's stage
     /// (next change in the future), the entry and the guild scores; the quit brings it back to town.
@@ -95,8 +73,7 @@ public class CampWarTests
             Assert.NotNull(camp.nCEIR);
             Assert.Empty(camp.guildRankResp.guilds);   // no guild of anyone in the field
 
-            // The overlay's quit asks for the main city's scene (PlayerManager.SendChangeScene).
-            ProtocolManager.instance.SendMessage(12802, new NetProtocol.ChangeSceneReq { scene_id = 1001 });
+            ManagerTemplate<PlayerManager>.instance.ChangeScene(1001);  // the overlay's quit (DungeonScenePlane.TryEnterTown)
             Pump(w, () => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
         });
     }

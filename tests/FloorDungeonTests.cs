@@ -134,4 +134,33 @@ public class FloorDungeonTests
             Assert.Equal(1, dungeons.GetBossIdTimes(801).free_times);
         }
     }
+
+    /// <summary>
+    /// Treasure realm rule (ForbiddenItem's reset button): once a try is spent, the reset gives the day's tries back for the
+    /// realm's resetCost (1000 coin).
+    /// </summary>
+    [Fact]
+    public void TreasureRealmResetGivesTheTriesBackForItsCost()
+    {
+        using (var w = new ServerItemsTests.World("Resetter"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            dungeons.Init();
+            ManagerTemplate<VipManager>.instance.Init();  // the realm's tries read the VIP table
+            Level(w, 20);
+            ProtocolManager.instance.SendMessage(12903, null);
+            Pump(() => dungeons.bossTimeResp != null);
+            var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/Dungeons/FloorItem/ForbiddenPanel") as UnityEngine.GameObject).GetComponent<ForbiddenAreaPanel>();
+            UnityEngine.PlayerLoop.Run(2);
+            var gilded = panel.phxContent.items.Select(i => i.GetComponent<ForbiddenItem>()).Single(i => i.txtDungeonName.text.StartsWith("Gilded Vault"));
+            ServerItemsTests.World.Ask(32001, new DungeonEnterReq { dungeon_id = 801, dungeon_layer = 1 }, 12003);
+            Clear(w, 801, 1);
+            Pump(() => dungeons.GetBossIdTimes(801).times == 1, w.Log);
+
+            long coin = PlayerManager.me.coin;
+            EventDelegate.Execute(gilded.transform.Find("btnReset").GetComponent<UIButton>().onClick);
+            Pump(() => dungeons.GetBossIdTimes(801).times == 0 && PlayerManager.me.coin == coin - 1000, w.Log);
+            Assert.Equal(1, dungeons.GetBossIdTimes(801).reset_times);
+        }
+    }
 }

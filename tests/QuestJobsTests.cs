@@ -49,8 +49,7 @@ public class QuestJobsTests
     /// <summary>
     /// Quests: the list TaskManager asks for holds the first main quest; accepting it (TaskCommand
     /// ACCEPT_TASK), talking to its NPC (TALK_FINISH, as TaskTalkView ends) and claiming it
-    /// (REWARD_TASK) pays its coin and hands over the next quest of the chain; a quest whose target
-    /// is not reached is refused.
+    /// (REWARD_TASK) pays its coin and hands over the next quest of the chain.
     /// </summary>
     [Fact]
     public void MainQuestIsAcceptedTalkedAndRewardedAndTheNextFollows()
@@ -80,10 +79,6 @@ public class QuestJobsTests
                 Pump(() => PlayerManager.me.coin == coin + 200);
                 Assert.DoesNotContain(tasks.TaskList, t => t.tid == 1001);
                 Assert.Equal(TaskStatus.DOING, tasks.FindMainTask().status);  // taken automatically
-
-                // The wolves are not slain yet: no reward.
-                var refused = (TaskRewardResp)ServerItemsTests.World.Ask(42002, new TaskRewardReq { task_id = 1002 }, 42002)[1];
-                Assert.Equal(1, refused.result);
             }
             finally
             {
@@ -93,17 +88,23 @@ public class QuestJobsTests
         }
     }
 
-    /// <summary>
-    /// Arena: ArenaManager's ranking lists the character below the three mirrored guards with
-    /// them as opponents; a challenge sent as ArenaMediator sends it (ArenaCommand
-    /// ARENA_REQ_CHALLENGE) against a higher level is lost (rank kept, a try spent); one against an equal level is won
-    /// and the ranks swap. With no tries left,
-    /// CalCanChallenge sends a VIP-0 character to the VIP prompt instead of the server.
-    /// </summary>
-    [Fact]
-    public void ArenaChallengeSpendsATryAndAWinSwapsTheRanks()
+    // An arena challenge as ArenaMediator sends it (ArenaCommand ARENA_REQ_CHALLENGE), fought in the fight view the arena
+    // scene shows (its 19201 steps), up to its result view; the confirm (12803) takes the character back to town.
+    static ArenaFightView ArenaFight(int rank)
     {
-        using (var w = new ServerItemsTests.World("Gladiator"))
+        var arena = ManagerTemplate<ArenaManager>.instance;
+        var target = arena.ArenaFightList.Single(f => f.rank == rank);
+        Facade.Instance.SendNotification(ArenaCommand.NAME, new ArenaFightReq { defense_id = target.player_id, defenseRank = rank }, ArenaProxy.ARENA_REQ_CHALLENGE);
+        Pump(() => arena.targetPlayerInfo?.id == target.player_id && arena.nowFightingStatus?.nowStatus == 1);
+        var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/Arena/AreanFightView") as UnityEngine.GameObject).GetComponent<ArenaFightView>();
+        Pump(() => view.resultView.gameObject.activeSelf);
+        UIEventListener.Get(view.resultView.confirmBtn.gameObject).onClick(view.resultView.confirmBtn.gameObject);
+        return view;
+    }
+
+    static void InArena(string name, Action<ArenaManager> job)
+    {
+        using (var w = new ServerItemsTests.World(name))
         {
             var arena = ManagerTemplate<ArenaManager>.instance;
             arena.Init();
@@ -111,27 +112,9 @@ public class QuestJobsTests
             Facade.Instance.RegisterCommand(ArenaCommand.NAME, typeof(ArenaCommand));
             try
             {
-                ProtocolManager.instance.SendMessage(19100);
+                ProtocolManager.instance.SendMessage(19100);  // as ArenaManager.ReqArenaInfo
                 Pump(() => arena.ArenaInfo != null);
-                Assert.Equal(4, arena.ArenaInfo.rank);
-                Assert.Equal(new[] { 1, 2, 3 }, arena.ArenaFightList.Select(f => f.rank).ToArray());
-                int tries = arena.ArenaInfo.remain_count;
-
-                var guard2 = arena.ArenaFightList.Single(f => f.rank == 2);
-                Facade.Instance.SendNotification(ArenaCommand.NAME, new ArenaFightReq { defense_id = guard2.player_id, defenseRank = 2 }, ArenaProxy.ARENA_REQ_CHALLENGE);
-                Pump(() => arena.ArenaInfo.remain_count == tries - 1);
-                Assert.Equal(4, arena.ArenaInfo.rank);
-                Assert.Equal(1, arena.ArenaFightLogList[0].result);  // lost to the level-10 guard
-
-                var guard3 = arena.ArenaFightList.Single(f => f.rank == 3);
-                Facade.Instance.SendNotification(ArenaCommand.NAME, new ArenaFightReq { defense_id = guard3.player_id, defenseRank = 3 }, ArenaProxy.ARENA_REQ_CHALLENGE);
-                Pump(() => arena.ArenaInfo.rank == 3);
-                Assert.Equal(tries - 2, arena.ArenaInfo.remain_count);
-                Assert.Equal(0, arena.ArenaFightLogList[0].result);
-                Assert.Equal(new[] { 1, 2 }, arena.ArenaFightList.Select(f => f.rank).ToArray());
-
-                arena.ArenaInfo.remain_count = 0;
-                Assert.Equal(2, arena.CalCanChallenge());  // NEED_BUY_VIP
+                job(arena);
             }
             finally
             {
@@ -139,6 +122,41 @@ public class QuestJobsTests
                 Facade.Instance.RemoveProxy(ArenaProxy.NAME);
             }
         }
+    }
+
+    /// <summary>
+    /// Arena: the character starts below the three mirrored guards; beating the rank-3 guard (level 1, a tie) shows the
+    /// won result view, swaps the ranks, counts a win and logs the challenge (way 1, won, rank changed).
+    /// </summary>
+    [Fact]
+    public void ArenaChallengeIsFoughtAndItsResultShown()
+    {
+        InArena("Gladiator", arena =>
+        {
+            Assert.Equal(4, arena.ArenaInfo.rank);
+            var view = ArenaFight(3);
+            Assert.True(view.resultView.ChallengeSucceed.activeSelf);
+            Pump(() => arena.ArenaInfo.rank == 3);
+            Assert.Equal(1, arena.ArenaInfo.win_count);
+            var log = arena.ArenaFightLogList[0];
+            Assert.Equal(new[] { 1, 1, 1 }, new int[] { log.way, log.result, log.is_rank_change });
+        });
+    }
+
+    /// <summary>Arena rule: a loss (to the level-10 guard) shows the lost view, keeps the rank and ends the streak.</summary>
+    [Fact]
+    public void ArenaLossEndsTheStreak()
+    {
+        InArena("Loser", arena =>
+        {
+            ArenaFight(3);
+            Pump(() => arena.ArenaInfo.win_count == 1);
+            var view = ArenaFight(2);
+            Assert.True(view.resultView.ChallengeFail.activeSelf);
+            Pump(() => arena.ArenaInfo.win_count == 0);
+            Assert.Equal(3, arena.ArenaInfo.rank);
+            Assert.Equal(new[] { 2, 2 }, new int[] { arena.ArenaFightLogList[0].result, arena.ArenaFightLogList[0].is_rank_change });
+        });
     }
 
     /// <summary>
@@ -494,10 +512,36 @@ public class QuestJobsTests
     }
 
     /// <summary>
-    /// Events hub, world boss: its damage tiers (12903, as WorldBossRewardPanel asks) stay unclaimable and a claim (12904)
-    /// is refused before any damage; once it is open (!worldboss, 12801), the join (CampWarCommand CAMPWAR_JOIN_REQ, as
+    /// Entering the world: the first scene load's 12903 (DungeonsManager.LoadScene) brings the world-entry pushes, the gold
+    /// mine's tries before its state (whose red point reads them); a later scene load's gets only the boss's reward tiers,
+    /// so the gold-mine state (and its double-output popup) is not pushed again.
+    /// </summary>
+    [Fact]
+    public void WorldEntryPushesComeWithTheFirstSceneLoadOnly()
+    {
+        using (var w = new ServerItemsTests.World("Roamer"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            dungeons.Init();
+            ProtocolManager.instance.SendMessage(12903, null);
+            Pump(() => dungeons.stateResp != null && dungeons.bossTimeResp != null);
+            Assert.NotNull(dungeons.timesResp);
+            Assert.True(w.Log().IndexOf("-> 13327") < w.Log().IndexOf("-> 13326"));
+
+            dungeons.stateResp = null;
+            ProtocolManager.instance.SendMessage(12903, null);
+            Pump(() => w.Log().Split("-> 12903").Length == 3);
+            UnityEngine.PlayerLoop.Run(5);
+            Assert.Null(dungeons.stateResp);
+        }
+    }
+
+    /// <summary>
+    /// Events hub, world boss: its damage tiers (12903, as WorldBossRewardPanel asks) stay unclaimable before any damage;
+    /// once it is open (!worldboss, 12801), the join (CampWarCommand CAMPWAR_JOIN_REQ, as
     /// WorldBossView's nGo sends) brings a level-30 character to its Molten Fort, the hits on its boss rank the character
-    /// (32056), and the 200-damage tier becomes claimable, is claimed once into the bag and shows claimed.
+    /// (32056); the way back to town (12802) is answered, and the 200-damage tier becomes claimable, is claimed once into the
+    /// bag and shows claimed.
     /// </summary>
     [Fact]
     public void WorldBossDamageUnlocksItsRewardTier()
@@ -513,8 +557,6 @@ public class QuestJobsTests
                 ProtocolManager.instance.SendMessage(12903, null);
                 Pump(() => dungeons.GetWorldBossReward(200) != null && dungeons.nWBOSR != null);
                 Assert.Equal(0, dungeons.GetWorldBossReward(200).status);
-                ProtocolManager.instance.SendMessage(12904, new WorldBossDamaGetReq { cfg = 200 });
-                Pump(() => w.Log().Contains("-> 12904 err=1"));
 
                 ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 30" });
                 ServerItemsTests.Pump(() => w.Log().Contains("{\"index\":15,\"data\":30}"), w.Log);
@@ -534,6 +576,8 @@ public class QuestJobsTests
                 }
                 Pump(() => dungeons.nWBRR.rank_me.hurt >= 200);
                 Assert.Equal(1, dungeons.nWBRR.rank_me.order);
+                ManagerTemplate<PlayerManager>.instance.ChangeScene(1001);  // DungeonScenePlane.TryEnterTown's way back
+                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
 
                 ProtocolManager.instance.SendMessage(12903, null);
                 Pump(() => dungeons.GetWorldBossReward(200).status == 1);

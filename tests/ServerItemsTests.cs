@@ -34,8 +34,10 @@ public class ServerItemsTests
             server = new GameServer.Server(new GameServer.Settings { port = 0 }, log);
             server.Start();
             // A manager an earlier test disposed by itself keeps its name registered, and one set up again under
-            // that name is not registered, so no SystemClear takes it (or its listeners) down: clear the registry.
-            Manager.Dispose();
+            // that name is not registered, so no SystemClear takes it (or its listeners) down: clear the registry
+            // (none to clear before the first engine, whose log tag the clear's log reads).
+            if (ZALMERIOBaseEngine.instance != null)
+                Manager.Dispose();
             PlayerLoop.Reset();
             string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "serverinfo.xml")).Replace("4301", server.Port.ToString());
             string dir = Path.Combine(Path.GetTempPath(), "items-test-" + Guid.NewGuid().ToString("N"));
