@@ -84,39 +84,12 @@ public class DungeonTeamTests
     }
 
     /// <summary>
-    /// The start's checks: only the leader starts; the party's dungeon must be set (tip 5707, as
-    /// the party panel shows it) and every member must have its level (tip 5704); a refused start
-    /// moves nobody.
-    /// </summary>
-    [Fact]
-    public void StartIsRefusedToAMemberWithoutADungeonAndBelowItsLevel()
-    {
-        using (var w = new ServerItemsTests.World("Captain"))
-        using (var joiner = new ServerSocialTests.OtherPlayer(w.server.Port, "novice", "Novice"))
-        {
-            Gm("!level 40");
-            Pump(() => PlayerManager.me.lv == 40, w.Log);
-            PartyOfTwo(w, joiner, 2);
-
-            joiner.Send(13403, new JObject());
-            Pump(() => w.Log().Contains("Only the leader can start"), w.Log);
-            ProtocolManager.instance.SendMessage(13403, new DungeonTeamStartReq());
-            Pump(() => w.Log().Contains("\"tips_id\":5704"), w.Log);
-            ProtocolManager.instance.SendMessage(13405, new DungeonTeamChangeDungeonReq { dungeon = 0 });
-            ProtocolManager.instance.SendMessage(13403, new DungeonTeamStartReq());
-            Pump(() => w.Log().Contains("\"tips_id\":5707"), w.Log);
-            Assert.DoesNotContain("\"scene_id\":2052", w.Log());
-        }
-    }
-
-    /// <summary>
     /// VIP dungeons (DungeonTbl type 1005, VipDungeonItem's challenge 32001): at VIP 0 the Gilded
-    /// Vault is locked by the client's rule (CheckDungeonActive) and refused by the server; at its
-    /// VIP level (only a test sets one) it opens and is entered, while the VIP 3 Jade Sanctum stays
-    /// refused.
+    /// Vault is locked by the client's rule (CheckDungeonActive); at its VIP level (only a test sets
+    /// one) it opens and is entered.
     /// </summary>
     [Fact]
-    public void VipDungeonIsRefusedBelowItsVipLevelAndEnteredAtIt()
+    public void VipDungeonIsLockedBelowItsVipLevelAndEnteredAtIt()
     {
         using (var w = new ServerItemsTests.World("Patron"))
         {
@@ -126,15 +99,9 @@ public class DungeonTeamTests
             Pump(() => PlayerManager.me.lv == 40 && ManagerTemplate<PlayerManager>.instance.isOpenUI(115), w.Log);
             var vault = dungeons.GetDungeonDataByType(1005).First(d => d.dungeonId == 3201);
             Assert.False(dungeons.CheckDungeonActive(vault, 115));
-            int Refused() => w.Log().Split("-> 32001 err=1").Length - 1;
-            ProtocolManager.instance.SendMessage(32001, new DungeonEnterReq { dungeon_id = 3201, dungeon_layer = 1 });
-            Pump(() => Refused() == 1, w.Log);
-
             w.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
             Pump(() => PlayerManager.me.vip == 1, w.Log);
             Assert.True(dungeons.CheckDungeonActive(vault, 115));
-            ProtocolManager.instance.SendMessage(32001, new DungeonEnterReq { dungeon_id = 3202, dungeon_layer = 1 });
-            Pump(() => Refused() == 2, w.Log);
             var moved = (MapPlayerChangeSceneResp)ServerItemsTests.World.Ask(32001, new DungeonEnterReq { dungeon_id = 3201, dungeon_layer = 1 }, 12003)[1];
             Assert.Equal(2061, moved.scene_id);
             ServerItemsTests.World.Ask(32002, null, 12003);

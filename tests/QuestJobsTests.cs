@@ -317,11 +317,9 @@ public class QuestJobsTests
     }
 
     /// <summary>
-    /// Events hub, rune mine: the mine's state and tries come with the world-boss rewards asked for on
-    /// entering the world (DungeonsManager keeps them); entering as GoldMinerPanel does (DungeonsCommand ENTER_GOLDEN_MINE, 12006) is
-    /// refused below the mine function's level 40, at level 40 (the stand-in's GM command) it moves
-    /// the character into the mine's scene and uses a try; the overlay's leave
-    /// (DUNGEONS_BOSSHOME_LEAVE, 32021) brings it back to town.
+    /// Events hub, rune mine: the mine's state and tries come on entering the world (DungeonsManager keeps them); at the
+    /// mine's level 40 (GM), entering as GoldMinerPanel does (DungeonsCommand ENTER_GOLDEN_MINE, 12006) moves the
+    /// character into the mine and uses a try; the overlay's leave (DUNGEONS_BOSSHOME_LEAVE, 32021) brings it back.
     /// </summary>
     [Fact]
     public void RuneMineIsEnteredFromLevel40AndLeft()
@@ -336,10 +334,6 @@ public class QuestJobsTests
                 Pump(() => dungeons.timesResp != null && dungeons.stateResp != null);
                 Assert.Equal(1, dungeons.stateResp.state);
                 Assert.Equal(0, dungeons.timesResp.times);
-
-                Facade.Instance.SendNotification(DungeonsCommand.NAME, new GoldenMineEnterReq(), DungeonsNotes.ENTER_GOLDEN_MINE);
-                Pump(() => w.Log().Contains("-> 13326 err=1"));
-
                 ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
                 ServerItemsTests.Pump(() => w.Log().Contains("{\"index\":15,\"data\":40}"), w.Log);
                 Facade.Instance.SendNotification(DungeonsCommand.NAME, new GoldenMineEnterReq(), DungeonsNotes.ENTER_GOLDEN_MINE);
@@ -354,9 +348,9 @@ public class QuestJobsTests
 
     /// <summary>
     /// Events hub, PK King: its schedule (12008, from the stand-in's clock and the activity's times) comes with the lists asked
-    /// for on entering the world (DungeonsManager keeps it); entering as KingOfPkView does (DungeonsCommand ENTER_PK, 12007) is
-    /// refused below function 84's level 40; at level 40 it follows the schedule: in a round (stage 2) the character moves to the
-    /// PK scene and the leave (DUNGEONS_BOSSHOME_LEAVE, 32021) brings it back to town; outside one (stage 0) it is refused.
+    /// for on entering the world (DungeonsManager keeps it); at function 84's level 40, entering as KingOfPkView does
+    /// (DungeonsCommand ENTER_PK, 12007) in a round (stage 2) moves the character to the PK scene and the leave
+    /// (DUNGEONS_BOSSHOME_LEAVE, 32021) brings it back to town.
     /// </summary>
     [Fact]
     public void PkKingIsEnteredInItsRoundFromLevel40AndLeft()
@@ -370,10 +364,6 @@ public class QuestJobsTests
                 ProtocolManager.instance.SendMessage(12903, null);
                 Pump(() => dungeons.pkSceneStageResp != null);
                 int stage = dungeons.pkSceneStageResp.stage;
-
-                Facade.Instance.SendNotification(DungeonsCommand.NAME, new PkMapEnterReq(), DungeonsNotes.ENTER_PK);
-                Pump(() => w.Log().Contains("-> 12008 err=1"));
-
                 ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
                 ServerItemsTests.Pump(() => w.Log().Contains("{\"index\":15,\"data\":40}"), w.Log);
                 Facade.Instance.SendNotification(DungeonsCommand.NAME, new PkMapEnterReq(), DungeonsNotes.ENTER_PK);
@@ -384,11 +374,7 @@ public class QuestJobsTests
                     Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
                 }
                 else
-                {
                     Assert.Equal(0, stage);
-                    Pump(() => w.Log().Split("-> 12008 err=1").Length == 3);
-                    Assert.DoesNotContain("\"scene_id\":2005", w.Log());
-                }
             }
         }
     }

@@ -28,7 +28,7 @@ namespace GameServer
             switch (code)
             {
                 // Quests: the list, accept (0 -> 1), talk to an NPC target, reward (2 -> removed, the next main quest follows).
-                case 42000: GiveDaily(me, QuestsOf(me)); return new[] { R(code, QuestList(LIST_ALL, QuestsOf(me).tasks.Values)), R(42014, DailyInfo(me)) };
+                case 42000: GiveDaily(me, QuestsOf(me)); GiveOffer(me, QuestsOf(me)); return new[] { R(code, QuestList(LIST_ALL, QuestsOf(me).tasks.Values)), R(42014, DailyInfo(me)), R(42016, OfferInfo(me)) };
                 case 42001: return Accept(me, (long?)req["task_id"] ?? 0);
                 case 42010: return Talk(me, (int?)req["id"] ?? 0);
                 case 42002: return Reward(s, (long?)req["task_id"] ?? 0, (int?)req["draw_type"] ?? 0);
@@ -36,6 +36,11 @@ namespace GameServer
                 // The daily (bounty) quest run of NewTaskPanel's bounty tab: raise the stars (42009), finish the day's runs at once (42012).
                 case 42009: return DailyStars(me);
                 case 42012: return DailyOneKey(s);
+
+                // Bounty offers (the Elder's OfferTaskView): raise the posted offer's colour (42017: 1 a step, 2 up to the best), claim a
+                // finished offer (42018, doubled for DataDailyOfferTaskTbl's doubleCost).
+                case 42017: return OfferRefresh(me, (int?)req["type"] ?? 1);
+                case 42018: return OfferReward(s, (long?)req["task_id"] ?? 0, (int?)req["is_double"] ?? 0);
 
                 // Asked on each scene load and by the world boss's reward panel: the world boss's damage reward tiers (from today's damage).
                 // The first after a login also carries the world-entry pushes: the world boss's open state; the escort lists, the personal dungeons' tries, the rune mine's state, the experience (guild) dungeon's entries (32022) and the treasure realms' tries (32014, JobsFloor.cs) go with them.
@@ -196,7 +201,7 @@ namespace GameServer
                 task["status"] = TASK_REWARD;
         }
 
-        IEnumerable<Reply> Reward(Session s, long id, int drawType = 0)
+        IEnumerable<Reply> Reward(Session s, long id, int drawType = 0, double offerFactor = 1)
         {
             var me = s.role;
             var book = QuestsOf(me);
@@ -208,7 +213,7 @@ namespace GameServer
             var h = Of(me);
             var replies = new List<Reply>();
             // A daily quest's currencies grow with the run's stars; the double claim pays the first affordable cost of the table's multiRewardCost.
-            double factor = (int)cfg["type"] == TYPE_DAILY ? DailyFactor(me) : 1;
+            double factor = (int)cfg["type"] == TYPE_DAILY ? DailyFactor(me) : offerFactor;
             if ((int)cfg["type"] == TYPE_DAILY && drawType == 1)
             {
                 var multi = DailyCfg()?["multiRewardCost"]?[0];
@@ -245,6 +250,75 @@ namespace GameServer
             }
             if ((int)cfg["type"] == TYPE_DAILY)
                 replies.AddRange(DailyDone(me, book, 1));
+            return replies;
+        }
+
+        // Bounty offers: one posted quest (TaskcfgTbl type 3, in turn) at a time from function 101's level, a day's count by
+        // DataDailyOfferTaskTbl's row of the character's level; its colour (DataDailyOfferRewardTbl) scales the reward.
+        const int TYPE_OFFER = 3, OfferFunction = 101, OFFER_BEST = 4;
+        readonly Dictionary<long, (int color, int times)> offers = new Dictionary<long, (int color, int times)>();
+
+        static JObject OfferCfg(Role r) => Table("DataDailyOfferTaskTbl").FirstOrDefault(c => (int)c["minLv"] <= r.level && r.level <= (int)c["maxLv"]);
+
+        (int color, int times) OfferOf(Role r) => offers.TryGetValue(r.id, out var o) ? o : (1, 0);
+
+        JObject OfferInfo(Role r) => new JObject { ["color"] = OfferOf(r).color, ["times"] = OfferOf(r).times, ["cd"] = 0 };
+
+        JObject GiveOffer(Role r, QuestBook book)
+        {
+            var rows = Table("TaskcfgTbl").Where(q => (int)q["type"] == TYPE_OFFER).OrderBy(q => (int)q["id"]).ToList();
+            var cfg = OfferCfg(r);
+            if (r.level < FunctionLevel(OfferFunction) || cfg == null || rows.Count == 0 || OfferOf(r).times >= (int)cfg["times"]
+                || book.tasks.Values.Any(t => (int)t["type"] == TYPE_OFFER))
+                return null;
+            return Give(r, book, rows[OfferOf(r).times % rows.Count]);
+        }
+
+        // Each step up pays the row's refreshCost goods; short of them, nothing changes.
+        IEnumerable<Reply> OfferRefresh(Role me, int type)
+        {
+            var cfg = OfferCfg(me);
+            var o = OfferOf(me);
+            var h = Of(me);
+            var changed = new List<Goods>();
+            var cost = (cfg?["refreshCost"] as JArray ?? new JArray()).Select(c => ((long)c["type"], (int)c["num"])).ToList();
+            while (cfg != null && o.color < OFFER_BEST && cost.All(c => h.goods.Where(g => g.location == BAG && g.goodsId == c.Item1).Sum(g => g.total) >= c.Item2))
+            {
+                foreach (var c in cost)
+                    changed.AddRange(TakeGoods(h, c.Item1, c.Item2));
+                o.color++;
+                if (type != 2)
+                    break;
+            }
+            offers[me.id] = o;
+            var replies = new List<Reply> { R(42016, OfferInfo(me)) };
+            if (changed.Count > 0)
+                replies.Add(Changed(BAG, changed.ToArray()));
+            return replies;
+        }
+
+        IEnumerable<Reply> OfferReward(Session s, long id, int isDouble)
+        {
+            var me = s.role;
+            var cfg = OfferCfg(me);
+            var h = Of(me);
+            if (!QuestsOf(me).tasks.TryGetValue(id, out var held) || (int)held["type"] != TYPE_OFFER || cfg == null)
+                return new Reply[0];
+            double factor = ((int?)Table("DataDailyOfferRewardTbl").FirstOrDefault(c => (int)c["color"] == OfferOf(me).color)?["rate"] ?? 100) / 100.0;
+            var pay = isDouble == 1 ? (cfg["doubleCost"] as JArray ?? new JArray()).FirstOrDefault(c => Purse(h, (string)c["currency"]) >= (int)c["value"]) : null;
+            if (isDouble == 1 && pay == null)
+                return new Reply[0];
+            var replies = Reward(s, id, 0, factor * (pay != null ? 2 : 1)).Where(r => r.code != 42002).ToList();
+            if (QuestsOf(me).tasks.ContainsKey(id))  // not finished: refused
+                return replies;
+            if (pay != null)
+                Pay(h, (string)pay["currency"], (int)pay["value"]);
+            offers[me.id] = (1, OfferOf(me).times + 1);
+            var next = GiveOffer(me, QuestsOf(me));
+            replies.Add(Money(me, h));
+            if (next != null)
+                replies.Add(R(42000, QuestList(LIST_ADD, new[] { next })));
+            replies.Add(R(42016, OfferInfo(me)));
             return replies;
         }
 
@@ -402,11 +476,15 @@ namespace GameServer
             return replies;
         }
 
-        /// <summary>Pushes for a level reached (JobsGrowth's LevelReached calls it): the daily quest when its function opens.</summary>
+        /// <summary>Pushes for a level reached (JobsGrowth's LevelReached calls it): the daily quest and the bounty offer when their functions open.</summary>
         IEnumerable<Reply> QuestLevelReached(Session s)
         {
             var task = GiveDaily(s.role, QuestsOf(s.role));
-            return task == null ? new Reply[0] : new[] { R(42000, QuestList(LIST_ADD, new[] { task })), R(42014, DailyInfo(s.role)) };
+            var offer = GiveOffer(s.role, QuestsOf(s.role));
+            var replies = task == null ? new List<Reply>() : new List<Reply> { R(42000, QuestList(LIST_ADD, new[] { task })), R(42014, DailyInfo(s.role)) };
+            if (offer != null)
+                replies.AddRange(new[] { R(42000, QuestList(LIST_ADD, new[] { offer })), R(42016, OfferInfo(s.role)) });
+            return replies;
         }
 
         // Raising the run's stars (BangHuiTask's reroll): refreshCost[0] is paid, a higher star is rolled from starRefreshChance.
