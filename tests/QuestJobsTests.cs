@@ -160,6 +160,44 @@ public class QuestJobsTests
     }
 
     /// <summary>
+    /// Bounty offers: at function 101's level 30 (GM) an offer (TaskcfgTbl type 3) and its colour reach TaskManager; the
+    /// Elder's offer panel raises the colour for a bounty writ (OfferTaskView btnRefresh, 42017) and takes the offer
+    /// (btnReceive, ACCEPT_TASK).
+    /// </summary>
+    [Fact]
+    public void BountyOfferIsPostedRaisedAndTaken()
+    {
+        using (var w = new ServerItemsTests.World("Hunter"))
+        {
+            var items = ServerItemsTests.EnterWithBag(w);
+            var tasks = ManagerTemplate<TaskManager>.instance;
+            tasks.Init();
+            ManagerTemplate<VipManager>.instance.Init();  // the day's offers count the VIP's
+            Facade.Instance.RegisterProxy(new TaskProxy());
+            Facade.Instance.RegisterCommand(TaskCommand.NAME, typeof(TaskCommand));
+            try
+            {
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!goods 850007 1" });
+                Pump(() => items.SpecifyItemCount(850007) == 1);
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 35" });
+                Pump(() => tasks.getOfferTask() != null && tasks.dailyOfferTaskResp?.color == 1);
+                var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/Task/OfferTask") as UnityEngine.GameObject).GetComponent<OfferTaskView>();
+                UnityEngine.PlayerLoop.Run(2);
+                UIEventListener.Get(view.btnRefresh.gameObject).onClick(view.btnRefresh.gameObject);
+                Pump(() => tasks.dailyOfferTaskResp.color == 2 && items.SpecifyItemCount(850007) == 0);
+                UIEventListener.Get(view.btnReceive.gameObject).onClick(view.btnReceive.gameObject);
+                Pump(() => tasks.getOfferTask().status == TaskStatus.DOING);
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(TaskCommand.NAME);
+                Facade.Instance.RemoveProxy(TaskProxy.NAME);
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
     /// Escort: the escort lists come with the world-boss rewards asked for on entering the world (EscortManager keeps
     /// the common slot); opening the daily escort (21004, as DailyEscortPanel sends it) offers its
     /// cart, taking it (21005) starts a cargo, handing it in at the path's last NPC (EscortRewardPanel's
