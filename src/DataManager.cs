@@ -47,7 +47,7 @@ public class DataManager : ManagerTemplate<DataManager>, ITickObject
     {
         yield return 0;
         yield return new WaitForSeconds(60);
-        if (!VersionManager.instance.IsVersionPrepared)
+        if (!VersionManager.instance.IsVersionPrepared && !isLoadComplete)
         {
             EventManager.instance.RemoveEventListener(VersionManager.instance, "VERSION_PREPARE_COMPLETE", _OnVersionPrepareComplete);
             reGetCount++;

@@ -478,7 +478,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
         if (isFirstGetMyInfo) {
             RoleSnapshot myLoginRoleData;
             myLoginRoleData = new RoleSnapshot ();
-            myLoginRoleData.career = (byte)PlayerManager.me.career;
+            myLoginRoleData.career = (short)PlayerManager.me.career;
             myLoginRoleData.level = (byte)PlayerManager.me.lv;
             myLoginRoleData.sex = (byte)PlayerManager.me.sex;
             myLoginRoleData.user_id = PlayerManager.me.id;

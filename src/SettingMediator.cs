@@ -103,6 +103,8 @@ public class SettingMediator : Mediator
         }
         else
         {
+            // The picker closes first, while the panel is still registered (its page saves on disable).
+            ShowSelectPanel(string.Empty);
             ManagerTemplate<UIManager>.instance.CloseUIPanel("UI/Prefab/Setting/SettingPanel");
             SettingPanel = null;
         }

@@ -35,6 +35,8 @@ namespace GameServer
         public int startY = 20;
         /// <summary>The notice the platform greeting (10013) answers with; the login page's notice button shows it.</summary>
         public string notice = "";
+        /// <summary>The update text of the server list (10030-10032), which the version-update page shows.</summary>
+        public string updateContent = "";
         /// <summary>Where the accounts, characters and quick-login keys are kept across a restart (relative to the settings file); none if empty.</summary>
         public string stateFile = "";
 

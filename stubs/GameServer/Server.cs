@@ -169,7 +169,7 @@ namespace GameServer
         {
             ["server_id"] = 1, ["port"] = Port, ["status"] = 1, ["special_status"] = 1, ["open_time"] = 0,
             ["ip"] = "127.0.0.1", ["server_name"] = settings.serverName, ["platform"] = (string)req["platform"] ?? "",
-            ["district"] = "1", ["version"] = settings.version, ["resource_version"] = settings.resourceVersion, ["update_content"] = "",
+            ["district"] = "1", ["version"] = settings.version, ["resource_version"] = settings.resourceVersion, ["update_content"] = settings.updateContent,
         });
 
         JObject CenterLogin(JObject req)
