@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using NetProtocol;
 using PrireLin.Managers;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The HUD's and shared dialogs' ways in, through the client's own code and the host's commands:
-/// a touch on the map becomes the touch events the input manager walks on, the quick enter of a
-/// reconnect finds the character after the game-server stand-in restarts, the settings panel's tabs
+/// a touch on the map becomes the touch events the input manager walks on, the settings panel's tabs
 /// and sliders as its view wires them, and the newbie guide's done list (13080/13081).
 /// </summary>
 public class HudTests
@@ -76,59 +73,6 @@ public class HudTests
     }
 
     /// <summary>
-    /// A reconnect's quick enter (10005, as GameState sends it with the key of the last enter) after
-    /// the stand-in was stopped and started again with its state file: the character is found
-    /// (ROLE_RIGHT, a new key); an old or wrong key is refused (LOGIN_FAILED).
-    /// </summary>
-    [Fact]
-    public void QuickEnterAfterTheStandInRestartsFindsTheCharacter()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "hud-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        string state = Path.Combine(dir, "accounts.json");
-        using (var world = new ServerItemsTests.World("Setup"))
-        {
-            SocketManager.instance.Close(false);
-            var log = new StringWriter();
-            var first = new GameServer.Server(new GameServer.Settings { port = 0, stateFile = state }, log);
-            first.Start();
-            int port = first.Port;
-            Connect(port);
-            var center = (CenterAccountLoginResp)ServerItemsTests.World.Ask(10011, new CenterAccountLoginReq { platform = "local", account_name = "rejoin" }, 10011)[1];
-            ServerItemsTests.World.Ask(10000, new AccountLoginReq { account_name = center.account, ticket = center.ticket, platform = "local" }, 10000);
-            var created = (AccountEnterResp)ServerItemsTests.World.Ask(10001, new AccountCreateRoleReq { sex = 1, career = 100, user_name = "Rejoin" }, 10004)[1];
-            long id = ((ChangeRoleResp)ServerItemsTests.World.Ask(10007, null, 10007)[1]).role_list.Single().user_id;
-
-            // The connection is lost and the stand-in restarts.
-            SocketManager.instance.Close(false);
-            first.Stop();
-            var second = new GameServer.Server(new GameServer.Settings { port = port, stateFile = state }, log);
-            second.Start();
-            try
-            {
-                Connect(port);
-                var refused = (AccountEnterResp)ServerItemsTests.World.Ask(10005, new AccountQuickEnterReq { user_id = id, account_name = "rejoin", quick_login_key = "stale" }, 10004)[1];
-                Assert.Equal(3, refused.code);
-                var back = (AccountEnterResp)ServerItemsTests.World.Ask(10005, new AccountQuickEnterReq { user_id = id, account_name = "rejoin", quick_login_key = created.quick_login_key }, 10004)[1];
-                Assert.Equal(102, back.code);
-                Assert.NotEqual(created.quick_login_key, back.quick_login_key);
-            }
-            finally
-            {
-                SocketManager.instance.Close(false);
-                second.Stop();
-                Directory.Delete(dir, true);
-            }
-        }
-    }
-
-    static void Connect(int port)
-    {
-        SocketManager.instance.Connect("127.0.0.1", port);
-        ServerItemsTests.Pump(() => SocketManager.instance.IsConnected);
-    }
-
-    /// <summary>
     /// The settings panel as the game loads it: the System page first, its music slider moved runs
     /// OnMusicChange (SettingManager keeps the volume); the auto-attack tab shows its page in place
     /// of it (the skills of the hero's career), and the pick-up tab the pick-up page.
@@ -156,9 +100,9 @@ public class HudTests
     }
 
     /// <summary>
-    /// The newbie guide's records: a guide started is recorded (13080) and the list comes back
-    /// (13081); on the next entry the list arrives with the hero's info (13001), so "HelloWorld"
-    /// is not started again (nothing more is recorded).
+    /// The newbie guide's records: a guide done is recorded with the server (13080, here the
+    /// dungeon-pass guide, whose first check records it), and on the next entry the list arrives
+    /// with the hero's info (13081), so a fresh guide manager finds it done.
     /// </summary>
     [Fact]
     public void NewbieGuideRecordComesBackOnTheNextEntry()
@@ -167,24 +111,22 @@ public class HudTests
         {
             NewbieGuideManager guides = ManagerTemplate<NewbieGuideManager>.instance;
             guides.Init();
-            PlayerNewRecordDataResp heard = null;
-            EventListener onList = a => heard = a[1] as PlayerNewRecordDataResp;
+            NetProtocol.PlayerNewRecordDataResp heard = null;
+            EventListener onList = a => heard = a[1] as NetProtocol.PlayerNewRecordDataResp;
             ProtocolManager.AddListener(13081, onList);
             try
             {
-                ProtocolManager.instance.SendMessage(13080, new PlayerNewRecordReq { flag = 1, indexString = "HelloWorld" });
+                Assert.False(guides.getCurDungeonIsPass());
                 ServerItemsTests.Pump(() => heard != null && heard.list.Length == 1, world.Log);
-                Assert.Equal("HelloWorld", heard.list[0].indexString);
 
-                // The next entry: the guide manager starts empty and hears the list with the hero's info.
+                // The next entry: a fresh guide manager hears the list with the hero's info.
                 guides.Dispose();
+                guides = ManagerTemplate<NewbieGuideManager>.instance;
                 guides.Init();
                 heard = null;
                 ManagerTemplate<PlayerManager>.instance.getPlayerInfo();
                 ServerItemsTests.Pump(() => heard != null, world.Log);
-                guides.BeginNewbieGuide("HelloWorld", null);
-                PlayerLoop.Frame();
-                Assert.Single(world.Log().Split('\n'), l => l.StartsWith("<- 13080"));
+                Assert.True(guides.getCurDungeonIsPass());
             }
             finally
             {

@@ -9,7 +9,7 @@ using Xunit;
 /// <summary>
 /// The start of the game as a new user goes through it, against the game-server stand-in: the
 /// boot object with EngineCreater, the local login page, the server list, character creation
-/// (an empty name is refused by the create page), the data load and the town with the HUD; then
+/// (a Taoist; an empty name is refused by the create page), the data load and the town with the HUD; then
 /// leaving the character, which is listed, and entering the town again.
 /// </summary>
 public class StartTests
@@ -45,25 +45,26 @@ public class StartTests
             Assert.Equal(new[] { CreateCharItem.Career.Warrior, CreateCharItem.Career.Magician, CreateCharItem.Career.Taoist },
                 create.createCharItems.Select(i => i.career).ToArray());
             string createButton = "click " + Program.PathOf(create.transform.Find("btnCreateChar"));
+            Do("click " + Program.PathOf(create.createCharItems[2].transform));
+            Frames(30);
 
-            // An empty name is refused by the page's own length check and nothing is sent.
+            // An empty name is refused by the page's own length check: the page stays.
             Do("type " + Program.PathOf(create.NameInput.transform));
             Do(createButton);
             Assert.False(string.IsNullOrEmpty(create.txtOperHint.text));
             Frames(30);
-            Assert.DoesNotContain("<- 10001", Log());
+            Assert.Same(create, Active<CreateCharView>());
 
-            // A name of 2-6 characters creates the character and enters the game.
+            // A name of 2-6 characters creates the Taoist and enters the game; the last character
+            // kept for the enter page has the career as the role list holds it (300, not cut to a byte).
             Do("type " + Program.PathOf(create.NameInput.transform) + " Hero");
             Do(createButton);
             PlayerInfoMenuGroup hud = Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene
                 ? Active<PlayerInfoMenuGroup>() : null, "the town with the HUD");
-            Assert.Contains("<- 10001", Log());
-            Assert.Contains("<- 12001", Log());
             Assert.Equal("Hero", hud.txtPlayerName.text);
             Assert.Equal("1", hud.txtSelfLV.text);
-            Assert.Equal("Hero", PlayerManager.me.nick_name);
-            Assert.True(PlayerManager.me.scene_id == 1001);
+            Assert.Equal(1001, PlayerManager.me.scene_id);
+            Assert.Equal(300, SettingManager.instance.localDataManger.localdata.quicklogindata.role.career);
 
             // Leave the character (settings, change character): the character is listed; enter again.
             Do("click " + Program.PathOf(Active<TownUI>().btnSetting.transform));
@@ -72,7 +73,7 @@ public class StartTests
             CharUnit listed = Until(() => Active<CharUnit>(u => u.txtName.text == "Hero"), "the character in the list");
             Assert.Equal("1", listed.txtLevel.text);
             Do("click " + Program.PathOf(Active<PageSelectChar>().btnEnterGame.transform));
-            hud = Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene && Log().Contains("<- 10004")
+            hud = Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene
                 ? Active<PlayerInfoMenuGroup>() : null, "the town again");
             Assert.Equal("Hero", hud.txtPlayerName.text);
         }

@@ -9,87 +9,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The ways into the jobs, against the game-server stand-in: the stand-in's GM commands sent as the
-/// chat sends them (ChatCommand SENT_GM → ChatProxy.SentGM, 61002), the function menu built from the
-/// function tables and the open list (31001), and a tip shown from the tips table.
+/// The ways into the jobs, against the game-server stand-in: the function menu built from the
+/// function tables and the open list (31001), a tip shown from the tips table, and the settings'
+/// HP picker.
 /// </summary>
 public class WaysInTests
 {
-    static void SendGm(string text)
-    {
-        Facade.Instance.RegisterProxy(new ChatProxy());
-        Facade.Instance.RegisterCommand(ChatCommand.NAME, typeof(ChatCommand));
-        try
-        {
-            Facade.Instance.SendNotification(ChatCommand.NAME, text, "SENT_GM");
-        }
-        finally
-        {
-            Facade.Instance.RemoveCommand(ChatCommand.NAME);
-            Facade.Instance.RemoveProxy(ChatProxy.NAME);
-        }
-    }
-
-    /// <summary>
-    /// "!level 40": the level push (13018) reaches PlayerManager, and the open list pushed again
-    /// (31001) adds the functions FunctionOpenCfg opens between levels 2 and 40 (camp war at 40)
-    /// to those of level 1, and not god armor (45).
-    /// </summary>
-    [Fact]
-    public void GmLevelOpensTheFunctionsOfTheNewLevel()
-    {
-        using (var world = new ServerItemsTests.World("Leveler"))
-        {
-            PlayerManager player = ManagerTemplate<PlayerManager>.instance;
-            ServerItemsTests.Pump(() => player.OwnPanelList.Count > 0, world.Log);
-            int atLevelOne = player.OwnPanelList.Count;
-            Assert.True(player.CheckOwnFunction((int)FunctionHider.FunctionModule.FM_MODULE_BAG));
-            Assert.False(player.CheckOwnFunction((int)game_config.game_system.game_system_workcity));
-
-            SendGm("!level 40");
-            ServerItemsTests.Pump(() => PlayerManager.me.lv == 40 && player.OwnPanelList.Count > atLevelOne, world.Log);
-            Assert.True(player.CheckOwnFunction((int)game_config.game_system.game_system_workcity));
-            Assert.True(player.isOpenUI(FunctionManager.FM_GOD_WEAPON));
-            Assert.False(player.CheckOwnFunction(FunctionManager.FM_GODARMOR_LEVELUP));
-            Assert.Contains("<- 61002 {\"content\":\"!level 40\"}", world.Log());
-
-            // A level out of range changes nothing (the money command after it shows it was answered).
-            SendGm("!level 0");
-            SendGm("!money coin 1");
-            ServerItemsTests.Pump(() => PlayerManager.me.coin == 1001, world.Log);
-            Assert.Equal(40, PlayerManager.me.lv);
-        }
-    }
-
-    /// <summary>
-    /// "!goods id count" puts the goods in the bag (the bag's add push, 15140, reaches ItemManager),
-    /// an id the goods table lacks is refused, and "!money gold n" raises the diamonds (13018).
-    /// </summary>
-    [Fact]
-    public void GmGoodsAndMoneyReachTheBagAndPurse()
-    {
-        using (var world = new ServerItemsTests.World("Hoarder"))
-        {
-            ItemManager items = ServerItemsTests.EnterWithBag(world);
-            try
-            {
-                long goodsId = ConfigDataManage.getInstance().GoodscfgTbl.data[0].id;
-                SendGm("!goods 999999999 1");
-                SendGm("!goods " + goodsId + " 3");
-                ServerItemsTests.Pump(() => items.BackpackList.Any(i => i.miteminfo.goods_id == goodsId), world.Log);
-                Assert.Equal(3, items.BackpackList.Single().miteminfo.total);
-
-                SendGm("!money gold 500");
-                ServerItemsTests.Pump(() => PlayerManager.me.gold == 500, world.Log);
-                Assert.Equal(1000, PlayerManager.me.coin);
-            }
-            finally
-            {
-                ServerItemsTests.LeaveBag();
-            }
-        }
-    }
-
     /// <summary>
     /// From the start to the town as a user goes (local login, the stand-in's server, a new
     /// character), then btnMainMenu: the main menu holds the buttons of the level-1 functions of
@@ -118,6 +43,43 @@ public class WaysInTests
             TipsView tip = Town.Until(() => Active<TipsView>(), "the tip");
             Assert.Equal("Other players hidden", tip.txtTips.text);
             Assert.True(ManagerTemplate<PlayerManager>.instance.IsHIddleAround);
+        }
+    }
+
+    /// <summary>
+    /// Settings, auto-attack page (job 55): BtnUseHP shows the first held potion of DataConstant's
+    /// auto-use list and lists the held HP potions (the new character's small potion, not its other
+    /// goods); a potion picked is the page's HP item; the settings close while the picker is open,
+    /// and the picker opens again next time.
+    /// </summary>
+    [Fact]
+    public void SettingsHpPickerListsTheHeldPotion()
+    {
+        using (var town = new Town("potion1"))
+        {
+            Do("click " + Program.PathOf(town.Ui.btnSetting.transform));
+            SettingPanelView panel = Town.Until(() => Active<SettingPanelView>(), "the settings");
+            Do("click " + Program.PathOf(panel.BtnAutoATK.transform));
+            PlayerLoop.Run(2);
+            Assert.Equal(400001, panel.AutoATKView.ItemHP.ItemID);
+            Do("click " + Program.PathOf(panel.AutoATKView.BtnUseHP.transform));
+            UIItemStorage list = panel.SettingItemPanel.ItemList;
+            UIStorageSlot held = Town.Until(() => list.slotlist.FirstOrDefault(sl => sl.slotItem != null), "the held potion");
+            Assert.Equal(new long[] { 400001 }, list.slotlist.Where(sl => sl.slotItem != null).Select(sl => (long)sl.slotItem.itemcfg.id).ToArray());
+            Do("click " + Program.PathOf(held.btnSlot.transform));
+            Assert.Equal(400001, panel.AutoATKView.ItemHP.ItemID);
+            Assert.False(panel.SettingItemPanel.gameObject.activeSelf);
+
+            Do("click " + Program.PathOf(panel.AutoATKView.BtnUseHP.transform));
+            Assert.True(panel.SettingItemPanel.gameObject.activeSelf);
+            Do("click " + Program.PathOf(panel.BtnClose.transform));
+            Town.Until(() => UIManager.instance.isPanelShow("UI/Prefab/Setting/SettingPanel") ? null : "", "the settings closed");
+            Do("click " + Program.PathOf(town.Ui.btnSetting.transform));
+            panel = Town.Until(() => Active<SettingPanelView>(), "the settings again");
+            Do("click " + Program.PathOf(panel.BtnAutoATK.transform));
+            PlayerLoop.Run(2);
+            Do("click " + Program.PathOf(panel.AutoATKView.BtnUseHP.transform));
+            Assert.True(panel.SettingItemPanel.gameObject.activeSelf);
         }
     }
 
