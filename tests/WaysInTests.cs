@@ -40,8 +40,8 @@ public class WaysInTests
 
             // A tip from the tips table: btnHiddleAround hides the other players and says so.
             Do("click " + Program.PathOf(ui.btnHiddleAround.transform));
-            TipsView tip = Town.Until(() => Active<TipsView>(), "the tip");
-            Assert.Equal("Other players hidden", tip.txtTips.text);
+            // (Other tips, such as a reward's, may be up at the same time.)
+            Town.Until(() => UnityEngine.Object.FindObjectsOfType<TipsView>().FirstOrDefault(t => t.gameObject.activeInHierarchy && t.txtTips.text == "Other players hidden"), "the tip");
             Assert.True(ManagerTemplate<PlayerManager>.instance.IsHIddleAround);
         }
     }
