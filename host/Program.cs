@@ -9,7 +9,7 @@
 //   joystick <dx> <dy>   holds the on-screen joystick pushed by (dx, dy) (each -1..1) until the
 //                        next joystick command; `joystick 0 0` lets it go
 //   screen               prints the active views, the text of their labels and inputs, the
-//                        sliders and toggles of panels, the buttons, the sounds playing (clip,
+//                        sliders and toggles of panels (and the HP bars over avatars), the buttons, the sounds playing (clip,
 //                        volume), and the hero's grid cell and position
 //   quit                 ends the run
 // A <path> is the object's path in the hierarchy as `screen` prints it ("name[n]" for the n-th of
@@ -183,7 +183,7 @@ public static class Program
             text.AppendLine("label  " + PathOf(label.transform) + ": " + label.text);
         foreach (var input in UnityEngine.Object.FindObjectsOfType<UIInput>())
             text.AppendLine("input  " + PathOf(input.transform) + ": " + input.value);
-        foreach (var slider in UnityEngine.Object.FindObjectsOfType<UISlider>().Where(sl => sl.GetComponentInParent<Panel>() != null))
+        foreach (var slider in UnityEngine.Object.FindObjectsOfType<UISlider>().Where(sl => sl.GetComponentInParent<Panel>() != null || sl.GetComponentInParent<PlayerView>() != null))
             text.AppendLine("slider " + PathOf(slider.transform) + ": " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
         foreach (var toggle in UnityEngine.Object.FindObjectsOfType<UIToggle>().Where(tg => tg.GetComponentInParent<Panel>() != null))
             text.AppendLine("toggle " + PathOf(toggle.transform) + ": " + (toggle.value ? "on" : "off"));

@@ -576,9 +576,12 @@ namespace GameServer
                 return (int?)c["key"] == 4 ? s.role.level >= need : (int?)c["key"] == 1 ? h.vip >= need : false;
             });
             long cost = (long)((int?)price?["price"] ?? 0) * num * ((int?)row?["discount"] ?? 100) / 100;
-            if (price == null || num < 1 || bought + num > ((int?)row["numberLimit"]?["number"] ?? 1) || !condsMet
-                || h.goods.Count(x => x.location == BAG) >= h.bagCells || !Pay(h, costType, cost))
+            if (price == null || num < 1 || bought + num > ((int?)row["numberLimit"]?["number"] ?? 1))
                 return new[] { R(46025, new JObject(), REFUSED) };
+            // The refusals the client shows come as tips (61002): the level short (3302), the bag full (201), the purse short (259).
+            int tip = !condsMet ? 3302 : h.goods.Count(x => x.location == BAG) >= h.bagCells ? 201 : !Pay(h, costType, cost) ? 259 : 0;
+            if (tip != 0)
+                return new[] { R(46025, new JObject(), REFUSED), Tip(tip) };
             long goodsId = (long?)row["goods"]?["goodsId"] ?? 0;
             var g = Add(h, BAG, goodsId, ((int?)row["goods"]?["number"] ?? 1) * num, (int?)row["goods"]?["bind"] ?? 1, SellPrice(goodsId));
             h.shopBought[shopGoodsId] = (DateTime.UtcNow.Date, bought + num);

@@ -30,6 +30,7 @@ namespace GameServer
             public bool inScene;
             public int hp = 100, hpMax = 100, mp = 50, mpMax = 50;
             public long exp;
+            public int revives;                                          // in-place revives so far (each costs more)
             public byte pkMode = PEACE;
             public long pkChangeAt;                                      // unix seconds when the mode may change again
             public readonly Dictionary<int, long> cdUntil = new Dictionary<int, long>();   // ms
@@ -166,6 +167,7 @@ namespace GameServer
                 case 12902: return CrossScene(PlaceOf(me).scene) ? null : CollectCancel(s, (long?)req["collect_id"] ?? 0);
                 case 13011: return new[] { R(code, new JObject { ["result"] = 1, ["modes"] = ModesOf(PlaceOf(me)) }) };
                 case 13012: return ChangePkMode(me, (byte?)req["new_mode"] ?? 0);
+                case 13041: return Relive(s, (byte?)req["relive_type"] ?? 0);
                 default: return null;
             }
         }
@@ -616,10 +618,45 @@ namespace GameServer
             Push(victim, 13018, new JObject { ["obj_id"] = victim.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = q.hp }) });
             if (q.hp == 0)
             {
+                Push(victim, 13328, ReliveCost(q));
                 Push(victim, 12005, new JObject { ["killer_name"] = me.name });
                 Foe(victim, me);
             }
             return new[] { R(12403, hurtBody) };
+        }
+
+        // ---- revive ----
+
+        // The price of an in-place revive, told before the death (13328): a rose, else bind diamonds, else diamonds, rising with each revive.
+        const long ROSE = 340101;
+        static JObject ReliveCost(Place p) => new JObject { ["times"] = p.revives, ["goods"] = 1, ["bind_gold"] = 10 * (p.revives + 1), ["gold"] = 10 * (p.revives + 1) };
+
+        /// <summary>13041: a dead character comes back at full HP, in place (relive_type 1, where the scene's relive allows it) for the
+        /// price told, or (2) at the start of the town for nothing.</summary>
+        IEnumerable<Reply> Relive(Session s, byte type)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            var h = Of(me);
+            var cost = ReliveCost(p);
+            var replies = new List<Reply>();
+            if (p.hp > 0 || type == 1 && (int?)SceneRow(p.scene)?["relive"] != 1)
+                return replies;
+            if (type == 1)
+            {
+                var rose = Take(h, ROSE, (int)cost["goods"]);
+                if (rose == null && !Pay(h, "bind_gold", (int)cost["bind_gold"]) && !Pay(h, "gold", (int)cost["gold"]))
+                    return new[] { Tip(259) };
+                replies.Add(rose != null ? Changed(BAG, rose) : Money(me, h));
+                p.revives++;
+            }
+            p.hp = p.hpMax;
+            p.mp = p.mpMax;
+            var back = new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = p.hp }, new JObject { ["index"] = P_MP, ["data"] = p.mp }) };
+            replies.Add(R(13018, back));
+            if (type != 1)
+                replies.Add(MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY));
+            return replies;
         }
 
         // ---- drops ----
