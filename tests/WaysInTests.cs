@@ -127,10 +127,10 @@ public class WaysInTests
         UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
 
     /// <summary>A run from EngineCreater to the town with a new character, on a stand-in of its own.</summary>
-    sealed class Town : IDisposable
+    internal sealed class Town : IDisposable
     {
         readonly StringWriter log = new StringWriter();
-        readonly GameServer.Server server;
+        internal readonly GameServer.Server server;
         readonly string dir = Path.Combine(Path.GetTempPath(), "waysin-test-" + Guid.NewGuid().ToString("N"));
         public readonly TownUI Ui;
 

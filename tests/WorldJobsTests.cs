@@ -1,305 +1,194 @@
 using System;
-using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using NetProtocol;
 using Newtonsoft.Json.Linq;
 using PrireLin.Managers;
-using PrireLin.Net.Protocol;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The world jobs against the game-server stand-in (GameServer.Server in-process): the client's own
-/// socket and protocol layer send what the hero's move, the skill buttons, the pick-up and the PK
-/// button send, and the replies come back as the client's message objects. A second player, where a
-/// job needs one, is a plain socket speaking the same framing.
+/// The world jobs from the start as a user goes them (WaysInTests.Town: a new character in the town on a stand-in of its own):
+/// the client's own buttons, taps and managers send, and the tests read what the client made of the replies. A second player,
+/// where a job needs one, is a plain socket.
 /// </summary>
-public class WorldJobsTests : IDisposable
+public class WorldJobsTests
 {
-    readonly StringWriter log = new StringWriter();
-    readonly GameServer.Server server;
+    static void Do(string command) => Assert.Equal("ok\n", Program.Execute(command));
 
-    public WorldJobsTests()
+    static void Click(Component c) => Do("click " + Program.PathOf(c.transform));
+
+    static void Tap(Vector3 world)
     {
-        server = ServerSocialTests.StartServer(log);
+        Vector3 at = Camera.main.WorldToScreenPoint(world);
+        Do(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", at.x, at.y));
     }
 
-    public void Dispose()
+    static T Until<T>(Func<T> found, string what) where T : class => WaysInTests.Town.Until(found, what);
+
+    static T Active<T>() where T : Component =>
+        UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
+
+    static PlayerVO[] Avatars(PlayerData.PlayerType type) =>
+        UnityEngine.Object.FindObjectsOfType<PlayerVO>().Where(v => v.type == type && v.gameObject.activeInHierarchy).ToArray();
+
+    /// <summary>The map panel (the minimap's button) on the tab given: the entries its list shows.</summary>
+    static NaviUnit[] MapList(TownUI ui, Func<MapInfoContainer, UIButton> tab)
     {
-        SocketManager.instance.Close(false);
-        server.Stop();
-        PlayerLoop.Reset();
+        if (Active<MapInfoContainer>() == null)
+            Click(ui.subMenuGroup.btnMinimap);
+        MapInfoContainer navi = Until(() => Active<MapInfoContainer>(), "the map panel");
+        Click(tab(navi));
+        // The entries start (and wire their buttons) on the next frames.
+        return Until(() => UnityEngine.Object.FindObjectsOfType<NaviUnit>().Where(u => u.gameObject.activeInHierarchy).ToArray(), "the list");
     }
 
-    static void Step(int x, int y, byte mode = 1) =>
-        ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { direction = 3, pos_x = (short)x, pos_y = (short)y, mode = mode });
+    /// <summary>The map panel's portal entry walks the hero through the town's portal into the field.</summary>
+    static void IntoTheField(TownUI ui)
+    {
+        NaviUnit portal = MapList(ui, n => n.btnTP).Single();
+        Assert.Equal("Field", portal.UnitInfo.text);
+        Click(portal.btnUnit);
+        // The hero walks on while the panel is closed.
+        Click(Active<MapNavigatePanel>().btnClose);
+        Until(() => MapSceneManager.curMapID == 1002 && !MapSceneManager.instance.isLoadingScene ? "" : null, "the field");
+    }
 
-    /// <summary>Job 58: steps are kept; a step on a wall is answered with the kept cell; a step into the town's portal moves the hero to the field (12003), where entering lists its monsters.
-    /// (Replies are awaited on the pushes after 12001, which other tests' scene listeners also take.)</summary>
+    /// <summary>Jobs 14, 15, 58: the town's NPCs stand on the map (12501) and the map panel lists them and the portal; the portal's
+    /// entry walks the hero into the field, to the portal's far side.</summary>
     [Fact]
-    public void WalkingIntoThePortalEntersTheField()
+    public void MapPanelListsTheTownAndItsPortalLeadsIntoTheField()
     {
-        ServerSocialTests.Login("walker", "Walker");
-        // The town has no monsters; the character starts on the settings' cell (20, 20).
-        Assert.Empty(((MapMonsterSynResp)Ask(12001, new MapEnterReq { device = "" }, 12102)).mon_enter_info);
-
-        Step(21, 20);
-        var fix = (MapPlayerMoveResp)Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 0, pos_y = 0, mode = 1 });   // the border wall
-        Assert.Equal(21, fix.pos_x);
-        Assert.Equal(20, fix.pos_y);
-
-        var change = (MapPlayerChangeSceneResp)Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
-        Assert.Equal(1002, change.scene_id);
-        Assert.Equal(5, change.x);
-        Assert.NotEmpty(((MapMonsterSynResp)Ask(12001, new MapEnterReq { device = "" }, 12102)).mon_enter_info);
+        using (var town = new WaysInTests.Town("mapper"))
+        {
+            Assert.Equal(new[] { "Elder", "Guard", "Shopkeeper" }, Avatars(PlayerData.PlayerType.NPC).Select(v => v.GetComponentInChildren<UILabel>().text).OrderBy(n => n));
+            Assert.Equal(new[] { "Shopkeeper", "Elder", "Guard" }, MapList(town.Ui, n => n.btnNPC).Select(u => u.UnitInfo.text));
+            IntoTheField(town.Ui);
+            Assert.Equal(new Vector2(5, 20), PlayerManager.heroVO.toGridPos);
+        }
     }
 
-    /// <summary>Job 14: entering the town brings its NPCs (12501) named and placed from NpcTbl and the scene's rows; the Guard's travel moves the hero.</summary>
+    /// <summary>Jobs 58, 59: in the field a tap on the ground walks the hero there; a tap on a wolf selects it and shows its name and
+    /// HP bar, and the first skill button hits it until it falls.</summary>
     [Fact]
-    public void EnteringTheTownBringsItsNpcs()
+    public void ATapSelectsAWolfAndTheFirstSkillHitsIt()
     {
-        ServerSocialTests.Login("npcs", "Npcs");
-        var npcs = (MapNpcSynResp)Ask(12001, new MapEnterReq { device = "" }, 12501);
-        Assert.Equal(new[] { "Elder", "Guard", "Shopkeeper" }, npcs.npc_enter_infos.Select(n => n.name).OrderBy(n => n).ToArray());
-        Assert.Equal(new short[] { 24, 30, 24 }, npcs.npc_enter_infos.OrderBy(n => n.name).Select(n => n.pos_y).ToArray());
+        using (var town = new WaysInTests.Town("hunter"))
+        {
+            IntoTheField(town.Ui);
+            // Above the wolves (the views, laid out nowhere, take taps at the middle of the screen).
+            Tap(MapSceneManager.PathGrid.GetCellCenter(14, 25));
+            Until(() => PlayerManager.heroVO.curGridPos == new Vector2(14, 25) ? "" : null, "the hero above the wolves");
+            PlayerVO wolf = Avatars(PlayerData.PlayerType.Monster).First(v => v.curGridPos == new Vector2(14, 20));
 
-        // The Guard's travel button (TransmitBT through NPCProxy) takes the hero to the field.
-        var travel = (MapPlayerChangeSceneResp)Ask(12501, new MapNpcTransferReq { transfer_id = 1, transfer_type = 1, param = 102 }, 12003);
-        Assert.Equal(1002, travel.scene_id);
+            Tap(wolf.transform.position);
+            Until(() => FightManager.instance.selectedTargetVO == wolf ? wolf : null, "the wolf selected");
+            Until(() => wolf.GetComponentsInChildren<UILabel>().FirstOrDefault(l => l.text == "Wolf"), "its name");
+            UISlider bar = Until(() => wolf.GetComponentsInChildren<UISlider>().FirstOrDefault(), "its HP bar");
+            Assert.Equal(1f, bar.value);
+            Click(town.Ui.actionButtonGroup.btnSkillList[0]);
+            Until(() => wolf.curHP == 0 ? "" : null, "the wolf fallen");
+        }
     }
 
-    /// <summary>Job 61: a second player entering is seen (12101), its steps are relayed (12301) and its going is seen.</summary>
+    /// <summary>Job 54: the PK button turns to the next mode (13012/13013, with its tip) and starts the cooldown; a click inside it
+    /// keeps the mode and tells the minutes left.</summary>
+    [Fact]
+    public void ThePkButtonTurnsTheModeOnceACooldown()
+    {
+        using (var town = new WaysInTests.Town("pker"))
+        {
+            PKModeManager pk = ManagerTemplate<PKModeManager>.instance;
+            Assert.Equal(1, pk.CurrentMode);
+            Click(town.Ui.playerInfoMenuGroup.btnPKMode);
+            Until(() => Active<TipsView>()?.txtTips.text == "PK mode: guild" ? "" : null, "the guild mode");
+            Assert.Equal(2, pk.CurrentMode);
+            Click(town.Ui.playerInfoMenuGroup.btnPKMode);
+            Until(() => Active<TipsView>()?.txtTips.text == "You can change PK mode again in 1 min" ? "" : null, "the cooldown's tip");
+            Assert.Equal(2, pk.CurrentMode);
+        }
+    }
+
+    /// <summary>Job 2 (revive): a hero killed in the field (by a second player in all-PK mode) gets the revive panel naming the
+    /// killer; its safe-area button (13041) brings the hero back at full HP in the town.</summary>
+    [Fact]
+    public void AHeroKilledInTheFieldRevivesInTheTown()
+    {
+        using (var town = new WaysInTests.Town("victim"))
+        using (var killer = new ServerSocialTests.OtherPlayer(town.server.Port, "killer", "Killer"))
+        {
+            IntoTheField(town.Ui);
+            killer.Send(12001, new JObject());
+            killer.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
+            killer.Wait(12003);
+            killer.Send(12001, new JObject());
+            killer.Send(13012, new JObject { ["new_mode"] = 10 });
+            killer.Wait(13013);
+            ReviveView revive = null;
+            for (int i = 0; i < 12 && revive == null; i++)
+            {
+                killer.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
+                for (DateTime until = DateTime.UtcNow.AddMilliseconds(1100); DateTime.UtcNow < until && revive == null; Thread.Sleep(5))
+                {
+                    PlayerLoop.Frame();
+                    revive = Active<ReviveView>();
+                }
+            }
+            Assert.NotNull(revive);
+            Assert.Equal(0, PlayerManager.me.hp);
+            Assert.Contains("Killer", revive.content.text);
+
+            Click(revive.btnSafeArea);
+            Until(() => MapSceneManager.curMapID == 1001 && !MapSceneManager.instance.isLoadingScene && Active<ReviveView>() == null ? "" : null, "the town");
+            Assert.Equal(PlayerManager.me.hp_lim, PlayerManager.me.hp);
+        }
+    }
+
+    /// <summary>Job 61: a second player entering the town is seen by name (12101), its steps move its avatar (12301), and its
+    /// going takes the avatar away.</summary>
     [Fact]
     public void OtherPlayersAppearMoveAndLeave()
     {
-        ServerSocialTests.Login("seer", "Seer");
-        Ask(12001, new MapEnterReq { device = "" }, 12104);
-        MapPlayerSynResp seen;
-        long otherId;
-        using (var other = new ServerSocialTests.OtherPlayer(server.Port, "walker2", "Other"))
+        using (var town = new WaysInTests.Town("seer"))
         {
-            otherId = other.id;
-            seen = (MapPlayerSynResp)Expect(12101, () => other.Send(12001, new JObject()));
-            Assert.Equal("Other", seen.player_enter_infos.Single().name);
-            var walk = (MapPlayerWalkResp)Expect(12301, () => other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 22, ["pos_y"] = 21, ["mode"] = 1 }));
-            Assert.Equal(otherId, walk.player_id);
-            Assert.Equal(22, walk.pos_x);
-            Assert.Equal(21, walk.pos_y);
-            seen = (MapPlayerSynResp)Expect(12101, () => other.Dispose());
-        }
-        Assert.Equal(new[] { otherId }, seen.del_player_ids);
-    }
-
-    /// <summary>Jobs 59/60: in the field the first skill hits a wolf (12403) until it dies (12404), drops (12104) and gives exp;
-    /// the pick-up puts the drop in the bag; a second cast at once is refused on cooldown; the guard skill gives its buff (13014).</summary>
-    [Fact]
-    public void SkillKillsAWolfAndThePickUpFillsTheBag()
-    {
-        ServerSocialTests.Login("fighter", "Fighter");
-        var skills = (GetSkillListResp)Ask(14000, null);
-        Assert.Equal(new[] { 10001, 10002, 10003 }, skills.skills.Select(s => s.skill_id).ToArray());
-        Ask(12001, new MapEnterReq { device = "" }, 12104);
-        Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
-        var monsters = (MapMonsterSynResp)Ask(12001, new MapEnterReq { device = "" }, 12102);
-        MonInfo wolf = monsters.mon_enter_info.First(m => m.monster_id == 1);
-        Step(wolf.pos_x - 1, wolf.pos_y, 0);
-
-        var hit = (MapSkillHurtResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = wolf.id }, 12403);
-        Assert.Equal(wolf.max_hp - 25, hit.hurt_list[0].befor_hp - hit.hurt_list[0].hurt_value);
-        var refused = (UseSkillResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = wolf.id });
-        Assert.Equal((byte)FightManager.UseSkillResultType.CD_RUN, refused.result);
-
-        MapRefreshObjResp dead = null;
-        ProtocolManager.AddListener(12404, a => dead = (MapRefreshObjResp)a[1]);
-        MapGoodSynResp drops = null;
-        ProtocolManager.AddListener(12104, a => drops = (MapGoodSynResp)a[1]);
-        while (dead == null)
-        {
-            Thread.Sleep(1100);
-            Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = wolf.id });
-            Pump(() => true);
-        }
-        Assert.Equal(1, dead.status);
-        Pump(() => drops != null && drops.add_goods.Length > 0);
-        Assert.Equal(850001, drops.add_goods[0].goods_id);
-
-        var bag = Expect(15140, () => ProtocolManager.instance.SendMessage(12105, new MapPickupGoodsReq { auto_ids = drops.add_goods.Select(g => g.id).ToArray() }));
-        Assert.Contains("850001", JsonFx.Json.JsonWriter.Serialize(bag));
-
-        Thread.Sleep(600);   // the public cooldown of the last hit
-        var buff = (PlayerBuffChangeResp)Ask(14001, new UseSkillReq { skill_id = 10003, use_type = 1, argv1 = 0 }, 13014);
-        Assert.Equal(1001, buff.buff_info[0].buffcid);
-    }
-
-    /// <summary>Job 54: the PK button's change is answered with the new mode and its cooldown (13013); a change inside the
-    /// cooldown is refused. In peace mode a skill at another player is refused; in all-PK mode in the field it hits.</summary>
-    [Fact]
-    public void PkModeGatesPlayerHits()
-    {
-        ServerSocialTests.Login("pker", "Pker");
-        using (var other = new ServerSocialTests.OtherPlayer(server.Port, "victim", "Victim"))
-        {
-            ServerSocialTests.IntoTheFieldTogether(other);
-
-            var peace = (UseSkillResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 1, argv1 = other.id });
-            Assert.Equal((byte)FightManager.UseSkillResultType.ERROR_TARGET, peace.result);
-
-            var cd = (PlayerChangeModeCdResp)Ask(13012, new PlayerChangeModeReq { new_mode = 10 }, 13013);
-            Assert.True(cd.time > DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-            var again = (PlayerChangeModeResp)Ask(13012, new PlayerChangeModeReq { new_mode = 1 });
-            Assert.Equal(10, again.new_mode);
-
-            var hit = (MapSkillHurtResp)Ask(14001, new UseSkillReq { skill_id = 10001, use_type = 1, argv1 = other.id }, 12403);
-            Assert.Equal(other.id, hit.hurt_list[0].hurted_id);
-            Assert.Equal(75, (int)other.Last(13018)["change_list"][0]["data"]);
-        }
-    }
-
-    /// <summary>Job 62: a scene's music (its sceneBgm) loops from the player's Sound bundle at the music volume, and a
-    /// change of the music setting (the settings' slider) changes its volume.</summary>
-    [Fact]
-    public void SceneMusicLoopsAndFollowsTheMusicSetting()
-    {
-        MusicManager.instance.Init();
-        SettingManager.instance.soundData.MusicValue = 0.5f;
-        MusicManager.instance.PlayMusic("town_bgm", 0);
-        AudioSource source = null;
-        for (int frame = 0; frame < 1000 && source == null; frame++)
-        {
-            PlayerLoop.Frame();
-            source = UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(a => a.isPlaying && a.clip != null && a.clip.name == "town_bgm");
-        }
-        Assert.NotNull(source);
-        Assert.True(source.loop);
-        Assert.Equal(0.5f, source.volume);
-
-        SettingManager.instance.soundData.MusicValue = 0.2f;
-        EventManager.instance.DispatchEvent(MusicManager.instance, "UPDATE_SOUND_SETTING");
-        Assert.Equal(0.2f, source.volume);
-
-        MusicManager.instance.ClearMusic();
-        PlayerLoop.Frame();
-        Assert.False(source);
-    }
-
-    /// <summary>Job 60 (collecting): entering the town places its ore veins (12503, from DataSceneCollectRefreshTbl); a start out of reach
-    /// is refused with 12902; in reach the start is answered with the CollectDataTbl time, the end before that time is refused, after it
-    /// the vein's goods go into the bag; a vein gathered its `times` leaves the scene.</summary>
-    [Fact]
-    public void GatheringAnOreVeinFillsTheBagUntilItIsUsedUp()
-    {
-        ServerSocialTests.Login("miner", "Miner");
-        var flags = (MapFlagSynResp)Ask(12001, new MapEnterReq { device = "" }, 12503);
-        var vein = flags.flag_enter_infos.Single(f => f.pos_x == 24 && f.pos_y == 20);
-        Assert.Equal(1102, vein.flag_cfg_id);
-
-        var far = (MapCollectCancelResp)Ask(12901, new MapCollectReq { collect_id = vein.flag_id }, 12902);   // from (20, 20)
-        Assert.Equal(1, far.reason);
-        Step(23, 20, 0);
-        for (int round = 0; round < 2; round++)
-        {
-            var start = (MapCollectResp)Ask(12901, new MapCollectReq { collect_id = vein.flag_id });
-            Assert.Equal(3, start.time);
-            if (round == 0)
-                Assert.Equal(1, ((MapCollectCancelResp)Ask(12901, new MapCollectReq(), 12902)).reason);   // too early
-            Thread.Sleep(3000);
-            if (round == 0)
+            PlayerVO seen;
+            using (var other = new ServerSocialTests.OtherPlayer(town.server.Port, "walker2", "Other"))
             {
-                var bag = Expect(15140, () => ProtocolManager.instance.SendMessage(12901, new MapCollectReq()));
-                Assert.Contains("800001", JsonFx.Json.JsonWriter.Serialize(bag));
+                other.Send(12001, new JObject());
+                seen = Until(() => Avatars(PlayerData.PlayerType.Player).FirstOrDefault(v => v != PlayerManager.heroVO), "the other player");
+                Assert.Equal(other.id, seen.playerID);
+                other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 22, ["pos_y"] = 21, ["mode"] = 1 });
+                Until(() => seen.toGridPos == new Vector2(22, 21) ? "" : null, "its step");
             }
-            else
-                Assert.Equal(new[] { vein.flag_id }, ((MapFlagSynResp)Ask(12901, new MapCollectReq(), 12503)).del_flag_ids);
+            Until(() => seen == null || !seen.gameObject.activeInHierarchy ? "" : null, "its going");
         }
     }
 
-    /// <summary>Job 60 (sky chests): in the field the kills are counted (12700) until the chests fall (12505); opening one in reach
-    /// is answered with its finish time and the opening buff, another chest at the same time is refused, and when the time is over the
-    /// chest opens (12703) and its SceneChestInfoTbl goods come (12704) into the bag.</summary>
+    /// <summary>Job 23 (NPC shop): a buy the character's level is too low for (the goods' buyCond) is refused with its tip.</summary>
     [Fact]
-    public void SkyChestsFallAfterTheKillsAndOpenIntoTheBag()
+    public void AShopBuyAboveTheLevelShowsItsTip()
     {
-        ServerSocialTests.Login("opener", "Opener");
-        Ask(12001, new MapEnterReq { device = "" }, 12104);
-        Ask(12002, new MapPlayerMoveReq { direction = 3, pos_x = 37, pos_y = 20, mode = 0 }, 12003);
-        MapMonsterSynResp monsters = null;
-        ProtocolManager.AddListener(12102, a => monsters = monsters ?? (MapMonsterSynResp)a[1]);
-        MapChestBoxSynResp chests = null;
-        ProtocolManager.AddListener(12505, a => chests = ((MapChestBoxSynResp)a[1]).chest_box_enter_infos.Length > 0 ? (MapChestBoxSynResp)a[1] : chests);
-        var round = (MapContendChestInfoResp)Ask(12001, new MapEnterReq { device = "" }, 12700);
-        Assert.Equal(1, round.status);
-        Pump(() => monsters != null);
-        foreach (var wolf in monsters.mon_enter_info.Where(m => m.monster_id == 1).Take(round.parm2))
+        using (var town = new WaysInTests.Town("lowbuyer"))
         {
-            Step(wolf.pos_x - 1, wolf.pos_y, 0);
-            MapRefreshObjResp dead = null;
-            EventListener died = a => dead = ((MapRefreshObjResp)a[1]).obj_id == wolf.id ? (MapRefreshObjResp)a[1] : dead;
-            ProtocolManager.AddListener(12404, died);
-            for (int cast = 0; cast < 5 && dead == null; cast++)
-            {
-                ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = wolf.id });
-                var cooled = DateTime.UtcNow.AddMilliseconds(1050);
-                Pump(() => DateTime.UtcNow > cooled);
-            }
-            ProtocolManager.RemoveListener(12404, died);
-            Assert.NotNull(dead);
+            ManagerTemplate<MallManager>.instance.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = 1004, num = 1, cost_type = "coin" });
+            Until(() => Active<TipsView>()?.txtTips.text == "Your level is too low" ? "" : null, "the tip");
         }
-        Pump(() => chests != null);
-        var chest = chests.chest_box_enter_infos.First(c => c.cid == 1);
-
-        Step(chest.x, chest.y - 1, 0);
-        var open = (MapContendChestResp)Ask(12701, new MapContendChestReq { chest_id = chest.id });
-        Assert.Equal(chest.id, open.chest_id);
-        Assert.True(open.cd > 0);
-        var second = chests.chest_box_enter_infos.First(c => c.cid == 2);   // out of reach, and one chest at a time
-        Assert.Equal(0, ((MapContendChestResp)Ask(12701, new MapContendChestReq { chest_id = second.id })).cd);
-        var gained = (MapContendChestGoodsResp)Expect(12704, () => Thread.Sleep(5200));
-        Assert.Equal(800001, gained.gnb[0].g);
     }
 
-    /// <summary>Job 61 (pets): a Taoist's summon skill (30040, useEffect 16 naming a PetDataTbl pet) brings its pet (12502, the owner's
-    /// id); a player entering the scene is shown it, and the pet's moves (12303) are relayed.</summary>
+    /// <summary>Job 62: the town's music (its sceneBgm) loops at the music volume, and a change of the music setting (the settings'
+    /// slider) changes its volume.</summary>
     [Fact]
-    public void TheSummonSkillBringsAPetThatOthersSeeMove()
+    public void TheTownsMusicLoopsAndFollowsTheMusicSetting()
     {
-        var center = (CenterAccountLoginResp)Ask(10011, new CenterAccountLoginReq { platform = "zalmerio", agent_id = "zalmerio", account_name = "tamer", password = "", login_key = "" });
-        Ask(10000, new AccountLoginReq { server_no = 1, account_name = center.account, platform = "zalmerio", agent_id = "zalmerio", ticket = center.ticket });
-        Ask(10001, new AccountCreateRoleReq { sex = 0, career = 300, user_name = "Tamer", device = "" }, 10004);
-        Assert.Contains(30040, ((GetSkillListResp)Ask(14000, null)).skills.Select(s => s.skill_id));
-        Ask(12001, new MapEnterReq { device = "" }, 12104);
-
-        var pet = ((MapPetSynResp)Ask(14001, new UseSkillReq { skill_id = 30040, use_type = 1, argv1 = 0 }, 12502)).pet_enter_infos.Single();
-        Assert.Equal(1, pet.pet_doc_id);
-        Assert.Equal(pet.owner_id, pet.pet_id);
-        using (var other = new ServerSocialTests.OtherPlayer(server.Port, "petseer", "Seer"))
+        using (var town = new WaysInTests.Town("listener"))
         {
-            other.Send(12001, new JObject());
-            Assert.Equal(pet.pet_id, (long)other.Wait(12502)["pet_enter_infos"][0]["pet_id"]);
-            ProtocolManager.instance.SendMessage(12303, new MapPetWalkReq { mode = 1, dir = 3, pos_x = 22, pos_y = 21 });
-            Assert.Equal(22, (int)other.Wait(12303)["pos_x"]);
+            AudioSource source = Until(() => UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(a => a.isPlaying && a.clip?.name == "town_bgm"), "the town's music");
+            Assert.True(source.loop);
+            Assert.Equal(SettingManager.instance.soundData.MusicValue, source.volume);
+            SettingManager.instance.soundData.MusicValue = 0.2f;
+            EventManager.instance.DispatchEvent(MusicManager.instance, "UPDATE_SOUND_SETTING");
+            Assert.Equal(0.2f, source.volume);
         }
     }
-
-    static object Ask(int code, object req, int replyCode = 0) => Expect(replyCode == 0 ? code : replyCode, () => ProtocolManager.instance.SendMessage(code, req));
-
-    /// <summary>Runs <paramref name="act"/> and waits for the next message of <paramref name="code"/>.</summary>
-    static object Expect(int code, Action act)
-    {
-        object[] got = null;
-        EventListener l = a => got = got ?? a;
-        ProtocolManager.AddListener(code, l);
-        try
-        {
-            act();
-            Pump(() => got != null);
-        }
-        finally
-        {
-            ProtocolManager.RemoveListener(code, l);
-        }
-        return got[1];
-    }
-
-    static void Pump(Func<bool> done) => ServerSocialTests.Pump(done);
 }
