@@ -92,6 +92,22 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Job 60 (collecting): a tap on one of the town's ore veins (12503) walks the hero to it and gathers it for its
+    /// CollectDataTbl time (12901); the vein's goods come into the bag.</summary>
+    [Fact]
+    public void ATapOnAnOreVeinGathersItIntoTheBag()
+    {
+        using (var town = new WaysInTests.Town("miner"))
+        {
+            StoneNpc vein = Until(() => UnityEngine.Object.FindObjectsOfType<StoneNpc>().FirstOrDefault(v => v.gameObject.activeInHierarchy), "an ore vein");
+            Assert.Equal("Ore vein", vein.txtName.text);
+            Tap(MapSceneManager.PathGrid.GetCellCenter(vein.FlagData.pos_x, vein.FlagData.pos_y + 5));
+            Until(() => PlayerManager.heroVO.curGridPos == new Vector2(vein.FlagData.pos_x, vein.FlagData.pos_y + 5) ? "" : null, "the hero above the vein");
+            Tap(vein.transform.position);
+            Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(800001) > 0 ? "" : null, "the ore in the bag");
+        }
+    }
+
     /// <summary>Job 54: the PK button turns to the next mode (13012/13013, with its tip) and starts the cooldown; a click inside it
     /// keeps the mode and tells the minutes left.</summary>
     [Fact]
