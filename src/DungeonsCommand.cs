@@ -66,7 +66,6 @@ public class DungeonsCommand : SimpleCommand
                 break;
             case DungeonsNotes.DUNGEONS_TRANS:
                 {
-                    // This call sends no message.
                     proxy.DungonTrans((NetProtocol.DungeonMainLineTransferReq)notification.Body);
                 }
                 break;

@@ -56,6 +56,7 @@ public class DungeonsProxy : Proxy
 
     public void DungonTrans(DungeonMainLineTransferReq req)
     {
+        ProtocolManager.instance.SendMessage(32019, req);
     }
 
     public void ShaoTangEnd()

@@ -44,16 +44,17 @@ public class WorldJobsTests
         return Until(() => UnityEngine.Object.FindObjectsOfType<NaviUnit>().Where(u => u.gameObject.activeInHierarchy).ToArray(), "the list");
     }
 
-    /// <summary>The map panel's portal entry walks the hero through the town's portal into the field.</summary>
-    static void IntoTheField(TownUI ui)
+    /// <summary>The map panel's entry of a portal walks the hero through it into the scene beyond.</summary>
+    static void Through(TownUI ui, string portalTo, long scene)
     {
-        NaviUnit portal = MapList(ui, n => n.btnTP).Single();
-        Assert.Equal("Field", portal.UnitInfo.text);
+        NaviUnit portal = MapList(ui, n => n.btnTP).Single(u => u.UnitInfo.text == portalTo);
         Click(portal.btnUnit);
         // The hero walks on while the panel is closed.
         Click(Active<MapNavigatePanel>().btnClose);
-        Until(() => MapSceneManager.curMapID == 1002 && !MapSceneManager.instance.isLoadingScene ? "" : null, "the field");
+        Until(() => MapSceneManager.curMapID == scene && !MapSceneManager.instance.isLoadingScene ? "" : null, portalTo);
     }
+
+    static void IntoTheField(TownUI ui) => Through(ui, "Field", 1002);
 
     /// <summary>Jobs 14, 15, 58: the town's NPCs stand on the map (12501) and the map panel lists them and the portal; the portal's
     /// entry walks the hero into the field, to the portal's far side.</summary>
@@ -105,6 +106,25 @@ public class WorldJobsTests
             Until(() => PlayerManager.heroVO.curGridPos == new Vector2(vein.FlagData.pos_x, vein.FlagData.pos_y + 5) ? "" : null, "the hero above the vein");
             Tap(vein.transform.position);
             Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(800001) > 0 ? "" : null, "the ore in the bag");
+        }
+    }
+
+    /// <summary>Job 2 (line change): the field's portal leads to the chapter's outdoor map, which has lines and is entered on the
+    /// first; the map panel's line button lists its lines, and the other line's entry (32019) takes the hero over to it.</summary>
+    [Fact]
+    public void TheMapPanelChangesTheLineOfTheOutdoorMap()
+    {
+        using (var town = new WaysInTests.Town("liner"))
+        {
+            IntoTheField(town.Ui);
+            Through(town.Ui, "Wild Plains", 9999991);
+            Assert.Equal(1, TownModule.GetMapLineName());
+            Click(town.Ui.subMenuGroup.btnMinimap);
+            Click(Until(() => Active<MapNavigatePanel>(), "the map panel").btnChangeLine);
+            LineUnit[] lines = Until(() => UnityEngine.Object.FindObjectsOfType<LineUnit>().Where(l => l.gameObject.activeInHierarchy).ToArray() is var l && l.Length == 2 ? l : null, "the lines");
+            Assert.Equal(new[] { "1线(当前)", "2线" }, lines.Select(l => l.txtLineTitle.text).OrderBy(t => t));
+            Click(lines.Single(l => l.txtLineTitle.text == "2线").btnUnit);
+            Until(() => TownModule.GetMapLineName() == 2 && !MapSceneManager.instance.isLoadingScene ? "" : null, "line 2");
         }
     }
 

@@ -1310,6 +1310,13 @@ namespace NetProtocol
     {
     }
 
+    // The chapter's outdoor line change that DungeonsProxy.DungonTrans sends has no code of its own in the source: 32019, the
+    // free code before the boss transfer's 32020, is the stand-in's.
+    [Cmd(32019, typeof(NotExistResponse), typeof(DungeonMainLineTransferReq), "章节传送")]
+    class DungeonMainLineTransferReqCommand : Command
+    {
+    }
+
     [Cmd(32020, typeof(OutdoorLineInfoResp), typeof(DungeonMainLineTransferBossReq), "挑战boss")]
     class OutdoorLineInfoRespCommand : Command
     {

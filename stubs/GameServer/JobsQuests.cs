@@ -724,11 +724,10 @@ namespace GameServer
             ["line_infos"] = new JArray(Table("MainLineDungeonAwardTbl").Select(c => new JObject
             {
                 ["chapter"] = (int)c["chapter"],
-                ["lines"] = new JArray(new JObject
-                {
-                    ["line"] = 1, ["line_info"] = 0,
-                    ["player_count"] = sessions.Count(o => o.role != null && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == (int)c["sceneId"]),
-                }),
+                // The lines of the chapter's outdoor map (JobsWorld's Lined); else the one line of its sceneId.
+                ["lines"] = Lined(CHAPTER_SCENES + (int)c["chapter"])
+                    ? new JArray(Enumerable.Range(0, OUTDOOR_LINES).Select(line => LineEntry(CHAPTER_SCENES + (int)c["chapter"], line)))
+                    : new JArray(LineEntry((int)c["sceneId"], 1)),
             })),
         };
 

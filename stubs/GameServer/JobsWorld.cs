@@ -168,6 +168,7 @@ namespace GameServer
                 case 13011: return new[] { R(code, new JObject { ["result"] = 1, ["modes"] = ModesOf(PlaceOf(me)) }) };
                 case 13012: return ChangePkMode(me, (byte?)req["new_mode"] ?? 0);
                 case 13041: return Relive(s, (byte?)req["relive_type"] ?? 0);
+                case 32019: return ChangeLine(s, (int?)req["chapter"] ?? 0, (int?)req["line"] ?? 0);
                 default: return null;
             }
         }
@@ -290,10 +291,11 @@ namespace GameServer
                 R(12104, new JObject { ["add_goods"] = new JArray(w.drops.Select(DropEntry)), ["del_good_ids"] = new JArray() }),
                 R(12503, new JObject { ["flag_enter_infos"] = new JArray(w.points.Where(pt => !pt.gone).Select(PointEntry)), ["del_flag_ids"] = new JArray() }),
                 R(12502, PetsSyn(new[] { me }.Concat(near.Select(o => o.role)).Where(r => PlaceOf(r).petDoc != 0), new long[0])),
-            }.Concat(ChestScene(p.scene) ? new[] { R(12700, ChestRound(w)), R(12505, ChestsSyn(w.chests, new long[0])) } : new Reply[0]).Concat(ManorEnter(s));
+            }.Concat(ChestScene(p.scene) ? new[] { R(12700, ChestRound(w)), R(12505, ChestsSyn(w.chests, new long[0])) } : new Reply[0]).Concat(ManorEnter(s))
+                .Concat(Lined(p.scene) ? new[] { R(32020, ChapterLines()) } : new Reply[0]);
         }
 
-        /// <summary>The character leaves its scene (scene change or going offline): the others see it go.</summary>
+        /// <summary>The character leaves its scene (scene change or going offline): the others see it go; it comes to the next on line 1.</summary>
         void Leave(Session s)
         {
             if (s.role == null || !places.TryGetValue(s.role.id, out var p) || !p.inScene)
@@ -302,6 +304,7 @@ namespace GameServer
             if (p.petDoc != 0)
                 ToNear(s, 12502, PetsSyn(new Role[0], new[] { s.role.id }));
             p.inScene = false;
+            p.line = 1;
         }
 
         static byte[] Mask(int scene, out int columns, out int rows)
@@ -372,6 +375,7 @@ namespace GameServer
             var p = PlaceOf(s.role);
             Leave(s);
             p.scene = (int)dest["sceneId"];
+            p.line = Lined(p.scene) ? 0 : p.line;
             p.x = ((int)dest["lt"]["x"] + (int)dest["rd"]["x"]) / 2;
             p.y = ((int)dest["lt"]["y"] + (int)dest["rd"]["y"]) / 2;
             return new[] { R(12003, new JObject { ["scene_id"] = p.scene, ["x"] = p.x, ["y"] = p.y, ["dir"] = dir }) };
@@ -623,6 +627,31 @@ namespace GameServer
                 Foe(victim, me);
             }
             return new[] { R(12403, hurtBody) };
+        }
+
+        // ---- lines ----
+
+        // A chapter's outdoor map (scene 9999990 + chapter, the client's DungeonsManager.GetUIFunType; sceneType 8, which the client
+        // gives lines) has OUTDOOR_LINES lines, numbered from 0 as the client shows them (line + 1); a portal brings the character to line 0.
+        const int CHAPTER_SCENES = 9999990, LINED_TYPE = 8, OUTDOOR_LINES = 2;
+        static bool Lined(int scene) => (int?)SceneRow(scene)?["sceneType"] == LINED_TYPE;
+
+        JObject LineEntry(int scene, int line) => new JObject
+        {
+            ["line"] = line, ["line_info"] = 0,
+            ["player_count"] = sessions.Count(o => o.role != null && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == scene && q.line == line),
+        };
+
+        /// <summary>32019: the character goes over to another line of the chapter's outdoor map it stands in, at the same place (12003; the
+        /// client then enters the line with 12001).</summary>
+        IEnumerable<Reply> ChangeLine(Session s, int chapter, int line)
+        {
+            var p = PlaceOf(s.role);
+            if (p.scene != CHAPTER_SCENES + chapter || !Lined(p.scene) || line < 0 || line >= OUTDOOR_LINES || line == p.line)
+                return new Reply[0];
+            Leave(s);
+            p.line = line;
+            return new[] { R(12003, new JObject { ["scene_id"] = p.scene, ["x"] = p.x, ["y"] = p.y, ["dir"] = p.dir }) };
         }
 
         // ---- revive ----
