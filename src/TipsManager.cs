@@ -8,7 +8,7 @@ using PrireLin.Managers;
 public class TipsManager : ManagerTemplate<TipsManager>
 {
     public const string CLEAR_BILIBILI = "CLEAR_BILIBILI"; // event on this manager that clears the scrolling messages
-    public enum TipType { PartyTeamIsFound = 0, PartyTeamIsOK = 0, PartyInfoKickTeam = 0, TipSendConvene = 0, TipCanNotSendCovene = 0 } // party tip ids: only in the tips table, unknown here (0)
+    public enum TipType { PartyTeamIsFound = 357, PartyTeamIsOK = 359, PartyInfoKickTeam = 360, TipSendConvene = 361, TipCanNotSendCovene = 363 } // the party tips' TipsDataTbl ids
     public static int GuidePerformenUpTipsId = 596;
     public static int GuideChangeFightModeTipsIdOne = 5961;
     public static int GuideChangeFightModeTipsIdTwo = 5962;

@@ -4,6 +4,7 @@
 //   !goods <goodsId> <count>        adds goods (a GoodscfgTbl id) to the bag; pushes the bag update (15140)
 //   !money <coin|gold|bind_gold> <n> adds money of that type; pushes the money (13018)
 //   !mail <goodsId> <count>         puts a system mail with those goods attached in the mailbox (JobsSocial MailTo; pushes 44004)
+//   !mail <text>                    puts a plain system mail (no goods) with that text in the mailbox
 //   !cdkey <code>                   gives out a gift code that 13085 redeems once (JobsActivities IssueCdkey; a tip says so)
 //   !manor <stage>                  moves the guild manor war to that stage (1 sign-up .. 4 fight, 5 over, 6 rest) for an hour (JobsGuildActs SetManorStage; pushes 40045)
 //   !campwar <stage>                moves the camp war's clock to the start of that stage (1 gathering, 2 fight) (JobsCampWar SetCampStage; pushes 18013)
@@ -49,6 +50,9 @@ namespace GameServer
                 case "mail" when words.Length == 3 && long.TryParse(words[1], out n) && long.TryParse(words[2], out m) && m > 0 && m <= int.MaxValue
                     && Table("GoodscfgTbl").Any(g => (long?)g["id"] == n):
                     MailTo(s.role.id, "GM mail", "Goods from the GM.", n, (int)m);
+                    return new Reply[0];
+                case "mail" when words.Length >= 2 && !long.TryParse(words[1], out n):
+                    MailTo(s.role.id, "GM mail", string.Join(" ", words.Skip(1)));
                     return new Reply[0];
                 case "manor" when words.Length == 2 && byte.TryParse(words[1], out byte stage) && stage >= 1 && stage <= 6:
                     return SetManorStage(s, stage);

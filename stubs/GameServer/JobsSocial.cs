@@ -20,6 +20,7 @@ namespace GameServer
             public long team;                                         // 0 = no party
             public long guild;                                        // 0 = no guild
             public int guildJoin;
+            public long trackUntil;                                   // unix seconds the paid enemy tracking runs to (16010)
             public int donate;                                        // guild contribution (PlayerProperty donate)
             public readonly Dictionary<byte, byte> donations = new Dictionary<byte, byte>();  // today's donations by GuildDonateTbl id
             public readonly List<JObject> records = new List<JObject>();  // newbie-guide records (PlayerNewRecord)
@@ -48,12 +49,14 @@ namespace GameServer
         readonly Dictionary<long, Team> teams = new Dictionary<long, Team>();
         readonly List<Guild> guilds = new List<Guild>();
         readonly List<JObject> worldChat = new List<JObject>();
+        readonly Dictionary<(byte channel, long group), List<JObject>> groupChat = new Dictionary<(byte, long), List<JObject>>();  // guild (2) and team (3) lines by guild/party id
         long nextTeamId = 1, nextChatId = 1, nextGuildId = 1, nextMailId = 1;
 
         const int MaxTeam = 5, ChatHistory = 20, GuildPage = 10, GuildMax = 50;
         // What founding a guild asks of the character (the create page's own checks): level 20, 100 diamonds.
         const int GuildLevel = 20, GuildCost = 100;
         const long Loudspeaker = 341201;                              // the loudspeaker item (the chat page counts it)
+        const long TrackingCharm = 340501;                            // the enemy tracking charm (the social page counts it)
 
         Social SocialOf(long roleId)
         {
@@ -98,14 +101,15 @@ namespace GameServer
                         })),
                     }) };
                 }
-                case 16010: return new[] { R(code, new JObject { ["time"] = 0 }) };
+                case 16010: return new[] { R(code, new JObject { ["time"] = st.trackUntil }) };
 
                 // Chat: the sender gets the line back, the others of the channel get it pushed.
                 case 61001: return Chat(s, req);
                 case 61003:
                 {
                     byte type = (byte?)req["type"] ?? 0;
-                    var lines = type == 1 ? worldChat : new List<JObject>();
+                    long group = type == 2 ? st.guild : type == 3 ? st.team : 0;
+                    var lines = type == 1 ? worldChat : groupChat.TryGetValue((type, group), out var said) ? said : new List<JObject>();
                     return new[] { R(code, new JObject { ["type"] = type, ["info_list"] = new JArray(lines.Select(l => l.DeepClone())) }) };
                 }
 
@@ -191,8 +195,34 @@ namespace GameServer
                         .OrderByDescending(r => Online(r.id) != null).ThenBy(r => r.id).Take(10);
                     return new[] { R(code, new JObject { ["friend_info"] = new JArray(others.Select(r => FriendInfo(r, 0))) }) };
                 }
-                // Tracking an enemy needs a tracking charm; no character here has one (16010 answers 0).
-                case 16011: return new[] { R(code, new JObject { ["status"] = 1, ["pos_x"] = 0, ["pos_y"] = 0, ["player_name"] = RoleById((long?)req["id"] ?? 0)?.name ?? "", ["map_name"] = "" }) };
+                // Tracking an enemy: free while a paid tracking runs, else it takes a tracking charm, or 10 bound diamonds, or 10 diamonds (the
+                // social page's order) and runs for 30 minutes; an enemy online is found on its map and cell.
+                case 16011:
+                {
+                    var foe = st.foes.Contains((long?)req["id"] ?? 0) ? RoleById((long)req["id"]) : null;
+                    var h = Of(me);
+                    long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                    var replies = new List<Reply>();
+                    if (st.trackUntil <= now)
+                    {
+                        var charm = foe == null ? null : Take(h, TrackingCharm, 1);
+                        if (charm != null) replies.Add(Changed(BAG, charm));
+                        else if (foe != null && (Pay(h, "bind_gold", 10) || Pay(h, "gold", 10))) replies.Add(Money(me, h));
+                        else foe = null;
+                        if (foe != null) st.trackUntil = now + 30 * 60;
+                    }
+                    var p = foe == null || Online(foe.id) == null ? null : PlaceOf(foe);
+                    replies.Insert(0, R(code, new JObject { ["status"] = p == null ? 1 : 0, ["pos_x"] = p?.x ?? 0, ["pos_y"] = p?.y ?? 0, ["player_name"] = foe?.name ?? "",
+                        ["map_name"] = p == null ? "" : (string)SceneRow(p.scene)?["sceneName"] ?? "" }));
+                    replies.Add(R(16010, new JObject { ["time"] = st.trackUntil }));
+                    return replies;
+                }
+                // The invite rewards of FriendInviteConfigTbl: each counts the friends the character has against its condition's number.
+                case 16019: return new[] { R(code, new JObject { ["reward_list"] = new JArray(Table("FriendInviteConfigTbl").Select(row =>
+                {
+                    int total = (int?)row["condition"]?.FirstOrDefault()?["num"] ?? 1, done = Math.Min(total, st.friends.Count);
+                    return new JObject { ["id"] = row["id"], ["type"] = 1, ["process"] = done, ["total"] = total, ["status"] = done >= total ? 1 : 0, ["friend_ids"] = new JArray(st.friends) };
+                })) }) };
                 case 16004:
                 {
                     long id = (long?)req["id"] ?? 0;
@@ -219,7 +249,7 @@ namespace GameServer
                     team.members.Add(me.id);
                     teams[team.id] = team;
                     st.team = team.id;
-                    return new[] { R(code, new JObject { ["result"] = 0 }), R(13020, TeamInfo(me.id)), R(13021, Members(1, team.members)) };
+                    return new[] { R(code, new JObject { ["result"] = 0 }), R(13020, TeamInfo(me.id)), R(13021, Members(1, team.members)), R(13018, TeamProp(me.id)) };
                 }
                 case 13025:
                 {
@@ -284,6 +314,7 @@ namespace GameServer
                     else
                     {
                         SocialOf(id).team = 0;
+                        PushTo(id, 13018, TeamProp(id));
                         body = new JObject { ["result"] = 0, ["be_kick_id"] = id, ["be_kick_name"] = target?.name ?? "" };
                     }
                     foreach (long m in told.Where(m => m != me.id))
@@ -304,7 +335,7 @@ namespace GameServer
                         var leader = RoleById(t.members[0]);
                         return new JObject
                         {
-                            ["team_id"] = t.id, ["member_count"] = t.members.Count, ["dungeon"] = t.dungeon, ["power"] = 0, ["level"] = leader?.level ?? 1,
+                            ["team_id"] = t.id, ["member_count"] = t.members.Count, ["dungeon"] = t.dungeon, ["power"] = t.members.Select(RoleById).Sum(m => Power(m, Of(m))), ["level"] = leader?.level ?? 1,
                             ["sex"] = leader?.sex ?? 0, ["career"] = leader?.career ?? 0, ["icon"] = "", ["captain_name"] = leader?.name ?? "",
                         };
                     })) }) };
@@ -348,7 +379,7 @@ namespace GameServer
                     if (wasLeader && team.members.Count > 0)
                         foreach (long m in team.members)
                             PushTo(m, 13021, Members(3, team.members.Take(1)));
-                    return new[] { R(13020, TeamInfo(me.id)) };
+                    return new[] { R(13020, TeamInfo(me.id)), R(13021, Members(4, new[] { me.id })), R(13018, TeamProp(me.id)) };
                 }
 
                 // Another character's information (inspect, party, friends).
@@ -572,6 +603,7 @@ namespace GameServer
                 PushTo(m, 13021, Members(2, new[] { roleId }));
             team.members.Add(roleId);
             st.team = team.id;
+            PushTo(roleId, 13018, TeamProp(roleId));
             return true;
         }
 
@@ -772,6 +804,7 @@ namespace GameServer
             var content = (string)req["content"] ?? "";
             List<Session> to;
             Role target = null;
+            long group = 0;
             switch (channel)
             {
                 case 1:                                               // world
@@ -782,12 +815,14 @@ namespace GameServer
                     var guild = GuildOf(me.id);
                     if (guild == null)
                         return new[] { R(61001, null, 1) };
+                    group = guild.id;
                     to = guild.members.Where(m => m != me.id).Select(Online).Where(x => x != null).ToList();
                     break;
                 case 3:                                               // team
                     long team = SocialOf(me.id).team;
                     if (team == 0)
                         return new[] { R(61001, null, 1) };
+                    group = team;
                     to = teams[team].members.Where(m => m != me.id).Select(Online).Where(x => x != null).ToList();
                     break;
                 case 4:                                               // private: chat_param is the other character
@@ -819,14 +854,20 @@ namespace GameServer
                 ["chat_param"] = param, ["talk_player_id"] = me.id, ["content_type"] = (byte?)req["content_type"] ?? 0,
                 ["talk_player_sex"] = me.sex, ["to_player_id"] = target?.id ?? 0, ["to_player_name"] = target?.name ?? "",
                 ["sound_url"] = (string)req["sound_url"] ?? "", ["talk_player_name"] = me.name, ["content"] = content,
-                ["item_infos"] = new JArray(), ["player_list"] = new JArray(), ["scene_list"] = new JArray(),
+                ["item_infos"] = new JArray((req["item_infos"] as JArray ?? new JArray()).Select(t => Of(me).goods.FirstOrDefault(g => g.id == (long)t)).Where(g => g != null).Select(g => new JObject
+                {
+                    ["item_id"] = g.id, ["item_type_id"] = g.goodsId, ["item_streng"] = g.strengthen, ["item_stone_lv"] = 0, ["item_luck"] = 0, ["is_bind"] = g.bind,
+                })),
+                ["player_list"] = new JArray(), ["scene_list"] = new JArray(),
                 ["icon_url"] = "", ["to_icon_url"] = "",
             };
-            if (channel == 1)
+            if (channel == 1 || group != 0)
             {
-                worldChat.Add(info);
-                if (worldChat.Count > ChatHistory)
-                    worldChat.RemoveAt(0);
+                if (!groupChat.TryGetValue((channel, group), out var lines))
+                    lines = groupChat[(channel, group)] = group == 0 ? worldChat : new List<JObject>();
+                lines.Add(info);
+                if (lines.Count > ChatHistory)
+                    lines.RemoveAt(0);
             }
             foreach (var other in to.Where(x => !SocialOf(x.role.id).blocked.Contains(me.id)))
                 Push(other, 61001, new JObject { ["resp_chat_info"] = info.DeepClone() });
@@ -879,8 +920,8 @@ namespace GameServer
         JObject FriendInfo(Role r, byte group) => new JObject
         {
             ["id"] = r.id, ["lv"] = r.level, ["sex"] = r.sex, ["career"] = r.career, ["group_type"] = group,
-            ["status"] = Online(r.id) != null ? 1 : 0, ["log"] = 0, ["power"] = 0, ["blessing_status"] = 0, ["vip"] = 0,
-            ["card_status"] = 0, ["icon_url"] = "", ["guild_name"] = "", ["name"] = r.name,
+            ["status"] = Online(r.id) != null ? 1 : 0, ["log"] = 0, ["power"] = Power(r, Of(r)), ["blessing_status"] = 0, ["vip"] = 0,
+            ["card_status"] = 0, ["icon_url"] = "", ["guild_name"] = GuildOf(r.id)?.name ?? "", ["name"] = r.name,
         };
 
         JObject TeamInfo(long roleId)
@@ -890,19 +931,22 @@ namespace GameServer
             return new JObject { ["team_id"] = team, ["team_pos"] = pos, ["dungeon"] = team == 0 ? 0 : teams[team].dungeon, ["activity_state"] = 0 };
         }
 
+        // The character's party id (13018, index 56 team_id: the chat's team channel and the heads' team marks read it).
+        JObject TeamProp(long roleId) => new JObject { ["obj_id"] = roleId, ["change_list"] = new JArray(new JObject { ["index"] = 56, ["data"] = SocialOf(roleId).team }) };
+
         JObject Members(byte way, IEnumerable<long> ids) => new JObject
         {
             ["way"] = way,
             ["members"] = new JArray(ids.Select(id =>
             {
                 var r = RoleById(id);
+                var p = PlaceOf(r);
                 long team = SocialOf(id).team;
                 return new JObject
                 {
                     ["id"] = id, ["position"] = team != 0 && teams[team].members[0] == id ? 1 : 2, ["state"] = Online(id) != null ? 1 : 0,
-                    ["sex"] = r?.sex ?? 0, ["career"] = r?.career ?? 0, ["level"] = r?.level ?? 1, ["combat"] = 0,
-                    ["scene_id"] = (int)settings.startSceneId, ["x"] = settings.startX, ["y"] = settings.startY,
-                    ["hp"] = 100, ["hp_lim"] = 100, ["icon"] = "", ["name"] = r?.name ?? "",
+                    ["sex"] = r.sex, ["career"] = r.career, ["level"] = r.level, ["combat"] = Power(r, Of(r)),
+                    ["scene_id"] = p.scene, ["x"] = p.x, ["y"] = p.y, ["hp"] = p.hp, ["hp_lim"] = p.hpMax, ["icon"] = "", ["name"] = r.name,
                 };
             })),
         };

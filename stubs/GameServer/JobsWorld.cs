@@ -228,7 +228,7 @@ namespace GameServer
             return new JObject
             {
                 ["id"] = r.id, ["type"] = T_PLAYER, ["pos_x"] = p.x, ["pos_y"] = p.y, ["dir"] = p.dir, ["level"] = r.level, ["sex"] = r.sex,
-                ["career"] = r.career, ["force"] = 0, ["speed"] = 150, ["team_id"] = 0, ["hp"] = p.hp, ["hp_lim"] = p.hpMax, ["mp"] = p.mp,
+                ["career"] = r.career, ["force"] = 0, ["speed"] = 150, ["team_id"] = SocialOf(r.id).team, ["hp"] = p.hp, ["hp_lim"] = p.hpMax, ["mp"] = p.mp,
                 ["mp_lim"] = p.mpMax, ["pk_color"] = 0, ["vip"] = 0, ["guild_id"] = 0, ["server_no"] = 1, ["mine"] = 0, ["pk_honor"] = 0,
                 ["guild_name"] = "", ["name"] = r.name, ["outlook_property"] = new JArray(), ["effects"] = new JArray(),
             };
