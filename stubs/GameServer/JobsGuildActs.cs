@@ -37,6 +37,19 @@ namespace GameServer
             var me = s.role;
             switch (code)
             {
+                // Where the monster is (the auto-fight's seeker in a lair or dungeon): the living monster of the character's scene nearest to it.
+                case 32074:
+                {
+                    var p = PlaceOf(me);
+                    var mob = WorldOf(p.scene, p.line).mobs.Where(m => m.hp > 0).OrderBy(m => Math.Abs(m.x - p.x) + Math.Abs(m.y - p.y)).FirstOrDefault();
+                    return new[] { R(code, new JObject { ["x"] = mob?.x ?? p.x, ["y"] = mob?.y ?? p.y }) };
+                }
+                // The guilds' ranking (the guild page asks for it once).
+                case 40030:
+                    return new[] { R(code, new JObject { ["guild_rank_info"] = new JArray(GuildRanking().Select((g, i) => new JObject
+                    {
+                        ["id"] = g.id, ["rank"] = i + 1, ["level"] = g.level, ["total_build_value"] = g.fund, ["num_cur"] = g.members.Count, ["guild_name"] = g.name,
+                    })) }) };
                 // The guild boss stages: each row of GuildDungeonDataTbl, the first one not yet killed open.
                 case 40058:
                 {

@@ -56,6 +56,15 @@ namespace GameServer
 
         static Reply Tip(int id, params string[] text) => R(61002, new JObject { ["chat_id"] = 0, ["tips_id"] = id, ["text_list"] = new JArray(text) });
 
+        bool PayDonate(Role r, long cost)
+        {
+            var st = SocialOf(r.id);
+            if (cost < 0 || cost > st.donate)
+                return false;
+            st.donate -= (int)cost;
+            return true;
+        }
+
         Reply Contribution(Role r) => R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = new JArray(new JObject { ["index"] = DONATE, ["data"] = SocialOf(r.id).donate }) });
 
         // Tells every member online but the one asking of a storage change; the one asking gets it in the replies.

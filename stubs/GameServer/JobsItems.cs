@@ -539,7 +539,7 @@ namespace GameServer
         // NPC shops (ShopComPanel, MallManager.allShopData): each DataNewShopTbl shop with its DataNewShopGoodsTbl goods,
         // pushed as 46024 with the bag list and again after a buy. A buy (46025) must meet the goods' buyCond (key 4 level,
         // 1 VIP level; the client shows the first as "Lv n") and its numberLimit (key 1 a day, 2 in all), and pays the price in the chosen currency
-        // at the goods' discount. can_buy is 1 once the limit is reached (the client shows it sold and disables buying).
+        // at the goods' discount (the guild shop's in guild contribution). can_buy is 1 once the limit is reached (the client shows it sold and disables buying).
         JObject NewShops(Holdings h, IEnumerable<int> shopIds) => new JObject
         {
             ["shop_info"] = new JArray(shopIds.Select(shopId => new JObject
@@ -577,12 +577,12 @@ namespace GameServer
             });
             long cost = (long)((int?)price?["price"] ?? 0) * num * ((int?)row?["discount"] ?? 100) / 100;
             if (price == null || num < 1 || bought + num > ((int?)row["numberLimit"]?["number"] ?? 1) || !condsMet
-                || h.goods.Count(x => x.location == BAG) >= h.bagCells || !Pay(h, costType, cost))
+                || h.goods.Count(x => x.location == BAG) >= h.bagCells || !(costType == "donate" ? PayDonate(s.role, cost) : Pay(h, costType, cost)))
                 return new[] { R(46025, new JObject(), REFUSED) };
             long goodsId = (long?)row["goods"]?["goodsId"] ?? 0;
             var g = Add(h, BAG, goodsId, ((int?)row["goods"]?["number"] ?? 1) * num, (int?)row["goods"]?["bind"] ?? 1, SellPrice(goodsId));
             h.shopBought[shopGoodsId] = (DateTime.UtcNow.Date, bought + num);
-            return new[] { R(46025, new JObject()), Changed(BAG, g), Money(s.role, h), R(46024, NewShops(h, new[] { (int)row["shopId"] })) };
+            return new[] { R(46025, new JObject()), Changed(BAG, g), costType == "donate" ? Contribution(s.role) : Money(s.role, h), R(46024, NewShops(h, new[] { (int)row["shopId"] })) };
         }
 
         // Level sales (the mall's first tab, MallShopView.LimitLevelUpdate): the client has no table of them, so, as the

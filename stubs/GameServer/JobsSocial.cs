@@ -564,7 +564,8 @@ namespace GameServer
                         GuildEvent(guild, 1, me.name, name);
                         return new[] { R(code, new JObject { ["result"] = result }), Money(me, h) }.Concat(GuildProps(me, guild));
                     }
-                    return new[] { R(code, new JObject { ["result"] = result }) };
+                    // A taken name is told through the tip push (TipsDataTbl 2108); the create page checks the others itself.
+                    return result == 7 ? new[] { R(code, new JObject { ["result"] = result }), Tip(2108, name) } : new[] { R(code, new JObject { ["result"] = result }) };
                 }
                 case 40012: return new[] { R(code, new JObject { ["info"] = GuildDetail(st) }), R(40075, GuildSkillList(me)), R(40071, PresentStatus(me.id)) };
                 case 40013: return new[] { R(code, new JObject { ["info"] = GuildMember(me.id, false) }) };
@@ -613,6 +614,9 @@ namespace GameServer
             if (to != null)
                 Push(to, code, body);
         }
+
+        // The guilds by rank: level, then fund, then founding.
+        IEnumerable<Guild> GuildRanking() => guilds.OrderByDescending(g => g.level).ThenByDescending(g => g.fund).ThenBy(g => g.id);
 
         Guild GuildOf(long roleId) => guilds.FirstOrDefault(g => g.id == SocialOf(roleId).guild);
 
@@ -768,7 +772,7 @@ namespace GameServer
             {
                 ["id"] = g?.id ?? 0, ["level"] = g?.level ?? 0, ["num_cur"] = g?.members.Count ?? 0, ["num_max"] = g == null ? 0 : GuildLimit(g),
                 ["manor_id"] = 0, ["combat"] = 0, ["cur_build_value"] = g?.fund ?? 0, ["cur_fund_value"] = g?.fund ?? 0, ["master_id"] = g?.members[0] ?? 0,
-                ["is_open_check"] = 0, ["notice_change_time"] = 0, ["guild_rank"] = g == null ? 0 : guilds.IndexOf(g) + 1,
+                ["is_open_check"] = 0, ["notice_change_time"] = 0, ["guild_rank"] = g == null ? 0 : GuildRanking().ToList().IndexOf(g) + 1,
                 ["master_name"] = g == null ? "" : RoleById(g.members[0])?.name ?? "", ["name"] = g?.name ?? "", ["manor_name"] = "", ["notice"] = g?.notice ?? "",
             };
         }
