@@ -379,7 +379,7 @@ namespace GameServer
                     if (wasLeader && team.members.Count > 0)
                         foreach (long m in team.members)
                             PushTo(m, 13021, Members(3, team.members.Take(1)));
-                    return new[] { R(13020, TeamInfo(me.id)), R(13021, Members(4, new[] { me.id })), R(13018, TeamProp(me.id)) };
+                    return new[] { R(13021, Members(4, new[] { me.id })), R(13020, TeamInfo(me.id)), R(13018, TeamProp(me.id)) };
                 }
 
                 // Another character's information (inspect, party, friends).
