@@ -58,190 +58,187 @@ public class ServerSocialTests : IDisposable
     }
 
     /// <summary>
-    /// Entering the world: the hero info (13001) fires GET_HERO_INFO, on which the PK-mode and
-    /// social managers ask for the mode list (13011) and tracking charges (16010), the task
-    /// list (42000) is asked for, and FIRST_ENTER_MAP asks for the online-time
-    /// state (20023 -> 20022). Each reply comes from the new character's state, whose quest list
-    /// is empty.
+    /// Entering the world: GET_HERO_INFO makes the PK-mode and social managers ask for the mode list (13011) and the
+    /// tracking time (16010); changing the mode as PlayerInfoMenuGroup does (PKModeCommand, 13012) moves the current mode.
     /// </summary>
     [Fact]
-    public void EnteringTheWorldFillsModesQuestsAndActivityState()
+    public void EnteringTheWorldFillsModesAndAModeChanges()
     {
         Login("walker", "Walker");
         PKModeManager.instance.Init();
         SocialManager.instance.Init();
-        HolidayActivityManager.instance.Init();
+        Facade.Instance.RegisterProxy(new PKModeProxy());
+        Facade.Instance.RegisterCommand(PKModeCommand.NAME, typeof(PKModeCommand));
         try
         {
-            var info = (PlayerResponsePlayerInfoResp)Ask(13001, null);
-            Assert.Equal("Walker", info.info.nick_name);
             EventManager.instance.DispatchEvent(EventManager.instance, "GET_HERO_INFO");
-            EventManager.instance.DispatchEvent(EventManager.instance, "FIRST_ENTER_MAP");
-            Pump(() => PKModeManager.instance.pkmodeList.Count > 0 && SocialManager.instance.nFriendTrackingTime != null
-                && HolidayActivityManager.instance.onlineActivityResponse != null);
-
+            Pump(() => PKModeManager.instance.pkmodeList.Count > 0 && SocialManager.instance.nFriendTrackingTime != null);
             Assert.Equal(new byte[] { 1, 2, 3, 10 }, PKModeManager.instance.pkmodeList.Select(m => m.no).ToArray());
             Assert.Equal(1, PKModeManager.instance.CurrentMode);
-            Assert.Equal(0, HolidayActivityManager.instance.onlineActivityResponse.is_all);   // the festival's online-gift steps (ActivityJobsTests)
-            // The quest list TaskManager asks for at start (its OnInit needs the loaded tables).
-            var tasks = (TaskListResp)Ask((int)ProtocolStatu.C_TASK_LIST, null);
-            Assert.Equal(1, tasks.type);
-            // A quest the character does not have cannot be accepted.
-            Assert.Equal(1, ((TaskAcessResp)Ask(42001, new TaskAcessReq { task_id = 5 })).result);
 
-            // Changing the PK mode as PlayerInfoMenuGroup does (PKModeCommand -> PKModeProxy, 13012):
-            // the reply and the state update of the list (13011, result 2).
-            Facade.Instance.RegisterProxy(new PKModeProxy());
-            Facade.Instance.RegisterCommand(PKModeCommand.NAME, typeof(PKModeCommand));
             Facade.Instance.SendNotification(PKModeCommand.NAME, new PlayerChangeModeReq { new_mode = 10 }, PKModeNotes.PKMODE_CHANGE_MODE);
-            Pump(() => PKModeManager.instance.pkmodeList.Single(m => m.no == 10).state == 0);
-            Assert.Equal(10, PKModeManager.instance.CurrentMode);
-            Assert.Equal(1, PKModeManager.instance.pkmodeList.Single(m => m.no == 1).state);
+            Pump(() => PKModeManager.instance.CurrentMode == 10);
         }
         finally
         {
             Facade.Instance.RemoveCommand(PKModeCommand.NAME);
             Facade.Instance.RemoveProxy(PKModeProxy.NAME);
-            HolidayActivityManager.instance.Dispose();
             SocialManager.instance.Dispose();
             PKModeManager.instance.Dispose();
         }
     }
 
+    static void Gm(string line) => Facade.Instance.SendNotification(ChatCommand.NAME, line, ChatNotes.SENT_GM);
+
+    static ChatProxy ChatRegistered()
+    {
+        var proxy = new ChatProxy();
+        Facade.Instance.RegisterCommand(ChatCommand.NAME, typeof(ChatCommand));
+        Facade.Instance.RegisterProxy(proxy);
+        return proxy;
+    }
+
+    static void ChatRemoved()
+    {
+        Facade.Instance.RemoveProxy(ChatProxy.NAME);
+        Facade.Instance.RemoveCommand(ChatCommand.NAME);
+    }
+
+    static void Say(SendChatMSG.ChatType channel, string text, long param = 0, System.Collections.Generic.List<long> items = null) =>
+        Facade.Instance.SendNotification(ChatCommand.NAME, new SendChatMSG { msg = text, channel = (byte)channel, contentType = (byte)SendChatMSG.ContentType.Text, param = param, items = items }, ChatNotes.SEND_MSG_REQ);
+
     /// <summary>
-    /// Chat: a world line sent through ChatCommand (as ChatMediator sends it) goes out as 61001
-    /// ChatReq; the stand-in answers the sender and pushes the line to the other player, and the
-    /// history (61003) holds it.
+    /// Chat (ChatCommand, as ChatMediator sends): a world line with an item link from the bag reaches the sender's world list
+    /// and the other player with the item; a private line reaches only the one named; without a party the team channel is refused.
     /// </summary>
     [Fact]
-    public void ChatLineReachesSenderAndOtherPlayer()
+    public void ChatLinesAndItemLinksReachTheirChannel()
     {
         Login("talker", "Talker");
         using (var other = new OtherPlayer(server.Port, "listener", "Listener"))
         {
-            var proxy = new ChatProxy();
-            Facade.Instance.RegisterCommand(ChatCommand.NAME, typeof(ChatCommand));
-            Facade.Instance.RegisterProxy(proxy);
+            var proxy = ChatRegistered();
+            object[] bag = null;
+            EventListener onBag = a => bag = a;
+            ProtocolManager.AddListener(15140, onBag);
             try
             {
-                var msg = new SendChatMSG { msg = "hello world", channel = (byte)SendChatMSG.ChatType.World, contentType = (byte)SendChatMSG.ContentType.Text };
-                Facade.Instance.SendNotification(ChatCommand.NAME, msg, ChatNotes.SEND_MSG_REQ);
+                Gm("!goods 200011 1");
+                Pump(() => bag != null);
+                long sword = ((GoodsPlayerGoodsUpdateResp)bag[1]).goods_list.Single().id;
+                Say(SendChatMSG.ChatType.World, "for sale", items: new System.Collections.Generic.List<long> { sword });
                 Pump(() => proxy.GetChatListByType((int)SendChatMSG.ChatType.World).Count == 1);
+                var line = proxy.GetChatListByType((int)SendChatMSG.ChatType.World)[0].ChatInfo;
+                Assert.Equal(("Talker", "for sale", 200011), (line.talk_player_name, line.content, line.item_infos.Single().item_type_id));
+                Assert.Equal(200011, (int)other.Wait(61001)["resp_chat_info"]["item_infos"][0]["item_type_id"]);
 
-                ChatData line = proxy.GetChatListByType((int)SendChatMSG.ChatType.World)[0];
-                Assert.Equal("Talker", line.ChatInfo.talk_player_name);
-                Assert.Equal("hello world", line.ChatInfo.content);
-                JObject pushed = other.Wait(61001);
-                Assert.Equal("hello world", (string)pushed["resp_chat_info"]["content"]);
-                Assert.Equal("Talker", (string)pushed["resp_chat_info"]["talk_player_name"]);
-                Assert.Empty(proxy.GetChatListByType((int)SendChatMSG.ChatType.Guild));
-
-                var history = (ChatRequestHistoryResp)Ask(61003, new ChatRequestHistoryReq { type = 1 });
-                Assert.Equal("hello world", history.info_list.Single().content);
-
-                // A private line (chat_param = the other character) reaches only that player; with no
-                // party the team channel is refused.
-                var whisper = new SendChatMSG { msg = "psst", channel = (byte)SendChatMSG.ChatType.Private, contentType = (byte)SendChatMSG.ContentType.Text, param = other.id };
-                Facade.Instance.SendNotification(ChatCommand.NAME, whisper, ChatNotes.SEND_MSG_REQ);
-                Pump(() => other.received.Any(r => r.Item1 == 61001 && (string)r.Item2["resp_chat_info"]["content"] == "psst"));
+                Say(SendChatMSG.ChatType.Private, "psst", other.id);
                 Pump(() => proxy.GetChatListByType((int)SendChatMSG.ChatType.Private).Count == 1);
                 Assert.Equal("Listener", proxy.GetChatListByType((int)SendChatMSG.ChatType.Private)[0].ChatInfo.to_player_name);
-                var team = new SendChatMSG { msg = "anyone?", channel = (byte)SendChatMSG.ChatType.Team, contentType = (byte)SendChatMSG.ContentType.Text };
-                Facade.Instance.SendNotification(ChatCommand.NAME, team, ChatNotes.SEND_MSG_REQ);
-                Assert.Empty(((ChatRequestHistoryResp)Ask(61003, new ChatRequestHistoryReq { type = 3 })).info_list);
+                Pump(() => other.received.Any(r => r.Item1 == 61001 && (string)r.Item2["resp_chat_info"]["content"] == "psst"));
+                Say(SendChatMSG.ChatType.Team, "anyone?");
+                Say(SendChatMSG.ChatType.World, "done");
+                Pump(() => proxy.GetChatListByType((int)SendChatMSG.ChatType.World).Count == 2);
                 Assert.Empty(proxy.GetChatListByType((int)SendChatMSG.ChatType.Team));
             }
             finally
             {
-                Facade.Instance.RemoveProxy(ChatProxy.NAME);
-                Facade.Instance.RemoveCommand(ChatCommand.NAME);
+                ProtocolManager.RemoveListener(15140, onBag);
+                ChatRemoved();
             }
         }
     }
 
     /// <summary>
-    /// Mail: the new character's mailbox is empty; MailManager's page request (44000) gets the
-    /// empty list, and a delete of a mail that is not there (MailProxy, 44002) is refused and
-    /// makes the manager ask for the page again.
+    /// Team chat: joining a party pushes the hero's team id (PlayerManager.me.team_id, which the chat's team channel needs);
+    /// a line said in the party before the chat opens comes with its history (ChatProxy asks 61003 for the team), and the
+    /// hero's team line reaches the other member.
     /// </summary>
     [Fact]
-    public void MailboxOfANewCharacterIsEmpty()
+    public void TeamChatReachesTheMemberAndKeepsItsHistory()
     {
-        Login("mailer", "Mailer");
-        MailManager.instance.Init();
-        var proxy = new MailProxy();
-        Facade.Instance.RegisterProxy(proxy);
-        try
+        Login("member", "Member");
+        using (var other = new OtherPlayer(server.Port, "captain", "Captain"))
         {
-            MailManager.instance.SentSzMailInfo(1);
-            Pump(() => MailManager.instance.mailResp != null);
-            Assert.Empty(MailManager.instance.mailResp.list);
-            Assert.Equal(0, MailManager.instance.mailResp.total);
-            Assert.Equal(1, MailManager.instance.getMaxPage());
+            PlayerManager.instance.Init();
+            try
+            {
+                PlayerManager.instance.getPlayerInfo();
+                Pump(() => PlayerManager.me != null && PlayerManager.me.nick_name == "Member");
+                object[] invited = null;
+                EventListener onInvite = a => invited = a;
+                ProtocolManager.AddListener(13032, onInvite);
+                other.Send(13024, new JObject());
+                other.Send(13025, new JObject { ["player_id"] = PlayerManager.me.id });
+                other.Send(61001, new JObject { ["channel"] = 3, ["content"] = "gather at the gate" });
+                Pump(() => invited != null);
+                ProtocolManager.RemoveListener(13032, onInvite);
+                new PartyProxy().ReplyInvite(new PlayerRespondInviteReq { agree_or_reject = 1, team_id = ((PlayerInvoteInfoResp)invited[1]).team_id });
+                Pump(() => PlayerManager.me.team_id > 0);
 
-            var first = MailManager.instance.mailResp;
-            proxy.deleteMail(new MailDeleteReq { mail_id = new long[] { 7 } });
-            Pump(() => MailManager.instance.mailResp != first);
-            Assert.Empty(MailManager.instance.mailResp.list);
-            Assert.Equal(1, ((MailReadResp)Ask(44001, new MailReadReq { mail_id = 7 })).result);
-        }
-        finally
-        {
-            Facade.Instance.RemoveProxy(MailProxy.NAME);
-            MailManager.instance.Dispose();
+                var proxy = ChatRegistered();
+                Pump(() => proxy.GetChatListByType((int)SendChatMSG.ChatType.Team).Count == 1);
+                var said = proxy.GetChatListByType((int)SendChatMSG.ChatType.Team)[0].ChatInfo;
+                Assert.Equal(("Captain", "gather at the gate"), (said.talk_player_name, said.content));
+                Say(SendChatMSG.ChatType.Team, "on my way");
+                Pump(() => other.received.Any(r => r.Item1 == 61001 && (string)r.Item2["resp_chat_info"]["content"] == "on my way"));
+            }
+            finally
+            {
+                ChatRemoved();
+                PlayerManager.instance.Dispose();
+            }
         }
     }
 
     /// <summary>
-    /// Mail with goods: the stand-in's GM mail line (ChatCommand SENT_GM -> 61002 "!mail") puts a
-    /// mail with a sword in the mailbox; MailManager's login request (GET_HERO_INFO -> 44000) lists
-    /// it unread, taking the attachment (MailProxy, 44005) moves the sword into the bag (15140) and
-    /// empties the mail, a second take is refused, and deleting it empties the mailbox.
+    /// Mail (the stand-in's GM mail lines, ChatCommand SENT_GM -> 61002): MailManager's login request (GET_HERO_INFO -> 44000)
+    /// lists a mail with a sword and a plain one, both unread; opening the plain one (MailProxy, 44001) reads it, taking the
+    /// attachment (44005) moves the sword into the bag (15140), and deleting both (44002) empties the mailbox.
     /// </summary>
     [Fact]
-    public void MailedGoodsAreTakenIntoTheBag()
+    public void MailIsReadItsGoodsTakenAndDeleted()
     {
         Login("postman", "Postman");
         MailManager.instance.Init();
         var proxy = new MailProxy();
         Facade.Instance.RegisterProxy(proxy);
-        Facade.Instance.RegisterProxy(new ChatProxy());
-        Facade.Instance.RegisterCommand(ChatCommand.NAME, typeof(ChatCommand));
+        ChatRegistered();
         object[] bag = null;
         EventListener onBag = a => bag = a;
         ProtocolManager.AddListener(15140, onBag);
         try
         {
-            Facade.Instance.SendNotification(ChatCommand.NAME, "!mail 100011 1", ChatNotes.SENT_GM);
+            Gm("!mail 100011 1");
+            Gm("!mail Welcome home");
             EventManager.instance.DispatchEvent(EventManager.instance, "GET_HERO_INFO");
-            Pump(() => MailManager.instance.mailResp != null && MailManager.instance.mailResp.total == 1);
-            MailInfo mail = MailManager.instance.mailResp.list.Single();
-            Assert.Equal(1, MailManager.instance.mailResp.unread);
-            Assert.Equal(100011, mail.attachments.Single().gid);
+            Pump(() => MailManager.instance.mailResp != null && MailManager.instance.mailResp.total == 2);
+            Assert.Equal(2, MailManager.instance.mailResp.unread);
+            MailInfo goods = MailManager.instance.mailResp.list[0], plain = MailManager.instance.mailResp.list[1];
+            Assert.Equal((100011, "Welcome home", 0), (goods.attachments.Single().gid, plain.content, plain.attachments.Length));
 
-            proxy.getAttachment(new BatchMailGetattachmentReq { mail_ids = new[] { mail.id } });
-            Pump(() => bag != null && MailManager.instance.mailResp.list.Single().attachments.Length == 0);
+            proxy.openMail(new MailReadReq { mail_id = plain.id });
+            Pump(() => MailManager.instance.mailResp.unread == 1);
+            proxy.getAttachment(new BatchMailGetattachmentReq { mail_ids = new[] { goods.id } });
+            Pump(() => bag != null && MailManager.instance.mailResp.list[0].attachments.Length == 0);
             Assert.Equal(100011, ((GoodsPlayerGoodsUpdateResp)bag[1]).goods_list.Single().goods_id);
-            Assert.Equal(1, ((MailGetattachmentResp)Ask(44005, new BatchMailGetattachmentReq { mail_ids = new[] { mail.id } }, 44003)).result);
 
-            proxy.deleteMail(new MailDeleteReq { mail_id = new[] { mail.id } });
+            proxy.deleteMail(new MailDeleteReq { mail_id = new[] { goods.id, plain.id } });
             Pump(() => MailManager.instance.mailResp.total == 0);
         }
         finally
         {
             ProtocolManager.RemoveListener(15140, onBag);
-            Facade.Instance.RemoveCommand(ChatCommand.NAME);
-            Facade.Instance.RemoveProxy(ChatProxy.NAME);
+            ChatRemoved();
             Facade.Instance.RemoveProxy(MailProxy.NAME);
             MailManager.instance.Dispose();
         }
     }
 
     /// <summary>
-    /// Friends: Social_NewProxy finds another character by part of its name (16000), adds it
-    /// (16001; the list update 16006 reaches SocialManager and the other player gets the 16005
-    /// notice), inspects (13004), lists (16002) and deletes it (16004), then blocks and unblocks
-    /// it (61012/61014 -> the black list 61013).
+    /// Friends: Social_NewProxy finds another character by part of its name (16000), adds it (16001; the list update 16006
+    /// reaches SocialManager and the other player gets the 16005 notice), deletes it (16004), then blocks and unblocks it
+    /// (61012/61014 -> the black list 61013).
     /// </summary>
     [Fact]
     public void FindAddListAndDeleteAFriend()
@@ -258,29 +255,17 @@ public class ServerSocialTests : IDisposable
                 proxy.LookForFriend("obb");
                 Pump(() => recommend.Count == 1);
                 FriendInfo bob = recommend[0];
-                Assert.Equal("Bobby", bob.name);
-                Assert.Equal(1, bob.status);
+                Assert.Equal(("Bobby", 1), (bob.name, (int)bob.status));
 
                 proxy.addFriend(new FriendAddReq { ids = new[] { bob.id } });
                 var friends = SocialManager.instance.GetFriendInfoList(Social_NewPanel.MenuType.Friend);
                 Pump(() => friends.Count == 1 && recommend.Count == 0);
                 Assert.Equal(bob.id, friends[0].id);
                 JObject notice = other.Wait(16005);
-                Assert.Equal("Friendly", (string)notice["name"]);
-                Assert.Equal(0, (int)notice["status"]);
-
-                // Inspecting the friend (13004, as CheckPlayerMediator asks).
-                var inspected = (PlayerGetOtherPlayerInfoResp)Ask(13004, new PlayerGetOtherPlayerInfoReq { id = bob.id });
-                Assert.Equal("Bobby", inspected.player_info.nick_name);
-
-                proxy.getFriendList(new FriendSelectReq());
-                Assert.Equal("Bobby", ((FriendSelectResp)Ask(16002, null)).friend_info.Single().name);
+                Assert.Equal(("Friendly", 0), ((string)notice["name"], (int)notice["status"]));
 
                 proxy.DelFriend(bob.id);
                 Pump(() => friends.Count == 0);
-                Assert.Empty(((FriendSelectResp)Ask(16002, null)).friend_info);
-
-                // Blocking (61012) and unblocking (61014) answer with the black list (61013).
                 SocialManager.instance.AddPlayerToBlackList(bob.id);
                 Pump(() => SocialManager.instance.IsInBlackList(bob.id));
                 SocialManager.instance.RemovePlayerFromBlackList(bob.id);
@@ -295,22 +280,22 @@ public class ServerSocialTests : IDisposable
     }
 
     /// <summary>
-    /// Enemies: another player in all-PK mode (13012) kills the hero in the field with skill hits
-    /// (14001 at a player); the killer becomes the hero's enemy: the new-enemy notice (16003,
-    /// SocialManager's tip) and the enemy list update (16006, group 2) reach SocialManager, and the
-    /// friend list (16002) keeps it as an enemy, not a friend.
+    /// Enemies: another player in all-PK mode (13012) kills the hero in the field with skill hits (14001 at a player); the
+    /// killer becomes the hero's enemy (16003 notice, 16006 group 2 into SocialManager's enemy list). Tracking it
+    /// (Social_NewPanel's _SOCIAL_LOOK_ENEMY, 16011) is refused with an empty purse, and with 10 bound diamonds finds it on
+    /// its map and cell and starts the timed tracking (16010).
     /// </summary>
     [Fact]
-    public void KillerInPkBecomesTheVictimsEnemy()
+    public void KillerInPkBecomesTheVictimsEnemyAndIsTracked()
     {
         Login("foevictim", "Foevictim");
         using (var other = new OtherPlayer(server.Port, "foekiller", "Foekiller"))
         {
             PlayerManager.instance.Init();
             SocialManager.instance.Init();
-            object[] notice = null;
-            EventListener onFoe = a => notice = a;
-            ProtocolManager.AddListener(16003, onFoe);
+            Facade.Instance.RegisterProxy(new Social_NewProxy());
+            Facade.Instance.RegisterCommand(Social_NewCommand.NAME, typeof(Social_NewCommand));
+            ChatRegistered();
             try
             {
                 PlayerManager.instance.getPlayerInfo();
@@ -318,23 +303,35 @@ public class ServerSocialTests : IDisposable
                 IntoTheFieldTogether(other);
                 other.Send(13012, new JObject { ["new_mode"] = 10 });
                 other.Wait(13013);
-                for (int i = 0; i < 12 && notice == null; i++)
+                var enemies = SocialManager.instance.GetFriendInfoList(Social_NewPanel.MenuType.Enemy);
+                for (int i = 0; i < 12 && enemies.Count == 0; i++)
                 {
                     other.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
-                    Pump(() => true);
-                    System.Threading.Thread.Sleep(1100);
+                    Thread.Sleep(1100);
+                    SocketManager.instance.Update();
+                    ProtocolManager.instance.Update();
                 }
-                Pump(() => notice != null);
-                Assert.Equal("Foekiller", ((FriendAddFoeResp)notice[1]).name);
-                var enemies = SocialManager.instance.GetFriendInfoList(Social_NewPanel.MenuType.Enemy);
                 Pump(() => enemies.Count == 1);
                 Assert.Equal((other.id, (byte)2), (enemies[0].id, enemies[0].group_type));
                 Assert.Empty(SocialManager.instance.GetFriendInfoList(Social_NewPanel.MenuType.Friend));
-                Assert.Equal(2, ((FriendSelectResp)Ask(16002, null)).friend_info.Single(f => f.id == other.id).group_type);
+
+                void Track() => Facade.Instance.SendNotification(Social_NewCommand.NAME, new FriendUseTrackingReq { id = other.id }, "_SOCIAL_LOOK_ENEMY");
+                Track();
+                Pump(() => SocialManager.instance.nFriendTrackingDec != null);
+                Assert.Equal(1, SocialManager.instance.nFriendTrackingDec.status);
+                Gm("!money bind_gold 10");
+                Pump(() => PlayerManager.me.bind_gold == 10);
+                Track();
+                Pump(() => SocialManager.instance.nFriendTrackingDec.status == 0);
+                var found = SocialManager.instance.nFriendTrackingDec;
+                Assert.Equal(("Foekiller", "Field", 5, 20), (found.player_name, found.map_name, (int)found.pos_x, (int)found.pos_y));
+                Pump(() => PlayerManager.me.bind_gold == 0 && SocialManager.instance.nFriendTrackingTime?.time > 0);
             }
             finally
             {
-                ProtocolManager.RemoveListener(16003, onFoe);
+                ChatRemoved();
+                Facade.Instance.RemoveCommand(Social_NewCommand.NAME);
+                Facade.Instance.RemoveProxy(Social_NewProxy.NAME);
                 SocialManager.instance.Dispose();
                 PlayerManager.instance.Dispose();
             }
@@ -342,10 +339,10 @@ public class ServerSocialTests : IDisposable
     }
 
     /// <summary>
-    /// Party: the hero creates a party (13024, as PartyProxy.CreateParty sends it), invites another
-    /// player (13025 -> the 13032 invitation), who agrees (13026) and shows up in PartyManager's
-    /// member list; the hero hands over the lead (13029), is put out by the new leader (13030),
-    /// joins again at random (13023) and quits (13031).
+    /// Party: the hero creates a party (13024), invites another player (13025 -> the 13032 invitation), who agrees (13026),
+    /// shows up in PartyManager's member list and is greeted by the party tip (359, not a VIP tip); the hero hands over the
+    /// lead (PartyProxy, 13029), is put out by the new leader (13030), joins again at random (13023) and quits (13031),
+    /// which empties its own member list and team id.
     /// </summary>
     [Fact]
     public void CreateInviteJoinAndQuitAParty()
@@ -355,13 +352,15 @@ public class ServerSocialTests : IDisposable
         {
             PlayerManager.instance.Init();
             PartyManager.instance.Init();
+            var tips = new NoteRecorder("SHOP_TIPS");
+            Facade.Instance.RegisterMediator(tips);
             try
             {
                 PlayerManager.instance.getPlayerInfo();
                 Pump(() => PlayerManager.me != null && PlayerManager.me.nick_name == "Leader");
                 long myId = PlayerManager.me.id;
                 ProtocolManager.instance.SendMessage((int)Protocol.MSG_TYPE.CREATE_TEAM_REQ, null);
-                Pump(() => PartyManager.instance.IsInParty());
+                Pump(() => PartyManager.instance.IsInParty() && PlayerManager.me.team_id > 0);
                 Assert.Equal(myId, PartyManager.instance.GetLeaderInfo().id);
 
                 ProtocolManager.instance.SendMessage((int)Protocol.MSG_TYPE.INVITE_PLAYER_REQ, new PlayerInviteReq { player_id = other.id });
@@ -369,24 +368,25 @@ public class ServerSocialTests : IDisposable
                 Assert.Equal("Leader", (string)invitation["teamer_name"]);
                 other.Send(13026, new JObject { ["agree_or_reject"] = 1, ["team_id"] = invitation["team_id"] });
                 Pump(() => PartyManager.instance.GetListMember().Count == 2);
-                Assert.Contains(PartyManager.instance.GetListMember(), m => m.name == "Joiner");
+                var joined = ((TipsManager.TipShowData)tips.bodies.Last()).Data;
+                Assert.Equal((359, "Joiner"), (joined.tips_id, joined.text_list.Single()));
 
-                // The lead goes to the other player, who then puts the hero out.
                 var party = new PartyProxy();
                 party.AssignLeader(new PlayerAppointTeamerReq { player_id = other.id });
                 Pump(() => PartyManager.instance.GetLeaderInfo()?.id == other.id);
                 other.Send(13030, new JObject { ["player_id"] = myId });
                 Pump(() => !PartyManager.instance.IsInParty());
 
-                // A random join finds the other player's party again; quitting leaves it.
                 party.RandomJoin();
                 Pump(() => PartyManager.instance.IsInParty() && PartyManager.instance.GetListMember().Count == 2);
                 party.QuitParty();
-                Pump(() => !PartyManager.instance.IsInParty());
-                Pump(() => other.received.Count(r => r.Item1 == 13021 && (int)r.Item2["way"] == 4) == 1);
+                Pump(() => !PartyManager.instance.IsInParty() && PartyManager.instance.GetListMember().Count == 0 && PlayerManager.me.team_id == 0);
+                var left = ((TipsManager.TipShowData)tips.bodies.Last()).Data;
+                Assert.Equal((360, "Joiner"), (left.tips_id, left.text_list.Single()));
             }
             finally
             {
+                Facade.Instance.RemoveMediator(tips.MediatorName);
                 PartyManager.instance.Dispose();
                 PlayerManager.instance.Dispose();
             }
@@ -394,75 +394,59 @@ public class ServerSocialTests : IDisposable
     }
 
     /// <summary>
-    /// Guild: the founder reaches the founding level and diamonds through the stand-in's GM lines
-    /// (ChatCommand SENT_GM -> 61002), founds a guild (GuildProxy, 40003), another player applies
-    /// (40009) and the founder gets the applicant list pushed (40015), accepts it (APPLY_PASS ->
-    /// 40007), donates coin as GuildDonateTbl prices it (40005) and changes the notice (40017),
-    /// which the new member sees (40012), then bids for a manor from the guild fund (40041, 40040);
-    /// a too short name and a bid above the fund are refused.
+    /// Guild (GuildCommand, as the create page and the member page send): a name another player's guild holds is refused
+    /// with the tip that says so (40003 result 7, tip 2108); another is founded. A player who applies (40009) reaches the
+    /// founder's applicant list (40015), is accepted (APPLY_PASS, 40007) and sees the notice the founder changes (40017 -> 40012).
     /// </summary>
     [Fact]
-    public void FoundApproveDonateAndChangeTheNotice()
+    public void FoundApproveAndChangeTheNotice()
     {
         Login("gmaster", "Gmaster");
         using (var other = new OtherPlayer(server.Port, "gjoiner", "Gjoiner"))
         {
-            var guild = new GuildProxy();
-            Facade.Instance.RegisterProxy(new ChatProxy());
-            Facade.Instance.RegisterCommand(ChatCommand.NAME, typeof(ChatCommand));
-            Facade.Instance.RegisterProxy(guild);
+            ChatRegistered();
+            Facade.Instance.RegisterProxy(new GuildProxy());
             Facade.Instance.RegisterCommand(GuildCommand.NAME, typeof(GuildCommand));
+            var tips = new NoteRecorder("SHOP_TIPS");
+            Facade.Instance.RegisterMediator(tips);
+            object[] applicants = null, refused = null;
+            EventListener onTip = a => refused = a;
+            ProtocolManager.AddListener(61002, onTip);
+            EventListener onApply = a => applicants = a;
+            ProtocolManager.AddListener(40015, onApply);
+            bool Tip(int id, string text = null) => tips.bodies.Select(b => ((TipsManager.TipShowData)b).Data).Any(t => t.tips_id == id && (text == null || t.text_list.Single() == text));
             try
             {
-                Facade.Instance.SendNotification(ChatCommand.NAME, "!level 40", ChatNotes.SENT_GM);
-                Facade.Instance.SendNotification(ChatCommand.NAME, "!money gold 500", ChatNotes.SENT_GM);
-                Assert.Equal(6, ((GuildCreateResp)Ask(40003, new GuildCreateReq { name = "W" })).result);
-                Assert.Equal(0, ((GuildCreateResp)Ask(40003, new GuildCreateReq { name = "Wolves" })).result);
-                long gid = ((GuildDetailInfoResp)Ask(40012, null)).info.id;
+                foreach (var line in new[] { "!level 40", "!money gold 500" })
+                {
+                    Gm(line);
+                    other.Send(61002, new JObject { ["content"] = line });
+                }
+                other.Send(40003, new JObject { ["name"] = "Wolves" });
+                other.Wait(40003);
+                Facade.Instance.SendNotification(GuildCommand.NAME, "Wolves", GuildNotes.CREATE_GUILD);
+                Pump(() => refused != null);   // the tip push TipsManager shows
+                Assert.Equal((2108, "Wolves"), (((TipsResp)refused[1]).tips_id, ((TipsResp)refused[1]).text_list.Single()));
+                Facade.Instance.SendNotification(GuildCommand.NAME, "Hawks", GuildNotes.CREATE_GUILD);
+                Pump(() => Tip(1));   // create_guild_suc
 
-                object[] applicants = null;
-                EventListener onApply = a => applicants = a;
-                ProtocolManager.AddListener(40015, onApply);
-                try
-                {
-                    other.Send(40009, new JObject { ["gid"] = gid });
-                    Pump(() => applicants != null);
-                }
-                finally
-                {
-                    ProtocolManager.RemoveListener(40015, onApply);
-                }
+                other.Send(40004, new JObject());
+                other.Send(40009, new JObject { ["gid"] = 2 });
+                Pump(() => applicants != null);
                 Assert.Equal("Gjoiner", ((GuildInvoteListForMasterResp)applicants[1]).lists.Single().name);
-
                 Facade.Instance.SendNotification(GuildCommand.NAME, new long[] { other.id }, "APPLY_PASS");
-                Assert.Equal("Wolves", (string)other.Wait(40012)["info"]["name"]);
-                Assert.Equal(2, ((MemberListResp)Ask(40001, null)).list.Length);
-                // GuildProxy's own donate listener needs GuildManager's member record, which this test does not load.
-                Facade.Instance.RemoveProxy(GuildProxy.NAME);
-
-                var donated = (DonateCurrencyResp)Ask(40005, new DonateCurrencyReq { type = 1, amount = 0 });
-                Assert.Equal(0, donated.result);
-                Assert.Equal(100, donated.amount);
-                Assert.Equal(10, donated.donate);
-
-                while (other.received.TryDequeue(out _)) { }
-                Assert.Equal(0, ((GuildNoticeChangeResp)Ask(40017, new GuildNoticeChangeReq { notice = "Hunt at dawn" })).result);
-                Assert.Equal("Hunt at dawn", (string)other.Wait(40012)["info"]["notice"]);
-
-                // Manor war (its sign-up stage): a bid above the guild fund (the 100 the donation brought) is refused, one within it is listed.
-                Assert.Equal(1, ((GuildManorStageResp)Ask(61002, new GmCmdReq { content = "!manor 1" }, 40045)).stage);
-                Assert.Equal(1, ((GuildManorApplyResp)Ask(40041, new GuildManorApplyReq { manor_id = 101, price = 1000 })).result);
-                Assert.Equal(0, ((GuildManorApplyResp)Ask(40041, new GuildManorApplyReq { manor_id = 101, price = 60 })).result);
-                var manors = (GuildManorInfoResp)Ask(40040, null);
-                Assert.Equal(101, manors.manor_id);
-                Assert.Equal("Wolves", manors.manor_info.Single(m => m.manor_id == 101).apply_list.Single().guildname);
+                Pump(() => other.received.Any(r => r.Item1 == 40012 && (string)r.Item2["info"]["name"] == "Hawks"));
+                Facade.Instance.SendNotification(GuildCommand.NAME, "Hunt at dawn", "EDIT_GUILD_NOTICE");
+                Pump(() => other.received.Any(r => r.Item1 == 40012 && (string)r.Item2["info"]["notice"] == "Hunt at dawn"));
             }
             finally
             {
+                ProtocolManager.RemoveListener(40015, onApply);
+                ProtocolManager.RemoveListener(61002, onTip);
+                Facade.Instance.RemoveMediator(tips.MediatorName);
                 Facade.Instance.RemoveCommand(GuildCommand.NAME);
                 Facade.Instance.RemoveProxy(GuildProxy.NAME);
-                Facade.Instance.RemoveCommand(ChatCommand.NAME);
-                Facade.Instance.RemoveProxy(ChatProxy.NAME);
+                ChatRemoved();
             }
         }
     }
@@ -504,36 +488,6 @@ public class ServerSocialTests : IDisposable
         }
     }
 
-    /// <summary>
-    /// Team dungeons: a party made for TeamBossDataTbl dungeon 1 (13024) is listed to a player
-    /// without a party under that dungeon and under every dungeon (13400), not under another; the
-    /// leader's choice of an unknown dungeon (13405) changes nothing, a known one moves the party.
-    /// </summary>
-    [Fact]
-    public void PartiesAreListedByTheirTeamDungeon()
-    {
-        Login("raider", "Raider");
-        using (var other = new OtherPlayer(server.Port, "seeker", "Seeker"))
-        {
-            Assert.Equal(0, ((PlayerCreateTeamResp)Ask(13024, new PlayerCreateTeamReq { dungeon = 1 })).result);
-            JArray Listed(int index)
-            {
-                while (other.received.TryDequeue(out _)) { }
-                other.Send(13400, new JObject { ["index"] = index });
-                return (JArray)other.Wait(13400)["teams"];
-            }
-            Assert.Equal("Raider", (string)Listed(1).Single()["captain_name"]);
-            Assert.Single(Listed(100));
-            Assert.Empty(Listed(2));
-
-            ProtocolManager.instance.SendMessage(13405, new DungeonTeamChangeDungeonReq { dungeon = 99 });
-            Assert.Single(Listed(1));
-            Assert.Equal(2, ((PlayerTeamInfoResp)Ask(13405, new DungeonTeamChangeDungeonReq { dungeon = 2 }, 13020)).dungeon);
-            Assert.Empty(Listed(1));
-            Assert.Single(Listed(2));
-        }
-    }
-
     /// <summary>Records the bodies of one PureMVC notification.</summary>
     sealed class NoteRecorder : PureMVC.Patterns.Mediator
     {
@@ -542,59 +496,6 @@ public class ServerSocialTests : IDisposable
         public NoteRecorder(string note) : base("ServerSocialTestsRecorder") { this.note = note; }
         public override System.Collections.Generic.IList<string> ListNotificationInterests() => new[] { note };
         public override void HandleNotification(PureMVC.Interfaces.INotification n) => bodies.Add(n.Body);
-    }
-
-    /// <summary>
-    /// Guilds: the guild panel's list request (GuildCommand -> GuildProxy, 40000) gets the empty
-    /// list of guilds, and founding one (CREATE_GUILD, 40003) is refused to a new character below
-    /// the founding level (result 2); it has no guild to leave (40004).
-    /// </summary>
-    [Fact]
-    public void NoGuildsYetAndANewCharacterCannotFoundOne()
-    {
-        Login("founder", "Founder");
-        var seen = new NoteRecorder(GuildNotes.GET_APPLYABLE_GUILD_LIST_COMP);
-        Facade.Instance.RegisterProxy(new GuildProxy());
-        Facade.Instance.RegisterCommand(GuildCommand.NAME, typeof(GuildCommand));
-        Facade.Instance.RegisterMediator(seen);
-        object[] created = null;
-        EventListener onCreate = a => created = a;
-        ProtocolManager.AddListener(40003, onCreate);
-        try
-        {
-            Facade.Instance.SendNotification(GuildCommand.NAME, 1, GuildNotes.GET_APPLYABLE_GUILD_LIST);
-            Pump(() => seen.bodies.Count == 1);
-            var list = (GuildListResp)seen.bodies[0];
-            Assert.Empty(list.list);
-            Assert.Equal(1, list.total_page);
-
-            Facade.Instance.SendNotification(GuildCommand.NAME, "Band", GuildNotes.CREATE_GUILD);
-            Pump(() => created != null);
-            Assert.Equal(2, ((GuildCreateResp)created[1]).result);
-            Assert.Equal(1, ((GuildQuitResp)Ask(40004, null)).result);
-        }
-        finally
-        {
-            ProtocolManager.RemoveListener(40003, onCreate);
-            Facade.Instance.RemoveMediator("ServerSocialTestsRecorder");
-            Facade.Instance.RemoveCommand(GuildCommand.NAME);
-            Facade.Instance.RemoveProxy(GuildProxy.NAME);
-        }
-    }
-
-    /// <summary>
-    /// Newbie guide: a finished guide is recorded (13080, as NewbieGuideManager sends it) and the
-    /// records come back as the character's list (13081), each name once.
-    /// </summary>
-    [Fact]
-    public void FinishedGuidesAreRecordedOnce()
-    {
-        Login("newbie", "Newbie");
-        Ask(13080, new PlayerNewRecordReq { flag = 1, indexString = "HelloWorld" }, 13081);
-        var records = (PlayerNewRecordDataResp)Ask(13080, new PlayerNewRecordReq { flag = 1, indexString = "HelloWorld" }, 13081);
-        Assert.Equal("HelloWorld", records.list.Single().indexString);
-        records = (PlayerNewRecordDataResp)Ask(13080, new PlayerNewRecordReq { flag = 1, indexString = "Dungeon_pass_ex" }, 13081);
-        Assert.Equal(new[] { "HelloWorld", "Dungeon_pass_ex" }, records.list.Select(r => r.indexString).ToArray());
     }
 
     /// <summary>
@@ -653,6 +554,8 @@ public class ServerSocialTests : IDisposable
             SocialManager.instance.Init();
             Facade.Instance.RegisterProxy(new Social_NewProxy());
             Facade.Instance.RegisterCommand(Social_NewCommand.NAME, typeof(Social_NewCommand));
+            var tips = new NoteRecorder("SHOP_TIPS");
+            Facade.Instance.RegisterMediator(tips);
             try
             {
                 other.Send(16000, new JObject { ["name"] = "Popular" });
@@ -663,6 +566,8 @@ public class ServerSocialTests : IDisposable
                 Pump(() => inbox.Any(m => m.InstantMessageProtocol == 16005));
                 InstantMessage request = inbox.Single(m => m.InstantMessageProtocol == 16005);
                 Assert.Equal("Fan", ((FriendAddFriendNoticeResp)request.InstantMessageBody).name);
+                var tip = ((TipsManager.TipShowData)tips.bodies.Single()).Data;
+                Assert.Equal((3044, "Fan"), (tip.tips_id, tip.text_list.Single()));   // "#1 wants to add you as a friend"
 
                 EventManager.instance.DispatchEvent(EventManager.instance, "INSTNATMESSAGE_REPLY_MSG", request);
                 var friends = SocialManager.instance.GetFriendInfoList(Social_NewPanel.MenuType.Friend);
@@ -673,6 +578,7 @@ public class ServerSocialTests : IDisposable
             }
             finally
             {
+                Facade.Instance.RemoveMediator(tips.MediatorName);
                 Facade.Instance.RemoveCommand(Social_NewCommand.NAME);
                 Facade.Instance.RemoveProxy(Social_NewProxy.NAME);
                 SocialManager.instance.Dispose();

@@ -4,7 +4,7 @@
 // rank rewards, 32021 leaving the lair; each kill counts in the guild boss raid, time activity 4), the guild dungeon's
 // entries and resets (32022 with 40058, 32072 a reset) and the manor war: its stage (40045, pushed with the manor
 // list 40040) from the stand-in's week or a GM command; in the fight stage the top bidder of a manor (40041) fights its
-// master (none at first) in the manor's scene (40046 entering: 40049 the sides, 40048 the statues' HP); the side whose
+// master (none at first) in the manor's scene (40046 entering; once the scene has loaded, its entry 12001 brings 40049 the sides, 40048 the statues' HP); the side whose
 // statue (a monster of the world) falls loses, the winner holds the manor (40066 the result) and its sky chests come out in waves
 // (40065 calls its members there, 12505 the chests, opened as the field's); the holder's members
 // take the manor's daily gift (40042) and its master or vice masters summon the manor's guardian once a day (40043). Red envelopes: a member
@@ -278,10 +278,8 @@ namespace GameServer
                         return new[] { R(code, new JObject { ["result"] = 1 }) };
                     int scene = (int)row["sceneId"];
                     var at = (SceneRow(scene)["initPositions"] as JArray)?.FirstOrDefault();
-                    var replies = new List<Reply> { R(code, new JObject { ["result"] = 0 }), MoveTo(s, scene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY), R(40045, ManorStage(me)) };
-                    if (war != null)
-                        replies.AddRange(new[] { R(40049, WarInfo(war, me)), R(40048, WarHp(war)) });
-                    return replies;
+                    // The sides and HP come once the scene has loaded, with the scene entry the client then sends (ManorEnter).
+                    return new[] { R(code, new JObject { ["result"] = 0 }), MoveTo(s, scene, (int?)at?["x"] ?? settings.startX, (int?)at?["y"] ?? settings.startY), R(40045, ManorStage(me)) };
                 }
                 // The manor's daily gift, out of the war (sign-up or rest stage): for a member of its holder, once a day (the master also gets awardMaster).
                 case 40042:

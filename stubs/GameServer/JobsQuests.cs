@@ -39,7 +39,7 @@ namespace GameServer
                 // Asked on entering the world (after the character's info) and by the world boss's reward panel: the world boss's
                 // damage reward tiers (from today's damage) and its open state; adventure encounters (none met yet, an empty list);
                 // the escort lists, the personal dungeons' tries, the rune mine's state, the experience (guild) dungeon's entries (32022) and the treasure realms' tries (32014, JobsFloor.cs) go with them.
-                case 12903: return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13326, MineState()), R(13327, MineTimes(me)), R(12008, PkStage()), R(32022, GuildDungeonState(me)), R(32014, RealmTimes(me)) };
+                case 12903: return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13327, MineTimes(me)), R(12008, PkStage()), R(32022, GuildDungeonState(me)), R(32014, RealmTimes(me)) }.Concat(MineStateOnce(s));
                 case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
 
                 // The underground palace (events hub): enter its scene (left by 32021 as the mine).
@@ -875,6 +875,18 @@ namespace GameServer
             int.TryParse((string)Table("FunctionOpenCfgTbl").FirstOrDefault(f => (int)f["id"] == id)?["fmOpenCond"]?["fmOpenAtom"], out int lv) ? lv : int.MaxValue;
 
         static JObject MineState() => new JObject { ["state"] = ActivityOpen(MineActivity) ? 1 : 0 };
+
+        // The mine's state goes to a session's character once and again on each change, not with every scene's 12903: the client greets an
+        // open mine with a popup that closes the other panels (DungeonsManager.DoubleActivityReady).
+        readonly Dictionary<(Session, long), int> mineTold = new Dictionary<(Session, long), int>();
+
+        IEnumerable<Reply> MineStateOnce(Session s)
+        {
+            var state = MineState();
+            bool told = mineTold.TryGetValue((s, s.role.id), out int was) && was == (int)state["state"];
+            mineTold[(s, s.role.id)] = (int)state["state"];
+            return told ? new Reply[0] : new[] { R(13326, state) };
+        }
 
         JObject MineTimes(Role r) => new JObject { ["times"] = mineEntries.TryGetValue(r.id, out int n) ? n : 0, ["max_times"] = MineTries };
 
