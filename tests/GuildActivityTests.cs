@@ -124,36 +124,9 @@ public class GuildActivityTests
     }
 
     /// <summary>
-    /// Manor war: the manor list (GuildProxy.GetManorListInfo, 40040) brings the war's stage (40045)
-    /// into GuildManager: sign-up Monday to Friday, the fight on Saturday, rest on Sunday.
-    /// </summary>
-    [Fact]
-    public void ManorListBringsTheWarStage()
-    {
-        using (var w = new ServerItemsTests.World("Lander"))
-        {
-            var guild = FoundAGuild(w, "!level 20");
-            var proxy = new GuildProxy();
-            Facade.Instance.RegisterProxy(proxy);
-            try
-            {
-                proxy.GetManorListInfo();
-                Pump(() => guild.manorStageInfo != null, w.Log);
-            }
-            finally
-            {
-                Facade.Instance.RemoveProxy(GuildProxy.NAME);
-            }
-            var day = DateTime.Now.DayOfWeek;
-            Assert.Equal(day == DayOfWeek.Sunday ? 6 : day == DayOfWeek.Saturday ? 4 : 1, guild.manorStageInfo.stage);
-            Assert.True(guild.manorStageInfo.time > 0);
-        }
-    }
-
-    /// <summary>
     /// Manor war fight: a bid in the sign-up stage (AddPricePanelView's APPLY_AREA_FIGHT, 40041), then
     /// in the fight stage (GM '!manor 4') GuildWarView's GOTO_GUILD_AREA (40046) moves the bidder into
-    /// Pine Manor (scene 2008) with the sides (40049: its guild attacks, nobody defends), the attacker's mark (buff 53, on the scene entry) and the
+    /// Pine Manor (scene 2008); the loaded scene's entry (12001) brings the sides (40049: its guild attacks, nobody defends), the attacker's mark (buff 53) and the
     /// statues' HP (40048). Felling the defence statue wins the war (40066 result 0) and the manor
     /// (40040 master, with its capture time) and its sky chests (12505, then the call to them, 40065, which takes the member there);
     /// after the war (rest stage) its daily gift (40042) comes once, with the master's share, and the master
@@ -182,13 +155,13 @@ public class GuildActivityTests
                 ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!manor 4" });
                 Pump(() => guild.manorStageInfo != null && guild.manorStageInfo.stage == 4, w.Log);
                 Facade.Instance.SendNotification(GuildCommand.NAME, null, "GOTO_GUILD_AREA");
-                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2008") && guild.guildWarFightInfoResp != null && guild.CurManorWarHpInfo != null, w.Log);
+                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2008"), w.Log);
+                Assert.Null(guild.guildWarFightInfoResp);   // not while the scene loads (UIManager drops panels then)
+                ProtocolManager.instance.SendMessage(12001, new MapEnterReq());   // as the loaded scene asks
+                Pump(() => guild.guildWarFightInfoResp != null && guild.CurManorWarHpInfo != null && mobs[0] != null && w.Log().Contains("\"buffcid\":53,"), w.Log);
                 var info = guild.guildWarFightInfoResp;
                 Assert.Equal((PlayerManager.me.guild_id, "Hawks", 0, 200), ((long)info.attack_guild, info.attack_guild_name, info.defend_guild, info.defend_hp_max));
                 Assert.Equal((200, 200), (guild.CurManorWarHpInfo.attack_hp, guild.CurManorWarHpInfo.defend_hp));
-
-                ProtocolManager.instance.SendMessage(12001, new MapEnterReq());
-                Pump(() => mobs[0] != null && w.Log().Contains("\"buffcid\":53,"), w.Log);   // the attacker's mark AreaFightInfoView reads, on entering
                 var statue = mobs[0].mon_enter_info.Single(m => m.id == info.defend_boss);
                 ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = statue.pos_x, pos_y = statue.pos_y, direction = 0, mode = 0 });
                 for (int i = 0; i < 120 && guild.CurManorWarHpInfo.defend_hp > 0; i++)

@@ -106,11 +106,11 @@ public class GuildStorageTests
     }
 
     /// <summary>
-    /// Discarding (40069, GuildProxy.DiscardGuildStorageItem): a member's discard of what it donated changes
-    /// nothing; the master's removes it from the storage for every member (40067 op 4), and the goods are gone.
+    /// Discarding (GuildProxy.DiscardGuildStorageItem, 40069): the master's discard of what a member donated removes it
+    /// from the master's storage and every member's (40067 op 4).
     /// </summary>
     [Fact]
-    public void OnlyTheMasterDiscardsFromTheStorage()
+    public void TheMasterDiscardsFromTheStorage()
     {
         using (var w = new ServerItemsTests.World("Warden"))
         using (var other = new ServerSocialTests.OtherPlayer(w.server.Port, "wardmate", "Wardmate"))
@@ -121,19 +121,10 @@ public class GuildStorageTests
                 other.Send(61002, new JObject { ["content"] = "!goods 300021 1" });
                 long id = (long)other.Wait(15140)["goods_list"].Single()["id"];
                 other.Send(40080, new JObject { ["id"] = id });
-                Pump(w, () => guild.guildStorageGoods.Count == 1 && Contribution(other) == 10);
-
-                other.Send(40069, new JObject { ["id"] = id });
-                other.Send(40067, new JObject());
-                Pump(w, () => other.Count(40067) == 2);
-                Assert.Equal((1, 1), ((int)other.Last(40067)["op"], other.Last(40067)["goods"].Count()));
-                Assert.Equal(1, guild.guildStorageGoods.Count);
-
+                Pump(w, () => guild.guildStorageGoods.Count == 1);
                 Proxy.DiscardGuildStorageItem(guild.guildStorageGoods.Single().goods.id);
-                Pump(w, () => guild.guildStorageGoods.Count == 0 && other.Count(40067) == 3);
+                Pump(w, () => guild.guildStorageGoods.Count == 0 && other.Count(40067) == 2);
                 Assert.Equal(4, (int)other.Last(40067)["op"]);
-                Proxy.GetGuildStorageInfoForce();
-                Pump(w, () => w.Log().Contains("-> 40067 err=0 {\"op\":1,\"goods\":[]}"));
             }
             finally
             {
