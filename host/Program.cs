@@ -3,7 +3,7 @@
 // hands the user's input from standard input to the stand-in, and prints the screen on request.
 //   type <path> <text>   types text into the UIInput of the object at <path>, or sets the value
 //                        (0..1) of the UISlider there
-//   click <path>         clicks the object at <path> (NGUI's OnClick); the path may hold spaces
+//   click <path>         selects and clicks the object at <path> (NGUI's OnSelect, OnClick); the path may hold spaces
 //   tap <x> <y>          touches the screen at pixel (x, y) (origin bottom-left) and lifts: a press
 //                        and a release of the stand-in's Input, one frame apart
 //   joystick <dx> <dy>   holds the on-screen joystick pushed by (dx, dy) (each -1..1) until the
@@ -74,7 +74,10 @@ public static class Program
                 if (go == null)
                     return "no active object at " + (parts.Length > 1 ? parts[1] : "") + "\n";
                 if (parts[0] == "click")
+                {
+                    UICamera.selectedObject = go;  // a press selects the object (OnSelect), as NGUI's UICamera does
                     go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                }
                 else if (go.GetComponent<UISlider>() != null)
                     go.GetComponent<UISlider>().value = float.Parse(parts.Length > 2 ? parts[2] : "0", System.Globalization.CultureInfo.InvariantCulture);
                 else
