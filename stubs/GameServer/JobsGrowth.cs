@@ -14,8 +14,8 @@ namespace GameServer
         static readonly Dictionary<string, byte> PropertyIndex = new Dictionary<string, byte> { ["hp_lim"] = 23, ["attack"] = 29, ["armor"] = 30, ["magic_attack"] = 31, ["magic_resist"] = 32 };
         // PlayerProperty.IntPropertyUpdateType indices this part changes.
         const byte DUKE_LV = 79;
-        // Achievement event key for the character's level (CfgAchievement.conditionKey).
-        const int EVENT_LEVEL = 1;
+        // Achievement event keys for the character's level and its monster kills (CfgAchievement.conditionKey).
+        const int EVENT_LEVEL = 1, EVENT_KILL = 2;
         // PlayerData.OutlookProperty slots this part changes (12106).
         const byte MOUNT = 45, TITLE = 49, FASHION_CLOTHES = 52;
 
@@ -62,7 +62,47 @@ namespace GameServer
             return g;
         }
 
+        static JObject Attr(string type, int value) => new JObject { ["propertyType"] = type, ["propertyValue"] = value };
+
+        /// <summary>The attributes the growth parts give (the character's power counts them), from the rows their panels show:
+        /// god weapons (level and refining), god armour, the mount's star, the wings' points, owned costumes, medals and cards.</summary>
+        IEnumerable<JToken> GrowthAttrs(Role r)
+        {
+            var g = GrowthOf(r);
+            var attrs = new List<JToken>();
+            foreach (var w in g.weapons.Values.Where(w => w.state > 0))
+            {
+                attrs.AddRange(Row("DataPraticeGodWeaponCfgTbl", c => (int)c["id"] == w.cfgId && (int)c["lv"] == w.lv + w.stage * 10)?["attr"] ?? new JArray());
+                attrs.AddRange(w.refined.Select(k => Attr(k.Key, k.Value)));
+            }
+            foreach (var a in g.armours)
+                attrs.AddRange(Row("DataGodEquipTbl", c => (int)c["id"] == a.Key && (int)c["lv"] == a.Value)?["properties"] ?? new JArray());
+            if (g.mount != null)
+                attrs.AddRange(Row("MountAttrsDataTbl", c => (int)c["id"] == g.mount.cfgId && (int)c["star"] == g.mount.star)?["attr"] ?? new JArray());
+            for (int i = 0; g.wing != null && i < g.wing.points.Length; i++)
+                attrs.AddRange(Row("WingAttrsDataTbl", c => (int)c["id"] == g.wing.cfgId && (int)c["star"] == g.wing.star && (int)c["lv"] == g.wing.points[i])?["attrs"]?[i]?["attr"] ?? new JArray());
+            attrs.AddRange(FashionAttrs(r, g));
+            foreach (var m in Of(r).goods.Where(x => x.location != EQUIPMENT && Row("MedalUpgradeTbl", c => (long)c["id"] == x.goodsId) != null))
+                attrs.AddRange(GoodsRow(m.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray());
+            foreach (var c in g.cards.Values)
+                attrs.AddRange((Row("DataPlayerCardCostTbl", k => (int)k["cardId"] == c.id && (int)k["star"] == c.star)?["effectAttr"] ?? new JArray())
+                    .Where(e => (int)e["career"] == r.career).SelectMany(e => e["addAttr"]?["add"] ?? new JArray()));
+            return attrs;
+        }
+
+        /// <summary>The owned costumes' attributes for the character's career (DataFashionTbl's warrior/mage/taoistFashionProperty).</summary>
+        IEnumerable<JToken> FashionAttrs(Role r, Growth g) => g.fashions.SelectMany(id => (Row("DataFashionTbl", c => (int)c["id"] == id)?[(r.career == 100 ? "warrior" : r.career == 200 ? "mage" : "taoist") + "FashionProperty"] ?? new JArray())
+            .Select(p => Attr((string)p["name"], (int)p["value"])));
+
         IEnumerable<Reply> GrowthJob(Session s, int code, JObject req)
+        {
+            // What the growth parts give counts in the power the HUD shows: each growth reply is followed by it (13018).
+            var replies = GrowthReplies(s, code, req)?.ToList();
+            replies?.Add(PowerPush(s.role, Of(s.role)));
+            return replies;
+        }
+
+        IEnumerable<Reply> GrowthReplies(Session s, int code, JObject req)
         {
             var g = GrowthOf(s.role);
             int Int(string key) => (int?)req[key] ?? 0;
@@ -300,7 +340,7 @@ namespace GameServer
         {
             ["power"] = g.fashions.Count * 100,
             ["login_days"] = (int)((DateTimeOffset.UtcNow.ToUnixTimeSeconds() - r.createTime) / 86400) + 1,
-            ["attrs"] = new JArray(),
+            ["attrs"] = new JArray(FashionAttrs(r, g).Select(a => new JObject { ["index"] = PropertyIndex[(string)a["propertyType"]], ["data"] = (int)a["propertyValue"] })),
             // An owned costume is kept by the client as status 2; one not owned is offered for the timed activation.
             ["fashion_info"] = new JArray(Table("DataFashionTbl").Select(c => (int)c["id"]).Select(id => new JObject
             {
@@ -589,10 +629,16 @@ namespace GameServer
             var medal = h.goods.FirstOrDefault(x => x.id == medalId);
             var cfg = medal == null ? null : Row("MedalUpgradeTbl", c => (long)c["id"] == medal.goodsId);
             var replies = new List<Reply>();
-            if (cfg == null || (int)cfg["nextId"] == 0 || s.role.level < (int)cfg["upLv"]
-                || !Charge(s.role, GoodsCost(cfg["upGoods"], "id", "num"), MoneyCost(cfg["upCurrency"]), replies))
+            // The guild contribution the medal view shows and checks is taken from the member's standing; other costs from the purse.
+            var money = cfg == null ? new List<(string, long)>() : MoneyCost(cfg["upCurrency"]).ToList();
+            long donate = money.Where(c => c.Item1 == "donate").Sum(c => c.Item2);
+            var st = SocialOf(s.role.id);
+            if (cfg == null || (int)cfg["nextId"] == 0 || s.role.level < (int)cfg["upLv"] || st.donate < donate
+                || !Charge(s.role, GoodsCost(cfg["upGoods"], "id", "num"), money.Where(c => c.Item1 != "donate"), replies))
                 return Refuse(replies, R(15701, new JObject { ["status"] = REFUSED }));
+            st.donate -= (int)donate;
             medal.goodsId = (int)cfg["nextId"];
+            replies.Add(Contribution(s.role));
             replies.Add(Changed(medal.location, medal));
             replies.Add(R(15701, new JObject { ["status"] = 0 }));
             return replies;
@@ -641,11 +687,18 @@ namespace GameServer
         /// <summary>The character reached a level: its level event goes out (13339); call after a level change.</summary>
         IEnumerable<Reply> LevelReached(Session s)
         {
-            var g = GrowthOf(s.role);
-            g.events[EVENT_LEVEL] = s.role.level;
-            yield return R(13339, new JObject { ["event_count"] = new JArray(new JObject { ["key"] = EVENT_LEVEL, ["subkey"] = 0, ["value"] = s.role.level }) });
+            yield return EventCount(GrowthOf(s.role), EVENT_LEVEL, s.role.level);
             foreach (var q in QuestLevelReached(s))
                 yield return q;
+        }
+
+        /// <summary>A monster fell to the character: its kill count goes out (13339).</summary>
+        Reply MonsterKilled(Role r) => EventCount(GrowthOf(r), EVENT_KILL, GrowthOf(r).events.TryGetValue(EVENT_KILL, out int kills) ? kills + 1 : 1);
+
+        Reply EventCount(Growth g, int key, int value)
+        {
+            g.events[key] = value;
+            return R(13339, new JObject { ["event_count"] = new JArray(new JObject { ["key"] = key, ["subkey"] = 0, ["value"] = value }) });
         }
 
         IEnumerable<Reply> AchievementClaim(Session s, Growth g, int id)

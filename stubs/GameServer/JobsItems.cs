@@ -331,7 +331,7 @@ namespace GameServer
 
         static int SellPrice(long goodsId) => (int?)GoodsRow(goodsId)?["sellPrice"] ?? 0;
 
-        /// <summary>The character's power: each worn piece's properties (and +10% a strengthening level) weighed by PowercfgTbl, plus inlaid gems and learnt guild skills.</summary>
+        /// <summary>The character's power: each worn piece's properties (and +10% a strengthening level) weighed by PowercfgTbl, plus inlaid gems, learnt guild skills and the growth parts.</summary>
         long Power(Role r, Holdings h)
         {
             var weights = Table("PowercfgTbl").Where(w => (int?)w["career"] == r.career).ToDictionary(w => (string)w["propertyname"], w => (int?)w["propertyvalue"] ?? 0);
@@ -342,7 +342,7 @@ namespace GameServer
             foreach (var gem in h.gems.Values)
                 foreach (var p in GoodsRow(gem)?["otherProperty"] ?? new JArray())
                     power += (weights.TryGetValue((string)p["propertyName"] ?? "", out int w) ? w : 0) * ((int?)p["num"] ?? 0) / 100;
-            foreach (var p in GuildSkillAttrs(r))
+            foreach (var p in GuildSkillAttrs(r).Concat(GrowthAttrs(r)))
                 power += (weights.TryGetValue((string)p["propertyType"] ?? "", out int w) ? w : 0) * ((int?)p["propertyValue"] ?? 0) / 100;
             return power;
         }

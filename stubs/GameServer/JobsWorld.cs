@@ -537,6 +537,7 @@ namespace GameServer
             if (ChestScene(p.scene) && w.chestStatus == CHEST_OUT)
                 exp *= CHEST_EXP_TIMES;   // the chest round's four-fold exp, as ActivityMapChestInfoView tells
             replies.AddRange(GainExp(me, exp));
+            replies.Add(MonsterKilled(me));
             replies.AddRange(QuestKilled(s, (int?)mob.row["monid"] ?? 0));
             replies.AddRange(ChestKill(s, w));
             replies.AddRange(BossHomeKilled(s, mob));
@@ -545,7 +546,7 @@ namespace GameServer
             return replies;
         }
 
-        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed).</summary>
+        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, and the level reached).</summary>
         IEnumerable<Reply> GainExp(Role r, long exp)
         {
             if (exp <= 0)
@@ -574,7 +575,10 @@ namespace GameServer
                 changes.Add(new JObject { ["index"] = P_MP, ["data"] = p.mp });
             }
             changes.Add(new JObject { ["index"] = P_EXP, ["data"] = p.exp });
-            return new[] { R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = changes }) };
+            var replies = new List<Reply> { R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = changes }) };
+            if (up)
+                replies.AddRange(LevelReached(sessions.First(o => o.role == r)));
+            return replies;
         }
 
         /// <summary>A dead monster comes back at full HP after its MonDataTbl reliveTime (seconds; RESPAWN_MS when none), seen by everyone then in its scene.</summary>
