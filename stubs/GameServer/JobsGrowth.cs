@@ -47,6 +47,7 @@ namespace GameServer
             public readonly Dictionary<int, int> wornRunes = new Dictionary<int, int>();  // skill id -> rune id
             public int dukeLv, rewardTimes;
             public readonly Dictionary<int, Card> cards = new Dictionary<int, Card>();
+            public readonly List<int> combos = new List<int>();  // activated card sets
             public readonly Dictionary<int, int> events = new Dictionary<int, int>();
             public readonly Dictionary<int, long> finished = new Dictionary<int, long>();
             public readonly HashSet<int> titles = new HashSet<int>();
@@ -65,7 +66,7 @@ namespace GameServer
         static JObject Attr(string type, int value) => new JObject { ["propertyType"] = type, ["propertyValue"] = value };
 
         /// <summary>The attributes the growth parts give (the character's power counts them), from the rows their panels show:
-        /// god weapons (level and refining), god armour, the mount's star, the wings' points, owned costumes, medals and cards.</summary>
+        /// god weapons (level and refining), god armour, the mount's star, the wings' points, owned costumes, medals, cards and card sets.</summary>
         IEnumerable<JToken> GrowthAttrs(Role r)
         {
             var g = GrowthOf(r);
@@ -87,6 +88,7 @@ namespace GameServer
             foreach (var c in g.cards.Values)
                 attrs.AddRange((Row("DataPlayerCardCostTbl", k => (int)k["cardId"] == c.id && (int)k["star"] == c.star)?["effectAttr"] ?? new JArray())
                     .Where(e => (int)e["career"] == r.career).SelectMany(e => e["addAttr"]?["add"] ?? new JArray()));
+            attrs.AddRange(ComboAttrs(r, g));
             return attrs;
         }
 
@@ -137,7 +139,8 @@ namespace GameServer
                 case 13335: return DukeBuff(g, Int("buff_id"));
                 case 15700: return MedalClaim(s);
                 case 15701: return MedalUpgrade(s, (long?)req["medal_id"] ?? 0);
-                case 25001: return new[] { R(code, Cards(g)) };
+                case 25001: return new[] { R(code, Cards(s.role, g)) };
+                case 25003: return CardCombine(s.role, g, Int("combination_id"));
                 case 25004: return CardCollect(s, g, Int("card_id"));
                 case 25002: return CardStar(s, g, Int("card_id"));
                 case 13340: return AchievementClaim(s, g, Int("achievement_id"));
@@ -644,14 +647,31 @@ namespace GameServer
             return replies;
         }
 
-        // ---- cards (25001-25004) ----
+        // ---- cards (25001-25004; the card info also goes out at login, 13001) ----
 
         static JObject CardInfo(Card c) => new JObject { ["card_id"] = c.id, ["star"] = c.star, ["num"] = c.num };
 
-        JObject Cards(Growth g) => new JObject
+        JObject Cards(Role r, Growth g) => new JObject
         {
-            ["cards_info"] = new JArray(g.cards.Values.Select(CardInfo)), ["obtain_attr"] = new JArray(), ["combination_ids"] = new JArray(),
+            ["cards_info"] = new JArray(g.cards.Values.Select(CardInfo)), ["obtain_attr"] = CombosAttr(r, g), ["combination_ids"] = new JArray(g.combos),
         };
+
+        /// <summary>The activated sets' attributes for the character's career (DataPlayerCardCombinationTbl effectAttr).</summary>
+        IEnumerable<JToken> ComboAttrs(Role r, Growth g) => g.combos.SelectMany(id => Row("DataPlayerCardCombinationTbl", c => (int)c["combinationId"] == id)["effectAttr"]
+            .Where(e => (int)e["career"] == r.career).SelectMany(e => e["addAttr"]?["add"] ?? new JArray()));
+
+        JArray CombosAttr(Role r, Growth g) => new JArray(ComboAttrs(r, g).GroupBy(a => (string)a["propertyType"])
+            .Select(k => new JObject { ["index"] = PropertyIndex[k.Key], ["data"] = k.Sum(a => (int)a["propertyValue"]) }));
+
+        /// <summary>A set is activated once every card in it has its star (25003).</summary>
+        IEnumerable<Reply> CardCombine(Role r, Growth g, int id)
+        {
+            var cfg = Row("DataPlayerCardCombinationTbl", c => (int)c["combinationId"] == id);
+            if (cfg == null || g.combos.Contains(id) || cfg["combination"].Any(c => !g.cards.TryGetValue((int)c["cardId"], out var card) || card.star < (int)c["star"]))
+                return new[] { R(25003, new JObject(), REFUSED) };
+            g.combos.Add(id);
+            return new[] { R(25003, new JObject { ["obtain_attr"] = CombosAttr(r, g), ["combination_ids"] = new JArray(g.combos) }) };
+        }
 
         IEnumerable<Reply> CardCollect(Session s, Growth g, int cardId)
         {
