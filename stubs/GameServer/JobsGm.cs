@@ -40,7 +40,7 @@ namespace GameServer
                     return new[]
                     {
                         R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = LEVEL, ["data"] = n }) }),
-                        R(31001, OpenFunctions(s.role)),
+                        R(31001, OpenFunctions(s.role)), PowerPush(s.role, h),
                     }.Concat(LevelReached(s));
                 case "goods" when words.Length == 3 && long.TryParse(words[1], out n) && long.TryParse(words[2], out m) && m > 0 && m <= int.MaxValue
                     && Table("GoodscfgTbl").Any(g => (long?)g["id"] == n):

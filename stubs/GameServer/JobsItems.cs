@@ -35,6 +35,7 @@ namespace GameServer
             public readonly Dictionary<(int column, int cell), long> gems = new Dictionary<(int, int), long>();
             public readonly List<int> funds = new List<int>();
             public readonly List<JObject> auctionLogs = new List<JObject>();  // AuctionLog: op_type 1 bought, 2 sold
+            public bool logsUnread;                                            // a sale since the log was last read (41029)
             public int vip;
             public readonly Dictionary<int, (DateTime day, int count)> shopBought = new Dictionary<int, (DateTime, int)>();  // NPC shop buys (46025), by shop goods id
             public readonly HashSet<long> levelSalesBought = new HashSet<long>();  // level sale ids bought (46011)
@@ -84,10 +85,11 @@ namespace GameServer
                 case 13329: return Rename(s, h, ((string)req["new_name"] ?? "").Trim());
                 case 15808: return Inlay(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0, (long?)req["goodsid"] ?? 0);
                 case 15809: return TearDown(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0);
+                case 15812: return GemLevelUp(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0);
                 case 46000: return new[] { R(code, new JObject { ["type"] = (int?)req["type"] ?? 0, ["time"] = 0, ["list"] = new JArray(MallRows.Where(m => m.type == ((int?)req["type"] ?? 0)).Select(MallInfo)) }) };
                 case 46025: return NewShopBuy(s, h, (int?)req["shop_goods_id"] ?? 0, (int?)req["num"] ?? 0, (string)req["cost_type"] ?? "");
                 case 46001: return MallBuy(s, h, (long?)req["shopid"] ?? 0, (int?)req["currency_no"] ?? 0, Math.Max(1, (int?)req["number"] ?? 1));
-                case 41028: return new[] { R(41020, AuctionPage(req)) };  // the sell hall's page request, answered with the page
+                case 41028: return new[] { R(41020, AuctionPage(req, SellHallQuery(req))) };  // the sell hall's page request, answered with the page
                 case 41022: return AuctionBuy(s, h, (long?)req["auction_item_id"] ?? 0);
                 case 41023: return PutOffShelves(s, h, (long?)req["auction_item_id"] ?? 0);
                 case 41000: return TradeRequest(s, (long?)req["player_id"] ?? 0);
@@ -109,7 +111,8 @@ namespace GameServer
                 case 41020: return new[] { R(code, AuctionPage(req)) };
                 case 41021: return PutOnShelves(s, h, (long?)req["item_id"] ?? 0, (int?)req["item_num"] ?? 0, (int?)req["unit_price"] ?? 0);
                 case 41024: return new[] { R(code, new JObject { ["self_sale_info_list"] = new JArray(auction.Where(l => l.seller == s.role.id).Select(ListingInfo)) }) };
-                case 41026: return new[] { R(code, new JObject { ["is_read"] = 1, ["auction_self_logs"] = new JArray(h.auctionLogs) }) };
+                case 41026: return new[] { R(code, AuctionLogs(h)) };
+                case 41029: h.logsUnread = false; return new Reply[0];
                 default: return null;
             }
         }
@@ -253,7 +256,7 @@ namespace GameServer
             g.total -= num;
             if (g.total == 0)
                 h.goods.Remove(g);
-            return new[] { R(15550, new JObject { ["goods_id"] = id, ["status"] = 1 }), Changed(BAG, g) };
+            return new[] { R(15550, new JObject { ["goods_id"] = g.goodsId, ["status"] = 1 }), Changed(BAG, g) };
         }
 
         IEnumerable<Reply> Destroy(Holdings h, long id)
@@ -347,10 +350,35 @@ namespace GameServer
             return power;
         }
 
-        Reply PowerPush(Role r, Holdings h) => R(13018, new JObject
+        // PlayerAllInfo's attributes, their PlayerlvcfgTbl columns and their 13018 indices.
+        static readonly (string name, string column, int index)[] Attrs =
         {
-            ["obj_id"] = r.id, ["change_list"] = new JArray(new JObject { ["index"] = 42, ["data"] = Power(r, h) }),
-        });
+            ("attack", "attack", 29), ("armor", "armor", 30), ("magic_attack", "magicAttack", 31), ("magic_resist", "magicResist", 32),
+            ("critical", "critical", 48), ("critical_resist", "criticalResist", 49), ("hit", "hit", 50), ("dodge", "dodge", 51),
+        };
+
+        /// <summary>The character's attributes: its career's PlayerlvcfgTbl row at its level (the last row below it) plus each worn piece's properties, +10% a strengthening level.</summary>
+        JObject Attributes(Role r, Holdings h)
+        {
+            var lv = Table("PlayerlvcfgTbl").Where(x => (int?)x["career"] == r.career && (int?)x["level"] <= r.level).OrderBy(x => (int?)x["level"]).LastOrDefault();
+            var a = new JObject();
+            foreach (var at in Attrs)
+                a[at.name] = (long?)lv?[at.column] ?? 0;
+            foreach (var g in h.goods.Where(x => x.location == EQUIPMENT))
+                foreach (var p in GoodsRow(g.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray())
+                    if (a[(string)p["propertyType"] ?? ""] is JToken v)
+                        a[(string)p["propertyType"]] = (long)v + ((int?)p["propertyValue"] ?? 0) * (10 + g.strengthen) / 10;
+            return a;
+        }
+
+        Reply PowerPush(Role r, Holdings h)
+        {
+            var a = Attributes(r, h);
+            return R(13018, new JObject
+            {
+                ["obj_id"] = r.id, ["change_list"] = new JArray(Attrs.Select(at => new JObject { ["index"] = at.index, ["data"] = a[at.name] }).Append(new JObject { ["index"] = 42, ["data"] = Power(r, h) })),
+            });
+        }
 
         IEnumerable<Reply> Equip(Session s, Holdings h, long id)
         {
@@ -508,6 +536,19 @@ namespace GameServer
                 return new[] { R(15811, GemInfo(h), REFUSED) };
             h.gems.Remove((column, cell));
             return new[] { Changed(BAG, Add(h, BAG, gem, 1, 0, SellPrice(gem))), R(15811, GemInfo(h)), Money(s.role, h), PowerPush(s.role, h) };
+        }
+
+        /// <summary>Gem combine: the inlaid gem's levelUpMaterials (GoodscfgTbl) leave the bag and it becomes the next gem of its kind (the next id of its subtype).</summary>
+        IEnumerable<Reply> GemLevelUp(Session s, Holdings h, int column, int cell)
+        {
+            var row = h.gems.TryGetValue((column, cell), out long gem) ? GoodsRow(gem) : null;
+            var next = GoodsRow(gem + 1);
+            var needs = (row?["levelUpMaterials"] as JArray ?? new JArray()).Select(m => ((long)m["goodsId"], (int)m["number"])).ToList();
+            if (needs.Count == 0 || next == null || (int?)next["subtype"] != (int?)row["subtype"] || needs.Any(m => h.goods.Where(x => x.goodsId == m.Item1 && x.location == BAG).Sum(x => x.total) < m.Item2))
+                return new[] { R(15811, GemInfo(h), REFUSED) };
+            var used = needs.Select(m => Take(h, m.Item1, m.Item2)).ToArray();
+            h.gems[(column, cell)] = gem + 1;
+            return new[] { Changed(BAG, used), R(15811, GemInfo(h)), PowerPush(s.role, h) };
         }
 
         // The cash mall's goods (the server's own list, 46000 by page type): id, page, goods, price.
@@ -684,15 +725,21 @@ namespace GameServer
             int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             h.auctionLogs.Add(AuctionLog(l, price, 1, RoleById(l.seller)?.name, now));
             seller.auctionLogs.Add(AuctionLog(l, price, 2, s.role.name, now));
+            h.logsUnread = seller.logsUnread = true;
             var sellerSession = Online(l.seller);
             if (sellerSession != null)
             {
                 var sellerRole = sellerSession.role;
                 Push(sellerSession, 13018, Money(sellerRole, seller).body);
                 Push(sellerSession, 41024, new JObject { ["self_sale_info_list"] = new JArray(auction.Where(x => x.seller == l.seller).Select(ListingInfo)) });
+                Push(sellerSession, 41026, AuctionLogs(seller));
+                Push(sellerSession, 41027, new JObject());
             }
-            return new[] { R(41022, new JObject()), Changed(BAG, Add(h, BAG, l.goods.goodsId, l.goods.total, 0, l.goods.price)), Money(s.role, h), R(41020, AuctionPage(new JObject())) };
+            return new[] { R(41022, new JObject()), Changed(BAG, Add(h, BAG, l.goods.goodsId, l.goods.total, 0, l.goods.price)), Money(s.role, h), R(41020, AuctionPage(new JObject())),
+                R(41026, AuctionLogs(h)) };
         }
+
+        static JObject AuctionLogs(Holdings h) => new JObject { ["is_read"] = h.logsUnread ? 0 : 1, ["auction_self_logs"] = new JArray(h.auctionLogs) };
 
         static JObject AuctionLog(Listing l, long price, byte opType, string with, int time) => new JObject
         {
@@ -905,23 +952,44 @@ namespace GameServer
             ["funds"] = new JArray(h.funds.Select(f => new JObject { ["fund_id"] = f, ["reward"] = new JArray() })),
         };
 
-        static JObject ListingInfo(Listing l) => new JObject
+        // The list's columns (AuctionItemView, SellItem): the goods id, the seller, the goods' level, the price of the lot.
+        JObject ListingInfo(Listing l) => new JObject
         {
             ["auction_item_id"] = l.id, ["info"] = Info(l.goods), ["unit_price"] = l.unitPrice,
-            ["show_column1"] = "", ["show_column2"] = "", ["show_column3"] = "", ["show_column4"] = "",
+            ["show_column1"] = l.goods.goodsId.ToString(), ["show_column2"] = RoleById(l.seller)?.name ?? "", ["show_column3"] = ((int?)GoodsRow(l.goods.goodsId)?["level"] ?? 0).ToString(), ["show_column4"] = ((long)l.unitPrice * l.goods.total).ToString(),
         };
 
         const int AUCTION_PAGE = 8;
 
-        JObject AuctionPage(JObject req)
+        JObject AuctionPage(JObject req, IEnumerable<Listing> listings = null)
         {
+            var shown = (listings ?? auction).ToList();
             int page = Math.Max(1, (int?)req["page"] ?? 1);
-            int pages = Math.Max(1, (auction.Count + AUCTION_PAGE - 1) / AUCTION_PAGE);
+            int pages = Math.Max(1, (shown.Count + AUCTION_PAGE - 1) / AUCTION_PAGE);
             return new JObject
             {
                 ["type"] = (int?)req["type"] ?? 0, ["page"] = page, ["max_page"] = pages, ["param1"] = (int?)req["param1"] ?? 0,
-                ["sale_info_list"] = new JArray(auction.Skip((page - 1) * AUCTION_PAGE).Take(AUCTION_PAGE).Select(ListingInfo)),
+                ["sale_info_list"] = new JArray(shown.Skip((page - 1) * AUCTION_PAGE).Take(AUCTION_PAGE).Select(ListingInfo)),
             };
+        }
+
+        /// <summary>The sell hall's query (41028): DataAuctionTbl's category (its goods types and careers), a name part and qualities, sorted by a column (3 level, 4 price; sort_way 1 falling).</summary>
+        IEnumerable<Listing> SellHallQuery(JObject req)
+        {
+            int type = (int?)req["type"] ?? 0, sub = (int?)req["sub_type"] ?? 0, column = (int?)req["sort_type"] ?? 0;
+            var cats = Table("DataAuctionTbl").Where(c => type != 0 && (int?)c["type"] == type && (sub == 0 || (int?)c["subType"] == sub)).ToList();
+            var colors = (req["color"] as JArray)?.Select(c => (int)c).ToList() ?? new List<int>();
+            string name = (string)req["goods_name"] ?? "";
+            var found = auction.Where(l =>
+            {
+                var row = GoodsRow(l.goods.goodsId);
+                return (type == 0 || cats.Any(c => (!c["goodsTypeLimit"].Any() || c["goodsTypeLimit"].Any(t => (int)t == (int?)row?["type"]))
+                        && (!c["careerLimit"].Any() || c["careerLimit"].Any(t => (int)t == (int?)row?["career"]))))
+                    && ((string)row?["goodsName"] ?? "").Contains(name, StringComparison.OrdinalIgnoreCase)
+                    && (colors.Count == 0 || colors.Contains(((int?)row?["color"] ?? 0) - 1));   // the search sends a quality less one
+            });
+            Func<Listing, long> key = l => column == 3 ? (long?)GoodsRow(l.goods.goodsId)?["level"] ?? 0 : column == 4 ? (long)l.unitPrice * l.goods.total : l.id;
+            return (int?)req["sort_way"] == 1 ? found.OrderByDescending(key) : found.OrderBy(key);
         }
 
         IEnumerable<Reply> PutOnShelves(Session s, Holdings h, long itemId, int num, int unitPrice)

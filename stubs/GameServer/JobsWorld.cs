@@ -545,7 +545,7 @@ namespace GameServer
             return replies;
         }
 
-        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed).</summary>
+        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, and the attributes of the new level).</summary>
         IEnumerable<Reply> GainExp(Role r, long exp)
         {
             if (exp <= 0)
@@ -574,7 +574,8 @@ namespace GameServer
                 changes.Add(new JObject { ["index"] = P_MP, ["data"] = p.mp });
             }
             changes.Add(new JObject { ["index"] = P_EXP, ["data"] = p.exp });
-            return new[] { R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = changes }) };
+            var pushes = new[] { R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = changes }) };
+            return up ? pushes.Append(PowerPush(r, Of(r))) : pushes;
         }
 
         /// <summary>A dead monster comes back at full HP after its MonDataTbl reliveTime (seconds; RESPAWN_MS when none), seen by everyone then in its scene.</summary>

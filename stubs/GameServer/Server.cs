@@ -274,7 +274,7 @@ namespace GameServer
                 .Select(f => new JObject { ["id"] = (int)f["id"], ["status"] = 1, ["notice"] = 0, ["effect"] = 0 })),
         };
 
-        JObject PlayerInfo(Role r) => new JObject
+        JObject PlayerInfo(Role r) => new JObject(Attributes(r, Of(r)))
         {
             ["scene_id"] = PlaceOf(r).scene, ["line"] = PlaceOf(r).line, ["x"] = PlaceOf(r).x, ["y"] = PlaceOf(r).y,
             ["id"] = r.id, ["server_no"] = 1, ["sex"] = r.sex, ["lv"] = r.level, ["career"] = r.career,
