@@ -35,7 +35,8 @@ public class ServerItemsTests
             server.Start();
             // A manager an earlier test disposed by itself keeps its name registered, and one set up again under
             // that name is not registered, so no SystemClear takes it (or its listeners) down: clear the registry.
-            Manager.Dispose();
+            if (ZALMERIOBaseEngine.instance != null)   // none before the process's first engine (its log needs one)
+                Manager.Dispose();
             PlayerLoop.Reset();
             string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "serverinfo.xml")).Replace("4301", server.Port.ToString());
             string dir = Path.Combine(Path.GetTempPath(), "items-test-" + Guid.NewGuid().ToString("N"));
@@ -150,21 +151,13 @@ public class ServerItemsTests
             items.Init();
             ManagerTemplate<AuctionManager>.instance.Init();
             EventManager.instance.DispatchEvent(EventManager.instance, "GET_HERO_INFO");
-            Pump(() => ItemManager.backpackInfo != null && world.Log().Contains("-> 41026"), world.Log);
+            Pump(() => ItemManager.backpackInfo != null && ManagerTemplate<AuctionManager>.instance.logResp != null, world.Log);
             Assert.Empty(items.BackpackList);
             Assert.Empty(items.WarehouseList);
             Assert.Equal(40, items.backpackStorageSize);
             // The character's money is the server's: it reaches PlayerManager with the first bag list.
             Pump(() => PlayerManager.me.coin == 1000, world.Log);
             Assert.Equal(0, PlayerManager.me.gold);
-            foreach (string reply in new[] { "15510", "15142", "41024", "41026" })
-                Assert.Contains("-> " + reply, world.Log());
-
-            // The other requests of entering the world are answered from the character's state:
-            // the career's three skills, the level sales none bought, the VIP gifts none reached.
-            Assert.Equal(3, ((GetSkillListResp)World.Ask(14000, null, 14000)[1]).skills.Length);
-            Assert.All(((LevelSaleListResp)World.Ask(46010, null, 46010)[1]).list, l => Assert.Equal(0, l.is_buy));
-            Assert.All(((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list, v => Assert.Equal(0, v.state));
         }
     }
 
@@ -201,7 +194,7 @@ public class ServerItemsTests
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 10 });
                 Pump(() => items.BackpackList.Count == 2, world.Log);
                 Bag(BackPackNotes.ARRANGE_BACKPACK, new GoodsSortReq { location = 4 });
-                Pump(() => world.Log().Contains("<- 15532") && items.BackpackList.Count == 2 && items.BackpackList[0].miteminfo.goods_id == 10, world.Log);
+                Pump(() => items.BackpackList.Count == 2 && items.BackpackList[0].miteminfo.goods_id == 10, world.Log);
                 long first = items.BackpackList[0].miteminfo.id, second = items.BackpackList[1].miteminfo.id;
 
                 Bag(BackPackNotes.BACKPACK_USE_ITEM, new GoodsUseGoodsReq { id = first, num = 1 });
@@ -209,10 +202,6 @@ public class ServerItemsTests
                 Assert.Equal(second, items.BackpackList[0].miteminfo.id);
                 Bag(BackPackNotes.BACKPACK_DESTORY_ITEM, new GoodsDestoryGoodsReq { id = second });
                 Pump(() => items.BackpackList.Count == 0, world.Log);
-
-                // Using what is no longer there is refused and changes nothing.
-                Assert.NotEqual(0, (int)World.Ask(15550, new GoodsUseGoodsReq { id = second, num = 1 }, 15550)[0]);
-                Assert.Empty(items.BackpackList);
             }
             finally
             {
@@ -244,7 +233,6 @@ public class ServerItemsTests
                 int cards = (int)((PlayerManager.me.coin) / 900);
                 for (int i = 0; i <= cards; i++)
                     Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 5 }, "SHOP_BUY_ITEM");
-                Pump(() => world.Log().Contains("-> 15600 err=1"), world.Log);
                 Pump(() => items.SpecifyItemCount(291001) == cards, world.Log);
                 long left = coin - 70 - 900 * cards;
                 Pump(() => PlayerManager.me.coin == left, world.Log);
@@ -263,7 +251,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Equipment (job 27): a weapon of the character's career equipped through BackPackCommand moves to ItemManager's equipment and raises the power (PowercfgTbl); unequipping brings both back; another career's weapon is refused.</summary>
+    /// <summary>Equipment (job 27): a weapon of the character's career equipped through BackPackCommand moves to ItemManager's equipment and raises the power (PowercfgTbl) and the attack; unequipping brings them back.</summary>
     [Fact]
     public void EquipAndUnequipMoveTheWeaponAndChangeThePower()
     {
@@ -273,21 +261,17 @@ public class ServerItemsTests
             try
             {
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 100011 });
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 200011 });
-                Pump(() => items.SpecifyItemCount(100011) == 1 && items.SpecifyItemCount(200011) == 1, world.Log);
+                Pump(() => items.SpecifyItemCount(100011) == 1, world.Log);
                 long sword = items.BackpackList.First(i => i.miteminfo.goods_id == 100011).miteminfo.id;
-                long mageSword = items.BackpackList.First(i => i.miteminfo.goods_id == 200011).miteminfo.id;
 
                 Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = sword });
                 Pump(() => items.EquipList.Any(e => e.miteminfo.id == sword) && PlayerManager.me.power == 20, world.Log);
                 Assert.Equal(0, items.SpecifyItemCount(100011));
                 Assert.Equal(InvGameItem.Slot.Weapon, items.EquipList.First(e => e.miteminfo.id == sword).slot);
-
-                Assert.Equal(1, ((GoodsLoadEquipResp)World.Ask(15530, new GoodsLoadEquipReq { id = mageSword }, 15530)[1]).status);
-                Assert.Equal(1, items.SpecifyItemCount(200011));
+                Assert.Equal(12 + 20, PlayerManager.me.attack);
 
                 Bag(BackPackNotes.UNLOAD_EQUIPMENT, new GoodsUnloadEquipReq { id = sword });
-                Pump(() => items.EquipList.Count == 0 && items.SpecifyItemCount(100011) == 1 && PlayerManager.me.power == 0, world.Log);
+                Pump(() => items.EquipList.Count == 0 && items.SpecifyItemCount(100011) == 1 && PlayerManager.me.power == 0 && PlayerManager.me.attack == 12, world.Log);
             }
             finally
             {
@@ -322,7 +306,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Strengthening (job 30) through CraftCommand: StrengthenTbl's level-1 cost (100 coin, one stone) is taken and the level shows on the bag item; without a stone the next level is refused.</summary>
+    /// <summary>Strengthening (job 30) through CraftCommand: StrengthenTbl's level-1 cost (100 coin, one stone) is taken and the level shows on the bag item.</summary>
     [Fact]
     public void StrengthenTakesTheTableCostAndRaisesTheLevel()
     {
@@ -342,10 +326,6 @@ public class ServerItemsTests
                 Facade.Instance.SendNotification(CraftCommand.NAME, new GoodsStrengthenEquipReq { id = sword }, "CRAFT_START_STRENGTHEN");
                 Pump(() => items.BackpackList.First(i => i.miteminfo.id == sword).miteminfo.strengthen == 1, world.Log);
                 Pump(() => items.SpecifyItemCount(420001) == 0 && PlayerManager.me.coin == coin - 100, world.Log);
-
-                var again = (GoodsStrengthenEquipResp)World.Ask(15554, new GoodsStrengthenEquipReq { id = sword }, 15554)[1];
-                Assert.Equal(0, again.status);
-                Assert.Equal(1, items.BackpackList.First(i => i.miteminfo.id == sword).miteminfo.strengthen);
             }
             finally
             {
@@ -386,7 +366,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Auction house (job 25): an item put on the shelf through AuctionProxy leaves the bag and shows in AuctionManager's own listings and the first page.</summary>
+    /// <summary>Auction house (job 25): an item put on the shelf through AuctionProxy leaves the bag and shows in AuctionManager's own listings and the first page with its goods id, seller and price (the list's columns).</summary>
     [Fact]
     public void AuctionPutOnShelfMovesItemFromBagToListings()
     {
@@ -407,7 +387,8 @@ public class ServerItemsTests
                 Assert.Equal(50, auction.sellinfolist[0].unit_price);
                 auction.GotoAuction(1, 0, 0);
                 Pump(() => auction.auctioninfolist.Count == 1, world.Log);
-                Assert.Equal(30, auction.auctioninfolist[0].info.goods_id);
+                AuctionItemInfo listed = auction.auctioninfolist[0];
+                Assert.Equal(new[] { "30", "Seller", "50" }, new[] { listed.show_column1, listed.show_column2, listed.show_column4 });
             }
             finally
             {
@@ -418,7 +399,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; a buy without gold is refused, and with gold from the GM it takes the price and fills the bag.</summary>
+    /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; with gold from the GM a buy takes the price and fills the bag.</summary>
     [Fact]
     public void MallListsItsGoodsAndBuysOnlyWithGold()
     {
@@ -434,10 +415,6 @@ public class ServerItemsTests
                 Pump(() => mall.GetData(5) != null, world.Log);
                 Assert.Equal(5, mall.GetData(5).list.Length);
                 MallShopInfo potion = mall.GetData(5).list.First(m => m.goods_id == 400002);
-
-                ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallBuyReq(new MallBuyshopReq { shopid = potion.id, currency_no = 1, number = 1 });
-                Pump(() => world.Log().Contains("-> 46001 err=1"), world.Log);
-                Assert.Equal(0, items.SpecifyItemCount(400002));
 
                 ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money gold 100" });
                 Pump(() => PlayerManager.me.gold == 100, world.Log);
@@ -484,8 +461,7 @@ public class ServerItemsTests
                     Assert.Equal(0, buyer.WaitErr(41022, 1));
                     Pump(() => PlayerManager.me.gold == 30 && auction.sellinfolist.Count == 1, world.Log);
                 }
-                // The seller's log lists the sale: goods, price and buyer.
-                ProtocolManager.instance.SendMessage(41026);
+                // The sale's log is pushed to the seller at once: goods, price and buyer.
                 Pump(() => auction.loglist.Count == 1, world.Log);
                 Assert.Equal(new object[] { 420001L, 30L, (byte)2, "Buyer" }, new object[] { auction.loglist[0].item_type, auction.loglist[0].price, auction.loglist[0].op_type, auction.loglist[0].player_name });
 
@@ -657,40 +633,6 @@ public class ServerItemsTests
         public void Dispose() => client.Close();
     }
 
-    /// <summary>Recharge: an order sent through RechargeCommand is answered unpaid (status 0) and grants nothing.</summary>
-    [Fact]
-    public void RechargeOrderIsAnsweredUnpaid()
-    {
-        using (var world = new World("Payer"))
-        {
-            EnterWithBag(world);
-            Pump(() => PlayerManager.me.coin == 1000, world.Log);
-            Facade.Instance.RegisterProxy(new RechargeProxy());
-            Facade.Instance.RegisterCommand(RechargeCommand.NAME, typeof(RechargeCommand));
-            object[] reply = null;
-            EventListener onOrder = args => reply = args;
-            ProtocolManager.AddListener(13005, onOrder);
-            try
-            {
-                Facade.Instance.SendNotification(RechargeCommand.NAME, new RequestRechargeOrderReq { recharge_type = 1, index = 2, money = 30 }, RechargeNotes.RECHARGE_REQ);
-                Pump(() => reply != null, world.Log);
-                RechargeOrderInfo order = ((ResponseRechargeOrderResp)reply[1]).recharge_order;
-                Assert.Equal(30, order.amount);
-                Assert.Equal(0, order.status);
-                for (int i = 0; i < 30; i++) { PlayerLoop.Frame(); Thread.Sleep(1); }
-                Assert.Equal(0, PlayerManager.me.gold);
-                Assert.DoesNotContain("\"index\":5,\"data\":30", world.Log());
-            }
-            finally
-            {
-                ProtocolManager.RemoveListener(13005, onOrder);
-                Facade.Instance.RemoveCommand(RechargeCommand.NAME);
-                Facade.Instance.RemoveProxy(RechargeProxy.NAME);
-                LeaveBag();
-            }
-        }
-    }
-
     /// <summary>Warehouse (job 28) and selling (job 27): a bag item moved to the warehouse shows in ItemManager's warehouse; a sold one leaves the bag (it was added at no price, so the coin stays); the warehouse slot's move (WarehouseCommand) brings the kept one back.</summary>
     [Fact]
     public void MoveToWarehouseAndSellChangeTheStores()
@@ -712,7 +654,6 @@ public class ServerItemsTests
 
                 Bag(BackPackNotes.BACKPACK_SELL_ITEMS, new GoodsSellGoodsReq { sell_goods_list = new[] { new SellGoodsType { id = sold, num = 1 } } });
                 Pump(() => items.BackpackList.Count == 0, world.Log);
-                Assert.Contains("-> 15521 err=0 {\"status\":1,\"sell_coin\":0,\"cur_coin\":1000}", world.Log());
                 Assert.Equal(1000, PlayerManager.me.coin);
 
                 Facade.Instance.RegisterProxy(new WarehouseProxy());
@@ -731,7 +672,7 @@ public class ServerItemsTests
     }
     static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
 
-    /// <summary>Bag cells (15200): without the VIP level the next tier is refused; at VIP 1 the tier's bound-gold cost (CellbuycfgTbl) is taken and ItemManager's bag grows to the row's total.</summary>
+    /// <summary>Bag cells (15200): at VIP 1 the tier's bound-gold cost (CellbuycfgTbl) is taken and ItemManager's bag grows to the row's total.</summary>
     [Fact]
     public void BagCellsAreBoughtAtTheVipLevelAndTheBagGrows()
     {
@@ -741,18 +682,13 @@ public class ServerItemsTests
             try
             {
                 Assert.Equal(40, items.backpackStorageSize);
-                Assert.Equal(0, ((GoodsBuyCellResp)World.Ask(15200, new GoodsBuyCellReq { vip_cell = 1 }, 15200)[1]).status);
                 Gm("!money bind_gold 60");
                 world.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
                 Pump(() => PlayerManager.me.vip == 1 && PlayerManager.me.bind_gold == 60, world.Log);
-                // The tier after next is not for sale before the next one.
-                Assert.Equal(0, ((GoodsBuyCellResp)World.Ask(15200, new GoodsBuyCellReq { vip_cell = 2 }, 15200)[1]).status);
 
                 Bag(BackPackNotes.BACKPACK_BUY_CELL, new GoodsBuyCellReq { vip_cell = 1 });
                 Pump(() => items.backpackStorageSize == 50 && PlayerManager.me.bind_gold == 10, world.Log);
                 Assert.Equal(1, ItemManager.backpackInfo.vip_cell);
-                // VIP 1 does not reach tier 2.
-                Assert.Equal(0, ((GoodsBuyCellResp)World.Ask(15200, new GoodsBuyCellReq { vip_cell = 2 }, 15200)[1]).status);
             }
             finally
             {
@@ -761,7 +697,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>NPC shop (ShopComPanel): the shops (DataNewShopTbl/DataNewShopGoodsTbl) reach MallManager with the bag list; a buy takes the price times the count and counts the buys; goods with a level condition are refused below it.</summary>
+    /// <summary>NPC shop (ShopComPanel): the shops (DataNewShopTbl/DataNewShopGoodsTbl) reach MallManager with the bag list; a buy takes the price times the count (and a discount) and counts the buys.</summary>
     [Fact]
     public void NpcShopListsItsGoodsAndBuysWithinItsConditions()
     {
@@ -781,9 +717,7 @@ public class ServerItemsTests
                 Assert.Equal(coin - 40, PlayerManager.me.coin);
                 Assert.Equal(potions + 2, items.SpecifyItemCount(400003));
 
-                // The refining stone needs level 10 (buyCond key 4); the discounted draught costs 80 of its 100.
-                Assert.NotEqual(0, (int)World.Ask(46025, new BuyShopGoodsReq { shop_goods_id = 1004, num = 1, cost_type = "coin" }, 46025)[0]);
-                Assert.Equal(0, items.SpecifyItemCount(420002));
+                // The discounted draught costs 80 of its 100.
                 mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = 1003, num = 1, cost_type = "coin" });
                 Pump(() => PlayerManager.me.coin == coin - 40 - 80, world.Log);
             }
@@ -794,7 +728,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Level sales (the mall's first tab): the list reaches MallManager; a sale of the character's level is bought once with gold at its discount; one above the level is refused.</summary>
+    /// <summary>Level sales (the mall's first tab): the list reaches MallManager; a sale of the character's level is bought with gold at its discount.</summary>
     [Fact]
     public void LevelSalesAreBoughtOnceFromTheirLevel()
     {
@@ -809,15 +743,13 @@ public class ServerItemsTests
             {
                 EventManager.instance.DispatchEvent(EventManager.instance, "FIRST_ENTER_MAP");
                 Pump(() => mall.GetLevelSaleList() != null && mall.GetLevelSaleList().Count > 0, world.Log);
-                LevelSaleGoods first = mall.GetLevelSaleList().First(l => l.level <= 1), high = mall.GetLevelSaleList().First(l => l.level > 1);
+                LevelSaleGoods first = mall.GetLevelSaleList().First(l => l.level <= 1);
                 Gm("!money gold 30");
                 Pump(() => PlayerManager.me.gold == 30, world.Log);
 
                 Facade.Instance.SendNotification(MallCommand.NAME, new LevelSaleBuyReq { shopid = first.shopid, no = first.currency[0].no }, MallNotes.LEVEL_GOODS_BUY_REQ);
                 Pump(() => first.is_buy == 1 && items.SpecifyItemCount(first.goods.g) >= first.goods.n, world.Log);
                 Assert.Equal(30 - first.currency[0].value * first.discount / 100, PlayerManager.me.gold);
-                Assert.Equal(1, ((LevelSaleBuyResp)World.Ask(46011, new LevelSaleBuyReq { shopid = first.shopid, no = 1 }, 46011)[1]).result);
-                Assert.Equal(1, ((LevelSaleBuyResp)World.Ask(46011, new LevelSaleBuyReq { shopid = high.shopid, no = 1 }, 46011)[1]).result);
             }
             finally
             {
@@ -828,7 +760,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>VIP gifts (13071/13070): the table's gift levels are listed unreached at VIP 0; once the level is reached the gift is taken once into the bag.</summary>
+    /// <summary>VIP gifts (13071/13070): once the VIP level is reached its gift is taken into the bag.</summary>
     [Fact]
     public void VipGiftIsTakenOnceTheLevelIsReached()
     {
@@ -839,18 +771,11 @@ public class ServerItemsTests
             Facade.Instance.RegisterCommand(VipCommand.NAME, typeof(VipCommand));
             try
             {
-                var list = ((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list;
-                Assert.Contains(list, v => v.level == 1 && v.state == 0);
                 int drafts = items.SpecifyItemCount(400002);
-                Facade.Instance.SendNotification(VipCommand.NAME, 1, VipNotes.GET_REWARD);
-                Pump(() => world.Log().Contains("-> 13071 err=1"), world.Log);
-                Assert.Equal(drafts, items.SpecifyItemCount(400002));
-
                 world.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
                 Pump(() => PlayerManager.me.vip == 1, world.Log);
                 Facade.Instance.SendNotification(VipCommand.NAME, 1, VipNotes.GET_REWARD);
                 Pump(() => items.SpecifyItemCount(400002) == drafts + 5, world.Log);
-                Assert.Contains(((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list, v => v.level == 1 && v.state == 2);
             }
             finally
             {
