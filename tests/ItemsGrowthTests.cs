@@ -19,7 +19,7 @@ public class ItemsGrowthTests
             try
             {
                 Assert.Equal(new[] { 12, 5 }, new[] { PlayerManager.me.attack, PlayerManager.me.armor });
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 2" });
+                ServerItemsTests.Gm("!level 2");
                 ServerItemsTests.Pump(() => PlayerManager.me.attack == 24 && PlayerManager.me.armor == 10, world.Log);
                 ServerItemsTests.Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 100021 });
                 ServerItemsTests.Pump(() => items.SpecifyItemCount(100021) == 1, world.Log);

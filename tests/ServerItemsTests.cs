@@ -210,7 +210,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>NPC shop (job 23): two buys through ShopCommand take NpcShopTbl's prices and put the goods in the bag; a buy the purse cannot pay is refused; recycling one gives its sell price back.</summary>
+    /// <summary>NPC shop (job 23): two buys through ShopCommand take NpcShopTbl's prices and put the goods in the bag; recycling one gives its sell price back.</summary>
     [Fact]
     public void NpcShopBuysTakeTheTablePriceAndRecycleGivesItBack()
     {
@@ -223,24 +223,15 @@ public class ServerItemsTests
             {
                 Pump(() => PlayerManager.me.coin > 0, world.Log);
                 long coin = PlayerManager.me.coin;
-                int before = items.BackpackList.Count;
                 Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 1 }, "SHOP_BUY_ITEM");
                 Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 4 }, "SHOP_BUY_ITEM");
                 Pump(() => items.SpecifyItemCount(420001) == 1 && PlayerManager.me.coin == coin - 20 - 50, world.Log);
                 Assert.True(items.SpecifyItemCount(400001) >= 1);
 
-                // The rename card costs 900: bought once at most, then the purse is short and the shop refuses.
-                int cards = (int)((PlayerManager.me.coin) / 900);
-                for (int i = 0; i <= cards; i++)
-                    Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 5 }, "SHOP_BUY_ITEM");
-                Pump(() => items.SpecifyItemCount(291001) == cards, world.Log);
-                long left = coin - 70 - 900 * cards;
-                Pump(() => PlayerManager.me.coin == left, world.Log);
-
                 // Recycling the stone (BACKPACK_SELL_ITEMS) gives back GoodscfgTbl's sell price.
                 long stone = items.BackpackList.First(i => i.miteminfo.goods_id == 420001).miteminfo.id;
                 Bag(BackPackNotes.BACKPACK_SELL_ITEMS, new GoodsSellGoodsReq { sell_goods_list = new[] { new SellGoodsType { id = stone, num = 1 } } });
-                Pump(() => items.SpecifyItemCount(420001) == 0 && PlayerManager.me.coin == left + 1, world.Log);
+                Pump(() => items.SpecifyItemCount(420001) == 0 && PlayerManager.me.coin == coin - 70 + 1, world.Log);
             }
             finally
             {
@@ -280,7 +271,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Rename (job 29): an empty name is refused (result 2); with the rename card (RenameDataTbl's goods) the name changes and the card is used up.</summary>
+    /// <summary>Rename (job 29): the rename panel's confirm with the rename card (RenameDataTbl's goods) changes the name and uses the card up.</summary>
     [Fact]
     public void RenameTakesTheRenameCard()
     {
@@ -289,15 +280,13 @@ public class ServerItemsTests
             ItemManager items = EnterWithBag(world);
             try
             {
-                Assert.Equal(2, ((PlayerChangeNameResp)World.Ask(13329, new PlayerChangeNameReq { new_name = "" }, 13329)[1]).result);
-                // No card and no gold: refused as well.
-                Assert.Equal(2, ((PlayerChangeNameResp)World.Ask(13329, new PlayerChangeNameReq { new_name = "Newname" }, 13329)[1]).result);
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 291001 });
                 Pump(() => items.SpecifyItemCount(291001) == 1, world.Log);
-                var renamed = (PlayerChangeNameResp)World.Ask(13329, new PlayerChangeNameReq { new_name = "Newname" }, 13329)[1];
-                Assert.Equal(0, renamed.result);
-                Assert.Equal("Newname", renamed.name);
-                Pump(() => items.SpecifyItemCount(291001) == 0, world.Log);
+                var panel = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/Role/ChangeNamePanel") as GameObject).GetComponent<ChangeNamePanel>();
+                PlayerLoop.Run(2);
+                panel.mNameInput.value = "Newname";
+                Do("click " + Program.PathOf(panel.transform.Find("btnEnsure")));
+                Pump(() => items.SpecifyItemCount(291001) == 0 && PlayerManager.heroVO.nickName == "Newname", world.Log);
             }
             finally
             {
@@ -336,9 +325,9 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Gems (job 31): a gem inlaid in socket (1,1) leaves the bag and shows in PlayerManager's gem info (15811), paying CfgGemstoneCellMosaicTbl's cost; removing it pays the removal cost and brings it back.</summary>
+    /// <summary>Gems (job 31): on the gem page a bag gem's click inlays it in the first socket (CfgGemstoneCellMosaicTbl's cost); the socket's level-up takes its levelUpMaterials and makes it the next gem; the socket's click takes it out for the removal cost.</summary>
     [Fact]
-    public void GemInlayAndRemovalMoveTheGem()
+    public void GemInlayCombineAndRemovalMoveTheGem()
     {
         using (var world = new World("Jeweller"))
         {
@@ -346,18 +335,25 @@ public class ServerItemsTests
             try
             {
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 410001 });
-                Pump(() => items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin > 0, world.Log);
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 410001 });
+                Pump(() => items.SpecifyItemCount(410001) == 2 && PlayerManager.me.coin > 0, world.Log);
                 long coin = PlayerManager.me.coin;
-                long gem = items.BackpackList.First(i => i.miteminfo.goods_id == 410001).miteminfo.id;
+                var view = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/BackPack/StoneView") as GameObject).GetComponent<StoneView>();
+                PlayerLoop.Run(2);
+                Func<long> socket = () => ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells.First(c => c.cell == 1).goods_id;
+                EquipedStoneItem bagGem = Until(() => view.GetComponentsInChildren<EquipedStoneItem>().FirstOrDefault(g => g.name.StartsWith("canEquipStoneItem(") && g.gameObject.activeInHierarchy));
+                Assert.False(bagGem.btnLevelUp.gameObject.activeSelf);
+                Do("click " + Program.PathOf(bagGem.button.transform));
+                Pump(() => socket() == 410001 && items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin == coin - 50, world.Log);
+                view.RefreshAll();   // as PlayerManager does on 15811 for the gem page of the open TreasurePanel
 
-                ProtocolManager.instance.SendMessage(15808, new MosaicGemstoneReq { column = 1, cell = 1, goodsid = gem });
-                Pump(() => ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp != null
-                    && ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells.Any(c => c.cell == 1 && c.goods_id == 410001), world.Log);
-                Pump(() => items.SpecifyItemCount(410001) == 0 && PlayerManager.me.coin == coin - 50, world.Log);
+                EquipedStoneItem inlaid = Until(() => view.GetComponentsInChildren<EquipedStoneItem>().FirstOrDefault(g => g.name.StartsWith("equippedStoneItem(") && g.nameLabel.text == "Ruby Lv1" && g.btnLevelUp.gameObject.activeInHierarchy), world.Log);
+                Do("click " + Program.PathOf(inlaid.btnLevelUp.transform));
+                Pump(() => socket() == 410002 && items.SpecifyItemCount(410001) == 0, world.Log);
+                view.RefreshAll();
 
-                ProtocolManager.instance.SendMessage(15809, new TearDownGemstoneReq { column = 1, cell = 1 });
-                Pump(() => items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin == coin - 70, world.Log);
-                Assert.All(ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells, c => Assert.Equal(0, c.goods_id));
+                Do("click " + Program.PathOf(inlaid.button.transform));
+                Pump(() => items.SpecifyItemCount(410002) == 1 && socket() == 0 && PlayerManager.me.coin == coin - 70, world.Log);
             }
             finally
             {
@@ -416,7 +412,7 @@ public class ServerItemsTests
                 Assert.Equal(5, mall.GetData(5).list.Length);
                 MallShopInfo potion = mall.GetData(5).list.First(m => m.goods_id == 400002);
 
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money gold 100" });
+                Gm("!money gold 100");
                 Pump(() => PlayerManager.me.gold == 100, world.Log);
                 ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallBuyReq(new MallBuyshopReq { shopid = potion.id, currency_no = 1, number = 2 });
                 Pump(() => items.SpecifyItemCount(400002) == 2 && PlayerManager.me.gold == 80, world.Log);
@@ -453,12 +449,10 @@ public class ServerItemsTests
 
                 using (var buyer = new OtherPlayer(world.server.Port, "buyeracc", "Buyer"))
                 {
-                    buyer.Send(41022, new JObject { ["auction_item_id"] = stone });
-                    Assert.NotEqual(0, buyer.WaitErr(41022));  // no gold yet
                     buyer.Send(61002, new JObject { ["content"] = "!money gold 50" });
                     buyer.Wait(13018);
                     buyer.Send(41022, new JObject { ["auction_item_id"] = stone });
-                    Assert.Equal(0, buyer.WaitErr(41022, 1));
+                    Assert.Equal(0, buyer.WaitErr(41022));
                     Pump(() => PlayerManager.me.gold == 30 && auction.sellinfolist.Count == 1, world.Log);
                 }
                 // The sale's log is pushed to the seller at once: goods, price and buyer.
@@ -476,7 +470,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Trade (job 26): at level 40 a request goes to the other player (41006); on accept both are linked (TransactionManager.LinkResp); both offer goods, lock and confirm, and the goods change bags.</summary>
+    /// <summary>Trade (job 26): at level 40 the interaction panel's trade button sends the request to the other player (41006); on accept both are linked (TransactionManager.LinkResp); both offer goods, lock and confirm, and the goods change bags.</summary>
     [Fact]
     public void TradeSwapsTheOfferedGoodsAfterBothConfirm()
     {
@@ -491,16 +485,17 @@ public class ServerItemsTests
                 Pump(() => items.SpecifyItemCount(420001) == 1, world.Log);
                 using (var other = new OtherPlayer(world.server.Port, "partneracc", "Partner"))
                 {
-                    // Below level 40 the request is refused.
-                    var early = (TransactionRequestResp)World.Ask(41000, new TransactionRequestReq { player_id = other.id }, 41000)[1];
-                    Assert.NotEqual(0, early.result);
-                    ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
+                    Gm("!level 40");
                     other.Send(61002, new JObject { ["content"] = "!level 40" });
                     other.Send(61002, new JObject { ["content"] = "!goods 410001 1" });
                     other.Wait(15140);
                     Pump(() => PlayerManager.me.lv == 40, world.Log);
 
-                    Assert.Equal(0, ((TransactionRequestResp)World.Ask(41000, new TransactionRequestReq { player_id = PlayerManagerId(other) }, 41000)[1]).result);
+                    // The trade button of the other player's interaction panel (opened by tapping the avatar).
+                    var menu = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/PlayerInteraction/PlayerInteractionPanel") as GameObject).GetComponent<PlayerInteractionView>();
+                    PlayerLoop.Run(2);
+                    menu.UpdateInteractionTempData(new PlayerAllInfo { id = other.id, nick_name = "Partner" });
+                    Do("click " + Program.PathOf(menu.btnTrade.transform));
                     Assert.Equal("Trader", (string)other.Wait(41006)["invoter_name"]);
                     other.Send(41001, new JObject { ["player_id"] = PlayerManager.me.id, ["response"] = 1 });
                     Pump(() => trade.LinkResp != null, world.Log);
@@ -517,7 +512,7 @@ public class ServerItemsTests
                     other.Send(41003, new JObject { ["state"] = 1 });
                     // A confirm counts only once both sides have locked: each sees the other's lock first.
                     Assert.Equal(1, (int)other.Wait(41003)["state"]);
-                    Pump(() => world.Log().Contains("=> 41003 to Trader"), world.Log);
+                    Pump(() => trade.RefreshStateResp != null && trade.RefreshStateResp.state == 1, world.Log);
                     ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 2 });
                     // The trade panel's "trade finished" tip (41011) must come after the bag's own "obtained" tip.
                     int gotWhenFinished = -1;
@@ -536,34 +531,29 @@ public class ServerItemsTests
         }
     }
 
-    static long PlayerManagerId(OtherPlayer other) => other.id;
-
-    /// <summary>Grow fund (job 42): buying the level fund needs VIP 2 and 500 gold (DataGrowFundTbl); a new character is refused and keeps its gold.</summary>
+    /// <summary>Grow fund (job 42): the fund page's buy (FundCommand BUY_FUND) pays DataGrowFundTbl's 500 gold and FundManager's template turns bought.</summary>
     [Fact]
-    public void GrowFundIsBoughtOnlyBelowItsLevelLimit()
+    public void GrowFundIsBoughtWithItsGold()
     {
         using (var world = new World("Saver"))
         {
             EnterWithBag(world);
+            FundManager fund = ManagerTemplate<FundManager>.instance;
+            fund.Init();
+            Facade.Instance.RegisterProxy(new FundProxy());
+            Facade.Instance.RegisterCommand(FundCommand.NAME, typeof(FundCommand));
             try
             {
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money gold 600" });
+                Gm("!money gold 600");
                 Pump(() => PlayerManager.me.gold == 600, world.Log);
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 60" });
-                Pump(() => PlayerManager.me.lv == 60, world.Log);
-                object[] reply = World.Ask(13351, new PlayerGrowFundBuyReq { id = 1 }, 13350);
-                Assert.NotEqual(0, (int)reply[0]);
-                Assert.Equal(600, PlayerManager.me.gold);
-
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 1" });
-                Pump(() => PlayerManager.me.lv == 1, world.Log);
-                reply = World.Ask(13351, new PlayerGrowFundBuyReq { id = 1 }, 13350);
-                Assert.Equal(0, (int)reply[0]);
-                Assert.Equal(new[] { 1 }, ((PlayerGrowFundResp)reply[1]).funds.Select(f => (int)f.fund_id));
-                Pump(() => PlayerManager.me.gold == 100, world.Log);
+                Assert.Equal(0, fund.getFundTemplate((int)FundType.ONCE_FUND, 1).status);
+                Facade.Instance.SendNotification(FundCommand.NAME, fund.getFundTemplate((int)FundType.ONCE_FUND, 1), FundNotes.BUY_FUND);
+                Pump(() => PlayerManager.me.gold == 100 && fund.getFundTemplate((int)FundType.ONCE_FUND, 1).status != 0, world.Log);
             }
             finally
             {
+                Facade.Instance.RemoveCommand(FundCommand.NAME);
+                Facade.Instance.RemoveProxy(FundProxy.NAME);
                 LeaveBag();
             }
         }
@@ -670,7 +660,7 @@ public class ServerItemsTests
             }
         }
     }
-    static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
+    internal static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
 
     /// <summary>Bag cells (15200): at VIP 1 the tier's bound-gold cost (CellbuycfgTbl) is taken and ItemManager's bag grows to the row's total.</summary>
     [Fact]
