@@ -501,19 +501,24 @@ public class ServerItemsTests
                     Pump(() => trade.LinkResp != null, world.Log);
                     Assert.Equal("Partner", trade.LinkResp.name2);
 
-                    var stone = items.BackpackList.First(i => i.miteminfo.goods_id == 420001);
-                    ProtocolManager.instance.SendMessage(41002, new TransactionPushGoodsReq { goods = new TransactionGoods { id = stone.miteminfo.id, gid = 420001, num = 1, position = 0 } });
+                    // The trade panel: a bag item's click, the count page's confirm, then lock and confirm.
+                    var panel = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/Transaction/TransactionPanel") as GameObject).GetComponent<TransactionPanel>();
+                    TransactionItem offered = Until(() => panel.GetComponentsInChildren<TransactionItem>().FirstOrDefault(t => t.Item.slotitem != null && t.Item.slotitem.miteminfo.goods_id == 420001));
+                    PlayerLoop.Run(2);
+                    Do("click " + Program.PathOf(offered.Item.btnSlot.transform));
+                    PlayerLoop.Run(2);
+                    Do("click " + Program.PathOf(panel.SelectItemPage.CheckButton.transform));
                     Assert.Equal(420001, (long)other.Wait(41002)["goods"][0]["gid"]);
                     long gem = (long)other.Wait(15140)["goods_list"][0]["id"];
                     other.Send(41002, new JObject { ["goods"] = new JObject { ["id"] = gem, ["gid"] = 410001, ["num"] = 1, ["position"] = 0 } });
                     Pump(() => trade.RefreshGoodsResp != null && trade.RefreshGoodsResp.goods.Length == 1, world.Log);
 
-                    ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 1 });
+                    Do("click " + Program.PathOf(panel.LockButton.transform));
                     other.Send(41003, new JObject { ["state"] = 1 });
                     // A confirm counts only once both sides have locked: each sees the other's lock first.
                     Assert.Equal(1, (int)other.Wait(41003)["state"]);
-                    Pump(() => trade.RefreshStateResp != null && trade.RefreshStateResp.state == 1, world.Log);
-                    ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 2 });
+                    Pump(() => panel.CheckButton.isEnabled, world.Log);
+                    Do("click " + Program.PathOf(panel.CheckButton.transform));
                     // The trade panel's "trade finished" tip (41011) must come after the bag's own "obtained" tip.
                     int gotWhenFinished = -1;
                     EventListener onFinish = args => gotWhenFinished = items.SpecifyItemCount(410001);
