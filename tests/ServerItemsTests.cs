@@ -181,30 +181,43 @@ public class ServerItemsTests
 
     internal static void Bag(string type, object body) => Facade.Instance.SendNotification(BackPackCommand.NAME, body, type);
 
-    /// <summary>Bag (job 27): goods added, sorted, used and destroyed through BackPackCommand change ItemManager's bag as the server's replies say.</summary>
+    /// <summary>The tips the client asks its tips view to show (TipsManager's SHOP_TIPS notes).</summary>
+    sealed class TipsSeen : Mediator
+    {
+        public readonly System.Collections.Generic.List<TipsManager.TipShowData> seen = new System.Collections.Generic.List<TipsManager.TipShowData>();
+        public TipsSeen() : base("TipsSeen") { }
+        public override System.Collections.Generic.IList<string> ListNotificationInterests() => new[] { TipsNotes.SHOW_TIPS };
+        public override void HandleNotification(PureMVC.Interfaces.INotification n) => seen.Add((TipsManager.TipShowData)n.Body);
+    }
+
+    /// <summary>Bag (job 27): goods added, sorted, used (with the use tip) and destroyed through BackPackCommand change ItemManager's bag as the server's replies say.</summary>
     [Fact]
     public void BagAddSortUseAndDestroyChangeTheBag()
     {
         using (var world = new World("Packer"))
         {
             ItemManager items = EnterWithBag(world);
+            var tips = new TipsSeen();
+            Facade.Instance.RegisterMediator(tips);
             try
             {
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 20 });
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 10 });
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 400003 });
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 400001 });
                 Pump(() => items.BackpackList.Count == 2, world.Log);
                 Bag(BackPackNotes.ARRANGE_BACKPACK, new GoodsSortReq { location = 4 });
-                Pump(() => items.BackpackList.Count == 2 && items.BackpackList[0].miteminfo.goods_id == 10, world.Log);
+                Pump(() => items.BackpackList.Count == 2 && items.BackpackList[0].miteminfo.goods_id == 400001, world.Log);
                 long first = items.BackpackList[0].miteminfo.id, second = items.BackpackList[1].miteminfo.id;
 
+                // A used potion is named in the use tip (325) from the reply's goods id.
                 Bag(BackPackNotes.BACKPACK_USE_ITEM, new GoodsUseGoodsReq { id = first, num = 1 });
-                Pump(() => items.BackpackList.Count == 1, world.Log);
+                Pump(() => items.BackpackList.Count == 1 && tips.seen.Any(t => t.Data.tips_id == 325 && t.Data.text_list[0] == "Small HP potion"), world.Log);
                 Assert.Equal(second, items.BackpackList[0].miteminfo.id);
                 Bag(BackPackNotes.BACKPACK_DESTORY_ITEM, new GoodsDestoryGoodsReq { id = second });
                 Pump(() => items.BackpackList.Count == 0, world.Log);
             }
             finally
             {
+                Facade.Instance.RemoveMediator(tips.MediatorName);
                 LeaveBag();
             }
         }
