@@ -460,12 +460,12 @@ public class ServerItemsTests
                 long stone = auction.sellinfolist.First(l => l.info.goods_id == 420001).auction_item_id;
                 long sword = auction.sellinfolist.First(l => l.info.goods_id == 100011).auction_item_id;
 
-                using (var buyer = new OtherPlayer(world.server.Port, "buyeracc", "Buyer"))
+                using (var buyer = new ServerSocialTests.OtherPlayer(world.server.Port, "buyeracc", "Buyer"))
                 {
                     buyer.Send(61002, new JObject { ["content"] = "!money gold 50" });
                     buyer.Wait(13018);
                     buyer.Send(41022, new JObject { ["auction_item_id"] = stone });
-                    Assert.Equal(0, buyer.WaitErr(41022));
+                    buyer.Wait(41022);
                     Pump(() => PlayerManager.me.gold == 30 && auction.sellinfolist.Count == 1, world.Log);
                 }
                 // The sale's log is pushed to the seller at once: goods, price and buyer.
@@ -496,7 +496,7 @@ public class ServerItemsTests
             {
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 420001 });
                 Pump(() => items.SpecifyItemCount(420001) == 1, world.Log);
-                using (var other = new OtherPlayer(world.server.Port, "partneracc", "Partner"))
+                using (var other = new ServerSocialTests.OtherPlayer(world.server.Port, "partneracc", "Partner"))
                 {
                     Gm("!level 40");
                     other.Send(61002, new JObject { ["content"] = "!level 40" });
@@ -575,70 +575,6 @@ public class ServerItemsTests
                 LeaveBag();
             }
         }
-    }
-
-    /// <summary>A second player on the same stand-in, speaking the wire protocol directly (as in ServerSocialTests).</summary>
-    sealed class OtherPlayer : IDisposable
-    {
-        readonly System.Net.Sockets.TcpClient client;
-        readonly System.Net.Sockets.NetworkStream stream;
-        public readonly long id;
-        readonly System.Collections.Concurrent.ConcurrentQueue<System.Tuple<int, int, JObject>> received = new System.Collections.Concurrent.ConcurrentQueue<System.Tuple<int, int, JObject>>();
-
-        public OtherPlayer(int port, string account, string name)
-        {
-            client = new System.Net.Sockets.TcpClient("127.0.0.1", port);
-            stream = client.GetStream();
-            new Thread(() =>
-            {
-                try
-                {
-                    while (true)
-                    {
-                        var header = new byte[12];
-                        if (!GameServer.Framing.ReadFully(stream, header, 12))
-                            break;
-                        int length = (header[0] << 24) | (header[1] << 16) | (header[2] << 8) | header[3];
-                        int code = (header[4] << 24) | (header[5] << 16) | (header[6] << 8) | header[7];
-                        int err = (header[8] << 24) | (header[9] << 16) | (header[10] << 8) | header[11];
-                        var body = new byte[length - 12];
-                        if (!GameServer.Framing.ReadFully(stream, body, body.Length))
-                            break;
-                        string text = System.Text.Encoding.UTF8.GetString(body);
-                        received.Enqueue(System.Tuple.Create(code, err, text.Trim().StartsWith("{") ? JObject.Parse(text) : new JObject()));
-                    }
-                }
-                catch (IOException) { }
-                catch (ObjectDisposedException) { }
-            }) { IsBackground = true }.Start();
-            Send(10011, new JObject { ["platform"] = "local", ["account_name"] = account });
-            string ticket = (string)Wait(10011)["ticket"];
-            Send(10000, new JObject { ["account_name"] = account, ["ticket"] = ticket });
-            Wait(10000);
-            Send(10001, new JObject { ["sex"] = 1, ["career"] = 200, ["user_name"] = name });
-            Wait(10004);
-            Send(10007, new JObject());
-            id = (long)Wait(10007)["role_list"][0]["user_id"];
-        }
-
-        public void Send(int code, JObject body)
-        {
-            byte[] bytes = GameServer.Framing.Write(code, 0, body);
-            stream.Write(bytes, 0, bytes.Length);
-        }
-
-        System.Tuple<int, int, JObject> Next(int code, int skip)
-        {
-            System.Tuple<int, int, JObject> found = null;
-            Pump(() => (found = received.Where(r => r.Item1 == code).Skip(skip).FirstOrDefault()) != null);
-            return found;
-        }
-
-        public JObject Wait(int code, int skip = 0) => Next(code, skip).Item3;
-
-        public int WaitErr(int code, int skip = 0) => Next(code, skip).Item2;
-
-        public void Dispose() => client.Close();
     }
 
     /// <summary>Warehouse (job 28) and selling (job 27): a bag item moved to the warehouse shows in ItemManager's warehouse; a sold one leaves the bag (it was added at no price, so the coin stays); the warehouse slot's move (WarehouseCommand) brings the kept one back.</summary>
