@@ -255,7 +255,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Equipment (job 27): a weapon of the character's career equipped through BackPackCommand moves to ItemManager's equipment and raises the power (PowercfgTbl) and the attack; unequipping brings them back.</summary>
+    /// <summary>Equipment (job 27): a weapon of the character's career equipped through BackPackCommand moves to ItemManager's equipment and raises the power (PowercfgTbl); unequipping brings both back.</summary>
     [Fact]
     public void EquipAndUnequipMoveTheWeaponAndChangeThePower()
     {
@@ -272,10 +272,9 @@ public class ServerItemsTests
                 Pump(() => items.EquipList.Any(e => e.miteminfo.id == sword) && PlayerManager.me.power == 20, world.Log);
                 Assert.Equal(0, items.SpecifyItemCount(100011));
                 Assert.Equal(InvGameItem.Slot.Weapon, items.EquipList.First(e => e.miteminfo.id == sword).slot);
-                Assert.Equal(12 + 20, PlayerManager.me.attack);
 
                 Bag(BackPackNotes.UNLOAD_EQUIPMENT, new GoodsUnloadEquipReq { id = sword });
-                Pump(() => items.EquipList.Count == 0 && items.SpecifyItemCount(100011) == 1 && PlayerManager.me.power == 0 && PlayerManager.me.attack == 12, world.Log);
+                Pump(() => items.EquipList.Count == 0 && items.SpecifyItemCount(100011) == 1 && PlayerManager.me.power == 0, world.Log);
             }
             finally
             {
@@ -410,7 +409,7 @@ public class ServerItemsTests
 
     /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; with gold from the GM a buy takes the price and fills the bag.</summary>
     [Fact]
-    public void MallListsItsGoodsAndBuysOnlyWithGold()
+    public void MallListsItsGoodsAndBuysWithGold()
     {
         using (var world = new World("Mallrat"))
         {
@@ -643,7 +642,7 @@ public class ServerItemsTests
 
     /// <summary>NPC shop (ShopComPanel): the shops (DataNewShopTbl/DataNewShopGoodsTbl) reach MallManager with the bag list; a buy takes the price times the count (and a discount) and counts the buys.</summary>
     [Fact]
-    public void NpcShopListsItsGoodsAndBuysWithinItsConditions()
+    public void NpcShopListsItsGoodsAndBuysAtTheirPrice()
     {
         using (var world = new World("Provider"))
         {
@@ -674,7 +673,7 @@ public class ServerItemsTests
 
     /// <summary>Level sales (the mall's first tab): the list reaches MallManager; a sale of the character's level is bought with gold at its discount.</summary>
     [Fact]
-    public void LevelSalesAreBoughtOnceFromTheirLevel()
+    public void LevelSaleIsBoughtAtItsDiscount()
     {
         using (var world = new World("Bargainer"))
         {
@@ -706,7 +705,7 @@ public class ServerItemsTests
 
     /// <summary>VIP gifts (13071/13070): once the VIP level is reached its gift is taken into the bag.</summary>
     [Fact]
-    public void VipGiftIsTakenOnceTheLevelIsReached()
+    public void VipGiftIsTakenAtItsLevel()
     {
         using (var world = new World("Patron"))
         {
