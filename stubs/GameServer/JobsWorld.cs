@@ -552,7 +552,7 @@ namespace GameServer
             return replies;
         }
 
-        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, and the level reached).</summary>
+        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, the attributes of the new level, and the level reached).</summary>
         IEnumerable<Reply> GainExp(Role r, long exp)
         {
             if (exp <= 0)
@@ -583,7 +583,10 @@ namespace GameServer
             changes.Add(new JObject { ["index"] = P_EXP, ["data"] = p.exp });
             var replies = new List<Reply> { R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = changes }) };
             if (up)
+            {
+                replies.Add(PowerPush(r, Of(r)));
                 replies.AddRange(LevelReached(sessions.First(o => o.role == r)));
+            }
             return replies;
         }
 
