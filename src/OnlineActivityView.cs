@@ -33,12 +33,12 @@ public class OnlineActivityView : TakeRewardActivityView
 
     private void UpdateTime()
     {
-        // While the reward is not ready, the label shows the manager's OnlineRewardCount. When it
+        // While the reward is not ready, the label counts down to the next reward. When it
         // is ready, the button is enabled and the repeating tick stops.
         if (!ManagerTemplate<ActivityManager>.instance.CanGetOnlineReward)
         {
             btnGetReward.isEnabled = false;
-            txtLeftTime.text = ManagerTemplate<ActivityManager>.instance.OnlineRewardCount.ToString();
+            txtLeftTime.text = ManagerTemplate<ActivityManager>.instance.getNextOnlineRewardTime();
         }
         else
         {
@@ -53,7 +53,7 @@ public class OnlineActivityView : TakeRewardActivityView
     public void CheckOnlineRewardStatus()
     {
         //  判断今天是否领取过在线奖励
-        if (ManagerTemplate<ActivityManager>.instance.CanGetOnlineReward)
+        if (ManagerTemplate<ActivityManager>.instance.OnlineActivityData != null)
         {
             RewardList.SetActive(true);
             List<InvGameItem> rewards = new List<InvGameItem>();

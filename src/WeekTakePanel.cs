@@ -63,6 +63,12 @@ public class WeekTakePanel : Panel
     {
         buQianPanle.SetActive(false);
     }
+    protected override void _Init()
+    {
+        // The sign-in state RewardManager holds (13061, told at login) shows as the page opens, as RewardPanel's does.
+        UpdateTianData();
+    }
+
     protected override void _OnDisable()
     {
         for (int i = 0; i < nTogglePlane.Count; i++)

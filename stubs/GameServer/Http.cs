@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: the resource server (the Resource/Url of the client's settings)
 // on the same loopback port. An HTTP request is answered with the file of that path under the folder
 // www beside the program (the resource bundles), 404 for a missing one under res/; the other
-// addresses (the client's statistics, error reports and account notices) are taken with an empty 200.
+// addresses (the client's statistics, error reports and account notices) are taken with an empty 200, and the billing
+// address answers every order unpaid.
 using System;
 using System.IO;
 using System.Text;
@@ -27,6 +28,12 @@ namespace GameServer
                 body = File.ReadAllBytes(file);
             else if (path.StartsWith("/res/"))
                 status = "404 Not Found";
+            else if (path == "/web/order")   // the billing address (the client's Pay/Url): payment is never made here
+            {
+                var query = System.Web.HttpUtility.ParseQueryString(request[1].Contains('?') ? request[1].Substring(request[1].IndexOf('?')) : "");
+                body = Encoding.UTF8.GetBytes(new Newtonsoft.Json.Linq.JObject { ["result"] = "402", ["cmd"] = "order", ["data"] = "",
+                    ["message"] = "Payment of " + query["m"] + " for " + query["gtn"] + " is not available: the order stays unpaid" }.ToString());
+            }
             log("<- HTTP " + request[0] + " " + (request.Length > 1 ? request[1] : "") + "\n-> HTTP " + status + " " + body.Length + " bytes");
             var reply = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
             stream.Write(reply, 0, reply.Length);

@@ -19,8 +19,8 @@ namespace GameServer
         {
             if (s.role == null)
                 return new Reply[0];
-            return Spending(s, TreasureJob(s, code, req) ?? GmJob(s, code, req) ?? WorldJob(s, code, req) ?? GrowthJob(s, code, req) ?? ActivityJob(s, code, req)
-                ?? CampWarJob(s, code, req) ?? CrossJob(s, code, req) ?? FloorJob(s, code, req) ?? QuestJob(s, code, req) ?? BossHomeJob(s, code, req) ?? GuildActJob(s, code, req) ?? GuildStorageJob(s, code, req) ?? SocialJob(s, code, req) ?? ItemJob(s, code, req) ?? TeamDungeonJob(s, code, req) ?? new Reply[0]);
+            return Spending(s, Followed(s, TreasureJob(s, code, req) ?? GmJob(s, code, req) ?? WorldJob(s, code, req) ?? GrowthJob(s, code, req) ?? ActivityJob(s, code, req)
+                ?? CampWarJob(s, code, req) ?? CrossJob(s, code, req) ?? FloorJob(s, code, req) ?? QuestJob(s, code, req) ?? BossHomeJob(s, code, req) ?? GuildActJob(s, code, req) ?? GuildStorageJob(s, code, req) ?? SocialJob(s, code, req) ?? ItemJob(s, code, req) ?? TeamDungeonJob(s, code, req) ?? new Reply[0]));
         }
 
         static readonly Dictionary<string, List<JObject>> tables = new Dictionary<string, List<JObject>>();

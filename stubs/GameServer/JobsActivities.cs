@@ -54,6 +54,7 @@ namespace GameServer
             public long lastSeen;                                                     // last request time (server seconds)
             public readonly HashSet<int> growClaimed = new HashSet<int>();            // growth gifts claimed, by GrowGiftDataTbl type
             public string growSent = "";                                              // the growth-gift state last pushed (20014)
+            public HashSet<string> loginActSent = new HashSet<string>();              // the carnival stages last told (13367, 13368)
         }
 
         readonly Dictionary<long, Acts> acts = new Dictionary<long, Acts>();
@@ -119,15 +120,6 @@ namespace GameServer
                 greeted[s] = me.lastLogin;
                 Greet(s, a);
             }
-            a.lastSeen = Now;
-            // The feedback rows follow the mount's star and the inlaid gems, which other parts change (once the state is told).
-            if (greeted.TryGetValue(s, out var since) && since == me.lastLogin)
-            {
-                FeedbackChanged(s, a);
-                GrowGiftChanged(s, a);   // the level and the main-line stars, which other parts change
-            }
-            if (code == 15808 || code == 15809)
-                After(100, () => { if (sessions.Contains(s)) FeedbackChanged(s, a); });
             switch (code)
             {
                 // Lucky draw: free draws by the row's count and cool-down, else its goods cost, else its currency cost.
@@ -148,8 +140,8 @@ namespace GameServer
                 // Online gift (festival tab): the steps of the online row count from the login.
                 case 20022: return new[] { R(20022, OnlineGift(a)) };
                 case 20023: return OnlineClaim(me, a, h);
-                // Online rewards (OnlineAwardCfgTbl rows of index 1 and up: time = minutes online today) and the
-                // Wi-Fi gift (its row of index 0), once a day.
+                // Online rewards (every OnlineAwardCfgTbl row: time = seconds online today, as the online page reads it) and the
+                // Wi-Fi gift (the reward of its row of index 0), once a day.
                 case 13100: OnlineDue(s, a); return new[] { R(13100, OnlineRewards(a)) };
                 case 13101: return OnlineRewardClaim(me, a, h, (int?)req["id"] ?? 0);
                 case 13102: return new[] { R(13102, Wifi(a)) };
@@ -185,8 +177,8 @@ namespace GameServer
                 case 13085:
                 {
                     var cdk = ((string)req["cdk"] ?? "").Trim();
-                    if (!issuedCdkeys.Remove(cdk))
-                        return new[] { R(13085, new JObject(), REFUSED) };
+                    if (!issuedCdkeys.Remove(cdk))   // refused through the tip push (the client has no 13085 listener)
+                        return new[] { R(13085, new JObject(), REFUSED), Tip(CdkeyRefusedTip) };
                     var got = Add(h, BAG, CdkeyGift, 1, 1, 0);
                     return new[] { R(13085, new JObject()), Changed(BAG, got) };
                 }
@@ -253,8 +245,29 @@ namespace GameServer
             }
         }
 
+        // After each request of a character told its activity state: the rows that follow what any part changes (the mount's
+        // star and inlaid gems for the feedback rows, the level and main-line stars for the growth gifts, the level, sign-ins
+        // and draws for the carnival) are told when they changed, and the request counts as last seen (for offline exp).
+        IEnumerable<Reply> Followed(Session s, IEnumerable<Reply> replies)
+        {
+            var list = replies.ToList();
+            if (s.role == null || !greeted.TryGetValue(s, out var since) || since != s.role.lastLogin)
+                return list;
+            var a = ActsOf(s.role);
+            a.lastSeen = Now;
+            FeedbackChanged(s, a);
+            GrowGiftChanged(s, a);
+            var acts = LoginActList(s.role, a);
+            var changed = acts.Where(e => !a.loginActSent.Contains(e.ToString(Newtonsoft.Json.Formatting.None))).ToList();
+            a.loginActSent = new HashSet<string>(acts.Select(e => e.ToString(Newtonsoft.Json.Formatting.None)));
+            if (changed.Count > 0)
+                list.Add(R(13368, new JObject { ["activity_data"] = new JArray(changed) }));
+            return list;
+        }
+
         const int TeamworkAct = 20;                       // the time activity the HUD asks for at login
         const long CdkeyGift = 900011;                    // goods a CDKEY gives (GoodscfgTbl row of this part)
+        const int CdkeyRefusedTip = 3085;                 // TipsDataTbl row of a code not issued or already redeemed
 
         // Pushes what the client waits for after entering the world: draw counts, sign-in, eggs, seven-day login, carnival,
         // online and Wi-Fi gifts, find-back, slot machine, group buy and the time activities running today.
@@ -281,6 +294,7 @@ namespace GameServer
             Push(s, 20074, new JObject { ["rewards"] = new JArray(a.neko.Select(n => n.DeepClone())) });
             Push(s, 13406, Seven(me, a));
             Push(s, 13367, LoginAct(me, a));
+            a.loginActSent = new HashSet<string>(LoginActList(me, a).Select(e => e.ToString(Newtonsoft.Json.Formatting.None)));
             OnlineDue(s, a);
             Push(s, 13100, OnlineRewards(a));   // asked at login only once function 45 is listed, which 31001 tells after 13001
             Push(s, 13102, Wifi(a));
@@ -864,10 +878,10 @@ namespace GameServer
         JObject OnlineRewards(Acts a) => new JObject
         {
             ["times"] = OnlineToday(a),
-            ["reward"] = new JArray(Table("OnlineAwardCfgTbl").Where(r => ((int?)r["index"] ?? 0) > 0).Select(r => new JObject
+            ["reward"] = new JArray(Table("OnlineAwardCfgTbl").Select(r => new JObject
             {
-                ["id"] = (int)r["id"], ["status"] = a.onlineTaken.Contains((int)r["id"]) ? 2 : OnlineToday(a) >= ((int?)r["time"] ?? 0) * 60 ? 1 : 0,
-                ["end_time"] = (int)Now + Math.Max(0, ((int?)r["time"] ?? 0) * 60 - OnlineToday(a)),
+                ["id"] = (int)r["id"], ["status"] = a.onlineTaken.Contains((int)r["id"]) ? 2 : OnlineToday(a) >= ((int?)r["time"] ?? 0) ? 1 : 0,
+                ["end_time"] = (int)Now + Math.Max(0, ((int?)r["time"] ?? 0) - OnlineToday(a)),
             })),
         };
 
@@ -878,9 +892,9 @@ namespace GameServer
         {
             if (!onlineTimed.Add(s))
                 return;
-            foreach (var row in Table("OnlineAwardCfgTbl").Where(r => ((int?)r["index"] ?? 0) > 0))
+            foreach (var row in Table("OnlineAwardCfgTbl"))
             {
-                int wait = ((int?)row["time"] ?? 0) * 60 - OnlineToday(a);
+                int wait = ((int?)row["time"] ?? 0) - OnlineToday(a);
                 if (wait > 0)
                     After(wait * 1000L + 500, () => { if (sessions.Contains(s)) Push(s, 13100, OnlineRewards(a)); });
             }
@@ -888,8 +902,8 @@ namespace GameServer
 
         IEnumerable<Reply> OnlineRewardClaim(Role me, Acts a, Holdings h, int id)
         {
-            var row = Table("OnlineAwardCfgTbl").FirstOrDefault(r => (int?)r["id"] == id && ((int?)r["index"] ?? 0) > 0);
-            if (row == null || a.onlineTaken.Contains(id) || OnlineToday(a) < ((int?)row["time"] ?? 0) * 60)
+            var row = Table("OnlineAwardCfgTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            if (row == null || a.onlineTaken.Contains(id) || OnlineToday(a) < ((int?)row["time"] ?? 0))
                 return new[] { R(13101, new JObject { ["result"] = REFUSED }), R(13100, OnlineRewards(a)) };
             a.onlineTaken.Add(id);
             var replies = new List<Reply> { R(13101, new JObject { ["result"] = 0 }) };
@@ -1056,9 +1070,10 @@ namespace GameServer
             if (!a.findBackDone.Contains(0))
             {
                 long exp = a.offline * OfflineExpPerSecond;
+                var row = Table("FindBackConfigDataTbl").FirstOrDefault(r => (int)r["module"] == 0);
                 list.Add(new JObject
                 {
-                    ["id"] = 0, ["times"] = (int)Math.Min(int.MaxValue, a.offline), ["coin"] = 0, ["gold"] = 0, ["curs"] = new JArray(),
+                    ["id"] = 0, ["times"] = (int)Math.Min(int.MaxValue, a.offline), ["coin"] = (int?)row?["coinCost"] ?? 0, ["gold"] = (int?)row?["goldCost"] ?? 0, ["curs"] = new JArray(),
                     ["goods"] = new JArray(new JObject { ["type"] = 0, ["num"] = exp, ["is_bind"] = 1 }),
                 });
             }
@@ -1074,21 +1089,18 @@ namespace GameServer
 
         static int FindBackExp(Role me) => 100 * me.level;
 
-        // type 1 = for coin, 2 = for diamonds (the row's coinCost / goldCost and its rate).
+        // type 0 = free (the offline exp only, as shown), 1 = for coin, 2 = for diamonds (the row's coinCost / goldCost, the
+        // amount times its rate, a factor as the confirm shows it).
         IEnumerable<Reply> FindBack(Session s, Role me, Acts a, Holdings h, int id, int type)
         {
             var row = Table("FindBackConfigDataTbl").FirstOrDefault(r => (int?)r["module"] == id);
-            if (row == null || a.findBackDone.Contains(id))
+            if (row == null || a.findBackDone.Contains(id) || type == 0 && id != 0)
                 return new[] { R(13308, FindBackInfo(me, a), REFUSED) };
-            long exp;
             var rates = row[type == 2 ? "goldRate" : "coinRate"] as JArray ?? new JArray();
-            int rate = rates.Count == 0 ? 100 : (int?)rates[Weighted(luck, rates.Select(r => (int?)r["chance"] ?? 0).ToList())]["rate"] ?? 100;
-            if (id == 0)
-                exp = a.offline * OfflineExpPerSecond * rate / 100;
-            else
-                exp = (long)FindBackExp(me) * rate / 100;
+            int rate = type == 0 || rates.Count == 0 ? 1 : (int?)rates[Weighted(luck, rates.Select(r => (int?)r["chance"] ?? 0).ToList())]["rate"] ?? 1;
+            long exp = (id == 0 ? a.offline * OfflineExpPerSecond : FindBackExp(me)) * rate;
             string currency = type == 2 ? "gold" : "coin";
-            int cost = (int?)row[type == 2 ? "goldCost" : "coinCost"] ?? 0;
+            int cost = type == 0 ? 0 : (int?)row[type == 2 ? "goldCost" : "coinCost"] ?? 0;
             if (!Pay(h, currency, cost))
                 return new[] { R(13308, FindBackInfo(me, a), REFUSED) };
             a.findBackDone.Add(id);
@@ -1203,7 +1215,6 @@ namespace GameServer
                 var mine = (row["rewardGoods"] as JArray ?? new JArray()).FirstOrDefault(c => (int?)c["career"] == me.career || (int?)c["career"] == 0);
                 replies.AddRange(Reward(me, h, mine?["goods"] as JArray, null, 1, "goodsId", "number", "value"));
             }
-            replies.Add(R(13368, new JObject { ["activity_data"] = new JArray(LoginActList(me, a).Where(e => claim.Contains((int)e["id"]))) }));
             return replies;
         }
 

@@ -34,6 +34,7 @@ namespace GameServer
             public readonly List<Goods> goods = new List<Goods>();
             public readonly Dictionary<(int column, int cell), long> gems = new Dictionary<(int, int), long>();
             public readonly List<int> funds = new List<int>();
+            public readonly HashSet<int> fundRewards = new HashSet<int>();       // grow fund rewards claimed (DataGrowFundRewardTbl ids)
             public readonly List<JObject> auctionLogs = new List<JObject>();  // AuctionLog: op_type 1 bought, 2 sold
             public int vip;
             public readonly Dictionary<int, (DateTime day, int count)> shopBought = new Dictionary<int, (DateTime, int)>();  // NPC shop buys (46025), by shop goods id
@@ -97,6 +98,7 @@ namespace GameServer
                 case 41003: return TradeState(s, (int?)req["state"] ?? 0);
                 case 41004: return TradeCancel(s);
                 case 13351: return GrowFundBuy(s, h, (int?)req["id"] ?? 0);
+                case 13352: return GrowFundReward(s, h, (int?)req["id"] ?? 0);
                 case 15800: return Decompose(s, h, req["id"] as JArray ?? new JArray());
                 case 13430: return InnerExchange(s, h);
                 case 13431: return InnerLevelUp(s, h);
@@ -104,7 +106,8 @@ namespace GameServer
                 case 46011: return LevelSaleBuy(s, h, (long?)req["shopid"] ?? 0, (int?)req["no"] ?? 0);
                 case 13071: return new[] { R(code, VipRewards(h)) };
                 case 13070: return VipRewardTake(s, h, (int?)req["level"] ?? 0);
-                case 13005: return new[] { R(code, new JObject { ["recharge_order"] = new JObject { ["recharge_type"] = (int?)req["recharge_type"] ?? 0, ["index"] = (int?)req["index"] ?? 0, ["amount"] = (int?)req["money"] ?? 0, ["status"] = 0 } }) };
+                // The order is placed (status 1, so the client asks the billing address, Http.cs, to pay it, which answers unpaid).
+                case 13005: return new[] { R(code, new JObject { ["recharge_order"] = new JObject { ["recharge_type"] = (int?)req["recharge_type"] ?? 0, ["index"] = (int?)req["index"] ?? 0, ["amount"] = (int?)req["money"] ?? 0, ["status"] = 1 } }) };
                 case 46003: return new[] { R(code, new JObject { ["id"] = (int?)req["id"] ?? 0, ["result"] = REFUSED }) };  // nothing recharged, so no recharge gift
                 case 41020: return new[] { R(code, AuctionPage(req)) };
                 case 41021: return PutOnShelves(s, h, (long?)req["item_id"] ?? 0, (int?)req["item_num"] ?? 0, (int?)req["unit_price"] ?? 0);
@@ -866,6 +869,18 @@ namespace GameServer
             return new[] { R(13350, FundState(h)), Money(s.role, h) };
         }
 
+        // A bought fund's reward (DataGrowFundRewardTbl) is claimed once, when its conditions (type 1 level, 2 power) are met.
+        IEnumerable<Reply> GrowFundReward(Session s, Holdings h, int id)
+        {
+            var row = Table("DataGrowFundRewardTbl").FirstOrDefault(r => (int?)r["id"] == id);
+            if (row == null || !h.funds.Contains((int)row["fundId"]) || h.fundRewards.Contains(id)
+                || (row["conds"] as JArray ?? new JArray()).Any(c => ((int)c["type"] == 1 ? s.role.level : Power(s.role, h)) < (int)c["num"]))
+                return new[] { R(13350, FundState(h), REFUSED) };
+            h.fundRewards.Add(id);
+            var got = (row["reward"] as JArray ?? new JArray()).Select(g => Add(h, BAG, (long)g["type"], (int)g["num"], (int?)g["isBind"] ?? 1, 0)).ToArray();
+            return new[] { Changed(BAG, got), R(13350, FundState(h)) };
+        }
+
         // Reincarnation (the character sheet's inner tab): exchanging pays InnerExchangeDataTbl's cost
         // for the character's level and adds its inner value (5 a day); levelling up needs DataInnerTbl's
         // reqInnerValue and pays its reqCurs. Inner value and level go out as 13018 (81, 82) and 13432.
@@ -902,7 +917,7 @@ namespace GameServer
 
         static JObject FundState(Holdings h) => new JObject
         {
-            ["funds"] = new JArray(h.funds.Select(f => new JObject { ["fund_id"] = f, ["reward"] = new JArray() })),
+            ["funds"] = new JArray(h.funds.Select(f => new JObject { ["fund_id"] = f, ["reward"] = new JArray(Table("DataGrowFundRewardTbl").Where(r => (int)r["fundId"] == f && h.fundRewards.Contains((int)r["id"])).Select(r => (int)r["id"])) })),
         };
 
         static JObject ListingInfo(Listing l) => new JObject
