@@ -450,6 +450,11 @@ namespace NetProtocol
     {
     }
 
+    [Cmd(13352, typeof(NotExistResponse), typeof(PlayerGrowFundRewardReq), "成长基金奖励")]
+    class PlayerGrowFundRewardReqCommand : Command
+    {
+    }
+
     [Cmd(13360, typeof(TeamConveneResp), typeof(EmptyRequest), "队伍集结")]
     class TeamConveneRespCommand : Command
     {
