@@ -11,6 +11,7 @@ public class DailyActivityView : Panel
 {
     public List<UIToggle> nTabs = new List<UIToggle>();
     public List<GameObject> nPages = new List<GameObject>();
+    public UIButton btnClose;
 
     /// <summary>Tab of the daily login awards, hidden once every day's award is taken.</summary>
     public GameObject nDailyTab;
@@ -26,6 +27,7 @@ public class DailyActivityView : Panel
 
     protected override void _Init()
     {
+        Pool.GetComponent<UIEventListener>(btnClose).onClick = go => ManagerTemplate<UIManager>.instance.CloseUIPanel(this);
         for (int i = 0; i < nTabs.Count; i++)
         {
             int index = i;

@@ -32,7 +32,7 @@ namespace GameServer
             {
                 var query = System.Web.HttpUtility.ParseQueryString(request[1].Contains('?') ? request[1].Substring(request[1].IndexOf('?')) : "");
                 body = Encoding.UTF8.GetBytes(new Newtonsoft.Json.Linq.JObject { ["result"] = "402", ["cmd"] = "order", ["data"] = "",
-                    ["message"] = "Payment of " + query["m"] + " for " + query["gtn"] + " is not available: the order stays unpaid" }.ToString());
+                    ["message"] = "Order " + query["pid"] + " is unpaid: payment is not available here" }.ToString());
             }
             log("<- HTTP " + request[0] + " " + (request.Length > 1 ? request[1] : "") + "\n-> HTTP " + status + " " + body.Length + " bytes");
             var reply = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
