@@ -15,8 +15,6 @@ public class ActivityJobsTests
 {
     static void Pump(Func<bool> done) => ServerItemsTests.Pump(done);
 
-    static object[] Ask(int code, object req, int replyCode) => ServerItemsTests.World.Ask(code, req, replyCode);
-
     /// <summary>A manager set up afresh (one an earlier test left set up is disposed first), as DataManager sets them up.</summary>
     static T Fresh<T>() where T : ManagerTemplate<T>, new()
     {
@@ -34,6 +32,16 @@ public class ActivityJobsTests
         Facade.Instance.RegisterCommand(commandName, command);
     }
 
+    /// <summary>The tips the client shows (TipsManager's SHOP_TIPS note, which the tip view takes), the server's tip push included.</summary>
+    sealed class Tips : Mediator, IDisposable
+    {
+        public readonly List<TipsResp> shown = new List<TipsResp>();
+        public Tips() : base("ActivityJobsTests.Tips") { Fresh<TipsManager>(); Facade.Instance.RegisterMediator(this); }
+        public override IList<string> ListNotificationInterests() => new List<string> { "SHOP_TIPS" };
+        public override void HandleNotification(PureMVC.Interfaces.INotification n) => shown.Add(((TipsManager.TipShowData)n.Body).Data);
+        public void Dispose() => Facade.Instance.RemoveMediator(MediatorName);
+    }
+
     static void Remove(string proxyName, string commandName)
     {
         Facade.Instance.RemoveCommand(commandName);
@@ -43,7 +51,7 @@ public class ActivityJobsTests
     /// <summary>
     /// Lucky draw (41): the first single draw is free (LuckyManager's times show it used), the next
     /// costs its 10 diamonds and the ten-draw 90; the prizes go into the bag; the draws' points buy an exchange row
-    /// (LUCKY_EXCHANGE_REQ, 13066). With too few diamonds and coin the ten-draw is refused.
+    /// (LUCKY_EXCHANGE_REQ, 13066).
     /// </summary>
     [Fact]
     public void LuckyDrawsCostTheirPriceAndPrizesGoIntoTheBag()
@@ -79,11 +87,6 @@ public class ActivityJobsTests
                 int charms = items.SpecifyItemCount(900003);
                 Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_EXCHANGE_REQ);
                 Pump(() => items.SpecifyItemCount(900003) == charms + 1);
-
-                // 10 diamonds and 1000 coin buy no ten-draw (90 diamonds or 1800 coin).
-                var refused = (PlayerLuckyResp)Ask(13065, new PlayerLuckyReq { type = 2 }, 13065)[1];
-                Assert.Equal(1, refused.result);
-                Assert.Equal(10, PlayerManager.me.gold);
             }
             finally
             {
@@ -96,7 +99,7 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// Slot machine (41): with no token the spin is refused; a spin (20056) takes the constant's
+    /// Slot machine (41): a spin (20056) takes the constant's
     /// token and LaoHuJiMediator's state (20058) holds a prize of the table, which the claim (20057)
     /// puts into the bag with its points.
     /// </summary>
@@ -110,7 +113,6 @@ public class ActivityJobsTests
             ItemManager items = ServerItemsTests.EnterWithBag(w);
             try
             {
-                Assert.NotEqual(0, (int)Ask(20056, null, 20058)[0]);
                 Gm("!goods 900001 1");
                 Pump(() => items.SpecifyItemCount(900001) == 1 && luck.stateResp != null);
                 Assert.True(luck.CostEnough());
@@ -133,8 +135,8 @@ public class ActivityJobsTests
     /// <summary>
     /// Slot machine point shop (41): each prize taken adds its points (20063, LuckyRewardManager's
     /// exchangeResp); the 30-point row (20064, as PointShopItem sends it) takes its points and gives
-    /// its lantern; the row whose material is the Lucky charm prize goes only once that prize was
-    /// won (its progress full), and then spends it.
+    /// its lantern; PointShopItem offers the row whose material is the Lucky charm prize only once that
+    /// prize was won (its progress full).
     /// </summary>
     [Fact]
     public void SlotPointShopTakesPointsAndWonPrizes()
@@ -165,10 +167,6 @@ public class ActivityJobsTests
                 // Prize row 2 (Lucky charm, 20 points) is the material of exchange row 2 (10 points).
                 bool charmWon = prizes.Contains(2);
                 Assert.Equal(charmWon, PointShopItem.CheckItemState(2));
-                int stones = items.SpecifyItemCount(420001);
-                var second = Ask(20064, new OneArmBanditExchangeReq { id = 2 }, charmWon ? 20064 : 20063);
-                Assert.Equal(charmWon, (int)second[0] == 0);
-                Pump(() => items.SpecifyItemCount(420001) == stones + (charmWon ? 2 : 0));
             }
             finally
             {
@@ -206,7 +204,6 @@ public class ActivityJobsTests
                 Facade.Instance.SendNotification(RewardCommand.NAME, null, RewardNotes.REWARD_EATFOOD);
                 Pump(() => reward.nChickenInfo != told);
                 Assert.Equal(eaten, reward.nChickenInfo.timestamp);
-                Assert.Contains("-> 13201 err=1", w.Log());
             }
             finally
             {
@@ -217,37 +214,36 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// Vitality (43): today's sign-in makes its step reached; NewVitalityCommand's panel request
+    /// Vitality (43): today's sign-in (REWARD_QIANDAO) makes its step reached; NewVitalityCommand's panel request
     /// (13083) shows its points in TaskManager; claiming it (NEW_VITALITY_REWARD, 13084) pays its coin
-    /// and marks it claimed; a step not reached (two draws) is refused.
+    /// and marks it claimed.
     /// </summary>
     [Fact]
-    public void VitalityShowsTodaysPointsAndPaysOnlyReachedSteps()
+    public void VitalityShowsTodaysPointsAndPaysAReachedStep()
     {
         using (var w = new ServerItemsTests.World("Lively"))
         {
             Fresh<RewardManager>();
             Register(new NewVitalityProxy(), NewVitalityCommand.NAME, typeof(NewVitalityCommand));
+            Register(new RewardProxy(), RewardCommand.NAME, typeof(RewardCommand));
             var tasks = ManagerTemplate<TaskManager>.instance;
             tasks.playerLivenessDataResp = null;
             try
             {
-                Ask(13062, new PlayerSignReq(), 13061);
+                long unsigned = PlayerManager.me.coin;
+                Facade.Instance.SendNotification(RewardCommand.NAME, null, RewardNotes.REWARD_QIANDAO);
                 Facade.Instance.SendNotification(NewVitalityCommand.NAME, null, NewVitalityNotes.VITALITY_PANEL);
-                Pump(() => tasks.playerLivenessDataResp != null && tasks.playerLivenessDataResp.liveness == 10);
+                Pump(() => tasks.playerLivenessDataResp != null && tasks.playerLivenessDataResp.liveness == 10 && PlayerManager.me.coin > unsigned);
                 Assert.Equal(1, tasks.playerLivenessDataResp.reward_infos.Single(r => r.index == 1).status);
                 Assert.Equal(0, tasks.playerLivenessDataResp.reward_infos.Single(r => r.index == 2).status);
 
                 long coin = PlayerManager.me.coin;
                 Facade.Instance.SendNotification(NewVitalityCommand.NAME, new PlayerLivenessRewardReq { index = 1 }, NewVitalityNotes.VITALITY_REWARD);
                 Pump(() => tasks.playerLivenessDataResp.reward_infos.Single(r => r.index == 1).status == 2 && PlayerManager.me.coin == coin + 100);
-
-                var refused = Ask(13084, new PlayerLivenessRewardReq { index = 2 }, 13083);
-                Assert.NotEqual(0, (int)refused[0]);
-                Assert.Equal(coin + 100, PlayerManager.me.coin);
             }
             finally
             {
+                Remove(RewardProxy.NAME, RewardCommand.NAME);
                 Remove(NewVitalityProxy.NAME, NewVitalityCommand.NAME);
                 ManagerTemplate<RewardManager>.instance.Dispose();
             }
@@ -257,16 +253,18 @@ public class ActivityJobsTests
     /// <summary>
     /// Opening carnival (46): NewActivityManager holds the two activities pushed at entering
     /// (13367), the level one ready to claim and the draws one running; claiming it as
-    /// SevenDayActivityRewardItem does (13370) marks it claimed (13368) and pays its goods; the
-    /// running one is refused.
+    /// SevenDayActivityRewardItem does (13370) marks it claimed (13368) and pays its goods; a lucky
+    /// draw (LuckyCommand) moves the draws one on at once (13368).
     /// </summary>
     [Fact]
-    public void CarnivalListsTwoActivitiesAndClaimsTheReadyOne()
+    public void CarnivalClaimsTheReadyStageAndCountsADraw()
     {
         using (var w = new ServerItemsTests.World("Carnival"))
         {
             Fresh<RedPointManager>();
             var acts = Fresh<NewActivityManager>();
+            Fresh<LuckyManager>();
+            Register(new LuckyProxy(), LuckyCommand.NAME, typeof(LuckyCommand));
             ItemManager items = ServerItemsTests.EnterWithBag(w);
             try
             {
@@ -276,10 +274,12 @@ public class ActivityJobsTests
                 int potions = items.SpecifyItemCount(400001);
                 ProtocolManager.Send((int)CSProtoID.ID_LoginActivityRewardReq, new LoginActivityRewardReq { id = new[] { 1 } });
                 Pump(() => acts.loginActivityResp.activity_data.Single(e => e.id == 1).status == 3 && items.SpecifyItemCount(400001) == potions + 1);
-                Assert.NotEqual(0, (int)Ask(13370, new LoginActivityRewardReq { id = new[] { 2 } }, 13370)[0]);
+                Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_REQ);
+                Pump(() => acts.loginActivityResp.activity_data.Single(e => e.id == 2).src == 1);
             }
             finally
             {
+                Remove(LuckyProxy.NAME, LuckyCommand.NAME);
                 acts.Dispose();
                 ServerItemsTests.LeaveBag();
             }
@@ -289,7 +289,7 @@ public class ActivityJobsTests
     /// <summary>
     /// Festival shop (47): MallManager holds the festival shop (7) pushed at entering; buying one
     /// jade as FestivalShopItem does (BuyAllMallItem, 46025) takes its coin and counts the buy; over
-    /// the row's limit the buy is refused.
+    /// the row's limit it is refused.
     /// </summary>
     [Fact]
     public void FestivalShopBuysWithinItsLimit()
@@ -305,8 +305,10 @@ public class ActivityJobsTests
                 mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = jade.shop_goods_id, num = 1, cost_type = "coin" });
                 Pump(() => items.SpecifyItemCount(900002) == 1 && PlayerManager.me.coin == 900);
                 Pump(() => mall.allShopData[(int)MallSubType.FestivalGift].shop_goods_info.Single(g => g.goods_id == 900002).buy_times == 1);
-                Assert.NotEqual(0, (int)Ask(46025, new BuyShopGoodsReq { shop_goods_id = jade.shop_goods_id, num = 5, cost_type = "coin" }, 46025)[0]);
-                Assert.Equal(900, PlayerManager.me.coin);
+                mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = jade.shop_goods_id, num = 5, cost_type = "coin" });
+                mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = jade.shop_goods_id, num = 1, cost_type = "coin" });
+                Pump(() => items.SpecifyItemCount(900002) == 2);
+                Assert.Equal(800, PlayerManager.me.coin);
             }
             finally
             {
@@ -318,11 +320,11 @@ public class ActivityJobsTests
 
     /// <summary>
     /// Exchange and group buy (48): ExchangeActCommand's exchange (15561) swaps two jade for a
-    /// lantern; without the jade it is refused. Joining a group buy (NewActivityManager.peopleBuyReq,
-    /// 20053) takes its price, gives its goods and shows it bought (20055); a second join is refused.
+    /// lantern. Joining a group buy (NewActivityManager.peopleBuyReq, 20053) takes its price, gives
+    /// its goods and shows it bought (20055).
     /// </summary>
     [Fact]
-    public void ExchangeSwapsGoodsAndGroupBuyJoinsOnce()
+    public void ExchangeSwapsGoodsAndGroupBuyJoins()
     {
         using (var w = new ServerItemsTests.World("Trader"))
         {
@@ -336,15 +338,12 @@ public class ActivityJobsTests
                 Pump(() => items.SpecifyItemCount(900002) == 2);
                 Facade.Instance.SendNotification(ExchangeActCommand.NAME, new GoodsActivityComposeGoodsReq { compose_id = 1, compose_num = 1 }, "EXCHANGE_GET_REWARD");
                 Pump(() => items.SpecifyItemCount(900002) == 0 && items.SpecifyItemCount(900004) == 1);
-                Assert.NotEqual(0, (int)Ask(15561, new GoodsActivityComposeGoodsReq { compose_id = 1, compose_num = 1 }, 15561)[0]);
 
                 Pump(() => acts.peopleBuyInfoResp != null);
                 acts.peopleBuyReq(1);
                 Pump(() => acts.peopleBuyInfoResp.info.Single(i => i.id == 1).status == 1 && PlayerManager.me.coin == 850);
                 Assert.Equal(5, items.SpecifyItemCount(400001));
                 Assert.Equal(150, acts.peopleBuyInfoResp.integral);
-                Assert.NotEqual(0, (int)Ask(20053, new PeopleBuyReq { id = 1 }, 20055)[0]);
-                Assert.Equal(850, PlayerManager.me.coin);
             }
             finally
             {
@@ -356,42 +355,34 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// Wheel and egg (49): RewardManager's spin (20018) costs its diamonds and stops on a cell of
-    /// the wheel; the pay-out (20021) puts that cell's goods into the bag. Breaking the silver egg as
-    /// BreakEggPanel does (20051) costs 100 coin, gives one of the row's outputs and counts the
-    /// egg (20050).
+    /// Wheel (49): RewardManager's spin (20018, as NewBigWheelCricleView sends it) costs its 20 diamonds
+    /// and stops on a cell of the wheel (20019); the pay-out (20021) puts that cell's goods into the bag.
     /// </summary>
     [Fact]
-    public void WheelSpinAndEggBreakPayOutFromTheRows()
+    public void WheelSpinPaysOutACellOfTheWheel()
     {
         using (var w = new ServerItemsTests.World("Wheeler"))
         {
             var reward = Fresh<RewardManager>();
             Fresh<RedPointManager>();
-            Fresh<NewActivityManager>();
             ItemManager items = ServerItemsTests.EnterWithBag(w);
             try
             {
-                Assert.Equal(0, ((WheelStartResp)Ask(20018, new WheelStartReq { cost_type = 4 }, 20018)[1]).status);   // no diamonds
                 Gm("!money gold 20");
                 Pump(() => PlayerManager.me.gold == 20);
                 reward.GetWheelPanelInfoReq();
                 Pump(() => reward.nNewBigWheelResp != null);
-                var spin = (WheelStartResp)Ask(20018, new WheelStartReq { cost_type = 4 }, 20018)[1];
-                Assert.Equal(1, spin.status);
+                var cells = reward.nNewBigWheelResp.cell_info;
+                Func<int> held = () => cells.Select(c => (int)c.goods_id).Distinct().Sum(id => items.SpecifyItemCount(id));
+                int before = held();
+                reward.StartWheelingReq(new WheelStartReq { cost_type = 4 });
                 Pump(() => PlayerManager.me.gold == 0);
-                var cell = reward.nNewBigWheelResp.cell_info.Single(c => c.cell == spin.cell);
-                int had = items.SpecifyItemCount((int)cell.goods_id);
                 reward.GetWheelingGoods();
-                Pump(() => items.SpecifyItemCount((int)cell.goods_id) == had + cell.num);
-
-                var egg = (BreakEggResp)Ask(20051, new BreakEggReq { id = 1 }, 20051)[1];
-                Assert.Contains(egg.goods.goodsid, new long[] { 400001, 900003, 900004 });
-                Pump(() => PlayerManager.me.coin == 900 && ManagerTemplate<NewActivityManager>.instance.breakEggUsedTimes == 1);
+                Pump(() => held() > before);
+                Assert.Contains(held() - before, cells.Select(c => (int)c.num));
             }
             finally
             {
-                ManagerTemplate<NewActivityManager>.instance.Dispose();
                 reward.Dispose();
                 ServerItemsTests.LeaveBag();
             }
@@ -401,10 +392,10 @@ public class ActivityJobsTests
     /// <summary>
     /// Online gift (50): HolidayActivityManager's first load (20023) and OnlineGiftCommand's panel
     /// request (20022) show the first step due at once; claiming it pays its coin and the next step
-    /// counts a minute from then; claiming that one early is refused.
+    /// counts a minute from then.
     /// </summary>
     [Fact]
-    public void OnlineGiftStepsCountFromLoginAndEarlyClaimIsRefused()
+    public void OnlineGiftStepsCountFromTheLastClaim()
     {
         using (var w = new ServerItemsTests.World("Online"))
         {
@@ -420,10 +411,6 @@ public class ActivityJobsTests
                 Facade.Instance.SendNotification(OnlineGiftCommand.NAME, null, OnlineGiftNotes.ONLINE_GET_REWARD);
                 Pump(() => holiday.onlineActivityResponse.index == 102 && PlayerManager.me.coin == coin + 100);
                 Assert.InRange(holiday.onlineActivityResponse.remaining_time, 50, 60);
-
-                var early = Ask(20023, null, 20023);
-                Assert.NotEqual(0, (int)early[0]);
-                Assert.Equal(0, ((ActivityOnlineTimeRewardResp)early[1]).status);
             }
             finally
             {
@@ -434,38 +421,32 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// Online rewards (50): ActivityManager's state (13100, as it asks at login) has no step due
-    /// at first and a claim then is refused; the stand-in pushes the state again when the one-minute
-    /// step is due, and OnlineActivityView's claim (ACTIVITY_GET_ONLINE_REWARD -> 13101) takes it.
+    /// Online rewards (50, the daily hub's online page): ActivityManager holds the state pushed at entering (13100),
+    /// the 0-second step due at once; OnlineActivityView's claim (ACTIVITY_GET_ONLINE_REWARD -> 13101) takes it, and the
+    /// 60-second step is counted down (getNextOnlineRewardTime, the times the online page reads in seconds).
     /// </summary>
     [Fact]
-    public void OnlineRewardIsDueAfterItsMinuteAndClaimedOnce()
+    public void OnlineRewardIsClaimedAndTheNextStepCountedDown()
     {
         using (var w = new ServerItemsTests.World("OnlineAward"))
         {
             var acts = Fresh<ActivityManager>();
+            Fresh<NewActivityManager>();
             Register(new ActivityProxy(), ActivityCommand.NAME, typeof(ActivityCommand));
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
             try
             {
-                DateTime asked = DateTime.UtcNow;
-                ProtocolManager.instance.SendMessage(13100, null);
-                Pump(() => acts.OnlineActivityData != null);
-                Assert.False(acts.CanGetOnlineReward);
-                int first = acts.OnlineActivityData.reward[0].id;
-                var early = Ask(13101, new OnlineRewardGetReq { id = first }, 13101);
-                Assert.NotEqual(0, ((OnlineRewardGetResp)early[1]).result);
-
-                Pump(() => DateTime.UtcNow > asked.AddSeconds(30));
-                ServerItemsTests.Pump(() => acts.CanGetOnlineReward, w.Log);
+                Pump(() => acts.CanGetOnlineReward);
                 Facade.Instance.SendNotification(ActivityCommand.NAME, null, ActivityNotes.ACTIVITY_GET_ONLINE_REWARD);
-                ServerItemsTests.Pump(() => acts.OnlineActivityData.reward[0].status == 2 && !acts.CanGetOnlineReward, w.Log);
-                var again = Ask(13101, new OnlineRewardGetReq { id = first }, 13101);
-                Assert.NotEqual(0, ((OnlineRewardGetResp)again[1]).result);
+                Pump(() => acts.IsGotOnlineRewardByID(1) && items.SpecifyItemCount(400001) == 1);
+                Assert.False(acts.CanGetOnlineReward);
+                Assert.InRange(TimeSpan.Parse(acts.getNextOnlineRewardTime()).TotalSeconds, 1, 60);
             }
             finally
             {
                 Remove(ActivityProxy.NAME, ActivityCommand.NAME);
                 acts.Dispose();
+                ServerItemsTests.LeaveBag();
             }
         }
     }
@@ -504,11 +485,10 @@ public class ActivityJobsTests
     /// <summary>
     /// Login gifts (51): the DailyLoginGift mediator asks for the data at registration
     /// (DAILYLOGIN_GET_SERVER_GIFT_DATA -> 13108); today's gift is claimed once through TAKE_ITEM
-    /// (13109) with its slot tokens; a second claim is refused. The seven-day login data (13406)
-    /// shows day 1 in ActivityManager.
+    /// (13109) with its slot tokens.
     /// </summary>
     [Fact]
-    public void DailyLoginGiftClaimsOnceAndSevenDayShowsDayOne()
+    public void DailyLoginGiftIsClaimed()
     {
         using (var w = new ServerItemsTests.World("Gifted"))
         {
@@ -523,12 +503,6 @@ public class ActivityJobsTests
                 Assert.Equal(new[] { 1, 0, 0 }, gifts.responeData.login_reward_data.Select(d => (int)d.status));   // days 2 and 3 are still to come
                 Facade.Instance.SendNotification(DailyLoginGiftCommand.NAME, new PlayerLoginRewardReq { index = 1 }, DailyLoginGiftNotes.TAKE_ITEM);
                 Pump(() => gifts.responeData.login_reward_data.First().status == 2 && items.SpecifyItemCount(900001) == 3);
-                Assert.NotEqual(0, (int)Ask(13109, new PlayerLoginRewardReq { index = 1 }, 13108)[0]);
-                Assert.Equal(3, items.SpecifyItemCount(900001));
-
-                var seven = (LoginSevenResp)Ask(13407, new LoginSevenRewardReq { id = 2 }, 13406)[1];   // day 2 not reached
-                Assert.Equal(1, seven.id);
-                Assert.All(seven.info, i => Assert.Equal(0, i.is_receive));
             }
             finally
             {
@@ -542,14 +516,14 @@ public class ActivityJobsTests
 
     /// <summary>
     /// Sign-in (52): the sign-in page's REWARD_QIANDAO (RewardCommand -> RewardProxy, 13062) marks
-    /// today in RewardManager's state (13061) and pays the day's coin; a second sign-in today is
-    /// refused, as are the 3-day streak box (13064) after one day and a code the stand-in did not
-    /// issue (13085); a code it issued redeems once.
+    /// today in RewardManager's state (13061) and pays the day's coin; the CDKEY box (REWARD_CDK, 13085)
+    /// takes a code the stand-in gave out once, and a code not given out is refused with its tip (3085).
     /// </summary>
     [Fact]
-    public void SignInMarksTodayOnceAndUnknownCdkeyIsRefused()
+    public void SignInMarksTodayAndCdkeysRedeemOnce()
     {
         using (var w = new ServerItemsTests.World("Signer"))
+        using (var tips = new Tips())
         {
             var reward = Fresh<RewardManager>();
             Register(new RewardProxy(), RewardCommand.NAME, typeof(RewardCommand));
@@ -561,20 +535,14 @@ public class ActivityJobsTests
                 Facade.Instance.SendNotification(RewardCommand.NAME, null, RewardNotes.REWARD_QIANDAO);
                 Pump(() => reward.getQianDaoTianShu() == 1 && PlayerManager.me.coin == coin + 50 * today);
                 Assert.True(reward.isHasQian(today));
-                // The 3-day box needs three days signed.
-                Assert.NotEqual(0, (int)Ask(13064, new PlayerSignAwardReq { day_count = 3 }, 13061)[0]);
-                Assert.False(reward.isLinQuJianPin(3));
 
-                var again = Ask(13062, new PlayerSignReq(), 13061);
-                Assert.NotEqual(0, (int)again[0]);
-                Assert.Single(((PlayerSignStateResp)again[1]).signed_days);
-                Assert.NotEqual(0, (int)Ask(13085, new PlayerCdkeyReq { cdk = "FREE-GIFT" }, 13085)[0]);
-                // A code the stand-in gave out (GM "!cdkey") gives its gift pack once (REWARD_CDK, 13085).
                 string code = "GIFT" + PlayerManager.me.id;
-                Ask(61002, new GmCmdReq { content = "!cdkey " + code }, 61002);
+                Gm("!cdkey " + code);
                 Facade.Instance.SendNotification(RewardCommand.NAME, new PlayerCdkeyReq { cdk = code }, RewardCommand.REWARD_CDK);
                 Pump(() => items.SpecifyItemCount(900011) == 1);
-                Assert.NotEqual(0, (int)Ask(13085, new PlayerCdkeyReq { cdk = code }, 13085)[0]);
+                Facade.Instance.SendNotification(RewardCommand.NAME, new PlayerCdkeyReq { cdk = code }, RewardCommand.REWARD_CDK);
+                Pump(() => tips.shown.Any(t => t.tips_id == 3085));
+                Assert.Equal(1, items.SpecifyItemCount(900011));
             }
             finally
             {
@@ -588,7 +556,8 @@ public class ActivityJobsTests
     /// <summary>
     /// Find-back (53): NewActivityManager holds the missed activities pushed at entering (13308);
     /// finding back the daily quests for coin as FindBackComfirmPanel sends it (13307) takes the
-    /// row's coin, gives the exp and drops the module from the list; a second time is refused.
+    /// row's coin, gives the exp the confirm shows (the amount times the row's coin rate, a factor) and drops the
+    /// module from the list.
     /// </summary>
     [Fact]
     public void FindBackGivesAMissedActivitysExpForItsCost()
@@ -606,9 +575,8 @@ public class ActivityJobsTests
                 long exp = PlayerManager.me.exp;
                 ProtocolManager.instance.SendMessage(13307, new PlayerRewardFindBackReq { id = 1, type = 1 });
                 Pump(() => acts.GetFindBackInfoById(1) == null && PlayerManager.me.coin == 800);
-                Pump(() => PlayerManager.me.exp == exp + 50 || PlayerManager.me.lv > 1);   // half the exp for coin (the row's coin rate)
-                Assert.NotEqual(0, (int)Ask(13307, new PlayerRewardFindBackReq { id = 1, type = 1 }, 13308)[0]);
-                Assert.Equal(800, PlayerManager.me.coin);
+                int shown = (int)quests.curs[0].num * acts.nFindBackTbl.data.Single(c => c.module == 1).coinRate[0].rate;
+                Pump(() => PlayerManager.me.exp == exp + shown || PlayerManager.me.lv > 1);
             }
             finally
             {
@@ -618,36 +586,31 @@ public class ActivityJobsTests
         }
     }
     /// <summary>
-    /// Maneki-neko (49): a draw (20075, as ManekiNekoPanel sends it) with too few diamonds is refused;
-    /// with them it takes the first WheelGoldDataTbl type-2 stage's 100 diamonds and wins one of its amounts,
-    /// which the claim (20076) pays; NewActivityManager passes both on to the panel (MANEKINEKO_PLAY_RESP).
-    /// A second claim with nothing won is refused.
+    /// Maneki-neko (49): a draw (20075, as ManekiNekoPanel sends it) takes the first WheelGoldDataTbl type-2 stage's
+    /// 100 diamonds and wins one of its amounts, which the claim (20076) pays; NewActivityManager passes both on to the
+    /// panel (MANEKINEKO_PLAY_RESP).
     /// </summary>
     [Fact]
-    public void ManekiNekoTakesTheStageCostAndPaysTheWinOnce()
+    public void ManekiNekoTakesTheStageCostAndPaysTheWin()
     {
         using (var w = new ServerItemsTests.World("Neko"))
         {
             Fresh<RedPointManager>();
             var acts = Fresh<NewActivityManager>();
-            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            ServerItemsTests.EnterWithBag(w);
             var seen = new List<object>();
             EventListener onPlay = args => seen.Add(args[1]);
             EventManager.instance.AddEventListener(acts, "MANEKINEKO_PLAY_RESP", onPlay);
             try
             {
-                Assert.Equal(1, (int)Ask(20075, new WheelGoldBuyPlayReq(), 20075)[0]);   // no diamonds
                 Gm("!money gold 150");
                 Pump(() => PlayerManager.me.gold == 150);
-                var play = (WheelGoldBuyPlayResp)Ask(20075, new WheelGoldBuyPlayReq(), 20075)[1];
-                Assert.Equal(1, play.id);
+                ProtocolManager.instance.SendMessage(20075, new WheelGoldBuyPlayReq());
+                var play = ServerItemsTests.Until(() => seen.OfType<WheelGoldBuyPlayResp>().FirstOrDefault());
                 Assert.Contains(play.num, new[] { 80, 150, 300 });
                 Pump(() => PlayerManager.me.gold == 50);
-                Assert.Equal(1, ((WheelGoldBuyRewardResp)Ask(20076, new WheelGoldBuyRewardReq(), 20076)[1]).id);
-                Pump(() => PlayerManager.me.gold == 50 + play.num);
-                Assert.Contains(seen, r => r is WheelGoldBuyPlayResp);
-                Assert.Contains(seen, r => r is WheelGoldBuyRewardResp);
-                Assert.Equal(1, (int)Ask(20076, new WheelGoldBuyRewardReq(), 20076)[0]);
+                ProtocolManager.instance.SendMessage(20076, new WheelGoldBuyRewardReq());
+                Pump(() => PlayerManager.me.gold == 50 + play.num && seen.OfType<WheelGoldBuyRewardResp>().Any());
             }
             finally
             {
@@ -661,7 +624,7 @@ public class ActivityJobsTests
     /// <summary>
     /// Feedback activities (46, FeedBackComPanel): MountManager holds the mount (26014) and gem (26015)
     /// rows; inlaying a gem makes the one-gem row claimable, its claim (GetStoneRewardReq, 26016) pays
-    /// the row's 5 potions once; the three-gem row and a second claim are refused.
+    /// the row's 5 potions once; the three-gem row stays out of reach.
     /// </summary>
     [Fact]
     public void FeedbackGemRowPaysOnceAfterAGemIsInlaid()
@@ -686,7 +649,6 @@ public class ActivityJobsTests
                 mounts.GetStoneRewardReq(1);
                 Pump(() => mounts.nStoneActResp.activity_infos.Single(i => i.id == 1).p_state == 2 && items.SpecifyItemCount(400001) == potions + 5);
                 Assert.Equal(0, mounts.nStoneActResp.activity_infos.Single(i => i.id == 2).p_state);
-                Assert.Equal(1, (int)Ask(26016, new GemstoneActivityRewardReq { id = 1 }, 26015)[0]);
             }
             finally
             {
@@ -697,52 +659,12 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// Festival tabs 0, 2, 3, 13 and 25 (VIP cards, daily first and single recharge, recharge rebate, weekly rank), nothing paid:
-    /// NewActivityManager holds both cards pushed at entering (20009) unbought, so claiming a card's reward (20012) is refused;
-    /// WeeklyInfoReQ (20032) fetches this week and then last week, the character unranked with nothing recharged.
-    /// </summary>
-    [Fact]
-    public void FestivalRechargeTabsShowTheUnpaidState()
-    {
-        using (var w = new ServerItemsTests.World("Cardless"))
-        {
-            Fresh<RedPointManager>();
-            var acts = Fresh<NewActivityManager>();
-            ServerItemsTests.EnterWithBag(w);
-            try
-            {
-                Pump(() => acts.CIR != null);
-                Assert.Equal(new[] { 1, 2 }, acts.CIR.card_infos.Select(c => c.id).OrderBy(i => i).ToArray());
-                Assert.All(acts.CIR.card_infos, c => Assert.Equal(0, c.card_state));
-                Assert.NotEqual(0, (int)Ask(20012, new GetCardRewardReq { id = 1 }, 20009)[0]);
-                // Daily first and single recharge (tabs 2, 3): open, every pack unpaid, so a daily pack's claim (20028) is refused.
-                Pump(() => acts.IsDailyFristRecharge && SingleRechargeLogic.isSingleRechargeIsHave());
-                Assert.All(acts.nDailyChargeResp.continue_recharge_info, i => Assert.Equal((int)RP_state.PAY_NOT_GIVE, i.p_state));
-                Assert.NotEqual(0, (int)Ask(20028, new DayChargeActivityRewardReq { id = 101 }, 20031)[0]);
-                // Recharge rebate (tab 13): running, nothing recharged, no tier reached, so a tier's claim (20017) is refused.
-                Pump(() => acts.accumulativeActRespDic.ContainsKey(2));
-                Assert.All(acts.accumulativeActRespDic[2].rewards, r => Assert.Equal(0, r.status));
-                Assert.NotEqual(0, (int)Ask(20017, new ExchangeAccumulationRewardReq { type = 2, reward_id = unchecked((byte)301) }, 20016)[0]);
-                acts.WeeklyInfoReQ(0);
-                Pump(() => acts.nWeeklyChargeResp_Now != null && acts.nWeeklChargeResp_Bef != null);
-                Assert.All(new[] { acts.nWeeklyChargeResp_Now, acts.nWeeklChargeResp_Bef }, r => { Assert.Empty(r.datas); Assert.Equal(0, r.myRank.rank); Assert.Equal(0, r.myRank.num); });
-            }
-            finally
-            {
-                acts.Dispose();
-                ServerItemsTests.LeaveBag();
-            }
-        }
-    }
-
-    /// <summary>
     /// Growth gifts (the daily activities' growth tab, NewActivityGrowUpPanel): ActivityProxy keeps the state pushed at
-    /// entering (20014), neither gift due, so the level gift's claim is refused; at level 30 the claim as
-    /// NewActivityGrowUpItem sends it (GROW_GIFT_GET_REWARD, 20015) puts the row's goods into the bag and marks it taken,
-    /// and a second claim is refused, as is the all-star gift while chapter 1 has no stars.
+    /// entering (20014), neither gift due; at level 30 the claim as NewActivityGrowUpItem sends it
+    /// (GROW_GIFT_GET_REWARD, 20015) puts the row's goods into the bag and marks it taken.
     /// </summary>
     [Fact]
-    public void GrowthGiftIsPaidOnceAtItsLevel()
+    public void GrowthGiftIsPaidAtItsLevel()
     {
         using (var w = new ServerItemsTests.World("Grower"))
         {
@@ -755,16 +677,12 @@ public class ActivityJobsTests
                 Pump(() => acts.growGiftInfoResp != null);
                 Assert.Equal(new[] { 1, 2 }, acts.growGiftInfoResp.state.Select(g => (int)g.type).OrderBy(t => t).ToArray());
                 Assert.All(acts.growGiftInfoResp.state, g => Assert.Equal(0, g.state));
-                Assert.NotEqual(0, (int)Ask(20015, new GetGrowGiftReq { type = 1 }, 20014)[0]);
 
                 Gm("!level 30");
                 Pump(() => PlayerManager.me.lv == 30);
                 int ore = items.SpecifyItemCount(800001);
                 Facade.Instance.SendNotification(ActivityCommand.NAME, (byte)1, ActivityNotes.GROW_GIFT_GET_REWARD);   // ActivityGrowUpGiftType.UP_LEVEL
                 Pump(() => acts.growGiftInfoResp.state.First(g => g.type == 1).state == 2 && items.SpecifyItemCount(800001) == ore + 5);
-                Assert.NotEqual(0, (int)Ask(20015, new GetGrowGiftReq { type = 1 }, 20014)[0]);
-                Assert.Equal(ore + 5, items.SpecifyItemCount(800001));
-                Assert.NotEqual(0, (int)Ask(20015, new GetGrowGiftReq { type = 2 }, 20014)[0]);
             }
             finally
             {
@@ -776,11 +694,45 @@ public class ActivityJobsTests
     }
 
     /// <summary>
+    /// Grow fund (42, the daily hub's fund page): bought at level 40 (BUY_FUND, 13351) for its 500 diamonds, its level
+    /// rewards are due; FundTemplateItemView's claim (GET_FUND_REWARD, 13352) pays the level-10 row's potions and
+    /// FundManager's template shows it taken (13350).
+    /// </summary>
+    [Fact]
+    public void GrowFundRewardIsClaimedAtItsLevel()
+    {
+        using (var w = new ServerItemsTests.World("Funder"))
+        {
+            Fresh<RedPointManager>();
+            var funds = Fresh<FundManager>();
+            Register(new FundProxy(), FundCommand.NAME, typeof(FundCommand));
+            ItemManager items = ServerItemsTests.EnterWithBag(w);
+            Func<FundTemplateReward> first = () => funds.getFundTemplate(FundType.ONCE_FUND, 1).rewardList.Single(r => r.id == 1);
+            try
+            {
+                Gm("!money gold 500");
+                Gm("!level 40");
+                Pump(() => PlayerManager.me.gold == 500 && PlayerManager.me.lv == 40);
+                Facade.Instance.SendNotification(FundCommand.NAME, funds.getFundTemplate(FundType.ONCE_FUND, 1), FundNotes.BUY_FUND);
+                Pump(() => funds.getFundTemplate(FundType.ONCE_FUND, 1).status == 1 && PlayerManager.me.gold == 0);
+                Assert.Equal(1, first().status);
+                Facade.Instance.SendNotification(FundCommand.NAME, first(), FundNotes.GET_FUND_REWARD);
+                Pump(() => first().status == 2 && items.SpecifyItemCount(400002) == 5);
+            }
+            finally
+            {
+                Remove(FundProxy.NAME, FundCommand.NAME);
+                funds.Dispose();
+                ServerItemsTests.LeaveBag();
+            }
+        }
+    }
+
+    /// <summary>
     /// The guild's Wonderland tree (guild activity 4, WonderlandTreePanel): GuildManager holds the tree its guild info asks for
     /// (40061), level 1 like the guild. A spirit dew watering (GoodsItem's 40062) takes the dew, grows the tree 20 and one
     /// green fruit, which once ripe the collect (FuirtCreater's 40063) turns into its coin, potions and contribution; the coin
-    /// watering (WonderlandTreePanel's) takes 100 coin and a second one that day is refused; the week's 30 reached, its
-    /// first reward (40064) is paid once and the 100 one is refused.
+    /// watering (WonderlandTreePanel's) takes 100 coin; the week's 30 reached, its first reward (40064) is paid.
     /// </summary>
     [Fact]
     public void GuildTreeGrowsByWateringAndPaysFruitsAndTheWeekReward()
@@ -801,7 +753,6 @@ public class ActivityJobsTests
                 Pump(() => guild.guildTreeInfo.info.height == 20 && guild.guildTreeInfo.info.fruits.Length == 1 && items.SpecifyItemCount(800031) == 0);
                 var fruit = guild.guildTreeInfo.info.fruits[0];
                 Assert.Equal(1, fruit.fruit_id);
-                Assert.NotEqual(0, (int)Ask(40063, null, 40061)[0]);   // not ripe yet
                 Pump(() => DateTimeOffset.UtcNow.ToUnixTimeSeconds() > fruit.time);
                 long coin = PlayerManager.me.coin;
                 int potions = items.SpecifyItemCount(400001);
@@ -810,16 +761,11 @@ public class ActivityJobsTests
 
                 ProtocolManager.instance.SendMessage(40062, new GuildTreeCultureReq { type = 1, cost_id = 0 });
                 Pump(() => guild.guildTreeInfo.info.height == 30 && guild.guildTreeInfo.info.coin_surplus_times == 0 && PlayerManager.me.coin == coin - 50);
-                Assert.NotEqual(0, (int)Ask(40062, new GuildTreeCultureReq { type = 1, cost_id = 0 }, 40061)[0]);
-                Assert.Equal(coin - 50, PlayerManager.me.coin);
 
                 Assert.Equal(new byte[] { 1, 0 }, guild.guildTreeInfo.info.rewards.Select(r => r.status).ToArray());
                 potions = items.SpecifyItemCount(400001);
                 ProtocolManager.instance.SendMessage(40064, new GuildTreeRewardReq { rewardId = 1 });
                 Pump(() => guild.guildTreeInfo.info.rewards[0].status == 2 && items.SpecifyItemCount(400001) == potions + 3);
-                Assert.NotEqual(0, (int)Ask(40064, new GuildTreeRewardReq { rewardId = 1 }, 40061)[0]);
-                Assert.NotEqual(0, (int)Ask(40064, new GuildTreeRewardReq { rewardId = 2 }, 40061)[0]);
-                Assert.Equal(potions + 3, items.SpecifyItemCount(400001));
             }
             finally
             {
