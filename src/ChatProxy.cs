@@ -20,7 +20,6 @@ public class ChatProxy : Proxy
     public const int SOUND_CODE = 61010;
 
     public const int CHANNEL_ALL = 0;
-    public const int CHANNEL_GUILD = 2;
     public const int CHANNEL_TEAM = 3;
     public const int CHANNEL_PRIVATE = 4;
 

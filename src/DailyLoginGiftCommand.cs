@@ -55,10 +55,6 @@ public class DailyLoginGiftMediator : Mediator
 
     private NetProtocol.PlayerLoginRewardDataResp response;
 
-    /// <summary>
-    /// Sends with Type DAILYLOGIN_GET_SERVER_GIFT_DATA, which the command's switch has no case for,
-    /// so this reaches no proxy call.
-    /// </summary>
     public DailyLoginGiftMediator(object data) : base(NAME)
     {
         this.SendNotification(DailyLoginGiftCommand.NAME, null, DailyLoginGiftNotes.DAILYLOGIN_GET_SERVER_GIFT_DATA);

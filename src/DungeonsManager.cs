@@ -2147,11 +2147,12 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     /// </summary>
     public MainLineChapterInfo getChapterInfo(int Chapternum)
     {
-        // The chapter's cleared stages (layer = stars); a chapter is reached when it is the first,
-        // has a cleared stage, or the chapter before it is cleared to its last stage.
-        List<DungeonTemplate> stages = GetDungeonDataByChapter(Chapternum);
-        DungeonLayer[] layers = Array.FindAll(mianChapterInfo.dungeon_info, e => stages.Exists(d => d.dungeonId == e.dungeon_id));
-        bool reached = Chapternum == 1 || layers.Length > 0 || GetDungeonDataByChapter(Chapternum - 1).TrueForAll(d => getDungeonLayer(d.dungeonId) != null);
+        // The chapter's cleared stages (layer = stars), whose ids run on from the chapter's first
+        // dungeon id as the chapter map lays them out; a chapter is reached when it is the first,
+        // has a cleared stage, or the stage before its first (the last of the chapter before) is cleared.
+        int first = GetCurChapterFirstDungeonID(Chapternum);
+        DungeonLayer[] layers = Array.FindAll(mianChapterInfo.dungeon_info, e => e.dungeon_id >= first && e.dungeon_id < first + getMaxChapterJie(Chapternum));
+        bool reached = Chapternum == 1 || layers.Length > 0 || getDungeonLayer(first - 1) != null;
         return reached ? new MainLineChapterInfo { chapter = (byte)Chapternum, dungeon_layers = layers } : null;
     }
 
@@ -2297,8 +2298,8 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     #region 副本信息初始化
 
     /// <summary>
-    /// Groups templates by chapter, the hundreds of the dungeonId (stages 101, 102... make chapter 1),
-    /// keeping table order within each group.
+    /// Groups templates by dungeonId, which serves as the chapter key, keeping table order within
+    /// each group.
     /// </summary>
     private void InitChapter()
     {
@@ -2306,9 +2307,9 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
 
         foreach (DungeonTemplate tempDB in _dungeonTBL.data)
         {
-            int chapter = tempDB.dungeonId / 100;
+            int chapter = tempDB.dungeonId;
             List<DungeonTemplate> list = null;
-            if (!_dungeonChapter.ContainsKey(chapter))
+            if (!_dungeonChapter.ContainsKey(tempDB.dungeonId))
             {
                 list = new List<DungeonTemplate>();
                 _dungeonChapter[chapter] = list;

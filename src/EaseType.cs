@@ -3,11 +3,6 @@
 /// </summary>
 public enum EaseType
 {
-    linear,
     easeInSine,
-    easeOutSine,
-    easeInOutSine,
-    easeInBack,
-    easeOutBack,
     easeInOutBack,
 }

@@ -1261,14 +1261,13 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
     }
 
     /// <summary>
-    /// Size of one path-grid cell in world units: the map resource's cellSize, else the picture width per mask column.
+    /// Size of one path-grid cell in world units: the current map resource's cellSize.
     /// </summary>
     public static int GridWidth
     {
         get
         {
-            MapResourceInfo res = instance.mapResourceInfotpl == null ? null : instance.mapResourceInfotpl.data.Find(e => e.maskId == MapData.maskID);
-            return res != null && res.cellSize > 0 ? res.cellSize : MapData.width / MapData.column;
+            return instance.mapResourceInfotpl.data.Find(e => e.maskId == MapData.maskID).cellSize;
         }
     }
 

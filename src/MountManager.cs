@@ -239,19 +239,18 @@ public class MountManager : ManagerTemplate<MountManager>
 
     public Mountcfg GetMountCfg(long id)
     {
-        return _mountTbl == null ? null : _mountTbl.data.Find(e => e.id == id);
+        return _mountTbl.data.Find(e => e.id == id);
     }
 
     /// <summary>The tier whose next tier is this one (null for the first tier).</summary>
     public Mountcfg GetLastMountCfgByNextID(int id)
     {
-        return _mountTbl == null ? null : _mountTbl.data.Find(e => e.nextId == id);
+        return _mountTbl.data.Find(e => e.nextId == id);
     }
 
     public int getMountMaxLv(int career)
     {
         int max = 0;
-        if (_mountTbl == null) return max;
         for (int i = 0; i < _mountTbl.data.Count; i++)
         {
             Mountcfg cfg = _mountTbl.data[i];
@@ -263,29 +262,28 @@ public class MountManager : ManagerTemplate<MountManager>
     /// <summary>Stars of the tier of this level.</summary>
     public int getMountLvMaxStar(int career, int lv)
     {
-        if (_mountTbl == null) return 0;
         Mountcfg cfg = _mountTbl.data.Find(e => (e.career == career || e.career == 0) && e.lv == lv);
         return cfg == null ? 0 : cfg.starsPerId;
     }
 
     public MountAttrsCfg GetMountAttrsCfg(long cfgId, int star)
     {
-        return _attrsTbl == null ? null : _attrsTbl.data.Find(e => e.id == cfgId && e.star == star);
+        return _attrsTbl.data.Find(e => e.id == cfgId && e.star == star);
     }
 
     public MountPracticeCfg GetMountPraticeCfg(int lv, int star)
     {
-        return _practiceTbl == null ? null : _practiceTbl.data.Find(e => e.lv == lv && e.star == star);
+        return _practiceTbl.data.Find(e => e.lv == lv && e.star == star);
     }
 
     public MountFashionCfg GetMountFashionCfg(long id)
     {
-        return _fashionTbl == null ? null : _fashionTbl.data.Find(e => e.id == id);
+        return _fashionTbl.data.Find(e => e.id == id);
     }
 
     public MountFashionCfg GetMountFashionCfg(long id, int lv)
     {
-        return _fashionTbl == null ? null : _fashionTbl.data.Find(e => e.id == id && e.level == lv);
+        return _fashionTbl.data.Find(e => e.id == id && e.level == lv);
     }
 
     /// <summary>
@@ -298,15 +296,12 @@ public class MountManager : ManagerTemplate<MountManager>
             if (_cachedFashionCfgs == null)
             {
                 _cachedFashionCfgs = new List<MountFashionCfg>();
-                if (_fashionTbl != null)
+                List<MountFashionCfg> firsts = _fashionTbl.data.FindAll(e => (e.career == PlayerManager.me.career || e.career == 0) && e.level == 1);
+                for (int i = 0; i < firsts.Count; i++)
                 {
-                    List<MountFashionCfg> firsts = _fashionTbl.data.FindAll(e => (e.career == PlayerManager.me.career || e.career == 0) && e.level == 1);
-                    for (int i = 0; i < firsts.Count; i++)
-                    {
-                        MountFashion owned = MountInfo == null ? null : System.Array.Find(MountInfo.fashions, f => f.id == firsts[i].id);
-                        MountFashionCfg row = owned == null ? null : GetMountFashionCfg(owned.id, owned.lv);
-                        _cachedFashionCfgs.Add(row ?? firsts[i]);
-                    }
+                    MountFashion owned = MountInfo == null ? null : System.Array.Find(MountInfo.fashions, f => f.id == firsts[i].id);
+                    MountFashionCfg row = owned == null ? null : GetMountFashionCfg(owned.id, owned.lv);
+                    _cachedFashionCfgs.Add(row ?? firsts[i]);
                 }
             }
             return _cachedFashionCfgs;
@@ -316,27 +311,27 @@ public class MountManager : ManagerTemplate<MountManager>
     /// <summary>The extra attributes a mount equipment piece (goods id) gives.</summary>
     public MountEquipExtraAttrs GetMountEquipAddCfg(int goodsId)
     {
-        return _equipExtraTbl == null ? null : _equipExtraTbl.data.Find(e => e.id == goodsId);
+        return _equipExtraTbl.data.Find(e => e.id == goodsId);
     }
 
     public MountActivityCfg GetCfgByid(int id)
     {
-        return _mountActTbl == null ? null : _mountActTbl.data.Find(e => e.id == id);
+        return _mountActTbl.data.Find(e => e.id == id);
     }
 
     public GemstoneActivityCfg GetStoneActCfgByid(int id)
     {
-        return _stoneActTbl == null ? null : _stoneActTbl.data.Find(e => e.id == id);
+        return _stoneActTbl.data.Find(e => e.id == id);
     }
 
     public FeedbackControlCfg GetFeedBackActControlCfgByid(int id)
     {
-        return _feedbackControlTbl == null ? null : _feedbackControlTbl.data.Find(e => e.id == id);
+        return _feedbackControlTbl.data.Find(e => e.id == id);
     }
 
     public FbRewardCfg GetFeedBackActRewardCfgByid(int id)
     {
-        return _feedbackRewardTbl == null ? null : _feedbackRewardTbl.data.Find(e => e.id == id);
+        return _feedbackRewardTbl.data.Find(e => e.id == id);
     }
 
     #endregion
@@ -421,7 +416,7 @@ public class MountManager : ManagerTemplate<MountManager>
     /// <summary>The soul of a mount is open once the current tier reaches its opening level.</summary>
     public bool IsMountSoulOpen(int mountId)
     {
-        Mountsoulcfg soul = _soulTbl == null ? null : _soulTbl.data.Find(e => e.id == mountId);
+        Mountsoulcfg soul = _soulTbl.data.Find(e => e.id == mountId);
         Mountcfg cur = CurMountcfg;
         return soul != null && cur != null && cur.lv >= soul.openLv;
     }
@@ -511,13 +506,10 @@ public class MountManager : ManagerTemplate<MountManager>
     public void UpdateRedForMountSoul()
     {
         bool red = false;
-        if (_soulTbl != null)
+        for (int i = 0; i < _soulTbl.data.Count && !red; i++)
         {
-            for (int i = 0; i < _soulTbl.data.Count && !red; i++)
-            {
-                Mountsoulcfg cfg = _soulTbl.data[i];
-                red = IsMountSoulOpen(cfg.id) && GetMountSoulRespByMountCfg(cfg.id).soul.level < cfg.maxLevel;
-            }
+            Mountsoulcfg cfg = _soulTbl.data[i];
+            red = IsMountSoulOpen(cfg.id) && GetMountSoulRespByMountCfg(cfg.id).soul.level < cfg.maxLevel;
         }
         ManagerTemplate<RedPointManager>.instance.updateRedPoint(RedPointConstant.MOUNT_SOUL, red);
     }

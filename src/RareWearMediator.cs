@@ -103,9 +103,6 @@ public class RareWearMediator: PureMVC.Patterns.Mediator
         {
            _respinfo = resp;
             ManagerTemplate<CrossServiceBattleManager>.instance.godArmorResp = resp;
-            Panel rarePanel = ManagerTemplate<UIManager>.instance.getPanel("UI/Prefab/RareEquip/RareComPanel");
-            if (rarePanel != null && rarePanel.GetComponentInChildren<NewRareWearView>() != null)
-                rarePanel.GetComponentInChildren<NewRareWearView>().refreshPanel(resp);
             // Red dots are updated even when the panel is closed, so the alert stays right after
             // the login request.
             if (_UI != null)

@@ -4,7 +4,7 @@ using UnityEngine;
 
 class TextTip : Panel
 {
-    public class Scenario { public const int BLESS_RULE = 0; } // FunctionIntroduction id of the wish rules; the id is only in the table (0: none, show returns null)
+    public class Scenario { public const int BLESS_RULE = 3; } // FunctionIntroduction id of the wish rules
     public UISprite BG;
     public UILabel titleLab;
     public UILabel contentLab;

@@ -267,8 +267,9 @@ public class QuestJobsTests
     /// <summary>
     /// Main-line chapters (DungeonsPanel): the chapters come from MainLineDungeonAwardTbl, the stand-in's
     /// main-line state (32007) arrives with the lists asked for on entering the world; chapter 1 is
-    /// reached and chapter 2 not; the chapter map's start button enters stage 101 (DUNGEONS_FLOOR_ENTER),
-    /// its wolves fall, and the cleared stage with its stars and today's entry is in the chapter's state.
+    /// reached and chapter 2 not; the chapter map's start button enters stage 1 (DUNGEONS_FLOOR_ENTER),
+    /// its wolves fall, and the cleared stage with its stars and today's entry is in the chapter's state,
+    /// which opens chapter 2.
     /// </summary>
     [Fact]
     public void MainLineStageClearedShowsInItsChapter()
@@ -284,16 +285,16 @@ public class QuestJobsTests
                 Assert.Equal(2, dungeons.AllMaxChapter());
                 Assert.Empty(dungeons.getChapterInfo(1).dungeon_layers);
                 Assert.Null(dungeons.getChapterInfo(2));
-                Assert.Equal(101, dungeons.GetCurChapterFirstDungeonID(1));
+                Assert.Equal(1, dungeons.GetCurChapterFirstDungeonID(1));
 
-                Facade.Instance.SendNotification(DungeonsCommand.NAME, new DungeonEnterReq { dungeon_id = 101, dungeon_layer = 0 }, DungeonsNotes.DUNGEONS_FLOOR_ENTER);
+                Facade.Instance.SendNotification(DungeonsCommand.NAME, new DungeonEnterReq { dungeon_id = 1, dungeon_layer = 0 }, DungeonsNotes.DUNGEONS_FLOOR_ENTER);
                 Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2001"));
                 var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
                 Slay(w, mobs.mon_enter_info);
-                ServerItemsTests.Pump(() => dungeons.getDungeonLayer(101) != null, w.Log);
+                ServerItemsTests.Pump(() => dungeons.getDungeonLayer(1) != null, w.Log);
                 Assert.Equal(3, dungeons.getChapterInfo(1).dungeon_layers.Single().layer);
-                Assert.Equal(1, dungeons.getDungeonCiShu(101));
-                Assert.Null(dungeons.getChapterInfo(2));
+                Assert.Equal(1, dungeons.getDungeonCiShu(1));
+                Assert.NotNull(dungeons.getChapterInfo(2));
             }
         }
     }

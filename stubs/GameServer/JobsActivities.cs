@@ -482,7 +482,9 @@ namespace GameServer
             if (type != 2)
                 return false;
             var best = mainLineBest.TryGetValue(r.id, out var b) ? b : new Dictionary<int, (int star, int time)>();
-            var stages = Table("DungeonTbl").Where(d => (int)d["type"] == MainLineType && (int)d["dungeonId"] / 100 == GrowGiftChapter).Select(d => (int)d["dungeonId"]).ToList();
+            // The chapter's stages run on from its first dungeon id, the chapter's number, for its map's stage count (as DungeonsManager lays them out).
+            int count = ((JArray)Table("MainLineDungeonAwardTbl").First(c => (int)c["chapter"] == GrowGiftChapter)["mapLu"]).Count;
+            var stages = Table("DungeonTbl").Where(d => (int)d["type"] == MainLineType && (int)d["dungeonId"] >= GrowGiftChapter && (int)d["dungeonId"] < GrowGiftChapter + count).Select(d => (int)d["dungeonId"]).ToList();
             return stages.Count > 0 && stages.All(id => best.TryGetValue(id, out var c) && c.star >= GrowGiftStars);
         }
 
