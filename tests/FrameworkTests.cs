@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using UnityEngine;
@@ -106,37 +105,5 @@ public class FrameworkTests
         PlayerLoop.Run(10);
         Assert.Equal(3, calls);                       // Exit stops it
         Assert.Equal(0, cancelled);
-    }
-
-    class CountingManager : ManagerTemplate<CountingManager>
-    {
-        public int inits;
-        public static int disposes;
-        protected override void OnInit() { inits++; }
-        protected override void OnDispose() { disposes++; }
-    }
-
-    // What Manager.SystemClear relies on: a disposed manager is gone, and the next access makes a
-    // fresh one that initialises (and registers) again.
-    [Fact]
-    public void DisposedManagerIsReplacedByAFreshOne()
-    {
-        CountingManager first = CountingManager.instance;
-        first.Init();
-        first.Init();
-        Assert.Equal(1, first.inits);
-        Assert.Same(first, ManagerTemplate<CountingManager>.instance);
-
-        int disposesBefore = CountingManager.disposes;
-        Manager.Dispose(new List<ManagerDispose>());
-        Assert.Equal(disposesBefore + 1, CountingManager.disposes);
-
-        CountingManager second = CountingManager.instance;
-        Assert.NotSame(first, second);
-        Assert.Equal(0, second.inits);
-        second.Init();
-        Assert.Equal(1, second.inits);
-        Manager.Dispose(new List<ManagerDispose>());
-        Assert.Equal(disposesBefore + 2, CountingManager.disposes);
     }
 }

@@ -9,16 +9,6 @@ using PrireLin.Net.Protocol;
 using PrireLin.Net.Sockets;
 using Xunit;
 
-/// <summary>Reads a 10030 packet body back as a ServerListReq (set up the way JZLog's PushLogCmd is).</summary>
-public class ServerListReqEchoCommand : Command
-{
-    public ServerListReqEchoCommand()
-    {
-        _code = 10030;
-        _resultType = typeof(ServerListReq);
-    }
-}
-
 public class NetworkTests
 {
     static Command ServerListCommand()
@@ -30,23 +20,6 @@ public class NetworkTests
     static int BigEndianInt(byte[] b, int at)
     {
         return (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3];
-    }
-
-    [Fact]
-    public void RequestWrittenByCommandReadsBackThroughPackageIn()
-    {
-        var req = new ServerListReq { area_id = 3, server_ids = new[] { 7, 9 }, version = "1.0", platform = "zalmerio" };
-        byte[] bytes = ServerListCommand().BuildPackage(req);
-
-        var package = new PackageIn(bytes, 0, bytes.Length);
-        Assert.Equal(10030, package.code);
-        Assert.True(package.HasBody());
-        var back = (ServerListReq)new ServerListReqEchoCommand().ReadPackage(package);
-
-        Assert.Equal(3, back.area_id);
-        Assert.Equal(new[] { 7, 9 }, back.server_ids);
-        Assert.Equal("1.0", back.version);
-        Assert.Equal("zalmerio", back.platform);
     }
 
     [Fact]

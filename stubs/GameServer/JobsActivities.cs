@@ -214,7 +214,19 @@ namespace GameServer
                 // Opening ranking activities (ActivitycfgTbl: id = type, open/end day counted from the character's creation day).
                 case 20002: return new[] { R(20002, new JObject { ["data"] = OpeningCfg((int?)req["type"] ?? 0) }) };
                 case 20000: return new[] { R(20000, new JObject { ["data"] = new JArray(Table("ActivitycfgTbl").Select(r => OpeningInfo(me, r))) }) };
-                case 20041: return new[] { R(20041, new JObject { ["act_info"] = new JArray(), ["time_act_info"] = TimeAct(a, TeamworkAct)["time_act_info"] }) };
+                // The teamwork activity (the guild activities' tab): each reward of its time activity as an entry with its goal
+                // (the reward's largest condition), today's progress and claim state.
+                case 20041:
+                {
+                    var team = (JObject)TimeAct(a, TeamworkAct)["time_act_info"];
+                    var acts = ((JArray)team["rewards"]).Select(r => new JObject
+                    {
+                        ["id"] = r["reward_id"], ["a_state"] = team["status"], ["progress"] = r["progress"], ["p_state"] = r["status"],
+                        ["max"] = (Table("TimeActiivtyRewardConfigTbl").FirstOrDefault(x => (int?)x["id"] == (int)r["reward_id"])?["conditions"] as JArray ?? new JArray())
+                            .Select(c => int.TryParse((string)c["value"], out var v) ? v : 0).DefaultIfEmpty(0).Max(),
+                    });
+                    return new[] { R(20041, new JObject { ["act_info"] = new JArray(acts), ["time_act_info"] = team }) };
+                }
                 case 13370: return LoginActClaim(me, a, h, req["id"] as JArray);
                 case 20003: return new[] { R(20003, Rank((int?)req["type"] ?? 0, me)) };
 

@@ -67,7 +67,7 @@ namespace GameServer
             var h = Of(s.role);
             switch (code)
             {
-                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG).Concat(((int?)req["location"] ?? BAG) == BAG ? new[] { R(13432, InnerInfo(h)), R(15811, GemInfo(h)), R(46024, NewShops(h, Table("DataNewShopTbl").Select(r => (int)r["id"]))) } : new Reply[0]);
+                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG).Concat(((int?)req["location"] ?? BAG) == BAG ? new[] { R(13432, InnerInfo(s.role, h)), R(15811, GemInfo(h)), R(46024, NewShops(h, Table("DataNewShopTbl").Select(r => (int)r["id"]))) } : new Reply[0]);
                 case 15200: return BuyCells(s, h, (int?)req["vip_cell"] ?? 0);
                 case 15142: return new[] { R(code, new JObject { ["cell_num"] = h.goods.Count(g => g.location == STONES) }) };
                 case 15532: return Sort(s, h, (int?)req["location"] ?? BAG);
@@ -871,7 +871,14 @@ namespace GameServer
         // reqInnerValue and pays its reqCurs. Inner value and level go out as 13018 (81, 82) and 13432.
         const int INNER_EXCHANGES = 5;
 
-        JObject InnerInfo(Holdings h) => new JObject { ["exchange_times"] = h.innerExchanges, ["max_exchange_times"] = INNER_EXCHANGES, ["power"] = 0 };
+        // The power of the inner level: its DataInnerTbl row's added properties weighed by PowercfgTbl, as Power weighs them.
+        JObject InnerInfo(Role r, Holdings h)
+        {
+            var weights = Table("PowercfgTbl").Where(w => (int?)w["career"] == r.career).ToDictionary(w => (string)w["propertyname"], w => (int?)w["propertyvalue"] ?? 0);
+            var row = Table("DataInnerTbl").FirstOrDefault(x => (int?)x["lv"] == h.innerLv && (int?)x["career"] == r.career);
+            long power = (row?["attr"]?["add"] as JArray ?? new JArray()).Sum(p => (long)(weights.TryGetValue((string)p["propertyType"] ?? "", out int w) ? w : 0) * ((int?)p["propertyValue"] ?? 0) / 100);
+            return new JObject { ["exchange_times"] = h.innerExchanges, ["max_exchange_times"] = INNER_EXCHANGES, ["power"] = power };
+        }
 
         Reply InnerPush(Role r, Holdings h) => R(13018, new JObject
         {
@@ -886,7 +893,7 @@ namespace GameServer
                 return new[] { R(13430, new JObject { ["result"] = 0 }) };
             h.innerExchanges++;
             h.innerValue += (int?)row["innerExp"] ?? 0;
-            return new[] { R(13430, new JObject { ["result"] = 1 }), Money(s.role, h), InnerPush(s.role, h), R(13432, InnerInfo(h)) };
+            return new[] { R(13430, new JObject { ["result"] = 1 }), Money(s.role, h), InnerPush(s.role, h), R(13432, InnerInfo(s.role, h)) };
         }
 
         IEnumerable<Reply> InnerLevelUp(Session s, Holdings h)
@@ -897,7 +904,7 @@ namespace GameServer
                 return new[] { R(13431, new JObject { ["result"] = 0 }) };
             h.innerValue -= (int?)cur["reqInnerValue"] ?? 0;
             h.innerLv++;
-            return new[] { R(13431, new JObject { ["result"] = 1 }), Money(s.role, h), InnerPush(s.role, h) };
+            return new[] { R(13431, new JObject { ["result"] = 1 }), Money(s.role, h), InnerPush(s.role, h), R(13432, InnerInfo(s.role, h)) };
         }
 
         static JObject FundState(Holdings h) => new JObject

@@ -164,6 +164,8 @@ namespace GameServer
                 // The cross-server battle's crystals are JobsCross.cs's.
                 case 12901: return CrossScene(PlaceOf(me).scene) ? null : Collect(s, (long?)req["collect_id"] ?? 0);
                 case 12902: return CrossScene(PlaceOf(me).scene) ? null : CollectCancel(s, (long?)req["collect_id"] ?? 0);
+                // The PK mode list (an empty request): result 1 is the full list with the character's mode, which PKModeManager
+                // takes in full; 2 is the state update pushed after a change (13012).
                 case 13011: return new[] { R(code, new JObject { ["result"] = 1, ["modes"] = ModesOf(PlaceOf(me)) }) };
                 case 13012: return ChangePkMode(me, (byte?)req["new_mode"] ?? 0);
                 default: return null;
