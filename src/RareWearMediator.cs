@@ -103,6 +103,10 @@ public class RareWearMediator: PureMVC.Patterns.Mediator
         {
            _respinfo = resp;
             ManagerTemplate<CrossServiceBattleManager>.instance.godArmorResp = resp;
+            // An open armour page shows a training's result at once (its slider animates between refreshes).
+            Panel rarePanel = ManagerTemplate<UIManager>.instance.getPanel("UI/Prefab/RareEquip/RareComPanel");
+            if (rarePanel != null)
+                rarePanel.GetComponentInChildren<NewRareWearView>(true).refreshPanel(resp);
             // Red dots are updated even when the panel is closed, so the alert stays right after
             // the login request.
             if (_UI != null)
