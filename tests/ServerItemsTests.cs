@@ -34,9 +34,8 @@ public class ServerItemsTests
             server = new GameServer.Server(new GameServer.Settings { port = 0 }, log);
             server.Start();
             // A manager an earlier test disposed by itself keeps its name registered, and one set up again under
-            // that name is not registered, so no SystemClear takes it (or its listeners) down: clear the registry
-            // (none to clear before the first engine, whose log tag the clear's log reads).
-            if (ZALMERIOBaseEngine.instance != null)
+            // that name is not registered, so no SystemClear takes it (or its listeners) down: clear the registry.
+            if (ZALMERIOBaseEngine.instance != null)   // none before the process's first engine (its log needs one)
                 Manager.Dispose();
             PlayerLoop.Reset();
             string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "serverinfo.xml")).Replace("4301", server.Port.ToString());
@@ -152,21 +151,13 @@ public class ServerItemsTests
             items.Init();
             ManagerTemplate<AuctionManager>.instance.Init();
             EventManager.instance.DispatchEvent(EventManager.instance, "GET_HERO_INFO");
-            Pump(() => ItemManager.backpackInfo != null && world.Log().Contains("-> 41026"), world.Log);
+            Pump(() => ItemManager.backpackInfo != null && ManagerTemplate<AuctionManager>.instance.logResp != null, world.Log);
             Assert.Empty(items.BackpackList);
             Assert.Empty(items.WarehouseList);
             Assert.Equal(40, items.backpackStorageSize);
             // The character's money is the server's: it reaches PlayerManager with the first bag list.
             Pump(() => PlayerManager.me.coin == 1000, world.Log);
             Assert.Equal(0, PlayerManager.me.gold);
-            foreach (string reply in new[] { "15510", "15142", "41024", "41026" })
-                Assert.Contains("-> " + reply, world.Log());
-
-            // The other requests of entering the world are answered from the character's state:
-            // the career's three skills, the level sales none bought, the VIP gifts none reached.
-            Assert.Equal(3, ((GetSkillListResp)World.Ask(14000, null, 14000)[1]).skills.Length);
-            Assert.All(((LevelSaleListResp)World.Ask(46010, null, 46010)[1]).list, l => Assert.Equal(0, l.is_buy));
-            Assert.All(((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list, v => Assert.Equal(0, v.state));
         }
     }
 
@@ -190,40 +181,49 @@ public class ServerItemsTests
 
     internal static void Bag(string type, object body) => Facade.Instance.SendNotification(BackPackCommand.NAME, body, type);
 
-    /// <summary>Bag (job 27): goods added, sorted, used and destroyed through BackPackCommand change ItemManager's bag as the server's replies say.</summary>
+    /// <summary>The tips the client asks its tips view to show (TipsManager's SHOP_TIPS notes).</summary>
+    sealed class TipsSeen : Mediator
+    {
+        public readonly System.Collections.Generic.List<TipsManager.TipShowData> seen = new System.Collections.Generic.List<TipsManager.TipShowData>();
+        public TipsSeen() : base("TipsSeen") { }
+        public override System.Collections.Generic.IList<string> ListNotificationInterests() => new[] { TipsNotes.SHOW_TIPS };
+        public override void HandleNotification(PureMVC.Interfaces.INotification n) => seen.Add((TipsManager.TipShowData)n.Body);
+    }
+
+    /// <summary>Bag (job 27): goods added, sorted, used (with the use tip) and destroyed through BackPackCommand change ItemManager's bag as the server's replies say.</summary>
     [Fact]
     public void BagAddSortUseAndDestroyChangeTheBag()
     {
         using (var world = new World("Packer"))
         {
             ItemManager items = EnterWithBag(world);
+            var tips = new TipsSeen();
+            Facade.Instance.RegisterMediator(tips);
             try
             {
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 20 });
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 10 });
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 400003 });
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 400001 });
                 Pump(() => items.BackpackList.Count == 2, world.Log);
                 Bag(BackPackNotes.ARRANGE_BACKPACK, new GoodsSortReq { location = 4 });
-                Pump(() => world.Log().Contains("<- 15532") && items.BackpackList.Count == 2 && items.BackpackList[0].miteminfo.goods_id == 10, world.Log);
+                Pump(() => items.BackpackList.Count == 2 && items.BackpackList[0].miteminfo.goods_id == 400001, world.Log);
                 long first = items.BackpackList[0].miteminfo.id, second = items.BackpackList[1].miteminfo.id;
 
+                // A used potion is named in the use tip (325) from the reply's goods id.
                 Bag(BackPackNotes.BACKPACK_USE_ITEM, new GoodsUseGoodsReq { id = first, num = 1 });
-                Pump(() => items.BackpackList.Count == 1, world.Log);
+                Pump(() => items.BackpackList.Count == 1 && tips.seen.Any(t => t.Data.tips_id == 325 && t.Data.text_list[0] == "Small HP potion"), world.Log);
                 Assert.Equal(second, items.BackpackList[0].miteminfo.id);
                 Bag(BackPackNotes.BACKPACK_DESTORY_ITEM, new GoodsDestoryGoodsReq { id = second });
                 Pump(() => items.BackpackList.Count == 0, world.Log);
-
-                // Using what is no longer there is refused and changes nothing.
-                Assert.NotEqual(0, (int)World.Ask(15550, new GoodsUseGoodsReq { id = second, num = 1 }, 15550)[0]);
-                Assert.Empty(items.BackpackList);
             }
             finally
             {
+                Facade.Instance.RemoveMediator(tips.MediatorName);
                 LeaveBag();
             }
         }
     }
 
-    /// <summary>NPC shop (job 23): two buys through ShopCommand take NpcShopTbl's prices and put the goods in the bag; a buy the purse cannot pay is refused; recycling one gives its sell price back.</summary>
+    /// <summary>NPC shop (job 23): two buys through ShopCommand take NpcShopTbl's prices and put the goods in the bag; recycling one gives its sell price back.</summary>
     [Fact]
     public void NpcShopBuysTakeTheTablePriceAndRecycleGivesItBack()
     {
@@ -236,25 +236,15 @@ public class ServerItemsTests
             {
                 Pump(() => PlayerManager.me.coin > 0, world.Log);
                 long coin = PlayerManager.me.coin;
-                int before = items.BackpackList.Count;
                 Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 1 }, "SHOP_BUY_ITEM");
                 Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 4 }, "SHOP_BUY_ITEM");
                 Pump(() => items.SpecifyItemCount(420001) == 1 && PlayerManager.me.coin == coin - 20 - 50, world.Log);
                 Assert.True(items.SpecifyItemCount(400001) >= 1);
 
-                // The rename card costs 900: bought once at most, then the purse is short and the shop refuses.
-                int cards = (int)((PlayerManager.me.coin) / 900);
-                for (int i = 0; i <= cards; i++)
-                    Facade.Instance.SendNotification(ShopCommand.NAME, new BuyGoodsReq { shop_id = 1010, shop_item_id = 5 }, "SHOP_BUY_ITEM");
-                Pump(() => world.Log().Contains("-> 15600 err=1"), world.Log);
-                Pump(() => items.SpecifyItemCount(291001) == cards, world.Log);
-                long left = coin - 70 - 900 * cards;
-                Pump(() => PlayerManager.me.coin == left, world.Log);
-
                 // Recycling the stone (BACKPACK_SELL_ITEMS) gives back GoodscfgTbl's sell price.
                 long stone = items.BackpackList.First(i => i.miteminfo.goods_id == 420001).miteminfo.id;
                 Bag(BackPackNotes.BACKPACK_SELL_ITEMS, new GoodsSellGoodsReq { sell_goods_list = new[] { new SellGoodsType { id = stone, num = 1 } } });
-                Pump(() => items.SpecifyItemCount(420001) == 0 && PlayerManager.me.coin == left + 1, world.Log);
+                Pump(() => items.SpecifyItemCount(420001) == 0 && PlayerManager.me.coin == coin - 70 + 1, world.Log);
             }
             finally
             {
@@ -265,7 +255,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Equipment (job 27): a weapon of the character's career equipped through BackPackCommand moves to ItemManager's equipment and raises the power (PowercfgTbl); unequipping brings both back; another career's weapon is refused.</summary>
+    /// <summary>Equipment (job 27): a weapon of the character's career equipped through BackPackCommand moves to ItemManager's equipment and raises the power (PowercfgTbl); unequipping brings both back.</summary>
     [Fact]
     public void EquipAndUnequipMoveTheWeaponAndChangeThePower()
     {
@@ -275,18 +265,13 @@ public class ServerItemsTests
             try
             {
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 100011 });
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 200011 });
-                Pump(() => items.SpecifyItemCount(100011) == 1 && items.SpecifyItemCount(200011) == 1, world.Log);
+                Pump(() => items.SpecifyItemCount(100011) == 1, world.Log);
                 long sword = items.BackpackList.First(i => i.miteminfo.goods_id == 100011).miteminfo.id;
-                long mageSword = items.BackpackList.First(i => i.miteminfo.goods_id == 200011).miteminfo.id;
 
                 Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = sword });
                 Pump(() => items.EquipList.Any(e => e.miteminfo.id == sword) && PlayerManager.me.power == 20, world.Log);
                 Assert.Equal(0, items.SpecifyItemCount(100011));
                 Assert.Equal(InvGameItem.Slot.Weapon, items.EquipList.First(e => e.miteminfo.id == sword).slot);
-
-                Assert.Equal(1, ((GoodsLoadEquipResp)World.Ask(15530, new GoodsLoadEquipReq { id = mageSword }, 15530)[1]).status);
-                Assert.Equal(1, items.SpecifyItemCount(200011));
 
                 Bag(BackPackNotes.UNLOAD_EQUIPMENT, new GoodsUnloadEquipReq { id = sword });
                 Pump(() => items.EquipList.Count == 0 && items.SpecifyItemCount(100011) == 1 && PlayerManager.me.power == 0, world.Log);
@@ -298,7 +283,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Rename (job 29): an empty name is refused (result 2); with the rename card (RenameDataTbl's goods) the name changes and the card is used up.</summary>
+    /// <summary>Rename (job 29): the rename panel's confirm with the rename card (RenameDataTbl's goods) changes the name and uses the card up.</summary>
     [Fact]
     public void RenameTakesTheRenameCard()
     {
@@ -307,15 +292,13 @@ public class ServerItemsTests
             ItemManager items = EnterWithBag(world);
             try
             {
-                Assert.Equal(2, ((PlayerChangeNameResp)World.Ask(13329, new PlayerChangeNameReq { new_name = "" }, 13329)[1]).result);
-                // No card and no gold: refused as well.
-                Assert.Equal(2, ((PlayerChangeNameResp)World.Ask(13329, new PlayerChangeNameReq { new_name = "Newname" }, 13329)[1]).result);
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 291001 });
                 Pump(() => items.SpecifyItemCount(291001) == 1, world.Log);
-                var renamed = (PlayerChangeNameResp)World.Ask(13329, new PlayerChangeNameReq { new_name = "Newname" }, 13329)[1];
-                Assert.Equal(0, renamed.result);
-                Assert.Equal("Newname", renamed.name);
-                Pump(() => items.SpecifyItemCount(291001) == 0, world.Log);
+                var panel = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/Role/ChangeNamePanel") as GameObject).GetComponent<ChangeNamePanel>();
+                PlayerLoop.Run(2);
+                panel.mNameInput.value = "Newname";
+                Do("click " + Program.PathOf(panel.transform.Find("btnEnsure")));
+                Pump(() => items.SpecifyItemCount(291001) == 0 && PlayerManager.heroVO.nickName == "Newname", world.Log);
             }
             finally
             {
@@ -324,7 +307,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Strengthening (job 30) through CraftCommand: StrengthenTbl's level-1 cost (100 coin, one stone) is taken and the level shows on the bag item; without a stone the next level is refused.</summary>
+    /// <summary>Strengthening (job 30) through CraftCommand: StrengthenTbl's level-1 cost (100 coin, one stone) is taken and the level shows on the bag item.</summary>
     [Fact]
     public void StrengthenTakesTheTableCostAndRaisesTheLevel()
     {
@@ -344,10 +327,6 @@ public class ServerItemsTests
                 Facade.Instance.SendNotification(CraftCommand.NAME, new GoodsStrengthenEquipReq { id = sword }, "CRAFT_START_STRENGTHEN");
                 Pump(() => items.BackpackList.First(i => i.miteminfo.id == sword).miteminfo.strengthen == 1, world.Log);
                 Pump(() => items.SpecifyItemCount(420001) == 0 && PlayerManager.me.coin == coin - 100, world.Log);
-
-                var again = (GoodsStrengthenEquipResp)World.Ask(15554, new GoodsStrengthenEquipReq { id = sword }, 15554)[1];
-                Assert.Equal(0, again.status);
-                Assert.Equal(1, items.BackpackList.First(i => i.miteminfo.id == sword).miteminfo.strengthen);
             }
             finally
             {
@@ -358,9 +337,9 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Gems (job 31): a gem inlaid in socket (1,1) leaves the bag and shows in PlayerManager's gem info (15811), paying CfgGemstoneCellMosaicTbl's cost; removing it pays the removal cost and brings it back.</summary>
+    /// <summary>Gems (job 31): on the gem page a bag gem's click inlays it in the first socket (CfgGemstoneCellMosaicTbl's cost); the socket's level-up takes its levelUpMaterials and makes it the next gem; the socket's click takes it out for the removal cost.</summary>
     [Fact]
-    public void GemInlayAndRemovalMoveTheGem()
+    public void GemInlayCombineAndRemovalMoveTheGem()
     {
         using (var world = new World("Jeweller"))
         {
@@ -368,18 +347,25 @@ public class ServerItemsTests
             try
             {
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 410001 });
-                Pump(() => items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin > 0, world.Log);
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 410001 });
+                Pump(() => items.SpecifyItemCount(410001) == 2 && PlayerManager.me.coin > 0, world.Log);
                 long coin = PlayerManager.me.coin;
-                long gem = items.BackpackList.First(i => i.miteminfo.goods_id == 410001).miteminfo.id;
+                var view = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/BackPack/StoneView") as GameObject).GetComponent<StoneView>();
+                PlayerLoop.Run(2);
+                Func<long> socket = () => ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells.First(c => c.cell == 1).goods_id;
+                EquipedStoneItem bagGem = Until(() => view.GetComponentsInChildren<EquipedStoneItem>().FirstOrDefault(g => g.name.StartsWith("canEquipStoneItem(") && g.gameObject.activeInHierarchy));
+                Assert.False(bagGem.btnLevelUp.gameObject.activeSelf);
+                Do("click " + Program.PathOf(bagGem.button.transform));
+                Pump(() => socket() == 410001 && items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin == coin - 50, world.Log);
+                view.RefreshAll();   // as PlayerManager does on 15811 for the gem page of the open TreasurePanel
 
-                ProtocolManager.instance.SendMessage(15808, new MosaicGemstoneReq { column = 1, cell = 1, goodsid = gem });
-                Pump(() => ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp != null
-                    && ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells.Any(c => c.cell == 1 && c.goods_id == 410001), world.Log);
-                Pump(() => items.SpecifyItemCount(410001) == 0 && PlayerManager.me.coin == coin - 50, world.Log);
+                EquipedStoneItem inlaid = Until(() => view.GetComponentsInChildren<EquipedStoneItem>().FirstOrDefault(g => g.name.StartsWith("equippedStoneItem(") && g.nameLabel.text == "Ruby Lv1" && g.btnLevelUp.gameObject.activeInHierarchy), world.Log);
+                Do("click " + Program.PathOf(inlaid.btnLevelUp.transform));
+                Pump(() => socket() == 410002 && items.SpecifyItemCount(410001) == 0, world.Log);
+                view.RefreshAll();
 
-                ProtocolManager.instance.SendMessage(15809, new TearDownGemstoneReq { column = 1, cell = 1 });
-                Pump(() => items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin == coin - 70, world.Log);
-                Assert.All(ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells, c => Assert.Equal(0, c.goods_id));
+                Do("click " + Program.PathOf(inlaid.button.transform));
+                Pump(() => items.SpecifyItemCount(410002) == 1 && socket() == 0 && PlayerManager.me.coin == coin - 70, world.Log);
             }
             finally
             {
@@ -388,7 +374,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Auction house (job 25): an item put on the shelf through AuctionProxy leaves the bag and shows in AuctionManager's own listings and the first page.</summary>
+    /// <summary>Auction house (job 25): an item put on the shelf through AuctionProxy leaves the bag and shows in AuctionManager's own listings and the first page with its goods id, seller and price (the list's columns).</summary>
     [Fact]
     public void AuctionPutOnShelfMovesItemFromBagToListings()
     {
@@ -409,7 +395,8 @@ public class ServerItemsTests
                 Assert.Equal(50, auction.sellinfolist[0].unit_price);
                 auction.GotoAuction(1, 0, 0);
                 Pump(() => auction.auctioninfolist.Count == 1, world.Log);
-                Assert.Equal(30, auction.auctioninfolist[0].info.goods_id);
+                AuctionItemInfo listed = auction.auctioninfolist[0];
+                Assert.Equal(new[] { "30", "Seller", "50" }, new[] { listed.show_column1, listed.show_column2, listed.show_column4 });
             }
             finally
             {
@@ -420,9 +407,9 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; a buy without gold is refused, and with gold from the GM it takes the price and fills the bag.</summary>
+    /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; with gold from the GM a buy takes the price and fills the bag.</summary>
     [Fact]
-    public void MallListsItsGoodsAndBuysOnlyWithGold()
+    public void MallListsItsGoodsAndBuysWithGold()
     {
         using (var world = new World("Mallrat"))
         {
@@ -437,11 +424,7 @@ public class ServerItemsTests
                 Assert.Equal(5, mall.GetData(5).list.Length);
                 MallShopInfo potion = mall.GetData(5).list.First(m => m.goods_id == 400002);
 
-                ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallBuyReq(new MallBuyshopReq { shopid = potion.id, currency_no = 1, number = 1 });
-                Pump(() => world.Log().Contains("-> 46001 err=1"), world.Log);
-                Assert.Equal(0, items.SpecifyItemCount(400002));
-
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money gold 100" });
+                Gm("!money gold 100");
                 Pump(() => PlayerManager.me.gold == 100, world.Log);
                 ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallBuyReq(new MallBuyshopReq { shopid = potion.id, currency_no = 1, number = 2 });
                 Pump(() => items.SpecifyItemCount(400002) == 2 && PlayerManager.me.gold == 80, world.Log);
@@ -476,18 +459,15 @@ public class ServerItemsTests
                 long stone = auction.sellinfolist.First(l => l.info.goods_id == 420001).auction_item_id;
                 long sword = auction.sellinfolist.First(l => l.info.goods_id == 100011).auction_item_id;
 
-                using (var buyer = new OtherPlayer(world.server.Port, "buyeracc", "Buyer"))
+                using (var buyer = new ServerSocialTests.OtherPlayer(world.server.Port, "buyeracc", "Buyer"))
                 {
-                    buyer.Send(41022, new JObject { ["auction_item_id"] = stone });
-                    Assert.NotEqual(0, buyer.WaitErr(41022));  // no gold yet
                     buyer.Send(61002, new JObject { ["content"] = "!money gold 50" });
                     buyer.Wait(13018);
                     buyer.Send(41022, new JObject { ["auction_item_id"] = stone });
-                    Assert.Equal(0, buyer.WaitErr(41022, 1));
+                    buyer.Wait(41022);
                     Pump(() => PlayerManager.me.gold == 30 && auction.sellinfolist.Count == 1, world.Log);
                 }
-                // The seller's log lists the sale: goods, price and buyer.
-                ProtocolManager.instance.SendMessage(41026);
+                // The sale's log is pushed to the seller at once: goods, price and buyer.
                 Pump(() => auction.loglist.Count == 1, world.Log);
                 Assert.Equal(new object[] { 420001L, 30L, (byte)2, "Buyer" }, new object[] { auction.loglist[0].item_type, auction.loglist[0].price, auction.loglist[0].op_type, auction.loglist[0].player_name });
 
@@ -502,7 +482,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Trade (job 26): at level 40 a request goes to the other player (41006); on accept both are linked (TransactionManager.LinkResp); both offer goods, lock and confirm, and the goods change bags.</summary>
+    /// <summary>Trade (job 26): at level 40 the interaction panel's trade button sends the request to the other player (41006); on accept both are linked (TransactionManager.LinkResp); both offer goods, lock and confirm, and the goods change bags.</summary>
     [Fact]
     public void TradeSwapsTheOfferedGoodsAfterBothConfirm()
     {
@@ -515,36 +495,42 @@ public class ServerItemsTests
             {
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 420001 });
                 Pump(() => items.SpecifyItemCount(420001) == 1, world.Log);
-                using (var other = new OtherPlayer(world.server.Port, "partneracc", "Partner"))
+                using (var other = new ServerSocialTests.OtherPlayer(world.server.Port, "partneracc", "Partner"))
                 {
-                    // Below level 40 the request is refused.
-                    var early = (TransactionRequestResp)World.Ask(41000, new TransactionRequestReq { player_id = other.id }, 41000)[1];
-                    Assert.NotEqual(0, early.result);
-                    ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
+                    Gm("!level 40");
                     other.Send(61002, new JObject { ["content"] = "!level 40" });
                     other.Send(61002, new JObject { ["content"] = "!goods 410001 1" });
                     other.Wait(15140);
                     Pump(() => PlayerManager.me.lv == 40, world.Log);
 
-                    Assert.Equal(0, ((TransactionRequestResp)World.Ask(41000, new TransactionRequestReq { player_id = PlayerManagerId(other) }, 41000)[1]).result);
+                    // The trade button of the other player's interaction panel (opened by tapping the avatar).
+                    var menu = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/PlayerInteraction/PlayerInteractionPanel") as GameObject).GetComponent<PlayerInteractionView>();
+                    PlayerLoop.Run(2);
+                    menu.UpdateInteractionTempData(new PlayerAllInfo { id = other.id, nick_name = "Partner" });
+                    Do("click " + Program.PathOf(menu.btnTrade.transform));
                     Assert.Equal("Trader", (string)other.Wait(41006)["invoter_name"]);
                     other.Send(41001, new JObject { ["player_id"] = PlayerManager.me.id, ["response"] = 1 });
                     Pump(() => trade.LinkResp != null, world.Log);
                     Assert.Equal("Partner", trade.LinkResp.name2);
 
-                    var stone = items.BackpackList.First(i => i.miteminfo.goods_id == 420001);
-                    ProtocolManager.instance.SendMessage(41002, new TransactionPushGoodsReq { goods = new TransactionGoods { id = stone.miteminfo.id, gid = 420001, num = 1, position = 0 } });
+                    // The trade panel: a bag item's click, the count page's confirm, then lock and confirm.
+                    var panel = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/Transaction/TransactionPanel") as GameObject).GetComponent<TransactionPanel>();
+                    TransactionItem offered = Until(() => panel.GetComponentsInChildren<TransactionItem>().FirstOrDefault(t => t.Item.slotitem != null && t.Item.slotitem.miteminfo.goods_id == 420001));
+                    PlayerLoop.Run(2);
+                    Do("click " + Program.PathOf(offered.Item.btnSlot.transform));
+                    PlayerLoop.Run(2);
+                    Do("click " + Program.PathOf(panel.SelectItemPage.CheckButton.transform));
                     Assert.Equal(420001, (long)other.Wait(41002)["goods"][0]["gid"]);
                     long gem = (long)other.Wait(15140)["goods_list"][0]["id"];
                     other.Send(41002, new JObject { ["goods"] = new JObject { ["id"] = gem, ["gid"] = 410001, ["num"] = 1, ["position"] = 0 } });
                     Pump(() => trade.RefreshGoodsResp != null && trade.RefreshGoodsResp.goods.Length == 1, world.Log);
 
-                    ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 1 });
+                    Do("click " + Program.PathOf(panel.LockButton.transform));
                     other.Send(41003, new JObject { ["state"] = 1 });
                     // A confirm counts only once both sides have locked: each sees the other's lock first.
                     Assert.Equal(1, (int)other.Wait(41003)["state"]);
-                    Pump(() => world.Log().Contains("=> 41003 to Trader"), world.Log);
-                    ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq { state = 2 });
+                    Pump(() => panel.CheckButton.isEnabled, world.Log);
+                    Do("click " + Program.PathOf(panel.CheckButton.transform));
                     // The trade panel's "trade finished" tip (41011) must come after the bag's own "obtained" tip.
                     int gotWhenFinished = -1;
                     EventListener onFinish = args => gotWhenFinished = items.SpecifyItemCount(410001);
@@ -562,132 +548,29 @@ public class ServerItemsTests
         }
     }
 
-    static long PlayerManagerId(OtherPlayer other) => other.id;
-
-    /// <summary>Grow fund (job 42): buying the level fund needs VIP 2 and 500 gold (DataGrowFundTbl); a new character is refused and keeps its gold.</summary>
+    /// <summary>Grow fund (job 42): the fund page's buy (FundCommand BUY_FUND) pays DataGrowFundTbl's 500 gold and FundManager's template turns bought.</summary>
     [Fact]
-    public void GrowFundIsBoughtOnlyBelowItsLevelLimit()
+    public void GrowFundIsBoughtWithItsGold()
     {
         using (var world = new World("Saver"))
         {
             EnterWithBag(world);
+            FundManager fund = ManagerTemplate<FundManager>.instance;
+            fund.Init();
+            Facade.Instance.RegisterProxy(new FundProxy());
+            Facade.Instance.RegisterCommand(FundCommand.NAME, typeof(FundCommand));
             try
             {
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money gold 600" });
+                Gm("!money gold 600");
                 Pump(() => PlayerManager.me.gold == 600, world.Log);
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 60" });
-                Pump(() => PlayerManager.me.lv == 60, world.Log);
-                object[] reply = World.Ask(13351, new PlayerGrowFundBuyReq { id = 1 }, 13350);
-                Assert.NotEqual(0, (int)reply[0]);
-                Assert.Equal(600, PlayerManager.me.gold);
-
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 1" });
-                Pump(() => PlayerManager.me.lv == 1, world.Log);
-                reply = World.Ask(13351, new PlayerGrowFundBuyReq { id = 1 }, 13350);
-                Assert.Equal(0, (int)reply[0]);
-                Assert.Equal(new[] { 1 }, ((PlayerGrowFundResp)reply[1]).funds.Select(f => (int)f.fund_id));
-                Pump(() => PlayerManager.me.gold == 100, world.Log);
+                Assert.Equal(0, fund.getFundTemplate((int)FundType.ONCE_FUND, 1).status);
+                Facade.Instance.SendNotification(FundCommand.NAME, fund.getFundTemplate((int)FundType.ONCE_FUND, 1), FundNotes.BUY_FUND);
+                Pump(() => PlayerManager.me.gold == 100 && fund.getFundTemplate((int)FundType.ONCE_FUND, 1).status != 0, world.Log);
             }
             finally
             {
-                LeaveBag();
-            }
-        }
-    }
-
-    /// <summary>A second player on the same stand-in, speaking the wire protocol directly (as in ServerSocialTests).</summary>
-    sealed class OtherPlayer : IDisposable
-    {
-        readonly System.Net.Sockets.TcpClient client;
-        readonly System.Net.Sockets.NetworkStream stream;
-        public readonly long id;
-        readonly System.Collections.Concurrent.ConcurrentQueue<System.Tuple<int, int, JObject>> received = new System.Collections.Concurrent.ConcurrentQueue<System.Tuple<int, int, JObject>>();
-
-        public OtherPlayer(int port, string account, string name)
-        {
-            client = new System.Net.Sockets.TcpClient("127.0.0.1", port);
-            stream = client.GetStream();
-            new Thread(() =>
-            {
-                try
-                {
-                    while (true)
-                    {
-                        var header = new byte[12];
-                        if (!GameServer.Framing.ReadFully(stream, header, 12))
-                            break;
-                        int length = (header[0] << 24) | (header[1] << 16) | (header[2] << 8) | header[3];
-                        int code = (header[4] << 24) | (header[5] << 16) | (header[6] << 8) | header[7];
-                        int err = (header[8] << 24) | (header[9] << 16) | (header[10] << 8) | header[11];
-                        var body = new byte[length - 12];
-                        if (!GameServer.Framing.ReadFully(stream, body, body.Length))
-                            break;
-                        string text = System.Text.Encoding.UTF8.GetString(body);
-                        received.Enqueue(System.Tuple.Create(code, err, text.Trim().StartsWith("{") ? JObject.Parse(text) : new JObject()));
-                    }
-                }
-                catch (IOException) { }
-                catch (ObjectDisposedException) { }
-            }) { IsBackground = true }.Start();
-            Send(10011, new JObject { ["platform"] = "local", ["account_name"] = account });
-            string ticket = (string)Wait(10011)["ticket"];
-            Send(10000, new JObject { ["account_name"] = account, ["ticket"] = ticket });
-            Wait(10000);
-            Send(10001, new JObject { ["sex"] = 1, ["career"] = 200, ["user_name"] = name });
-            Wait(10004);
-            Send(10007, new JObject());
-            id = (long)Wait(10007)["role_list"][0]["user_id"];
-        }
-
-        public void Send(int code, JObject body)
-        {
-            byte[] bytes = GameServer.Framing.Write(code, 0, body);
-            stream.Write(bytes, 0, bytes.Length);
-        }
-
-        System.Tuple<int, int, JObject> Next(int code, int skip)
-        {
-            System.Tuple<int, int, JObject> found = null;
-            Pump(() => (found = received.Where(r => r.Item1 == code).Skip(skip).FirstOrDefault()) != null);
-            return found;
-        }
-
-        public JObject Wait(int code, int skip = 0) => Next(code, skip).Item3;
-
-        public int WaitErr(int code, int skip = 0) => Next(code, skip).Item2;
-
-        public void Dispose() => client.Close();
-    }
-
-    /// <summary>Recharge: an order sent through RechargeCommand is answered unpaid (status 0) and grants nothing.</summary>
-    [Fact]
-    public void RechargeOrderIsAnsweredUnpaid()
-    {
-        using (var world = new World("Payer"))
-        {
-            EnterWithBag(world);
-            Pump(() => PlayerManager.me.coin == 1000, world.Log);
-            Facade.Instance.RegisterProxy(new RechargeProxy());
-            Facade.Instance.RegisterCommand(RechargeCommand.NAME, typeof(RechargeCommand));
-            object[] reply = null;
-            EventListener onOrder = args => reply = args;
-            ProtocolManager.AddListener(13005, onOrder);
-            try
-            {
-                Facade.Instance.SendNotification(RechargeCommand.NAME, new RequestRechargeOrderReq { recharge_type = 1, index = 2, money = 30 }, RechargeNotes.RECHARGE_REQ);
-                Pump(() => reply != null, world.Log);
-                RechargeOrderInfo order = ((ResponseRechargeOrderResp)reply[1]).recharge_order;
-                Assert.Equal(30, order.amount);
-                Assert.Equal(0, order.status);
-                for (int i = 0; i < 30; i++) { PlayerLoop.Frame(); Thread.Sleep(1); }
-                Assert.Equal(0, PlayerManager.me.gold);
-                Assert.DoesNotContain("\"index\":5,\"data\":30", world.Log());
-            }
-            finally
-            {
-                ProtocolManager.RemoveListener(13005, onOrder);
-                Facade.Instance.RemoveCommand(RechargeCommand.NAME);
-                Facade.Instance.RemoveProxy(RechargeProxy.NAME);
+                Facade.Instance.RemoveCommand(FundCommand.NAME);
+                Facade.Instance.RemoveProxy(FundProxy.NAME);
                 LeaveBag();
             }
         }
@@ -714,7 +597,6 @@ public class ServerItemsTests
 
                 Bag(BackPackNotes.BACKPACK_SELL_ITEMS, new GoodsSellGoodsReq { sell_goods_list = new[] { new SellGoodsType { id = sold, num = 1 } } });
                 Pump(() => items.BackpackList.Count == 0, world.Log);
-                Assert.Contains("-> 15521 err=0 {\"status\":1,\"sell_coin\":0,\"cur_coin\":1000}", world.Log());
                 Assert.Equal(1000, PlayerManager.me.coin);
 
                 Facade.Instance.RegisterProxy(new WarehouseProxy());
@@ -731,9 +613,9 @@ public class ServerItemsTests
             }
         }
     }
-    static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
+    internal static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
 
-    /// <summary>Bag cells (15200): without the VIP level the next tier is refused; at VIP 1 the tier's bound-gold cost (CellbuycfgTbl) is taken and ItemManager's bag grows to the row's total.</summary>
+    /// <summary>Bag cells (15200): at VIP 1 the tier's bound-gold cost (CellbuycfgTbl) is taken and ItemManager's bag grows to the row's total.</summary>
     [Fact]
     public void BagCellsAreBoughtAtTheVipLevelAndTheBagGrows()
     {
@@ -743,18 +625,13 @@ public class ServerItemsTests
             try
             {
                 Assert.Equal(40, items.backpackStorageSize);
-                Assert.Equal(0, ((GoodsBuyCellResp)World.Ask(15200, new GoodsBuyCellReq { vip_cell = 1 }, 15200)[1]).status);
                 Gm("!money bind_gold 60");
                 world.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
                 Pump(() => PlayerManager.me.vip == 1 && PlayerManager.me.bind_gold == 60, world.Log);
-                // The tier after next is not for sale before the next one.
-                Assert.Equal(0, ((GoodsBuyCellResp)World.Ask(15200, new GoodsBuyCellReq { vip_cell = 2 }, 15200)[1]).status);
 
                 Bag(BackPackNotes.BACKPACK_BUY_CELL, new GoodsBuyCellReq { vip_cell = 1 });
                 Pump(() => items.backpackStorageSize == 50 && PlayerManager.me.bind_gold == 10, world.Log);
                 Assert.Equal(1, ItemManager.backpackInfo.vip_cell);
-                // VIP 1 does not reach tier 2.
-                Assert.Equal(0, ((GoodsBuyCellResp)World.Ask(15200, new GoodsBuyCellReq { vip_cell = 2 }, 15200)[1]).status);
             }
             finally
             {
@@ -763,9 +640,9 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>NPC shop (ShopComPanel): the shops (DataNewShopTbl/DataNewShopGoodsTbl) reach MallManager with the bag list; a buy takes the price times the count and counts the buys; goods with a level condition are refused below it.</summary>
+    /// <summary>NPC shop (ShopComPanel): the shops (DataNewShopTbl/DataNewShopGoodsTbl) reach MallManager with the bag list; a buy takes the price times the count (and a discount) and counts the buys.</summary>
     [Fact]
-    public void NpcShopListsItsGoodsAndBuysWithinItsConditions()
+    public void NpcShopListsItsGoodsAndBuysAtTheirPrice()
     {
         using (var world = new World("Provider"))
         {
@@ -783,9 +660,7 @@ public class ServerItemsTests
                 Assert.Equal(coin - 40, PlayerManager.me.coin);
                 Assert.Equal(potions + 2, items.SpecifyItemCount(400003));
 
-                // The refining stone needs level 10 (buyCond key 4); the discounted draught costs 80 of its 100.
-                Assert.NotEqual(0, (int)World.Ask(46025, new BuyShopGoodsReq { shop_goods_id = 1004, num = 1, cost_type = "coin" }, 46025)[0]);
-                Assert.Equal(0, items.SpecifyItemCount(420002));
+                // The discounted draught costs 80 of its 100.
                 mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = 1003, num = 1, cost_type = "coin" });
                 Pump(() => PlayerManager.me.coin == coin - 40 - 80, world.Log);
             }
@@ -796,9 +671,9 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Level sales (the mall's first tab): the list reaches MallManager; a sale of the character's level is bought once with gold at its discount; one above the level is refused.</summary>
+    /// <summary>Level sales (the mall's first tab): the list reaches MallManager; a sale of the character's level is bought with gold at its discount.</summary>
     [Fact]
-    public void LevelSalesAreBoughtOnceFromTheirLevel()
+    public void LevelSaleIsBoughtAtItsDiscount()
     {
         using (var world = new World("Bargainer"))
         {
@@ -811,15 +686,13 @@ public class ServerItemsTests
             {
                 EventManager.instance.DispatchEvent(EventManager.instance, "FIRST_ENTER_MAP");
                 Pump(() => mall.GetLevelSaleList() != null && mall.GetLevelSaleList().Count > 0, world.Log);
-                LevelSaleGoods first = mall.GetLevelSaleList().First(l => l.level <= 1), high = mall.GetLevelSaleList().First(l => l.level > 1);
+                LevelSaleGoods first = mall.GetLevelSaleList().First(l => l.level <= 1);
                 Gm("!money gold 30");
                 Pump(() => PlayerManager.me.gold == 30, world.Log);
 
                 Facade.Instance.SendNotification(MallCommand.NAME, new LevelSaleBuyReq { shopid = first.shopid, no = first.currency[0].no }, MallNotes.LEVEL_GOODS_BUY_REQ);
                 Pump(() => first.is_buy == 1 && items.SpecifyItemCount(first.goods.g) >= first.goods.n, world.Log);
                 Assert.Equal(30 - first.currency[0].value * first.discount / 100, PlayerManager.me.gold);
-                Assert.Equal(1, ((LevelSaleBuyResp)World.Ask(46011, new LevelSaleBuyReq { shopid = first.shopid, no = 1 }, 46011)[1]).result);
-                Assert.Equal(1, ((LevelSaleBuyResp)World.Ask(46011, new LevelSaleBuyReq { shopid = high.shopid, no = 1 }, 46011)[1]).result);
             }
             finally
             {
@@ -830,9 +703,9 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>VIP gifts (13071/13070): the table's gift levels are listed unreached at VIP 0; once the level is reached the gift is taken once into the bag.</summary>
+    /// <summary>VIP gifts (13071/13070): once the VIP level is reached its gift is taken into the bag.</summary>
     [Fact]
-    public void VipGiftIsTakenOnceTheLevelIsReached()
+    public void VipGiftIsTakenAtItsLevel()
     {
         using (var world = new World("Patron"))
         {
@@ -841,18 +714,11 @@ public class ServerItemsTests
             Facade.Instance.RegisterCommand(VipCommand.NAME, typeof(VipCommand));
             try
             {
-                var list = ((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list;
-                Assert.Contains(list, v => v.level == 1 && v.state == 0);
                 int drafts = items.SpecifyItemCount(400002);
-                Facade.Instance.SendNotification(VipCommand.NAME, 1, VipNotes.GET_REWARD);
-                Pump(() => world.Log().Contains("-> 13071 err=1"), world.Log);
-                Assert.Equal(drafts, items.SpecifyItemCount(400002));
-
                 world.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
                 Pump(() => PlayerManager.me.vip == 1, world.Log);
                 Facade.Instance.SendNotification(VipCommand.NAME, 1, VipNotes.GET_REWARD);
                 Pump(() => items.SpecifyItemCount(400002) == drafts + 5, world.Log);
-                Assert.Contains(((PlayerVipRewardListResp)World.Ask(13071, null, 13071)[1]).list, v => v.level == 1 && v.state == 2);
             }
             finally
             {

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: quests (main, side, daily bounty), personal dungeons, field bosses, daily escort, arena, the events hub's world boss, underground palace and monster siege, and the adventure list asked for on entering the world.
+// Stand-in for the game's servers: quests (main, side, daily bounty), personal dungeons, field bosses, daily escort, arena, the events hub's world boss, underground palace and monster siege.
 // Each reply is computed from the request and the character's state kept for the run.
 using System;
 using System.Collections.Generic;
@@ -48,7 +48,6 @@ namespace GameServer
                     if (worldEntered.TryGetValue(s, out var entered) && entered == me.lastLogin) return new[] { R(code, BossRewards(me)) };
                     worldEntered[s] = me.lastLogin;
                     return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13327, MineTimes(me)), R(13326, MineState()), R(12008, PkStage()), R(32022, GuildDungeonState(me)), R(32014, RealmTimes(me)) };
-                case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
 
                 // The underground palace (events hub): enter its scene (left by 32021 as the mine).
                 case 32078: return EnterPalace(s);
@@ -875,11 +874,10 @@ namespace GameServer
             ["line_infos"] = new JArray(Table("MainLineDungeonAwardTbl").Select(c => new JObject
             {
                 ["chapter"] = (int)c["chapter"],
-                ["lines"] = new JArray(new JObject
-                {
-                    ["line"] = 1, ["line_info"] = 0,
-                    ["player_count"] = sessions.Count(o => o.role != null && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == (int)c["sceneId"]),
-                }),
+                // The lines of the chapter's outdoor map (JobsWorld's Lined); else the one line of its sceneId.
+                ["lines"] = Lined(CHAPTER_SCENES + (int)c["chapter"])
+                    ? new JArray(Enumerable.Range(0, OUTDOOR_LINES).Select(line => LineEntry(CHAPTER_SCENES + (int)c["chapter"], line)))
+                    : new JArray(LineEntry((int)c["sceneId"], 1)),
             })),
         };
 

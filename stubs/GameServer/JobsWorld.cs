@@ -30,6 +30,7 @@ namespace GameServer
             public bool inScene;
             public int hp = 100, hpMax = 100, mp = 50, mpMax = 50;
             public long exp;
+            public int revives;                                          // in-place revives so far (each costs more)
             public byte pkMode = PEACE;
             public long pkChangeAt;                                      // unix seconds when the mode may change again
             public readonly Dictionary<int, long> cdUntil = new Dictionary<int, long>();   // ms
@@ -164,8 +165,12 @@ namespace GameServer
                 // The cross-server battle's crystals are JobsCross.cs's.
                 case 12901: return CrossScene(PlaceOf(me).scene) ? null : Collect(s, (long?)req["collect_id"] ?? 0);
                 case 12902: return CrossScene(PlaceOf(me).scene) ? null : CollectCancel(s, (long?)req["collect_id"] ?? 0);
+                // The PK mode list (an empty request): result 1 is the full list with the character's mode, which PKModeManager
+                // takes in full; 2 is the state update pushed after a change (13012).
                 case 13011: return new[] { R(code, new JObject { ["result"] = 1, ["modes"] = ModesOf(PlaceOf(me)) }) };
                 case 13012: return ChangePkMode(me, (byte?)req["new_mode"] ?? 0);
+                case 13041: return Relive(s, (byte?)req["relive_type"] ?? 0);
+                case 32019: return ChangeLine(s, (int?)req["chapter"] ?? 0, (int?)req["line"] ?? 0);
                 default: return null;
             }
         }
@@ -228,7 +233,7 @@ namespace GameServer
             return new JObject
             {
                 ["id"] = r.id, ["type"] = T_PLAYER, ["pos_x"] = p.x, ["pos_y"] = p.y, ["dir"] = p.dir, ["level"] = r.level, ["sex"] = r.sex,
-                ["career"] = r.career, ["force"] = 0, ["speed"] = 150, ["team_id"] = 0, ["hp"] = p.hp, ["hp_lim"] = p.hpMax, ["mp"] = p.mp,
+                ["career"] = r.career, ["force"] = 0, ["speed"] = 150, ["team_id"] = SocialOf(r.id).team, ["hp"] = p.hp, ["hp_lim"] = p.hpMax, ["mp"] = p.mp,
                 ["mp_lim"] = p.mpMax, ["pk_color"] = 0, ["vip"] = 0, ["guild_id"] = 0, ["server_no"] = 1, ["mine"] = 0, ["pk_honor"] = 0,
                 ["guild_name"] = "", ["name"] = r.name, ["outlook_property"] = new JArray(), ["effects"] = new JArray(),
             };
@@ -288,10 +293,11 @@ namespace GameServer
                 R(12104, new JObject { ["add_goods"] = new JArray(w.drops.Select(DropEntry)), ["del_good_ids"] = new JArray() }),
                 R(12503, new JObject { ["flag_enter_infos"] = new JArray(w.points.Where(pt => !pt.gone).Select(PointEntry)), ["del_flag_ids"] = new JArray() }),
                 R(12502, PetsSyn(new[] { me }.Concat(near.Select(o => o.role)).Where(r => PlaceOf(r).petDoc != 0), new long[0])),
-            }.Concat(ChestScene(p.scene) ? new[] { R(12700, ChestRound(w)), R(12505, ChestsSyn(w.chests, new long[0])) } : new Reply[0]).Concat(ManorEnter(s));
+            }.Concat(ChestScene(p.scene) ? new[] { R(12700, ChestRound(w)), R(12505, ChestsSyn(w.chests, new long[0])) } : new Reply[0]).Concat(ManorEnter(s))
+                .Concat(Lined(p.scene) ? new[] { R(32020, ChapterLines()) } : new Reply[0]);
         }
 
-        /// <summary>The character leaves its scene (scene change or going offline): the others see it go.</summary>
+        /// <summary>The character leaves its scene (scene change or going offline): the others see it go; it comes to the next on line 1.</summary>
         void Leave(Session s)
         {
             if (s.role == null || !places.TryGetValue(s.role.id, out var p) || !p.inScene)
@@ -300,6 +306,7 @@ namespace GameServer
             if (p.petDoc != 0)
                 ToNear(s, 12502, PetsSyn(new Role[0], new[] { s.role.id }));
             p.inScene = false;
+            p.line = 1;
         }
 
         static byte[] Mask(int scene, out int columns, out int rows)
@@ -370,6 +377,7 @@ namespace GameServer
             var p = PlaceOf(s.role);
             Leave(s);
             p.scene = (int)dest["sceneId"];
+            p.line = Lined(p.scene) ? 0 : p.line;
             p.x = ((int)dest["lt"]["x"] + (int)dest["rd"]["x"]) / 2;
             p.y = ((int)dest["lt"]["y"] + (int)dest["rd"]["y"]) / 2;
             return new[] { R(12003, new JObject { ["scene_id"] = p.scene, ["x"] = p.x, ["y"] = p.y, ["dir"] = dir }) };
@@ -537,6 +545,7 @@ namespace GameServer
             if (ChestScene(p.scene) && w.chestStatus == CHEST_OUT)
                 exp *= CHEST_EXP_TIMES;   // the chest round's four-fold exp, as ActivityMapChestInfoView tells
             replies.AddRange(GainExp(me, exp));
+            replies.Add(MonsterKilled(me));
             replies.AddRange(QuestKilled(s, (int?)mob.row["monid"] ?? 0));
             replies.AddRange(ChestKill(s, w));
             replies.AddRange(BossHomeKilled(s, mob));
@@ -545,7 +554,7 @@ namespace GameServer
             return replies;
         }
 
-        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed).</summary>
+        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, the attributes of the new level, and the level reached).</summary>
         IEnumerable<Reply> GainExp(Role r, long exp)
         {
             if (exp <= 0)
@@ -574,7 +583,13 @@ namespace GameServer
                 changes.Add(new JObject { ["index"] = P_MP, ["data"] = p.mp });
             }
             changes.Add(new JObject { ["index"] = P_EXP, ["data"] = p.exp });
-            return new[] { R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = changes }) };
+            var replies = new List<Reply> { R(13018, new JObject { ["obj_id"] = r.id, ["change_list"] = changes }) };
+            if (up)
+            {
+                replies.Add(PowerPush(r, Of(r)));
+                replies.AddRange(LevelReached(sessions.First(o => o.role == r)));
+            }
+            return replies;
         }
 
         /// <summary>A dead monster comes back at full HP after its MonDataTbl reliveTime (seconds; RESPAWN_MS when none), seen by everyone then in its scene.</summary>
@@ -616,10 +631,70 @@ namespace GameServer
             Push(victim, 13018, new JObject { ["obj_id"] = victim.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = q.hp }) });
             if (q.hp == 0)
             {
+                Push(victim, 13328, ReliveCost(q));
                 Push(victim, 12005, new JObject { ["killer_name"] = me.name });
                 Foe(victim, me);
             }
             return new[] { R(12403, hurtBody) };
+        }
+
+        // ---- lines ----
+
+        // A chapter's outdoor map (scene 9999990 + chapter, the client's DungeonsManager.GetUIFunType; sceneType 8, which the client
+        // gives lines) has OUTDOOR_LINES lines, numbered from 0 as the client shows them (line + 1); a portal brings the character to line 0.
+        const int CHAPTER_SCENES = 9999990, LINED_TYPE = 8, OUTDOOR_LINES = 2;
+        static bool Lined(int scene) => (int?)SceneRow(scene)?["sceneType"] == LINED_TYPE;
+
+        JObject LineEntry(int scene, int line) => new JObject
+        {
+            ["line"] = line, ["line_info"] = 0,
+            ["player_count"] = sessions.Count(o => o.role != null && places.TryGetValue(o.role.id, out var q) && q.inScene && q.scene == scene && q.line == line),
+        };
+
+        /// <summary>32019: the character goes over to another line of the chapter's outdoor map it stands in, at the same place (12003; the
+        /// client then enters the line with 12001).</summary>
+        IEnumerable<Reply> ChangeLine(Session s, int chapter, int line)
+        {
+            var p = PlaceOf(s.role);
+            if (p.scene != CHAPTER_SCENES + chapter || !Lined(p.scene) || line < 0 || line >= OUTDOOR_LINES || line == p.line)
+                return new Reply[0];
+            Leave(s);
+            p.line = line;
+            return new[] { R(12003, new JObject { ["scene_id"] = p.scene, ["x"] = p.x, ["y"] = p.y, ["dir"] = p.dir }) };
+        }
+
+        // ---- revive ----
+
+        // The price of an in-place revive, told before the death (13328): a rose, else bind diamonds, else diamonds, rising with each revive.
+        const long ROSE = 340101;
+        static JObject ReliveCost(Place p) => new JObject { ["times"] = p.revives, ["goods"] = 1, ["bind_gold"] = 10 * (p.revives + 1), ["gold"] = 10 * (p.revives + 1) };
+
+        /// <summary>13041: a dead character comes back at full HP, in place (relive_type 1, where the scene's relive allows it) for the
+        /// price told, or (2) at the start of the town for nothing.</summary>
+        IEnumerable<Reply> Relive(Session s, byte type)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            var h = Of(me);
+            var cost = ReliveCost(p);
+            var replies = new List<Reply>();
+            if (p.hp > 0 || type == 1 && (int?)SceneRow(p.scene)?["relive"] != 1)
+                return replies;
+            if (type == 1)
+            {
+                var rose = Take(h, ROSE, (int)cost["goods"]);
+                if (rose == null && !Pay(h, "bind_gold", (int)cost["bind_gold"]) && !Pay(h, "gold", (int)cost["gold"]))
+                    return new[] { Tip(259) };
+                replies.Add(rose != null ? Changed(BAG, rose) : Money(me, h));
+                p.revives++;
+            }
+            p.hp = p.hpMax;
+            p.mp = p.mpMax;
+            var back = new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = p.hp }, new JObject { ["index"] = P_MP, ["data"] = p.mp }) };
+            replies.Add(R(13018, back));
+            if (type != 1)
+                replies.Add(MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY));
+            return replies;
         }
 
         // ---- drops ----
