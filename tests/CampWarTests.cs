@@ -73,6 +73,7 @@ public class CampWarTests
             Assert.NotNull(camp.nCEIR);
             Assert.Empty(camp.guildRankResp.guilds);   // no guild of anyone in the field
 
+            MapSceneManager.curMapID = 1050002;  // as the siege field's load sets it
             ManagerTemplate<PlayerManager>.instance.ChangeScene(1001);  // the overlay's quit (DungeonScenePlane.TryEnterTown)
             Pump(w, () => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
         });

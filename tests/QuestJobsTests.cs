@@ -601,6 +601,7 @@ public class QuestJobsTests
                 }
                 Pump(() => dungeons.nWBRR.rank_me.hurt >= 200);
                 Assert.Equal(1, dungeons.nWBRR.rank_me.order);
+                MapSceneManager.curMapID = 2011;  // as the Molten Fort's load sets it
                 ManagerTemplate<PlayerManager>.instance.ChangeScene(1001);  // DungeonScenePlane.TryEnterTown's way back
                 Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
 
