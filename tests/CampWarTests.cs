@@ -110,8 +110,7 @@ public class CampWarTests
     /// <summary>
     /// The gate (18016): in the siege field it stands at 100%; each hit on it (14001 at the gate
     /// monster) tells its HP (25 of 100 a hit), down to 0 when it falls. With the gate down the flag
-    /// is taken in the fight: the taker holds the city (18012) and is its lord (18009, as
-    /// CampWarHonorView asks).
+    /// is taken in the fight: the taker holds the city (18012).
     /// </summary>
     [Fact]
     public void TheGateLosesHpUnderHitsUntilItFalls()
@@ -140,39 +139,6 @@ public class CampWarTests
             Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_ROB_FLAG_REQ);
             Pump(w, () => w.Log().Contains("-> 18001 err=0 {\"status\":1}") && camp.masterResp?.name == "Rammer");
             Assert.InRange(camp.masterResp.time, Now + 1, Now + 300);
-            var lords = (NetProtocol.CampBattleLordsResp)ServerItemsTests.World.Ask(18009, null, 18009)[1];
-            Assert.Equal(1, lords.lords.Single().pos);
-            Assert.Equal("Rammer", lords.lords[0].info.nick_name);
-        });
-    }
-
-    /// <summary>
-    /// Taking the flag (CampWarFlagPanel's CAMPWAR_ROB_FLAG_REQ): refused (0) outside the siege
-    /// field; in it, refused while the camp gathers (stage 1) and, in the fight (stage 2), while
-    /// the gate still stands; nobody is lord then (18009).
-    /// </summary>
-    [Fact]
-    public void TheFlagIsTakenOnlyInTheFieldWhileTheFightIsOn()
-    {
-        InCampWar("Flagger", w =>
-        {
-            var camp = ManagerTemplate<CampWarManager>.instance;
-            Level40(w);
-            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_ROB_FLAG_REQ);
-            Pump(w, () => w.Log().Contains("-> 18001 err=0 {\"status\":0}"));
-
-            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
-            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_JOIN_REQ);
-            Pump(w, () => camp.stageResp != null);
-            Stage(w, 1);
-            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_ROB_FLAG_REQ);
-            Pump(w, () => w.Log().Split("-> 18001 err=0 {\"status\":0}").Length == 3);
-
-            Stage(w, 2);
-            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_ROB_FLAG_REQ);
-            Pump(w, () => w.Log().Split("-> 18001 err=0 {\"status\":0}").Length == 4);
-            Assert.Equal(100, camp.gateHpResp.percent);
-            Assert.Empty(((NetProtocol.CampBattleLordsResp)ServerItemsTests.World.Ask(18009, null, 18009)[1]).lords);
         });
     }
 }

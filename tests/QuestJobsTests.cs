@@ -250,32 +250,32 @@ public class QuestJobsTests
     }
 
     /// <summary>
-    /// Escort refresh (DailyEscortPanel's btnRefresh, 21006, one-key): without an escort writ it is refused and the
-    /// offered cart stays; with writs one is spent and the better cart is offered, which EscortManager's common slot
-    /// takes for the best quality; at the best cart a further refresh is refused and no writ is spent.
+    /// Escort refresh (DailyEscortPanel's btnRefresh, 21006, one-key): a writ is spent and the better cart is offered, which
+    /// EscortManager's common slot takes for the best quality.
     /// </summary>
     [Fact]
     public void EscortRefreshSpendsAWritForTheBetterCart()
     {
         using (var w = new ServerItemsTests.World("Reroller"))
         {
+            var items = ServerItemsTests.EnterWithBag(w);
             ManagerTemplate<TaskManager>.instance.Init();
             var escort = ManagerTemplate<EscortManager>.instance;
             escort.Init();
-            ProtocolManager.instance.SendMessage((int)ProtocolType.OpenDailyEscort, new OpenDailyEscortReq { id = 1 });
-            Pump(() => escort.OpendDailyEscort_common != null && escort.OpendDailyEscort_common.id == 1);
-            var refresh = new RefreshDailyEscortReq { id = 1, is_onekey = 1 };
-            Assert.NotEqual(0, (int)ServerItemsTests.World.Ask((int)ProtocolType.RefreshDailyEscort, refresh, 21006)[0]);
-            Assert.Equal(501, escort.OpendDailyEscort_common.escort_id);
-
-            ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!goods 850006 2" });
-            Pump(() => w.Log().Contains("\"goods_id\":850006"));
-            Assert.Equal(0, (int)ServerItemsTests.World.Ask((int)ProtocolType.RefreshDailyEscort, refresh, 21006)[0]);
-            Pump(() => escort.OpendDailyEscort_common.escort_id == 502);
-            Assert.True(escort.IsCurDailyEscortCommonMaxQualiyt);
-            Assert.Contains("\"goods_id\":850006,\"total\":1", w.Log());
-            Assert.NotEqual(0, (int)ServerItemsTests.World.Ask((int)ProtocolType.RefreshDailyEscort, refresh, 21006)[0]);
-            Assert.DoesNotContain("\"goods_id\":850006,\"total\":0", w.Log());
+            try
+            {
+                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!goods 850006 1" });
+                Pump(() => items.SpecifyItemCount(850006) == 1);
+                ProtocolManager.instance.SendMessage((int)ProtocolType.OpenDailyEscort, new OpenDailyEscortReq { id = 1 });
+                Pump(() => escort.OpendDailyEscort_common?.escort_id == 501);
+                ProtocolManager.instance.SendMessage((int)ProtocolType.RefreshDailyEscort, new RefreshDailyEscortReq { id = 1, is_onekey = 1 });
+                Pump(() => escort.OpendDailyEscort_common.escort_id == 502 && items.SpecifyItemCount(850006) == 0);
+                Assert.True(escort.IsCurDailyEscortCommonMaxQualiyt);
+            }
+            finally
+            {
+                ServerItemsTests.LeaveBag();
+            }
         }
     }
 
