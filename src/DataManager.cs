@@ -40,7 +40,8 @@ public class DataManager : ManagerTemplate<DataManager>, ITickObject
     }
 
     /// <summary>
-    /// Watchdog for the version check. After 60 seconds without a prepared version it retries, and
+    /// Watchdog for the version check. After 60 seconds without a prepared version (and no finished
+    /// load: a relogin clears the version before the next load starts) it retries, and
     /// on the third consecutive failure it resets the counter and shows a restart panel.
     /// </summary>
     IEnumerator CheckVersion()
