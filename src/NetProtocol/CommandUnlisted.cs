@@ -450,6 +450,11 @@ namespace NetProtocol
     {
     }
 
+    [Cmd(13352, typeof(NotExistResponse), typeof(PlayerGrowFundRewardReq), "成长基金奖励")]
+    class PlayerGrowFundRewardReqCommand : Command
+    {
+    }
+
     [Cmd(13360, typeof(TeamConveneResp), typeof(EmptyRequest), "队伍集结")]
     class TeamConveneRespCommand : Command
     {
@@ -1307,6 +1312,13 @@ namespace NetProtocol
 
     [Cmd(32015, typeof(DungeonMainLineOneKeyResp), typeof(DungeonMainLineOneKeyReq), "主线副本一键挂机")]
     class DungeonMainLineOneKeyRespCommand : Command
+    {
+    }
+
+    // The chapter's outdoor line change that DungeonsProxy.DungonTrans sends has no code of its own in the source: 32019, the
+    // free code before the boss transfer's 32020, is the stand-in's.
+    [Cmd(32019, typeof(NotExistResponse), typeof(DungeonMainLineTransferReq), "章节传送")]
+    class DungeonMainLineTransferReqCommand : Command
     {
     }
 
