@@ -131,7 +131,7 @@ public class WorldJobsTests
     /// <summary>Job 54: the PK button turns to the next mode (13012/13013, with its tip) and starts the cooldown; a click inside it
     /// keeps the mode and tells the minutes left.</summary>
     [Fact]
-    public void ThePkButtonTurnsTheModeOnceACooldown()
+    public void ThePkButtonTurnsTheModeOncePerCooldown()
     {
         using (var town = new WaysInTests.Town("pker"))
         {
