@@ -266,8 +266,8 @@ namespace GameServer
                 // The manor list also brings the war's stage, which the apply view reads.
                 case 40040:
                     return SocialJob(s, code, req).Concat(new[] { R(40045, ManorStage(me)) });
-                // Entering the manor war: in the fight stage, a member of a guild fighting for a manor goes to its scene and is told the
-                // sides and the statues' HP; a member of a manor's holder otherwise goes to its manor. Both are told the war's stage (the steward's panel reads it). Anything else is refused (result 1).
+                // Entering the manor war: in the fight stage, a member of a guild fighting for a manor goes to its scene (the sides and
+                // the statues' HP follow its scene entry, ManorEnter); a member of a manor's holder otherwise goes to its manor. Both are told the war's stage (the steward's panel reads it). Anything else is refused (result 1).
                 case 40046:
                 {
                     var guild = GuildOf(me.id);

@@ -38,7 +38,7 @@ namespace GameServer
 
                 // Asked on entering the world (after the character's info) and by the world boss's reward panel: the world boss's
                 // damage reward tiers (from today's damage) and its open state; adventure encounters (none met yet, an empty list);
-                // the escort lists, the personal dungeons' tries, the rune mine's state, the experience (guild) dungeon's entries (32022) and the treasure realms' tries (32014, JobsFloor.cs) go with them.
+                // the escort lists, the personal dungeons' tries, the rune mine's state (when not yet told, MineStateOnce), the experience (guild) dungeon's entries (32022) and the treasure realms' tries (32014, JobsFloor.cs) go with them.
                 case 12903: return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13327, MineTimes(me)), R(12008, PkStage()), R(32022, GuildDungeonState(me)), R(32014, RealmTimes(me)) }.Concat(MineStateOnce(s));
                 case 32050: return new[] { R(code, new JObject { ["activated_times"] = 0, ["max_activated_times"] = 0, ["join_reward_times"] = 0, ["max_join_reward_times"] = 0, ["challenged_ids"] = new JArray(), ["adventure_list"] = new JArray() }) };
 
