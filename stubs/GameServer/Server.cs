@@ -158,7 +158,7 @@ namespace GameServer
                     case 10004: return new[] { R(10004, Enter(s, (long?)req["user_id"] ?? 0)) };
                     case 10005: return new[] { R(10004, QuickEnter(s, req)) };
                     case 10007: return new[] { R(code, new JObject { ["role_list"] = RoleList(s.account) }) };
-                    case 13001: InfoAsked(s); return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions(s.role)), R(13081, NewbieRecords(s.role)) };
+                    case 13001: InfoAsked(s); return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions(s.role)), R(13081, NewbieRecords(s.role)), R(25001, Cards(s.role, GrowthOf(s.role))) };
                     case 10006: return new[] { R(code, new JObject { ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }) };
                     default: return HandleJob(s, code, req);
                 }
@@ -169,7 +169,7 @@ namespace GameServer
         {
             ["server_id"] = 1, ["port"] = Port, ["status"] = 1, ["special_status"] = 1, ["open_time"] = 0,
             ["ip"] = "127.0.0.1", ["server_name"] = settings.serverName, ["platform"] = (string)req["platform"] ?? "",
-            ["district"] = "1", ["version"] = settings.version, ["resource_version"] = settings.resourceVersion, ["update_content"] = "",
+            ["district"] = "1", ["version"] = settings.version, ["resource_version"] = settings.resourceVersion, ["update_content"] = settings.updateContent,
         });
 
         JObject CenterLogin(JObject req)
@@ -274,7 +274,7 @@ namespace GameServer
                 .Select(f => new JObject { ["id"] = (int)f["id"], ["status"] = 1, ["notice"] = 0, ["effect"] = 0 })),
         };
 
-        JObject PlayerInfo(Role r) => new JObject
+        JObject PlayerInfo(Role r) => new JObject(Attributes(r, Of(r)))
         {
             ["scene_id"] = PlaceOf(r).scene, ["line"] = PlaceOf(r).line, ["x"] = PlaceOf(r).x, ["y"] = PlaceOf(r).y,
             ["id"] = r.id, ["server_no"] = 1, ["sex"] = r.sex, ["lv"] = r.level, ["career"] = r.career,
