@@ -169,7 +169,7 @@ namespace GameServer
         {
             ["server_id"] = 1, ["port"] = Port, ["status"] = 1, ["special_status"] = 1, ["open_time"] = 0,
             ["ip"] = "127.0.0.1", ["server_name"] = settings.serverName, ["platform"] = (string)req["platform"] ?? "",
-            ["district"] = "1", ["version"] = settings.version, ["resource_version"] = settings.resourceVersion, ["update_content"] = "",
+            ["district"] = "1", ["version"] = settings.version, ["resource_version"] = settings.resourceVersion, ["update_content"] = settings.updateContent,
         });
 
         JObject CenterLogin(JObject req)
@@ -274,7 +274,7 @@ namespace GameServer
                 .Select(f => new JObject { ["id"] = (int)f["id"], ["status"] = 1, ["notice"] = 0, ["effect"] = 0 })),
         };
 
-        JObject PlayerInfo(Role r) => new JObject
+        JObject PlayerInfo(Role r) => new JObject(Attributes(r, Of(r)))
         {
             ["scene_id"] = PlaceOf(r).scene, ["line"] = PlaceOf(r).line, ["x"] = PlaceOf(r).x, ["y"] = PlaceOf(r).y,
             ["id"] = r.id, ["server_no"] = 1, ["sex"] = r.sex, ["lv"] = r.level, ["career"] = r.career,
