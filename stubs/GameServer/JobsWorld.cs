@@ -554,7 +554,7 @@ namespace GameServer
             return replies;
         }
 
-        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, the attributes of the new level, and the level reached).</summary>
+        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, the attributes of the new level, the functions it opens, and the level reached).</summary>
         IEnumerable<Reply> GainExp(Role r, long exp)
         {
             if (exp <= 0)
@@ -587,6 +587,7 @@ namespace GameServer
             if (up)
             {
                 replies.Add(PowerPush(r, Of(r)));
+                replies.Add(R(31001, OpenFunctions(r)));
                 replies.AddRange(LevelReached(sessions.First(o => o.role == r)));
             }
             return replies;
