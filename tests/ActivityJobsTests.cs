@@ -431,6 +431,7 @@ public class ActivityJobsTests
         using (var w = new ServerItemsTests.World("OnlineAward"))
         {
             var acts = Fresh<ActivityManager>();
+            Fresh<RedPointManager>();
             Fresh<NewActivityManager>();
             Register(new ActivityProxy(), ActivityCommand.NAME, typeof(ActivityCommand));
             ItemManager items = ServerItemsTests.EnterWithBag(w);
