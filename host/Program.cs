@@ -3,13 +3,13 @@
 // hands the user's input from standard input to the stand-in, and prints the screen on request.
 //   type <path> <text>   types text into the UIInput of the object at <path>, or sets the value
 //                        (0..1) of the UISlider there
-//   click <path>         clicks the object at <path> (NGUI's OnClick); the path may hold spaces
+//   click <path>         selects and clicks the object at <path> (NGUI's OnSelect, OnClick); the path may hold spaces
 //   tap <x> <y>          touches the screen at pixel (x, y) (origin bottom-left) and lifts: a press
 //                        and a release of the stand-in's Input, one frame apart
 //   joystick <dx> <dy>   holds the on-screen joystick pushed by (dx, dy) (each -1..1) until the
 //                        next joystick command; `joystick 0 0` lets it go
 //   screen               prints the active views, the text of their labels and inputs, the
-//                        sliders and toggles of panels, the buttons, the sounds playing (clip,
+//                        sliders and toggles of panels (and the HP bars over avatars), the buttons, the sounds playing (clip,
 //                        volume), and the hero's grid cell and position
 //   quit                 ends the run
 // A <path> is the object's path in the hierarchy as `screen` prints it ("name[n]" for the n-th of
@@ -74,7 +74,10 @@ public static class Program
                 if (go == null)
                     return "no active object at " + (parts.Length > 1 ? parts[1] : "") + "\n";
                 if (parts[0] == "click")
+                {
+                    UICamera.selectedObject = go;  // a press selects the object (OnSelect), as NGUI's UICamera does
                     go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                }
                 else if (go.GetComponent<UISlider>() != null)
                     go.GetComponent<UISlider>().value = float.Parse(parts.Length > 2 ? parts[2] : "0", System.Globalization.CultureInfo.InvariantCulture);
                 else
@@ -183,7 +186,7 @@ public static class Program
             text.AppendLine("label  " + PathOf(label.transform) + ": " + label.text);
         foreach (var input in UnityEngine.Object.FindObjectsOfType<UIInput>())
             text.AppendLine("input  " + PathOf(input.transform) + ": " + input.value);
-        foreach (var slider in UnityEngine.Object.FindObjectsOfType<UISlider>().Where(sl => sl.GetComponentInParent<Panel>() != null))
+        foreach (var slider in UnityEngine.Object.FindObjectsOfType<UISlider>().Where(sl => sl.GetComponentInParent<Panel>() != null || sl.GetComponentInParent<PlayerView>() != null))
             text.AppendLine("slider " + PathOf(slider.transform) + ": " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
         foreach (var toggle in UnityEngine.Object.FindObjectsOfType<UIToggle>().Where(tg => tg.GetComponentInParent<Panel>() != null))
             text.AppendLine("toggle " + PathOf(toggle.transform) + ": " + (toggle.value ? "on" : "off"));
