@@ -555,32 +555,34 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// Find-back (53): NewActivityManager holds the missed activities pushed at entering (13308);
-    /// finding back the daily quests for coin as FindBackComfirmPanel sends it (13307) takes the
-    /// row's coin, gives the exp the confirm shows (the amount times the row's coin rate, a factor) and drops the
-    /// module from the list.
+    /// Find-back (53): NewActivityManager holds the missed activities pushed at entering (13308); the confirm
+    /// (FindBackComfirmPanel, coin) shows the row's coin and the exp times its coin rate, and its OK (13307) takes that
+    /// coin, gives that exp and drops the module from the list.
     /// </summary>
     [Fact]
-    public void FindBackGivesAMissedActivitysExpForItsCost()
+    public void FindBackPaysTheExpItsConfirmShows()
     {
         using (var w = new ServerItemsTests.World("Finder"))
         {
             Fresh<RedPointManager>();
             var acts = Fresh<NewActivityManager>();
             ServerItemsTests.EnterWithBag(w);
+            var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(ResConfig.FIND_BACK_COMFIRM_PANEL) as UnityEngine.GameObject).GetComponent<FindBackComfirmPanel>();
             try
             {
                 Pump(() => acts.findBackInfoResp != null);
-                var quests = acts.GetFindBackInfoById(1);
-                Assert.Equal(200, quests.coin);
-                long exp = PlayerManager.me.exp;
-                ProtocolManager.instance.SendMessage(13307, new PlayerRewardFindBackReq { id = 1, type = 1 });
-                Pump(() => acts.GetFindBackInfoById(1) == null && PlayerManager.me.coin == 800);
-                int shown = (int)quests.curs[0].num * acts.nFindBackTbl.data.Single(c => c.module == 1).coinRate[0].rate;
-                Pump(() => PlayerManager.me.exp == exp + shown || PlayerManager.me.lv > 1);
+                UnityEngine.PlayerLoop.Run(2);
+                panel.SetData(FindBackComfirmPanel.ViewType.coin, acts.nFindBackTbl.data.Single(c => c.module == 1));
+                Assert.Equal("200", panel.txtCount.text);
+                long shown = long.Parse(panel.gridList.GetComponentsInChildren<CommonItemSlot>().Single().txtItemNum.text);
+                long exp = PlayerManager.me.exp, max = PlayerManager.me.max_exp;
+                panel.btnOK.SendMessage("OnClick");
+                Pump(() => acts.GetFindBackInfoById(1) == null && PlayerManager.me.coin == 800 && (PlayerManager.me.exp > exp || PlayerManager.me.lv > 1));
+                Assert.Equal(shown, PlayerManager.me.lv == 1 ? PlayerManager.me.exp - exp : max - exp + PlayerManager.me.exp);
             }
             finally
             {
+                UnityEngine.Object.Destroy(panel.gameObject);
                 acts.Dispose();
                 ServerItemsTests.LeaveBag();
             }
