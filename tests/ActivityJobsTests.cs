@@ -423,7 +423,7 @@ public class ActivityJobsTests
     /// <summary>
     /// Online rewards (50, the daily hub's online page): ActivityManager holds the state pushed at entering (13100),
     /// the 0-second step due at once; OnlineActivityView's claim (ACTIVITY_GET_ONLINE_REWARD -> 13101) takes it, and the
-    /// 60-second step is counted down (getNextOnlineRewardTime, the times the online page reads in seconds).
+    /// [online] panel then counts down to the 60-second step (the times the online pages read in seconds).
     /// </summary>
     [Fact]
     public void OnlineRewardIsClaimedAndTheNextStepCountedDown()
@@ -441,7 +441,11 @@ public class ActivityJobsTests
                 Facade.Instance.SendNotification(ActivityCommand.NAME, null, ActivityNotes.ACTIVITY_GET_ONLINE_REWARD);
                 Pump(() => acts.IsGotOnlineRewardByID(1) && items.SpecifyItemCount(400001) == 1);
                 Assert.False(acts.CanGetOnlineReward);
-                Assert.InRange(TimeSpan.Parse(acts.getNextOnlineRewardTime()).TotalSeconds, 1, 60);
+                var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/Activity/OnlineActivityPanel") as UnityEngine.GameObject).GetComponent<OnlineActivityView>();
+                panel.CheckOnlineRewardStatus();
+                UnityEngine.PlayerLoop.Run(2);
+                Assert.InRange(TimeSpan.Parse(panel.txtLeftTime.text).TotalSeconds, 1, 60);
+                UnityEngine.Object.Destroy(panel.gameObject);
             }
             finally
             {
