@@ -423,7 +423,7 @@ public class ActivityJobsTests
     /// <summary>
     /// Online rewards (50, the daily hub's online page): ActivityManager holds the state pushed at entering (13100),
     /// the 0-second step due at once; OnlineActivityView's claim (ACTIVITY_GET_ONLINE_REWARD -> 13101) takes it, and the
-    /// 60-second step is counted down (getNextOnlineRewardTime, the times the online page reads in seconds).
+    /// [online] panel then counts down to the 60-second step (the times the online pages read in seconds).
     /// </summary>
     [Fact]
     public void OnlineRewardIsClaimedAndTheNextStepCountedDown()
@@ -431,6 +431,7 @@ public class ActivityJobsTests
         using (var w = new ServerItemsTests.World("OnlineAward"))
         {
             var acts = Fresh<ActivityManager>();
+            Fresh<RedPointManager>();
             Fresh<NewActivityManager>();
             Register(new ActivityProxy(), ActivityCommand.NAME, typeof(ActivityCommand));
             ItemManager items = ServerItemsTests.EnterWithBag(w);
@@ -440,7 +441,11 @@ public class ActivityJobsTests
                 Facade.Instance.SendNotification(ActivityCommand.NAME, null, ActivityNotes.ACTIVITY_GET_ONLINE_REWARD);
                 Pump(() => acts.IsGotOnlineRewardByID(1) && items.SpecifyItemCount(400001) == 1);
                 Assert.False(acts.CanGetOnlineReward);
-                Assert.InRange(TimeSpan.Parse(acts.getNextOnlineRewardTime()).TotalSeconds, 1, 60);
+                var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/Activity/OnlineActivityPanel") as UnityEngine.GameObject).GetComponent<OnlineActivityView>();
+                panel.CheckOnlineRewardStatus();
+                UnityEngine.PlayerLoop.Run(2);
+                Assert.InRange(TimeSpan.Parse(panel.txtLeftTime.text).TotalSeconds, 1, 60);
+                UnityEngine.Object.Destroy(panel.gameObject);
             }
             finally
             {
@@ -554,32 +559,34 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// Find-back (53): NewActivityManager holds the missed activities pushed at entering (13308);
-    /// finding back the daily quests for coin as FindBackComfirmPanel sends it (13307) takes the
-    /// row's coin, gives the exp the confirm shows (the amount times the row's coin rate, a factor) and drops the
-    /// module from the list.
+    /// Find-back (53): NewActivityManager holds the missed activities pushed at entering (13308); the confirm
+    /// (FindBackComfirmPanel, coin) shows the row's coin and the exp times its coin rate, and its OK (13307) takes that
+    /// coin, gives that exp and drops the module from the list.
     /// </summary>
     [Fact]
-    public void FindBackGivesAMissedActivitysExpForItsCost()
+    public void FindBackPaysTheExpItsConfirmShows()
     {
         using (var w = new ServerItemsTests.World("Finder"))
         {
             Fresh<RedPointManager>();
             var acts = Fresh<NewActivityManager>();
             ServerItemsTests.EnterWithBag(w);
+            var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(ResConfig.FIND_BACK_COMFIRM_PANEL) as UnityEngine.GameObject).GetComponent<FindBackComfirmPanel>();
             try
             {
                 Pump(() => acts.findBackInfoResp != null);
-                var quests = acts.GetFindBackInfoById(1);
-                Assert.Equal(200, quests.coin);
-                long exp = PlayerManager.me.exp;
-                ProtocolManager.instance.SendMessage(13307, new PlayerRewardFindBackReq { id = 1, type = 1 });
-                Pump(() => acts.GetFindBackInfoById(1) == null && PlayerManager.me.coin == 800);
-                int shown = (int)quests.curs[0].num * acts.nFindBackTbl.data.Single(c => c.module == 1).coinRate[0].rate;
-                Pump(() => PlayerManager.me.exp == exp + shown || PlayerManager.me.lv > 1);
+                UnityEngine.PlayerLoop.Run(2);
+                panel.SetData(FindBackComfirmPanel.ViewType.coin, acts.nFindBackTbl.data.Single(c => c.module == 1));
+                Assert.Equal("200", panel.txtCount.text);
+                long shown = long.Parse(panel.gridList.GetComponentsInChildren<CommonItemSlot>().Single().txtItemNum.text);
+                long exp = PlayerManager.me.exp, max = PlayerManager.me.max_exp;
+                panel.btnOK.SendMessage("OnClick");
+                Pump(() => acts.GetFindBackInfoById(1) == null && PlayerManager.me.coin == 800 && (PlayerManager.me.exp > exp || PlayerManager.me.lv > 1));
+                Assert.Equal(shown, PlayerManager.me.lv == 1 ? PlayerManager.me.exp - exp : max - exp + PlayerManager.me.exp);
             }
             finally
             {
+                UnityEngine.Object.Destroy(panel.gameObject);
                 acts.Dispose();
                 ServerItemsTests.LeaveBag();
             }
