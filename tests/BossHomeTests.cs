@@ -67,8 +67,8 @@ public class BossHomeTests
                     Assert.InRange(dungeons.bossHomeStateResp.time - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), 1700, 1800);
                     Pump(w, () => items.SpecifyItemCount(850021) == 0);
 
-                    var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-                    QuestJobsTests.Slay(w, mobs.mon_enter_info.Take(1));
+                    var mobs = QuestJobsTests.Mobs();
+                    QuestJobsTests.Slay(w, mobs.Take(1));
                     Pump(w, () => dungeons.getBossExCount(3) == 1);
 
                     Facade.Instance.SendNotification(DungeonsCommand.NAME, null, DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
@@ -107,8 +107,8 @@ public class BossHomeTests
             {
                 Click(panel.mButtonEnter);
                 Pump(w, () => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2001"));
-                var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-                QuestJobsTests.Slay(w, mobs.mon_enter_info);
+                var mobs = QuestJobsTests.Mobs();
+                QuestJobsTests.Slay(w, mobs);
                 Pump(w, () => panel.mLabelTips.text.Contains("挑战次数：[ff0000]0/1"));
                 Assert.Equal("重置", panel.mButtonEnter.GetComponentInChildren<UILabel>().text);
             }

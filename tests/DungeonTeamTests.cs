@@ -58,8 +58,8 @@ public class DungeonTeamTests
                 Assert.Equal(2, dungeons.nDungeonTeamStateResp.dungeon);
                 Assert.Equal(2052, (int)joiner.Wait(12003)["scene_id"]);
 
-                var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-                var boss = mobs.mon_enter_info.Single(m => m.monster_id == 134);
+                var mobs = QuestJobsTests.Mobs();
+                var boss = mobs.Single(m => m.monster_id == 134);
                 QuestJobsTests.Slay(w, new[] { boss });
                 Pump(() => dungeons.getTeamMapTime(2) == 1, w.Log);
 

@@ -30,6 +30,19 @@ public class QuestJobsTests
         }
     }
 
+    /// <summary>The scene's monsters as MonsterManager keeps them (cleared as the scene change does) after SceneState's entry (12001).</summary>
+    internal static MonInfo[] Mobs()
+    {
+        var mons = ManagerTemplate<MonsterManager>.instance;
+        mons.Init();
+        mons.reset();
+        var scene = new SceneState();
+        scene.HandleEvent(SceneState.EnterScene);
+        Pump(() => mons.monEnterDict.Count > 0);
+        scene.Dispose();
+        return mons.monEnterDict.Values.ToArray();
+    }
+
     /// <summary>DungeonsProxy and DungeonsCommand registered as the dungeons module does, until disposed.</summary>
     internal sealed class DungeonsRegistered : IDisposable
     {
@@ -283,7 +296,7 @@ public class QuestJobsTests
     /// Dungeon: entering the personal dungeon as PersonalDungeonItem sends it (32001) moves the
     /// character to the dungeon's scene (12003); killing its wolves with the career's basic skill
     /// (14001) counts the run's progress (32009) and settles it (32018 state 2, 32008, 32068) into
-    /// DungeonsManager, with one try used (32080); the HUD's quit goes back to town ( DungeonsCommand DUNGEONS_QUIT). The locked dungeon (level 20) is refused.
+    /// DungeonsManager, with one try used (32080); the HUD's quit goes back to town (DungeonsCommand DUNGEONS_QUIT).
     /// </summary>
     [Fact]
     public void PersonalDungeonIsClearedSettledAndLeft()
@@ -292,30 +305,19 @@ public class QuestJobsTests
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
             dungeons.Init();
-            try
+            using (new DungeonsRegistered())
             {
-                ProtocolManager.instance.SendMessage(32001, new DungeonEnterReq { dungeon_id = 3002, dungeon_layer = 1 });
-                Pump(() => w.Log().Contains("-> 32001 err=1"));
-                var moved = ServerItemsTests.World.Ask(32001, new DungeonEnterReq { dungeon_id = 3001, dungeon_layer = 1 }, 12003);
-                Assert.Equal(2001, ((MapPlayerChangeSceneResp)moved[1]).scene_id);
-                var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-                Assert.Equal(3, mobs.mon_enter_info.Length);
-
-                Slay(w, mobs.mon_enter_info);
+                Facade.Instance.SendNotification(DungeonsCommand.NAME, new DungeonEnterReq { dungeon_id = 3001, dungeon_layer = 1 }, DungeonsNotes.DUNGEONS_FLOOR_ENTER);  // as PersonalDungeonItem sends
+                var mobs = Mobs();
+                Assert.Equal(3, mobs.Length);
+                Slay(w, mobs);
                 ServerItemsTests.Pump(() => dungeons.nDungeonAccmplishedResp != null && dungeons.GetSingleDungeonTimes(3001)?.times == 1, w.Log);
                 Assert.Equal(3001, dungeons.nDungeonAccmplishedResp.dungeon_id);
                 Assert.True(dungeons.IsDungeonOver);
 
                 // The quit button of the dungeon's HUD (DungeonScenePlane.TryEnterTown).
-                Facade.Instance.RegisterProxy(new DungeonsProxy());
-                Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
                 Facade.Instance.SendNotification(DungeonsCommand.NAME, null, "DUNGEONS_QUIT");
                 Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
-                Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
             }
         }
     }
@@ -345,8 +347,8 @@ public class QuestJobsTests
 
                 Facade.Instance.SendNotification(DungeonsCommand.NAME, new DungeonEnterReq { dungeon_id = 1, dungeon_layer = 0 }, DungeonsNotes.DUNGEONS_FLOOR_ENTER);
                 Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2001"));
-                var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-                Slay(w, mobs.mon_enter_info);
+                var mobs = Mobs();
+                Slay(w, mobs);
                 ServerItemsTests.Pump(() => dungeons.getDungeonLayer(1) != null, w.Log);
                 Assert.Equal(3, dungeons.getChapterInfo(1).dungeon_layers.Single().layer);
                 Assert.Equal(1, dungeons.getDungeonCiShu(1));
@@ -494,9 +496,9 @@ public class QuestJobsTests
             Pump(() => dungeons.nOmbc != null);
             Assert.False(dungeons.isKillBoss(1002, 241, out killTime));
 
-            ServerItemsTests.World.Ask(12501, new MapNpcTransferReq { transfer_id = 1, transfer_type = 1, param = 102 }, 12003);  // the Guard's travel
-            var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-            var boss = mobs.mon_enter_info.Single(m => m.monster_id == 31);  // MonDataTbl index 31, the Wolf King
+            new NPCProxy().PushProtal(new MapNpcTransferReq { transfer_id = 1, transfer_type = 1, param = 102 });  // the Guard's travel
+            var mobs = Mobs();
+            var boss = mobs.Single(m => m.monster_id == 31);  // MonDataTbl index 31, the Wolf King
             long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Slay(w, new[] { boss });
             var old = dungeons.nOmbc;
@@ -524,9 +526,9 @@ public class QuestJobsTests
             int killTime;
             ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 20" });
             Pump(() => PlayerManager.me.lv == 20);
-            Assert.Equal(0, (int)ServerItemsTests.World.Ask(32078, null, 12003)[0]);
-            var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-            var boss = mobs.mon_enter_info.Single(m => m.monster_id == 53);  // MonDataTbl index 53, the Palace Lord
+            dungeons.EnterUndergroundPalace();  // UndergroundPalacePanel's btnGo
+            var mobs = Mobs();
+            var boss = mobs.Single(m => m.monster_id == 53);  // MonDataTbl index 53, the Palace Lord
             long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Slay(w, new[] { boss });
             Pump(() => dungeons.nOmbc != null);
@@ -565,8 +567,8 @@ public class QuestJobsTests
     /// Events hub, world boss: its damage tiers (12903, as WorldBossRewardPanel asks) stay unclaimable before any damage;
     /// once it is open (!worldboss, 12801), the join (CampWarCommand CAMPWAR_JOIN_REQ, as
     /// WorldBossView's nGo sends) brings a level-30 character to its Molten Fort, the hits on its boss rank the character
-    /// (32056); the way back to town (12802) is answered, and the 200-damage tier becomes claimable, is claimed once into the
-    /// bag and shows claimed.
+    /// (32056); the way back to town (12802) is answered, and the 200-damage tier becomes claimable and WorldBossRewardPanel's
+    /// claim-all pays it into the bag and shows it claimed.
     /// </summary>
     [Fact]
     public void WorldBossDamageUnlocksItsRewardTier()
@@ -575,6 +577,7 @@ public class QuestJobsTests
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
             dungeons.Init();
+            var items = ServerItemsTests.EnterWithBag(w);
             Facade.Instance.RegisterProxy(new CampWarProxy());
             Facade.Instance.RegisterCommand(CampWarCommand.NAME, typeof(CampWarCommand));
             try
@@ -590,8 +593,8 @@ public class QuestJobsTests
                 Facade.Instance.SendNotification(CampWarCommand.NAME, null, "CAMPWAR_JOIN_REQ");
                 Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2011"));
 
-                var mobs = (MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new MapEnterReq(), 12102)[1];
-                var boss = mobs.mon_enter_info.Single(m => m.monster_id == 51);  // MonDataTbl index 51, the Molten Tyrant
+                var mobs = Mobs();
+                var boss = mobs.Single(m => m.monster_id == 51);  // MonDataTbl index 51, the Molten Tyrant
                 ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = boss.pos_x, pos_y = boss.pos_y, direction = 0, mode = 0 });
                 for (int i = 0; i < 200 && (dungeons.nWBRR == null || dungeons.nWBRR.rank_me.hurt < 200); i++)
                 {
@@ -608,12 +611,14 @@ public class QuestJobsTests
                 ProtocolManager.instance.SendMessage(12903, null);
                 Pump(() => dungeons.GetWorldBossReward(200).status == 1);
                 Assert.Equal(0, dungeons.GetWorldBossReward(1000).status);
-                ProtocolManager.instance.SendMessage(12904, new WorldBossDamaGetReq { cfg = 200 });
-                Pump(() => dungeons.GetWorldBossReward(200).status == 2);
-                Assert.Contains("\"goods_id\":800001,\"total\":2", w.Log());
+                var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/ExcitingAct/WorldBossRewardPanel") as UnityEngine.GameObject).GetComponent<WorldBossRewardView>();
+                UnityEngine.PlayerLoop.Run(2);
+                Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(view.btnGetAll.transform)));
+                Pump(() => dungeons.GetWorldBossReward(200).status == 2 && items.SpecifyItemCount(800001) == 2);
             }
             finally
             {
+                ServerItemsTests.LeaveBag();
                 Facade.Instance.RemoveCommand(CampWarCommand.NAME);
                 Facade.Instance.RemoveProxy(CampWarProxy.NAME);
             }

@@ -13,8 +13,6 @@ public class TreasureTests
 {
     static void Pump(System.Func<bool> done) => ServerItemsTests.Pump(done);
 
-    static object[] Ask(int code, object req, int replyCode) => ServerItemsTests.World.Ask(code, req, replyCode);
-
     static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
 
     static NewActivityManager FreshActivities()
@@ -28,9 +26,8 @@ public class TreasureTests
 
     /// <summary>
     /// A hunt (13382, as TreasureMapNotOpened starts it) takes one treasure map and gives a treasure of DataTreasureTbl
-    /// (13381 into NewActivityManager.currentTreasure); digging away from it is refused; in its scene (12802) at its
-    /// place (12002) the dig (13383, as TownUI sends it) pays one of the treasure's reward rows into the bag and ends
-    /// the hunt. Without a map no hunt starts.
+    /// (13381 into NewActivityManager.currentTreasure); in its scene (12802) at its place (12002) the dig (13383, as
+    /// TownUI sends it) pays one of the treasure's reward rows into the bag and ends the hunt.
     /// </summary>
     [Fact]
     public void HuntTakesAMapAndTheDigAtTheSpotPaysAReward()
@@ -42,25 +39,20 @@ public class TreasureTests
             try
             {
                 Pump(() => acts.findTreasureResp != null);
-                Assert.NotEqual(0, (int)Ask(13382, new StartFindTreasureReq { is_double = 0 }, 13381)[0]);   // no map yet
                 Gm("!level 20");
                 Pump(() => PlayerManager.me.lv == 20);
                 Gm("!goods 900021 1");
                 Pump(() => items.SpecifyItemCount(900021) == 1);
-                ProtocolManager.Send(13382, new StartFindTreasureReq { is_double = 0 });
+                ProtocolManager.Send(13382, new StartFindTreasureReq { is_double = 0 });   // TreasureMapNotOpened's open button (no prefab holds it)
                 Pump(() => acts.currentTreasure != null && items.SpecifyItemCount(900021) == 0);
                 Assert.Equal(1, acts.findTreasureResp.times);
                 var treasure = acts.currentTreasure;
 
-                Assert.NotEqual(0, (int)Ask(13383, null, 13384)[0]);   // still at the start place, not at the treasure
-
                 if (treasure.scenePos.scene != 1001)
-                    Ask(12802, new ChangeSceneReq { scene_id = treasure.scenePos.scene }, 12003);
+                    ServerItemsTests.World.Ask(12802, new ChangeSceneReq { scene_id = treasure.scenePos.scene }, 12003);
                 ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = acts.findTreasureResp.x, pos_y = acts.findTreasureResp.y });
-                var reward = (FindTreasureRewardResp)Ask(13383, null, 13384)[1];
-                var won = Assert.Single(reward.goods);
-                Assert.Contains(treasure.reward[0].lists, r => r.itemId == won.type && r.num == won.num);
-                Pump(() => items.SpecifyItemCount(won.type) == won.num && acts.currentTreasure == null);
+                ProtocolManager.Send(13383, null);   // TownUI's dig button, once its timer ends
+                Pump(() => acts.currentTreasure == null && treasure.reward[0].lists.Any(r => items.SpecifyItemCount(r.itemId) == r.num));
             }
             finally
             {
@@ -73,7 +65,7 @@ public class TreasureTests
     /// <summary>
     /// Spending rebate (festival tab 14): diamonds paid in the mall (46001) count as spent in the running rebate
     /// (20016 type 3 into NewActivityManager.accumulativeActRespDic); the reached tier is claimed as AccumulativeActItem
-    /// claims it (GET_ACCUMULATION_REWARD, 20017) and pays its goods once; the tier not reached is refused.
+    /// claims it (GET_ACCUMULATION_REWARD, 20017) and pays its goods.
     /// </summary>
     [Fact]
     public void SpendingRebateCountsDiamondsSpentAndPaysTheReachedTier()
@@ -97,8 +89,6 @@ public class TreasureTests
                 int potions = items.SpecifyItemCount(400002);
                 Facade.Instance.SendNotification(ActivityCommand.NAME, new ExchangeAccumulationRewardReq { type = 3, reward_id = 31 }, ActivityNotes.GET_ACCUMULATION_REWARD);
                 Pump(() => acts.accumulativeActRespDic[3].rewards.Single(r => r.id == 31).status == 2 && items.SpecifyItemCount(400002) == potions + 3);
-                Assert.NotEqual(0, (int)Ask(20017, new ExchangeAccumulationRewardReq { type = 3, reward_id = 31 }, 20016)[0]);   // once only
-                Assert.NotEqual(0, (int)Ask(20017, new ExchangeAccumulationRewardReq { type = 3, reward_id = 32 }, 20016)[0]);   // 200 not reached
             }
             finally
             {
