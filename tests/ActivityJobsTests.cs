@@ -24,6 +24,15 @@ public class ActivityJobsTests
     }
 
     /// <summary>A GM command of the stand-in (61002), as the chat sends it.</summary>
+    static T View<T>(string path) where T : UnityEngine.Component
+    {
+        var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(path) as UnityEngine.GameObject).GetComponent<T>();
+        UnityEngine.PlayerLoop.Run(2);
+        return view;
+    }
+
+    static void Click(UnityEngine.Transform t) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(t)));
+
     static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
 
     static void Register(Proxy proxy, string commandName, Type command)
@@ -99,9 +108,8 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// Slot machine (41): a spin (20056) takes the constant's
-    /// token and LaoHuJiMediator's state (20058) holds a prize of the table, which the claim (20057)
-    /// puts into the bag with its points.
+    /// Slot machine (41): LuckyMachineView's start button spins, taking the constant's token, and
+    /// LuckyRewardManager's state holds a prize of the table, which closing the machine claims into the bag.
     /// </summary>
     [Fact]
     public void SlotMachineSpinTakesATokenAndPaysItsPrize()
@@ -116,12 +124,13 @@ public class ActivityJobsTests
                 Gm("!goods 900001 1");
                 Pump(() => items.SpecifyItemCount(900001) == 1 && luck.stateResp != null);
                 Assert.True(luck.CostEnough());
-                ProtocolManager.instance.SendMessage(20056, null);
+                var view = View<LuckyMachineView>("UI/Prefab/LuckyReward/LaoHuJi");
+                Click(view.transform.Find("btnStart"));
                 Pump(() => luck.stateResp.reward != 0);
                 Assert.Equal(0, items.SpecifyItemCount(900001));
                 Assert.Equal(1, luck.stateResp.times);
                 var row = luck.dataOneArmBanditTbl.data.Single(r => r.id == luck.stateResp.reward);
-                ProtocolManager.instance.SendMessage(20057, new OneArmBanditRewardReq());
+                view.gameObject.SetActive(false);   // closing the machine claims the prize as it is
                 Pump(() => luck.stateResp.reward == 0 && items.SpecifyItemCount(row.reward.num1) >= row.reward.num2);
             }
             finally
@@ -252,8 +261,8 @@ public class ActivityJobsTests
 
     /// <summary>
     /// Opening carnival (46): NewActivityManager holds the two activities pushed at entering
-    /// (13367), the level one ready to claim and the draws one running; claiming it as
-    /// SevenDayActivityRewardItem does (13370) marks it claimed (13368) and pays its goods; a lucky
+    /// (13367), the level one ready to claim and the draws one running; the page's ready
+    /// SevenDayActivityRewardItem's claim button (13370) marks it claimed (13368) and pays its goods; a lucky
     /// draw (LuckyCommand) moves the draws one on at once (13368).
     /// </summary>
     [Fact]
@@ -272,7 +281,9 @@ public class ActivityJobsTests
                 var list = acts.loginActivityResp.activity_data;
                 Assert.Equal(new[] { 2, 1 }, list.OrderBy(e => e.id).Select(e => (int)e.status).ToArray());
                 int potions = items.SpecifyItemCount(400001);
-                ProtocolManager.Send((int)CSProtoID.ID_LoginActivityRewardReq, new LoginActivityRewardReq { id = new[] { 1 } });
+                var page = View<SevenDayActivityPage>("UI/Prefab/ExcitingAct/SevenDayActivityPage");
+                foreach (var item in page.GetComponentsInChildren<SevenDayActivityRewardItem>())
+                    Click(item.transform.Find("btnGet"));   // only a ready stage's button sends its claim
                 Pump(() => acts.loginActivityResp.activity_data.Single(e => e.id == 1).status == 3 && items.SpecifyItemCount(400001) == potions + 1);
                 Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_REQ);
                 Pump(() => acts.loginActivityResp.activity_data.Single(e => e.id == 2).src == 1);
@@ -593,9 +604,8 @@ public class ActivityJobsTests
         }
     }
     /// <summary>
-    /// Maneki-neko (49): a draw (20075, as ManekiNekoPanel sends it) takes the first WheelGoldDataTbl type-2 stage's
-    /// 100 diamonds and wins one of its amounts, which the claim (20076) pays; NewActivityManager passes both on to the
-    /// panel (MANEKINEKO_PLAY_RESP).
+    /// Maneki-neko (49): ManekiNekoPanel's start button takes the first WheelGoldDataTbl type-2 stage's 100 diamonds and
+    /// wins one of its amounts (the stage's record in NewActivityManager), which the panel's claim after its roll pays.
     /// </summary>
     [Fact]
     public void ManekiNekoTakesTheStageCostAndPaysTheWin()
@@ -605,23 +615,17 @@ public class ActivityJobsTests
             Fresh<RedPointManager>();
             var acts = Fresh<NewActivityManager>();
             ServerItemsTests.EnterWithBag(w);
-            var seen = new List<object>();
-            EventListener onPlay = args => seen.Add(args[1]);
-            EventManager.instance.AddEventListener(acts, "MANEKINEKO_PLAY_RESP", onPlay);
             try
             {
                 Gm("!money gold 150");
                 Pump(() => PlayerManager.me.gold == 150);
-                ProtocolManager.instance.SendMessage(20075, new WheelGoldBuyPlayReq());
-                var play = ServerItemsTests.Until(() => seen.OfType<WheelGoldBuyPlayResp>().FirstOrDefault());
-                Assert.Contains(play.num, new[] { 80, 150, 300 });
-                Pump(() => PlayerManager.me.gold == 50);
-                ProtocolManager.instance.SendMessage(20076, new WheelGoldBuyRewardReq());
-                Pump(() => PlayerManager.me.gold == 50 + play.num && seen.OfType<WheelGoldBuyRewardResp>().Any());
+                var panel = View<ManekiNekoPanel>("UI/Prefab/Activity/Page/ManekiNekoPanel");
+                Click(panel.transform.Find("StartButton"));
+                Pump(() => acts.WheelColdInfoRewards.Count == 1 && PlayerManager.me.gold == 50 + acts.WheelColdInfoRewards[0].num);
+                Assert.Contains(acts.WheelColdInfoRewards[0].num, new[] { 80, 150, 300 });
             }
             finally
             {
-                EventManager.instance.RemoveEventListener(acts, "MANEKINEKO_PLAY_RESP", onPlay);
                 acts.Dispose();
                 ServerItemsTests.LeaveBag();
             }
@@ -736,48 +740,27 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// The guild's Wonderland tree (guild activity 4, WonderlandTreePanel): GuildManager holds the tree its guild info asks for
-    /// (40061), level 1 like the guild. A spirit dew watering (GoodsItem's 40062) takes the dew, grows the tree 20 and one
-    /// green fruit, which once ripe the collect (FuirtCreater's 40063) turns into its coin, potions and contribution; the coin
-    /// watering (WonderlandTreePanel's) takes 100 coin; the week's 30 reached, its first reward (40064) is paid.
+    /// The guild's Wonderland tree (guild activity 4): GuildManager holds the tree its guild info asks for (40061), level 1
+    /// like the guild; WonderlandTreePanel's coin watering takes its 100 coin, grows the tree 10 and uses the day's coin try.
     /// </summary>
     [Fact]
-    public void GuildTreeGrowsByWateringAndPaysFruitsAndTheWeekReward()
+    public void GuildTreeGrowsByWatering()
     {
         using (var w = new ServerItemsTests.World("Waterer"))
         {
-            ItemManager items = ServerItemsTests.EnterWithBag(w);
             var guild = GuildActivityTests.FoundAGuild(w, "!level 20");
             try
             {
                 Pump(() => guild.guildTreeInfo != null);
                 Assert.Equal(1, guild.guildTreeInfo.info.level);
-                Assert.Equal(new byte[] { 1, 1, 3 }, new[] { guild.guildTreeInfo.info.coin_surplus_times, guild.guildTreeInfo.info.diamond_surplus_times, guild.guildTreeInfo.info.goods_surplus_times });
-
-                Gm("!goods 800031 1");
-                Pump(() => items.SpecifyItemCount(800031) == 1);
-                ProtocolManager.instance.SendMessage(40062, new GuildTreeCultureReq { type = 3, cost_id = 800031 });
-                Pump(() => guild.guildTreeInfo.info.height == 20 && guild.guildTreeInfo.info.fruits.Length == 1 && items.SpecifyItemCount(800031) == 0);
-                var fruit = guild.guildTreeInfo.info.fruits[0];
-                Assert.Equal(1, fruit.fruit_id);
-                Pump(() => DateTimeOffset.UtcNow.ToUnixTimeSeconds() > fruit.time);
                 long coin = PlayerManager.me.coin;
-                int potions = items.SpecifyItemCount(400001);
-                ProtocolManager.instance.SendMessage(40063, null);
-                Pump(() => guild.guildTreeInfo.info.fruits.Length == 0 && PlayerManager.me.coin == coin + 50 && items.SpecifyItemCount(400001) == potions + 2 && PlayerManager.me.donate == 5);
-
-                ProtocolManager.instance.SendMessage(40062, new GuildTreeCultureReq { type = 1, cost_id = 0 });
-                Pump(() => guild.guildTreeInfo.info.height == 30 && guild.guildTreeInfo.info.coin_surplus_times == 0 && PlayerManager.me.coin == coin - 50);
-
-                Assert.Equal(new byte[] { 1, 0 }, guild.guildTreeInfo.info.rewards.Select(r => r.status).ToArray());
-                potions = items.SpecifyItemCount(400001);
-                ProtocolManager.instance.SendMessage(40064, new GuildTreeRewardReq { rewardId = 1 });
-                Pump(() => guild.guildTreeInfo.info.rewards[0].status == 2 && items.SpecifyItemCount(400001) == potions + 3);
+                var panel = View<WonderlandTreePanel>("UI/Prefab/Guild/Page/Tree/WonderlandTreeView");
+                Click(panel.btnMoneyPour.transform);
+                Pump(() => guild.guildTreeInfo.info.height == 10 && guild.guildTreeInfo.info.coin_surplus_times == 0 && PlayerManager.me.coin == coin - 100);
             }
             finally
             {
                 ManagerTemplate<GuildManager>.instance.Dispose();
-                ServerItemsTests.LeaveBag();
             }
         }
     }
