@@ -282,8 +282,8 @@ public class ActivityJobsTests
                 Assert.Equal(new[] { 2, 1 }, list.OrderBy(e => e.id).Select(e => (int)e.status).ToArray());
                 int potions = items.SpecifyItemCount(400001);
                 var page = View<SevenDayActivityPage>("UI/Prefab/ExcitingAct/SevenDayActivityPage");
-                foreach (var item in page.GetComponentsInChildren<SevenDayActivityRewardItem>())
-                    Click(item.transform.Find("btnGet"));   // only a ready stage's button sends its claim
+                page.SetInfo(acts.loginActivityResp.day - 1, acts.loginActivityResp);   // today's page, as SevenDayActivityPanel fills it
+                Click(page.GetComponentsInChildren<SevenDayActivityRewardItem>().Select(i => i.transform.Find("btnGet")).Single(b => b.gameObject.activeInHierarchy && b.GetComponent<UIButton>().isEnabled));
                 Pump(() => acts.loginActivityResp.activity_data.Single(e => e.id == 1).status == 3 && items.SpecifyItemCount(400001) == potions + 1);
                 Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_REQ);
                 Pump(() => acts.loginActivityResp.activity_data.Single(e => e.id == 2).src == 1);
