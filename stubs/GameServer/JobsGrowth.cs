@@ -642,6 +642,7 @@ namespace GameServer
             st.donate -= (int)donate;
             medal.goodsId = (int)cfg["nextId"];
             replies.Add(Contribution(s.role));
+            replies.Add(R(40013, new JObject { ["info"] = GuildMember(s.role.id, false) }));   // the member record the view reads the contribution from
             replies.Add(Changed(medal.location, medal));
             replies.Add(R(15701, new JObject { ["status"] = 0 }));
             return replies;
