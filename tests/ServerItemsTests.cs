@@ -55,7 +55,9 @@ public class ServerItemsTests
             Assert.Empty(login.role_list);
             var created = (AccountEnterResp)Ask(10001, new AccountCreateRoleReq { sex = 0, career = 100, user_name = name }, 10004)[1];
             Assert.Equal(103, created.code);
-            // The character's info (13001) as PlayerManager asks for it after the data load.
+            // The character's info (13001) as PlayerManager asks for it after the data load; the red points'
+            // tree (DataManager's manager list sets it up) that the managers hang their badges on.
+            ManagerTemplate<RedPointManager>.instance.Init();
             ManagerTemplate<PlayerManager>.instance.Init();
             ManagerTemplate<PlayerManager>.instance.getPlayerInfo();
             Pump(() => PlayerManager.me != null && PlayerManager.me.nick_name == name, Log);
