@@ -654,7 +654,7 @@ public class ServerItemsTests
             try
             {
                 Pump(() => mall.allShopData.ContainsKey(1) && PlayerManager.me.coin > 0, world.Log);
-                Assert.Equal(6, mall.allShopData[1].shop_goods_info.Length);
+                Assert.Equal(ConfigDataManage.getInstance().DataNewShopGoodsTbl.data.Count(g => g.shopId == 1), mall.allShopData[1].shop_goods_info.Length);
                 long coin = PlayerManager.me.coin;
                 int potions = items.SpecifyItemCount(400003);
                 mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = 1002, num = 2, cost_type = "coin" });
