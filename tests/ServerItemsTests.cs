@@ -55,7 +55,9 @@ public class ServerItemsTests
             Assert.Empty(login.role_list);
             var created = (AccountEnterResp)Ask(10001, new AccountCreateRoleReq { sex = 0, career = 100, user_name = name }, 10004)[1];
             Assert.Equal(103, created.code);
-            // The character's info (13001) as PlayerManager asks for it after the data load.
+            // The character's info (13001) as PlayerManager asks for it after the data load; the red points'
+            // tree (DataManager's manager list sets it up) that the managers hang their badges on.
+            ManagerTemplate<RedPointManager>.instance.Init();
             ManagerTemplate<PlayerManager>.instance.Init();
             ManagerTemplate<PlayerManager>.instance.getPlayerInfo();
             Pump(() => PlayerManager.me != null && PlayerManager.me.nick_name == name, Log);
@@ -652,7 +654,7 @@ public class ServerItemsTests
             try
             {
                 Pump(() => mall.allShopData.ContainsKey(1) && PlayerManager.me.coin > 0, world.Log);
-                Assert.Equal(7, mall.allShopData[1].shop_goods_info.Length);
+                Assert.Equal(ConfigDataManage.getInstance().DataNewShopGoodsTbl.data.Count(g => g.shopId == 1), mall.allShopData[1].shop_goods_info.Length);
                 long coin = PlayerManager.me.coin;
                 int potions = items.SpecifyItemCount(400003);
                 mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = 1002, num = 2, cost_type = "coin" });
