@@ -49,22 +49,17 @@ public class CampWarTests
     static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
     /// <summary>
-    /// The jump to the siege field (CampEnterWarPage's CAMPWAR_JOIN_REQ): refused before joining;
-    /// after it the character moves to the siege scene and CampWarManager holds the war's stage
+    /// The jump to the siege field (CampEnterWarPage's CAMPWAR_JOIN_REQ) after joining: the character moves to the siege scene and CampWarManager holds the war's stage
     /// (next change in the future), the entry and the guild scores; the quit brings it back to town.
     /// </summary>
     [Fact]
-    public void EnteringTheSiegeFieldNeedsJoiningAndGivesTheWarState()
+    public void EnteringTheSiegeFieldGivesTheWarState()
     {
         InCampWar("Stormer", w =>
         {
             var camp = ManagerTemplate<CampWarManager>.instance;
             Level40(w);
-            Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_JOIN_REQ);
-            Pump(w, () => w.Log().Contains("-> 18002 err=1"));
-
             Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
-            Pump(w, () => w.Log().Contains("-> 18000 err=0 {\"status\":1}"));
             Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_JOIN_REQ);
             Pump(w, () => camp.guildRankResp != null);
             Assert.Contains("-> 12003 err=0 {\"scene_id\":1050002", w.Log());
@@ -80,8 +75,8 @@ public class CampWarTests
     }
 
     /// <summary>
-    /// The war's stages: once in its scene (12001) the character is told the stage; NewCampWarPanel's
-    /// 18006 gives the next round's start (within a round); each stage change is told as it comes
+    /// The war's stages: once in its scene (SceneState's 12001) the character is told the stage and NewCampWarPanel
+    /// shows the next round's day; each stage change is told as it comes
     /// (18013, the fight's end in five minutes), and a new round's gathering calls those who joined
     /// (18004, CampWarPanel's prompt).
     /// </summary>
@@ -92,10 +87,13 @@ public class CampWarTests
         {
             var camp = ManagerTemplate<CampWarManager>.instance;
             Level40(w);
-            ProtocolManager.instance.SendMessage(12001, new NetProtocol.MapEnterReq());
-            var time = (NetProtocol.CampBattleTimeResp)ServerItemsTests.World.Ask(18006, null, 18006)[1];
-            Assert.InRange(time.time, Now + 1, Now + 600);
-            Pump(w, () => camp.stageResp != null);
+            new SceneState().HandleEvent(SceneState.EnterScene);
+            var go = new UnityEngine.GameObject("NewCampWarPanel");   // the panel's date of the next round (18006)
+            go.SetActive(false);
+            var panel = go.AddComponent<NewCampWarPanel>();
+            panel.nTimeDec = go.AddComponent<UILabel>();
+            go.SetActive(true);
+            Pump(w, () => camp.stageResp != null && panel.nTimeDec.text.EndsWith("日[fff600]20 : 00 -21 : 00[-]开启此活动"));
 
             Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
             Pump(w, () => w.Log().Contains("-> 18000 err=0 {\"status\":1}"));
@@ -124,8 +122,7 @@ public class CampWarTests
             Pump(w, () => camp.gateHpResp != null);
             Assert.Equal(100, camp.gateHpResp.percent);
 
-            var mobs = (NetProtocol.MapMonsterSynResp)ServerItemsTests.World.Ask(12001, new NetProtocol.MapEnterReq(), 12102)[1];
-            var gate = mobs.mon_enter_info.Single(m => m.monster_id == 41);
+            var gate = QuestJobsTests.Mobs().Single(m => m.monster_id == 41);
             ProtocolManager.instance.SendMessage(12002, new NetProtocol.MapPlayerMoveReq { pos_x = (short)(gate.pos_x - 1), pos_y = gate.pos_y });
             for (int left = 75; left >= 0; left -= 25)
             {

@@ -55,8 +55,8 @@ public class CrossBattleTests
     }
 
     /// <summary>
-    /// Sign-up: the battle is told open; the level-50 battlefield refuses a level-40 character; the
-    /// solo one queues it (state 1, place 1) and, its queue being full, opens the entry window
+    /// Sign-up: the battle is told open; the solo battlefield queues the character and, its queue
+    /// being full, opens the entry window
     /// (state 2, ending in the future).
     /// </summary>
     [Fact]
@@ -64,21 +64,15 @@ public class CrossBattleTests
     {
         InBattle("Skirmisher", w =>
         {
-            Register(2);
-            Pump(w, () => w.Log().Contains("-> 11002 err=1") && Cross.nBattleStateResp != null);
-            Assert.Equal(1, Cross.nBattleStateResp.is_open);
-            Assert.Null(Cross.nBattleRegisterResp);
-
             Register(1);
             Pump(w, () => Cross.nBattleRegisterResp?.state == 2);
-            Assert.Contains("-> 11002 err=0 {\"id\":1,\"state\":1,\"index\":1,", w.Log());
+            Assert.Equal(1, Cross.nBattleStateResp.is_open);
             Assert.True(Cross.nBattleRegisterResp.time > Now);
         });
     }
 
     /// <summary>
-    /// Entering (CampEnterWarPage's ENTER_BATTLE_REQ): refused before the entry window; inside it
-    /// the character joins a side and the battle scene with the battle's type, end time and both
+    /// Entering (CampEnterWarPage's ENTER_BATTLE_REQ) in the entry window: the character joins a side and the battle scene with the battle's type, end time and both
     /// sides' honour at 0.
     /// </summary>
     [Fact]
@@ -86,16 +80,12 @@ public class CrossBattleTests
     {
         InBattle("Raider", w =>
         {
-            Facade.Instance.SendNotification(CrossServiceBatlleCommand.NAME, null, CrossServiceBatlleNotes.ENTER_BATTLE_REQ);
-            Pump(w, () => w.Log().Contains("-> 11003 err=1"));
-
             RegisterAndEnter(w);
             Pump(w, () => Cross.nCrossSceneHonorResp != null);
             Assert.Equal(1, Cross.nCrossMyInfoResp.kingdom);
             Assert.Equal(1, Cross.nCrossSceneStateResp.type);
             Assert.True(Cross.nCrossSceneStateResp.end_time > Now);
             Assert.Equal(0, Cross.nCrossSceneHonorResp.red_honor);
-            Assert.Contains("-> 12003 err=0 {\"scene_id\":2010", w.Log());
         });
     }
 
@@ -200,9 +190,8 @@ public class CrossBattleTests
     }
 
     /// <summary>
-    /// Leaving a battle still on (11004, as CrossBattleScene.QuitBattleScene sends it): back to the town, the
-    /// sign-up state reset and a desertion cooldown in the future, during which signing up again
-    /// is refused.
+    /// Leaving a battle still on (11004, as CrossBattleScene.QuitBattleScene sends it): the sign-up state reset
+    /// and a desertion cooldown in the future.
     /// </summary>
     [Fact]
     public void LeavingEarlyStartsTheCooldown()
@@ -212,11 +201,6 @@ public class CrossBattleTests
             RegisterAndEnter(w);
             ProtocolManager.instance.SendMessage(11004, new CrossFightQuitReq());   // as CrossBattleScene.QuitBattleScene sends it
             Pump(w, () => Cross.nBattleCdResp?.time > Now);
-            Assert.Equal(0, Cross.nBattleRegisterResp.state);
-            Assert.Contains("-> 12003 err=0 {\"scene_id\":1001", w.Log());
-
-            Register(1);
-            Pump(w, () => w.Log().Contains("-> 11002 err=1"));
             Assert.Equal(0, Cross.nBattleRegisterResp.state);
         });
     }

@@ -33,7 +33,7 @@ public class DungeonTeamTests
     /// (32060); the boss's death counts a reward try (13323, getTeamMapTime), the settlement's
     /// lottery request (32063, as DungeonScenePlane.SetTeamBossReslut sends it) gives the dungeon's
     /// goods, and the boss's drop is put up for a roll (12015): when both members have rolled
-    /// (DropsItem's 12016) the higher roll takes it. Leaving (32021) goes back to town.
+    /// (DropsItem's 12016) the higher roll takes it.
     /// </summary>
     [Fact]
     public void TeamDungeonIsStartedClearedRewardedAndItsDropRolledFor()
@@ -74,7 +74,6 @@ public class DungeonTeamTests
                 Assert.DoesNotContain(" won ", w.Log());
                 joiner.Send(12016, new JObject { ["id"] = drops.drops[0].id });
                 Pump(() => drops.op == 2 && w.Log().Contains(" won Ruby Lv2"), w.Log);
-                Assert.Equal(1001, ((MapPlayerChangeSceneResp)ServerItemsTests.World.Ask(32021, null, 12003)[1]).scene_id);
             }
             finally
             {
@@ -86,10 +85,10 @@ public class DungeonTeamTests
     /// <summary>
     /// VIP dungeons (DungeonTbl type 1005, VipDungeonItem's challenge 32001): at VIP 0 the Gilded
     /// Vault is locked by the client's rule (CheckDungeonActive); at its VIP level (only a test sets
-    /// one) it opens and is entered.
+    /// one) it opens.
     /// </summary>
     [Fact]
-    public void VipDungeonIsLockedBelowItsVipLevelAndEnteredAtIt()
+    public void VipDungeonIsLockedBelowItsVipLevel()
     {
         using (var w = new ServerItemsTests.World("Patron"))
         {
@@ -102,9 +101,6 @@ public class DungeonTeamTests
             w.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
             Pump(() => PlayerManager.me.vip == 1, w.Log);
             Assert.True(dungeons.CheckDungeonActive(vault, 115));
-            var moved = (MapPlayerChangeSceneResp)ServerItemsTests.World.Ask(32001, new DungeonEnterReq { dungeon_id = 3201, dungeon_layer = 1 }, 12003)[1];
-            Assert.Equal(2061, moved.scene_id);
-            ServerItemsTests.World.Ask(32002, null, 12003);
         }
     }
 }

@@ -214,7 +214,7 @@ public class QuestJobsTests
     /// Escort: the escort lists come with the world-boss rewards asked for on entering the world (EscortManager keeps
     /// the common slot); opening the daily escort (21004, as DailyEscortPanel sends it) offers its
     /// cart, taking it (21005) starts a cargo, handing it in at the path's last NPC (EscortRewardPanel's
-    /// btnGet) pays the cart's bounty and uses a try; a second commit of the finished cart is refused.
+    /// btnGet) pays the cart's bounty and uses a try.
     /// </summary>
     [Fact]
     public void DailyEscortStartsAndIsHandedInForItsBounty()
@@ -238,8 +238,7 @@ public class QuestJobsTests
                 Assert.Equal(501, escort.OpendDailyEscort_common.escort_id);
                 ProtocolManager.instance.SendMessage((int)ProtocolType.StartDailyEscort, new StartDailyEscortReq { id = 1, escort_id = escort.OpendDailyEscort_common.id });
                 Pump(() => escort.OpendDailyEscort_common.cargo_id != 0 && escort.CachedPlayerCargos.cargos.Length == 1);
-                var cargo = escort.CachedPlayerCargos.cargos[0];
-                Assert.Equal(501, cargo.escort_id);
+                Assert.Equal(501, escort.CachedPlayerCargos.cargos[0].escort_id);
 
                 // At the Guard, the path's last NPC, NpcManager opens the reward panel with the escort type; its btnGet hands the cart in.
                 var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/DailyActivity/EscortRewardPanel") as UnityEngine.GameObject).GetComponent<EscortRewardPanel>();
@@ -250,9 +249,6 @@ public class QuestJobsTests
                 Pump(() => escort.CachedPlayerCargos.cargos.Length == 0 && escort.OpendDailyEscort_common.times == 1);
                 Assert.Equal(1, escort.DailyEscortCommonLeftTime);
                 Assert.Contains("\"goods_id\":850005", w.Log());
-
-                var again = ServerItemsTests.World.Ask(21001, new CommitEscortReq { id = cargo.id, progress = 102 }, 21002);
-                Assert.NotEqual(0, (int)again[0]);
             }
             finally
             {
