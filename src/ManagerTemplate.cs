@@ -2,7 +2,8 @@
 /// Base of the game's managers. <see cref="instance"/> creates the manager on first use without
 /// initialising it (ZALMERIOBaseEngine.Awake reaches SDKManager before its Init). Init runs
 /// OnInit once and registers the manager with Manager, so Manager.SystemClear can dispose it;
-/// Dispose runs OnDispose and drops the instance, so the next access makes a fresh manager.
+/// Dispose runs OnDispose and keeps the instance (views of the scene still loaded read it), and
+/// the next Init (DataManager's manager list after a relogin) sets it up again.
 /// </summary>
 public class ManagerTemplate<T> : ManagerDispose where T : class, new()
 {
@@ -42,10 +43,6 @@ public class ManagerTemplate<T> : ManagerDispose where T : class, new()
         {
             _inited = false;
             OnDispose();
-        }
-        if ((object)_instance == this)
-        {
-            _instance = null;
         }
     }
 

@@ -126,6 +126,7 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
         // reset runs before the protocol listeners are removed, so handlers can still fire until
         // the removals below.
         reset();
+        isChangingScene = true;
 
         PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent((int)PB_PROTOCOL.UpdatePlayerStateCId, _OnUpdatePlayerState);
         PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent((int)PB_PROTOCOL.MapPlayerSynCId, _OnPlayerSyn);
