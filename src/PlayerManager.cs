@@ -1452,6 +1452,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
 
        // Reset on init so the first panel list after a re-login raises no new-function hints.
        _isFirstReceivePanelList = true;
+       isFirstOwnPanelList = true;
     }
 
 	#region 内功
