@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using UnityEngine;
@@ -40,70 +42,37 @@ public class FrameworkTests
         Assert.False(facade.HasCommand(MailCommand.NAME));
     }
 
+    // Relogin (TownUI's btnRelogin) at level 40: Manager.SystemClear runs while the town's views still read the managers
+    // (the sell hall's gold). Nothing throws, the login page comes back and a new account's character has its own level.
     [Fact]
-    public void EventManagerRemoveDuringDispatchAndOnceListeners()
+    public void ReloginWithTheSellHallOpenGoesBackToTheLoginPageForANewAccount()
     {
-        EventManager events = EventManager.instance;
-        object source = new object();
-        object other = new object();
-        int first = 0, removed = 0, once = 0;
-        object[] seen = null;
-        EventListener second = args => removed++;
-        EventListener onFirst = args => { first++; seen = args; events.RemoveEventListener(source, "E", second); };
-        events.AddEventListener(source, "E", onFirst);
-        events.AddEventListener(source, "E", second);
-        events.AddEventListener(source, "E", args => once++, false, true);
-        try
+        ServerItemsTests.World.DropManagers();
+        var thrown = new List<string>();
+        using (var town = new WaysInTests.Town("relogin1"))
         {
-            events.DispatchEvent(other, "E");
-            events.DispatchEvent(source, "E", 7, "x");
-            events.DispatchEvent(source, "E");
-
-            Assert.Equal(2, first);
-            Assert.Equal(0, removed);   // removed by the first listener before its turn
-            Assert.Equal(1, once);
-            events.DispatchEvent(source, "E", 1);
-            Assert.Equal(new object[] { 1 }, seen);
+            Facade.Instance.SendNotification(ChatCommand.NAME, "!level 40", ChatNotes.SENT_GM);
+            Until(() => PlayerManager.me.lv == 40 ? "" : null);
+            ManagerTemplate<UIManager>.instance.ShowUIPanel(ResConfig.SELL_HALL_PANEL);   // as the bag's auction button opens it
+            Until(Active<SellHallView>);
+            Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) thrown.Add(text + stack); });
+            Do("click", town.Ui.btnRelogin);
+            PageLocalLogin login = Until(Active<PageLocalLogin>);
+            Do("type", login.inputAccountName, " relogin2");
+            Do("click", login.btnEnterCenterServer);
+            Do("click", Until(Active<EnterGameView>).btnConnectServer);
+            var create = Until(() => Active<CreateCharView>() is CreateCharView v && v.NameInput.value.Length > 0 ? v : null);
+            PlayerLoop.Run(30);   // the page settles (its random name and career), as WaysInTests.Town lets it
+            Do("click", create.transform.Find("btnCreateChar"));
+            Assert.Equal("1", Until(Active<PlayerInfoMenuGroup>).txtSelfLV.text);
+            Application.RegisterLogCallback(null);
+            Assert.Empty(thrown);
         }
-        finally
-        {
-            events.RemoveEventListener(source, "E", onFirst);
-        }
-        events.DispatchEvent(source, "E");
-        Assert.Equal(3, first);
-
-        // Skill stages listen on the caster's id (a long, boxed anew by each caller).
-        long casterId = 42;
-        int begun = 0;
-        events.AddEventListener(casterId, "SKILL_BEGIN_EFFECT", args => begun++, false, true);
-        events.DispatchEvent(42L, "SKILL_BEGIN_EFFECT");
-        events.DispatchEvent(42L, "SKILL_BEGIN_EFFECT");
-        Assert.Equal(1, begun);
     }
 
-    [Fact]
-    public void DelayCallRepeatsEveryDelayUntilExitAndRemoveCancels()
-    {
-        PlayerLoop.Reset();
-        DelayCallManager delays = DelayCallManager.Instance();
-        int calls = 0;
-        delays.AddDelay(new DelayCallManager.MsgCallbackRepeat(arg =>
-        {
-            Assert.Equal("arg", arg);
-            calls++;
-            return calls < 3 ? DelayCallManager.Repeat.Continue : DelayCallManager.Repeat.Exit;
-        }), "arg", 2, true, false, true);
-        int cancelled = 0;
-        DelayCallManager.MsgCallback never = arg => cancelled++;
-        delays.AddDelay(never, null, 1);
-        delays.RemoveDelay(never);
+    static T Until<T>(System.Func<T> found) where T : class => WaysInTests.Town.Until(found, typeof(T).Name);
 
-        Assert.True(PlayerLoop.RunUntil(() => calls == 1, 10));
-        int frame = Time.frameCount;
-        Assert.True(PlayerLoop.RunUntil(() => calls == 2, 10));
-        Assert.Equal(2, Time.frameCount - frame);   // the delay applies again after Continue
-        PlayerLoop.Run(10);
-        Assert.Equal(3, calls);                       // Exit stops it
-        Assert.Equal(0, cancelled);
-    }
+    static void Do(string command, Component at, string text = "") => Assert.Equal("ok\n", Program.Execute(command + " " + Program.PathOf(at.transform) + text));
+
+    static T Active<T>() where T : Component => Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
 }

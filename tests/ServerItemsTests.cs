@@ -33,10 +33,7 @@ public class ServerItemsTests
         {
             server = new GameServer.Server(new GameServer.Settings { port = 0 }, log);
             server.Start();
-            // A manager an earlier test disposed by itself keeps its name registered, and one set up again under
-            // that name is not registered, so no SystemClear takes it (or its listeners) down: clear the registry.
-            if (ZALMERIOBaseEngine.instance != null)   // none before the process's first engine (its log needs one)
-                Manager.Dispose();
+            DropManagers();
             PlayerLoop.Reset();
             string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "serverinfo.xml")).Replace("4301", server.Port.ToString());
             string dir = Path.Combine(Path.GetTempPath(), "items-test-" + Guid.NewGuid().ToString("N"));
@@ -90,8 +87,22 @@ public class ServerItemsTests
         {
             SocketManager.instance.Close(false);
             Manager.SystemClear();
+            DropManagers();
             server.Stop();
             PlayerLoop.Reset();
+        }
+
+        /// <summary>Fresh managers (a relogin keeps them, with their data) and registry (one left unregistered keeps its listeners).</summary>
+        internal static void DropManagers()
+        {
+            Manager.Dispose(new System.Collections.Generic.List<ManagerDispose>());
+            foreach (Type t in typeof(Command).Assembly.GetTypes())
+                if (t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(ManagerTemplate<>))
+                {
+                    var instance = b.GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                    (instance.GetValue(null) as ManagerDispose)?.Dispose();
+                    instance.SetValue(null, null);
+                }
         }
     }
 
