@@ -139,8 +139,9 @@ public class GuildActivityTests
     /// Manor war: a bid in the sign-up stage (AddPricePanelView's APPLY_AREA_FIGHT, after a coin donation for the guild's
     /// funds), then in the fight stage GuildWarView's GOTO_GUILD_AREA takes the bidder into Pine Manor (scene 2008), whose
     /// entry brings the sides (its guild attacks, nobody defends). The skill bar fells the defence statue: the result board
-    /// (40066) tells the win with the hero's 200 damage and the chests' prompt (40065) comes. In the rest stage the
-    /// steward's panel gives the manor's daily gift (40042, with the master's share) and summons its guardian (40043).
+    /// (40066) tells the win with the hero's 200 damage and the chests' prompt (40065) comes. In the rest stage the manor list
+    /// names the guild's manor and the steward's panel gives the manor's daily gift (40042, with the master's share) and
+    /// summons its guardian (40043).
     /// </summary>
     [Fact]
     public void ManorWarIsWonByFellingTheDefenceStatue()
@@ -167,6 +168,8 @@ public class GuildActivityTests
 
             Gm("!manor 6");
             Pump(() => guild.manorStageInfo.stage == 6);
+            Note("GET_MANOR_LIST_INFO");
+            Pump(() => guild.MyGuildOwndManor?.manor_id == 101);
             var items = ManagerTemplate<ItemManager>.instance;
             int potions = items.SpecifyItemCount(400001);
             Click(View<GuildAreaNPCPanelView>("UI/Prefab/Guild/GuildAreaNPCPanel").BtnGetGift);
