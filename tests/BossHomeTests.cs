@@ -1,117 +1,67 @@
 using System;
 using System.Linq;
-using NetProtocol;
 using PrireLin.Managers;
-using PureMVC.Patterns;
-using UnityEngine;
 using Xunit;
+using static QuestJobsTests;
 
 /// <summary>
-/// FloorPanel's boss home (传奇挑战, BossHomePanel) and experience dungeon (经验副本, NuggetsPanel) tabs
-/// against the game-server stand-in.
+/// FloorPanel's boss home (传奇挑战, BossHomePanel) and experience dungeon (经验副本, NuggetsPanel) tabs, for a new character
+/// in the town (WaysInTests.Town) on a stand-in of its own.
 /// </summary>
 public class BossHomeTests
 {
-    static void Pump(ServerItemsTests.World w, Func<bool> done) => ServerItemsTests.Pump(done, w.Log);
-
-    static void Gm(ServerItemsTests.World w, string line)
-    {
-        ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = line });
-        Pump(w, () => w.Log().Contains("\"content\":\"" + line + "\""));
-    }
-
-    static T View<T>(string path) where T : Component
-    {
-        var view = UnityEngine.Object.Instantiate(Resources.Load(path) as GameObject).GetComponent<T>();
-        PlayerLoop.Run(2);
-        return view;
-    }
-
-    static void Click(Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
-
-
     /// <summary>
-    /// Boss home: the tab lists BossHomeDataTbl's two floors with their bosses alive (12607); a floor's
-    /// transfer panel enters it for one ticket (32020): the scene changes to the floor's (12003), the stay's
-    /// end (12011) and the two bosses (12602) reach DungeonsManager; one boss falls and one is left; the
-    /// scene panel's quit (DUNGEONS_BOSSHOME_LEAVE, 32021) goes back to town.
+    /// Boss home: the tab lists BossHomeDataTbl's two floors with their bosses alive (12607); a floor's transfer panel enters
+    /// it for one ticket (32020): its scene loads, the stay's end (12011) and the two bosses (12602) reach DungeonsManager;
+    /// one boss falls to the auto-attack and one is left; the scene panel's quit (DUNGEONS_BOSSHOME_LEAVE) goes back to town.
     /// </summary>
     [Fact]
     public void BossHomeFloorIsEnteredItsBossKilledAndLeft()
     {
-        using (var w = new ServerItemsTests.World("Hunter"))
+        using (var town = new WaysInTests.Town("hunter"))
         {
-            ManagerTemplate<RedPointManager>.instance.Init();
-            var items = ServerItemsTests.EnterWithBag(w);
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            ManagerTemplate<MonsterManager>.instance.Init();
-            try
-            {
-                Gm(w, "!level 40");
-                Gm(w, "!goods 850021 1");
-                Pump(w, () => items.SpecifyItemCount(850021) == 1);
-                var home = View<BossHome2>("UI/Prefab/Dungeons/FloorItem/BossHomePanel");
-                var floors = home.mItemGrid.GetComponentsInChildren<BossHomeItem>();
-                Assert.Equal(new[] { "Boss Home I  Lv30", "Boss Home II  Lv40" }, floors.Select(f => f.nameLabel.text));
-                Pump(w, () => floors.All(f => f.mBossCount.text == "×2"));
+            Gm("!goods 850021 1");
+            Level(40);
+            Until(() => ItemManager.instance.SpecifyItemCount(850021) == 1, "the ticket");
+            var home = Show<BossHome2>("UI/Prefab/Dungeons/FloorPanel", "6");
+            var floors = WaysInTests.Town.Until(() => home.mItemGrid.GetComponentsInChildren<BossHomeItem>() is var f && f.Length == 2 ? f : null, "the floors");
+            Assert.Equal(new[] { "Boss Home I  Lv30", "Boss Home II  Lv40" }, floors.Select(f => f.nameLabel.text));
+            Until(() => floors.All(f => f.mBossCount.text == "×2"), "the bosses alive");
 
-                Click(floors[0]);
-                Assert.True(home.mTranPanel.gameObject.activeSelf);
-                Assert.Equal("[a3bed1]×1[-]", home.mTranPanel.mCount.text);
-                using (new QuestJobsTests.DungeonsRegistered())
-                {
-                    Click(home.mTranPanel.transform.Find("btnEnter"));
-                    Pump(w, () => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2041") && dungeons.nMapBossExCount != null);
-                    Assert.Equal(2, dungeons.getBossExCount(3));
-                    Assert.InRange(dungeons.bossHomeStateResp.time - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), 1700, 1800);
-                    Pump(w, () => items.SpecifyItemCount(850021) == 0);
-
-                    var mobs = QuestJobsTests.Mobs();
-                    QuestJobsTests.Slay(w, mobs.Take(1));
-                    Pump(w, () => dungeons.getBossExCount(3) == 1);
-
-                    Facade.Instance.SendNotification(DungeonsCommand.NAME, null, DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
-                    Pump(w, () => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
-                }
-            }
-            finally
-            {
-                ServerItemsTests.LeaveBag();
-            }
+            Click(floors[0]);
+            Assert.Equal("[a3bed1]×1[-]", home.mTranPanel.mCount.text);
+            Click(home.mTranPanel.transform.Find("btnEnter"));
+            InScene(2041);
+            Until(() => dungeons.getBossExCount(3) == 2 && ItemManager.instance.SpecifyItemCount(850021) == 0, "the floor's bosses");
+            Assert.InRange(dungeons.bossHomeStateResp.time - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), 1700, 1800);
+            AutoAttack(town);
+            Until(() => dungeons.getBossExCount(3) == 1, "a boss down");
+            Quit(DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
         }
     }
 
     /// <summary>
-    /// Experience dungeon: the tries come with the lists asked on entering the world (32022, no guild
-    /// needed); the tab's enter button runs the dungeon of the character's level (DungeonTbl type 1004), and
-    /// once it is cleared the tab shows no try left and offers the reset.
+    /// Experience dungeon: at function 89's level 10 the tab shows the try that came on entering the world (32022, no guild
+    /// needed); its enter button runs the dungeon of the character's level (DungeonTbl type 1004), and once it is cleared
+    /// the tab shows no try left and offers the reset.
     /// </summary>
     [Fact]
     public void ExperienceDungeonTryIsUsed()
     {
-        using (var w = new ServerItemsTests.World("Learner"))
+        using (var town = new WaysInTests.Town("learner"))
         {
-            ManagerTemplate<RedPointManager>.instance.Init();
-            var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            ManagerTemplate<GuildManager>.instance.Dispose();
-            ManagerTemplate<GuildManager>.instance.Init();
-            ManagerTemplate<VipManager>.instance.Init();
-            Gm(w, "!level 10");
-            ProtocolManager.instance.SendMessage(12903, null);
-            Pump(w, () => ManagerTemplate<PlayerManager>.instance.isOpenUI(89) && ManagerTemplate<GuildManager>.instance.mDGSSR != null);
-            var panel = View<NuggetsPanel>("UI/Prefab/Dungeons/FloorItem/NuggetsPanel");
-            Pump(w, () => panel.mLabelTips.text.Contains("挑战次数：1/1"));
-            using (new QuestJobsTests.DungeonsRegistered())
-            {
-                Click(panel.mButtonEnter);
-                Pump(w, () => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2001"));
-                var mobs = QuestJobsTests.Mobs();
-                QuestJobsTests.Slay(w, mobs);
-                Pump(w, () => panel.mLabelTips.text.Contains("挑战次数：[ff0000]0/1"));
-                Assert.Equal("重置", panel.mButtonEnter.GetComponentInChildren<UILabel>().text);
-            }
+            Level(10);
+            var panel = Show<NuggetsPanel>("UI/Prefab/Dungeons/FloorPanel", "5");
+            Until(() => panel.mLabelTips.text.Contains("挑战次数：1/1"), "the try");
+            Click(panel.mButtonEnter);
+            InScene(2001);
+            AutoAttack(town);
+            Until(() => ManagerTemplate<GuildManager>.instance.mDGSSR.used_times == 1, "the try used");
+            Quit();
+            panel = Show<NuggetsPanel>("UI/Prefab/Dungeons/FloorPanel", "5");
+            Until(() => panel.mLabelTips.text.Contains("挑战次数：[ff0000]0/1"), "no try left");
+            Assert.Equal("重置", panel.mButtonEnter.GetComponentInChildren<UILabel>().text);
         }
     }
 }

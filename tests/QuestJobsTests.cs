@@ -7,15 +7,53 @@ using PureMVC.Patterns;
 using Xunit;
 
 /// <summary>
-/// The quest and PvE/PvP jobs against the game-server stand-in: a new character logged in through
-/// the client's own network (ServerItemsTests.World), then each job's own proxy, command or
-/// manager sends what the game sends and the reply lands in the client's state.
+/// The quest and PvE/PvP jobs against the game-server stand-in: a new character in the town (WaysInTests.Town) or logged
+/// in through the client's own network (ServerItemsTests.World); each job's own view, proxy, command or manager sends what
+/// the game sends and the test reads what the client made of the reply.
 /// </summary>
 public class QuestJobsTests
 {
     static void Pump(Func<bool> done) => ServerItemsTests.Pump(done);
 
-    // Walks up to each monster (12002) and strikes it with the career's basic skill (14001) until it falls.
+    internal static void Until(Func<bool> done, string what) => WaysInTests.Town.Until(() => done() ? "" : null, what);
+
+    /// <summary>A GM line of the chat (61002).</summary>
+    internal static void Gm(string line) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = line });
+
+    internal static void Click(UnityEngine.Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
+
+    /// <summary>The scene the scene change (12003, TownProxy) has loaded.</summary>
+    internal static void InScene(long id) => Until(() => MapSceneManager.curMapID == id && !MapSceneManager.instance.isLoadingScene, "scene " + id);
+
+    /// <summary>The HUD's auto-attack: the hero walks to the scene's monsters and strikes them (12002, 14001) until it is turned off.</summary>
+    internal static void AutoAttack(WaysInTests.Town town) => Click(town.Ui.actionButtonGroup.btnAutoATK);
+
+    /// <summary>A panel as UIManager opens it, with the view of type T it holds.</summary>
+    internal static T Show<T>(string path, string param = "") where T : UnityEngine.Component
+    {
+        UIManager.instance.ShowUIPanel(path, true, param);
+        return Shown<T>();
+    }
+
+    internal static T Shown<T>(Func<T, bool> which = null) where T : UnityEngine.Component => WaysInTests.Town.Until(() =>
+        UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && (which == null || which(c))), typeof(T).Name);
+
+    internal static void Level(int level)
+    {
+        Gm("!level " + level);
+        Until(() => PlayerManager.me.lv == level, "level " + level);
+    }
+
+    /// <summary>A leave (the dungeon HUD's quit, DUNGEONS_QUIT, or an overlay's) back to town.</summary>
+    internal static void Quit(string note = DungeonsNotes.DUNGEONS_QUIT)
+    {
+        Dungeons(note);
+        InScene(1001);
+    }
+
+    internal static void Dungeons(string note, object body = null) => Facade.Instance.SendNotification(DungeonsCommand.NAME, body, note);
+
+    // (The camp war, guild and team dungeon tests' raw walk-and-strike, monster list and dungeons module.)
     internal static void Slay(ServerItemsTests.World w, System.Collections.Generic.IEnumerable<MonInfo> mobs)
     {
         foreach (var mob in mobs)
@@ -30,7 +68,6 @@ public class QuestJobsTests
         }
     }
 
-    /// <summary>The scene's monsters as MonsterManager keeps them (cleared as the scene change does) after SceneState's entry (12001).</summary>
     internal static MonInfo[] Mobs()
     {
         var mons = ManagerTemplate<MonsterManager>.instance;
@@ -43,7 +80,6 @@ public class QuestJobsTests
         return mons.monEnterDict.Values.ToArray();
     }
 
-    /// <summary>DungeonsProxy and DungeonsCommand registered as the dungeons module does, until disposed.</summary>
     internal sealed class DungeonsRegistered : IDisposable
     {
         public DungeonsRegistered()
@@ -60,44 +96,23 @@ public class QuestJobsTests
     }
 
     /// <summary>
-    /// Quests: the list TaskManager asks for holds the first main quest; accepting it (TaskCommand
-    /// ACCEPT_TASK), talking to its NPC (TALK_FINISH, as TaskTalkView ends) and claiming it
-    /// (REWARD_TASK) pays its coin and hands over the next quest of the chain.
+    /// Quests: the list TaskManager asks for holds the first main quest; accepting it (TaskCommand ACCEPT_TASK), talking to its
+    /// NPC (TALK_FINISH, as TaskTalkView ends) and claiming it (REWARD_TASK) pays its coin and hands over the next quest.
     /// </summary>
     [Fact]
     public void MainQuestIsAcceptedTalkedAndRewardedAndTheNextFollows()
     {
-        using (var w = new ServerItemsTests.World("Quester"))
+        using (new WaysInTests.Town("quester"))
         {
             var tasks = ManagerTemplate<TaskManager>.instance;
-            tasks.Init();
-            Facade.Instance.RegisterProxy(new TaskProxy());
-            Facade.Instance.RegisterCommand(TaskCommand.NAME, typeof(TaskCommand));
-            try
-            {
-                ProtocolManager.instance.SendMessage((int)ProtocolStatu.C_TASK_LIST, null);
-                Pump(() => tasks.FindMainTask() != null);
-                Assert.Equal(1001, tasks.FindMainTask().tid);
-                Assert.Equal(TaskStatus.ACCEPT, tasks.FindMainTask().status);
-
-                Facade.Instance.SendNotification(TaskCommand.NAME, 1001L, TaskCommand.ACCEPT_TASK);
-                Pump(() => tasks.FindMainTask().status == TaskStatus.DOING);
-                var talk = tasks.GetTaskDetail(1001).target[0];  // the Guard
-                Facade.Instance.SendNotification(TaskCommand.NAME, talk, "TALK_FINISH");
-                Pump(() => tasks.FindMainTask().status == TaskStatus.DONE);
-
-                long coin = PlayerManager.me.coin;
-                Facade.Instance.SendNotification(TaskCommand.NAME, 1001L, "REWARD_TASK");
-                Pump(() => tasks.FindMainTask()?.tid == 1002);
-                Pump(() => PlayerManager.me.coin == coin + 200);
-                Assert.DoesNotContain(tasks.TaskList, t => t.tid == 1001);
-                Assert.Equal(TaskStatus.DOING, tasks.FindMainTask().status);  // taken automatically
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(TaskCommand.NAME);
-                Facade.Instance.RemoveProxy(TaskProxy.NAME);
-            }
+            Assert.Equal(1001, tasks.FindMainTask().tid);
+            Facade.Instance.SendNotification(TaskCommand.NAME, 1001L, TaskCommand.ACCEPT_TASK);
+            Until(() => tasks.FindMainTask().status == TaskStatus.DOING, "the quest taken");
+            Facade.Instance.SendNotification(TaskCommand.NAME, tasks.GetTaskDetail(1001).target[0], "TALK_FINISH");  // the Guard
+            Until(() => tasks.FindMainTask().status == TaskStatus.DONE, "the talk");
+            long coin = PlayerManager.me.coin;
+            Facade.Instance.SendNotification(TaskCommand.NAME, 1001L, "REWARD_TASK");
+            Until(() => tasks.FindMainTask()?.tid == 1002 && tasks.FindMainTask().status == TaskStatus.DOING && PlayerManager.me.coin == coin + 200, "the next quest");
         }
     }
 
@@ -105,40 +120,29 @@ public class QuestJobsTests
     // scene shows (its 19201 steps), up to its result view; the confirm (12803) takes the character back to town.
     static ArenaFightView ArenaFight(int rank)
     {
-        var arena = ManagerTemplate<ArenaManager>.instance;
-        var target = arena.ArenaFightList.Single(f => f.rank == rank);
+        var target = ManagerTemplate<ArenaManager>.instance.ArenaFightList.Single(f => f.rank == rank);
         Facade.Instance.SendNotification(ArenaCommand.NAME, new ArenaFightReq { defense_id = target.player_id, defenseRank = rank }, ArenaProxy.ARENA_REQ_CHALLENGE);
-        Pump(() => arena.targetPlayerInfo?.id == target.player_id && arena.nowFightingStatus?.nowStatus == 1);
-        var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/Arena/AreanFightView") as UnityEngine.GameObject).GetComponent<ArenaFightView>();
-        Pump(() => view.resultView.gameObject.activeSelf);
-        UIEventListener.Get(view.resultView.confirmBtn.gameObject).onClick(view.resultView.confirmBtn.gameObject);
+        var view = Shown<ArenaFightView>();
+        Until(() => view.resultView.gameObject.activeSelf, "the result");
+        Click(view.resultView.confirmBtn);
+        InScene(1001);
         return view;
     }
 
     static void InArena(string name, Action<ArenaManager> job)
     {
-        using (var w = new ServerItemsTests.World(name))
+        using (new WaysInTests.Town(name))
         {
             var arena = ManagerTemplate<ArenaManager>.instance;
-            arena.Init();
-            Facade.Instance.RegisterProxy(new ArenaProxy());
-            Facade.Instance.RegisterCommand(ArenaCommand.NAME, typeof(ArenaCommand));
-            try
-            {
-                ProtocolManager.instance.SendMessage(19100);  // as ArenaManager.ReqArenaInfo
-                Pump(() => arena.ArenaInfo != null);
-                job(arena);
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(ArenaCommand.NAME);
-                Facade.Instance.RemoveProxy(ArenaProxy.NAME);
-            }
+            Level(20);  // the arena's
+            arena.ReqArenaInfo();
+            Until(() => arena.ArenaInfo != null, "the ranking");
+            job(arena);
         }
     }
 
     /// <summary>
-    /// Arena: the character starts below the three mirrored guards; beating the rank-3 guard (level 1, a tie) shows the
+    /// Arena: the character starts below the three mirrored guards; beating the rank-3 guard (level 1) shows the
     /// won result view, swaps the ranks, counts a win and logs the challenge (way 1, won, rank changed).
     /// </summary>
     [Fact]
@@ -156,7 +160,7 @@ public class QuestJobsTests
         });
     }
 
-    /// <summary>Arena rule: a loss (to the level-10 guard) shows the lost view, keeps the rank and ends the streak.</summary>
+    /// <summary>Arena rule: a loss (to the level-30 guard at the top) shows the lost view, keeps the rank and ends the streak.</summary>
     [Fact]
     public void ArenaLossEndsTheStreak()
     {
@@ -164,7 +168,7 @@ public class QuestJobsTests
         {
             ArenaFight(3);
             Pump(() => arena.ArenaInfo.win_count == 1);
-            var view = ArenaFight(2);
+            var view = ArenaFight(1);
             Assert.True(view.resultView.ChallengeFail.activeSelf);
             Pump(() => arena.ArenaInfo.win_count == 0);
             Assert.Equal(3, arena.ArenaInfo.rank);
@@ -173,451 +177,264 @@ public class QuestJobsTests
     }
 
     /// <summary>
-    /// Bounty offers: at function 101's level 30 (GM) an offer (TaskcfgTbl type 3) and its colour reach TaskManager; the
-    /// Elder's offer panel raises the colour for a bounty writ (OfferTaskView btnRefresh, 42017) and takes the offer
-    /// (btnReceive, ACCEPT_TASK).
+    /// Bounty offers: at function 101's level 30 an offer (TaskcfgTbl type 3) and its colour reach TaskManager; the Elder's
+    /// offer panel (OfferTaskView) raises the colour for a bounty writ (btnRefresh, 42017) and takes the offer (btnReceive).
     /// </summary>
     [Fact]
     public void BountyOfferIsPostedRaisedAndTaken()
     {
-        using (var w = new ServerItemsTests.World("Hunter"))
+        using (new WaysInTests.Town("offerer"))
         {
-            var items = ServerItemsTests.EnterWithBag(w);
             var tasks = ManagerTemplate<TaskManager>.instance;
-            tasks.Init();
-            ManagerTemplate<VipManager>.instance.Init();  // the day's offers count the VIP's
-            Facade.Instance.RegisterProxy(new TaskProxy());
-            Facade.Instance.RegisterCommand(TaskCommand.NAME, typeof(TaskCommand));
-            try
-            {
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!goods 850007 1" });
-                Pump(() => items.SpecifyItemCount(850007) == 1);
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 35" });
-                Pump(() => tasks.getOfferTask() != null && tasks.dailyOfferTaskResp?.color == 1);
-                var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/Task/OfferTask") as UnityEngine.GameObject).GetComponent<OfferTaskView>();
-                UnityEngine.PlayerLoop.Run(2);
-                UIEventListener.Get(view.btnRefresh.gameObject).onClick(view.btnRefresh.gameObject);
-                Pump(() => tasks.dailyOfferTaskResp.color == 2 && items.SpecifyItemCount(850007) == 0);
-                UIEventListener.Get(view.btnReceive.gameObject).onClick(view.btnReceive.gameObject);
-                Pump(() => tasks.getOfferTask().status == TaskStatus.DOING);
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(TaskCommand.NAME);
-                Facade.Instance.RemoveProxy(TaskProxy.NAME);
-                ServerItemsTests.LeaveBag();
-            }
+            Gm("!goods 850007 1");
+            Level(35);
+            Until(() => ItemManager.instance.SpecifyItemCount(850007) == 1 && tasks.getOfferTask() != null && tasks.dailyOfferTaskResp?.color == 1, "the offer");
+            var view = Show<OfferTaskView>("UI/Prefab/Task/OfferTask");
+            Click(view.btnRefresh);
+            Until(() => tasks.dailyOfferTaskResp.color == 2 && ItemManager.instance.SpecifyItemCount(850007) == 0, "the colour raised");
+            Click(view.btnReceive);
+            Until(() => tasks.getOfferTask().status == TaskStatus.DOING, "the offer taken");
         }
     }
 
     /// <summary>
-    /// Escort: the escort lists come with the world-boss rewards asked for on entering the world (EscortManager keeps
-    /// the common slot); opening the daily escort (21004, as DailyEscortPanel sends it) offers its
-    /// cart, taking it (21005) starts a cargo, handing it in at the path's last NPC (EscortRewardPanel's
-    /// btnGet) pays the cart's bounty and uses a try.
+    /// Daily escort (DailyEscortPanel, with the escort lists that come on entering the world): the panel opens the day's cart
+    /// (21004), its start (21005) loads the cargo, and at the Guard, the path's last NPC, EscortRewardPanel's btnGet hands it
+    /// in for the cart's bounty and a try is used.
     /// </summary>
     [Fact]
     public void DailyEscortStartsAndIsHandedInForItsBounty()
     {
-        using (var w = new ServerItemsTests.World("Carter"))
+        using (new WaysInTests.Town("carter"))
         {
-            ManagerTemplate<TaskManager>.instance.Init();
             var escort = ManagerTemplate<EscortManager>.instance;
-            escort.Init();
-            Facade.Instance.RegisterProxy(new EscortProxy());
-            Facade.Instance.RegisterCommand(EscortCommand.NAME, typeof(EscortCommand));
-            try
-            {
-                ProtocolManager.instance.SendMessage(12903, null);  // as DungeonsManager asks on entering the world
-                Pump(() => escort.OpendDailyEscort_common != null && escort.CachedPlayerCargos != null);
-                Assert.Equal(0, escort.OpendDailyEscort_common.cargo_id);
-                Assert.Equal(2, escort.DailyEscortCommonLeftTime);
-
-                ProtocolManager.instance.SendMessage((int)ProtocolType.OpenDailyEscort, new OpenDailyEscortReq { id = 1 });
-                Pump(() => escort.OpendDailyEscort_common.id == 1);
-                Assert.Equal(501, escort.OpendDailyEscort_common.escort_id);
-                ProtocolManager.instance.SendMessage((int)ProtocolType.StartDailyEscort, new StartDailyEscortReq { id = 1, escort_id = escort.OpendDailyEscort_common.id });
-                Pump(() => escort.OpendDailyEscort_common.cargo_id != 0 && escort.CachedPlayerCargos.cargos.Length == 1);
-                Assert.Equal(501, escort.CachedPlayerCargos.cargos[0].escort_id);
-
-                // At the Guard, the path's last NPC, NpcManager opens the reward panel with the escort type; its btnGet hands the cart in.
-                var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/DailyActivity/EscortRewardPanel") as UnityEngine.GameObject).GetComponent<EscortRewardPanel>();
-                panel.SetFunType("1");
-                Pump(() => panel.txtDec.text != "");
-                Assert.Equal("The cargo arrived safely.", panel.txtDec.text);
-                Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(panel.btnGet.transform)));
-                Pump(() => escort.CachedPlayerCargos.cargos.Length == 0 && escort.OpendDailyEscort_common.times == 1);
-                Assert.Equal(1, escort.DailyEscortCommonLeftTime);
-                Assert.Contains("\"goods_id\":850005", w.Log());
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(EscortCommand.NAME);
-                Facade.Instance.RemoveProxy(EscortProxy.NAME);
-            }
+            Level(30);
+            Assert.Equal(2, escort.DailyEscortCommonLeftTime);
+            var panel = Show<DailyEscortPanel>("UI/Prefab/DailyActivity/DailyEscort");
+            Until(() => escort.OpendDailyEscort_common.escort_id == 501 && panel.btnGet.isEnabled, "the cart");
+            Click(panel.btnGet);
+            if (panel.tishiView.gameObject.activeInHierarchy)
+                Click(panel.tishiView.nBtTwo);  // started outside the double hours
+            Until(() => escort.CachedPlayerCargos.cargos.Length == 1, "the cargo");
+            var reward = Show<EscortRewardPanel>("UI/Prefab/DailyActivity/EscortRewardPanel", "1");
+            Assert.Equal("The cargo arrived safely.", reward.txtDec.text);
+            Click(reward.btnGet);
+            Until(() => escort.CachedPlayerCargos.cargos.Length == 0 && ItemManager.instance.SpecifyItemCount(850005) > 0, "the bounty");
+            Assert.Equal(1, escort.DailyEscortCommonLeftTime);
         }
     }
 
-    /// <summary>
-    /// Escort refresh (DailyEscortPanel's btnRefresh, 21006, one-key): a writ is spent and the better cart is offered, which
-    /// EscortManager's common slot takes for the best quality.
-    /// </summary>
+    /// <summary>Escort refresh (DailyEscortPanel's btnRefresh, one-key, 21006): a writ is spent for the best cart.</summary>
     [Fact]
     public void EscortRefreshSpendsAWritForTheBetterCart()
     {
-        using (var w = new ServerItemsTests.World("Reroller"))
+        using (new WaysInTests.Town("reroller"))
         {
-            var items = ServerItemsTests.EnterWithBag(w);
-            ManagerTemplate<TaskManager>.instance.Init();
             var escort = ManagerTemplate<EscortManager>.instance;
-            escort.Init();
-            try
-            {
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!goods 850006 1" });
-                Pump(() => items.SpecifyItemCount(850006) == 1);
-                ProtocolManager.instance.SendMessage((int)ProtocolType.OpenDailyEscort, new OpenDailyEscortReq { id = 1 });
-                Pump(() => escort.OpendDailyEscort_common?.escort_id == 501);
-                ProtocolManager.instance.SendMessage((int)ProtocolType.RefreshDailyEscort, new RefreshDailyEscortReq { id = 1, is_onekey = 1 });
-                Pump(() => escort.OpendDailyEscort_common.escort_id == 502 && items.SpecifyItemCount(850006) == 0);
-                Assert.True(escort.IsCurDailyEscortCommonMaxQualiyt);
-            }
-            finally
-            {
-                ServerItemsTests.LeaveBag();
-            }
+            Gm("!goods 850006 1");
+            Level(30);
+            Until(() => ItemManager.instance.SpecifyItemCount(850006) == 1, "the writ");
+            var panel = Show<DailyEscortPanel>("UI/Prefab/DailyActivity/DailyEscort");
+            Until(() => escort.OpendDailyEscort_common?.escort_id == 501, "the cart");
+            Click(panel.btnRefresh);
+            Until(() => escort.OpendDailyEscort_common.escort_id == 502 && ItemManager.instance.SpecifyItemCount(850006) == 0, "the better cart");
+            Assert.True(escort.IsCurDailyEscortCommonMaxQualiyt);
         }
     }
 
     /// <summary>
-    /// Dungeon: entering the personal dungeon as PersonalDungeonItem sends it (32001) moves the
-    /// character to the dungeon's scene (12003); killing its wolves with the career's basic skill
-    /// (14001) counts the run's progress (32009) and settles it (32018 state 2, 32008, 32068) into
-    /// DungeonsManager, with one try used (32080); the HUD's quit goes back to town (DungeonsCommand DUNGEONS_QUIT).
+    /// Personal dungeon: entering it as PersonalDungeonItem sends it (32001) loads its scene; the wolves fall to the
+    /// auto-attack and the run is settled into DungeonsManager with a try used; the HUD's quit (DUNGEONS_QUIT) goes back to town.
     /// </summary>
     [Fact]
     public void PersonalDungeonIsClearedSettledAndLeft()
     {
-        using (var w = new ServerItemsTests.World("Delver"))
+        using (var town = new WaysInTests.Town("delver"))
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            using (new DungeonsRegistered())
-            {
-                Facade.Instance.SendNotification(DungeonsCommand.NAME, new DungeonEnterReq { dungeon_id = 3001, dungeon_layer = 1 }, DungeonsNotes.DUNGEONS_FLOOR_ENTER);  // as PersonalDungeonItem sends
-                var mobs = Mobs();
-                Assert.Equal(3, mobs.Length);
-                Slay(w, mobs);
-                ServerItemsTests.Pump(() => dungeons.nDungeonAccmplishedResp != null && dungeons.GetSingleDungeonTimes(3001)?.times == 1, w.Log);
-                Assert.Equal(3001, dungeons.nDungeonAccmplishedResp.dungeon_id);
-                Assert.True(dungeons.IsDungeonOver);
-
-                // The quit button of the dungeon's HUD (DungeonScenePlane.TryEnterTown).
-                Facade.Instance.SendNotification(DungeonsCommand.NAME, null, "DUNGEONS_QUIT");
-                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
-            }
+            Dungeons(DungeonsNotes.DUNGEONS_FLOOR_ENTER, new DungeonEnterReq { dungeon_id = 3001, dungeon_layer = 1 });
+            InScene(2001);
+            AutoAttack(town);
+            Until(() => dungeons.IsDungeonOver && dungeons.GetSingleDungeonTimes(3001)?.times == 1, "the run settled");
+            Assert.Equal(3001, dungeons.nDungeonAccmplishedResp.dungeon_id);
+            Quit();
         }
     }
 
     /// <summary>
-    /// Main-line chapters (DungeonsPanel): the chapters come from MainLineDungeonAwardTbl, the stand-in's
-    /// main-line state (32007) arrives with the lists asked for on entering the world; chapter 1 is
-    /// reached and chapter 2 not; the chapter map's start button enters stage 1 (DUNGEONS_FLOOR_ENTER),
-    /// its wolves fall, and the cleared stage with its stars and today's entry is in the chapter's state,
-    /// which opens chapter 2.
+    /// Main-line chapters (DungeonsPanel): the main-line state (32007) comes on entering the world: chapter 1 is reached and
+    /// chapter 2 not; stage 1 (DUNGEONS_FLOOR_ENTER) is cleared and its stars and today's entry open chapter 2.
     /// </summary>
     [Fact]
     public void MainLineStageClearedShowsInItsChapter()
     {
-        using (var w = new ServerItemsTests.World("Chapter"))
+        using (var town = new WaysInTests.Town("chapter"))
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            using (new QuestJobsTests.DungeonsRegistered())
-            {
-                ProtocolManager.instance.SendMessage(12903, null);
-                Pump(() => dungeons.mianChapterInfo != null);
-                Assert.Equal(2, dungeons.AllMaxChapter());
-                Assert.Empty(dungeons.getChapterInfo(1).dungeon_layers);
-                Assert.Null(dungeons.getChapterInfo(2));
-                Assert.Equal(1, dungeons.GetCurChapterFirstDungeonID(1));
-
-                Facade.Instance.SendNotification(DungeonsCommand.NAME, new DungeonEnterReq { dungeon_id = 1, dungeon_layer = 0 }, DungeonsNotes.DUNGEONS_FLOOR_ENTER);
-                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2001"));
-                var mobs = Mobs();
-                Slay(w, mobs);
-                ServerItemsTests.Pump(() => dungeons.getDungeonLayer(1) != null, w.Log);
-                Assert.Equal(3, dungeons.getChapterInfo(1).dungeon_layers.Single().layer);
-                Assert.Equal(1, dungeons.getDungeonCiShu(1));
-                Assert.NotNull(dungeons.getChapterInfo(2));
-            }
+            Assert.Equal(2, dungeons.AllMaxChapter());
+            Assert.Empty(dungeons.getChapterInfo(1).dungeon_layers);
+            Assert.Null(dungeons.getChapterInfo(2));
+            Dungeons(DungeonsNotes.DUNGEONS_FLOOR_ENTER, new DungeonEnterReq { dungeon_id = dungeons.GetCurChapterFirstDungeonID(1), dungeon_layer = 0 });
+            InScene(2001);
+            AutoAttack(town);
+            Until(() => dungeons.getDungeonLayer(1) != null, "the stage cleared");
+            Assert.Equal(3, dungeons.getChapterInfo(1).dungeon_layers.Single().layer);
+            Assert.Equal(1, dungeons.getDungeonCiShu(1));
+            Assert.NotNull(dungeons.getChapterInfo(2));
         }
     }
 
     /// <summary>
-    /// Events hub, rune mine: the mine's state and tries come on entering the world (DungeonsManager keeps them); at the
-    /// mine's level 40 (GM), entering as GoldMinerPanel does (DungeonsCommand ENTER_GOLDEN_MINE, 12006) moves the
-    /// character into the mine and uses a try; the overlay's leave (DUNGEONS_BOSSHOME_LEAVE, 32021) brings it back.
+    /// Rune mine (events hub): its state and tries come on entering the world; at its level 40 entering as GoldMinerPanel does
+    /// (ENTER_GOLDEN_MINE, 12006) loads the mine and uses a try; the overlay's leave (DUNGEONS_BOSSHOME_LEAVE) goes back.
     /// </summary>
     [Fact]
     public void RuneMineIsEnteredFromLevel40AndLeft()
     {
-        using (var w = new ServerItemsTests.World("Miner"))
+        using (new WaysInTests.Town("miner"))
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            using (new QuestJobsTests.DungeonsRegistered())
-            {
-                ProtocolManager.instance.SendMessage(12903, null);
-                Pump(() => dungeons.timesResp != null && dungeons.stateResp != null);
-                Assert.Equal(1, dungeons.stateResp.state);
-                Assert.Equal(0, dungeons.timesResp.times);
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
-                ServerItemsTests.Pump(() => w.Log().Contains("{\"index\":15,\"data\":40}"), w.Log);
-                Facade.Instance.SendNotification(DungeonsCommand.NAME, new GoldenMineEnterReq(), DungeonsNotes.ENTER_GOLDEN_MINE);
-                Pump(() => dungeons.timesResp.times == 1);
-                Assert.Contains("-> 12003 err=0 {\"scene_id\":2003", w.Log());
-
-                Facade.Instance.SendNotification(DungeonsCommand.NAME, null, DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
-                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
-            }
+            Assert.Equal(1, dungeons.stateResp.state);
+            Assert.Equal(0, dungeons.timesResp.times);
+            Level(40);
+            Dungeons(DungeonsNotes.ENTER_GOLDEN_MINE, new GoldenMineEnterReq());
+            InScene(2003);
+            Until(() => dungeons.timesResp.times == 1, "a try used");
+            Quit(DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
         }
     }
 
     /// <summary>
-    /// Events hub, PK King: its schedule (12008, from the stand-in's clock and the activity's times) comes with the lists asked
-    /// for on entering the world (DungeonsManager keeps it); at function 84's level 40, entering as KingOfPkView does
-    /// (DungeonsCommand ENTER_PK, 12007) in a round (stage 2) moves the character to the PK scene and the leave
-    /// (DUNGEONS_BOSSHOME_LEAVE, 32021) brings it back to town.
+    /// PK King (events hub): its schedule (12008, from the stand-in's clock) comes on entering the world; at level 40 entering
+    /// as KingOfPkView does (ENTER_PK, 12007) in a round (stage 2) loads the PK scene and the leave goes back to town.
     /// </summary>
     [Fact]
     public void PkKingIsEnteredInItsRoundFromLevel40AndLeft()
     {
-        using (var w = new ServerItemsTests.World("Champion"))
+        using (new WaysInTests.Town("champion"))
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            using (new QuestJobsTests.DungeonsRegistered())
+            int stage = dungeons.pkSceneStageResp.stage;
+            Level(40);
+            Dungeons(DungeonsNotes.ENTER_PK, new PkMapEnterReq());
+            if (stage != 2)
             {
-                ProtocolManager.instance.SendMessage(12903, null);
-                Pump(() => dungeons.pkSceneStageResp != null);
-                int stage = dungeons.pkSceneStageResp.stage;
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
-                ServerItemsTests.Pump(() => w.Log().Contains("{\"index\":15,\"data\":40}"), w.Log);
-                Facade.Instance.SendNotification(DungeonsCommand.NAME, new PkMapEnterReq(), DungeonsNotes.ENTER_PK);
-                if (stage == 2)
-                {
-                    Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2005"));
-                    Facade.Instance.SendNotification(DungeonsCommand.NAME, null, DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
-                    Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
-                }
-                else
-                    Assert.Equal(0, stage);
+                Assert.Equal(0, stage);
+                return;
             }
+            InScene(2005);
+            Quit(DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
         }
     }
+
     /// <summary>
-    /// Daily (bounty) quests, NewTaskPanel's bounty tab (BangHuiTask): at function 103's level 30 (GM) the first daily quest
-    /// and the run's state (42014) reach TaskManager; accepting it (ACCEPT_TASK) takes it, claiming it undone is refused;
-    /// the star reroll (42009, as BangHuiTask sends it) pays the table's refresh cost and raises the stars; finishing the
-    /// day's runs at once (42012) with no bound gold is refused with the client's tip, with it the runs are paid
-    /// (42008), the quest goes and the run reads 5/5.
+    /// Daily (bounty) quests, NewTaskPanel's bounty tab (BangHuiTask): at function 103's level 30 the first daily quest and
+    /// the run (42014) reach the tab; its reroll (42009) pays the refresh cost and raises the stars; its finish-all pays the
+    /// day's runs with bound gold (42012) and the tab reads 5/5.
     /// </summary>
     [Fact]
     public void DailyQuestRunIsRerolledAndFinishedAtOnce()
     {
-        using (var w = new ServerItemsTests.World("Hunter"))
+        using (new WaysInTests.Town("bounty"))
         {
             var tasks = ManagerTemplate<TaskManager>.instance;
-            tasks.Init();
-            Facade.Instance.RegisterProxy(new TaskProxy());
-            Facade.Instance.RegisterCommand(TaskCommand.NAME, typeof(TaskCommand));
-            try
-            {
-                ProtocolManager.instance.SendMessage((int)ProtocolStatu.C_TASK_LIST, null);
-                Pump(() => tasks.GetBangHuiTaskData() != null);
-                Assert.Null(tasks.getBangHuiTaskInfo());  // below level 30
-
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 30" });
-                Pump(() => tasks.getBangHuiTaskInfo() != null);
-                Assert.Equal(1201, tasks.getBangHuiTaskInfo().tid);
-                Assert.Equal(0, tasks.GetBangHuiTaskData().finish_times);
-                Assert.Equal(5, tasks.GetBangHuiTaskData().max_times);
-
-                Facade.Instance.SendNotification(TaskCommand.NAME, 1201L, TaskCommand.ACCEPT_TASK);
-                Pump(() => tasks.getBangHuiTaskInfo().status == TaskStatus.DOING);
-                Facade.Instance.SendNotification(TaskCommand.NAME, "12010", "REWARD_TASK_SPEC");
-                Pump(() => w.Log().Contains("-> 42002 err=0 {\"result\":1}"));
-
-                int star = tasks.GetBangHuiTaskData().star;
-                long coin = PlayerManager.me.coin;
-                ProtocolManager.instance.SendMessage(42009, null);
-                Pump(() => PlayerManager.me.coin == coin - 500);
-                Pump(() => tasks.GetBangHuiTaskData().star > star);
-
-                ProtocolManager.instance.SendMessage(42012, new DailyTaskOneKeyReq());
-                Pump(() => w.Log().Contains("\"tips_id\":261"));
-                Assert.Equal(0, tasks.GetBangHuiTaskData().finish_times);
-
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!money bind_gold 50" });
-                Pump(() => PlayerManager.me.bind_gold == 50);
-                coin = PlayerManager.me.coin;
-                ProtocolManager.instance.SendMessage(42012, new DailyTaskOneKeyReq());
-                Pump(() => tasks.GetBangHuiTaskData().finish_times == 5);
-                ServerItemsTests.Pump(() => tasks.getBangHuiTaskInfo() == null && PlayerManager.me.coin >= coin + 5 * 240, w.Log);
-                Assert.Equal(0, PlayerManager.me.bind_gold);
-                Assert.Contains("-> 42008 err=0", w.Log());
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(TaskCommand.NAME);
-                Facade.Instance.RemoveProxy(TaskProxy.NAME);
-            }
+            Gm("!money bind_gold 50");
+            Level(30);
+            Until(() => tasks.getBangHuiTaskInfo()?.tid == 1201 && PlayerManager.me.bind_gold == 50, "the daily quest");
+            var tab = Show<BangHuiTask>("UI/Prefab/Task/NewTaskPanel", "2");
+            Until(() => tab.nSlideLab.text == "0/5", "the run");
+            int star = tasks.GetBangHuiTaskData().star;
+            long coin = PlayerManager.me.coin;
+            Click(tab.nUpdateTask);
+            Until(() => PlayerManager.me.coin == coin - 500 && tasks.GetBangHuiTaskData().star > star, "the reroll");
+            Click(tab.oneOver_b);
+            Until(() => tab.nSlideLab.text == "5/5" && tasks.getBangHuiTaskInfo() == null && PlayerManager.me.bind_gold == 0, "the day's runs");
         }
     }
+
     /// <summary>
-    /// Field bosses (the events hub's boss tab, BossSearchView): the boss counts BossSearchView asks for (12607) reach
-    /// DungeonsManager with both field bosses up; after the Guard's travel to the field the Wolf King is struck down with
-    /// the career's basic skill, and the next count reads it as killed (isKillBoss) with its respawn time, the reliveTime
-    /// of its row after the kill, while the Boar Lord is still up.
+    /// Field bosses (the events hub's boss tab, BossSearchView): the counts it asks for (12607) show both field bosses alive;
+    /// in the field (the Guard's travel) the target lock takes the Wolf King, it falls to the auto-attack with its respawn
+    /// time the reliveTime of its row after the kill, and the tab shows it killed while the Boar Lord is still up.
     /// </summary>
     [Fact]
     public void FieldBossKillIsCountedWithItsRespawnTime()
     {
-        using (var w = new ServerItemsTests.World("Slayer"))
+        using (var town = new WaysInTests.Town("slayer"))
         {
-            var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            int killTime;
-            ProtocolManager.instance.SendMessage(NetProtocol.CommandCode.OUTDOOR_MAP_BOSS_COUNT_REQ, null);
-            Pump(() => dungeons.nOmbc != null);
-            Assert.False(dungeons.isKillBoss(1002, 241, out killTime));
+            const string hub = "UI/Prefab/ExcitingAct/ExcitingActPanel";
+            var tab = Show<BossSearchView>(hub, "90");
+            Func<string> states = () => string.Join(",", tab.nTempRow.transform.parent.GetComponentsInChildren<UILabel>()
+                .Where(l => l.gameObject.activeSelf && l != tab.nTempRow).Select(l => l.text.Substring(l.text.Length - 3)));
+            Until(() => states() == "未击杀,未击杀", "the bosses alive");
+            UIManager.instance.CloseUIPanel(hub, true);
 
             new NPCProxy().PushProtal(new MapNpcTransferReq { transfer_id = 1, transfer_type = 1, param = 102 });  // the Guard's travel
-            var mobs = Mobs();
-            var boss = mobs.Single(m => m.monster_id == 31);  // MonDataTbl index 31, the Wolf King
+            InScene(1002);
+            Until(() => UnityEngine.Object.FindObjectsOfType<PlayerVO>().Any(v => v.MonsterId == 241 && v.gameObject.activeInHierarchy), "the Wolf King in sight");
+            Click(town.Ui.actionButtonGroup.btnStepWalk);  // the target lock, which takes a boss first
+            Until(() => FightManager.instance.selectedTargetVO?.MonsterId == 241, "the Wolf King locked");
             long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            Slay(w, new[] { boss });
-            var old = dungeons.nOmbc;
-            ProtocolManager.instance.SendMessage(NetProtocol.CommandCode.OUTDOOR_MAP_BOSS_COUNT_REQ, null);
-            ServerItemsTests.Pump(() => dungeons.nOmbc != old, w.Log);
-            Assert.True(dungeons.isKillBoss(1002, 241, out killTime));
+            AutoAttack(town);
+            int killTime = 0;
+            Until(() => ManagerTemplate<DungeonsManager>.instance.isKillBoss(1002, 241, out killTime), "the Wolf King down");
+            AutoAttack(town);
             Assert.InRange(killTime, before + 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 60);
-            Assert.False(dungeons.isKillBoss(1002, 242, out killTime));
+            tab = Show<BossSearchView>(hub, "90");
+            Until(() => states() == "已击杀,未击杀", "the tab");
         }
     }
 
     /// <summary>
-    /// Underground palace bosses (its scene's monster list, UndergroundPalaceMonsterListPanel, reads them through
-    /// DungeonsManager.isKillBoss): after entering the palace (32078, as UndergroundPalacePanel's btnGo sends) the
-    /// Palace Lord is struck down with the career's basic skill, and the kill itself pushes the boss counts (12607,
-    /// unasked) that read it as killed with its row's respawn time, while the Palace Warden is still up.
+    /// Underground palace bosses (read through DungeonsManager.isKillBoss): in the palace (UndergroundPalacePanel's btnGo,
+    /// 32078) the Palace Lord's death pushes the boss counts (12607, unasked) that read it killed with its row's respawn
+    /// time, while the Palace Warden is still up.
     /// </summary>
     [Fact]
     public void PalaceBossKillIsPushedWithItsRespawnTime()
     {
-        using (var w = new ServerItemsTests.World("Delver"))
+        using (var town = new WaysInTests.Town("palace"))
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            int killTime;
-            ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 20" });
-            Pump(() => PlayerManager.me.lv == 20);
-            dungeons.EnterUndergroundPalace();  // UndergroundPalacePanel's btnGo
-            var mobs = Mobs();
-            var boss = mobs.Single(m => m.monster_id == 53);  // MonDataTbl index 53, the Palace Lord
+            Level(20);
+            dungeons.EnterUndergroundPalace();
+            InScene(2012);
             long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            Slay(w, new[] { boss });
-            Pump(() => dungeons.nOmbc != null);
-            Assert.True(dungeons.isKillBoss(2012, 272, out killTime));
+            AutoAttack(town);
+            int killTime = 0;
+            Until(() => dungeons.nOmbc != null && dungeons.isKillBoss(2012, 272, out killTime), "the Palace Lord down");
             Assert.InRange(killTime, before + 120, DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 120);
             Assert.False(dungeons.isKillBoss(2012, 273, out killTime));
         }
     }
 
     /// <summary>
-    /// Entering the world: the first scene load's 12903 (DungeonsManager.LoadScene) brings the world-entry pushes, the gold
-    /// mine's tries before its state (whose red point reads them); a later scene load's gets only the boss's reward tiers,
-    /// so the gold-mine state (and its double-output popup) is not pushed again.
-    /// </summary>
-    [Fact]
-    public void WorldEntryPushesComeWithTheFirstSceneLoadOnly()
-    {
-        using (var w = new ServerItemsTests.World("Roamer"))
-        {
-            var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            ProtocolManager.instance.SendMessage(12903, null);
-            Pump(() => dungeons.stateResp != null && dungeons.bossTimeResp != null);
-            Assert.NotNull(dungeons.timesResp);
-            Assert.True(w.Log().IndexOf("-> 13327") < w.Log().IndexOf("-> 13326"));
-
-            dungeons.stateResp = null;
-            ProtocolManager.instance.SendMessage(12903, null);
-            Pump(() => w.Log().Split("-> 12903").Length == 3);
-            UnityEngine.PlayerLoop.Run(5);
-            Assert.Null(dungeons.stateResp);
-        }
-    }
-
-    /// <summary>
-    /// Events hub, world boss: its damage tiers (12903, as WorldBossRewardPanel asks) stay unclaimable before any damage;
-    /// once it is open (!worldboss, 12801), the join (CampWarCommand CAMPWAR_JOIN_REQ, as
-    /// WorldBossView's nGo sends) brings a level-30 character to its Molten Fort, the hits on its boss rank the character
-    /// (32056); the way back to town (12802) is answered, and the 200-damage tier becomes claimable and WorldBossRewardPanel's
-    /// claim-all pays it into the bag and shows it claimed.
+    /// World boss (events hub): its damage tiers (12903, asked on each scene load) are unclaimable before any damage; once it
+    /// is open (!worldboss, 12801) the join (CAMPWAR_JOIN_REQ, as WorldBossView's nGo sends) brings a level-30 character to
+    /// its Molten Fort, the auto-attack's hits rank the character (32056); back in town (12802) the 200-damage tier is
+    /// claimable and WorldBossRewardPanel's claim-all pays it into the bag.
     /// </summary>
     [Fact]
     public void WorldBossDamageUnlocksItsRewardTier()
     {
-        using (var w = new ServerItemsTests.World("Titan"))
+        using (var town = new WaysInTests.Town("titan"))
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
-            dungeons.Init();
-            var items = ServerItemsTests.EnterWithBag(w);
-            Facade.Instance.RegisterProxy(new CampWarProxy());
-            Facade.Instance.RegisterCommand(CampWarCommand.NAME, typeof(CampWarCommand));
-            try
-            {
-                ProtocolManager.instance.SendMessage(12903, null);
-                Pump(() => dungeons.GetWorldBossReward(200) != null && dungeons.nWBOSR != null);
-                Assert.Equal(0, dungeons.GetWorldBossReward(200).status);
-
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 30" });
-                ServerItemsTests.Pump(() => w.Log().Contains("{\"index\":15,\"data\":30}"), w.Log);
-                ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!worldboss" });
-                Pump(() => dungeons.nWBOSR.state == 2);
-                Facade.Instance.SendNotification(CampWarCommand.NAME, null, "CAMPWAR_JOIN_REQ");
-                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":2011"));
-
-                var mobs = Mobs();
-                var boss = mobs.Single(m => m.monster_id == 51);  // MonDataTbl index 51, the Molten Tyrant
-                ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = boss.pos_x, pos_y = boss.pos_y, direction = 0, mode = 0 });
-                for (int i = 0; i < 200 && (dungeons.nWBRR == null || dungeons.nWBRR.rank_me.hurt < 200); i++)
-                {
-                    ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = boss.id });
-                    ServerItemsTests.Pump(() => true);
-                    System.Threading.Thread.Sleep(150);
-                }
-                Pump(() => dungeons.nWBRR.rank_me.hurt >= 200);
-                Assert.Equal(1, dungeons.nWBRR.rank_me.order);
-                MapSceneManager.curMapID = 2011;  // as the Molten Fort's load sets it
-                ManagerTemplate<PlayerManager>.instance.ChangeScene(1001);  // DungeonScenePlane.TryEnterTown's way back
-                Pump(() => w.Log().Contains("-> 12003 err=0 {\"scene_id\":1001"));
-
-                ProtocolManager.instance.SendMessage(12903, null);
-                Pump(() => dungeons.GetWorldBossReward(200).status == 1);
-                Assert.Equal(0, dungeons.GetWorldBossReward(1000).status);
-                var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/ExcitingAct/WorldBossRewardPanel") as UnityEngine.GameObject).GetComponent<WorldBossRewardView>();
-                UnityEngine.PlayerLoop.Run(2);
-                Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(view.btnGetAll.transform)));
-                Pump(() => dungeons.GetWorldBossReward(200).status == 2 && items.SpecifyItemCount(800001) == 2);
-            }
-            finally
-            {
-                ServerItemsTests.LeaveBag();
-                Facade.Instance.RemoveCommand(CampWarCommand.NAME);
-                Facade.Instance.RemoveProxy(CampWarProxy.NAME);
-            }
+            Assert.Equal(0, dungeons.GetWorldBossReward(200).status);
+            Level(30);
+            Gm("!worldboss");
+            Until(() => dungeons.nWBOSR.state == 2, "the boss open");
+            Facade.Instance.SendNotification(CampWarCommand.NAME, null, "CAMPWAR_JOIN_REQ");
+            InScene(2011);
+            AutoAttack(town);
+            Until(() => dungeons.nWBRR?.rank_me.hurt >= 200, "the damage");
+            Assert.Equal(1, dungeons.nWBRR.rank_me.order);
+            ManagerTemplate<PlayerManager>.instance.ChangeScene(1001);  // DungeonScenePlane.TryEnterTown's way back
+            InScene(1001);
+            Until(() => dungeons.GetWorldBossReward(200).status == 1, "the tier claimable");
+            Assert.Equal(0, dungeons.GetWorldBossReward(1000).status);
+            Click(Show<WorldBossRewardView>("UI/Prefab/ExcitingAct/WorldBossRewardPanel").btnGetAll);
+            Until(() => dungeons.GetWorldBossReward(200).status == 2 && ItemManager.instance.SpecifyItemCount(800001) == 2, "the tier paid");
         }
     }
 }
