@@ -99,6 +99,7 @@ public class BangHuiTask : TaskViewChild
         // ComplateTask then resets the star width.
         EventManager.instance.AddEventListener(EventManager.instance, "GET_GUILD_INFO_COMP", DelayRefreshMoney);
         EventManager.instance.AddEventListener(EventManager.instance, "GET_GUILD_INFO_COMP", ComplateTask);
+        EventManager.instance.AddEventListener(this, "UPDATE_PLAYER_INFO", DelayRefreshMoney);
         var temp = new GameEventNeedNotify(this, "UPDATE_PLAYER_INFO");
         temp.addIntProp(PlayerProperty.IntPropertyUpdateType.coin);
         temp.addIntProp(PlayerProperty.IntPropertyUpdateType.gold);
@@ -117,6 +118,7 @@ public class BangHuiTask : TaskViewChild
     {
         EventManager.instance.RemoveEventListener(EventManager.instance, "GET_GUILD_INFO_COMP", DelayRefreshMoney);
         EventManager.instance.RemoveEventListener(EventManager.instance, "GET_GUILD_INFO_COMP", ComplateTask);
+        EventManager.instance.RemoveEventListener(this, "UPDATE_PLAYER_INFO", DelayRefreshMoney);
     }
 
     //刷新讨伐

@@ -329,8 +329,9 @@ public class QuestJobsTests
 
     /// <summary>
     /// Daily (bounty) quests, NewTaskPanel's bounty tab (BangHuiTask): at function 103's level 30 the first daily quest and
-    /// the run (42014) reach the tab; its reroll (42009) pays the refresh cost and raises the stars; its finish-all pays the
-    /// day's runs with bound gold (42012) and the tab reads 5/5.
+    /// the run (42014) reach the tab; its reroll (42009) pays the refresh cost and raises the stars; its finish-all without
+    /// the bound gold opens the gold's source, and once the gold comes (the tab follows the money) the day's runs are paid
+    /// (42012) and the tab reads 5/5.
     /// </summary>
     [Fact]
     public void DailyQuestRunIsRerolledAndFinishedAtOnce()
@@ -338,15 +339,18 @@ public class QuestJobsTests
         using (new WaysInTests.Town("bounty"))
         {
             var tasks = ManagerTemplate<TaskManager>.instance;
-            Gm("!money bind_gold 50");
             Level(30);
-            Until(() => tasks.getBangHuiTaskInfo()?.tid == 1201 && PlayerManager.me.bind_gold == 50, "the daily quest");
             var tab = Show<BangHuiTask>("UI/Prefab/Task/NewTaskPanel", "2");
-            Until(() => tab.nSlideLab.text == "0/5", "the run");
+            Until(() => tab.nSlideLab.text == "0/5" && tasks.getBangHuiTaskInfo()?.tid == 1201, "the run");
             int star = tasks.GetBangHuiTaskData().star;
             long coin = PlayerManager.me.coin;
             Click(tab.nUpdateTask);
             Until(() => PlayerManager.me.coin == coin - 500 && tasks.GetBangHuiTaskData().star > star, "the reroll");
+
+            Click(tab.oneOver_b);
+            Shown<AlertPanel>(a => a.name == "AlertPanelMaterialWhereFrom");
+            Gm("!money bind_gold 50");
+            Until(() => PlayerManager.me.bind_gold == 50, "the gold");
             Click(tab.oneOver_b);
             Until(() => tab.nSlideLab.text == "5/5" && tasks.getBangHuiTaskInfo() == null && PlayerManager.me.bind_gold == 0, "the day's runs");
         }
