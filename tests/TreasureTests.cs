@@ -2,12 +2,13 @@ using System.Linq;
 using NetProtocol;
 using PrireLin.Managers;
 using PureMVC.Patterns;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The treasure hunt (daily events' Treasure Hunt tab, HUD dig button) and the festival panel's spending rebate (tab 14)
-/// against the game-server stand-in: a new character logged in through the client's own network (ServerItemsTests.World),
-/// then NewActivityManager holds what the stand-in pushes and the client's own requests move it.
+/// The treasure hunt (treasure map panel, HUD dig button) from the town (WaysInTests.Town), and the festival panel's spending
+/// rebate (tab 14) on a character logged in through the client's own network (ServerItemsTests.World): NewActivityManager
+/// holds what the stand-in pushes and the client's own requests move it.
 /// </summary>
 public class TreasureTests
 {
@@ -24,41 +25,41 @@ public class TreasureTests
         return ManagerTemplate<NewActivityManager>.instance;
     }
 
+    static void Click(Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
+
+    static void Until(System.Func<bool> done, string what) => WaysInTests.Town.Until(() => done() ? "" : null, what);
+
     /// <summary>
-    /// A hunt (13382, as TreasureMapNotOpened starts it) takes one treasure map and gives a treasure of DataTreasureTbl
-    /// (13381 into NewActivityManager.currentTreasure); in its scene (12802) at its place (12002) the dig (13383, as
-    /// TownUI sends it) pays one of the treasure's reward rows into the bag and ends the hunt.
+    /// A hunt from the town: the treasure map panel's open button (TreasureMapNotOpened, 13382) takes one treasure map and
+    /// gives a treasure of DataTreasureTbl (13381 into NewActivityManager.currentTreasure); its go button
+    /// (TreasureMapOpened) takes the hero into the treasure's scene (12802) where it lies elsewhere, the walk to its place
+    /// (PathGuideManager, as the minimap's tap) shows TownUI's dig button, and the dig (13383, once its progress bar
+    /// ends) pays one of the treasure's reward rows into the bag and ends the hunt.
     /// </summary>
     [Fact]
     public void HuntTakesAMapAndTheDigAtTheSpotPaysAReward()
     {
-        using (var w = new ServerItemsTests.World("Digger"))
+        using (var town = new WaysInTests.Town("digger"))
         {
-            var acts = FreshActivities();
-            ItemManager items = ServerItemsTests.EnterWithBag(w);
-            try
-            {
-                Pump(() => acts.findTreasureResp != null);
-                Gm("!level 20");
-                Pump(() => PlayerManager.me.lv == 20);
-                Gm("!goods 900021 1");
-                Pump(() => items.SpecifyItemCount(900021) == 1);
-                ProtocolManager.Send(13382, new StartFindTreasureReq { is_double = 0 });   // TreasureMapNotOpened's open button (no prefab holds it)
-                Pump(() => acts.currentTreasure != null && items.SpecifyItemCount(900021) == 0);
-                Assert.Equal(1, acts.findTreasureResp.times);
-                var treasure = acts.currentTreasure;
+            var acts = ManagerTemplate<NewActivityManager>.instance;
+            var items = ManagerTemplate<ItemManager>.instance;
+            Gm("!level 20");
+            Until(() => PlayerManager.me.lv == 20, "level 20");
+            Gm("!goods 900021 1");
+            Until(() => items.SpecifyItemCount(900021) == 1, "the treasure map");
+            var view = ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/DailyActivity/TreasureMap/TreasureMapPanel").GetComponent<TreasureMapPanel>().treasureMapView;
+            view.UpdateInfo();   // as TownUI's treasure button opens it
+            Click(UIUtil.GetChildByName<UIButton>(view.gameObject, "btnOpen", true));
+            Until(() => acts.currentTreasure != null && items.SpecifyItemCount(900021) == 0, "the hunt");
+            Assert.Equal(1, acts.findTreasureResp.times);
+            var treasure = acts.currentTreasure;
 
-                if (treasure.scenePos.scene != 1001)
-                    ServerItemsTests.World.Ask(12802, new ChangeSceneReq { scene_id = treasure.scenePos.scene }, 12003);
-                ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = acts.findTreasureResp.x, pos_y = acts.findTreasureResp.y });
-                ProtocolManager.Send(13383, null);   // TownUI's dig button, once its timer ends
-                Pump(() => acts.currentTreasure == null && treasure.reward[0].lists.Any(r => items.SpecifyItemCount(r.itemId) == r.num));
-            }
-            finally
-            {
-                acts.Dispose();
-                ServerItemsTests.LeaveBag();
-            }
+            Click(UIUtil.GetChildByName<UIButton>(view.gameObject, "btnGoto", true));
+            Until(() => MapSceneManager.curMapID == treasure.scenePos.scene && !MapSceneManager.instance.isLoadingScene, "the treasure's scene");
+            ManagerTemplate<PathGuideManager>.instance.MoveToPosition(acts.findTreasureResp.x, acts.findTreasureResp.y);
+            Until(() => town.Ui.btnDigger.gameObject.activeInHierarchy, "the dig button");
+            Click(town.Ui.btnDigger);
+            Until(() => acts.currentTreasure == null && treasure.reward[0].lists.Any(r => items.SpecifyItemCount(r.itemId) == r.num), "the treasure");
         }
     }
 
