@@ -5,6 +5,7 @@ using PrireLin.Managers;
 using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
+using static CrossBattleTests;
 
 /// <summary>
 /// The camp siege war (job 19) from the town (WaysInTests.Town): CampWarCommand sends what the camp war's panels send,
@@ -12,25 +13,15 @@ using Xunit;
 /// </summary>
 public class CampWarTests
 {
-    static void Until(Func<bool> done, string what) => WaysInTests.Town.Until(() => done() ? "" : null, what);
-
-    static void Click(Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
-
-    static T Active<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
-
     static CampWarManager Camp => ManagerTemplate<CampWarManager>.instance;
 
-    static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-
-    static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
-
-    // At level 40, the war's sign-up (CampEnterWarPage's CAMPWAR_APPLY_REQ), told by CampWarProxy's tip.
+    // At level 40, the war's sign-up (CampNpcRequestPage's CAMPWAR_APPLY_REQ), told by CampWarProxy's tip.
     static void Apply()
     {
         Gm("!level 40");
         Until(() => PlayerManager.me.lv == 40, "level 40");
         Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
-        Until(() => Active<TipsView>()?.txtTips.text == "You have joined the siege.", "the sign-up's tip");
+        Tip("You have joined the siege.");
     }
 
     // The jump to the siege field (NewCampWarPanel's enter, CAMPWAR_JOIN_REQ).
@@ -114,7 +105,7 @@ public class CampWarTests
             Until(() => Camp.gateHpResp.percent == 0, "the gate down");   // the hero keeps hitting its target
             Stage(2);
             ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/CampWar/CampWarFlagPanel");   // the flag's NPC
-            Click(WaysInTests.Town.Until(() => Active<CampWarFlagPanel>(), "the flag's panel").btnRobFlag);
+            Click(Until(() => Active<CampWarFlagPanel>(), "the flag's panel").btnRobFlag);
             Until(() => Camp.masterResp?.name == "Hero" && Active<CampWarFlagPanel>() == null, "the city held");
             Assert.InRange(Camp.masterResp.time, Now + 1, Now + 300);
         }

@@ -14,21 +14,26 @@ using Xunit;
 /// </summary>
 public class CrossBattleTests
 {
-    static void Until(Func<bool> done, string what) => WaysInTests.Town.Until(() => done() ? "" : null, what);
+    // The town's helpers, shared with the camp war, team dungeon and treasure tests (using static CrossBattleTests).
+    internal static T Until<T>(Func<T> found, string what) where T : class => WaysInTests.Town.Until(found, what);
 
-    static void Click(Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
+    internal static void Until(Func<bool> done, string what) => Until(() => done() ? "" : null, what);
 
-    static T Active<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
+    internal static void Click(Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
+
+    internal static T Active<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
+
+    internal static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
+
+    internal static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
     static CrossServiceBattleManager Cross => ManagerTemplate<CrossServiceBattleManager>.instance;
-
-    static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
     // At level 40, the solo battlefield's sign-up (ChooseBattleFieldItem) and, its entry window open, the entry
     // (CampEnterWarPage) into the battle's scene; its four crystals.
     static StoneNpc[] Enter()
     {
-        ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = "!level 40" });
+        Gm("!level 40");
         Until(() => PlayerManager.me.lv == 40, "level 40");
         Facade.Instance.SendNotification(CrossServiceBatlleCommand.NAME, new CrossFightRegisterReq { id = 1 }, CrossServiceBatlleNotes.START_BATTLE_REQ);
         Until(() => Cross.nBattleRegisterResp?.state == 2 && Cross.nBattleRegisterResp.time > Now, "the entry window");
@@ -46,7 +51,7 @@ public class CrossBattleTests
         Until(() => Cross.nCrossMyInfoResp.stone == had + 1, "the ore");
     }
 
-    static void Tip(string text) => Until(() => Active<TipsView>()?.txtTips.text == text, text);
+    internal static void Tip(string text) => Until(() => Active<TipsView>()?.txtTips.text == text, text);
 
     /// <summary>Entering: the hero is in the battle's scene on a side, with the battle's type, end time and both sides'
     /// honour at 0 (CrossBattleScene's bars).</summary>

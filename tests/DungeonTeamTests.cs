@@ -5,6 +5,7 @@ using Newtonsoft.Json.Linq;
 using PrireLin.Managers;
 using UnityEngine;
 using Xunit;
+using static CrossBattleTests;
 
 /// <summary>
 /// The dungeon hall's team and VIP dungeons against the game-server stand-in: the team dungeon from the town
@@ -13,16 +14,6 @@ using Xunit;
 /// </summary>
 public class DungeonTeamTests
 {
-    static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
-
-    static void Click(Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
-
-    static T Active<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
-
-    static T Until<T>(Func<T> found, string what) where T : class => WaysInTests.Town.Until(found, what);
-
-    static void Until(Func<bool> done, string what) => Until(() => done() ? "" : null, what);
-
     /// <summary>
     /// Team dungeon Bandit Camp (TeamBossDataTbl 2, two members, level 20): the team dungeons' panel (the chat link's way
     /// in) picks it at level 40 and its create button makes the party (13024), the other player joins from the recruit

@@ -4,6 +4,7 @@ using PrireLin.Managers;
 using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
+using static CrossBattleTests;
 
 /// <summary>
 /// The treasure hunt (treasure map panel, HUD dig button) from the town (WaysInTests.Town), and the festival panel's spending
@@ -14,8 +15,6 @@ public class TreasureTests
 {
     static void Pump(System.Func<bool> done) => ServerItemsTests.Pump(done);
 
-    static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
-
     static NewActivityManager FreshActivities()
     {
         ManagerTemplate<RedPointManager>.instance.Dispose();
@@ -24,10 +23,6 @@ public class TreasureTests
         ManagerTemplate<NewActivityManager>.instance.Init();
         return ManagerTemplate<NewActivityManager>.instance;
     }
-
-    static void Click(Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
-
-    static void Until(System.Func<bool> done, string what) => WaysInTests.Town.Until(() => done() ? "" : null, what);
 
     /// <summary>
     /// A hunt from the town: the treasure map panel's open button (TreasureMapNotOpened, 13382) takes one treasure map and
