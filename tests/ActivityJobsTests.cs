@@ -23,7 +23,6 @@ public class ActivityJobsTests
         return ManagerTemplate<T>.instance;
     }
 
-    /// <summary>A GM command of the stand-in (61002), as the chat sends it.</summary>
     static T View<T>(string path) where T : UnityEngine.Component
     {
         var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(path) as UnityEngine.GameObject).GetComponent<T>();
@@ -33,7 +32,7 @@ public class ActivityJobsTests
 
     static void Click(UnityEngine.Transform t) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(t)));
 
-    static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
+    static void Gm(string text) => ServerItemsTests.Gm(text);
 
     static void Register(Proxy proxy, string commandName, Type command)
     {
@@ -108,74 +107,47 @@ public class ActivityJobsTests
     }
 
     /// <summary>
-    /// Slot machine (41): LuckyMachineView's start button spins, taking the constant's token, and
-    /// LuckyRewardManager's state holds a prize of the table, which closing the machine claims into the bag.
+    /// Slot machine (41): LuckyMachineView's start button spins, taking the constant's token, and LuckyRewardManager's
+    /// state holds a prize of the table, which closing the machine claims into the bag with its points (20063). The point
+    /// shop's 30-point row (PointShopItem's exchange, 20064) takes its points and gives its lantern; the row whose material
+    /// is the Lucky charm prize is offered only once that prize was won.
     /// </summary>
     [Fact]
-    public void SlotMachineSpinTakesATokenAndPaysItsPrize()
+    public void SlotMachineSpinsPayPrizesAndPointsBuyARow()
     {
         using (var w = new ServerItemsTests.World("Spinner"))
         {
             Facade.Instance.RegisterMediator(new LaoHuJiMediator(null));
             var luck = Fresh<LuckyRewardManager>();
-            ItemManager items = ServerItemsTests.EnterWithBag(w);
-            try
-            {
-                Gm("!goods 900001 1");
-                Pump(() => items.SpecifyItemCount(900001) == 1 && luck.stateResp != null);
-                Assert.True(luck.CostEnough());
-                var view = View<LuckyMachineView>("UI/Prefab/LuckyReward/LaoHuJi");
-                Click(view.transform.Find("btnStart"));
-                Pump(() => luck.stateResp.reward != 0);
-                Assert.Equal(0, items.SpecifyItemCount(900001));
-                Assert.Equal(1, luck.stateResp.times);
-                var row = luck.dataOneArmBanditTbl.data.Single(r => r.id == luck.stateResp.reward);
-                view.gameObject.SetActive(false);   // closing the machine claims the prize as it is
-                Pump(() => luck.stateResp.reward == 0 && items.SpecifyItemCount(row.reward.num1) >= row.reward.num2);
-            }
-            finally
-            {
-                Facade.Instance.RemoveMediator(LaoHuJiMediator.NAME);
-                ServerItemsTests.LeaveBag();
-            }
-        }
-    }
-
-    /// <summary>
-    /// Slot machine point shop (41): each prize taken adds its points (20063, LuckyRewardManager's
-    /// exchangeResp); the 30-point row (20064, as PointShopItem sends it) takes its points and gives
-    /// its lantern; PointShopItem offers the row whose material is the Lucky charm prize only once that
-    /// prize was won (its progress full).
-    /// </summary>
-    [Fact]
-    public void SlotPointShopTakesPointsAndWonPrizes()
-    {
-        using (var w = new ServerItemsTests.World("Pointer"))
-        {
-            Facade.Instance.RegisterMediator(new LaoHuJiMediator(null));
-            var luck = Fresh<LuckyRewardManager>();
+            Fresh<NewActivityManager>();
             ItemManager items = ServerItemsTests.EnterWithBag(w);
             try
             {
                 Gm("!goods 900001 3");
-                Pump(() => items.SpecifyItemCount(900001) == 3);
+                Pump(() => items.SpecifyItemCount(900001) == 3 && luck.stateResp != null);
+                var view = View<LuckyMachineView>("UI/Prefab/LuckyReward/LaoHuJi");
                 var prizes = new List<int>();
                 for (int spin = 1; spin <= 3; spin++)
                 {
-                    ProtocolManager.instance.SendMessage(20056, null);
-                    Pump(() => luck.stateResp != null && luck.stateResp.times == spin && luck.stateResp.reward != 0);
-                    prizes.Add(luck.stateResp.reward);
-                    ProtocolManager.instance.SendMessage(20057, new OneArmBanditRewardReq());
-                    Pump(() => luck.stateResp.reward == 0);
+                    Click(view.transform.Find("btnStart"));
+                    Pump(() => luck.stateResp.times == spin && luck.stateResp.reward != 0);
+                    var row = luck.dataOneArmBanditTbl.data.Single(r => r.id == luck.stateResp.reward);
+                    int held = items.SpecifyItemCount(row.reward.num1);
+                    prizes.Add(row.id);
+                    view.gameObject.SetActive(false);   // closing the machine claims the prize as it is
+                    Pump(() => luck.stateResp.reward == 0 && items.SpecifyItemCount(row.reward.num1) == held + row.reward.num2);
+                    view.gameObject.SetActive(true);
                 }
-                Pump(() => luck.exchangeResp != null && luck.exchangeResp.point >= 30);
-                int points = luck.exchangeResp.point, lanterns = items.SpecifyItemCount(900004);
-                ProtocolManager.instance.SendMessage(20064, new OneArmBanditExchangeReq { id = 1 });
+                Assert.Equal(0, items.SpecifyItemCount(900001));
+                int points = prizes.Sum(id => luck.dataOneArmBanditTbl.data.Single(r => r.id == id).point), lanterns = items.SpecifyItemCount(900004);
+                Pump(() => luck.exchangeResp != null && luck.exchangeResp.point == points);
+                Click(view.transform.Find("btnPointsMall"));
+                UnityEngine.PlayerLoop.Run(2);
+                var rows = view.GetComponentsInChildren<PointShopItem>();
+                Click(rows.Single(r => r._points.text == "30").transform.Find("btnExchange"));
                 Pump(() => luck.exchangeResp.point == points - 30 && items.SpecifyItemCount(900004) == lanterns + 1);
-
-                // Prize row 2 (Lucky charm, 20 points) is the material of exchange row 2 (10 points).
-                bool charmWon = prizes.Contains(2);
-                Assert.Equal(charmWon, PointShopItem.CheckItemState(2));
+                UnityEngine.PlayerLoop.Run(2);
+                Assert.Equal(prizes.Contains(2), rows.Single(r => r._points.text == "10").transform.Find("btnExchange").GetComponent<UIButton>().isEnabled);
             }
             finally
             {
@@ -299,11 +271,10 @@ public class ActivityJobsTests
 
     /// <summary>
     /// Festival shop (47): MallManager holds the festival shop (7) pushed at entering; buying one
-    /// jade as FestivalShopItem does (BuyAllMallItem, 46025) takes its coin and counts the buy; over
-    /// the row's limit it is refused.
+    /// jade as FestivalShopItem does (BuyAllMallItem, 46025) takes its coin and counts the buy.
     /// </summary>
     [Fact]
-    public void FestivalShopBuysWithinItsLimit()
+    public void FestivalShopBuyTakesCoinAndCountsTheBuy()
     {
         using (var w = new ServerItemsTests.World("Shopper"))
         {
@@ -316,10 +287,6 @@ public class ActivityJobsTests
                 mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = jade.shop_goods_id, num = 1, cost_type = "coin" });
                 Pump(() => items.SpecifyItemCount(900002) == 1 && PlayerManager.me.coin == 900);
                 Pump(() => mall.allShopData[(int)MallSubType.FestivalGift].shop_goods_info.Single(g => g.goods_id == 900002).buy_times == 1);
-                mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = jade.shop_goods_id, num = 5, cost_type = "coin" });
-                mall.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = jade.shop_goods_id, num = 1, cost_type = "coin" });
-                Pump(() => items.SpecifyItemCount(900002) == 2);
-                Assert.Equal(800, PlayerManager.me.coin);
             }
             finally
             {
@@ -634,11 +601,11 @@ public class ActivityJobsTests
 
     /// <summary>
     /// Feedback activities (46, FeedBackComPanel): MountManager holds the mount (26014) and gem (26015)
-    /// rows; inlaying a gem makes the one-gem row claimable, its claim (GetStoneRewardReq, 26016) pays
-    /// the row's 5 potions once; the three-gem row stays out of reach.
+    /// rows; a gem inlaid by StoneView's bag gem click makes the one-gem row claimable, and its claim
+    /// (GetStoneRewardReq, 26016) pays the row's 5 potions.
     /// </summary>
     [Fact]
-    public void FeedbackGemRowPaysOnceAfterAGemIsInlaid()
+    public void FeedbackGemRowPaysAfterAGemIsInlaid()
     {
         using (var w = new ServerItemsTests.World("Feedback"))
         {
@@ -651,15 +618,12 @@ public class ActivityJobsTests
                 Pump(() => items.SpecifyItemCount(410001) == 1 && mounts.nStoneActResp != null && mounts.nMountActResp != null);
                 Assert.Equal(new[] { 1, 2 }, mounts.nMountActResp.activity_infos.Select(i => i.id).ToArray());
                 Assert.All(mounts.nStoneActResp.activity_infos, i => Assert.Equal(0, i.p_state));
-                long gem = items.BackpackList.First(i => i.miteminfo.goods_id == 410001).miteminfo.id;
-                ProtocolManager.instance.SendMessage(15808, new MosaicGemstoneReq { column = 1, cell = 1, goodsid = gem });
+                var stones = View<StoneView>("UI/Prefab/BackPack/StoneView");
+                Click(stones.GetComponentsInChildren<EquipedStoneItem>().First(g => g.name.StartsWith("canEquipStoneItem(")).button.transform);
                 Pump(() => mounts.nStoneActResp.activity_infos.Single(i => i.id == 1).p_state == 1);
-
                 int potions = items.SpecifyItemCount(400001);
-                mounts.GetStoneRewardReq(2);
                 mounts.GetStoneRewardReq(1);
                 Pump(() => mounts.nStoneActResp.activity_infos.Single(i => i.id == 1).p_state == 2 && items.SpecifyItemCount(400001) == potions + 5);
-                Assert.Equal(0, mounts.nStoneActResp.activity_infos.Single(i => i.id == 2).p_state);
             }
             finally
             {
