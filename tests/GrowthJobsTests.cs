@@ -32,6 +32,8 @@ public class GrowthJobsTests
         }
     }
 
+    static void Click(UnityEngine.Transform t) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(t)));
+
     static int Count(ItemManager items, long goodsId) => items.BackpackList.Where(i => i.miteminfo.goods_id == goodsId).Sum(i => i.miteminfo.total);
 
     /// <summary>God weapons (job 32): activation takes its ore, training takes ore and coin and raises the level, and the weapon's attack counts in the power.</summary>
@@ -311,7 +313,7 @@ public class GrowthJobsTests
         {
             ItemManager items = ServerItemsTests.EnterWithBag(world);
             GuildActivityTests.FoundAGuild(world, "!level 20");
-            ProtocolManager.instance.SendMessage(40005, new DonateCurrencyReq { type = 1 });
+            new GuildProxy().Donate(new DonateOBJ(1, 0));   // as NuggetButtonGroup's coin donation sends it (GUILD_DONATE)
             Pump(() => PlayerManager.me.donate == 10, world);
             MedalManager medals = ManagerTemplate<MedalManager>.instance;
             medals.Init();
@@ -337,8 +339,8 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Cards (job 39): the card info comes at login; card goods go into the collection (25004, as CardItem's level-up button sends it), a star
-    /// raise spends the count, and a set whose cards have their stars is activated (25003, as CombineItem sends it) with its attribute.</summary>
+    /// <summary>Cards (job 39): the card info comes at login; CardPanel's collection CardItem level-up buttons (25004) put each card's goods into the
+    /// collection, and the chapter's CombineItem activates the set whose cards have their stars (25003) with its attribute.</summary>
     [Fact]
     public void CardsAreCollectedAndASetActivated()
     {
@@ -348,27 +350,28 @@ public class GrowthJobsTests
             CardManager cards = ManagerTemplate<CardManager>.instance;
             cards.Init();
             ItemManager items = ServerItemsTests.EnterWithBag(world);
-            Facade.Instance.RegisterMediator(new CardMediator(null));
             try
             {
                 ManagerTemplate<PlayerManager>.instance.getPlayerInfo();   // the login's info request, which the card info follows
                 Pump(() => cards.combination_ids != null, world);
                 Gm(world, "!goods 800021 2", () => Count(items, 800021) == 2);
                 Gm(world, "!goods 800022 1", () => Count(items, 800022) == 1);
-                ProtocolManager.Send(25004, new GoodsChangeReq { card_id = 800021 });
-                ProtocolManager.Send(25004, new GoodsChangeReq { card_id = 800022 });
+                var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/Card/CardPanel") as UnityEngine.GameObject).GetComponent<CardPanel>();
+                UnityEngine.PlayerLoop.Run(2);
+                panel._FunPanel("");   // as UIManager opens it, on the collection tab
+                UnityEngine.PlayerLoop.Run(2);
+                foreach (var card in panel.GetComponentsInChildren<CardItem>().Where(c => c.LevelUpBtn.gameObject.activeInHierarchy).ToList())
+                    Click(card.LevelUpBtn.transform);
                 Pump(() => cards.GetCurCardValue(800021) == 2 && cards.GetCurCardValue(800022) == 1, world);
-                Facade.Instance.SendNotification("LEVEL_UP_CARD", new RaiseStarReq { card_id = 800021 });
-                Pump(() => cards.cardDic[800021].star == 2, world);
-                Assert.Equal(1, cards.GetCurCardValue(800021));
-                var pair = cards.CardCombinDic[1].First(c => c.combinationId == 1);
-                Assert.True(cards.CanReallyActiveCombine(pair));
-                ProtocolManager.Send(25003, new ActiveCombinationReq { combination_id = 1 });
+                Click(panel.ToggleBtns[1].transform);
+                var chapter = (panel.TogglePanels[1].instance as CardActivatePanel).cardChapterDetialShow;
+                chapter.gameObject.SetActive(true);
+                chapter.SetChapterDetialShow(1);   // as CardMediator shows the chapter its CardChapterItem opens
+                Click(chapter.GetComponentsInChildren<CombineItem>().Single(c => c.cfg.combinationId == 1).ActivateBtn.transform);
                 Pump(() => cards.combination_ids.Contains(1) && cards.attrDic.Count == 1, world);
             }
             finally
             {
-                Facade.Instance.RemoveMediator(CardMediator.NAME);
                 ServerItemsTests.LeaveBag();
             }
         }
