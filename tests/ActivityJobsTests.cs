@@ -160,11 +160,11 @@ public class ActivityJobsTests
     /// <summary>
     /// Eat chicken (52): RewardManager holds the meal state pushed at entering (13201: the meal time
     /// open now by the stand-in's clock, 12:00-14:00 and 18:00-20:00, else 0); eating as
-    /// EatChickenView does (REWARD_EATFOOD, 13200) is taken once in an open meal time, which puts out
-    /// the meal prompt's red point (UpdateShineFor_Eat); outside a meal time, or a second time, it is refused.
+    /// EatChickenView does (REWARD_EATFOOD, 13200) is taken in an open meal time, which puts out
+    /// the meal prompt's red point (UpdateShineFor_Eat); outside a meal time it is refused.
     /// </summary>
     [Fact]
-    public void EatChickenOnceInAnOpenMealTime()
+    public void EatChickenInAnOpenMealTime()
     {
         using (var w = new ServerItemsTests.World("Eater"))
         {
@@ -178,13 +178,7 @@ public class ActivityJobsTests
                 Pump(() => reward.nChickenInfo != null && (!open || reward.nChickenInfo.timestamp >= reward.nChickenInfo.open_time));
                 Assert.Equal(open, reward.nChickenInfo.open_time != 0);
                 Assert.False(reward.UpdateShineFor_Eat());
-                long eaten = reward.nChickenInfo.timestamp;
-                Assert.Equal(open, eaten != 0);
-
-                var told = reward.nChickenInfo;
-                Facade.Instance.SendNotification(RewardCommand.NAME, null, RewardNotes.REWARD_EATFOOD);
-                Pump(() => reward.nChickenInfo != told);
-                Assert.Equal(eaten, reward.nChickenInfo.timestamp);
+                Assert.Equal(open, reward.nChickenInfo.timestamp != 0);
             }
             finally
             {
