@@ -340,7 +340,7 @@ public class GrowthJobsTests
     }
 
     /// <summary>Cards (job 39): the card info comes at login; CardPanel's collection CardItem level-up buttons (25004) put each card's goods into the
-    /// collection, and the chapter's CombineItem activates the set whose cards have their stars (25003) with its attribute.</summary>
+    /// collection and raise its star once the count covers the next star's cost, and the chapter's CombineItem activates the set whose cards have their stars (25003) with its attribute.</summary>
     [Fact]
     public void CardsAreCollectedAndASetActivated()
     {
@@ -362,7 +362,7 @@ public class GrowthJobsTests
                 UnityEngine.PlayerLoop.Run(2);
                 foreach (var card in panel.GetComponentsInChildren<CardItem>().Where(c => c.LevelUpBtn.gameObject.activeInHierarchy).ToList())
                     Click(card.LevelUpBtn.transform);
-                Pump(() => cards.GetCurCardValue(800021) == 2 && cards.GetCurCardValue(800022) == 1, world);
+                Pump(() => cards.GetCurCardValue(800022) == 1 && cards.cardDic.TryGetValue(800021, out var c) && c.star == 2, world);   // two copies cover star 2's cost
                 Click(panel.ToggleBtns[1].transform);
                 var chapter = (panel.TogglePanels[1].instance as CardActivatePanel).cardChapterDetialShow;
                 chapter.gameObject.SetActive(true);

@@ -676,22 +676,27 @@ namespace GameServer
 
         IEnumerable<Reply> CardCollect(Session s, Growth g, int cardId)
         {
-            // The card goods in the bag go into the collection: each copy adds one to its count.
+            // CardItem's level-up button: the card goods in the bag go into the collection (each copy adds one to its
+            // count), then the star goes up when the count covers the next star's cost, as the button offers both.
             var cfg = Row("DataPlayerCardTbl", c => (int)c["cardId"] == cardId);
             var h = Of(s.role);
             int copies = h.goods.Where(x => x.location == BAG && x.goodsId == cardId).Sum(x => x.total);
-            if (cfg == null || copies == 0)
+            g.cards.TryGetValue(cardId, out var card);
+            if (cfg == null || copies == 0 && card == null)
                 return new[] { R(25002, new JObject(), REFUSED) };
-            if (!g.cards.TryGetValue(cardId, out var card))
+            if (card == null)
                 g.cards[cardId] = card = new Card { id = cardId, star = (int)cfg["initStar"] };
             card.num += copies;
+            var raised = CardStar(s, g, cardId).ToList();
+            if (copies == 0 || raised.Last().err == 0)
+                return copies == 0 ? raised : raised.Prepend(TakeAll(h, cardId, copies));
             return new[] { TakeAll(h, cardId, copies), R(25002, new JObject { ["card_info_list"] = CardInfo(card) }) };
         }
 
         IEnumerable<Reply> CardStar(Session s, Growth g, int cardId)
         {
             g.cards.TryGetValue(cardId, out var card);
-            var cost = card == null ? null : Row("DataPlayerCardCostTbl", c => (int)c["cardId"] == cardId && (int)c["star"] == card.star);
+            var cost = card == null ? null : Row("DataPlayerCardCostTbl", c => (int)c["cardId"] == cardId && (int)c["star"] == card.star + 1);
             var max = Row("DataPlayerCardTbl", c => (int)c["cardId"] == cardId);
             var replies = new List<Reply>();
             if (cost == null || card.star >= (int)max["maxStar"] || card.num < (int)cost["cost"]
