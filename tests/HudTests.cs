@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>
 /// The HUD's and shared dialogs' ways in, through the client's own code and the host's commands:
 /// a touch on the map becomes the touch events the input manager walks on, the settings panel's tabs
-/// and sliders as its view wires them, and the newbie guide's done list (13080/13081).
+/// as its view wires them, and the newbie guide's done list (13080/13081).
 /// </summary>
 public class HudTests
 {
@@ -73,12 +73,11 @@ public class HudTests
     }
 
     /// <summary>
-    /// The settings panel as the game loads it: the System page first, its music slider moved runs
-    /// OnMusicChange (SettingManager keeps the volume); the auto-attack tab shows its page in place
-    /// of it (the skills of the hero's career), and the pick-up tab the pick-up page.
+    /// The settings panel as the game loads it: the System page first; the auto-attack tab shows its
+    /// page in place of it, and the pick-up tab the pick-up page.
     /// </summary>
     [Fact]
-    public void SettingsTabsSwitchPagesAndTheMusicSliderSetsTheVolume()
+    public void SettingsTabsSwitchPages()
     {
         using (var world = new ServerItemsTests.World("Tuner"))
         {
@@ -87,9 +86,6 @@ public class HudTests
             PlayerLoop.Run(2);
             Assert.True(panel.SysSettingView.gameObject.activeInHierarchy);
             Assert.False(panel.AutoATKView.gameObject.activeInHierarchy);
-            Do("type " + Program.PathOf(panel.SysSettingView.SliderMusic.transform) + " 0.3");
-            Assert.Equal(0.3f, SettingManager.instance.soundData.MusicValue, 3);
-
             Do("click " + Program.PathOf(panel.BtnAutoATK.transform));
             Assert.True(panel.AutoATKView.gameObject.activeInHierarchy);
             Assert.False(panel.SysSettingView.gameObject.activeInHierarchy);

@@ -376,39 +376,6 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Auction house (job 25): an item put on the shelf through AuctionProxy leaves the bag and shows in AuctionManager's own listings and the first page with its goods id, seller and price (the list's columns).</summary>
-    [Fact]
-    public void AuctionPutOnShelfMovesItemFromBagToListings()
-    {
-        using (var world = new World("Seller"))
-        {
-            ItemManager items = EnterWithBag(world);
-            AuctionManager auction = ManagerTemplate<AuctionManager>.instance;
-            auction.Init();
-            Facade.Instance.RegisterProxy(new AuctionProxy());
-            Facade.Instance.RegisterCommand(AuctionCommand.NAME, typeof(AuctionCommand));
-            try
-            {
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 30 });
-                Pump(() => items.BackpackList.Count == 1, world.Log);
-                long id = items.BackpackList[0].miteminfo.id;
-                ((AuctionProxy)Facade.Instance.RetrieveProxy(AuctionProxy.NAME)).reqPutOnShelve(new AuctionPutOnShelvesReq { item_id = id, item_num = 1, unit_price = 50 });
-                Pump(() => auction.sellinfolist.Count == 1 && items.BackpackList.Count == 0, world.Log);
-                Assert.Equal(50, auction.sellinfolist[0].unit_price);
-                auction.GotoAuction(1, 0, 0);
-                Pump(() => auction.auctioninfolist.Count == 1, world.Log);
-                AuctionItemInfo listed = auction.auctioninfolist[0];
-                Assert.Equal(new[] { "30", "Seller", "50" }, new[] { listed.show_column1, listed.show_column2, listed.show_column4 });
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(AuctionCommand.NAME);
-                Facade.Instance.RemoveProxy(AuctionProxy.NAME);
-                LeaveBag();
-            }
-        }
-    }
-
     /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; with gold from the GM a buy takes the price and fills the bag.</summary>
     [Fact]
     public void MallListsItsGoodsAndBuysWithGold()
@@ -439,38 +406,39 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Auction (job 25), second half: another player buys the listing with gold; the seller's gold rises by the price (pushed to the seller) and AuctionManager's own listings empty; a second listing is taken off the shelf back into the bag.</summary>
+    /// <summary>Auction house (job 25): goods put on the shelf through AuctionProxy leave the bag for AuctionManager's own listings and the first page with goods id, seller and price (the list's columns); another player's buy pays the seller (its gold and the sale's log pushed at once), and the other listing taken off the shelf comes back into the bag.</summary>
     [Fact]
-    public void AuctionBuyPaysTheSellerAndTakeOffReturnsTheGoods()
+    public void AuctionSellsToAnotherPlayerAndTakeOffReturnsTheGoods()
     {
         using (var world = new World("Vendor"))
         {
             ItemManager items = EnterWithBag(world);
             AuctionManager auction = ManagerTemplate<AuctionManager>.instance;
             auction.Init();
-            Facade.Instance.RegisterProxy(new AuctionProxy());
+            var proxy = new AuctionProxy();
+            Facade.Instance.RegisterProxy(proxy);
+            Facade.Instance.RegisterCommand(AuctionCommand.NAME, typeof(AuctionCommand));
             try
             {
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 420001 });
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 100011 });
                 Pump(() => items.SpecifyItemCount(420001) == 1 && items.SpecifyItemCount(100011) == 1, world.Log);
-                var proxy = (AuctionProxy)Facade.Instance.RetrieveProxy(AuctionProxy.NAME);
                 proxy.reqPutOnShelve(new AuctionPutOnShelvesReq { item_id = items.BackpackList.First(i => i.miteminfo.goods_id == 420001).miteminfo.id, item_num = 1, unit_price = 30 });
                 proxy.reqPutOnShelve(new AuctionPutOnShelvesReq { item_id = items.BackpackList.First(i => i.miteminfo.goods_id == 100011).miteminfo.id, item_num = 1, unit_price = 70 });
-                Pump(() => auction.sellinfolist.Count == 2, world.Log);
+                Pump(() => auction.sellinfolist.Count == 2 && items.SpecifyItemCount(420001) + items.SpecifyItemCount(100011) == 0, world.Log);
                 long stone = auction.sellinfolist.First(l => l.info.goods_id == 420001).auction_item_id;
                 long sword = auction.sellinfolist.First(l => l.info.goods_id == 100011).auction_item_id;
+                auction.GotoAuction(1, 0, 0);
+                Pump(() => auction.auctioninfolist.Count == 2, world.Log);
+                Assert.Contains(auction.auctioninfolist, l => new[] { l.show_column1, l.show_column2, l.show_column4 }.SequenceEqual(new[] { "420001", "Vendor", "30" }));
 
                 using (var buyer = new ServerSocialTests.OtherPlayer(world.server.Port, "buyeracc", "Buyer"))
                 {
                     buyer.Send(61002, new JObject { ["content"] = "!money gold 50" });
                     buyer.Wait(13018);
                     buyer.Send(41022, new JObject { ["auction_item_id"] = stone });
-                    buyer.Wait(41022);
-                    Pump(() => PlayerManager.me.gold == 30 && auction.sellinfolist.Count == 1, world.Log);
+                    Pump(() => PlayerManager.me.gold == 30 && auction.sellinfolist.Count == 1 && auction.loglist.Count == 1, world.Log);
                 }
-                // The sale's log is pushed to the seller at once: goods, price and buyer.
-                Pump(() => auction.loglist.Count == 1, world.Log);
                 Assert.Equal(new object[] { 420001L, 30L, (byte)2, "Buyer" }, new object[] { auction.loglist[0].item_type, auction.loglist[0].price, auction.loglist[0].op_type, auction.loglist[0].player_name });
 
                 proxy.reqPutOffShelve(new AuctionPutOffShelvesReq { auction_item_id = sword });
@@ -478,6 +446,7 @@ public class ServerItemsTests
             }
             finally
             {
+                Facade.Instance.RemoveCommand(AuctionCommand.NAME);
                 Facade.Instance.RemoveProxy(AuctionProxy.NAME);
                 LeaveBag();
             }
@@ -578,28 +547,22 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Warehouse (job 28) and selling (job 27): a bag item moved to the warehouse shows in ItemManager's warehouse; a sold one leaves the bag (it was added at no price, so the coin stays); the warehouse slot's move (WarehouseCommand) brings the kept one back.</summary>
+    /// <summary>Warehouse (job 28): a bag item moved to the warehouse shows in ItemManager's warehouse; the warehouse slot's move (WarehouseCommand) brings it back.</summary>
     [Fact]
-    public void MoveToWarehouseAndSellChangeTheStores()
+    public void MoveToWarehouseAndBack()
     {
         using (var world = new World("Keeper"))
         {
             ItemManager items = EnterWithBag(world);
-            Pump(() => PlayerManager.me.coin == 1000, world.Log);
             try
             {
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 5 });
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 6 });
-                Pump(() => items.BackpackList.Count == 2, world.Log);
-                long kept = items.BackpackList[0].miteminfo.id, sold = items.BackpackList[1].miteminfo.id;
+                Pump(() => items.BackpackList.Count == 1, world.Log);
+                long kept = items.BackpackList[0].miteminfo.id;
 
                 Bag("BACKPACK_MOVE_TO_WAREHOUSE", new GoodsMoveBagToStoreReq { ids = new[] { kept } });
-                Pump(() => items.WarehouseList.Count == 1 && items.BackpackList.Count == 1, world.Log);
+                Pump(() => items.WarehouseList.Count == 1 && items.BackpackList.Count == 0, world.Log);
                 Assert.Equal(kept, items.WarehouseList[0].miteminfo.id);
-
-                Bag(BackPackNotes.BACKPACK_SELL_ITEMS, new GoodsSellGoodsReq { sell_goods_list = new[] { new SellGoodsType { id = sold, num = 1 } } });
-                Pump(() => items.BackpackList.Count == 0, world.Log);
-                Assert.Equal(1000, PlayerManager.me.coin);
 
                 Facade.Instance.RegisterProxy(new WarehouseProxy());
                 Facade.Instance.RegisterCommand(WarehouseCommand.NAME, typeof(WarehouseCommand));

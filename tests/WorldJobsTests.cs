@@ -146,38 +146,69 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 2 (revive): a hero killed in the field (by a second player in all-PK mode) gets the revive panel naming the
-    /// killer; its safe-area button (13041) brings the hero back at full HP in the town.</summary>
+    /// <summary>A second player in all-PK mode (13012) follows the hero into the field and hits it with skills (14001) until the
+    /// revive panel comes up.</summary>
+    static ReviveView KilledBy(TownUI ui, ServerSocialTests.OtherPlayer killer)
+    {
+        IntoTheField(ui);
+        killer.Send(12001, new JObject());
+        killer.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
+        killer.Wait(12003);
+        killer.Send(12001, new JObject());
+        killer.Send(13012, new JObject { ["new_mode"] = 10 });
+        killer.Wait(13013);
+        ReviveView revive = null;
+        for (int i = 0; i < 12 && revive == null; i++)
+        {
+            killer.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
+            for (DateTime until = DateTime.UtcNow.AddMilliseconds(1100); DateTime.UtcNow < until && revive == null; Thread.Sleep(5))
+            {
+                PlayerLoop.Frame();
+                revive = Active<ReviveView>();
+            }
+        }
+        Assert.NotNull(revive);
+        return revive;
+    }
+
+    /// <summary>Job 2 (revive): a hero killed in the field gets the revive panel naming the killer; its safe-area button (13041)
+    /// brings the hero back at full HP in the town.</summary>
     [Fact]
     public void AHeroKilledInTheFieldRevivesInTheTown()
     {
         using (var town = new WaysInTests.Town("victim"))
         using (var killer = new ServerSocialTests.OtherPlayer(town.server.Port, "killer", "Killer"))
         {
-            IntoTheField(town.Ui);
-            killer.Send(12001, new JObject());
-            killer.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
-            killer.Wait(12003);
-            killer.Send(12001, new JObject());
-            killer.Send(13012, new JObject { ["new_mode"] = 10 });
-            killer.Wait(13013);
-            ReviveView revive = null;
-            for (int i = 0; i < 12 && revive == null; i++)
-            {
-                killer.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
-                for (DateTime until = DateTime.UtcNow.AddMilliseconds(1100); DateTime.UtcNow < until && revive == null; Thread.Sleep(5))
-                {
-                    PlayerLoop.Frame();
-                    revive = Active<ReviveView>();
-                }
-            }
-            Assert.NotNull(revive);
+            ReviveView revive = KilledBy(town.Ui, killer);
             Assert.Equal(0, PlayerManager.me.hp);
             Assert.Contains("Killer", revive.content.text);
 
             Click(revive.btnSafeArea);
             Until(() => MapSceneManager.curMapID == 1001 && !MapSceneManager.instance.isLoadingScene && Active<ReviveView>() == null ? "" : null, "the town");
             Assert.Equal(PlayerManager.me.hp_lim, PlayerManager.me.hp);
+        }
+    }
+
+    /// <summary>Job 6 (enemies): the killer becomes the hero's enemy (16003, 16006 group 2 into SocialManager); tracking it
+    /// (Social_NewPanel's _SOCIAL_LOOK_ENEMY, 16011) with 10 bound diamonds finds it on its map and cell and starts the timed
+    /// tracking (16010).</summary>
+    [Fact]
+    public void TheKillerBecomesAnEnemyWhomTrackingFinds()
+    {
+        using (var town = new WaysInTests.Town("foevictim"))
+        using (var killer = new ServerSocialTests.OtherPlayer(town.server.Port, "foekiller", "Foekiller"))
+        {
+            KilledBy(town.Ui, killer);
+            SocialManager social = ManagerTemplate<SocialManager>.instance;
+            var enemies = social.GetFriendInfoList(Social_NewPanel.MenuType.Enemy);
+            Until(() => enemies.Count == 1 ? "" : null, "the enemy");
+            Assert.Equal((killer.id, (byte)2), (enemies[0].id, enemies[0].group_type));
+            ServerItemsTests.Gm("!money bind_gold 10");
+            Until(() => PlayerManager.me.bind_gold == 10 ? "" : null, "the diamonds");
+            PureMVC.Patterns.Facade.Instance.SendNotification(Social_NewCommand.NAME, new FriendUseTrackingReq { id = killer.id }, "_SOCIAL_LOOK_ENEMY");
+            var found = Until(() => social.nFriendTrackingDec, "the tracking");
+            Assert.Equal(("Foekiller", "Field", 5, 20), (found.player_name, found.map_name, (int)found.pos_x, (int)found.pos_y));
+            Until(() => PlayerManager.me.bind_gold == 0 && social.nFriendTrackingTime?.time > 0 ? "" : null, "the tracking time");
         }
     }
 
@@ -222,9 +253,9 @@ public class WorldJobsTests
             AudioSource source = Until(() => UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(a => a.isPlaying && a.clip?.name == "town_bgm"), "the town's music");
             Assert.True(source.loop);
             Assert.Equal(SettingManager.instance.soundData.MusicValue, source.volume);
-            SettingManager.instance.soundData.MusicValue = 0.2f;
-            EventManager.instance.DispatchEvent(MusicManager.instance, "UPDATE_SOUND_SETTING");
-            Assert.Equal(0.2f, source.volume);
+            Click(town.Ui.btnSetting);
+            Do("type " + Program.PathOf(Until(() => Active<SysSettingView>(), "the settings").SliderMusic.transform) + " 0.2");
+            Assert.Equal(0.2f, source.volume, 3);
         }
     }
 }
