@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using PrireLin.Managers;
 using Xunit;
+using static CrossBattleTests;
 using static QuestJobsTests;
 
 /// <summary>
@@ -25,7 +26,7 @@ public class BossHomeTests
             Level(40);
             Until(() => ItemManager.instance.SpecifyItemCount(850021) == 1, "the ticket");
             var home = Show<BossHome2>("UI/Prefab/Dungeons/FloorPanel", "6");
-            var floors = WaysInTests.Town.Until(() => home.mItemGrid.GetComponentsInChildren<BossHomeItem>() is var f && f.Length == 2 ? f : null, "the floors");
+            var floors = Until(() => home.mItemGrid.GetComponentsInChildren<BossHomeItem>() is var f && f.Length == 2 ? f : null, "the floors");
             Assert.Equal(new[] { "Boss Home I  Lv30", "Boss Home II  Lv40" }, floors.Select(f => f.nameLabel.text));
             Until(() => floors.All(f => f.mBossCount.text == "×2"), "the bosses alive");
 

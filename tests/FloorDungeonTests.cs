@@ -1,5 +1,6 @@
 using PrireLin.Managers;
 using Xunit;
+using static CrossBattleTests;
 using static QuestJobsTests;
 
 /// <summary>

@@ -5,23 +5,14 @@ using NetProtocol;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using Xunit;
+using static CrossBattleTests;
 
 /// <summary>
-/// The quest and PvE/PvP jobs against the game-server stand-in: a new character in the town (WaysInTests.Town) or logged
-/// in through the client's own network (ServerItemsTests.World); each job's own view, proxy, command or manager sends what
-/// the game sends and the test reads what the client made of the reply.
+/// The quest and PvE/PvP jobs for a new character in the town (WaysInTests.Town) on a stand-in of its own: each job's own
+/// view, HUD button, proxy, command or manager sends what the game sends and the test reads what the client made of the reply.
 /// </summary>
 public class QuestJobsTests
 {
-    static void Pump(Func<bool> done) => ServerItemsTests.Pump(done);
-
-    internal static void Until(Func<bool> done, string what) => WaysInTests.Town.Until(() => done() ? "" : null, what);
-
-    /// <summary>A GM line of the chat (61002).</summary>
-    internal static void Gm(string line) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = line });
-
-    internal static void Click(UnityEngine.Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
-
     /// <summary>The scene the scene change (12003, TownProxy) has loaded.</summary>
     internal static void InScene(long id) => Until(() => MapSceneManager.curMapID == id && !MapSceneManager.instance.isLoadingScene, "scene " + id);
 
@@ -35,7 +26,7 @@ public class QuestJobsTests
         return Shown<T>();
     }
 
-    internal static T Shown<T>(Func<T, bool> which = null) where T : UnityEngine.Component => WaysInTests.Town.Until(() =>
+    internal static T Shown<T>(Func<T, bool> which = null) where T : UnityEngine.Component => Until(() =>
         UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && (which == null || which(c))), typeof(T).Name);
 
     internal static void Level(int level)
@@ -53,7 +44,7 @@ public class QuestJobsTests
 
     internal static void Dungeons(string note, object body = null) => Facade.Instance.SendNotification(DungeonsCommand.NAME, body, note);
 
-    // (The camp war, guild and team dungeon tests' raw walk-and-strike, monster list and dungeons module.)
+    // (The guild activity tests' raw walk-and-strike and dungeons module.)
     internal static void Slay(ServerItemsTests.World w, System.Collections.Generic.IEnumerable<MonInfo> mobs)
     {
         foreach (var mob in mobs)
@@ -66,18 +57,6 @@ public class QuestJobsTests
                 System.Threading.Thread.Sleep(150);
             }
         }
-    }
-
-    internal static MonInfo[] Mobs()
-    {
-        var mons = ManagerTemplate<MonsterManager>.instance;
-        mons.Init();
-        mons.reset();
-        var scene = new SceneState();
-        scene.HandleEvent(SceneState.EnterScene);
-        Pump(() => mons.monEnterDict.Count > 0);
-        scene.Dispose();
-        return mons.monEnterDict.Values.ToArray();
     }
 
     internal sealed class DungeonsRegistered : IDisposable
@@ -153,7 +132,7 @@ public class QuestJobsTests
             Assert.Equal(4, arena.ArenaInfo.rank);
             var view = ArenaFight(3);
             Assert.True(view.resultView.ChallengeSucceed.activeSelf);
-            Pump(() => arena.ArenaInfo.rank == 3);
+            Until(() => arena.ArenaInfo.rank == 3, "the ranks swapped");
             Assert.Equal(1, arena.ArenaInfo.win_count);
             var log = arena.ArenaFightLogList[0];
             Assert.Equal(new[] { 1, 1, 1 }, new int[] { log.way, log.result, log.is_rank_change });
@@ -167,10 +146,10 @@ public class QuestJobsTests
         InArena("Loser", arena =>
         {
             ArenaFight(3);
-            Pump(() => arena.ArenaInfo.win_count == 1);
+            Until(() => arena.ArenaInfo.win_count == 1, "the win");
             var view = ArenaFight(1);
             Assert.True(view.resultView.ChallengeFail.activeSelf);
-            Pump(() => arena.ArenaInfo.win_count == 0);
+            Until(() => arena.ArenaInfo.win_count == 0, "the streak ended");
             Assert.Equal(3, arena.ArenaInfo.rank);
             Assert.Equal(new[] { 2, 2 }, new int[] { arena.ArenaFightLogList[0].result, arena.ArenaFightLogList[0].is_rank_change });
         });
