@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using NetProtocol;
 using Newtonsoft.Json.Linq;
@@ -7,20 +6,16 @@ using PrireLin.Managers;
 using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
+using static CrossBattleTests;
+using static QuestJobsTests;
 
 /// <summary>
 /// Guild activities (job 9) as a user goes them: a new character in the town (WaysInTests.Town) founds a guild
-/// through the create page's CREATE_GUILD, then the activity pages' buttons, the guild's notes and the skill bar
+/// through the create page's CREATE_GUILD, then the activity pages' buttons, the guild's notes and the HUD's auto-attack
 /// send; the tests read what GuildManager, the pages and the bag made of the replies.
 /// </summary>
 public class GuildActivityTests
 {
-    internal static void Pump(Func<bool> done) => ServerItemsTests.Pump(done);
-
-    internal static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
-
-    internal static void Click(Component c) => Assert.Equal("ok\n", Program.Execute("click " + Program.PathOf(c.transform)));
-
     internal static void Note(string type, object body = null) => Facade.Instance.SendNotification(GuildCommand.NAME, body, type);
 
     internal static T View<T>(string path) where T : Component
@@ -30,30 +25,15 @@ public class GuildActivityTests
         return view;
     }
 
-    internal static T Active<T>() where T : Component =>
-        WaysInTests.Town.Until(() => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy), typeof(T).Name);
-
-    static bool In(int scene) => MapSceneManager.curMapID == scene && !MapSceneManager.instance.isLoadingScene;
-
-    /// <summary>The tips the client shows (TipsManager's SHOP_TIPS note).</summary>
-    internal sealed class Tips : Mediator, IDisposable
-    {
-        public readonly List<TipsResp> shown = new List<TipsResp>();
-        public Tips() : base("GuildTips") { Facade.Instance.RegisterMediator(this); }
-        public override IList<string> ListNotificationInterests() => new[] { TipsNotes.SHOW_TIPS };
-        public override void HandleNotification(PureMVC.Interfaces.INotification n) => shown.Add(((TipsManager.TipShowData)n.Body).Data);
-        public void Dispose() => Facade.Instance.RemoveMediator(MediatorName);
-    }
-
     /// <summary>The hero founds the guild Hawks (100 diamonds) at that level, as the create page does; GuildManager then asks for the guild's state.</summary>
     internal static GuildManager Found(string level, int gold = 500)
     {
         Gm(level);
         Gm("!money gold " + gold);
-        Pump(() => PlayerManager.me.gold == gold);
+        Until(() => PlayerManager.me.gold == gold, "the diamonds");
         Note(GuildNotes.CREATE_GUILD, "Hawks");
         var guild = ManagerTemplate<GuildManager>.instance;
-        Pump(() => guild.bossDungeonResp != null && guild.mDGSSR != null && PlayerManager.me.gold == gold - 100);
+        Until(() => guild.bossDungeonResp != null && guild.mDGSSR != null && PlayerManager.me.gold == gold - 100, "the guild");
         return guild;
     }
 
@@ -76,23 +56,11 @@ public class GuildActivityTests
         }
     }
 
-    /// <summary>The skill bar's first button (it takes the nearest monster and walks up to it), pressed again until done.</summary>
-    static void Fight(WaysInTests.Town town, Func<bool> done)
-    {
-        int frame = 0;
-        Pump(() =>
-        {
-            if (frame++ % 300 == 0)
-                Click(town.Ui.actionButtonGroup.btnSkillList[0]);
-            return done();
-        });
-    }
-
     /// <summary>
     /// Guild boss: GuildBossItem's fight button (40051) takes the hero into the open stage's lair (GuildDungeonDataTbl scene
-    /// 2006), where the skill bar fells its boss: the item names the hero its killer, GuildManager ranks its damage first and
-    /// the guild boss raid (time activity 4) has its first reward due. The rewards view's claim-all (40059) brings the clear
-    /// and rank-1 rewards into the bag, and the item then shows both taken.
+    /// 2006), where the HUD's auto-attack fells its boss: the item names the hero its killer, GuildManager ranks its damage
+    /// first and the guild boss raid (time activity 4) has its first reward due. The rewards view's claim-all (40059) brings
+    /// the clear and rank-1 rewards into the bag, and the item then shows both taken.
     /// </summary>
     [Fact]
     public void GuildBossIsKilledInItsLairAndItsRewardsTaken()
@@ -103,17 +71,18 @@ public class GuildActivityTests
             var item = View<GuildBossView>("UI/Prefab/Guild/Page/Boss/GuildBossView").bossItems[0];
             Assert.Equal(("Den Alpha", "2/2"), (item.txtTitle.text, item.TimesLabel.text));
             Click(item.btnStartFight);
-            Pump(() => In(2006));
-            Fight(town, () => guild.bossDungeonResp.boss_list[0].is_finish == 1);
+            InScene(2006);
+            AutoAttack(town);
+            Until(() => guild.bossDungeonResp.boss_list[0].is_finish == 1, "the kill");
             Assert.Equal("击杀者：Hero", item.txtKiller.text);
             var me = guild.guildDungeonRankResp.rank_players.Single();
             Assert.Equal((1, PlayerManager.me.id, 150L), (me.rank, me.player_id, me.score));
-            Pump(() => ManagerTemplate<NewActivityManager>.instance.GetAllTimeActivityResp(4)?.time_act_info.rewards[0].status == 1);
+            Until(() => ManagerTemplate<NewActivityManager>.instance.GetAllTimeActivityResp(4)?.time_act_info.rewards[0].status == 1, "the raid");
 
             Click(item.btnGetReward);
-            Click(Active<GuildBossRewardsView>().btnGetAllRewards);
+            Click(Shown<GuildBossRewardsView>().btnGetAllRewards);
             var items = ManagerTemplate<ItemManager>.instance;
-            Pump(() => items.SpecifyItemCount(420001) == 2 && items.SpecifyItemCount(420002) == 2 && item.txtGetTips.gameObject.activeSelf);
+            Until(() => items.SpecifyItemCount(420001) == 2 && items.SpecifyItemCount(420002) == 2 && item.txtGetTips.gameObject.activeSelf, "the rewards");
             Assert.False(item.btnGetReward.gameObject.activeSelf);
         }
     }
@@ -122,15 +91,16 @@ public class GuildActivityTests
     [Fact]
     public void GuildBossFightIsBarredOnceTheDaysEntriesAreUsed()
     {
-        using (var town = new WaysInTests.Town("bosser"))
+        using (new WaysInTests.Town("bosser"))
         {
             Found("!level 20");
             var item = View<GuildBossView>("UI/Prefab/Guild/Page/Boss/GuildBossView").bossItems[0];
             Click(item.btnStartFight);
-            Pump(() => In(2006) && item.TimesLabel.text == "1/2");
+            Until(() => item.TimesLabel.text == "1/2", "an entry");
+            InScene(2006);
             Assert.True(item.btnStartFight.isEnabled);
             Click(item.btnStartFight);
-            Pump(() => item.TimesLabel.text == "0/2");
+            Until(() => item.TimesLabel.text == "0/2", "both entries");
             Assert.False(item.btnStartFight.isEnabled);
         }
     }
@@ -138,45 +108,47 @@ public class GuildActivityTests
     /// <summary>
     /// Manor war: a bid in the sign-up stage (AddPricePanelView's APPLY_AREA_FIGHT, after a coin donation for the guild's
     /// funds), then in the fight stage GuildWarView's GOTO_GUILD_AREA takes the bidder into Pine Manor (scene 2008), whose
-    /// entry brings the sides (its guild attacks, nobody defends). The skill bar fells the defence statue: the result board
-    /// (40066) tells the win with the hero's 200 damage and the chests' prompt (40065) comes. In the rest stage the manor list
-    /// names the guild's manor and the steward's panel gives the manor's daily gift (40042, with the master's share) and
-    /// summons its guardian (40043).
+    /// entry brings the sides (its guild attacks, nobody defends). The auto-attack fells the defence statue: the result
+    /// board (40066) tells the win with the hero's 200 damage and the chests' prompt (40065) comes. In the rest stage the
+    /// manor list names the guild's manor and the steward's panel gives the manor's daily gift (40042, with the master's
+    /// share) and summons its guardian (40043).
     /// </summary>
     [Fact]
     public void ManorWarIsWonByFellingTheDefenceStatue()
     {
         using (var town = new WaysInTests.Town("sieger"))
-        using (var tips = new Tips())
         {
             var guild = Found("!level 40");
             Gm("!manor 1");
             Note("GUILD_DONATE", new DonateOBJ(1, 0));
             Note("APPLY_AREA_FIGHT", new ApplyFightAreaObj { manorID = 101, price = 60 });
-            Pump(() => guild.mGMIR?.manor_id == 101);
+            Until(() => guild.mGMIR?.manor_id == 101, "the bid");
             Gm("!manor 4");
-            Pump(() => guild.manorStageInfo?.stage == 4);
+            Until(() => guild.manorStageInfo?.stage == 4, "the fight stage");
             Note("GOTO_GUILD_AREA");
-            Pump(() => In(2008) && guild.guildWarFightInfoResp != null);
+            InScene(2008);
+            Until(() => guild.guildWarFightInfoResp != null, "the sides");
             Assert.Equal(("Hawks", 0), (guild.guildWarFightInfoResp.attack_guild_name, guild.guildWarFightInfoResp.defend_guild));
 
-            Fight(town, () => guild.CurManorWarHpInfo?.defend_hp == 0);
-            var board = Active<GuildWarResultRankView>().GetComponentsInChildren<UILabel>();
+            AutoAttack(town);
+            Until(() => guild.CurManorWarHpInfo?.defend_hp == 0, "the statue felled");
+            AutoAttack(town);
+            var board = Shown<GuildWarResultRankView>().GetComponentsInChildren<UILabel>();
             Assert.StartsWith("恭喜你们获得本次领地战胜利", board.Single(l => l.name == "LabelResult").text);
             Assert.Equal(("Hero", "200"), (board.First(l => l.name == "Label02").text, board.First(l => l.name == "Label03").text));
-            Pump(() => UnityEngine.Object.FindObjectsOfType<CampEnterWarPage>().Any(p => p._isManorTransfor));
+            Shown<CampEnterWarPage>(p => p._isManorTransfor);
 
             Gm("!manor 6");
-            Pump(() => guild.manorStageInfo.stage == 6);
+            Until(() => guild.manorStageInfo.stage == 6, "the rest stage");
             Note("GET_MANOR_LIST_INFO");
-            Pump(() => guild.MyGuildOwndManor?.manor_id == 101);
+            Until(() => guild.MyGuildOwndManor?.manor_id == 101, "the manor held");
             var items = ManagerTemplate<ItemManager>.instance;
             int potions = items.SpecifyItemCount(400001);
             Click(View<GuildAreaNPCPanelView>("UI/Prefab/Guild/GuildAreaNPCPanel").BtnGetGift);
-            Pump(() => items.SpecifyItemCount(400001) == potions + 2 && items.SpecifyItemCount(420001) == 2);
+            Until(() => items.SpecifyItemCount(400001) == potions + 2 && items.SpecifyItemCount(420001) == 2, "the gift");
             Click(View<GuildAreaNPCPanelView>("UI/Prefab/Guild/GuildAreaNPCPanel").BtnGetBoss);
-            Pump(() => tips.shown.Any(t => t.text_list.SequenceEqual(new[] { OTManager.Get("call_guild_area_boss_suc") })));
-            Pump(() => UnityEngine.Object.FindObjectsOfType<PlayerVO>().Any(v => v.GetComponentsInChildren<UILabel>(true).Any(l => l.text.EndsWith("Manor guardian"))));
+            Tip("Manor boss summoned");
+            Until(() => UnityEngine.Object.FindObjectsOfType<PlayerVO>().Any(v => v.GetComponentsInChildren<UILabel>(true).Any(l => l.text.EndsWith("Manor guardian"))), "the guardian");
         }
     }
 
@@ -184,21 +156,20 @@ public class GuildActivityTests
     [Fact]
     public void TheStewardGivesNoGiftDuringTheWar()
     {
-        using (var town = new WaysInTests.Town("steward"))
-        using (var tips = new Tips())
+        using (new WaysInTests.Town("steward"))
         {
             var guild = Found("!level 40");
             Gm("!manor 4");
-            Pump(() => guild.manorStageInfo?.stage == 4);
+            Until(() => guild.manorStageInfo?.stage == 4, "the fight stage");
             Click(View<GuildAreaNPCPanelView>("UI/Prefab/Guild/GuildAreaNPCPanel").BtnGetGift);
-            Assert.Equal(OTManager.Get("guild_call_gift_time_error"), tips.shown.Last().text_list.Single());
+            Tip("The steward gives gifts only before and after the war");
         }
     }
 
     /// <summary>
     /// Guild dungeon: NuggetsPanel's button enters the dungeon of the hero's level (DungeonTbl type 1004, scene 2001), where
-    /// the skill bar clears it, which uses its one entry; the button then turns to the reset (its row's 20 diamonds), which
-    /// gives the entry back (32072).
+    /// the auto-attack clears it, which uses its one entry; the button then turns to the reset (its row's 20 diamonds),
+    /// which gives the entry back (32072).
     /// </summary>
     [Fact]
     public void GuildDungeonIsClearedAndItsEntryResetForDiamonds()
@@ -209,13 +180,12 @@ public class GuildActivityTests
             var panel = View<NuggetsPanel>("UI/Prefab/Guild/Page/Dungeon/NuggetsPanel");
             Assert.False(panel.ResetCost.activeSelf);
             Click(panel.mButtonEnter);
-            Pump(() => In(2001));
-            Fight(town, () => guild.mDGSSR.used_times == 1);
-
-            Pump(() => panel.ResetCost.activeSelf);
+            InScene(2001);
+            AutoAttack(town);
+            Until(() => guild.mDGSSR.used_times == 1 && panel.ResetCost.activeSelf, "the dungeon cleared");
             long gold = PlayerManager.me.gold;
             Click(panel.mButtonEnter);
-            Pump(() => guild.mDGSSR.used_times == 0 && guild.mDGSSR.reset_times == 1 && PlayerManager.me.gold == gold - 20);
+            Until(() => guild.mDGSSR.used_times == 0 && guild.mDGSSR.reset_times == 1 && PlayerManager.me.gold == gold - 20, "the reset");
         }
     }
 
@@ -227,20 +197,20 @@ public class GuildActivityTests
     [Fact]
     public void GuildSkillsAreLearntForContributionOrCoin()
     {
-        using (var town = new WaysInTests.Town("sage"))
+        using (new WaysInTests.Town("sage"))
         {
             var guild = Found("!level 20");
             var units = View<GuildSkillView>("UI/Prefab/Guild/Page/Skill/GuildSkillView").GetComponentsInChildren<GuildSkillUnit>();
             Assert.False(units[0].learnBtn.isEnabled);
             Note("GUILD_DONATE", new DonateOBJ(1, 0));
-            Pump(() => units[0].learnBtn.isEnabled);
+            Until(() => units[0].learnBtn.isEnabled, "the contribution");
             Click(units[0].learnBtn);
-            Pump(() => guild.GetLearntGuildSkillLevel(1) == 1 && PlayerManager.me.power == 5);
+            Until(() => guild.GetLearntGuildSkillLevel(1) == 1 && PlayerManager.me.power == 5, "skill 1");
             Assert.Equal(50, guild.guildSkillProopertiesMap["hp_lim"]);
 
             long coin = PlayerManager.me.coin;
             Click(units[1].learnBtn);
-            Pump(() => guild.GetLearntGuildSkillLevel(2) == 1 && PlayerManager.me.coin == coin - 200 && PlayerManager.me.power == 15);
+            Until(() => guild.GetLearntGuildSkillLevel(2) == 1 && PlayerManager.me.coin == coin - 200 && PlayerManager.me.power == 15, "skill 2");
             Assert.False(units[1].learnBtn.isEnabled);
             Assert.True(PlayerManager.me.coin >= guild.GetGuildSkillConfig(2, 2).curs[0].num);
         }
@@ -255,24 +225,23 @@ public class GuildActivityTests
     public void RedEnvelopeIsSentAndAnotherMembersShareTaken()
     {
         using (var town = new WaysInTests.Town("giver"))
-        using (var tips = new Tips())
         {
             var guild = Found("!level 40", 350);
             var view = View<GuildRedPaperView>("UI/Prefab/Guild/Page/RedPaper/GuildRedPaperView");
             Action<int, string> send = (row, greeting) =>
             {
                 Click(view.sendBtn);
-                var panel = Active<GuildRedPaperSendPanel>();
+                var panel = Shown<GuildRedPaperSendPanel>();
                 Click(panel.choiceList.items[row - 1].GetComponent<GuildRedPaperChoiceItem>().checkBox);
                 Assert.Equal("ok\n", Program.Execute("type " + Program.PathOf(panel.input.transform) + " " + greeting));
                 Click(panel.sendBtn);
             };
             send(2, "Good luck");
             var items = ManagerTemplate<ItemManager>.instance;
-            Pump(() => guild.guildRedEnvolopes.Count == 1 && PlayerManager.me.gold == 50 && items.SpecifyItemCount(900003) == 5);
+            Until(() => guild.guildRedEnvolopes.Count == 1 && PlayerManager.me.gold == 50 && items.SpecifyItemCount(900003) == 5, "the envelope sent");
             Assert.Equal("Good luck", guild.guildRedEnvolopes.Single().greeting);
             send(2, "Again");
-            Assert.Equal(232, tips.shown.Last().tips_id);
+            Tip("Not enough diamonds");
 
             using (var other = new ServerSocialTests.OtherPlayer(town.server.Port, "taker", "Taker"))
             {
@@ -282,10 +251,10 @@ public class GuildActivityTests
                 other.Wait(40012);
                 other.Send(61002, new JObject { ["content"] = "!money gold 50" });
                 other.Send(40078, new JObject { ["cfg_id"] = 1, ["greeting"] = "" });
-                Pump(() => guild.guildRedEnvolopes.Count == 2);
+                Until(() => guild.guildRedEnvolopes.Count == 2, "the other's envelope");
                 var row = view.receivedRedPaperList.items.Select(i => i.GetComponent<GuildRedPaperItem>()).Single(i => i.greetingsTxt.text.Contains("Taker"));
                 Click(row.claimBtn);
-                Pump(() => PlayerManager.me.bind_gold == 10 && row.readBtn.gameObject.activeSelf);
+                Until(() => PlayerManager.me.bind_gold == 10 && row.readBtn.gameObject.activeSelf, "the share");
             }
         }
     }

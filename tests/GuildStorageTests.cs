@@ -2,6 +2,7 @@ using System.Linq;
 using PrireLin.Managers;
 using UnityEngine;
 using Xunit;
+using static CrossBattleTests;
 using static GuildActivityTests;
 
 /// <summary>
@@ -11,25 +12,27 @@ using static GuildActivityTests;
 /// </summary>
 public class GuildStorageTests
 {
-    static GuildStorageItemSlot[] Shown(GuildStorageView view) =>
+    static GuildStorageItemSlot[] Stored(GuildStorageView view) =>
         view.grid.GetComponentsInChildren<GuildStorageItemSlot>().Where(s => s.gameObject.activeSelf && s.slotItem != null).ToArray();
 
-    static GuildStorageItemSlot Stored(GuildStorageView view) => WaysInTests.Town.Until(() => Shown(view).SingleOrDefault(), "the stored sword");
+    /// <summary>Clicks the stored item, then its tips' button of that key (GuildMediator's exchange, discard).</summary>
+    static void Tip(GuildStorageView view, string key)
+    {
+        Click(Until(() => Stored(view).SingleOrDefault(), "the stored sword").btnCusSlot);
+        Click(QuestJobsTests.Shown<UIButton>(b => b.name == key));
+    }
 
-    /// <summary>Clicks the item tips' button of that key (GuildMediator's exchange, discard, donate).</summary>
-    static void Tip(string key) => Click(ServerItemsTests.Until(() => Object.FindObjectsOfType<UIButton>().FirstOrDefault(b => b.name == key && b.gameObject.activeInHierarchy)));
-
-    /// <summary>The founder's storage page after the bag's sword (GoodscfgTbl guildDonateReward 20) is donated from its donate panel (40080).</summary>
+    /// <summary>The founder's storage page after the bag's sword (GoodscfgTbl guildDonateReward 20) is donated from its donate panel's tips (40080).</summary>
     static GuildStorageView Donated(out GuildManager guild)
     {
         var g = guild = Found("!level 40");
         Gm("!goods 300011 1");
-        Pump(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(300011) == 1);
+        Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(300011) == 1, "the sword");
         var view = View<GuildStorageView>("UI/Prefab/Guild/Page/storage/GuildStorage");
         Click(view.backPackBtn);
-        Click(WaysInTests.Town.Until(() => view.DonateGoodsGrid.GetComponentsInChildren<CommonItemSlot>().FirstOrDefault(s => s.gameObject.activeSelf && s.Item?.itemcfg.id == 300011), "the sword").btnSlot);
-        Tip("donate");
-        Pump(() => g.guildStorageGoods.Count == 1 && Shown(view).Length == 1);
+        Click(Until(() => view.DonateGoodsGrid.GetComponentsInChildren<CommonItemSlot>().FirstOrDefault(s => s.gameObject.activeSelf && s.Item?.itemcfg.id == 300011), "the sword listed").btnSlot);
+        Click(QuestJobsTests.Shown<UIButton>(b => b.name == "donate"));
+        Until(() => g.guildStorageGoods.Count == 1 && Stored(view).Length == 1, "the sword stored");
         return view;
     }
 
@@ -42,22 +45,19 @@ public class GuildStorageTests
     public void DonatedSwordGoesToTheStoragePageAndIsExchangedForContribution()
     {
         using (new WaysInTests.Town("keeper"))
-        using (var tips = new GuildActivityTests.Tips())
         {
             var view = Donated(out var guild);
             var items = ManagerTemplate<ItemManager>.instance;
             Assert.Equal((0, 20), (items.SpecifyItemCount(300011), PlayerManager.me.donate));
-            Assert.Equal(300011, Shown(view).Single().slotItem.itemcfg.id);
-            Click(Stored(view).btnCusSlot);
-            Tip("exchange");
-            Assert.Equal((567, "10"), (tips.shown.Last().tips_id, tips.shown.Last().text_list.Single()));
+            Assert.Equal(300011, Stored(view).Single().slotItem.itemcfg.id);
+            Tip(view, "exchange");
+            CrossBattleTests.Tip("Not enough guild contribution, 10 more needed");
 
             Gm("!money gold 10");
             Note("GUILD_DONATE", new DonateOBJ(2, 0));
-            Pump(() => PlayerManager.me.donate == 50);
-            Click(Stored(view).btnCusSlot);
-            Tip("exchange");
-            Pump(() => guild.guildStorageGoods.Count == 0 && Shown(view).Length == 0 && items.SpecifyItemCount(300011) == 1 && PlayerManager.me.donate == 20);
+            Until(() => PlayerManager.me.donate == 50, "the donation");
+            Tip(view, "exchange");
+            Until(() => guild.guildStorageGoods.Count == 0 && Stored(view).Length == 0 && items.SpecifyItemCount(300011) == 1 && PlayerManager.me.donate == 20, "the exchange");
         }
     }
 
@@ -68,9 +68,8 @@ public class GuildStorageTests
         using (new WaysInTests.Town("warden"))
         {
             var view = Donated(out var guild);
-            Click(Stored(view).btnCusSlot);
-            Tip("discard");
-            Pump(() => guild.guildStorageGoods.Count == 0 && Shown(view).Length == 0);
+            Tip(view, "discard");
+            Until(() => guild.guildStorageGoods.Count == 0 && Stored(view).Length == 0, "the discard");
         }
     }
 }
