@@ -57,6 +57,7 @@ public class WaysInTests
     {
         using (var town = new Town("potion1"))
         {
+            Town.Until(() => ItemManager.instance.SpecifyItemCount(400001) > 0 ? "" : null, "the potion in the bag");
             Do("click " + Program.PathOf(town.Ui.btnSetting.transform));
             SettingPanelView panel = Town.Until(() => Active<SettingPanelView>(), "the settings");
             Do("click " + Program.PathOf(panel.BtnAutoATK.transform));
