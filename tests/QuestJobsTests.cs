@@ -44,36 +44,6 @@ public class QuestJobsTests
 
     internal static void Dungeons(string note, object body = null) => Facade.Instance.SendNotification(DungeonsCommand.NAME, body, note);
 
-    // (The guild activity tests' raw walk-and-strike and dungeons module.)
-    internal static void Slay(ServerItemsTests.World w, System.Collections.Generic.IEnumerable<MonInfo> mobs)
-    {
-        foreach (var mob in mobs)
-        {
-            ProtocolManager.instance.SendMessage(12002, new MapPlayerMoveReq { pos_x = mob.pos_x, pos_y = mob.pos_y, direction = 0, mode = 0 });
-            for (int i = 0; i < 100 && !w.Log().Contains("\"del_mon_ids\":[" + mob.id + "]"); i++)
-            {
-                ProtocolManager.instance.SendMessage(14001, new UseSkillReq { skill_id = 10001, use_type = 2, argv1 = mob.id });
-                ServerItemsTests.Pump(() => true);
-                System.Threading.Thread.Sleep(150);
-            }
-        }
-    }
-
-    internal sealed class DungeonsRegistered : IDisposable
-    {
-        public DungeonsRegistered()
-        {
-            Facade.Instance.RegisterProxy(new DungeonsProxy());
-            Facade.Instance.RegisterCommand(DungeonsCommand.NAME, typeof(DungeonsCommand));
-        }
-
-        public void Dispose()
-        {
-            Facade.Instance.RemoveCommand(DungeonsCommand.NAME);
-            Facade.Instance.RemoveProxy(DungeonsProxy.NAME);
-        }
-    }
-
     /// <summary>
     /// Quests: the list TaskManager asks for holds the first main quest; accepting it (TaskCommand ACCEPT_TASK), talking to its
     /// NPC (TALK_FINISH, as TaskTalkView ends) and claiming it (REWARD_TASK) pays its coin and hands over the next quest.
