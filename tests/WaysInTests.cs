@@ -108,8 +108,8 @@ public class WaysInTests
             Environment.SetEnvironmentVariable("UNITY_DATA_DIR", Path.Combine(dir, "UnityData"));
             PlayerLoop.Reset();
             // The server settings are read afresh for this run's stand-in (an earlier test of this
-            // process may have read another port's).
-            ManagerTemplate<ConfigManager>.instance.Dispose();
+            // process may have read another port's): a disposed manager is kept, so drop them all.
+            ServerItemsTests.World.DropManagers();
             // Likewise the data load of an earlier test (ServerItemsTests.World loads the tables
             // without the game's start): a fresh DataManager loads them as the start does.
             if (ConfigDataManage.getInstance().GoodscfgTbl != null)
