@@ -107,15 +107,9 @@ public class WaysInTests
             Environment.SetEnvironmentVariable("SERVERINFO_XML", Path.Combine(dir, "serverinfo.xml"));
             Environment.SetEnvironmentVariable("UNITY_DATA_DIR", Path.Combine(dir, "UnityData"));
             PlayerLoop.Reset();
-            // The server settings are read afresh for this run's stand-in (an earlier test of this
-            // process may have read another port's): a disposed manager is kept, so drop them all.
+            // The server settings, the data load and the character of an earlier test go: a disposed manager is kept,
+            // so drop them all and this run's start reads its stand-in's settings and tables afresh.
             ServerItemsTests.World.DropManagers();
-            // Likewise the data load of an earlier test (ServerItemsTests.World loads the tables
-            // without the game's start): a fresh DataManager loads them as the start does.
-            if (ConfigDataManage.getInstance().GoodscfgTbl != null)
-                ManagerTemplate<DataManager>.instance.Dispose();
-            // And a character an earlier test left in PlayerManager (its open functions).
-            ManagerTemplate<PlayerManager>.instance.Dispose();
             new GameObject("EngineCreater").AddComponent<EngineCreater>();
             PageLocalLogin login = Until(() => Active<PageLocalLogin>(), "the local login page");
             Do("type " + Program.PathOf(login.inputAccountName.transform) + " " + account);
