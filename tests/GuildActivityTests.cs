@@ -252,9 +252,10 @@ public class GuildActivityTests
                 other.Send(61002, new JObject { ["content"] = "!money gold 50" });
                 other.Send(40078, new JObject { ["cfg_id"] = 1, ["greeting"] = "" });
                 Until(() => guild.guildRedEnvolopes.Count == 2, "the other's envelope");
-                var row = view.receivedRedPaperList.items.Select(i => i.GetComponent<GuildRedPaperItem>()).Single(i => i.greetingsTxt.text.Contains("Taker"));
-                Click(row.claimBtn);
-                Until(() => PlayerManager.me.bind_gold == 10 && row.readBtn.gameObject.activeSelf, "the share");
+                Func<GuildRedPaperItem> row = () => view.receivedRedPaperList.items.Select(i => i.GetComponent<GuildRedPaperItem>()).Single(i => i.greetingsTxt.text.Contains("Taker"));
+                Click(row().claimBtn);
+                // the list is filled again in its new order, so the row is looked up anew
+                Until(() => PlayerManager.me.bind_gold == 10 && row().readBtn.gameObject.activeSelf, "the share");
             }
         }
     }
