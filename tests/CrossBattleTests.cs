@@ -23,7 +23,7 @@ public class CrossBattleTests
 
     internal static T Active<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
 
-    internal static void Gm(string text) => ProtocolManager.instance.SendMessage(61002, new GmCmdReq { content = text });
+    internal static void Gm(string text) => ServerItemsTests.Gm(text);
 
     internal static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using System.Linq;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
+using static CrossBattleTests;
 
 public class FrameworkTests
 {
@@ -47,32 +47,25 @@ public class FrameworkTests
     [Fact]
     public void ReloginWithTheSellHallOpenGoesBackToTheLoginPageForANewAccount()
     {
-        ServerItemsTests.World.DropManagers();
         var thrown = new List<string>();
         using (var town = new WaysInTests.Town("relogin1"))
         {
             Facade.Instance.SendNotification(ChatCommand.NAME, "!level 40", ChatNotes.SENT_GM);
-            Until(() => PlayerManager.me.lv == 40 ? "" : null);
+            Until(() => PlayerManager.me.lv == 40, "level 40");
             ManagerTemplate<UIManager>.instance.ShowUIPanel(ResConfig.SELL_HALL_PANEL);   // as the bag's auction button opens it
-            Until(Active<SellHallView>);
+            Until(Active<SellHallView>, "the sell hall");
             Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) thrown.Add(text + stack); });
-            Do("click", town.Ui.btnRelogin);
-            PageLocalLogin login = Until(Active<PageLocalLogin>);
-            Do("type", login.inputAccountName, " relogin2");
-            Do("click", login.btnEnterCenterServer);
-            Do("click", Until(Active<EnterGameView>).btnConnectServer);
-            var create = Until(() => Active<CreateCharView>() is CreateCharView v && v.NameInput.value.Length > 0 ? v : null);
+            Click(town.Ui.btnRelogin);
+            PageLocalLogin login = Until(Active<PageLocalLogin>, "the login page");
+            Assert.Equal("ok\n", Program.Execute("type " + Program.PathOf(login.inputAccountName.transform) + " relogin2"));
+            Click(login.btnEnterCenterServer);
+            Click(Until(Active<EnterGameView>, "the enter page").btnConnectServer);
+            var create = Until(() => Active<CreateCharView>() is CreateCharView v && v.NameInput.value.Length > 0 ? v : null, "the create page");
             PlayerLoop.Run(30);   // the page settles (its random name and career), as WaysInTests.Town lets it
-            Do("click", create.transform.Find("btnCreateChar"));
-            Assert.Equal("1", Until(Active<PlayerInfoMenuGroup>).txtSelfLV.text);
+            Click(create.transform.Find("btnCreateChar"));
+            Assert.Equal("1", Until(Active<PlayerInfoMenuGroup>, "the town").txtSelfLV.text);
             Application.RegisterLogCallback(null);
             Assert.Empty(thrown);
         }
     }
-
-    static T Until<T>(System.Func<T> found) where T : class => WaysInTests.Town.Until(found, typeof(T).Name);
-
-    static void Do(string command, Component at, string text = "") => Assert.Equal("ok\n", Program.Execute(command + " " + Program.PathOf(at.transform) + text));
-
-    static T Active<T>() where T : Component => Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
 }

@@ -7,6 +7,7 @@ using Newtonsoft.Json.Linq;
 using PrireLin.Managers;
 using UnityEngine;
 using Xunit;
+using static CrossBattleTests;
 
 /// <summary>
 /// The world jobs from the start as a user goes them (WaysInTests.Town: a new character in the town on a stand-in of its own):
@@ -17,18 +18,11 @@ public class WorldJobsTests
 {
     static void Do(string command) => Assert.Equal("ok\n", Program.Execute(command));
 
-    static void Click(Component c) => Do("click " + Program.PathOf(c.transform));
-
     static void Tap(Vector3 world)
     {
         Vector3 at = Camera.main.WorldToScreenPoint(world);
         Do(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", at.x, at.y));
     }
-
-    static T Until<T>(Func<T> found, string what) where T : class => WaysInTests.Town.Until(found, what);
-
-    static T Active<T>() where T : Component =>
-        UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
 
     static PlayerVO[] Avatars(PlayerData.PlayerType type) =>
         UnityEngine.Object.FindObjectsOfType<PlayerVO>().Where(v => v.type == type && v.gameObject.activeInHierarchy).ToArray();

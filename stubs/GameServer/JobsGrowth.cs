@@ -688,9 +688,11 @@ namespace GameServer
                 g.cards[cardId] = card = new Card { id = cardId, star = (int)cfg["initStar"] };
             card.num += copies;
             var raised = CardStar(s, g, cardId).ToList();
-            if (copies == 0 || raised.Last().err == 0)
-                return copies == 0 ? raised : raised.Prepend(TakeAll(h, cardId, copies));
-            return new[] { TakeAll(h, cardId, copies), R(25002, new JObject { ["card_info_list"] = CardInfo(card) }) };
+            if (copies == 0)
+                return raised;
+            // Copies taken without a star: the reply tells the new count.
+            return raised.Last().err == 0 ? raised.Prepend(TakeAll(h, cardId, copies))
+                : new[] { TakeAll(h, cardId, copies), R(25002, new JObject { ["card_info_list"] = CardInfo(card) }) };
         }
 
         IEnumerable<Reply> CardStar(Session s, Growth g, int cardId)
