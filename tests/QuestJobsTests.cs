@@ -66,15 +66,20 @@ public class QuestJobsTests
     }
 
     // An arena challenge as ArenaMediator sends it (ArenaCommand ARENA_REQ_CHALLENGE), fought in the fight view the arena
-    // scene shows (its 19201 steps), up to its result view; the confirm (12803) takes the character back to town.
+    // scene shows (its 19201 steps) with the HUD in its arena style (TownUI.SetToStyleArena puts the potion aside), up to its
+    // result view; the confirm (12803) takes the character back to town, whose HUD style brings the potion back.
     static ArenaFightView ArenaFight(int rank)
     {
         var target = ManagerTemplate<ArenaManager>.instance.ArenaFightList.Single(f => f.rank == rank);
+        var potion = UIManager.instance.MainMenuUI.actionButtonGroup.btnPotion.transform;
+        var home = potion.localPosition;
         Facade.Instance.SendNotification(ArenaCommand.NAME, new ArenaFightReq { defense_id = target.player_id, defenseRank = rank }, ArenaProxy.ARENA_REQ_CHALLENGE);
         var view = Shown<ArenaFightView>();
+        Assert.Equal(home + 10000f * UnityEngine.Vector3.one, potion.localPosition);
         Until(() => view.resultView.gameObject.activeSelf, "the result");
         Click(view.resultView.confirmBtn);
         InScene(1001);
+        Assert.Equal(home, potion.localPosition);
         return view;
     }
 
