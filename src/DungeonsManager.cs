@@ -2667,7 +2667,13 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     /// <returns>最大副本章节</returns>
     public int GetMaxChapter()
     {
-        return 0;
+        // The highest chapter reached (getChapterInfo), counting up from the first.
+        int max = 0;
+        while (max < AllMaxChapter() && getChapterInfo(max + 1) != null)
+        {
+            max++;
+        }
+        return max;
     }
 
     /// <summary>

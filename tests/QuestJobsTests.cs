@@ -312,8 +312,9 @@ public class QuestJobsTests
 
     /// <summary>
     /// Field bosses (the events hub's boss tab, BossSearchView): the counts it asks for (12607) show both field bosses alive;
-    /// in the field (the Guard's travel) the target lock takes the Wolf King, it falls to the auto-attack with its respawn
-    /// time the reliveTime of its row after the kill, and the tab shows it killed while the Boar Lord is still up.
+    /// at the dungeons' level 10 its go button opens the chapter panel on the bosses' chapter map, whose field-map entry's
+    /// transfer plane (its boss alive, 12602) takes the hero there (32019); the target lock takes the Wolf King, it falls to the
+    /// auto-attack with its respawn time the reliveTime of its row after the kill, and the tab shows it killed while the Boar Lord is still up.
     /// </summary>
     [Fact]
     public void FieldBossKillIsCountedWithItsRespawnTime()
@@ -321,21 +322,25 @@ public class QuestJobsTests
         using (var town = new WaysInTests.Town("slayer"))
         {
             const string hub = "UI/Prefab/ExcitingAct/ExcitingActPanel";
+            Level(10);
             var tab = Show<BossSearchView>(hub, "90");
             Func<string> states = () => string.Join(",", tab.nTempRow.transform.parent.GetComponentsInChildren<UILabel>()
                 .Where(l => l.gameObject.activeSelf && l != tab.nTempRow).Select(l => l.text.Substring(l.text.Length - 3)));
             Until(() => states() == "未击杀,未击杀", "the bosses alive");
-            UIManager.instance.CloseUIPanel(hub, true);
 
-            new NPCProxy().PushProtal(new MapNpcTransferReq { transfer_id = 1, transfer_type = 1, param = 102 });  // the Guard's travel
-            InScene(1002);
+            Click(tab.nGoBt);
+            var chapter = Shown<DungeonsView>();
+            Click(Until(() => chapter.nExperBT[0].gameObject.activeInHierarchy ? chapter.nExperBT[0] : null, "the field-map entry"));
+            Until(() => chapter.nTransPanel.nTranBossSta.text == "[44fd6c]未击杀[-]", "the map's boss alive");
+            Click(chapter.nTransPanel.transform.Find("btnEnter"));
+            InScene(9999991);
             Until(() => UnityEngine.Object.FindObjectsOfType<PlayerVO>().Any(v => v.MonsterId == 241 && v.gameObject.activeInHierarchy), "the Wolf King in sight");
             Click(town.Ui.actionButtonGroup.btnStepWalk);  // the target lock, which takes a boss first
             Until(() => FightManager.instance.selectedTargetVO?.MonsterId == 241, "the Wolf King locked");
             long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             AutoAttack(town);
             int killTime = 0;
-            Until(() => ManagerTemplate<DungeonsManager>.instance.isKillBoss(1002, 241, out killTime), "the Wolf King down");
+            Until(() => ManagerTemplate<DungeonsManager>.instance.isKillBoss(9999991, 241, out killTime), "the Wolf King down");
             AutoAttack(town);
             Assert.InRange(killTime, before + 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 60);
             tab = Show<BossSearchView>(hub, "90");

@@ -64,6 +64,8 @@ namespace GameServer
 
                 // Field bosses (the events hub's boss tab, BossSearchView): each boss scene's bosses alive on the character's line and the dead ones' kill and respawn times.
                 case 12607: return new[] { R(code, FieldBosses(me)) };
+                // The chapter panel's field-map entry (DungeonTransPanel): the bosses alive in that map, on the line it leads to.
+                case 12602: return new[] { R(code, BossHomeBosses((int?)req["scene_id"] ?? 0, PlaceOf(me).scene == ((int?)req["scene_id"] ?? 0) ? PlaceOf(me).line : 0)) };
 
                 // Dungeons: enter (the scene changes to the dungeon's), clear its monsters for the settlement, leave back to town.
                 case 32001: return EnterDungeon(s, (int?)req["dungeon_id"] ?? 0, (int?)req["dungeon_layer"] ?? 1);
@@ -381,7 +383,7 @@ namespace GameServer
             var list = new JArray();
             foreach (var scene in BossScenes())
             {
-                int line = PlaceOf(me).scene == scene ? PlaceOf(me).line : 1;
+                int line = PlaceOf(me).scene == scene ? PlaceOf(me).line : Lined(scene) ? 0 : 1;
                 var mobs = WorldOf(scene, line).mobs;
                 var bosses = BossesOf(scene);
                 list.Add(new JObject

@@ -653,10 +653,17 @@ namespace GameServer
         };
 
         /// <summary>32019: the character goes over to another line of the chapter's outdoor map it stands in, at the same place (12003; the
-        /// client then enters the line with 12001).</summary>
+        /// client then enters the line with 12001); from elsewhere (the chapter panel's field-map entry) to that line at the map's portal end.</summary>
         IEnumerable<Reply> ChangeLine(Session s, int chapter, int line)
         {
             var p = PlaceOf(s.role);
+            var entry = Table("TransferTbl").FirstOrDefault(t => (int?)t["destination"]?["sceneId"] == CHAPTER_SCENES + chapter)?["destination"];
+            if (p.scene != CHAPTER_SCENES + chapter && entry != null && Lined(CHAPTER_SCENES + chapter) && line >= 0 && line < OUTDOOR_LINES)
+            {
+                var moved = MoveTo(s, entry, p.dir);
+                p.line = line;
+                return moved;
+            }
             if (p.scene != CHAPTER_SCENES + chapter || !Lined(p.scene) || line < 0 || line >= OUTDOOR_LINES || line == p.line)
                 return new Reply[0];
             Leave(s);
