@@ -3,7 +3,7 @@ public static class Const
 {
     public enum VipId
     {
-        VIP_FIND_BACK_TIME = 1
+        VIP_FIND_BACK_TIME = Config.ConfigGroup.VIP_PRIVILEGE_FUNCTION_DIAMOND_BACK_RES
     }
 
     public enum Tips
