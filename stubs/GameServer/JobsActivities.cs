@@ -315,8 +315,6 @@ namespace GameServer
             Push(s, 20058, SlotState(a));
             Push(s, 20063, SlotExchangeInfo(a));
             Push(s, 20055, PeopleInfo(a));
-            Push(s, 13201, ChickenInfo(a));
-            MealDue(s, a);
             a.growSent = "";
             GrowGiftChanged(s, a);   // the growth gifts (20014)
             foreach (var row in Table("TimeActivityConfigTbl"))
@@ -471,8 +469,14 @@ namespace GameServer
 
         readonly HashSet<Session> mealTimed = new HashSet<Session>();     // sessions whose meal times today are already timed
 
-        // A meal time that opens while the character plays is pushed then (at login the client is still loading and
-        // shows no prompt).
+        // The meal state goes with the world-entry pushes that follow the scene load (12903, JobsQuests.cs: while the scene
+        // loads the client drops the prompt); a meal time that opens while the character plays is pushed then.
+        Reply MealState(Session s)
+        {
+            MealDue(s, ActsOf(s.role));
+            return R(13201, ChickenInfo(ActsOf(s.role)));
+        }
+
         void MealDue(Session s, Acts a)
         {
             if (!mealTimed.Add(s))
@@ -1081,16 +1085,14 @@ namespace GameServer
         JObject FindBackInfo(Role me, Acts a)
         {
             var list = new JArray();
-            if (!a.findBackDone.Contains(0))
+            // The offline exp (module 0) stays listed, with nothing left once it is found back today (ExpFindView reads only this entry).
+            long offline = a.findBackDone.Contains(0) ? 0 : a.offline;
+            var row0 = Table("FindBackConfigDataTbl").FirstOrDefault(r => (int)r["module"] == 0);
+            list.Add(new JObject
             {
-                long exp = a.offline * OfflineExpPerSecond;
-                var row = Table("FindBackConfigDataTbl").FirstOrDefault(r => (int)r["module"] == 0);
-                list.Add(new JObject
-                {
-                    ["id"] = 0, ["times"] = (int)Math.Min(int.MaxValue, a.offline), ["coin"] = (int?)row?["coinCost"] ?? 0, ["gold"] = (int?)row?["goldCost"] ?? 0, ["curs"] = new JArray(),
-                    ["goods"] = new JArray(new JObject { ["type"] = 0, ["num"] = exp, ["is_bind"] = 1 }),
-                });
-            }
+                ["id"] = 0, ["times"] = (int)Math.Min(int.MaxValue, offline), ["coin"] = (int?)row0?["coinCost"] ?? 0, ["gold"] = (int?)row0?["goldCost"] ?? 0, ["curs"] = new JArray(),
+                ["goods"] = new JArray(new JObject { ["type"] = 0, ["num"] = offline * OfflineExpPerSecond, ["is_bind"] = 1 }),
+            });
             // Each activity of the table counts as missed once today until it is found back.
             foreach (var row in Table("FindBackConfigDataTbl").Where(r => (int)r["module"] != 0 && !a.findBackDone.Contains((int)r["module"])))
                 list.Add(new JObject
@@ -1108,6 +1110,8 @@ namespace GameServer
         IEnumerable<Reply> FindBack(Session s, Role me, Acts a, Holdings h, int id, int type)
         {
             var row = Table("FindBackConfigDataTbl").FirstOrDefault(r => (int?)r["module"] == id);
+            if (id == 0 && a.findBackDone.Contains(0))   // ExpFindView's buttons stay after its recovery: the player is told
+                return new[] { R(13308, FindBackInfo(me, a), REFUSED), R(61002, new JObject { ["chat_id"] = 0, ["tips_id"] = 1, ["text_list"] = new JArray("Nothing is left to recover today") }) };
             if (row == null || a.findBackDone.Contains(id) || type == 0 && id != 0)
                 return new[] { R(13308, FindBackInfo(me, a), REFUSED) };
             var rates = row[type == 2 ? "goldRate" : "coinRate"] as JArray ?? new JArray();

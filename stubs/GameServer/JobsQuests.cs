@@ -43,11 +43,11 @@ namespace GameServer
                 case 42018: return OfferReward(s, (long?)req["task_id"] ?? 0, (int?)req["is_double"] ?? 0);
 
                 // Asked on each scene load and by the world boss's reward panel: the world boss's damage reward tiers (from today's damage).
-                // The first after a login also carries the world-entry pushes: the world boss's open state; the escort lists, the personal dungeons' tries, the rune mine's state, the experience (guild) dungeon's entries (32022) and the treasure realms' tries (32014, JobsFloor.cs) go with them.
+                // The first after a login also carries the world-entry pushes: the world boss's open state; the escort lists, the personal dungeons' tries, the rune mine's state, the experience (guild) dungeon's entries (32022), the treasure realms' tries (32014, JobsFloor.cs) and the meal state (13201, JobsActivities.cs) go with them.
                 case 12903:
                     if (worldEntered.TryGetValue(s, out var entered) && entered == me.lastLogin) return new[] { R(code, BossRewards(me)) };
                     worldEntered[s] = me.lastLogin;
-                    return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13327, MineTimes(me)), R(13326, MineState()), R(12008, PkStage()), R(32022, GuildDungeonState(me)), R(32014, RealmTimes(me)) };
+                    return new[] { R(code, BossRewards(me)), R(12801, BossState()), R(12605, SiegeState()), R(21003, DailyEscorts(me)), R(21002, Cargos(me)), R(32080, SingleDungeons(me)), R(32007, MainLine(me)), R(32020, ChapterLines()), R(13327, MineTimes(me)), R(13326, MineState()), R(12008, PkStage()), R(32022, GuildDungeonState(me)), R(32014, RealmTimes(me)), MealState(s) };
 
                 // The underground palace (events hub): enter its scene (left by 32021 as the mine).
                 case 32078: return EnterPalace(s);
