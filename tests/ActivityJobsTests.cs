@@ -9,7 +9,8 @@ using Xunit;
 /// <summary>
 /// The activity jobs (41, 43, 46-53) against the game-server stand-in: a new character logged in
 /// through the client's own network (ServerItemsTests.World), then each job's own proxy, command
-/// or manager sends what the game sends and the reply lands in the client's state.
+/// or manager sends what the game sends and the reply lands in the client's state; the panels
+/// that UIManager opens are run from the town (WaysInTests.Town).
 /// </summary>
 public class ActivityJobsTests
 {
@@ -189,6 +190,21 @@ public class ActivityJobsTests
     }
 
     /// <summary>
+    /// Eat chicken (52) from the town: the meal state comes once the town has loaded, so in a meal time (the stand-in's
+    /// clock) RewardManager's prompt (CampWarPanel "chicken") is up; outside one there is none.
+    /// </summary>
+    [Fact]
+    public void MealPromptIsUpOnceTheTownHasLoaded()
+    {
+        using (new WaysInTests.Town("diner"))
+        {
+            CrossBattleTests.Until(() => ManagerTemplate<RewardManager>.instance.nChickenInfo != null, "the meal state");
+            int hour = DateTime.UtcNow.Hour;
+            Assert.Equal(hour >= 12 && hour < 14 || hour >= 18 && hour < 20, CrossBattleTests.Active<CampWarPanel>()?.enterWarPage._isEatChincken == true);
+        }
+    }
+
+    /// <summary>
     /// Vitality (43): today's sign-in (REWARD_QIANDAO) makes its step reached; NewVitalityCommand's panel request
     /// (13083) shows its points in TaskManager; claiming it (NEW_VITALITY_REWARD, 13084) pays its coin
     /// and marks it claimed.
@@ -260,6 +276,23 @@ public class ActivityJobsTests
                 acts.Dispose();
                 ServerItemsTests.LeaveBag();
             }
+        }
+    }
+
+    /// <summary>
+    /// Opening carnival (46) from the town: with the lucky draw open (level 20), the running draws row's go-to button
+    /// (SevenDayActivityRewardItem's transfer) opens the lucky draw's panel.
+    /// </summary>
+    [Fact]
+    public void CarnivalGoToOpensTheLuckyDraw()
+    {
+        using (new WaysInTests.Town("reveller"))
+        {
+            Gm("!level 20");
+            CrossBattleTests.Until(() => PlayerManager.instance.CheckOwnFunction(22), "the lucky draw open");
+            UIManager.instance.ShowUIPanel("UI/Prefab/ExcitingAct/OpenServiceComPanel", true, "2");   // the carnival's tab, as its close parameter reopens it
+            Click(CrossBattleTests.Until(() => UnityEngine.Object.FindObjectsOfType<SevenDayActivityRewardItem>().Select(i => i.transform.Find("btnTransfer")).FirstOrDefault(b => b != null && b.gameObject.activeInHierarchy), "the go-to button"));
+            CrossBattleTests.Until(() => UIManager.instance.isPanelShow("UI/Prefab/Lucky/MainPanel"), "the lucky draw");
         }
     }
 
@@ -564,6 +597,41 @@ public class ActivityJobsTests
             }
         }
     }
+
+    /// <summary>
+    /// Find-back (53) from the town's daily panel: a resource row's diamond button (ResourceFindItem) opens the confirm as a
+    /// Panel UIManager set up, whose OK at VIP 0 (13307) takes the row's 20 diamonds. The exp page's free recovery
+    /// (ExpFindView) leaves its entry with nothing left, which the page shows, and a second one is told.
+    /// </summary>
+    [Fact]
+    public void FindBackByDiamondsAndTheExpPageAfterAFreeRecovery()
+    {
+        using (new WaysInTests.Town("recoverer"))
+        {
+            var acts = ManagerTemplate<NewActivityManager>.instance;
+            Gm("!money gold 100");
+            CrossBattleTests.Until(() => PlayerManager.me.gold == 100 && acts.findBackInfoResp != null, "the diamonds");
+            UIManager.instance.ShowUIPanel("UI/Prefab/DailyActivity/DailyActivityPanel", true, "0");   // as the function menu's [daily] opens it
+            var daily = CrossBattleTests.Until(() => CrossBattleTests.Active<DailyActivityView>(), "the daily panel");
+            Click(daily.transform.Find("tabs/tabResourceFind"));
+            Click(CrossBattleTests.Until(() => daily.transform.Find("resourceFindPage/gridItems/1/btnGoldFind"), "the diamond button"));
+            var confirm = CrossBattleTests.Until(() => CrossBattleTests.Active<FindBackComfirmPanel>(), "the confirm");
+            Assert.Equal(ResConfig.FIND_BACK_COMFIRM_PANEL, confirm.GetComponent<Panel>().GetCurUIName());
+            Click(confirm.btnOK.transform);
+            CrossBattleTests.Until(() => PlayerManager.me.gold == 80 && acts.GetFindBackInfoById(1) == null, "the diamond find-back");
+
+            Click(daily.transform.Find("tabs/tabExpFind"));
+            var page = CrossBattleTests.Until(() => CrossBattleTests.Active<ExpFindView>(), "the exp page");
+            var before = acts.findBackInfoResp;
+            Click(page.btn1.transform);
+            CrossBattleTests.Until(() => acts.findBackInfoResp != before, "the free recovery");
+            Assert.Equal(0, acts.GetFindBackInfoById(0)?.times);
+            Assert.Equal("0", page.txtExp.text);
+            Click(page.btn1.transform);
+            CrossBattleTests.Tip("Nothing is left to recover today");
+        }
+    }
+
     /// <summary>
     /// Maneki-neko (49): ManekiNekoPanel's start button takes the first WheelGoldDataTbl type-2 stage's 100 diamonds and
     /// wins one of its amounts (the stage's record in NewActivityManager), which the panel's claim after its roll pays.
