@@ -66,7 +66,7 @@ namespace GameServer
         static JObject Attr(string type, int value) => new JObject { ["propertyType"] = type, ["propertyValue"] = value };
 
         /// <summary>The attributes the growth parts give (the character's power counts them), from the rows their panels show:
-        /// god weapons (level and refining), god armour, the mount's star, the wings' points, owned costumes, medals, cards and card sets.</summary>
+        /// god weapons (level and refining), god armour, the mount's star, the wings' points, owned costumes, medals, cards and card sets, the nobility's rank and claimed achievements.</summary>
         IEnumerable<JToken> GrowthAttrs(Role r)
         {
             var g = GrowthOf(r);
@@ -89,12 +89,22 @@ namespace GameServer
                 attrs.AddRange((Row("DataPlayerCardCostTbl", k => (int)k["cardId"] == c.id && (int)k["star"] == c.star)?["effectAttr"] ?? new JArray())
                     .Where(e => (int)e["career"] == r.career).SelectMany(e => e["addAttr"]?["add"] ?? new JArray()));
             attrs.AddRange(ComboAttrs(r, g));
+            attrs.AddRange((Row("DataDukeTbl", c => (int)c["level"] == g.dukeLv)?["attr"] ?? new JArray()).Where(e => (int)e["career"] == r.career)
+                .SelectMany(e => e["addAttr"] ?? new JArray()).Select(p => Attr((string)p["attr"], (int)p["value"])));
+            attrs.AddRange(AchievementAttrs(g));
             return attrs;
         }
 
         /// <summary>The owned costumes' attributes for the character's career (DataFashionTbl's warrior/mage/taoistFashionProperty).</summary>
         IEnumerable<JToken> FashionAttrs(Role r, Growth g) => g.fashions.SelectMany(id => (Row("DataFashionTbl", c => (int)c["id"] == id)?[(r.career == 100 ? "warrior" : r.career == 200 ? "mage" : "taoist") + "FashionProperty"] ?? new JArray())
             .Select(p => Attr((string)p["name"], (int)p["value"])));
+
+        /// <summary>The claimed achievements' attributes (DataAchievementTbl's attrs.add).</summary>
+        IEnumerable<JToken> AchievementAttrs(Growth g) => g.finished.Keys.SelectMany(id => Row("DataAchievementTbl", c => (int)c["id"] == id)?["attrs"]?["add"] ?? new JArray());
+
+        /// <summary>Attributes summed by their PlayerProperty index, as the panels' attribute lists take them.</summary>
+        static JArray Indexed(IEnumerable<JToken> attrs) => new JArray(attrs.Where(a => PropertyIndex.ContainsKey((string)a["propertyType"]))
+            .GroupBy(a => PropertyIndex[(string)a["propertyType"]]).Select(k => new JObject { ["index"] = k.Key, ["data"] = k.Sum(a => (int)a["propertyValue"]) }));
 
         IEnumerable<Reply> GrowthJob(Session s, int code, JObject req)
         {
@@ -116,7 +126,7 @@ namespace GameServer
                 case 15569: return new[] { R(code, PracInfos(s.role, g)) };
                 case 15567: return GodWeaponRefine(s, g, Int("cfg_id"), Int("type"));
                 case 15568: return GodWeaponKeep(s, g, Int("cfg_id"));
-                case 15562: return new[] { R(code, GodArmours(g)) };
+                case 15562: return new[] { R(code, GodArmours(s.role, g)) };
                 case 15563: return GodArmourTrain(s, g, Int("id"), Int("type"), Int("item"));
                 case 23002: return new[] { R(code, Fashions(s.role, g)) };
                 case 23001: return FashionActivate(s, g, Int("id"));
@@ -212,7 +222,7 @@ namespace GameServer
                 var attrs = Row("DataPraticeGodWeaponCfgTbl", p => (int)p["id"] == (int)c["id"] && (int)p["lv"] == lv)?["attr"] as JArray ?? new JArray();
                 return new JObject
                 {
-                    ["cfg_id"] = (int)c["id"], ["state"] = w?.state ?? 0, ["lv"] = w?.lv ?? 0, ["stage"] = w?.stage ?? 0, ["power"] = lv * 100,
+                    ["cfg_id"] = (int)c["id"], ["state"] = w?.state ?? 0, ["lv"] = w?.lv ?? 0, ["stage"] = w?.stage ?? 0, ["power"] = Weigh(r, attrs),
                     ["attrs"] = new JArray(attrs.Where(a => PropertyIndex.ContainsKey((string)a["propertyType"])).Select(a => new JObject { ["index"] = PropertyIndex[(string)a["propertyType"]], ["data"] = (int)a["propertyValue"] })),
                 };
             })),
@@ -297,15 +307,15 @@ namespace GameServer
             return new[] { R(15569, PracInfos(s.role, g)) };
         }
 
-        JObject GodArmours(Growth g) => new JObject
+        JObject GodArmours(Role r, Growth g) => new JObject
         {
-            ["power"] = g.armours.Values.Sum() * 100,
+            ["power"] = g.armours.Sum(a => Weigh(r, Row("DataGodEquipTbl", c => (int)c["id"] == a.Key && (int)c["lv"] == a.Value)?["properties"] ?? new JArray())),
             ["item_infos"] = new JArray(Table("DataGodEquipTbl").GroupBy(c => (int)c["id"]).Select(k =>
             {
                 g.armours.TryGetValue(k.Key, out int lv);
                 // A piece with no recast condition at its first level is open from the start.
                 bool active = lv > 0 || !(k.First(c => (int)c["lv"] == 0)["recastCondition"] as JArray ?? new JArray()).Any();
-                return new JObject { ["id"] = k.Key, ["active_status"] = active ? 1 : 0, ["lv"] = lv, ["max_lv"] = k.Max(c => (int)c["lv"]), ["current_star"] = 0, ["power"] = lv * 100 };
+                return new JObject { ["id"] = k.Key, ["active_status"] = active ? 1 : 0, ["lv"] = lv, ["max_lv"] = k.Max(c => (int)c["lv"]), ["current_star"] = 0, ["power"] = Weigh(r, k.First(c => (int)c["lv"] == lv)["properties"] ?? new JArray()) };
             })),
         };
 
@@ -314,7 +324,7 @@ namespace GameServer
         IEnumerable<Reply> GodArmourTrain(Session s, Growth g, int id, int type, int item)
         {
             var replies = new List<Reply>();
-            var open = GodArmours(g)["item_infos"].FirstOrDefault(a => (int)a["id"] == id && (int)a["active_status"] == 1);
+            var open = GodArmours(s.role, g)["item_infos"].FirstOrDefault(a => (int)a["id"] == id && (int)a["active_status"] == 1);
             for (int done = 0; open != null; done++)
             {
                 g.armours.TryGetValue(id, out int lv);
@@ -333,7 +343,7 @@ namespace GameServer
             }
             if (open == null)
                 return new[] { R(15563, new JObject(), REFUSED) };
-            replies.Add(R(15562, GodArmours(g)));
+            replies.Add(R(15562, GodArmours(s.role, g)));
             return replies;
         }
 
@@ -341,9 +351,9 @@ namespace GameServer
 
         JObject Fashions(Role r, Growth g) => new JObject
         {
-            ["power"] = g.fashions.Count * 100,
+            ["power"] = Weigh(r, FashionAttrs(r, g)),
             ["login_days"] = (int)((DateTimeOffset.UtcNow.ToUnixTimeSeconds() - r.createTime) / 86400) + 1,
-            ["attrs"] = new JArray(FashionAttrs(r, g).Select(a => new JObject { ["index"] = PropertyIndex[(string)a["propertyType"]], ["data"] = (int)a["propertyValue"] })),
+            ["attrs"] = Indexed(FashionAttrs(r, g)),
             // An owned costume is kept by the client as status 2; one not owned is offered for the timed activation.
             ["fashion_info"] = new JArray(Table("DataFashionTbl").Select(c => (int)c["id"]).Select(id => new JObject
             {
@@ -710,7 +720,7 @@ namespace GameServer
             return replies;
         }
 
-        // ---- achievements (13337-13340) and titles (13104-13107, 13369) ----
+        // ---- achievements (13337-13340; 13337 goes out at login, 13001) and titles (13104-13107, 13369) ----
 
         /// <summary>The character reached a level: its level event goes out (13339); call after a level change.</summary>
         IEnumerable<Reply> LevelReached(Session s)
@@ -743,7 +753,7 @@ namespace GameServer
             var added = (cfg["rewardGoods"] as JArray ?? new JArray()).Select(c => Add(h, BAG, (long)c["goodsId"], (int)c["number"], (int?)c["bind"] ?? 1, 0)).ToArray();
             var replies = new List<Reply>
             {
-                R(13338, new JObject { ["obtain_power"] = g.finished.Count * 10, ["finished"] = new JObject { ["key"] = id, ["value"] = now }, ["obtain_attr"] = new JArray() }),
+                R(13338, new JObject { ["obtain_power"] = Weigh(s.role, AchievementAttrs(g)), ["finished"] = new JObject { ["key"] = id, ["value"] = now }, ["obtain_attr"] = Indexed(AchievementAttrs(g)) }),
                 Money(s.role, h), Changed(BAG, added),
             };
             int title = (int?)cfg["rewardTitle"] ?? 0;
@@ -751,6 +761,14 @@ namespace GameServer
                 replies.Add(Titles(g));
             return replies;
         }
+
+        /// <summary>The achievements at login (13337): the finished ones, the event counts, and what the finished give.</summary>
+        JObject Achievements(Role r, Growth g) => new JObject
+        {
+            ["obtain_power"] = Weigh(r, AchievementAttrs(g)), ["obtain_attr"] = Indexed(AchievementAttrs(g)),
+            ["finished"] = new JArray(g.finished.Select(f => new JObject { ["key"] = f.Key, ["value"] = f.Value })),
+            ["event_count"] = new JArray(g.events.Select(e => new JObject { ["key"] = e.Key, ["subkey"] = 0, ["value"] = e.Value })),
+        };
 
         Reply Titles(Growth g) => R(13106, new JObject
         {

@@ -340,7 +340,7 @@ namespace GameServer
         /// <summary>The character's power: each worn piece's properties (and +10% a strengthening level) weighed by PowercfgTbl, plus inlaid gems, learnt guild skills and the growth parts.</summary>
         long Power(Role r, Holdings h)
         {
-            var weights = Table("PowercfgTbl").Where(w => (int?)w["career"] == r.career).ToDictionary(w => (string)w["propertyname"], w => (int?)w["propertyvalue"] ?? 0);
+            var weights = Weights(r);
             long power = 0;
             foreach (var g in h.goods.Where(x => x.location == EQUIPMENT))
                 foreach (var p in GoodsRow(g.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray())
@@ -348,9 +348,16 @@ namespace GameServer
             foreach (var gem in h.gems.Values)
                 foreach (var p in GoodsRow(gem)?["otherProperty"] ?? new JArray())
                     power += (weights.TryGetValue((string)p["propertyName"] ?? "", out int w) ? w : 0) * ((int?)p["num"] ?? 0) / 100;
-            foreach (var p in GuildSkillAttrs(r).Concat(GrowthAttrs(r)))
-                power += (weights.TryGetValue((string)p["propertyType"] ?? "", out int w) ? w : 0) * ((int?)p["propertyValue"] ?? 0) / 100;
-            return power;
+            return power + Weigh(r, GuildSkillAttrs(r).Concat(GrowthAttrs(r)));
+        }
+
+        static Dictionary<string, int> Weights(Role r) => Table("PowercfgTbl").Where(w => (int?)w["career"] == r.career).ToDictionary(w => (string)w["propertyname"], w => (int?)w["propertyvalue"] ?? 0);
+
+        /// <summary>The power attributes (propertyType, propertyValue) give, weighed as the character's power weighs them; the growth panels show it.</summary>
+        static long Weigh(Role r, IEnumerable<JToken> attrs)
+        {
+            var weights = Weights(r);
+            return attrs.Sum(p => (long)(weights.TryGetValue((string)p["propertyType"] ?? "", out int w) ? w : 0) * ((int?)p["propertyValue"] ?? 0) / 100);
         }
 
         // PlayerAllInfo's attributes, their PlayerlvcfgTbl columns and their 13018 indices.
@@ -360,7 +367,7 @@ namespace GameServer
             ("critical", "critical", 48), ("critical_resist", "criticalResist", 49), ("hit", "hit", 50), ("dodge", "dodge", 51),
         };
 
-        /// <summary>The character's attributes: its career's PlayerlvcfgTbl row at its level (the last row below it) plus each worn piece's properties, +10% a strengthening level.</summary>
+        /// <summary>The character's attributes: its career's PlayerlvcfgTbl row at its level (the last row below it) plus each worn piece's properties, +10% a strengthening level, and what the growth parts give.</summary>
         JObject Attributes(Role r, Holdings h)
         {
             var lv = Table("PlayerlvcfgTbl").Where(x => (int?)x["career"] == r.career && (int?)x["level"] <= r.level).OrderBy(x => (int?)x["level"]).LastOrDefault();
@@ -371,6 +378,9 @@ namespace GameServer
                 foreach (var p in GoodsRow(g.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray())
                     if (a[(string)p["propertyType"] ?? ""] is JToken v)
                         a[(string)p["propertyType"]] = (long)v + ((int?)p["propertyValue"] ?? 0) * (10 + g.strengthen) / 10;
+            foreach (var p in GrowthAttrs(r))
+                if (a[(string)p["propertyType"] ?? ""] is JToken v)
+                    a[(string)p["propertyType"]] = (long)v + ((int?)p["propertyValue"] ?? 0);
             return a;
         }
 
