@@ -510,6 +510,9 @@ public class AchievementManager : ManagerTemplate<AchievementManager>
     protected override void OnDispose()
     {
         base.OnDispose();
+        _achievementFinished = null;
+        _eventDict = null;
+        _achievementTypeDict = null;
     }
 
     /// <summary>
