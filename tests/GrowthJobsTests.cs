@@ -36,7 +36,7 @@ public class GrowthJobsTests
 
     static int Count(ItemManager items, long goodsId) => items.BackpackList.Where(i => i.miteminfo.goods_id == goodsId).Sum(i => i.miteminfo.total);
 
-    /// <summary>God weapons (job 32): activation takes its ore, training takes ore and coin and raises the level, and the weapon's attack counts in the power.</summary>
+    /// <summary>God weapons (job 32): activation takes its ore, training takes ore and coin and raises the level, and the weapon's attack counts in the power, as the panel's power tells.</summary>
     [Fact]
     public void GodWeaponActivatesAndTrainsWithItsGoods()
     {
@@ -54,7 +54,7 @@ public class GrowthJobsTests
                 Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponActReq { cfg_id = 1 }, RareWeaponNotes.RARE_WEAPON_ACTIVE_REQ);
                 Pump(() => battle.godWeaponInfoResp != null && battle.godWeaponInfoResp.god_weapons.Any(w => w.cfg_id == 1 && w.lv == 1) && PlayerManager.me.power == 10, world);
                 Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponUpReq { cfg_id = 1, type = 2 }, RareWeaponNotes.RARE_WEAPON_PRATICE_REQ);
-                Pump(() => battle.godWeaponInfoResp.god_weapons.Any(w => w.cfg_id == 1 && w.lv == 2) && PlayerManager.me.power == 20, world);
+                Pump(() => battle.godWeaponInfoResp.god_weapons.Any(w => w.cfg_id == 1 && w.lv == 2 && w.power == 20) && PlayerManager.me.power == 20, world);
                 Assert.Equal(0, Count(items, 800001));
                 Assert.Equal(900, PlayerManager.me.coin);
             }
@@ -104,7 +104,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>God armour (job 32): the info lists the two open pieces; a level paid with the second cost (coin) raises the chosen piece, and its HP counts in the power.</summary>
+    /// <summary>God armour (job 32): the info lists the two open pieces; a level paid with the second cost (coin) raises the chosen piece, and its HP counts in the power, as the piece's and the page's power tell.</summary>
     [Fact]
     public void GodArmourLevelsWithCoin()
     {
@@ -125,7 +125,7 @@ public class GrowthJobsTests
                 // The armour the page shows (NewRareWearView.SetInfo sets it from the config of its level).
                 battle.ChoiceRareWear = ConfigDataManage.getInstance().DataGodEquipTbl.data.First(c => c.id == 1 && c.lv == 0);
                 Facade.Instance.SendNotification(RareWearCommand.NAME, "0#" + CurrencyUtil.P2G("coin"), RareWearNotes.RARE_WEAR_PRATICE_REQ);
-                Pump(() => battle.godArmorResp.item_infos.First(a => a.id == 1).lv == 1 && PlayerManager.me.power == 10, world);
+                Pump(() => battle.godArmorResp.item_infos.First(a => a.id == 1) is var a1 && a1.lv == 1 && a1.power == 10 && battle.godArmorResp.power == 10 && PlayerManager.me.power == 10, world);
                 Assert.Equal(400, PlayerManager.me.coin);
             }
             finally
@@ -139,7 +139,8 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Costumes (job 33): a costume bought with coin is owned and its attack counts in the power; dressing it marks it worn.</summary>
+    /// <summary>Costumes (job 33): a costume bought with coin is owned and its attack counts in the power; dressing it marks it worn; a second one's
+    /// attack adds to the first's in the panel's one attack entry and its power.</summary>
     [Fact]
     public void CostumeIsBoughtAndDressed()
     {
@@ -153,9 +154,12 @@ public class GrowthJobsTests
             try
             {
                 Facade.Instance.SendNotification(FashionCommand.NAME, new FashionActiveReq { id = 9001 }, "FASHION_ACTIVE_REQ");
-                Pump(() => fashion.power == 100 && PlayerManager.me.coin == 800 && PlayerManager.me.power == 20, world);
+                Pump(() => fashion.power == 20 && PlayerManager.me.coin == 800 && PlayerManager.me.power == 20, world);
                 Facade.Instance.SendNotification(FashionCommand.NAME, new DressFashionReq { id = 9001 }, "DRESS_FASHION_REQ");
                 Pump(() => fashion.dressedClothesId == 9001, world);
+                Facade.Instance.SendNotification(FashionCommand.NAME, new FashionActiveReq { id = 9002 }, "FASHION_ACTIVE_REQ");
+                Pump(() => fashion.power == 50 && PlayerManager.me.power == 50, world);
+                Assert.Equal(new[] { (29, 50L) }, fashion.attrs.Select(a => ((int)a.index, a.data)));
             }
             finally
             {
@@ -277,7 +281,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Nobility (job 37): the first rank is bought with coin and its pay is claimed once.</summary>
+    /// <summary>Nobility (job 37): the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once.</summary>
     [Fact]
     public void NobilityRankPaysOncePerDay()
     {
@@ -290,7 +294,7 @@ public class GrowthJobsTests
             try
             {
                 Facade.Instance.SendNotification(DukeCommand.NAME, new DukeLvupReq(), DukeNotes.DukeLevelUp);
-                Pump(() => duke.DukeLevel == 1 && duke.CurRewardTime == 1, world);
+                Pump(() => duke.DukeLevel == 1 && duke.CurRewardTime == 1 && PlayerManager.me.attack == 22 && PlayerManager.me.power == 15, world);
                 Assert.Equal(900, PlayerManager.me.coin);
                 Facade.Instance.SendNotification(DukeCommand.NAME, new DukeRewardReq(), DukeNotes.DukeGetReward);
                 Pump(() => duke.CurRewardTime == 0 && PlayerManager.me.coin == 950, world);
@@ -377,7 +381,9 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Achievements and titles (job 40): a GM level makes the level achievement claimable; its claim finishes it and gives its title.</summary>
+    /// <summary>Achievements and titles (job 40): a GM level makes the level achievement claimable; its claim finishes it, gives its title, and its attack
+    /// counts in the achievements' power and the character's; after a relogin (the manager set up anew, the login's info request) the login's 13337 brings
+    /// the finished achievement and the count back, once.</summary>
     [Fact]
     public void LevelAchievementIsClaimedForItsTitle()
     {
@@ -398,6 +404,11 @@ public class GrowthJobsTests
                 ((AchievementProxy)Facade.Instance.RetrieveProxy(AchievementProxy.NAME)).RequestClaimAchievementRewards(10005);
                 Pump(() => achievements.GetAchievementFinished(10005) != null && titles.getTitleState(8801) == 2, world);
                 Assert.Equal(1100, PlayerManager.me.coin);
+                Pump(() => achievements.achievementPower == 5 && PlayerManager.me.power == 5 && PlayerManager.me.attack == 29, world);
+                achievements.Dispose();   // a relogin: Manager.SystemClear disposes it, DataManager's list sets it up again
+                achievements.Init();
+                ServerItemsTests.World.Ask(13001, null, 13337);   // the login's info request, as PlayerManager.getPlayerInfo sends it
+                Assert.Equal((1, 5, 5), (achievements.GetFinishedAchievementsNumByType(1), achievements.eventDict[new System.Collections.Generic.KeyValuePair<int, int>(1, 0)], achievements.achievementPower));
             }
             finally
             {
