@@ -323,14 +323,14 @@ public class QuestJobsTests
             UIManager.instance.CloseUIPanel(hub, true);
 
             new NPCProxy().PushProtal(new MapNpcTransferReq { transfer_id = 1, transfer_type = 1, param = 102 });  // the Guard's travel
-            InScene(1002);
+            InScene(1010001);
             Until(() => UnityEngine.Object.FindObjectsOfType<PlayerVO>().Any(v => v.MonsterId == 241 && v.gameObject.activeInHierarchy), "the Wolf King in sight");
             Click(town.Ui.actionButtonGroup.btnStepWalk);  // the target lock, which takes a boss first
             Until(() => FightManager.instance.selectedTargetVO?.MonsterId == 241, "the Wolf King locked");
             long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             AutoAttack(town);
             int killTime = 0;
-            Until(() => ManagerTemplate<DungeonsManager>.instance.isKillBoss(1002, 241, out killTime), "the Wolf King down");
+            Until(() => ManagerTemplate<DungeonsManager>.instance.isKillBoss(1010001, 241, out killTime), "the Wolf King down");
             AutoAttack(town);
             Assert.InRange(killTime, before + 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 60);
             tab = Show<BossSearchView>(hub, "90");

@@ -48,7 +48,7 @@ public class WorldJobsTests
         Until(() => MapSceneManager.curMapID == scene && !MapSceneManager.instance.isLoadingScene ? "" : null, portalTo);
     }
 
-    static void IntoTheField(TownUI ui) => Through(ui, "Field", 1002);
+    static void IntoTheField(TownUI ui) => Through(ui, "Field", 1010001);
 
     /// <summary>Jobs 14, 15, 58: the town's NPCs stand on the map (12501) and the map panel lists them and the portal; the portal's
     /// entry walks the hero into the field, to the portal's far side.</summary>
@@ -103,14 +103,20 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 2 (line change): the field's portal leads to the chapter's outdoor map, which has lines and is entered on the
-    /// first; the map panel's line button lists its lines, and the other line's entry (32019) takes the hero over to it.</summary>
+    /// <summary>Jobs 15, 2 (world map, line change): the map panel's world map button opens the world map, whose button of the field
+    /// closes it and guides the hero there through the town's portal; the field's portal leads to the chapter's outdoor map, which
+    /// has lines and is entered on the first; the map panel's line button lists its lines, and the other line's entry (32019) takes
+    /// the hero over to it.</summary>
     [Fact]
     public void TheMapPanelChangesTheLineOfTheOutdoorMap()
     {
         using (var town = new WaysInTests.Town("liner"))
         {
-            IntoTheField(town.Ui);
+            Click(town.Ui.subMenuGroup.btnMinimap);
+            Click(Until(() => Active<MapNavigatePanel>(), "the map panel").btnWorldMap);
+            Click(Until(() => Active<WorldMapPanel>(), "the world map").BtnMapList.Single(b => b.name == "hjha"));
+            Until(() => Active<WorldMapPanel>() == null && PathGuideManager.instance.IsGuiding() ? "" : null, "the world map closed and the guide on");
+            Until(() => MapSceneManager.curMapID == 1010001 && !MapSceneManager.instance.isLoadingScene ? "" : null, "the field");
             Through(town.Ui, "Wild Plains", 9999991);
             Assert.Equal(1, TownModule.GetMapLineName());
             Click(town.Ui.subMenuGroup.btnMinimap);
