@@ -96,6 +96,24 @@ public class HudTests
     }
 
     /// <summary>
+    /// Job 2 (next-function preview): the HUD shows the next function that opens by level (FunctionOpenAfterConfigTbl) with the
+    /// levels still missing, and its button opens that function's panel (once the newbie guide is done with).
+    /// </summary>
+    [Fact]
+    public void TheNextFunctionPreviewCountsTheLevelsAndOpensItsPanel()
+    {
+        using (var town = new WaysInTests.Town("previewer"))
+        {
+            NextFunctionOpenView preview = CrossBattleTests.Until(() => CrossBattleTests.Active<NextFunctionOpenView>(), "the preview");
+            Assert.Equal("还差 9 级开启", preview.txtDesc.text + " " + preview.txtLv.text + " " + preview.txtLvSub.text);
+            CrossBattleTests.Click(preview.btnClick);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>(), "the newbie guide").firstPlane.transform);
+            NextFunctionView panel = CrossBattleTests.Until(() => CrossBattleTests.Active<NextFunctionView>(), "the panel");
+            Assert.Equal(("Forge and strengthen your equipment.", "Opens at level 10"), (panel.desc.text, panel.txtOpenDesc.text));
+        }
+    }
+
+    /// <summary>
     /// The newbie guide's records: a guide done is recorded with the server (13080, here the
     /// dungeon-pass guide, whose first check records it), and on the next entry the list arrives
     /// with the hero's info (13081), so a fresh guide manager finds it done.
