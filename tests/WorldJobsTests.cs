@@ -243,6 +243,38 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Job 25 (the sell hall's buy page): another player's goods on sale; the page's search (SellSearchPanel) by a name part
+    /// and a quality lists only those that match (41028), and a column header (SellTitleItem) sorts them by its column.</summary>
+    [Fact]
+    public void TheSellHallSearchesByNameAndQualityAndSortsByAColumn()
+    {
+        using (var town = new WaysInTests.Town("searcher"))
+        using (var seller = new ServerSocialTests.OtherPlayer(town.server.Port, "selleracc", "Seller"))
+        {
+            foreach (var (goods, price) in new[] { (100011, 70), (100012, 50), (200012, 30) })
+            {
+                seller.Send(61002, new JObject { ["content"] = "!goods " + goods + " 1" });
+                JToken got = Until(() => seller.received.Select(r => r.Item2["goods_list"]?.FirstOrDefault(g => (int)g["goods_id"] == goods)).LastOrDefault(g => g != null), "the goods");
+                seller.Send(41021, new JObject { ["item_id"] = got["id"], ["item_num"] = 1, ["unit_price"] = price });
+            }
+            Until(() => seller.Count(41021) == 3, "the goods on sale");
+            ManagerTemplate<UIManager>.instance.ShowUIPanel(ResConfig.SELL_HALL_PANEL);   // as the bag's auction button opens it
+            Click(Until(() => Active<SellHallView>(), "the sell hall").GetComponentsInChildren<UIButton>().First(b => b.GetComponentInChildren<UILabel>()?.text == "购买物品"));
+            SellPageBuy page = Until(() => Active<SellPageBuy>(), "the buy page");
+            Func<string> shown = () => string.Join(",", page.GetComponentsInChildren<SellItem>().Where(r => r.gameObject.activeSelf && r.gameObject != page.itemTemplate).Select(r => r.txtItemName.text));
+            Until(() => shown().Split(',').Length == 3, "the three on sale");
+
+            Click(page.btnSearch);
+            SellSearchPanel search = Until(() => Active<SellSearchPanel>(), "the search");
+            Do("type " + Program.PathOf(search.inputItemName.transform) + " sword");
+            Click(search.togColorList.Single(t => t.name == "Blue_2"));
+            Click(search.btnSearch);
+            Until(() => shown() == "Warrior Sword II,Mage Sword II" ? "" : null, "the blue swords");
+            Click(page.GetComponentsInChildren<SellTitleItem>().Single(t => t.name == "Price_4").btnTitle);
+            Until(() => shown() == "Mage Sword II,Warrior Sword II" ? "" : null, "the cheaper first");
+        }
+    }
+
     /// <summary>Job 62: the town's music (its sceneBgm) loops at the music volume, and a change of the music setting (the settings'
     /// slider) changes its volume.</summary>
     [Fact]
