@@ -48,7 +48,7 @@ public class WorldJobsTests
         Until(() => MapSceneManager.curMapID == scene && !MapSceneManager.instance.isLoadingScene ? "" : null, portalTo);
     }
 
-    static void IntoTheField(TownUI ui) => Through(ui, "Field", 1002);
+    static void IntoTheField(TownUI ui) => Through(ui, "Field", 1010001);
 
     /// <summary>Jobs 14, 15, 58: the town's NPCs stand on the map (12501) and the map panel lists them and the portal; the portal's
     /// entry walks the hero into the field, to the portal's far side.</summary>
@@ -103,14 +103,20 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 2 (line change): the field's portal leads to the chapter's outdoor map, which has lines and is entered on the
-    /// first; the map panel's line button lists its lines, and the other line's entry (32019) takes the hero over to it.</summary>
+    /// <summary>Jobs 15, 2 (world map, line change): the map panel's world map button opens the world map, whose button of the field
+    /// closes it and guides the hero there through the town's portal; the field's portal leads to the chapter's outdoor map, which
+    /// has lines and is entered on the first; the map panel's line button lists its lines, and the other line's entry (32019) takes
+    /// the hero over to it.</summary>
     [Fact]
     public void TheMapPanelChangesTheLineOfTheOutdoorMap()
     {
         using (var town = new WaysInTests.Town("liner"))
         {
-            IntoTheField(town.Ui);
+            Click(town.Ui.subMenuGroup.btnMinimap);
+            Click(Until(() => Active<MapNavigatePanel>(), "the map panel").btnWorldMap);
+            Click(Until(() => Active<WorldMapPanel>(), "the world map").BtnMapList.Single(b => b.name == "hjha"));
+            Until(() => Active<WorldMapPanel>() == null && PathGuideManager.instance.IsGuiding() ? "" : null, "the world map closed and the guide on");
+            Until(() => MapSceneManager.curMapID == 1010001 && !MapSceneManager.instance.isLoadingScene ? "" : null, "the field");
             Through(town.Ui, "Wild Plains", 9999991);
             Assert.Equal(1, TownModule.GetMapLineName());
             Click(town.Ui.subMenuGroup.btnMinimap);
@@ -234,6 +240,38 @@ public class WorldJobsTests
         {
             ManagerTemplate<MallManager>.instance.BuyAllMallItem(new BuyShopGoodsReq { shop_goods_id = 1004, num = 1, cost_type = "coin" });
             Until(() => Active<TipsView>()?.txtTips.text == "Your level is too low" ? "" : null, "the tip");
+        }
+    }
+
+    /// <summary>Job 25 (the sell hall's buy page): another player's goods on sale; the page's search (SellSearchPanel) by a name part
+    /// and a quality lists only those that match (41028), and a column header (SellTitleItem) sorts them by its column.</summary>
+    [Fact]
+    public void TheSellHallSearchesByNameAndQualityAndSortsByAColumn()
+    {
+        using (var town = new WaysInTests.Town("searcher"))
+        using (var seller = new ServerSocialTests.OtherPlayer(town.server.Port, "selleracc", "Seller"))
+        {
+            foreach (var (goods, price) in new[] { (100011, 70), (100012, 50), (200012, 30) })
+            {
+                seller.Send(61002, new JObject { ["content"] = "!goods " + goods + " 1" });
+                JToken got = Until(() => seller.received.Select(r => r.Item2["goods_list"]?.FirstOrDefault(g => (int)g["goods_id"] == goods)).LastOrDefault(g => g != null), "the goods");
+                seller.Send(41021, new JObject { ["item_id"] = got["id"], ["item_num"] = 1, ["unit_price"] = price });
+            }
+            Until(() => seller.Count(41021) == 3, "the goods on sale");
+            ManagerTemplate<UIManager>.instance.ShowUIPanel(ResConfig.SELL_HALL_PANEL);   // as the bag's auction button opens it
+            Click(Until(() => Active<SellHallView>(), "the sell hall").GetComponentsInChildren<UIButton>().First(b => b.GetComponentInChildren<UILabel>()?.text == "购买物品"));
+            SellPageBuy page = Until(() => Active<SellPageBuy>(), "the buy page");
+            Func<string> shown = () => string.Join(",", page.GetComponentsInChildren<SellItem>().Where(r => r.gameObject.activeSelf && r.gameObject != page.itemTemplate).Select(r => r.txtItemName.text));
+            Until(() => shown().Split(',').Length == 3, "the three on sale");
+
+            Click(page.btnSearch);
+            SellSearchPanel search = Until(() => Active<SellSearchPanel>(), "the search");
+            Do("type " + Program.PathOf(search.inputItemName.transform) + " sword");
+            Click(search.togColorList.Single(t => t.name == "Blue_2"));
+            Click(search.btnSearch);
+            Until(() => shown() == "Warrior Sword II,Mage Sword II" ? "" : null, "the blue swords");
+            Click(page.GetComponentsInChildren<SellTitleItem>().Single(t => t.name == "Price_4").btnTitle);
+            Until(() => shown() == "Mage Sword II,Warrior Sword II" ? "" : null, "the cheaper first");
         }
     }
 
