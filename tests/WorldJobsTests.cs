@@ -140,21 +140,30 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>A second player in all-PK mode (13012) follows the hero into the field and hits it with skills (14001) until the
-    /// revive panel comes up.</summary>
-    static ReviveView KilledBy(TownUI ui, ServerSocialTests.OtherPlayer killer)
+    /// <summary>A second player in all-PK mode (13012) follows the hero into the field.</summary>
+    static void FollowedByAPker(TownUI ui, ServerSocialTests.OtherPlayer pker)
     {
         IntoTheField(ui);
-        killer.Send(12001, new JObject());
-        killer.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
-        killer.Wait(12003);
-        killer.Send(12001, new JObject());
-        killer.Send(13012, new JObject { ["new_mode"] = 10 });
-        killer.Wait(13013);
+        pker.Send(12001, new JObject());
+        pker.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
+        pker.Wait(12003);
+        pker.Send(12001, new JObject());
+        pker.Send(13012, new JObject { ["new_mode"] = 10 });
+        pker.Wait(13013);
+    }
+
+    /// <summary>The PK player's Fire Bolt (14001, 25 damage) on the hero.</summary>
+    static void Hit(ServerSocialTests.OtherPlayer pker) =>
+        pker.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
+
+    /// <summary>A second player in all-PK mode follows the hero into the field and hits it until the revive panel comes up.</summary>
+    static ReviveView KilledBy(TownUI ui, ServerSocialTests.OtherPlayer killer)
+    {
+        FollowedByAPker(ui, killer);
         ReviveView revive = null;
         for (int i = 0; i < 12 && revive == null; i++)
         {
-            killer.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
+            Hit(killer);
             for (DateTime until = DateTime.UtcNow.AddMilliseconds(1100); DateTime.UtcNow < until && revive == null; Thread.Sleep(5))
             {
                 PlayerLoop.Frame();
@@ -180,6 +189,23 @@ public class WorldJobsTests
             Click(revive.btnSafeArea);
             Until(() => MapSceneManager.curMapID == 1001 && !MapSceneManager.instance.isLoadingScene && Active<ReviveView>() == null ? "" : null, "the town");
             Assert.Equal(PlayerManager.me.hp_lim, PlayerManager.me.hp);
+        }
+    }
+
+    /// <summary>Job 55 (potion): a hero hit below the auto-use line (80% HP) drinks its small potion by itself (15550): the potion
+    /// button shows its cooldown, and the HP comes back by the potion's 50 up to the limit (12004, 13018), on the HUD too.</summary>
+    [Fact]
+    public void AHurtHeroDrinksItsPotionBackToFullHp()
+    {
+        using (var town = new WaysInTests.Town("drinker"))
+        using (var pker = new ServerSocialTests.OtherPlayer(town.server.Port, "pker", "Pker"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            Until(() => items.SpecifyItemCount(400001) == 1, "the potion");
+            FollowedByAPker(town.Ui, pker);
+            Hit(pker);
+            Until(() => town.Ui.actionButtonGroup.btnPotion.GetComponentInChildren<SimplCDAniController>(), "the potion's cooldown");
+            Until(() => items.SpecifyItemCount(400001) == 0 && PlayerManager.me.hp == 100 && town.Ui.playerInfoMenuGroup.txtSelfHP.text == "100", "the HP back");
         }
     }
 

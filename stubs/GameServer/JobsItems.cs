@@ -20,6 +20,7 @@ namespace GameServer
         // PlayerProperty.IntPropertyUpdateType indices sent in 13018.
         const byte COIN = 4, GOLD = 5, BIND_GOLD = 7;
         const int REFUSED = 1;
+        const int HP_POTION = 301;  // GoodscfgTbl subtype of HP potions (the client's GOODS_SUBTYPE_POTION_TIMELY_HP)
 
         class Goods
         {
@@ -259,7 +260,18 @@ namespace GameServer
             g.total -= num;
             if (g.total == 0)
                 h.goods.Remove(g);
-            return new[] { R(15550, new JObject { ["goods_id"] = g.goodsId, ["status"] = 1 }), Changed(BAG, g) };
+            var replies = new List<Reply> { R(15550, new JObject { ["goods_id"] = g.goodsId, ["status"] = 1 }), Changed(BAG, g) };
+            // An HP potion (GoodscfgTbl subtype 301) gives back its otherValue in HP a use, up to the limit, as the hero and those near see HP regained (12004).
+            var p = PlaceOf(s.role);
+            if ((int?)GoodsRow(g.goodsId)?["subtype"] == HP_POTION && p.hp > 0)
+            {
+                p.hp = Math.Min(p.hpMax, p.hp + ((int?)GoodsRow(g.goodsId)["otherValue"] ?? 0) * num);
+                var regain = new JObject { ["obj_type"] = T_PLAYER, ["obj_id"] = s.role.id, ["obj_cur_hp"] = p.hp, ["obj_max_hp"] = p.hpMax, ["from_type"] = T_PLAYER, ["from_id"] = s.role.id };
+                ToNear(s, 12004, regain);
+                replies.Add(R(12004, regain));
+                replies.Add(R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = p.hp }) }));
+            }
+            return replies;
         }
 
         IEnumerable<Reply> Destroy(Holdings h, long id)
