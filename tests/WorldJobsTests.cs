@@ -51,7 +51,7 @@ public class WorldJobsTests
     static void IntoTheField(TownUI ui) => Through(ui, "Field", 1002);
 
     /// <summary>Jobs 14, 15, 58: the town's NPCs stand on the map (12501) and the map panel lists them and the portal; the portal's
-    /// entry walks the hero into the field, to the portal's far side.</summary>
+    /// entry walks the hero into the field, to the portal's far side, where the minimap tells that no guild holds it.</summary>
     [Fact]
     public void MapPanelListsTheTownAndItsPortalLeadsIntoTheField()
     {
@@ -61,6 +61,8 @@ public class WorldJobsTests
             Assert.Equal(new[] { "Shopkeeper", "Elder", "Guard" }, MapList(town.Ui, n => n.btnNPC).Select(u => u.UnitInfo.text));
             IntoTheField(town.Ui);
             Assert.Equal(new Vector2(5, 20), PlayerManager.heroVO.toGridPos);
+            // The field is a guild manor's outdoor scene (GuildAreaInfoTbl) that no guild holds.
+            Assert.Equal("No owning guild", town.Ui.subMenuGroup.txtMapGuildName.text);
         }
     }
 
