@@ -234,8 +234,8 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 61: a second player entering the town is seen by name (12101), its steps move its avatar (12301), and its
-    /// going takes the avatar away.</summary>
+    /// <summary>Job 61: a second player entering the town is seen by name (12101), its steps move its avatar (12301), a tap selects
+    /// it and its target frame follows its level (13018), and its going takes the avatar away.</summary>
     [Fact]
     public void OtherPlayersAppearMoveAndLeave()
     {
@@ -249,6 +249,12 @@ public class WorldJobsTests
                 Assert.Equal(other.id, seen.playerID);
                 other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 22, ["pos_y"] = 21, ["mode"] = 1 });
                 Until(() => seen.toGridPos == new Vector2(22, 21) ? "" : null, "its step");
+                Until(() => seen.curGridPos == new Vector2(22, 21) ? "" : null, "it there");
+                Tap(seen.transform.position);
+                TargetInfoView frame = Until(() => Active<TargetInfoView>(), "its target frame");
+                Assert.Equal("Lv1", frame.txtTargetLV.text);
+                other.Send(61002, new JObject { ["content"] = "!level 45" });
+                Until(() => frame.txtTargetLV.text == "Lv45" ? "" : null, "its new level");
             }
             Until(() => seen == null || !seen.gameObject.activeInHierarchy ? "" : null, "its going");
         }

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the stand-in's own GM commands (chat text starting with "!", sent as 61002): set level, add goods, add money. They are the stand-in's, not the client's.
 // Each reply is computed from the request and the character's state kept for the run.
-//   !level <n>                      sets the level (1..255); pushes the level (13018) and the open functions (31001)
+//   !level <n>                      sets the level (1..255); pushes the level (13018, to those near too) and the open functions (31001)
 //   !goods <goodsId> <count>        adds goods (a GoodscfgTbl id) to the bag; pushes the bag update (15140)
 //   !money <coin|gold|bind_gold> <n> adds money of that type; pushes the money (13018)
 //   !mail <goodsId> <count>         puts a system mail with those goods attached in the mailbox (JobsSocial MailTo; pushes 44004)
@@ -38,9 +38,11 @@ namespace GameServer
             {
                 case "level" when words.Length == 2 && long.TryParse(words[1], out n) && n >= 1 && n <= byte.MaxValue:
                     s.role.level = (byte)n;
+                    var level = new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = LEVEL, ["data"] = n }) };
+                    ToNear(s, 13018, level);   // those near read another player's level from it too
                     return new[]
                     {
-                        R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = LEVEL, ["data"] = n }) }),
+                        R(13018, level),
                         R(31001, OpenFunctions(s.role)), PowerPush(s.role, h),
                     }.Concat(LevelReached(s));
                 case "goods" when words.Length == 3 && long.TryParse(words[1], out n) && long.TryParse(words[2], out m) && m > 0 && m <= int.MaxValue

@@ -554,7 +554,7 @@ namespace GameServer
             return replies;
         }
 
-        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, the attributes of the new level, the functions it opens, and the level reached).</summary>
+        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, the level to those near too, the attributes of the new level, the functions it opens, and the level reached).</summary>
         IEnumerable<Reply> GainExp(Role r, long exp)
         {
             if (exp <= 0)
@@ -587,6 +587,7 @@ namespace GameServer
             if (up)
             {
                 replies.Add(PowerPush(r, Of(r)));
+                ToNear(sessions.First(o => o.role == r), 13018, new JObject { ["obj_id"] = r.id, ["change_list"] = new JArray(new JObject { ["index"] = P_LV, ["data"] = r.level }) });
                 replies.Add(R(31001, OpenFunctions(r)));
                 replies.AddRange(LevelReached(sessions.First(o => o.role == r)));
             }
