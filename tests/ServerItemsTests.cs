@@ -320,33 +320,37 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Strengthening (job 30) through CraftCommand: StrengthenTbl's level-1 cost (100 coin, one stone) is taken and the level shows on the bag item.</summary>
+    /// <summary>Strengthening (job 30) on the main menu's equipment page: the bag's sword chosen, each strengthen takes StrengthenTbl's
+    /// cost (100 coin and one stone, then 200 and two) and the page shows the new level and the next level's stones at once (the
+    /// bag's change comes before the 15554 the page refreshes on); with the stones gone the button brings the stone's where-from
+    /// alert instead of a request.</summary>
     [Fact]
-    public void StrengthenTakesTheTableCostAndRaisesTheLevel()
+    public void StrengthenTakesTheTableCostAndThePageShowsTheNewLevel()
     {
-        using (var world = new World("Smith"))
+        using (var town = new WaysInTests.Town("smith"))
         {
-            ItemManager items = EnterWithBag(world);
-            Facade.Instance.RegisterProxy(new CraftProxy());
-            Facade.Instance.RegisterCommand(CraftCommand.NAME, typeof(CraftCommand));
-            try
-            {
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 100011 });
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 420001 });
-                Pump(() => items.SpecifyItemCount(100011) == 1 && items.SpecifyItemCount(420001) == 1 && PlayerManager.me.coin > 0, world.Log);
-                long coin = PlayerManager.me.coin;
-                long sword = items.BackpackList.First(i => i.miteminfo.goods_id == 100011).miteminfo.id;
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            int sword = PlayerManager.me.career * 1000 + 11;
+            Gm("!level 10");
+            Gm("!goods " + sword + " 1");
+            Gm("!goods 420001 3");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(sword) == 1 && items.SpecifyItemCount(420001) == 3, "the sword and stones");
+            long coin = PlayerManager.me.coin;
+            CrossBattleTests.Click(town.Ui.btnMainMenu);
+            FunctionContainer menu = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => menu.FunctionUnitList.FirstOrDefault(u => u.fcfg.name == "Equipment" && u.gameObject.activeInHierarchy), "the equipment button").btnFunction);
+            CraftPageStrengthen page = CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPageStrengthen>(), "the strengthen page");
+            CrossBattleTests.Click(page.btnBackpack);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => page.invStorage.slotlist.FirstOrDefault(s => s.slotItem?.itemcfg.id == sword), "the sword listed").btnCusSlot);
+            CrossBattleTests.Until(() => page.PreviewItemSlot.txtItemName.text.EndsWith(" +0") && page.costMeterialCount.text.EndsWith("3/1"), "the sword chosen");
 
-                Facade.Instance.SendNotification(CraftCommand.NAME, new GoodsStrengthenEquipReq { id = sword }, "CRAFT_START_STRENGTHEN");
-                Pump(() => items.BackpackList.First(i => i.miteminfo.id == sword).miteminfo.strengthen == 1, world.Log);
-                Pump(() => items.SpecifyItemCount(420001) == 0 && PlayerManager.me.coin == coin - 100, world.Log);
-            }
-            finally
-            {
-                Facade.Instance.RemoveCommand(CraftCommand.NAME);
-                Facade.Instance.RemoveProxy(CraftProxy.NAME);
-                LeaveBag();
-            }
+            CrossBattleTests.Click(page.btnStrengthen);
+            CrossBattleTests.Until(() => page.PreviewItemSlot.txtItemName.text.EndsWith(" +1") && page.costMeterialCount.text.EndsWith("2/2") && PlayerManager.me.coin == coin - 100, "+1");
+            CrossBattleTests.Click(page.btnStrengthen);
+            CrossBattleTests.Until(() => page.PreviewItemSlot.txtItemName.text.EndsWith(" +2") && page.costMeterialCount.text.EndsWith("0[a3bed1]/3") && PlayerManager.me.coin == coin - 300, "+2");
+            CrossBattleTests.Click(page.btnStrengthen);
+            CrossBattleTests.Until(() => CrossBattleTests.Active<AlertPanel>()?.name == "AlertPanelMaterialWhereFrom", "the stone's where-from");
+            Assert.Equal(2, items.BackpackList.Single(i => i.itemcfg.id == sword).miteminfo.strengthen);
         }
     }
 

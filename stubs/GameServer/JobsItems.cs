@@ -483,7 +483,7 @@ namespace GameServer
             Pay(h, currency, price);
             var used = materials.Select(m => Take(h, m.Item1, m.Item2)).ToArray();
             g.strengthen++;
-            return new[] { R(15554, Result(1)), Changed(g.location, g), Changed(BAG, used), Money(s.role, h), PowerPush(s.role, h) };
+            return new[] { Changed(g.location, g), Changed(BAG, used), Money(s.role, h), PowerPush(s.role, h), R(15554, Result(1)) };  // the page refreshes from the bag on 15554
         }
 
         // Recycling (decompose) equipment from the bag: each piece goes, and its GoodscfgTbl sell price
