@@ -51,7 +51,7 @@ public class WorldJobsTests
     static void IntoTheField(TownUI ui) => Through(ui, "Field", 1010001);
 
     /// <summary>Jobs 14, 15, 58: the town's NPCs stand on the map (12501) and the map panel lists them and the portal; the portal's
-    /// entry walks the hero into the field, to the portal's far side.</summary>
+    /// entry walks the hero into the field, to the portal's far side, where the minimap tells that no guild holds it.</summary>
     [Fact]
     public void MapPanelListsTheTownAndItsPortalLeadsIntoTheField()
     {
@@ -61,6 +61,8 @@ public class WorldJobsTests
             Assert.Equal(new[] { "Shopkeeper", "Elder", "Guard" }, MapList(town.Ui, n => n.btnNPC).Select(u => u.UnitInfo.text));
             IntoTheField(town.Ui);
             Assert.Equal(new Vector2(5, 20), PlayerManager.heroVO.toGridPos);
+            // The field is a guild manor's outdoor scene (GuildAreaInfoTbl) that no guild holds.
+            Assert.Equal("No owning guild", town.Ui.subMenuGroup.txtMapGuildName.text);
         }
     }
 
@@ -146,21 +148,30 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>A second player in all-PK mode (13012) follows the hero into the field and hits it with skills (14001) until the
-    /// revive panel comes up.</summary>
-    static ReviveView KilledBy(TownUI ui, ServerSocialTests.OtherPlayer killer)
+    /// <summary>A second player in all-PK mode (13012) follows the hero into the field.</summary>
+    static void FollowedByAPker(TownUI ui, ServerSocialTests.OtherPlayer pker)
     {
         IntoTheField(ui);
-        killer.Send(12001, new JObject());
-        killer.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
-        killer.Wait(12003);
-        killer.Send(12001, new JObject());
-        killer.Send(13012, new JObject { ["new_mode"] = 10 });
-        killer.Wait(13013);
+        pker.Send(12001, new JObject());
+        pker.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 37, ["pos_y"] = 20, ["mode"] = 0 });
+        pker.Wait(12003);
+        pker.Send(12001, new JObject());
+        pker.Send(13012, new JObject { ["new_mode"] = 10 });
+        pker.Wait(13013);
+    }
+
+    /// <summary>The PK player's Fire Bolt (14001, 25 damage) on the hero.</summary>
+    static void Hit(ServerSocialTests.OtherPlayer pker) =>
+        pker.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
+
+    /// <summary>A second player in all-PK mode follows the hero into the field and hits it until the revive panel comes up.</summary>
+    static ReviveView KilledBy(TownUI ui, ServerSocialTests.OtherPlayer killer)
+    {
+        FollowedByAPker(ui, killer);
         ReviveView revive = null;
         for (int i = 0; i < 12 && revive == null; i++)
         {
-            killer.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
+            Hit(killer);
             for (DateTime until = DateTime.UtcNow.AddMilliseconds(1100); DateTime.UtcNow < until && revive == null; Thread.Sleep(5))
             {
                 PlayerLoop.Frame();
@@ -189,6 +200,23 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Job 55 (potion): a hero hit below the auto-use line (80% HP) drinks its small potion by itself (15550): the potion
+    /// button shows its cooldown, and the HP comes back by the potion's 50 up to the limit (12004, 13018), on the HUD too.</summary>
+    [Fact]
+    public void AHurtHeroDrinksItsPotionBackToFullHp()
+    {
+        using (var town = new WaysInTests.Town("drinker"))
+        using (var pker = new ServerSocialTests.OtherPlayer(town.server.Port, "pker", "Pker"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            Until(() => items.SpecifyItemCount(400001) == 1, "the potion");
+            FollowedByAPker(town.Ui, pker);
+            Hit(pker);
+            Until(() => town.Ui.actionButtonGroup.btnPotion.GetComponentInChildren<SimplCDAniController>(), "the potion's cooldown");
+            Until(() => items.SpecifyItemCount(400001) == 0 && PlayerManager.me.hp == 100 && town.Ui.playerInfoMenuGroup.txtSelfHP.text == "100", "the HP back");
+        }
+    }
+
     /// <summary>Job 6 (enemies): the killer becomes the hero's enemy (16003, 16006 group 2 into SocialManager); tracking it
     /// (Social_NewPanel's _SOCIAL_LOOK_ENEMY, 16011) with 10 bound diamonds finds it on its map and cell and starts the timed
     /// tracking (16010).</summary>
@@ -212,8 +240,8 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 61: a second player entering the town is seen by name (12101), its steps move its avatar (12301), and its
-    /// going takes the avatar away.</summary>
+    /// <summary>Job 61: a second player entering the town is seen by name (12101), its steps move its avatar (12301), a tap selects
+    /// it and its target frame follows its level (13018), and its going takes the avatar away.</summary>
     [Fact]
     public void OtherPlayersAppearMoveAndLeave()
     {
@@ -227,6 +255,12 @@ public class WorldJobsTests
                 Assert.Equal(other.id, seen.playerID);
                 other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 22, ["pos_y"] = 21, ["mode"] = 1 });
                 Until(() => seen.toGridPos == new Vector2(22, 21) ? "" : null, "its step");
+                Until(() => seen.curGridPos == new Vector2(22, 21) ? "" : null, "it there");
+                Tap(seen.transform.position);
+                TargetInfoView frame = Until(() => Active<TargetInfoView>(), "its target frame");
+                Assert.Equal("Lv1", frame.txtTargetLV.text);
+                other.Send(61002, new JObject { ["content"] = "!level 45" });
+                Until(() => frame.txtTargetLV.text == "Lv45" ? "" : null, "its new level");
             }
             Until(() => seen == null || !seen.gameObject.activeInHierarchy ? "" : null, "its going");
         }
