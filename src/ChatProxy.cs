@@ -46,6 +46,7 @@ public class ChatProxy : Proxy
         ProtocolManager.instance.AddProtocolListent(HISTORY_CODE, OnHistoryResp);
         ProtocolManager.instance.AddProtocolListent(SOUND_CODE, OnSoundResp);
         EventManager.instance.AddEventListener(EventManager.instance, TipsNotes.CHAT_TIPS, OnChatTips);
+        EventManager.instance.AddEventListener(EventManager.instance, "GET_HERO_INFO", RequestGroupHistory);
         if (ZALMERIOBaseEngine.instance != null)
         {
             _ticker = new ChatMessageTicker();
@@ -60,6 +61,7 @@ public class ChatProxy : Proxy
         ProtocolManager.instance.RemoveProtocolListent(HISTORY_CODE, OnHistoryResp);
         ProtocolManager.instance.RemoveProtocolListent(SOUND_CODE, OnSoundResp);
         EventManager.instance.RemoveEventListener(EventManager.instance, TipsNotes.CHAT_TIPS, OnChatTips);
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_HERO_INFO", RequestGroupHistory);
         if (_ticker != null && ZALMERIOBaseEngine.instance != null)
         {
             ZALMERIOBaseEngine.RemoveTickObject(_ticker);
@@ -117,6 +119,12 @@ public class ChatProxy : Proxy
     private void RequestHistory()
     {
         RequestHistory((byte)SendChatMSG.ChatType.World, 0);
+        RequestGroupHistory();
+    }
+
+    /// <summary>History of the guild and team the player is in, asked again once the hero's info (13001) gives them.</summary>
+    private void RequestGroupHistory(params object[] args)
+    {
         PlayerAllInfo me = PlayerManager.me;
         if (me == null)
         {
