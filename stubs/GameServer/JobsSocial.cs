@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: chat, mail, friends (and the enemies a PK kill makes), party (and the team-dungeon lists), guilds
+// Stand-in for the game's servers: chat, mail, friends (and the enemies a PK kill makes, the invite codes taken), party (and the team-dungeon lists), guilds
 // (members, donations, notice, event log, manor war bids), rankings, inspecting a player and newbie-guide records, each computed from the request and the state kept here for the run (per
 // character, keyed by role id).
 using System;
@@ -24,6 +24,8 @@ namespace GameServer
             public int donate;                                        // guild contribution (PlayerProperty donate)
             public readonly Dictionary<byte, byte> donations = new Dictionary<byte, byte>();  // today's donations by GuildDonateTbl id
             public readonly List<JObject> records = new List<JObject>();  // newbie-guide records (PlayerNewRecord)
+            public long invitedBy;                                    // the role id whose invite code this character took (0 = none)
+            public readonly List<int> inviteClaimed = new List<int>();  // the FriendInviteConfigTbl rewards claimed
         }
 
         class Guild
@@ -217,12 +219,32 @@ namespace GameServer
                     replies.Add(R(16010, new JObject { ["time"] = st.trackUntil }));
                     return replies;
                 }
-                // The invite rewards of FriendInviteConfigTbl: each counts the friends the character has against its condition's number.
-                case 16019: return new[] { R(code, new JObject { ["reward_list"] = new JArray(Table("FriendInviteConfigTbl").Select(row =>
+                // Invite codes (a character's code is its role id): the player's own code and who invited it (16020), taking another's
+                // code once below level 50 (16021), the characters that took the player's code (16022), the rewards (16019) and a claim (16023).
+                case 16019: return new[] { R(code, InviteRewards(me)) };
+                case 16020: return new[] { R(code, InviteInfo(me)) };
+                case 16021:
                 {
-                    int total = (int?)row["condition"]?.FirstOrDefault()?["num"] ?? 1, done = Math.Min(total, st.friends.Count);
-                    return new JObject { ["id"] = row["id"], ["type"] = 1, ["process"] = done, ["total"] = total, ["status"] = done >= total ? 1 : 0, ["friend_ids"] = new JArray(st.friends) };
-                })) }) };
+                    long id = (long?)req["invite_id"] ?? 0;
+                    var inviter = id == me.id ? null : RoleById(id);
+                    if (inviter == null || st.invitedBy != 0 || me.level >= 50)
+                        return new[] { R(61002, new JObject { ["chat_id"] = 0, ["tips_id"] = 1, ["text_list"] = new JArray("Invite code " + id + " is not valid") }) };
+                    st.invitedBy = id;
+                    PushTo(id, 16019, InviteRewards(inviter));
+                    return new[] { R(16020, InviteInfo(me)) };
+                }
+                case 16022: return new[] { R(code, new JObject { ["friend_info"] = new JArray(Invitees(me.id).Select(r => FriendInfo(r, 0))) }) };
+                case 16023:
+                {
+                    int id = (int?)req["reward_id"] ?? 0;
+                    var row = Table("FriendInviteConfigTbl").FirstOrDefault(r => (int)r["id"] == id);
+                    if (row == null || (int)InviteRewards(me)["reward_list"].First(r => (int)r["id"] == id)["status"] != 0)
+                        return new[] { R(16019, InviteRewards(me)) };
+                    st.inviteClaimed.Add(id);
+                    var h = Of(me);
+                    var got = (row["rewardGoods"] as JArray ?? new JArray()).Select(g => Add(h, BAG, (long)g["goodsId"], (int?)g["number"] ?? 1, (int?)g["bind"] ?? 1, 0)).ToArray();
+                    return new[] { Changed(BAG, got), R(16019, InviteRewards(me)) };
+                }
                 case 16004:
                 {
                     long id = (long?)req["id"] ?? 0;
@@ -927,6 +949,25 @@ namespace GameServer
             ["status"] = Online(r.id) != null ? 1 : 0, ["log"] = 0, ["power"] = Power(r, Of(r)), ["blessing_status"] = 0, ["vip"] = 0,
             ["card_status"] = 0, ["icon_url"] = "", ["guild_name"] = GuildOf(r.id)?.name ?? "", ["name"] = r.name,
         };
+
+        IEnumerable<Role> Invitees(long roleId) => social.Where(x => x.Value.invitedBy == roleId).Select(x => RoleById(x.Key)).Where(r => r != null);
+
+        JObject InviteInfo(Role r)
+        {
+            long by = SocialOf(r.id).invitedBy;
+            return new JObject { ["invite_num"] = r.id.ToString(), ["friend_invite"] = by == 0 ? "" : by.ToString(), ["friend_name"] = RoleById(by)?.name ?? "" };
+        }
+
+        // Each reward counts the characters that took the player's code and reached its condition's level (param1) against its number;
+        // status 0 is reached and unclaimed (the one the client lets claim, and counts for its red dot), 1 under way, 2 claimed.
+        JObject InviteRewards(Role r) => new JObject { ["reward_list"] = new JArray(Table("FriendInviteConfigTbl").Select(row =>
+        {
+            var cond = row["condition"]?.FirstOrDefault();
+            var done = Invitees(r.id).Where(i => i.level >= ((int?)cond?["param1"] ?? 0)).Select(i => i.id).ToList();
+            int total = (int?)cond?["num"] ?? 1;
+            int status = SocialOf(r.id).inviteClaimed.Contains((int)row["id"]) ? 2 : done.Count >= total ? 0 : 1;
+            return new JObject { ["id"] = row["id"], ["type"] = 1, ["process"] = Math.Min(total, done.Count), ["total"] = total, ["status"] = status, ["friend_ids"] = new JArray(done) };
+        })) };
 
         JObject TeamInfo(long roleId)
         {
