@@ -335,7 +335,11 @@ namespace GameServer
                     }
                     else
                     {
+                        // The member put out is told as one who quits is (his own removal, 13021 way 4); the others get the kick.
                         SocialOf(id).team = 0;
+                        told.Remove(id);
+                        PushTo(id, 13021, Members(4, new[] { id }));
+                        PushTo(id, 13020, TeamInfo(id));
                         PushTo(id, 13018, TeamProp(id));
                         body = new JObject { ["result"] = 0, ["be_kick_id"] = id, ["be_kick_name"] = target?.name ?? "" };
                     }
