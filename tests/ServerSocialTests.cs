@@ -65,9 +65,9 @@ public class ServerSocialTests
         return items;
     }
 
-    static List<ChatData> Chat(SendChatMSG.ChatType channel) => ((ChatProxy)Facade.Instance.RetrieveProxy(ChatProxy.NAME)).GetChatListByType((int)channel);
+    internal static List<ChatData> Chat(SendChatMSG.ChatType channel) => ((ChatProxy)Facade.Instance.RetrieveProxy(ChatProxy.NAME)).GetChatListByType((int)channel);
 
-    static void Say(SendChatMSG.ChatType channel, string text, long param = 0, List<long> items = null) =>
+    internal static void Say(SendChatMSG.ChatType channel, string text, long param = 0, List<long> items = null) =>
         Facade.Instance.SendNotification(ChatCommand.NAME, new SendChatMSG { msg = text, channel = (byte)channel, contentType = (byte)SendChatMSG.ContentType.Text, param = param, items = items }, ChatNotes.SEND_MSG_REQ);
 
     static bool Heard(OtherPlayer other, string text) => other.received.Any(r => r.Item1 == 61001 && (string)r.Item2["resp_chat_info"]["content"] == text);

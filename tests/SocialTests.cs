@@ -1,10 +1,14 @@
 using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using PureMVC.Interfaces;
 using NetProtocol;
 using PrireLin.Managers;
 using PrireLin.Net.Protocol;
 using PureMVC.Patterns;
+using UnityEngine;
 using Xunit;
+using static CrossBattleTests;
 
 public class SocialTests
 {
@@ -55,5 +59,134 @@ public class SocialTests
         Assert.Single(proxy.GetChatListByType(2));
         Assert.Equal(3, proxy.GetChatListByType(0).Count);
         Assert.Equal(3, proxy.GetUnreadMessagesNum(0));
+    }
+
+    /// <summary>
+    /// Mail from the HUD's mail button: a goods mail's row names its goods; once they are taken (the row's click, then the
+    /// collect button, 44005) the list is rebuilt and the row, a mail without goods now, names none.
+    /// </summary>
+    [Fact]
+    public void AMailRowWithoutGoodsNamesNone()
+    {
+        using (var town = new WaysInTests.Town("postie"))
+        {
+            Gm("!mail 400001 2");
+            Click(Until(() => town.Ui.actionButtonGroup.btnMail.gameObject.activeInHierarchy ? town.Ui.actionButtonGroup.btnMail : null, "the mail button"));
+            MailBT row = Until(() => UnityEngine.Object.FindObjectsOfType<MailBT>().FirstOrDefault(r => r.gameObject.activeInHierarchy && r.info?.attachments.Length == 1), "the goods mail");
+            Assert.Equal("Small HP potion", row.itemNameUI.text);
+            Click(row);
+            Click(Until(() => Active<MailPanel>().nGetAddGoodsBt is UIButton b && b.gameObject.activeInHierarchy ? b : null, "the collect button"));
+            Until(() => row.info?.attachments.Length == 0, "the goods taken");
+            Assert.False(row.itemNameUI.gameObject.activeInHierarchy);
+        }
+    }
+
+    /// <summary>
+    /// Chat after a relogin (settings, change character, enter): the chat registers before the hero's info (13001) gives the
+    /// guild and team, and asks their history (61003) once it is there, so the lines said before come back.
+    /// </summary>
+    [Fact]
+    public void GuildAndTeamLinesComeBackAfterARelogin()
+    {
+        using (var town = new WaysInTests.Town("talker"))
+        {
+            GuildActivityTests.Found("!level 40");
+            Facade.Instance.SendNotification(PartyCommand.NAME, null, PartyNotes.PARTY_CREATE_PARTY);
+            Until(() => PlayerManager.me.team_id > 0, "the party");
+            ServerSocialTests.Say(SendChatMSG.ChatType.Guild, "guild line");
+            ServerSocialTests.Say(SendChatMSG.ChatType.Team, "team line");
+            var before = Facade.Instance.RetrieveProxy(ChatProxy.NAME);
+            Until(() => ServerSocialTests.Chat(SendChatMSG.ChatType.Team).Count == 1, "the team line");
+
+            Click(town.Ui.btnSetting);
+            Click(Until(() => Active<SysSettingView>(), "the settings").BtnNewAvatar);
+            Click(Until(() => Active<PageSelectChar>(), "the character list").btnEnterGame);
+            Until(() => Facade.Instance.RetrieveProxy(ChatProxy.NAME) is ChatProxy chat && chat != before
+                && chat.GetChatListByType((int)SendChatMSG.ChatType.Guild).Any(l => l.ChatInfo.content == "guild line")
+                && chat.GetChatListByType((int)SendChatMSG.ChatType.Team).Any(l => l.ChatInfo.content == "team line"), "the guild and team history");
+        }
+    }
+
+    /// <summary>
+    /// Party as a member: at level 10 (the team function) the hero takes another player's party invite (13032, accepted as
+    /// the settings' default has it); a third member's leave (13031) is told by its own text (PARTY_LEAVE1), and the
+    /// leader's kick of the hero (13030) is told by the kick's tip (360) and takes the team off the hero's HUD.
+    /// </summary>
+    [Fact]
+    public void AMembersLeaveAndTheHerosKickAreToldByTheirTexts()
+    {
+        using (var town = new WaysInTests.Town("member"))
+        using (var leader = new ServerSocialTests.OtherPlayer(town.server.Port, "captain", "Captain"))
+        using (var third = new ServerSocialTests.OtherPlayer(town.server.Port, "third", "Third"))
+        {
+            QuestJobsTests.Level(10);
+            Until(() => PlayerManager.instance.CheckOwnFunction(30), "the team function");
+            leader.Send(13024, new JObject());
+            long team = (long)leader.Wait(13020)["team_id"];
+            leader.Send(13025, new JObject { ["player_id"] = PlayerManager.me.id });
+            third.Send(13026, new JObject { ["agree_or_reject"] = 1, ["team_id"] = team });
+            Until(() => town.Ui.txtTeamCount.text == "X3", "the party of three");
+
+            third.Send(13031, new JObject());
+            Tip("Third left the team");
+            Assert.Equal("X2", town.Ui.txtTeamCount.text);
+            leader.Send(13030, new JObject { ["player_id"] = PlayerManager.me.id });
+            Tip("You are no longer in Captain's team");
+            Assert.Equal(("X0", 0L), (town.Ui.txtTeamCount.text, PlayerManager.me.team_id));
+        }
+    }
+
+    /// <summary>
+    /// Invite codes on the friends panel: the invite tab lists its two rewards (FriendInviteConfigTbl), the code tab the
+    /// hero's code (16020); once another character takes that code (16021) the first reward is reached and claimed
+    /// (its button, 16023): its goods come into the bag and its row reads as claimed.
+    /// </summary>
+    [Fact]
+    public void AnInviteCodeTakenByAnotherCharacterEarnsItsReward()
+    {
+        using (var town = new WaysInTests.Town("inviter"))
+        using (var friend = new ServerSocialTests.OtherPlayer(town.server.Port, "invitee", "Invitee"))
+        {
+            var panel = QuestJobsTests.Show<Social_NewPanel>("UI/Prefab/Social/SocialPanel");
+            Click(panel.btnShowInviteRewardList1);
+            SingleAward[] Rows() => panel.awardPanelObj.GetComponentsInChildren<SingleAward>().Where(r => r.gameObject.activeInHierarchy).ToArray();
+            Until(() => Rows().Length == 2 && Rows().All(r => !r.btnTakeItem.isEnabled), "the rewards under way");
+            Click(panel.btnInviteCode);
+            var code = panel.inviteCodePanelObj.GetComponent<InvitePanel>().myInviteCode;
+            Until(() => code.value == PlayerManager.me.id.ToString(), "the hero's code");
+
+            friend.Send(16021, new JObject { ["invite_id"] = long.Parse(code.value) });
+            Assert.Equal("Hero", (string)friend.Wait(16020)["friend_name"]);
+            Click(panel.btnShowInviteRewardList2);
+            Click(Until(() => Rows().FirstOrDefault(r => r.btnTakeItem.isEnabled), "the reward reached").btnTakeItem);
+            Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(420001) == 10
+                && Rows().Any(r => r.nProcessLabel.text.Contains("Invite a friend") && r.btnTakeItem.GetComponentInChildren<UILabel>().text == "Claimed"), "the reward claimed");
+        }
+    }
+
+    /// <summary>
+    /// The guild shop (ShopComPanel "13", the guild page's shop button): a buy beyond the hero's contribution is refused with
+    /// the currency's name; after a donation (+30) the potion is bought (46025) and the purse's change (13018) brings the
+    /// shop's refresh row up to date.
+    /// </summary>
+    [Fact]
+    public void TheGuildShopRefusesAShortPurseAndSellsForContribution()
+    {
+        using (new WaysInTests.Town("shopper"))
+        {
+            GuildActivityTests.Found("!level 40");
+            var shop = QuestJobsTests.Show<ShopComInfoView>("UI/Prefab/Npc/ShopComPanel", "13");
+            MallShopItem Potion() => Until(() => UnityEngine.Object.FindObjectsOfType<MallShopItem>().FirstOrDefault(i => i.gameObject.activeInHierarchy && i.itemName.text == "Large HP potion"), "the potion");
+            Click(Potion().buy);
+            Click(Until(() => Active<ShowItemBuy>(), "the buy dialog").buyButton);
+            Tip("Not enough guild contribution");
+
+            GuildActivityTests.Note(GuildNotes.GUILD_DONATE, new DonateOBJ(2, 0));
+            Until(() => PlayerManager.me.donate == 30, "the donation");
+            Click(Potion().buy);
+            Click(Until(() => Active<ShowItemBuy>(), "the buy dialog").buyButton);
+            Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(400002) == 1 && PlayerManager.me.donate == 25, "the potion bought");
+            Assert.Equal("免费刷新", shop.btnRefresh.mLabel.text);
+        }
     }
 }
