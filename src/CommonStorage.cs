@@ -27,7 +27,7 @@ public class CommonStorage : MonoBehaviour
         _InitStorage();
     }
 
-    public void Build(int num)
+    public void Build(int num, bool finish = true)
     {
         ClearStorage();
         if (template == null)
@@ -64,6 +64,10 @@ public class CommonStorage : MonoBehaviour
         {
             grid.Reposition();
         }
+        if (!finish)
+        {
+            return;
+        }
         // The finish callback runs a frame later, as the slots' own set-up does: a view that builds
         // in OnEnable sets OnBuildFinish in its Start, which comes before that frame.
         if (isActiveAndEnabled)
@@ -86,11 +90,12 @@ public class CommonStorage : MonoBehaviour
     }
 
     /// <summary>
-    /// Build under the name CraftMediator uses for the strengthen storage.
+    /// Build under the name CraftMediator uses for the strengthen storage; as UIItemStorage's Bulid_Sunny, without
+    /// OnBuildFinish (the strengthen page's turns to the worn tab and fills it, which would come after every fill).
     /// </summary>
     public void Bulid_Sunny(int num)
     {
-        Build(num);
+        Build(num, false);
     }
 
     public void HideAllSlot()

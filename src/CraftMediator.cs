@@ -175,6 +175,7 @@ public class CraftMediator : Mediator
                 OnShowSpecialEffect();
                 break;
             case SystemCommand.CRAFT_FILL_STRENGTHEN_STORAGE_WARE_EQUIP:
+                OnFillStrengthenStorageWareEquip();
                 break;
             case SystemCommand.CRAFT_FILL_STRENGTHEN_STORAGE_BACKPACK_EQUIP:
                 OnFillStrengthenStorageBackpackEquip();

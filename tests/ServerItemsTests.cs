@@ -323,7 +323,7 @@ public class ServerItemsTests
     /// <summary>Strengthening (job 30) on the main menu's equipment page: the bag's sword chosen, each strengthen takes StrengthenTbl's
     /// cost (100 coin and one stone, then 200 and two) and the page shows the new level and the next level's stones at once (the
     /// bag's change comes before the 15554 the page refreshes on); with the stones gone the button brings the stone's where-from
-    /// alert instead of a request.</summary>
+    /// alert instead of a request; worn, the sword is listed on the worn tab, not the bag tab, and strengthened there.</summary>
     [Fact]
     public void StrengthenTakesTheTableCostAndThePageShowsTheNewLevel()
     {
@@ -351,6 +351,18 @@ public class ServerItemsTests
             CrossBattleTests.Click(page.btnStrengthen);
             CrossBattleTests.Until(() => CrossBattleTests.Active<AlertPanel>()?.name == "AlertPanelMaterialWhereFrom", "the stone's where-from");
             Assert.Equal(2, items.BackpackList.Single(i => i.itemcfg.id == sword).miteminfo.strengthen);
+
+            // Worn, the sword is listed on the worn tab and strengthened where it is.
+            Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = items.BackpackList.Single(i => i.itemcfg.id == sword).miteminfo.id });
+            Gm("!goods 420001 3");
+            CrossBattleTests.Until(() => items.EquipList.Any(e => e.itemcfg.id == sword) && items.SpecifyItemCount(420001) == 3, "the sword worn");
+            CrossBattleTests.Click(page.btnBackpack);
+            PlayerLoop.Run(30);
+            Assert.DoesNotContain(page.invStorage.slotlist, s => s.slotItem != null && items.EquipList.Contains(s.slotItem));
+            CrossBattleTests.Click(page.btnRole);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => page.invStorage.slotlist.FirstOrDefault(s => s.slotItem != null && items.EquipList.Contains(s.slotItem)), "the worn sword listed").btnCusSlot);
+            CrossBattleTests.Click(page.btnStrengthen);
+            CrossBattleTests.Until(() => page.PreviewItemSlot.txtItemName.text.EndsWith(" +3") && items.EquipList.Single(e => e.itemcfg.id == sword).miteminfo.strengthen == 3, "+3 on the worn sword");
         }
     }
 
