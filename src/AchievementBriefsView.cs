@@ -13,6 +13,11 @@ public class AchievementBriefsView : MonoBehaviour
     public List<UILabel> typeLabels;
     public List<UILabel> latestLabels;
 
+    // While shown, a claim or update refreshes the power, the counts and the latest list.
+    void OnEnable() { EventManager.instance.AddEventListener(ManagerTemplate<AchievementManager>.instance, "EVENT_ACHIEVEMENT_UPDATE", OnAchievementUpdate); }
+    void OnDisable() { EventManager.instance.RemoveEventListener(ManagerTemplate<AchievementManager>.instance, "EVENT_ACHIEVEMENT_UPDATE", OnAchievementUpdate); }
+    private void OnAchievementUpdate(params object[] args) { UpdateContent(); }
+
     public void UpdateContent()
     {
         AchievementManager mgr = ManagerTemplate<AchievementManager>.instance;
@@ -23,7 +28,7 @@ public class AchievementBriefsView : MonoBehaviour
             bool show = i < types.Count;
             typeLabels[i].gameObject.SetActive(show);
             if (!show) continue;
-            int total = mgr.achievementTypeDict.ContainsKey(types[i].type) ? mgr.achievementTypeDict[types[i].type].Count : 0;
+            int total = mgr.achievementTypeDict.ContainsKey(types[i].type) ? mgr.achievementTypeDict[types[i].type].FindAll(e => e.career == PlayerManager.me.career).Count : 0;
             typeLabels[i].text = types[i].name + " " + mgr.GetFinishedAchievementsNumByType(types[i].type) + "/" + total;
         }
         int count = latestLabels == null ? 0 : latestLabels.Count;

@@ -12,6 +12,11 @@ public class AchievementListView : MonoBehaviour
 {
     public LoopScrollView loopScrollView;
 
+    // While shown, a claim or update redraws the rows in place (claimed rows show as claimed).
+    void OnEnable() { EventManager.instance.AddEventListener(ManagerTemplate<AchievementManager>.instance, "EVENT_ACHIEVEMENT_UPDATE", OnAchievementUpdate); }
+    void OnDisable() { EventManager.instance.RemoveEventListener(ManagerTemplate<AchievementManager>.instance, "EVENT_ACHIEVEMENT_UPDATE", OnAchievementUpdate); }
+    private void OnAchievementUpdate(params object[] args) { loopScrollView.UpdateData(d => 0, true); }
+
     public void CreateContent(int type, int subType = 0, int id = 0)
     {
         if (loopScrollView == null) loopScrollView = GetComponentInChildren<LoopScrollView>();

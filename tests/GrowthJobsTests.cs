@@ -381,8 +381,9 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Achievements and titles (job 40): a GM level makes the level achievement claimable; its claim finishes it, gives its title, and its attack
-    /// counts in the achievements' power and the character's; after a relogin (the manager set up anew, the login's info request) the login's 13337 brings
+    /// <summary>Achievements and titles (job 40): a GM level makes the level achievement claimable; its claim from the panel's list finishes it (the row
+    /// turns claimed at once), gives its title, and its attack counts in the achievements' power and the character's; a claim while the overview shows
+    /// updates its power and counts; after a relogin (the manager set up anew, the login's info request) the login's 13337 brings
     /// the finished achievement and the count back, once.</summary>
     [Fact]
     public void LevelAchievementIsClaimedForItsTitle()
@@ -401,14 +402,25 @@ public class GrowthJobsTests
                 var cfg = achievements.GetAchievementInfo(10005);
                 int count = 0;
                 Pump(() => achievements.GetAchievementStatus(cfg, ref count) == AchievementManager.AchievementStatus.CAN_AWARD && count == 5, world);
-                ((AchievementProxy)Facade.Instance.RetrieveProxy(AchievementProxy.NAME)).RequestClaimAchievementRewards(10005);
+                var panel = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/Achievement/AchievementPanel") as UnityEngine.GameObject).GetComponent<AchievementPanel>();
+                UnityEngine.PlayerLoop.Run(2);
+                panel._FunPanel("3#10005");   // as the achievement tip's goto button opens it, on the list that holds 10005
+                UnityEngine.PlayerLoop.Run(2);
+                var row = panel.GetComponentsInChildren<AchievementInfoItem>().First(i => i.claimBtn.gameObject.activeInHierarchy);
+                Click(row.claimBtn.transform);
                 Pump(() => achievements.GetAchievementFinished(10005) != null && titles.getTitleState(8801) == 2, world);
+                Assert.Equal((cfg.name, false), (row.nameLabel.text, row.claimBtn.gameObject.activeSelf));   // the shown row turns claimed at once
                 Assert.Equal(1100, PlayerManager.me.coin);
                 Pump(() => achievements.achievementPower == 5 && PlayerManager.me.power == 5 && PlayerManager.me.attack == 29, world);
+                Gm(world, "!level 10", () => PlayerManager.me.lv == 10);
+                Click(panel.GetComponentsInChildren<SortSubBT>().Single(b => b.nTitleName.text == "成就总览").nBt.transform);   // the overview
+                Assert.Equal(("5", "Growth 1/2"), (panel.briefsView.powerLabel.text, panel.briefsView.typeLabels[0].text));
+                ((AchievementProxy)Facade.Instance.RetrieveProxy(AchievementProxy.NAME)).RequestClaimAchievementRewards(10010);   // as the tip's claim button asks
+                Pump(() => panel.briefsView.powerLabel.text == "10" && panel.briefsView.typeLabels[0].text == "Growth 2/2", world);   // the shown overview follows
                 achievements.Dispose();   // a relogin: Manager.SystemClear disposes it, DataManager's list sets it up again
                 achievements.Init();
                 ServerItemsTests.World.Ask(13001, null, 13337);   // the login's info request, as PlayerManager.getPlayerInfo sends it
-                Assert.Equal((1, 5, 5), (achievements.GetFinishedAchievementsNumByType(1), achievements.eventDict[new System.Collections.Generic.KeyValuePair<int, int>(1, 0)], achievements.achievementPower));
+                Assert.Equal((2, 10, 10), (achievements.GetFinishedAchievementsNumByType(1), achievements.eventDict[new System.Collections.Generic.KeyValuePair<int, int>(1, 0)], achievements.achievementPower));
             }
             finally
             {
