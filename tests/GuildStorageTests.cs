@@ -6,8 +6,8 @@ using static CrossBattleTests;
 using static GuildActivityTests;
 
 /// <summary>
-/// The guild storage (job 8) as a user goes it: a founder in the town (WaysInTests.Town) has GuildStorageView open as
-/// GuildView's storage tab loads it; a click on a slot brings GuildMediator's item tips, whose buttons send, and the
+/// The guild storage (job 8) as a user goes it: a founder in the town (WaysInTests.Town) opens GuildStorageView with
+/// GuildView's storage tab (and leaves the panel by its frame's close button); a click on a slot brings GuildMediator's item tips, whose buttons send, and the
 /// replies land in GuildManager, the page and the bag.
 /// </summary>
 public class GuildStorageTests
@@ -28,7 +28,8 @@ public class GuildStorageTests
         var g = guild = Found("!level 40");
         Gm("!goods 300011 1");
         Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(300011) == 1, "the sword");
-        var view = View<GuildStorageView>("UI/Prefab/Guild/Page/storage/GuildStorage");
+        Click(Until(Active<GuildView>, "the guild panel").BtnGuildStorage);   // GuildPanel comes up once the guild is founded
+        var view = Until(Active<GuildStorageView>, "the storage page");
         Click(view.backPackBtn);
         Click(Until(() => view.DonateGoodsGrid.GetComponentsInChildren<CommonItemSlot>().FirstOrDefault(s => s.gameObject.activeSelf && s.Item?.itemcfg.id == 300011), "the sword listed").btnSlot);
         Click(QuestJobsTests.Shown<UIButton>(b => b.name == "donate"));
@@ -58,6 +59,8 @@ public class GuildStorageTests
             Until(() => PlayerManager.me.donate == 50, "the donation");
             Tip(view, "exchange");
             Until(() => guild.guildStorageGoods.Count == 0 && Stored(view).Length == 0 && items.SpecifyItemCount(300011) == 1 && PlayerManager.me.donate == 20, "the exchange");
+            Click(Active<GuildView>().GetComponentInChildren<PanelBG>().closeButton);   // the panel's frame (BGTemplate) closes it
+            Until(() => !ManagerTemplate<UIManager>.instance.isPanelShow("UI/Prefab/Guild/GuildPanel") && Active<GuildView>() == null, "the guild panel closed");
         }
     }
 

@@ -277,7 +277,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 25 (the sell hall's buy page): another player's goods on sale; the page's search (SellSearchPanel) by a name part
+    /// <summary>Job 25 (the sell hall's buy page, from the function menu's auction button): another player's goods on sale; the page's search (SellSearchPanel) by a name part
     /// and a quality lists only those that match (41028), and a column header (SellTitleItem) sorts them by its column.</summary>
     [Fact]
     public void TheSellHallSearchesByNameAndQualityAndSortsByAColumn()
@@ -292,10 +292,13 @@ public class WorldJobsTests
                 seller.Send(41021, new JObject { ["item_id"] = got["id"], ["item_num"] = 1, ["unit_price"] = price });
             }
             Until(() => seller.Count(41021) == 3, "the goods on sale");
-            ManagerTemplate<UIManager>.instance.ShowUIPanel(ResConfig.SELL_HALL_PANEL);   // as the bag's auction button opens it
+            Gm("!level 30");   // the function menu's Trade group (nLeftBT's outer layer) holds the auction button from level 30
+            Click(town.Ui.nLeftBT);
+            FunctionContainer trade = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.TopRight2);
+            Click(Until(() => trade.FunctionUnitList.SingleOrDefault(u => u.fcfg.name == "Auction house" && u.gameObject.activeInHierarchy), "the auction button").btnFunction);
             Click(Until(() => Active<SellHallView>(), "the sell hall").GetComponentsInChildren<UIButton>().First(b => b.GetComponentInChildren<UILabel>()?.text == "购买物品"));
             SellPageBuy page = Until(() => Active<SellPageBuy>(), "the buy page");
-            Func<string> shown = () => string.Join(",", page.GetComponentsInChildren<SellItem>().Where(r => r.gameObject.activeSelf && r.gameObject != page.itemTemplate).Select(r => r.txtItemName.text));
+            Func<string> shown = () => string.Join(",", page.GetComponentsInChildren<SellItem>().Where(r => r.gameObject.activeSelf).Select(r => r.txtItemName.text));
             Until(() => shown().Split(',').Length == 3, "the three on sale");
 
             Click(page.btnSearch);
