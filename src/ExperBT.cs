@@ -58,7 +58,7 @@ public class ExperBT : MonoBehaviour
         mLine = line;
         if (nLineLab != null && line != null)
         {
-            nLineLab.text = line.line.ToString();
+            nLineLab.text = (line.line + 1) + "线";   // one-based, as the map panel's LineUnit names lines
         }
     }
 

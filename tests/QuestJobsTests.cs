@@ -330,8 +330,9 @@ public class QuestJobsTests
 
             Click(tab.nGoBt);
             var chapter = Shown<DungeonsView>();
-            Click(Until(() => chapter.nExperBT[0].gameObject.activeInHierarchy ? chapter.nExperBT[0] : null, "the field-map entry"));
+            Click(Until(() => chapter.nExperBT[0].gameObject.activeInHierarchy && chapter.nExperBT[0].nLineLab.text == "1线" ? chapter.nExperBT[0] : null, "the field-map entry of line 1"));
             Until(() => chapter.nTransPanel.nTranBossSta.text == "[44fd6c]未击杀[-]", "the map's boss alive");
+            Assert.Equal("15", chapter.nTransPanel.nTranBossLv.text);
             Click(chapter.nTransPanel.transform.Find("btnEnter"));
             InScene(9999991);
             Until(() => UnityEngine.Object.FindObjectsOfType<PlayerVO>().Any(v => v.MonsterId == 241 && v.gameObject.activeInHierarchy), "the Wolf King in sight");

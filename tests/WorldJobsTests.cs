@@ -214,6 +214,11 @@ public class WorldJobsTests
             Hit(pker);
             Until(() => town.Ui.actionButtonGroup.btnPotion.GetComponentInChildren<SimplCDAniController>(), "the potion's cooldown");
             Until(() => items.SpecifyItemCount(400001) == 0 && PlayerManager.me.hp == 100 && town.Ui.playerInfoMenuGroup.txtSelfHP.text == "100", "the HP back");
+            Click(town.Ui.actionButtonGroup.btnSkillList[2]);   // the career's self skill, for 10 MP
+            Until(() => PlayerManager.me.mp == 40, "the MP spent");
+            ServerItemsTests.Gm("!goods 400003 1");
+            ServerItemsTests.Bag(BackPackNotes.BACKPACK_USE_ITEM, new GoodsUseGoodsReq { id = Until(() => items.BackpackList.FirstOrDefault(i => i.miteminfo.goods_id == 400003), "the MP potion").miteminfo.id, num = 1 });
+            Until(() => items.SpecifyItemCount(400003) == 0 && PlayerManager.me.mp == 50, "the MP back");
         }
     }
 
@@ -261,6 +266,8 @@ public class WorldJobsTests
                 Assert.Equal("Lv1", frame.txtTargetLV.text);
                 other.Send(61002, new JObject { ["content"] = "!level 45" });
                 Until(() => frame.txtTargetLV.text == "Lv45" ? "" : null, "its new level");
+                other.Send(13307, new JObject { ["id"] = 1, ["type"] = 1 });   // a find-back's 4500 exp: a level up to 46, 120 HP
+                Until(() => frame.txtTargetLV.text == "Lv46" && seen.maxHP == 120 && seen.curHP == 120, "its new HP");
             }
             Until(() => seen == null || !seen.gameObject.activeInHierarchy ? "" : null, "its going");
         }

@@ -21,6 +21,7 @@ namespace GameServer
         const byte COIN = 4, GOLD = 5, BIND_GOLD = 7;
         const int REFUSED = 1;
         const int HP_POTION = 301;  // GoodscfgTbl subtype of HP potions (the client's GOODS_SUBTYPE_POTION_TIMELY_HP)
+        const int MP_POTION = 302;  // and of MP potions (GOODS_SUBTYPE_POTION_TIMELY_MP)
 
         class Goods
         {
@@ -270,6 +271,12 @@ namespace GameServer
                 ToNear(s, 12004, regain);
                 replies.Add(R(12004, regain));
                 replies.Add(R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = p.hp }) }));
+            }
+            // An MP potion (302) gives back its otherValue in MP likewise; only the hero reads its MP (13018).
+            if ((int?)GoodsRow(g.goodsId)?["subtype"] == MP_POTION && p.hp > 0)
+            {
+                p.mp = Math.Min(p.mpMax, p.mp + ((int?)GoodsRow(g.goodsId)["otherValue"] ?? 0) * num);
+                replies.Add(R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_MP, ["data"] = p.mp }) }));
             }
             return replies;
         }

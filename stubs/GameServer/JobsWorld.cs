@@ -554,7 +554,7 @@ namespace GameServer
             return replies;
         }
 
-        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, the level to those near too, the attributes of the new level, the functions it opens, and the level reached).</summary>
+        /// <summary>Adds exp; at the level's max the character levels up (level, max exp, HP limit and full HP pushed, the level and the HP (12004, their HP bars over him) to those near too, the attributes of the new level, the functions it opens, and the level reached).</summary>
         IEnumerable<Reply> GainExp(Role r, long exp)
         {
             if (exp <= 0)
@@ -588,6 +588,7 @@ namespace GameServer
             {
                 replies.Add(PowerPush(r, Of(r)));
                 ToNear(sessions.First(o => o.role == r), 13018, new JObject { ["obj_id"] = r.id, ["change_list"] = new JArray(new JObject { ["index"] = P_LV, ["data"] = r.level }) });
+                ToNear(sessions.First(o => o.role == r), 12004, new JObject { ["obj_type"] = T_PLAYER, ["obj_id"] = r.id, ["obj_cur_hp"] = p.hp, ["obj_max_hp"] = p.hpMax, ["from_type"] = T_PLAYER, ["from_id"] = r.id });
                 replies.Add(R(31001, OpenFunctions(r)));
                 replies.AddRange(LevelReached(sessions.First(o => o.role == r)));
             }
