@@ -20,6 +20,19 @@ public class CampWarTests
     {
         Gm("!level 40");
         Until(() => PlayerManager.me.lv == 40, "level 40");
+        // The level's own tips (the quest tracker's progress) come first, so that none writes over the sign-up's.
+        string shown = null;
+        var since = DateTime.UtcNow;
+        Until(() =>
+        {
+            string text = Active<TipsView>()?.txtTips.text;
+            if (text != shown)
+            {
+                shown = text;
+                since = DateTime.UtcNow;
+            }
+            return DateTime.UtcNow - since > TimeSpan.FromSeconds(1);
+        }, "the level's tips");
         Facade.Instance.SendNotification(CampWarCommand.NAME, null, CampWarNotes.CAMPWAR_APPLY_REQ);
         Tip("You have joined the siege.");
     }

@@ -51,7 +51,7 @@ public class CrossBattleTests
         Until(() => Cross.nCrossMyInfoResp.stone == had + 1, "the ore");
     }
 
-    internal static void Tip(string text) => Until(() => Active<TipsView>()?.txtTips.text == text, text);
+    internal static void Tip(string text) => Until(() => UnityEngine.Object.FindObjectsOfType<TipsView>().Any(t => t.gameObject.activeInHierarchy && t.txtTips.text == text), text);
 
     /// <summary>Entering: the hero is in the battle's scene on a side, with the battle's type, end time and both sides'
     /// honour at 0 (CrossBattleScene's bars).</summary>
