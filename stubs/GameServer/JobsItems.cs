@@ -482,11 +482,14 @@ namespace GameServer
         }
 
         // Strengthening to level n+1 takes StrengthenTbl's row n+1: its successBase currency and its
-        // stone goods (what the forging page shows); a short purse or bag is refused (status 0) and nothing is taken.
+        // stone goods (what the forging page shows); a short purse or bag is refused (status 0) and nothing is taken,
+        // as is a piece at the limit StrenLvLimitDataTbl gives its item level.
         IEnumerable<Reply> Strengthen(Session s, Holdings h, long id)
         {
             var g = h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
-            var row = g == null || (int?)GoodsRow(g.goodsId)?["canStrengthen"] != 1 ? null
+            int level = (int?)GoodsRow(g?.goodsId ?? 0)?["level"] ?? 0;
+            var limit = Table("StrenLvLimitDataTbl").FirstOrDefault(r => (int?)r["min"] <= level && level <= (int?)r["max"]);
+            var row = g == null || (int?)GoodsRow(g.goodsId)?["canStrengthen"] != 1 || g.strengthen >= ((int?)limit?["lv"] ?? 0) ? null
                 : Table("StrengthenTbl").FirstOrDefault(r => (int?)r["strengthenLevel"] == g.strengthen + 1);
             JObject Result(int status) => new JObject { ["status"] = status, ["id"] = id, ["strengthen_level"] = g?.strengthen ?? 0, ["remain_strengthen_num"] = 0, ["property_list"] = new JArray() };
             if (row == null)
