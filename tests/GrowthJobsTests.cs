@@ -281,6 +281,28 @@ public class GrowthJobsTests
         }
     }
 
+    /// <summary>Runes (job 36): with no rune stone, a rune's level-up button on the skill panel's rune tab brings the stone's where-from alert.</summary>
+    [Fact]
+    public void RuneWithNoStoneBringsItsWhereFrom()
+    {
+        using (var town = new WaysInTests.Town("runer"))
+        {
+            ServerItemsTests.Gm("!level 30");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 30, "level 30");
+            CrossBattleTests.Click(town.Ui.btnMainMenu);
+            FunctionContainer menu = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => menu.FunctionUnitList.FirstOrDefault(u => u.fcfg.name == "Skills" && u.gameObject.activeInHierarchy), "the skills button").btnFunction);
+            SkillPanel panel = CrossBattleTests.Until(() => CrossBattleTests.Active<SkillPanel>(), "the skill panel");
+            CrossBattleTests.Until(() => CrossBattleTests.Active<SkillItem>(), "the skills");
+            var skills = UnityEngine.Object.FindObjectsOfType<SkillItem>().Where(i => i.gameObject.activeInHierarchy).ToList();
+            skills.ForEach(i => CrossBattleTests.Click(i.btnLevelUp));
+            CrossBattleTests.Until(() => skills.All(i => i.skillName.text.EndsWith("Lv2")), "the skills raised to level 2, which opens their runes");
+            CrossBattleTests.Click(panel.toggleFuwen);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => UnityEngine.Object.FindObjectsOfType<FuwenInfoItem>().FirstOrDefault(f => f.gameObject.activeInHierarchy && f.cost.text.EndsWith("[ff4848]1")), "a rune short of its stone").btnFuwenLevelUp);
+            CrossBattleTests.Until(() => CrossBattleTests.Active<AlertPanel>()?.name == "AlertPanelMaterialWhereFrom", "the stone's where-from");
+        }
+    }
+
     /// <summary>Nobility (job 37): the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once.</summary>
     [Fact]
     public void NobilityRankPaysOncePerDay()

@@ -323,7 +323,7 @@ public class ServerItemsTests
     /// <summary>Strengthening (job 30) on the main menu's equipment page: the bag's sword chosen, each strengthen takes StrengthenTbl's
     /// cost (100 coin and one stone, then 200 and two) and the page shows the new level and the next level's stones at once (the
     /// bag's change comes before the 15554 the page refreshes on); with the stones gone the button brings the stone's where-from
-    /// alert instead of a request; worn, the sword is listed on the worn tab, not the bag tab, and strengthened there.</summary>
+    /// alert instead of a request; worn, the sword is listed on the worn tab, not the bag tab, and strengthened there up to its maximum (+5).</summary>
     [Fact]
     public void StrengthenTakesTheTableCostAndThePageShowsTheNewLevel()
     {
@@ -354,8 +354,9 @@ public class ServerItemsTests
 
             // Worn, the sword is listed on the worn tab and strengthened where it is.
             Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = items.BackpackList.Single(i => i.itemcfg.id == sword).miteminfo.id });
-            Gm("!goods 420001 3");
-            CrossBattleTests.Until(() => items.EquipList.Any(e => e.itemcfg.id == sword) && items.SpecifyItemCount(420001) == 3, "the sword worn");
+            Gm("!goods 420001 12");
+            Gm("!money coin 500");
+            CrossBattleTests.Until(() => items.EquipList.Any(e => e.itemcfg.id == sword) && items.SpecifyItemCount(420001) == 12, "the sword worn");
             CrossBattleTests.Click(page.btnBackpack);
             PlayerLoop.Run(30);
             Assert.DoesNotContain(page.invStorage.slotlist, s => s.slotItem != null && items.EquipList.Contains(s.slotItem));
@@ -363,6 +364,34 @@ public class ServerItemsTests
             CrossBattleTests.Click(CrossBattleTests.Until(() => page.invStorage.slotlist.FirstOrDefault(s => s.slotItem != null && items.EquipList.Contains(s.slotItem)), "the worn sword listed").btnCusSlot);
             CrossBattleTests.Click(page.btnStrengthen);
             CrossBattleTests.Until(() => page.PreviewItemSlot.txtItemName.text.EndsWith(" +3") && items.EquipList.Single(e => e.itemcfg.id == sword).miteminfo.strengthen == 3, "+3 on the worn sword");
+
+            // Past +3 to the limit StrenLvLimitDataTbl gives its item level (+5), where the page hides the cost and tells it.
+            CrossBattleTests.Click(page.btnStrengthen);
+            CrossBattleTests.Until(() => page.PreviewItemSlot.txtItemName.text.EndsWith(" +4") && page.costMeterialCount.text.EndsWith("5/5"), "+4");
+            CrossBattleTests.Click(page.btnStrengthen);
+            CrossBattleTests.Until(() => page.PreviewItemSlot.txtItemName.text.EndsWith(" +5") && !page.StrengthenDetail.activeSelf && page.txtStrengthenHint.text.EndsWith("allows"), "+5, the maximum");
+        }
+    }
+
+    /// <summary>Bag (job 27): tapping a piece whose slot is worn shows the worn piece's tip beside its own (NewNormalTips.nComputTips).</summary>
+    [Fact]
+    public void BagTipShowsTheWornPieceBeside()
+    {
+        using (var town = new WaysInTests.Town("comparer"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            int sword = PlayerManager.me.career * 1000 + 11;
+            Gm("!goods " + sword + " 1");
+            Gm("!goods " + (sword + 1) + " 1");
+            CrossBattleTests.Until(() => items.SpecifyItemCount(sword) == 1 && items.SpecifyItemCount(sword + 1) == 1, "two swords");
+            Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = items.BackpackList.Single(i => i.itemcfg.id == sword).miteminfo.id });
+            CrossBattleTests.Until(() => items.EquipList.Any(e => e.itemcfg.id == sword), "the sword worn");
+            CrossBattleTests.Click(town.Ui.subMenuGroup.btnBackpack);
+            BackPackPanel bag = CrossBattleTests.Until(() => CrossBattleTests.Active<BackPackPanel>(), "the bag");
+            CrossBattleTests.Click(CrossBattleTests.Until(() => bag.bStorage.slotlist.FirstOrDefault(s => s.slotItem?.itemcfg.id == sword + 1), "the other sword").btnCusSlot);
+            NewNormalTips tip = CrossBattleTests.Until(() => UnityEngine.Object.FindObjectsOfType<NewNormalTips>().FirstOrDefault(t => t.gameObject.activeInHierarchy && t.nComputTips.viewBase is NewNormalTips c && c.gameObject.activeInHierarchy), "the worn piece's tip beside");
+            Assert.Equal(items.BackpackList.Single(i => i.itemcfg.id == sword + 1).itemcfg.name, tip.nTitle.text);
+            Assert.Equal(items.EquipList.Single(e => e.itemcfg.id == sword).itemcfg.name, ((NewNormalTips)tip.nComputTips.viewBase).nTitle.text);
         }
     }
 
