@@ -84,6 +84,49 @@ public class WaysInTests
         }
     }
 
+    /// <summary>
+    /// Issue 45: full panels close by the close their class has (a wired btnClose) or by the common frame (BGTemplate's
+    /// PanelBG close button), and open again from their way in: the VIP panel (the recharge panel's vipBack; opened and
+    /// closed by the one note vip_show_panels), the recharge panel (the HUD's VIP icon), the mount panel and the ranking
+    /// board (main menu), the power panel (the HUD's power).
+    /// </summary>
+    [Fact]
+    public void PanelsCloseByTheirButtonOrFrameAndOpenAgain()
+    {
+        using (var town = new Town("closer"))
+        {
+            TownUI ui = town.Ui;
+            CrossBattleTests.Gm("!level 60");
+            Town.Until(() => PlayerManager.instance.CheckOwnFunction(17) && PlayerManager.instance.CheckOwnFunction(26) ? "" : null, "the mount and ranking open");
+            FunctionContainer menu = ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight);
+            Action<string> fromMenu = name =>
+            {
+                if (!menu.gameObject.activeInHierarchy)
+                    Do("click " + Program.PathOf(ui.btnMainMenu.transform));
+                Do("click " + Program.PathOf(Town.Until(() => menu.FunctionUnitList.SingleOrDefault(u => u.fcfg.name == name && u.gameObject.activeInHierarchy), name).btnFunction.transform));
+            };
+            Func<Component, Transform> frame = p => p.GetComponentInChildren<PanelBG>().closeButton.transform;
+            CloseAndOpenAgain<VipView>(() =>
+            {
+                Do("click " + Program.PathOf(ui.playerInfoMenuGroup.btnVIP.transform));
+                Do("click " + Program.PathOf(Town.Until(() => Active<RechargeView>(), "the recharge panel").vipBack.transform));
+            }, p => p.transform.Find("btnClose"));
+            CloseAndOpenAgain<RechargeView>(() => Do("click " + Program.PathOf(ui.playerInfoMenuGroup.btnVIP.transform)), p => p.transform.Find("btnClose"));
+            CloseAndOpenAgain<MountViewPanel>(() => fromMenu("Mount"), frame);
+            CloseAndOpenAgain<BillboardPanel>(() => fromMenu("Ranking"), p => p.transform.Find("btnClose"));
+            CloseAndOpenAgain<PowerPanel>(() => Do("click " + Program.PathOf(ui.playerInfoMenuGroup.nPower.transform)), frame);
+        }
+    }
+
+    static void CloseAndOpenAgain<T>(Action open, Func<T, Transform> close) where T : Component
+    {
+        open();
+        Do("click " + Program.PathOf(close(Town.Until(() => Active<T>(), typeof(T).Name))));
+        Town.Until(() => Active<T>() == null ? "" : null, typeof(T).Name + " closed");
+        open();
+        Town.Until(() => Active<T>(), typeof(T).Name + " again");
+    }
+
     static void Do(string command) => Assert.Equal("ok\n", Program.Execute(command));
 
     static T Active<T>() where T : Component =>
