@@ -109,8 +109,10 @@ public class SocialTests
 
     /// <summary>
     /// Party as a member: at level 10 (the team function) the hero takes another player's party invite (13032, accepted as
-    /// the settings' default has it); a third member's leave (13031) is told by its own text (PARTY_LEAVE1), and the
-    /// leader's kick of the hero (13030) is told by the kick's tip (360) and takes the team off the hero's HUD.
+    /// the settings' default has it); the task shortcut's team tab (btnShowTeam) lists the members online with their HP; a
+    /// third member's leave (13031) is told by its own text (PARTY_LEAVE1) and drops his row; the hero hit by him in the
+    /// field shows its row's HP fall (13112); the leader's kick of the hero (13030) is told by the kick's tip (360) and
+    /// takes the team off the hero's HUD.
     /// </summary>
     [Fact]
     public void AMembersLeaveAndTheHerosKickAreToldByTheirTexts()
@@ -126,15 +128,25 @@ public class SocialTests
             leader.Send(13025, new JObject { ["player_id"] = PlayerManager.me.id });
             third.Send(13026, new JObject { ["agree_or_reject"] = 1, ["team_id"] = team });
             Until(() => town.Ui.txtTeamCount.text == "X3", "the party of three");
+            Click(TaskShortcutInfo.Instance().btnShowTeam);
+            Until(() => Rows().SequenceEqual(new[] { "Captain 100%", "Third 100%", "[44fd6c]<自己>[-] 100%" }), "the team tab's rows");
 
             third.Send(13031, new JObject());
             Tip("Third left the team");
             Assert.Equal("X2", town.Ui.txtTeamCount.text);
+            Assert.Equal(new[] { "Captain 100%", "[44fd6c]<自己>[-] 100%" }, Rows());
+            WorldJobsTests.FollowedByAPker(town.Ui, third);
+            WorldJobsTests.Hit(third);
+            Until(() => Rows().Contains("[44fd6c]<自己>[-] 75%"), "the hero's HP on its row");
             leader.Send(13030, new JObject { ["player_id"] = PlayerManager.me.id });
             Tip("You are no longer in Captain's team");
             Assert.Equal(("X0", 0L), (town.Ui.txtTeamCount.text, PlayerManager.me.team_id));
         }
     }
+
+    /// <summary>The team tab's shown rows, sorted: each member's name and HP, "offline" for one drawn as offline.</summary>
+    static string[] Rows() => TaskShortcutInfo.Instance().GetComponentsInChildren<TeamInfoItem>()
+        .Select(r => r.nickName.text + " " + r.txtHP.text + (r.outLine.gameObject.activeSelf ? " offline" : "")).OrderBy(r => r, System.StringComparer.Ordinal).ToArray();
 
     /// <summary>
     /// Invite codes on the friends panel: the invite tab lists its two rewards (FriendInviteConfigTbl), the code tab the

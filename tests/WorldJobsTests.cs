@@ -149,7 +149,7 @@ public class WorldJobsTests
     }
 
     /// <summary>A second player in all-PK mode (13012) follows the hero into the field.</summary>
-    static void FollowedByAPker(TownUI ui, ServerSocialTests.OtherPlayer pker)
+    internal static void FollowedByAPker(TownUI ui, ServerSocialTests.OtherPlayer pker)
     {
         IntoTheField(ui);
         pker.Send(12001, new JObject());
@@ -161,7 +161,7 @@ public class WorldJobsTests
     }
 
     /// <summary>The PK player's Fire Bolt (14001, 25 damage) on the hero.</summary>
-    static void Hit(ServerSocialTests.OtherPlayer pker) =>
+    internal static void Hit(ServerSocialTests.OtherPlayer pker) =>
         pker.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
 
     /// <summary>A second player in all-PK mode follows the hero into the field and hits it until the revive panel comes up.</summary>

@@ -1,8 +1,8 @@
 namespace NetProtocol
 {
-    /// <summary>State of a team member.</summary>
+    /// <summary>State of a team member: Normal is online (TeamMemberState.Online).</summary>
     public static class MemberState
     {
-        public const int Normal = 0;
+        public const int Normal = 1;
     }
 }

@@ -267,6 +267,7 @@ namespace GameServer
             if ((int?)GoodsRow(g.goodsId)?["subtype"] == HP_POTION && p.hp > 0)
             {
                 p.hp = Math.Min(p.hpMax, p.hp + ((int?)GoodsRow(g.goodsId)["otherValue"] ?? 0) * num);
+                TeamHp(s.role);
                 var regain = new JObject { ["obj_type"] = T_PLAYER, ["obj_id"] = s.role.id, ["obj_cur_hp"] = p.hp, ["obj_max_hp"] = p.hpMax, ["from_type"] = T_PLAYER, ["from_id"] = s.role.id };
                 ToNear(s, 12004, regain);
                 replies.Add(R(12004, regain));

@@ -634,6 +634,18 @@ namespace GameServer
             return true;
         }
 
+        /// <summary>A member's HP (13112) and place (13113) as they change, to everyone in his party.</summary>
+        void TeamHp(Role r) => ToTeam(r, 13112, new JObject { ["id"] = r.id, ["hp"] = PlaceOf(r).hp });
+        void TeamPos(Role r) => ToTeam(r, 13113, new JObject { ["id"] = r.id, ["x"] = PlaceOf(r).x, ["y"] = PlaceOf(r).y });
+
+        void ToTeam(Role r, int code, JObject body)
+        {
+            long team = SocialOf(r.id).team;
+            if (team != 0)
+                foreach (long m in teams[team].members)
+                    PushTo(m, code, body);
+        }
+
         void PushTo(long roleId, int code, JObject body)
         {
             var to = Online(roleId);

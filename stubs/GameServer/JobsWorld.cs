@@ -347,6 +347,7 @@ namespace GameServer
             if (!Walkable(p.scene, x, y))
                 return new[] { R(12002, new JObject { ["direction"] = p.dir, ["pos_x"] = p.x, ["pos_y"] = p.y, ["mode"] = mode }) };
             p.x = x; p.y = y; p.dir = dir;
+            TeamPos(me);
             ToNear(s, 12301, new JObject { ["player_id"] = me.id, ["mode"] = mode, ["dir"] = dir, ["pos_x"] = x, ["pos_y"] = y });
             foreach (var id in SceneRow(p.scene)?["elem"] as JArray ?? new JArray())
             {
@@ -380,6 +381,7 @@ namespace GameServer
             p.line = Lined(p.scene) ? 0 : p.line;
             p.x = ((int)dest["lt"]["x"] + (int)dest["rd"]["x"]) / 2;
             p.y = ((int)dest["lt"]["y"] + (int)dest["rd"]["y"]) / 2;
+            TeamPos(s.role);
             return new[] { R(12003, new JObject { ["scene_id"] = p.scene, ["x"] = p.x, ["y"] = p.y, ["dir"] = dir }) };
         }
 
@@ -589,6 +591,7 @@ namespace GameServer
                 replies.Add(PowerPush(r, Of(r)));
                 ToNear(sessions.First(o => o.role == r), 13018, new JObject { ["obj_id"] = r.id, ["change_list"] = new JArray(new JObject { ["index"] = P_LV, ["data"] = r.level }) });
                 ToNear(sessions.First(o => o.role == r), 12004, new JObject { ["obj_type"] = T_PLAYER, ["obj_id"] = r.id, ["obj_cur_hp"] = p.hp, ["obj_max_hp"] = p.hpMax, ["from_type"] = T_PLAYER, ["from_id"] = r.id });
+                TeamHp(r);
                 replies.Add(R(31001, OpenFunctions(r)));
                 replies.AddRange(LevelReached(sessions.First(o => o.role == r)));
             }
@@ -629,6 +632,7 @@ namespace GameServer
             int before = q.hp;
             int hurt = Math.Min(damage, before);
             q.hp -= hurt;
+            TeamHp(victim.role);
             var hurtBody = Hurt(me, T_PLAYER, victim.role.id, skillId, hurt, before, q.hpMax);
             ToNear(s, 12403, hurtBody);
             Push(victim, 13018, new JObject { ["obj_id"] = victim.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = q.hp }) });
@@ -700,6 +704,7 @@ namespace GameServer
             }
             p.hp = p.hpMax;
             p.mp = p.mpMax;
+            TeamHp(me);
             var back = new JObject { ["obj_id"] = me.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = p.hp }, new JObject { ["index"] = P_MP, ["data"] = p.mp }) };
             replies.Add(R(13018, back));
             if (type != 1)
