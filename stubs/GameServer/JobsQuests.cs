@@ -899,6 +899,7 @@ namespace GameServer
             p.scene = scene;
             p.x = x;
             p.y = y;
+            TeamPos(s.role);
             return R(12003, new JObject { ["scene_id"] = scene, ["x"] = x, ["y"] = y, ["dir"] = p.dir });
         }
 
