@@ -71,17 +71,7 @@ namespace GameServer
         {
             var g = GrowthOf(r);
             var attrs = new List<JToken>();
-            foreach (var w in g.weapons.Values.Where(w => w.state > 0))
-            {
-                attrs.AddRange(Row("DataPraticeGodWeaponCfgTbl", c => (int)c["id"] == w.cfgId && (int)c["lv"] == w.lv + w.stage * 10)?["attr"] ?? new JArray());
-                attrs.AddRange(w.refined.Select(k => Attr(k.Key, k.Value)));
-            }
-            foreach (var a in g.armours)
-                attrs.AddRange(Row("DataGodEquipTbl", c => (int)c["id"] == a.Key && (int)c["lv"] == a.Value)?["properties"] ?? new JArray());
-            if (g.mount != null)
-                attrs.AddRange(Row("MountAttrsDataTbl", c => (int)c["id"] == g.mount.cfgId && (int)c["star"] == g.mount.star)?["attr"] ?? new JArray());
-            for (int i = 0; g.wing != null && i < g.wing.points.Length; i++)
-                attrs.AddRange(Row("WingAttrsDataTbl", c => (int)c["id"] == g.wing.cfgId && (int)c["star"] == g.wing.star && (int)c["lv"] == g.wing.points[i])?["attrs"]?[i]?["attr"] ?? new JArray());
+            attrs.AddRange(WeaponAttrs(g).Concat(ArmourAttrs(g)).Concat(MountAttrs(g)).Concat(WingAttrs(g)));
             attrs.AddRange(FashionAttrs(r, g));
             foreach (var m in Of(r).goods.Where(x => x.location != EQUIPMENT && Row("MedalUpgradeTbl", c => (long)c["id"] == x.goodsId) != null))
                 attrs.AddRange(GoodsRow(m.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray());
@@ -94,6 +84,14 @@ namespace GameServer
             attrs.AddRange(AchievementAttrs(g));
             return attrs;
         }
+
+        // The attributes of each part: god weapons (level and refining), god armour, the mount's star, the wings' points (the rankings weigh each).
+        IEnumerable<JToken> WeaponAttrs(Growth g) => g.weapons.Values.Where(w => w.state > 0).SelectMany(w => (Row("DataPraticeGodWeaponCfgTbl", c => (int)c["id"] == w.cfgId && (int)c["lv"] == w.lv + w.stage * 10)?["attr"] ?? new JArray())
+            .Concat(w.refined.Select(k => Attr(k.Key, k.Value))));
+        IEnumerable<JToken> ArmourAttrs(Growth g) => g.armours.SelectMany(a => Row("DataGodEquipTbl", c => (int)c["id"] == a.Key && (int)c["lv"] == a.Value)?["properties"] ?? new JArray());
+        IEnumerable<JToken> MountAttrs(Growth g) => g.mount == null ? new JArray() : Row("MountAttrsDataTbl", c => (int)c["id"] == g.mount.cfgId && (int)c["star"] == g.mount.star)?["attr"] ?? new JArray();
+        IEnumerable<JToken> WingAttrs(Growth g) => Enumerable.Range(0, g.wing?.points.Length ?? 0)
+            .SelectMany(i => Row("WingAttrsDataTbl", c => (int)c["id"] == g.wing.cfgId && (int)c["star"] == g.wing.star && (int)c["lv"] == g.wing.points[i])?["attrs"]?[i]?["attr"] ?? new JArray());
 
         /// <summary>The owned costumes' attributes for the character's career (DataFashionTbl's warrior/mage/taoistFashionProperty).</summary>
         IEnumerable<JToken> FashionAttrs(Role r, Growth g) => g.fashions.SelectMany(id => (Row("DataFashionTbl", c => (int)c["id"] == id)?[(r.career == 100 ? "warrior" : r.career == 200 ? "mage" : "taoist") + "FashionProperty"] ?? new JArray())

@@ -357,7 +357,10 @@ namespace GameServer
         static int SellPrice(long goodsId) => (int?)GoodsRow(goodsId)?["sellPrice"] ?? 0;
 
         /// <summary>The character's power: each worn piece's properties (and +10% a strengthening level) weighed by PowercfgTbl, plus inlaid gems, learnt guild skills and the growth parts.</summary>
-        long Power(Role r, Holdings h)
+        long Power(Role r, Holdings h) => EquipPower(r, h) + Weigh(r, GuildSkillAttrs(r).Concat(GrowthAttrs(r)));
+
+        /// <summary>The worn pieces' and inlaid gems' part of the power (the equipment board ranks by it).</summary>
+        long EquipPower(Role r, Holdings h)
         {
             var weights = Weights(r);
             long power = 0;
@@ -367,7 +370,7 @@ namespace GameServer
             foreach (var gem in h.gems.Values)
                 foreach (var p in GoodsRow(gem)?["otherProperty"] ?? new JArray())
                     power += (weights.TryGetValue((string)p["propertyName"] ?? "", out int w) ? w : 0) * ((int?)p["num"] ?? 0) / 100;
-            return power + Weigh(r, GuildSkillAttrs(r).Concat(GrowthAttrs(r)));
+            return power;
         }
 
         static Dictionary<string, int> Weights(Role r) => Table("PowercfgTbl").Where(w => (int?)w["career"] == r.career).ToDictionary(w => (string)w["propertyname"], w => (int?)w["propertyvalue"] ?? 0);

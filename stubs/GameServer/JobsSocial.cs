@@ -80,26 +80,48 @@ namespace GameServer
             var st = SocialOf(me.id);
             switch (code)
             {
-                // Rankings (8 a page): the boards of characters by level (all, and per career), by power (the items' Power), by coin;
-                // the boards of things no character has here (nobility, honour, treasure hunts...) are empty.
+                // Rankings (8 a page): the boards of characters by level (all, and per career), by power (the items' Power), by coin; the part
+                // boards by that part's power as its panel weighs it (equipment, skills' combat, mount, wings, god weapons, god armour), by
+                // nobility rank and monster kills, listing the characters that have some; the guilds (201) by GuildRanking. Honour, the
+                // treasure hunts' draws and boss kills are kept for no character here, so those boards are empty.
                 case 45001:
                 {
                     int type = (int?)req["type"] ?? 0;
                     int page = Math.Max(1, (int?)req["page"] ?? 1);
                     var all = accounts.Values.SelectMany(l => l);
+                    Func<Role, long> figure = type == 5 ? r => Power(r, Of(r)) : type == 6 ? r => EquipPower(r, Of(r))
+                        : type == 7 ? r => SkillsOf(r).level.Sum(k => (long?)Row("SkillcfgTbl", c => (int)c["id"] == k.Key && (int)c["level"] == k.Value)?["combat"] ?? 0)
+                        : type == 8 ? r => Weigh(r, MountAttrs(GrowthOf(r))) : type == 9 ? r => Weigh(r, WingAttrs(GrowthOf(r)))
+                        : type == 10 ? r => Weigh(r, WeaponAttrs(GrowthOf(r))) : type == 11 ? r => Weigh(r, ArmourAttrs(GrowthOf(r)))
+                        : type == 12 ? r => Of(r).coin : type == 13 ? r => GrowthOf(r).dukeLv
+                        : type == 105 ? r => GrowthOf(r).events.TryGetValue(EVENT_KILL, out int kills) ? kills : 0 : (Func<Role, long>)null;
                     IEnumerable<Role> board = type == 1 ? all.OrderByDescending(r => r.level).ThenBy(r => r.id)
-                        : type == 5 ? all.OrderByDescending(r => Power(r, Of(r))).ThenBy(r => r.id)
                         : type >= 2 && type <= 4 ? all.Where(r => r.career == (type - 1) * 100).OrderByDescending(r => r.level).ThenBy(r => r.id)
-                        : type == 12 ? all.OrderByDescending(r => Of(r).coin).ThenBy(r => r.id)
+                        : type == 5 || type == 12 ? all.OrderByDescending(figure).ThenBy(r => r.id)
+                        : figure != null ? all.Where(r => figure(r) > 0).OrderByDescending(figure).ThenBy(r => r.id)
                         : Enumerable.Empty<Role>();
                     var ranked = board.ToList();
+                    if (type == 201)
+                    {
+                        // A guild's row: its name, master, level, members (sex) and tree height in centimetres (career).
+                        var gs = GuildRanking().ToList();
+                        return new[] { R(code, new JObject
+                        {
+                            ["type"] = type, ["page"] = page, ["total"] = gs.Count, ["rank"] = gs.FindIndex(g => g.id == st.guild) + 1,
+                            ["lists"] = new JArray(gs.Skip((page - 1) * 8).Take(8).Select(g => new JObject
+                            {
+                                ["id"] = g.id, ["rank"] = gs.IndexOf(g) + 1, ["name"] = RoleById(g.members[0])?.name ?? "", ["guild_name"] = g.name,
+                                ["career"] = TreeOf(g).height, ["sex"] = g.members.Count, ["level"] = g.level, ["power"] = g.fund, ["badge"] = 0,
+                            })),
+                        }) };
+                    }
                     return new[] { R(code, new JObject
                     {
                         ["type"] = type, ["page"] = page, ["total"] = ranked.Count, ["rank"] = ranked.FindIndex(r => r.id == me.id) + 1,
                         ["lists"] = new JArray(ranked.Skip((page - 1) * 8).Take(8).Select(r => new JObject
                         {
                             ["id"] = r.id, ["rank"] = ranked.IndexOf(r) + 1, ["name"] = r.name, ["guild_name"] = GuildOf(r.id)?.name ?? "",
-                            ["career"] = r.career, ["sex"] = r.sex, ["level"] = r.level, ["power"] = (int)Math.Min(int.MaxValue, type == 12 ? Of(r).coin : Power(r, Of(r))), ["badge"] = 0,
+                            ["career"] = r.career, ["sex"] = r.sex, ["level"] = r.level, ["power"] = (int)Math.Min(int.MaxValue, (figure ?? (x => Power(x, Of(x))))(r)), ["badge"] = 0,
                         })),
                     }) };
                 }
