@@ -200,7 +200,7 @@ namespace GameServer
                     return new[] { R(13324, new JObject { ["is_hang"] = a.hang }) };
 
                 // Operational and time-limited activities, open today.
-                case 20033: return new[] { R(20033, TimeAct(a, (int?)req["id"] ?? 0)) };
+                case 20033: return ((int?)req["id"] ?? 0) == GuildPkAct ? new[] { R(20033, TimeAct(a, GuildPkAct)), R(20040, GuildPkInfo(me)) } : new[] { R(20033, TimeAct(a, (int?)req["id"] ?? 0)) };
                 case 20034: return TimeActClaim(me, a, h, (int?)req["id"] ?? 0, (int?)req["reward_id"] ?? 0);
                 case 20011: return new[] { R(20011, OpenActivities((int?)req["id"] ?? 0, me)) };
                 // Opening ranking activities (ActivitycfgTbl: id = type, open/end day counted from the character's creation day).
@@ -319,6 +319,8 @@ namespace GameServer
             GrowGiftChanged(s, a);   // the growth gifts (20014)
             foreach (var row in Table("TimeActivityConfigTbl"))
                 Push(s, 20033, TimeAct(a, (int)row["id"]));
+            Push(s, 20040, GuildPkInfo(me));
+            Push(s, 20045, GuildPowerContest(me));
         }
 
         static int Weighted(Random rnd, IList<int> weights)

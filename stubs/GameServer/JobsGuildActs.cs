@@ -37,6 +37,10 @@ namespace GameServer
             var me = s.role;
             switch (code)
             {
+                // The guild contests (the guild activities' tabs): the guild ranking contest (time activity 6, asked after each 20033),
+                // the guild power contest (20045); the guild PK contest (20040) goes with its time activity's state (JobsActivities' 20033).
+                case 20043: return new[] { R(code, GuildContest(me, GuildRanking(), g => g.level)) };
+                case 20045: return new[] { R(code, GuildPowerContest(me)) };
                 // Where the monster is (the auto-fight's seeker in a lair or dungeon): the living monster of the character's scene nearest to it.
                 case 32074:
                 {
@@ -451,6 +455,47 @@ namespace GameServer
                     };
                 })),
             };
+        }
+
+        const int GuildContestAct = 6, GuildPkAct = 7, GuildPowerAct = 8;   // TimeActivityConfigTbl rows of the guild contests
+
+        // A contest's guilds in order, each with its master, level, members and the figure the contest counts (power), and the character's guild's place.
+        JObject GuildContest(Role me, IEnumerable<Guild> order, Func<Guild, long> figure)
+        {
+            var gs = order.ToList();
+            return new JObject
+            {
+                ["my_guild_rank"] = gs.FindIndex(g => g.id == SocialOf(me.id).guild) + 1,
+                ["rank_guilds"] = new JArray(gs.Select((g, i) => new JObject
+                {
+                    ["id"] = g.id, ["rank"] = i + 1, ["name"] = RoleById(g.members[0])?.name ?? "", ["guild_name"] = g.name, ["career"] = 0, ["sex"] = g.members.Count,
+                    ["level"] = g.level, ["power"] = (int)Math.Min(int.MaxValue, figure(g)), ["badge"] = 0,
+                })),
+            };
+        }
+
+        // The guild power contest counts the members' power.
+        long GuildPowerOf(Guild g) => g.members.Select(RoleById).Where(r => r != null).Sum(r => Power(r, Of(r)));
+        JObject GuildPowerContest(Role me)
+        {
+            var o = GuildContest(me, guilds.OrderByDescending(GuildPowerOf).ThenBy(g => g.id), GuildPowerOf);
+            o["time_act_info"] = TimeAct(ActsOf(me), GuildPowerAct)["time_act_info"];
+            return o;
+        }
+
+        // The guild PK contest counts its members' PK kills as honour.
+        int GuildPkHonour(Guild g) => g.members.Sum(id => SocialOf(id).pkKills);
+        JObject GuildPkInfo(Role me)
+        {
+            var t = TimeAct(ActsOf(me), GuildPkAct)["time_act_info"];
+            var gs = guilds.OrderByDescending(GuildPkHonour).ThenBy(g => g.id).ToList();
+            var mine = GuildOf(me.id);
+            return new JObject { ["guild_pk_activity_info"] = new JObject
+            {
+                ["id"] = GuildPkAct, ["status"] = t["status"], ["start_time"] = t["start_time"], ["end_time"] = t["end_time"],
+                ["my_rank"] = gs.IndexOf(mine) + 1, ["my_value"] = mine == null ? 0 : GuildPkHonour(mine),
+                ["rank"] = new JArray(gs.Select((g, i) => new JObject { ["rank"] = i + 1, ["value"] = GuildPkHonour(g), ["guild_name"] = g.name })),
+            } };
         }
 
         const int LairType = 9;          // SceneTbl sceneType of a guild boss lair

@@ -26,6 +26,7 @@ namespace GameServer
             public readonly List<JObject> records = new List<JObject>();  // newbie-guide records (PlayerNewRecord)
             public long invitedBy;                                    // the role id whose invite code this character took (0 = none)
             public readonly List<int> inviteClaimed = new List<int>();  // the FriendInviteConfigTbl rewards claimed
+            public int pkKills;                                       // the characters this one killed in PK (the guild PK contest's honour)
         }
 
         class Guild
@@ -962,6 +963,7 @@ namespace GameServer
         void Foe(Session victim, Role killer)
         {
             var st = SocialOf(victim.role.id);
+            SocialOf(killer.id).pkKills++;
             if (st.foes.Contains(killer.id))
                 return;
             st.foes.Add(killer.id);
