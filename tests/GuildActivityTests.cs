@@ -259,4 +259,37 @@ public class GuildActivityTests
             }
         }
     }
+
+    /// <summary>
+    /// Guild contests (OpenServiceComPanel's guild tab): the guild contest, PK and power tabs show (time activities 6-8, 20040 and 20045 at
+    /// login); the contest's board (20043) puts Hawks, raised by the hero's donation, above another player's Owls, and the power board
+    /// (20045) puts Owls, whose master holds a nobility rank, above Hawks.
+    /// </summary>
+    [Fact]
+    public void GuildContestTabsRankTheGuilds()
+    {
+        using (var town = new WaysInTests.Town("contester"))
+        using (var other = new ServerSocialTests.OtherPlayer(town.server.Port, "rival", "Rival"))
+        {
+            foreach (var line in new[] { "!level 20", "!money gold 100" })
+                other.Send(61002, new JObject { ["content"] = line });
+            other.Send(40003, new JObject { ["name"] = "Owls" });
+            other.Send(13334, new JObject());
+            other.Wait(40003);
+            Found("!level 20");
+            Note("GUILD_DONATE", new DonateOBJ(1, 0));
+            Until(() => PlayerManager.me.donate > 0, "the donation");
+            var tabs = Show<GuildActComView>("UI/Prefab/ExcitingAct/OpenServiceComPanel", "1").btnGrid.GetComponentsInChildren<UIButton>();
+            Assert.Equal(5, tabs.Length);
+            Func<Component, string[]> board = list => Until(() => list.GetComponentsInChildren<UILabel>().Where(l => l.name == "txtName").Select(l => l.text).ToArray() is var names && names.Length == 2 ? names : null, "the board");
+            Click(tabs[0]);
+            var contest = Shown<GuildRankActView>();
+            Click(contest.nRankInfoBt);
+            Assert.Equal(new[] { "Hawks", "Owls" }, board(contest.nRankInfoView));
+            Click(tabs[4]);
+            var power = Shown<GuildPowerActView>();
+            Click(power.nRankInfoBt);
+            Assert.Equal(new[] { "Owls", "Hawks" }, board(power.nRankInfoView));
+        }
+    }
 }

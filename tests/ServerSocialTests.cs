@@ -313,6 +313,34 @@ public class ServerSocialTests
     }
 
     /// <summary>
+    /// Part boards through BillboardPanel: the skill board (a sub button, 7) puts another player, who raised a skill, above the hero
+    /// (skill combat 4 to 3), and the guild board (201) puts the hero's guild, raised by its donation, above the other's.
+    /// </summary>
+    [Fact]
+    public void BillboardPanelListsPartAndGuildBoardsInOrder()
+    {
+        using (var town = new WaysInTests.Town("boarder"))
+        using (var other = new OtherPlayer(town.server.Port, "rival", "Rival"))
+        {
+            foreach (var line in new[] { "!level 20", "!money gold 100" })
+                other.Send(61002, new JObject { ["content"] = line });
+            other.Send(40003, new JObject { ["name"] = "Owls" });
+            other.Send(14003, new JObject { ["skill_id"] = 20001 });
+            other.Wait(40003);
+            GuildActivityTests.Found("!level 20");
+            GuildActivityTests.Note("GUILD_DONATE", new DonateOBJ(1, 0));
+            CrossBattleTests.Until(() => PlayerManager.me.donate > 0, "the donation");
+            var panel = QuestJobsTests.Show<BillboardPanel>("UI/Prefab/Billboard/BillboardPanel");
+            Func<string, string[]> board = column => CrossBattleTests.Until(() => panel.nTitleList[3].text == column && panel.grid.GetComponentsInChildren<BillboardBT>() is var rows && rows.Length == 2
+                ? rows.Select(r => r.nName.text + " " + r.nZhanLi.text).ToArray() : null, column);
+            CrossBattleTests.Click(panel.GetComponentsInChildren<SortSubSubTweens>().Single(b => b.nLab.text == "技能排行"));
+            Assert.Equal(new[] { "Rival 4", "Hero 3" }, board("技能战力"));
+            CrossBattleTests.Click(panel.GetComponentsInChildren<SortSubBT>().Single(b => b.nTitleName.text == "公会排行").nBt);
+            Assert.Equal(new[] { "Hawks 1", "Owls 1" }, board("人数"));
+        }
+    }
+
+    /// <summary>
     /// Invitation inbox: another player adds the hero as a friend; the 16005 notice lands in InstantMessageManager's inbox
     /// with its tip, and answering it there (INSTNATMESSAGE_REPLY_MSG -> Social_NewCommand -> 16001) adds that player
     /// back, which the list update (16006) brings into SocialManager's friend list.
