@@ -11,6 +11,7 @@
 // sends one for its cost (40078, to every member), the others take its shares (40079); the list comes with the guild's details (40077). Guild skills: a member learns the next level of a GuildSkillDataTbl skill (40076)
 // for its cost in contribution or money; the learnt levels go out (40075) with the guild's details (40012). Welcome gifts: a new
 // member's arrival is told to the others (40072), who may give it a gift (40070) for coin or diamonds, a few a week (40071).
+// The guild contests (time activities 6-8): the guilds ranked by level (20043), by their members' power (20045) and by their members' PK kills (20040).
 using System;
 using System.Collections.Generic;
 using System.Linq;
