@@ -313,8 +313,8 @@ public class ServerSocialTests
     }
 
     /// <summary>
-    /// Part boards through BillboardPanel: the skill board (a sub button, 7) puts another player, who raised a skill, above the hero
-    /// (skill combat 4 to 3), and the guild board (201) puts the hero's guild, raised by its donation, above the other's.
+    /// Part boards through BillboardPanel: the skill board (a sub button, 7) puts another player, who raised two skills, above the hero
+    /// (skill combat 5 to 3 or 4), and the guild board (201) puts the hero's guild, raised by its donation, above the other's.
     /// </summary>
     [Fact]
     public void BillboardPanelListsPartAndGuildBoardsInOrder()
@@ -326,6 +326,7 @@ public class ServerSocialTests
                 other.Send(61002, new JObject { ["content"] = line });
             other.Send(40003, new JObject { ["name"] = "Owls" });
             other.Send(14003, new JObject { ["skill_id"] = 20001 });
+            other.Send(14003, new JObject { ["skill_id"] = 20002 });
             other.Wait(40003);
             GuildActivityTests.Found("!level 20");
             GuildActivityTests.Note("GUILD_DONATE", new DonateOBJ(1, 0));
@@ -334,7 +335,8 @@ public class ServerSocialTests
             Func<string, string[]> board = column => CrossBattleTests.Until(() => panel.nTitleList[3].text == column && panel.grid.GetComponentsInChildren<BillboardBT>() is var rows && rows.Length == 2
                 ? rows.Select(r => r.nName.text + " " + r.nZhanLi.text).ToArray() : null, column);
             CrossBattleTests.Click(panel.GetComponentsInChildren<SortSubSubTweens>().Single(b => b.nLab.text == "技能排行"));
-            Assert.Equal(new[] { "Rival 4", "Hero 3" }, board("技能战力"));
+            // the hero's career (the create page's) starts with three or four skills
+            Assert.Equal(new[] { "Rival 5", "Hero" }, board("技能战力").Select(r => r.StartsWith("Hero ") ? "Hero" : r));
             CrossBattleTests.Click(panel.GetComponentsInChildren<SortSubBT>().Single(b => b.nTitleName.text == "公会排行").nBt);
             Assert.Equal(new[] { "Hawks 1", "Owls 1" }, board("人数"));
         }
