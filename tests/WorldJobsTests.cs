@@ -201,7 +201,7 @@ public class WorldJobsTests
     }
 
     /// <summary>Job 55 (potion): a hero hit below the auto-use line (80% HP) drinks its small potion by itself (15550): the potion
-    /// button shows its cooldown, and the HP comes back by the potion's 50 up to the limit (12004, 13018), on the HUD too.</summary>
+    /// button shows its cooldown, and the HP comes back by the potion's 50 up to the limit (12004, 13018), on the HUD too; one used at full HP is refused and kept.</summary>
     [Fact]
     public void AHurtHeroDrinksItsPotionBackToFullHp()
     {
@@ -214,11 +214,15 @@ public class WorldJobsTests
             Hit(pker);
             Until(() => town.Ui.actionButtonGroup.btnPotion.GetComponentInChildren<SimplCDAniController>(), "the potion's cooldown");
             Until(() => items.SpecifyItemCount(400001) == 0 && PlayerManager.me.hp == 100 && town.Ui.playerInfoMenuGroup.txtSelfHP.text == "100", "the HP back");
+            ServerItemsTests.Gm("!goods 400001 1");
+            ServerItemsTests.Bag(BackPackNotes.BACKPACK_USE_ITEM, new GoodsUseGoodsReq { id = Until(() => items.BackpackList.FirstOrDefault(i => i.miteminfo.goods_id == 400001), "a second potion").miteminfo.id, num = 1 });
+            Tip("Your HP is already full");   // refused at full HP, and kept
             Click(town.Ui.actionButtonGroup.btnSkillList[2]);   // the career's self skill, for 10 MP
             Until(() => PlayerManager.me.mp == 40, "the MP spent");
             ServerItemsTests.Gm("!goods 400003 1");
             ServerItemsTests.Bag(BackPackNotes.BACKPACK_USE_ITEM, new GoodsUseGoodsReq { id = Until(() => items.BackpackList.FirstOrDefault(i => i.miteminfo.goods_id == 400003), "the MP potion").miteminfo.id, num = 1 });
             Until(() => items.SpecifyItemCount(400003) == 0 && PlayerManager.me.mp == 50, "the MP back");
+            Assert.Equal(1, items.SpecifyItemCount(400001));
         }
     }
 

@@ -256,15 +256,17 @@ namespace GameServer
         IEnumerable<Reply> Use(Session s, Holdings h, long id, int num)
         {
             var g = h.goods.FirstOrDefault(x => x.id == id && x.location == BAG);
-            if (g == null || num <= 0 || num > g.total)
-                return new[] { R(15550, new JObject { ["goods_id"] = id, ["status"] = 0 }, REFUSED) };
+            var p = PlaceOf(s.role);
+            int subtype = (int?)GoodsRow(g?.goodsId ?? 0)?["subtype"] ?? 0;
+            // A potion whose HP (or MP) is full is refused and kept; a full HP is told as the potion button tells it (TipsDataTbl 3241).
+            if (g == null || num <= 0 || num > g.total || subtype == HP_POTION && p.hp >= p.hpMax || subtype == MP_POTION && p.mp >= p.mpMax)
+                return new[] { R(15550, new JObject { ["goods_id"] = id, ["status"] = 0 }, REFUSED) }.Concat(subtype == HP_POTION && p.hp >= p.hpMax ? new[] { Tip(3241) } : new Reply[0]);
             g.total -= num;
             if (g.total == 0)
                 h.goods.Remove(g);
             var replies = new List<Reply> { R(15550, new JObject { ["goods_id"] = g.goodsId, ["status"] = 1 }), Changed(BAG, g) };
             // An HP potion (GoodscfgTbl subtype 301) gives back its otherValue in HP a use, up to the limit, as the hero and those near see HP regained (12004).
-            var p = PlaceOf(s.role);
-            if ((int?)GoodsRow(g.goodsId)?["subtype"] == HP_POTION && p.hp > 0)
+            if (subtype == HP_POTION && p.hp > 0)
             {
                 p.hp = Math.Min(p.hpMax, p.hp + ((int?)GoodsRow(g.goodsId)["otherValue"] ?? 0) * num);
                 var regain = new JObject { ["obj_type"] = T_PLAYER, ["obj_id"] = s.role.id, ["obj_cur_hp"] = p.hp, ["obj_max_hp"] = p.hpMax, ["from_type"] = T_PLAYER, ["from_id"] = s.role.id };
@@ -273,7 +275,7 @@ namespace GameServer
                 replies.Add(R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_HP, ["data"] = p.hp }) }));
             }
             // An MP potion (302) gives back its otherValue in MP likewise; only the hero reads its MP (13018).
-            if ((int?)GoodsRow(g.goodsId)?["subtype"] == MP_POTION && p.hp > 0)
+            if (subtype == MP_POTION && p.hp > 0)
             {
                 p.mp = Math.Min(p.mpMax, p.mp + ((int?)GoodsRow(g.goodsId)["otherValue"] ?? 0) * num);
                 replies.Add(R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_MP, ["data"] = p.mp }) }));
