@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The "become stronger" panel (UI/Prefab/Reward/PowerPanel): on opening it asks the server for the
 /// player's power per part (13006); when the reply arrives RewardManager has it build one row per
-/// part with its power (CreatePowBt).
+/// part, naming the part (ot.txt POWER_PART_id) and its power (CreatePowBt).
 /// </summary>
 public class PowerPanel : Panel
 {
@@ -38,7 +38,7 @@ public class PowerPanel : Panel
             UILabel row = mRows[i];
             row.gameObject.SetActive(true);
             row.gameObject.name = resp.powers[i].id.ToString();
-            row.text = resp.powers[i].power.ToString();
+            row.text = PrireLin.Managers.OTManager.Get("POWER_PART_" + resp.powers[i].id, resp.powers[i].power.ToString());
         }
         for (int i = resp.powers.Length; i < mRows.Count; i++)
         {

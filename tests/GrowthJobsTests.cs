@@ -68,7 +68,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>God-weapon refining (job 32): a refine takes its ore and coin and rolls a change that waits; keeping it makes it the weapon's values.</summary>
+    /// <summary>God-weapon refining (job 32): a refine takes its ore and coin and rolls a change that waits; keeping it makes it the weapon's values, whose power the page weighs as the HUD's.</summary>
     [Fact]
     public void GodWeaponRefineRollIsKept()
     {
@@ -91,7 +91,7 @@ public class GrowthJobsTests
                 var roll = sun().last_attrs.ToDictionary(a => a.index, a => a.data);
                 Assert.Equal(500, PlayerManager.me.coin);
                 Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponSaveReq { cfg_id = 1 }, RareWeaponNotes.RARE_WEAPON_REFRESH_KEEP_REQ);
-                Pump(() => sun().last_attrs.Length == 0, world);
+                Pump(() => sun().last_attrs.Length == 0 && PlayerManager.me.power == 10 + sun().power, world);   // weighed as the HUD's power
                 Assert.Equal(roll, sun().cur_attrs.ToDictionary(a => a.index, a => a.data));
             }
             finally
@@ -170,7 +170,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Mounts (job 34): at level 20 the first mount comes with the mount info; riding and dismounting go through NewRideCommand, training with feed fills the bar to the next star, and the star's attack counts in the power.</summary>
+    /// <summary>Mounts (job 34): at level 20 the first mount comes with the mount info; riding and dismounting go through NewRideCommand, training with feed fills the bar to the next star, and the star's attack counts in the power, as the mount's power tells.</summary>
     [Fact]
     public void MountIsRiddenDismountedAndTrained()
     {
@@ -194,7 +194,7 @@ public class GrowthJobsTests
                 Gm(world, "!goods 800002 2", () => Count(items, 800002) == 2);
                 for (int i = 1; i <= 2; i++)
                     Facade.Instance.SendNotification(NewRideCommand.NAME, new MountPracticeReq { type = 0, item = 800002 }, "NEW_MOUNT_PRACTICE");
-                Pump(() => mounts.MountInfo.star == 1 && mounts.MountInfo.cur_progress == 0 && PlayerManager.me.power == 40, world);
+                Pump(() => mounts.MountInfo.star == 1 && mounts.MountInfo.cur_progress == 0 && PlayerManager.me.power == 40 && mounts.MountInfo.power == 40, world);
                 Assert.Equal(0, Count(items, 800002));
             }
             finally
@@ -207,7 +207,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Wings (job 35): at the wing's level (30) a feather raises the chosen attribute (index 2, the row PropertyItem labels attack), and its attack counts in the power.</summary>
+    /// <summary>Wings (job 35): at the wing's level (30) a feather raises the chosen attribute (index 2, the row PropertyItem labels attack), and its attack counts in the power, as the wing's power tells.</summary>
     [Fact]
     public void WingAttributeIsTrained()
     {
@@ -225,7 +225,7 @@ public class GrowthJobsTests
                 Pump(() => wings.WingInfo != null, world);
                 Gm(world, "!goods 800003 1", () => Count(items, 800003) == 1);
                 Facade.Instance.SendNotification(WingCommand.NAME, new WingPracticeReq { type = 0, index = 2, item = 800003 }, WingNotes.WING_UPGRADE);
-                Pump(() => wings.WingInfo.point[1].lv == 1 && PlayerManager.me.power == 5, world);
+                Pump(() => wings.WingInfo.point[1].lv == 1 && PlayerManager.me.power == 5 && wings.WingInfo.power == 5, world);
                 Assert.Equal(0, wings.WingInfo.point[0].lv);
                 var row = wings.GetWingAttrsCfg(wings.WingInfo.cfg_id, wings.WingInfo.star, 1);
                 Assert.Equal(new[] { "hp_lim", "attack" }, row.attrs.Select(a => a.attr[0].propertyType));

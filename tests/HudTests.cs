@@ -114,6 +114,26 @@ public class HudTests
     }
 
     /// <summary>
+    /// Job 52 (power panel): the HUD's nPower opens the panel, whose rows name their parts: the character's power as the HUD shows
+    /// it, and the mount's and the wing's as the mount and wing panels show them, all weighed alike (the mount's attack is all the power).
+    /// </summary>
+    [Fact]
+    public void ThePowerPanelNamesEachPartsPower()
+    {
+        using (var town = new WaysInTests.Town("stronger"))
+        {
+            CrossBattleTests.Gm("!level 30");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 30, "level 30");
+            PureMVC.Patterns.Facade.Instance.SendNotification(NewRideCommand.NAME, new NetProtocol.MountGetReq { id = PlayerManager.me.id }, "NEW_MOUNT_GET_INFO");   // as the mount panel asks
+            CrossBattleTests.Until(() => MountManager.instance.MountInfo != null && WingManager.instance.WingInfo != null && town.Ui.playerInfoMenuGroup.txtPower.text == "20", "the mount's power");
+            CrossBattleTests.Click(town.Ui.playerInfoMenuGroup.nPower);
+            var rows = CrossBattleTests.Until(() => CrossBattleTests.Active<PowerPanel>()?.nGrid.GetComponentsInChildren<UILabel>() is var r && r?.Length == 3 ? r : null, "the rows");
+            Assert.Equal(new[] { "Overall: 20", "Mount: 20", "Wings: 0" }, rows.Select(r => r.text));
+            Assert.Equal((20, 0), (MountManager.instance.MountInfo.power, WingManager.instance.WingInfo.power));   // as the mount and wing panels show
+        }
+    }
+
+    /// <summary>
     /// The newbie guide's records: a guide done is recorded with the server (13080, here the
     /// dungeon-pass guide, whose first check records it), and on the next entry the list arrives
     /// with the hero's info (13081), so a fresh guide manager finds it done.

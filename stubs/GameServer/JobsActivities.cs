@@ -183,14 +183,14 @@ namespace GameServer
                     return new[] { R(13085, new JObject()), Changed(BAG, got) };
                 }
 
-                // "Become stronger" (PowerPanel): the power of each part, as the equipment (13018), mount (26000) and wing (27000) show it.
+                // "Become stronger" (PowerPanel): the character's power as the HUD shows it (13018), and the mount's (26000) and the wing's (27000) as their panels do.
                 case 13006:
                 {
                     var g = GrowthOf(me);
                     return new[] { R(13006, new JObject { ["powers"] = new JArray(
                         new JObject { ["id"] = 1, ["power"] = Power(me, h) },
-                        new JObject { ["id"] = 2, ["power"] = g.mount == null ? 0 : (g.mount.star + 1) * 100 },
-                        new JObject { ["id"] = 3, ["power"] = g.wing == null ? 0 : (g.wing.points.Sum() + 1) * 100 }) }) };
+                        new JObject { ["id"] = 2, ["power"] = Weigh(me, MountAttrs(g.mount)) },
+                        new JObject { ["id"] = 3, ["power"] = Weigh(me, WingAttrs(g.wing)) }) }) };
                 }
 
                 // Find-back: offline exp (module 0) and the activities of FindBackConfigDataTbl missed today.
