@@ -189,8 +189,8 @@ namespace GameServer
                     var g = GrowthOf(me);
                     return new[] { R(13006, new JObject { ["powers"] = new JArray(
                         new JObject { ["id"] = 1, ["power"] = Power(me, h) },
-                        new JObject { ["id"] = 2, ["power"] = Weigh(me, MountAttrs(g.mount)) },
-                        new JObject { ["id"] = 3, ["power"] = Weigh(me, WingAttrs(g.wing)) }) }) };
+                        new JObject { ["id"] = 2, ["power"] = Weigh(me, MountAttrs(g)) },
+                        new JObject { ["id"] = 3, ["power"] = Weigh(me, WingAttrs(g)) }) }) };
                 }
 
                 // Find-back: offline exp (module 0) and the activities of FindBackConfigDataTbl missed today.

@@ -71,15 +71,7 @@ namespace GameServer
         {
             var g = GrowthOf(r);
             var attrs = new List<JToken>();
-            foreach (var w in g.weapons.Values.Where(w => w.state > 0))
-            {
-                attrs.AddRange(Row("DataPraticeGodWeaponCfgTbl", c => (int)c["id"] == w.cfgId && (int)c["lv"] == w.lv + w.stage * 10)?["attr"] ?? new JArray());
-                attrs.AddRange(w.refined.Select(k => Attr(k.Key, k.Value)));
-            }
-            foreach (var a in g.armours)
-                attrs.AddRange(Row("DataGodEquipTbl", c => (int)c["id"] == a.Key && (int)c["lv"] == a.Value)?["properties"] ?? new JArray());
-            attrs.AddRange(MountAttrs(g.mount));
-            attrs.AddRange(WingAttrs(g.wing));
+            attrs.AddRange(WeaponAttrs(g).Concat(ArmourAttrs(g)).Concat(MountAttrs(g)).Concat(WingAttrs(g)));
             attrs.AddRange(FashionAttrs(r, g));
             foreach (var m in Of(r).goods.Where(x => x.location != EQUIPMENT && Row("MedalUpgradeTbl", c => (long)c["id"] == x.goodsId) != null))
                 attrs.AddRange(GoodsRow(m.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray());
@@ -93,11 +85,13 @@ namespace GameServer
             return attrs;
         }
 
-        /// <summary>The mount's attributes at its star (MountAttrsDataTbl), none without a mount.</summary>
-        static IEnumerable<JToken> MountAttrs(Mount m) => m == null ? new JArray() : Row("MountAttrsDataTbl", c => (int)c["id"] == m.cfgId && (int)c["star"] == m.star)?["attr"] ?? new JArray();
-
-        /// <summary>The wing's attributes, each at its point's level (WingAttrsDataTbl), none without a wing.</summary>
-        static IEnumerable<JToken> WingAttrs(Wing w) => w == null ? new JToken[0] : w.points.SelectMany((lv, i) => Row("WingAttrsDataTbl", c => (int)c["id"] == w.cfgId && (int)c["star"] == w.star && (int)c["lv"] == lv)?["attrs"]?[i]?["attr"] ?? new JArray());
+        // The attributes of each part: god weapons (level and refining), god armour, the mount's star, the wings' points (the rankings weigh each).
+        IEnumerable<JToken> WeaponAttrs(Growth g) => g.weapons.Values.Where(w => w.state > 0).SelectMany(w => (Row("DataPraticeGodWeaponCfgTbl", c => (int)c["id"] == w.cfgId && (int)c["lv"] == w.lv + w.stage * 10)?["attr"] ?? new JArray())
+            .Concat(w.refined.Select(k => Attr(k.Key, k.Value))));
+        IEnumerable<JToken> ArmourAttrs(Growth g) => g.armours.SelectMany(a => Row("DataGodEquipTbl", c => (int)c["id"] == a.Key && (int)c["lv"] == a.Value)?["properties"] ?? new JArray());
+        IEnumerable<JToken> MountAttrs(Growth g) => g.mount == null ? new JArray() : Row("MountAttrsDataTbl", c => (int)c["id"] == g.mount.cfgId && (int)c["star"] == g.mount.star)?["attr"] ?? new JArray();
+        IEnumerable<JToken> WingAttrs(Growth g) => Enumerable.Range(0, g.wing?.points.Length ?? 0)
+            .SelectMany(i => Row("WingAttrsDataTbl", c => (int)c["id"] == g.wing.cfgId && (int)c["star"] == g.wing.star && (int)c["lv"] == g.wing.points[i])?["attrs"]?[i]?["attr"] ?? new JArray());
 
         /// <summary>The owned costumes' attributes for the character's career (DataFashionTbl's warrior/mage/taoistFashionProperty).</summary>
         IEnumerable<JToken> FashionAttrs(Role r, Growth g) => g.fashions.SelectMany(id => (Row("DataFashionTbl", c => (int)c["id"] == id)?[(r.career == 100 ? "warrior" : r.career == 200 ? "mage" : "taoist") + "FashionProperty"] ?? new JArray())
@@ -136,11 +130,11 @@ namespace GameServer
                 case 23001: return FashionActivate(s, g, Int("id"));
                 case 23003: return FashionDress(s, g, Int("id"));
                 case 23004: return FashionHide(s, g, Int("hidden_status"));
-                case 26000: return g.mount == null && !GiveMount(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, MountInfo(s.role, g.mount)) };
+                case 26000: return g.mount == null && !GiveMount(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))) };
                 case 26002: return MountRide(s.role, g, Int("oper_type"), code);
                 case 26003: return MountRide(s.role, g, Int("status"), code);
                 case 26004: return MountTrain(s, g, (long?)req["item"] ?? 0);
-                case 27000: return g.wing == null && !GiveWing(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, WingInfo(s.role, g.wing)) };
+                case 27000: return g.wing == null && !GiveWing(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, WingInfo(g.wing, Weigh(s.role, WingAttrs(g)))) };
                 case 27001: return WingTrain(s, g, Int("index"), Int("item"));
                 case 14003: return SkillUp(s, (int)((long?)req["skill_id"] ?? 0));
                 case 14004: return SkillSlot(s, Int("type"), Int("src_pos"), Int("dest_pos"));
@@ -408,9 +402,9 @@ namespace GameServer
             return true;
         }
 
-        static JObject MountInfo(Role r, Mount m) => new JObject
+        static JObject MountInfo(Mount m, long power) => new JObject
         {
-            ["cfg_id"] = m.cfgId, ["star"] = m.star, ["cur_progress"] = m.progress, ["power"] = Weigh(r, MountAttrs(m)), ["oper_type"] = m.operType,
+            ["cfg_id"] = m.cfgId, ["star"] = m.star, ["cur_progress"] = m.progress, ["power"] = power, ["oper_type"] = m.operType,
             ["status"] = m.status, ["fashion"] = 0, ["fashions"] = new JArray(), ["point"] = 0,
         };
 
@@ -439,7 +433,7 @@ namespace GameServer
                 g.mount.star++;
             }
             replies.Add(R(26004, new JObject { ["progress_cris"] = new JArray(new JObject { ["progress"] = (int)step["process"], ["critical"] = 1 }) }));
-            replies.Add(R(26000, MountInfo(s.role, g.mount)));
+            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
             return replies;
         }
 
@@ -455,9 +449,9 @@ namespace GameServer
             return true;
         }
 
-        static JObject WingInfo(Role r, Wing w) => new JObject
+        static JObject WingInfo(Wing w, long power) => new JObject
         {
-            ["cfg_id"] = w.cfgId, ["star"] = w.star, ["power"] = Weigh(r, WingAttrs(w)), ["fashion"] = 0, ["fashions"] = new JArray(),
+            ["cfg_id"] = w.cfgId, ["star"] = w.star, ["power"] = power, ["fashion"] = 0, ["fashions"] = new JArray(),
             ["point"] = new JArray(w.points.Select((lv, i) => new JObject { ["index"] = i + 1, ["lv"] = lv })),
         };
 
@@ -477,7 +471,7 @@ namespace GameServer
             // Every attribute at the star's cap raises the star.
             if (w.points.All(p => p >= (int)stars[w.star]["point"]))
                 w.star++;
-            replies.Add(R(27000, WingInfo(s.role, w)));
+            replies.Add(R(27000, WingInfo(w, Weigh(s.role, WingAttrs(g)))));
             return replies;
         }
 
