@@ -281,8 +281,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Nobility (job 37): the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once;
-    /// at the top rank the view shows it held, with no promote button or cost.</summary>
+    /// <summary>Nobility (job 37): the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once.</summary>
     [Fact]
     public void NobilityRankPaysOncePerDay()
     {
@@ -301,7 +300,7 @@ public class GrowthJobsTests
                 Pump(() => duke.CurRewardTime == 0 && PlayerManager.me.coin == 950, world);
                 Gm(world, "!level 10", () => PlayerManager.me.lv == 10);
                 Facade.Instance.SendNotification(DukeCommand.NAME, new DukeLvupReq(), DukeNotes.DukeLevelUp);
-                Pump(() => duke.DukeLevel == 2, world);   // the top rank: the view offers no promotion
+                Pump(() => duke.DukeLevel == 2, world);   // the top rank: the view shows it held, with no promote button or cost
                 ManagerTemplate<ItemManager>.instance.Init();   // the view's pay slots name their goods
                 var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/BackPack/DukeView") as UnityEngine.GameObject).GetComponent<DukeView>();
                 Pump(() => view.locked.text.EndsWith(OTManager.Get("Duke_isOpened")), world);   // "Rank held"
