@@ -214,18 +214,18 @@ public class ServerItemsTests
             Facade.Instance.RegisterMediator(tips);
             try
             {
-                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 400003 });
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 900011 });
                 Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 400001 });
                 Pump(() => items.BackpackList.Count == 2, world.Log);
                 Bag(BackPackNotes.ARRANGE_BACKPACK, new GoodsSortReq { location = 4 });
                 Pump(() => items.BackpackList.Count == 2 && items.BackpackList[0].miteminfo.goods_id == 400001, world.Log);
                 long first = items.BackpackList[0].miteminfo.id, second = items.BackpackList[1].miteminfo.id;
 
-                // A used potion is named in the use tip (325) from the reply's goods id.
-                Bag(BackPackNotes.BACKPACK_USE_ITEM, new GoodsUseGoodsReq { id = first, num = 1 });
-                Pump(() => items.BackpackList.Count == 1 && tips.seen.Any(t => t.Data.tips_id == 325 && t.Data.text_list[0] == "Small HP potion"), world.Log);
-                Assert.Equal(second, items.BackpackList[0].miteminfo.id);
-                Bag(BackPackNotes.BACKPACK_DESTORY_ITEM, new GoodsDestoryGoodsReq { id = second });
+                // A used gift pack is named in the use tip (325) from the reply's goods id (a potion at full HP is refused).
+                Bag(BackPackNotes.BACKPACK_USE_ITEM, new GoodsUseGoodsReq { id = second, num = 1 });
+                Pump(() => items.BackpackList.Count == 1 && tips.seen.Any(t => t.Data.tips_id == 325 && t.Data.text_list[0] == "Gift pack"), world.Log);
+                Assert.Equal(first, items.BackpackList[0].miteminfo.id);
+                Bag(BackPackNotes.BACKPACK_DESTORY_ITEM, new GoodsDestoryGoodsReq { id = first });
                 Pump(() => items.BackpackList.Count == 0, world.Log);
             }
             finally
