@@ -130,11 +130,11 @@ namespace GameServer
                 case 23001: return FashionActivate(s, g, Int("id"));
                 case 23003: return FashionDress(s, g, Int("id"));
                 case 23004: return FashionHide(s, g, Int("hidden_status"));
-                case 26000: return g.mount == null && !GiveMount(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, MountInfo(g.mount)) };
+                case 26000: return g.mount == null && !GiveMount(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))) };
                 case 26002: return MountRide(s.role, g, Int("oper_type"), code);
                 case 26003: return MountRide(s.role, g, Int("status"), code);
                 case 26004: return MountTrain(s, g, (long?)req["item"] ?? 0);
-                case 27000: return g.wing == null && !GiveWing(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, WingInfo(g.wing)) };
+                case 27000: return g.wing == null && !GiveWing(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, WingInfo(g.wing, Weigh(s.role, WingAttrs(g)))) };
                 case 27001: return WingTrain(s, g, Int("index"), Int("item"));
                 case 14003: return SkillUp(s, (int)((long?)req["skill_id"] ?? 0));
                 case 14004: return SkillSlot(s, Int("type"), Int("src_pos"), Int("dest_pos"));
@@ -266,7 +266,7 @@ namespace GameServer
                 JObject Attr(string k, int v) => new JObject { ["index"] = PropertyIndex[k], ["data"] = v };
                 return new JObject
                 {
-                    ["cfg_id"] = (int)c["id"], ["state"] = w?.state ?? 0, ["power"] = w?.refined.Values.Sum() ?? 0,
+                    ["cfg_id"] = (int)c["id"], ["state"] = w?.state ?? 0, ["power"] = w == null ? 0 : Weigh(r, w.refined.Select(k => Server.Attr(k.Key, k.Value))),
                     ["cur_attrs"] = new JArray(keys.Select(k => Attr(k, w != null && w.refined.TryGetValue(k, out int v) ? v : 0))),
                     ["last_attrs"] = new JArray(keys.Where(k => w != null && w.pending.ContainsKey(k)).Select(k => Attr(k, w.pending[k]))),
                 };
@@ -402,9 +402,9 @@ namespace GameServer
             return true;
         }
 
-        static JObject MountInfo(Mount m) => new JObject
+        static JObject MountInfo(Mount m, long power) => new JObject
         {
-            ["cfg_id"] = m.cfgId, ["star"] = m.star, ["cur_progress"] = m.progress, ["power"] = (m.star + 1) * 100, ["oper_type"] = m.operType,
+            ["cfg_id"] = m.cfgId, ["star"] = m.star, ["cur_progress"] = m.progress, ["power"] = power, ["oper_type"] = m.operType,
             ["status"] = m.status, ["fashion"] = 0, ["fashions"] = new JArray(), ["point"] = 0,
         };
 
@@ -433,7 +433,7 @@ namespace GameServer
                 g.mount.star++;
             }
             replies.Add(R(26004, new JObject { ["progress_cris"] = new JArray(new JObject { ["progress"] = (int)step["process"], ["critical"] = 1 }) }));
-            replies.Add(R(26000, MountInfo(g.mount)));
+            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
             return replies;
         }
 
@@ -449,9 +449,9 @@ namespace GameServer
             return true;
         }
 
-        static JObject WingInfo(Wing w) => new JObject
+        static JObject WingInfo(Wing w, long power) => new JObject
         {
-            ["cfg_id"] = w.cfgId, ["star"] = w.star, ["power"] = (w.points.Sum() + 1) * 100, ["fashion"] = 0, ["fashions"] = new JArray(),
+            ["cfg_id"] = w.cfgId, ["star"] = w.star, ["power"] = power, ["fashion"] = 0, ["fashions"] = new JArray(),
             ["point"] = new JArray(w.points.Select((lv, i) => new JObject { ["index"] = i + 1, ["lv"] = lv })),
         };
 
@@ -471,7 +471,7 @@ namespace GameServer
             // Every attribute at the star's cap raises the star.
             if (w.points.All(p => p >= (int)stars[w.star]["point"]))
                 w.star++;
-            replies.Add(R(27000, WingInfo(w)));
+            replies.Add(R(27000, WingInfo(w, Weigh(s.role, WingAttrs(g)))));
             return replies;
         }
 
