@@ -84,6 +84,41 @@ public class WaysInTests
         }
     }
 
+    /// <summary>
+    /// Panels close by their frame (issue 45): the function menu's dungeons, manor war and gems buttons and the quest
+    /// tracker's icon open FloorPanel, CampWarHostPanel, TreasurePanel and NewTaskPanel; each one's frame (BGTemplate's
+    /// PanelBG) close button takes it away, and the quest panel opens again from its icon.
+    /// </summary>
+    [Fact]
+    public void PanelsCloseByTheirFrameAndOpenAgain()
+    {
+        using (var town = new Town("frames1"))
+        {
+            ServerItemsTests.Gm("!level 60");
+            Town.Until(() => PlayerManager.me.lv == 60 ? "" : null, "level 60");
+            foreach (var (name, panel) in new[] { ("Dungeons", "Dungeons/FloorPanel"), ("Manor war", "CampWar/CampWarHostPanel"), ("Gems", "TreasurePanel/TreasurePanel") })
+            {
+                if (name == "Gems")
+                    Do("click " + Program.PathOf(town.Ui.btnMainMenu.transform));
+                FunctionUnit unit = Town.Until(() => town.Ui.funcOpenCon.funcContainerList.SelectMany(c => c.FunctionUnitList).FirstOrDefault(u => u.fcfg.name == name && u.gameObject.activeInHierarchy), name);
+                Do("click " + Program.PathOf(unit.btnFunction.transform));
+                CloseByFrame("UI/Prefab/" + panel);
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                Do("click " + Program.PathOf(town.Ui.playerInfoMenuGroup.taskShortcutInfo.btnTaskIcon.transform));
+                CloseByFrame("UI/Prefab/Task/NewTaskPanel");
+            }
+        }
+    }
+
+    static void CloseByFrame(string panel)
+    {
+        PanelBG frame = Town.Until(() => UIManager.instance.getPanel(panel)?.GetComponentInChildren<PanelBG>(), panel);
+        Do("click " + Program.PathOf(frame.closeButton.transform));
+        Town.Until(() => UIManager.instance.isPanelShow(panel) || frame ? null : "", panel + " closed");
+    }
+
     static void Do(string command) => Assert.Equal("ok\n", Program.Execute(command));
 
     static T Active<T>() where T : Component =>
