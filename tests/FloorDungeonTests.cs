@@ -27,7 +27,8 @@ public class FloorDungeonTests
     }
 
     /// <summary>
-    /// Story dungeon: the Ruined Shrine's normal layer starts uncleared with its quick clear off; its enter button loads its
+    /// Story dungeon: the Ruined Shrine's layers panel closes by its frame and opens again; its normal layer starts uncleared
+    /// (once its layer reply is in) with its quick clear off; its enter button loads its
     /// scene, its ghouls fall to the auto-attack and the run is settled with the layer's try used; back in town the panel
     /// shows the clear time and the fastest clearer, and cleared within the layer's oneKeyTime the quick clear uses the day's
     /// second try and pays the layer's output; then no try is left for another.
@@ -40,7 +41,10 @@ public class FloorDungeonTests
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
             Level(20);
             var panel = Shrine();
-            Until(() => panel.txtMyTime.text == "未通关", "the layer uncleared");
+            Click(panel.GetComponentInChildren<PanelBG>().closeButton);   // its frame closes it over the hall
+            Until(() => !UIManager.instance.isPanelShow("UI/Prefab/Dungeons/DramaDiffcultyPanel"), "the layers closed");
+            panel = Shrine();
+            Until(() => panel.txtMyTime.text == "未通关" && DramaDiffcultyPanel.CountEnough(), "the layer uncleared");
             Assert.False(panel.btnWipeout.isEnabled);
 
             Click(panel.btnEnter);
