@@ -88,7 +88,8 @@ public class WaysInTests
     /// Issue 45: full panels close by the close their class has (a wired btnClose) or by the common frame (BGTemplate's
     /// PanelBG close button), and open again from their way in: the VIP panel (the recharge panel's vipBack; opened and
     /// closed by the one note vip_show_panels), the recharge panel (the HUD's VIP icon), the mount panel and the ranking
-    /// board (main menu), the power panel (the HUD's power).
+    /// board (main menu), the power panel (the HUD's power), the dungeons, manor war and gems panels (function menu) and
+    /// the quest panel (the quest tracker's icon).
     /// </summary>
     [Fact]
     public void PanelsCloseByTheirButtonOrFrameAndOpenAgain()
@@ -115,6 +116,12 @@ public class WaysInTests
             CloseAndOpenAgain<MountViewPanel>(() => fromMenu("Mount"), frame);
             CloseAndOpenAgain<BillboardPanel>(() => fromMenu("Ranking"), p => p.transform.Find("btnClose"));
             CloseAndOpenAgain<PowerPanel>(() => Do("click " + Program.PathOf(ui.playerInfoMenuGroup.nPower.transform)), frame);
+            Action<string> fromHud = name => Do("click " + Program.PathOf(Town.Until(() => ui.funcOpenCon.funcContainerList.SelectMany(c => c.FunctionUnitList)
+                .FirstOrDefault(u => u.fcfg.name == name && u.gameObject.activeInHierarchy), name).btnFunction.transform));
+            CloseAndOpenAgain<FloorPanel>(() => fromHud("Dungeons"), frame);
+            CloseAndOpenAgain<CampWarHostPanel>(() => fromHud("Manor war"), frame);
+            CloseAndOpenAgain<TreasurePanel>(() => fromMenu("Gems"), frame);
+            CloseAndOpenAgain<NewTask>(() => Do("click " + Program.PathOf(ui.playerInfoMenuGroup.taskShortcutInfo.btnTaskIcon.transform)), frame);
         }
     }
 
