@@ -2,8 +2,9 @@
 /// Base of the game's managers. <see cref="instance"/> creates the manager on first use without
 /// initialising it (ZALMERIOBaseEngine.Awake reaches SDKManager before its Init). Init runs
 /// OnInit once and registers the manager with Manager, so Manager.SystemClear can dispose it;
-/// Dispose runs OnDispose and keeps the instance (views of the scene still loaded read it), and
-/// the next Init (DataManager's manager list after a relogin) sets it up again.
+/// Dispose runs OnDispose and keeps the instance while the views of the scene being left read it;
+/// when that scene goes (Scene.OnSceneDestroy) the instance is dropped, so the next access makes a
+/// fresh manager and each login (DataManager's manager list after a relogin) starts a new lifetime.
 /// </summary>
 public class ManagerTemplate<T> : ManagerDispose where T : class, new()
 {
@@ -43,6 +44,16 @@ public class ManagerTemplate<T> : ManagerDispose where T : class, new()
         {
             _inited = false;
             OnDispose();
+            PrireLin.Utilities.Scene.OnSceneDestroy += Drop;
+        }
+    }
+
+    private void Drop()
+    {
+        PrireLin.Utilities.Scene.OnSceneDestroy -= Drop;
+        if ((object)_instance == this && !_inited)
+        {
+            _instance = null;
         }
     }
 

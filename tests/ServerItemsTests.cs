@@ -92,7 +92,7 @@ public class ServerItemsTests
             PlayerLoop.Reset();
         }
 
-        /// <summary>Fresh managers (a relogin keeps them, with their data) and registry (one left unregistered keeps its listeners).</summary>
+        /// <summary>Fresh managers (SystemClear keeps the SDK and config managers and those never set up) and registry (one left unregistered keeps its listeners).</summary>
         internal static void DropManagers()
         {
             Manager.Dispose(new System.Collections.Generic.List<ManagerDispose>());
