@@ -730,6 +730,7 @@ public class TownUI : MonoBehaviour
         EventManager.instance.RemoveEventListener(ManagerTemplate<ActivityManager>.instance, "SEVEN_LOGIN_RESP_UPDATE", OnSevenDayLoginRespUpdate);
         EventManager.instance.RemoveEventListener(SettingManager.instance, "GUIDE_HINT_EVENT", OnGuideHintUpdate);
         CancelInvoke("SetBatteryLevel");
+        isMenuShow = false;   // the menu goes with this HUD; the next scene's starts with it hidden
     }
 
     void _OnClickGuildPresentPart(GameObject go)
