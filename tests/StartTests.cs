@@ -76,6 +76,25 @@ public class StartTests
             hud = Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene
                 ? Active<PlayerInfoMenuGroup>() : null, "the town again");
             Assert.Equal("Hero", hud.txtPlayerName.text);
+
+            // A relogin with the main menu open (btnRelogin, the quick login) sets up the managers anew; the menu opens
+            // at the first click; the stand-in stopped and started again, the disconnect dialog's reconnect brings the hero back.
+            TownUI town = Active<TownUI>();
+            Do("click " + Program.PathOf(town.btnMainMenu.transform));
+            Do("click " + Program.PathOf(town.btnRelogin.transform));
+            Do("click " + Program.PathOf(Until(() => Active<PageLocalLogin>(), "the login page").btnEnterCenterServer.transform));
+            Do("click " + Program.PathOf(Until(() => Active<EnterGameView>(), "the enter page").btnQuickLogin.transform));
+            town = Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene ? Active<TownUI>() : null, "the town after the quick login");
+            Do("click " + Program.PathOf(town.btnMainMenu.transform));
+            Until(() => town.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight).gameObject.activeInHierarchy ? "" : null, "the main menu");
+            int port = server.Port;
+            server.Stop();
+            ClosePanel closed = Until(() => Active<ClosePanel>(), "the disconnect dialog");
+            server = StartServer(port);
+            Do("click " + Program.PathOf(closed.BtnReconnect.transform));
+            hud = Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene && PrireLin.Managers.SocketManager.instance.IsConnectedReal
+                ? Active<PlayerInfoMenuGroup>() : null, "the town after the reconnect");
+            Assert.Equal("Hero", hud.txtPlayerName.text);
         }
         finally
         {
@@ -92,9 +111,9 @@ public class StartTests
         }
     }
 
-    GameServer.Server StartServer()
+    GameServer.Server StartServer(int port = 0)
     {
-        var server = new GameServer.Server(new GameServer.Settings { port = 0 }, serverLog);
+        var server = new GameServer.Server(new GameServer.Settings { port = port, stateFile = Path.Combine(dir, "state.json") }, serverLog);
         server.Start();
         // The device's settings (host/serverinfo.xml) with the stand-in's port of this run.
         string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "serverinfo.xml")).Replace("4301", server.Port.ToString());

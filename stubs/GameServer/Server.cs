@@ -72,7 +72,12 @@ namespace GameServer
             }) { IsBackground = true }.Start();
         }
 
-        public void Stop() => listener.Stop();
+        /// <summary>Stops listening and drops the connections, as the stand-in's process ending does.</summary>
+        public void Stop()
+        {
+            listener.Stop();
+            lock (gate) sessions.ForEach(s => s.stream.Close());
+        }
 
         class Session
         {
