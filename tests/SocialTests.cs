@@ -109,10 +109,10 @@ public class SocialTests
 
     /// <summary>
     /// Party as a member: at level 10 (the team function) the hero takes another player's party invite (13032, accepted as
-    /// the settings' default has it); the task shortcut's team tab (btnShowTeam) lists the members online with their HP; a
-    /// third member's leave (13031) is told by its own text (PARTY_LEAVE1) and drops his row; the hero hit by him in the
-    /// field shows its row's HP fall (13112); the leader's kick of the hero (13030) is told by the kick's tip (360) and
-    /// takes the team off the hero's HUD.
+    /// the settings' default has it); the task shortcut's team tab (btnShowTeam) lists the members online with their HP in place of
+    /// the quests; a third member's leave (13031) is told by its own text (PARTY_LEAVE1) and drops his row; the hero hit by
+    /// him in the field shows its row's HP fall (13112); the leader's kick of the hero (13030) is told by the kick's tip (360)
+    /// and takes the team off the hero's HUD; the task tab (buttonTask) shows the quests again, with no no-task tip.
     /// </summary>
     [Fact]
     public void AMembersLeaveAndTheHerosKickAreToldByTheirTexts()
@@ -128,8 +128,10 @@ public class SocialTests
             leader.Send(13025, new JObject { ["player_id"] = PlayerManager.me.id });
             third.Send(13026, new JObject { ["agree_or_reject"] = 1, ["team_id"] = team });
             Until(() => town.Ui.txtTeamCount.text == "X3", "the party of three");
-            Click(TaskShortcutInfo.Instance().btnShowTeam);
+            var tracker = TaskShortcutInfo.Instance();
+            Click(tracker.btnShowTeam);
             Until(() => Rows().SequenceEqual(new[] { "Captain 100%", "Third 100%", "[44fd6c]<自己>[-] 100%" }), "the team tab's rows");
+            Assert.False(tracker.btnMainTaskInfo.gameObject.activeInHierarchy);
 
             third.Send(13031, new JObject());
             Tip("Third left the team");
@@ -141,6 +143,8 @@ public class SocialTests
             leader.Send(13030, new JObject { ["player_id"] = PlayerManager.me.id });
             Tip("You are no longer in Captain's team");
             Assert.Equal(("X0", 0L), (town.Ui.txtTeamCount.text, PlayerManager.me.team_id));
+            Click(tracker.buttonTask);
+            Until(() => tracker.txtTaskInfo.gameObject.activeInHierarchy && tracker.txtTaskInfo.text != "" && !tracker.noTaskTips.activeInHierarchy, "the quests back");
         }
     }
 
