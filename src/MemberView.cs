@@ -79,7 +79,8 @@ public class MemberView : Panel
 		closeParam.funEx = "2";
         // Hides the member controls while the applicant panel is open. The close param points back
         // at the guild panel with "2".
-        ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Guild/Page/Member/ApplyMemberView", true,string.Empty,0,closeParam);
+        ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Guild/Page/Member/ApplyMemberView", true,string.Empty,0,closeParam)
+            .GetComponent<ApplyMemberView>().addCloseCallBack(() => ManagerTemplate<UIManager>.instance.CloseUIPanel("UI/Prefab/Guild/Page/Member/ApplyMemberView"));
     }
 
     private void OnClickQuitGuild(GameObject go) {
