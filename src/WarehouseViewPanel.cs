@@ -16,6 +16,9 @@ public class WarehouseViewPanel : Panel
     void OnEnable()
     {
         nClone.SetActive(true);
+        // The frame (PanelBG) closes this panel, as a BGTemplate's frame closes its own.
+        PanelBG frame = nClone.instance as PanelBG;
+        frame.Init(frame.titleLabel.text, transform, frame.width, frame.height, false);
         Facade.Instance.SendNotification(WarehouseNotes.WAREHOUSE_ONENABLE);
     }
 }
