@@ -1,6 +1,7 @@
 using System.Linq;
 using PrireLin.Managers;
 using UnityEngine;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using static CrossBattleTests;
 using static GuildActivityTests;
@@ -61,6 +62,31 @@ public class GuildStorageTests
             Until(() => guild.guildStorageGoods.Count == 0 && Stored(view).Length == 0 && items.SpecifyItemCount(300011) == 1 && PlayerManager.me.donate == 20, "the exchange");
             Click(Active<GuildView>().GetComponentInChildren<PanelBG>().closeButton);   // the panel's frame (BGTemplate) closes it
             Until(() => !ManagerTemplate<UIManager>.instance.isPanelShow("UI/Prefab/Guild/GuildPanel") && Active<GuildView>() == null, "the guild panel closed");
+        }
+    }
+
+    /// <summary>
+    /// An applicant (another player's 40009) is listed in ApplyMemberView (the member page's BtnApplyMember), whose accept
+    /// (40007) makes him a member; its BtnQuit closes it back to the guild panel's member page.
+    /// </summary>
+    [Fact]
+    public void AnApplicantIsAcceptedInTheApplicationsViewWhichItsQuitCloses()
+    {
+        using (var town = new WaysInTests.Town("recruiter"))
+        using (var bob = new ServerSocialTests.OtherPlayer(town.server.Port, "applicant", "Bob"))
+        {
+            var guild = Found("!level 40");
+            Click(Until(Active<GuildView>, "the guild panel").BtnGuildMember);
+            bob.Send(40009, new JObject { ["gid"] = PlayerManager.me.guild_id });
+            Until(() => guild.appliedPlayerDict.ContainsKey(bob.id), "the application");
+            Click(Until(Active<MemberView>, "the member page").BtnApplyMember);
+            var view = Until(Active<ApplyMemberView>, "the applications");
+            var row = Until(() => view.ItemsGrid.GetComponentsInChildren<ApplyManagerItem>().SingleOrDefault(i => i.gameObject.activeSelf), "Bob's row");
+            Assert.Equal("Bob", row.txtName.text);
+            Click(row.btnAccept);
+            Until(() => guild.MemberInfoList.Any(m => m.id == bob.id) && guild.appliedPlayerDict.Count == 0, "Bob a member");
+            Click(view.BtnQuit);
+            Until(() => Active<ApplyMemberView>() == null && Active<MemberView>() != null, "the member page again");
         }
     }
 
