@@ -249,7 +249,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 61: a second player entering the town is seen by name (12101), its steps move its avatar (12301), a tap selects
+    /// <summary>Job 61: a second player entering the town is seen by name (12101), its steps move its avatar (12301) and it stands where its walk stops (12002 mode 0), a tap selects
     /// it and its target frame follows its level (13018), and its going takes the avatar away.</summary>
     [Fact]
     public void OtherPlayersAppearMoveAndLeave()
@@ -265,6 +265,8 @@ public class WorldJobsTests
                 other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 22, ["pos_y"] = 21, ["mode"] = 1 });
                 Until(() => seen.toGridPos == new Vector2(22, 21) ? "" : null, "its step");
                 Until(() => seen.curGridPos == new Vector2(22, 21) ? "" : null, "it there");
+                other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 23, ["pos_y"] = 21, ["mode"] = 0 });   // a walk's end: the stop's cell
+                Until(() => seen.curGridPos == new Vector2(23, 21) ? "" : null, "it at its stop");
                 Tap(seen.transform.position);
                 TargetInfoView frame = Until(() => Active<TargetInfoView>(), "its target frame");
                 Assert.Equal("Lv1", frame.txtTargetLV.text);

@@ -339,7 +339,8 @@ namespace GameServer
         }
 
         /// <summary>12002: a step. A cell that cannot be walked is answered with the kept position (the client snaps back);
-        /// otherwise the others see the move (12301), and a step into a portal's range moves the character to its destination (12003).</summary>
+        /// otherwise the others see the move (12301; a stop goes to them as a step to its cell, since their clients pass over stops
+        /// and the last step sent is where the last stretch began), and a step into a portal's range moves the character to its destination (12003).</summary>
         IEnumerable<Reply> Move(Session s, int x, int y, byte dir, byte mode)
         {
             var me = s.role;
@@ -348,7 +349,7 @@ namespace GameServer
                 return new[] { R(12002, new JObject { ["direction"] = p.dir, ["pos_x"] = p.x, ["pos_y"] = p.y, ["mode"] = mode }) };
             p.x = x; p.y = y; p.dir = dir;
             TeamPos(me);
-            ToNear(s, 12301, new JObject { ["player_id"] = me.id, ["mode"] = mode, ["dir"] = dir, ["pos_x"] = x, ["pos_y"] = y });
+            ToNear(s, 12301, new JObject { ["player_id"] = me.id, ["mode"] = mode == 0 ? 1 : mode, ["dir"] = dir, ["pos_x"] = x, ["pos_y"] = y });
             foreach (var id in SceneRow(p.scene)?["elem"] as JArray ?? new JArray())
             {
                 var portal = Table("TransferTbl").FirstOrDefault(t => (int?)t["transferId"] == (int)id);
