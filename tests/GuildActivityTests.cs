@@ -263,7 +263,7 @@ public class GuildActivityTests
     /// <summary>
     /// Guild contests (OpenServiceComPanel's guild tab): the guild contest, PK and power tabs show (time activities 6-8, 20040 and 20045 at
     /// login); the contest's board (20043) puts Hawks, raised by the hero's donation, above another player's Owls, and the power board
-    /// (20045) puts Owls, whose master holds a nobility rank, above Hawks.
+    /// (20045) puts Owls, whose master holds a nobility rank, above Hawks; the PK board (20040) gives Owls the honour of its master's PK kill of the hero.
     /// </summary>
     [Fact]
     public void GuildContestTabsRankTheGuilds()
@@ -279,6 +279,7 @@ public class GuildActivityTests
             Found("!level 20");
             Note("GUILD_DONATE", new DonateOBJ(1, 0));
             Until(() => PlayerManager.me.donate > 0, "the donation");
+            WorldJobsTests.KilledBy(town.Ui, other);   // the rival's PK kill: Owls' honour
             var tabs = Show<GuildActComView>("UI/Prefab/ExcitingAct/OpenServiceComPanel", "1").btnGrid.GetComponentsInChildren<UIButton>();
             Assert.Equal(5, tabs.Length);
             Func<Component, string[]> board = list => Until(() => list.GetComponentsInChildren<UILabel>().Where(l => l.name == "txtName").Select(l => l.text).ToArray() is var names && names.Length == 2 ? names : null, "the board");
@@ -290,6 +291,11 @@ public class GuildActivityTests
             var power = Shown<GuildPowerActView>();
             Click(power.nRankInfoBt);
             Assert.Equal(new[] { "Owls", "Hawks" }, board(power.nRankInfoView));
+            Click(tabs[2]);
+            var pk = Shown<BangHuiActPK>();
+            Click(pk.nRankInfoBt);
+            Assert.Equal(new[] { "Owls", "Hawks" }, board(pk.nRankInfoView));
+            Assert.Equal("1", pk.nRankInfoView.GetComponentsInChildren<UILabel>().First(l => l.name == "txtValue").text);
         }
     }
 }

@@ -165,7 +165,7 @@ public class WorldJobsTests
         pker.Send(14001, new JObject { ["skill_id"] = 20001, ["use_type"] = 1, ["argv1"] = PlayerManager.me.id });
 
     /// <summary>A second player in all-PK mode follows the hero into the field and hits it until the revive panel comes up.</summary>
-    static ReviveView KilledBy(TownUI ui, ServerSocialTests.OtherPlayer killer)
+    internal static ReviveView KilledBy(TownUI ui, ServerSocialTests.OtherPlayer killer)
     {
         FollowedByAPker(ui, killer);
         ReviveView revive = null;
