@@ -337,6 +337,24 @@ public class GrowthJobsTests
         }
     }
 
+    /// <summary>Fruits: the guild panel's fruit tab (RoleFruitView) lists the level's fruits (FruitLimitDataTbl) with those in the bag; a row's add button eats them (15550),
+    /// and the attribute's points (13330) and the hero's attack rise by one a fruit.</summary>
+    [Fact]
+    public void GuildFruitIsEatenForItsAttribute()
+    {
+        using (new WaysInTests.Town("grower"))
+        {
+            GuildActivityTests.Found("!level 40");
+            long attack = PlayerManager.me.attack;
+            ServerItemsTests.Gm("!goods 800041 3");
+            CrossBattleTests.Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(800041) == 3, "the fruits");
+            CrossBattleTests.Click(CrossBattleTests.Until(CrossBattleTests.Active<GuildView>, "the guild panel").BtnFruit);
+            Func<RoleFruitItem> row = () => CrossBattleTests.Active<RoleFruitView>()?.GetComponentsInChildren<RoleFruitItem>().FirstOrDefault(i => i.attr_Desc.text == "Attack : ");
+            CrossBattleTests.Click(CrossBattleTests.Until(() => row()?.attr_value.text == "0/40" ? row() : null, "the attack row").addButton);
+            CrossBattleTests.Until(() => row().attr_value.text == "3/40" && PlayerManager.me.attack == attack + 3, "the attack risen by the fruits");
+        }
+    }
+
     /// <summary>Medals (job 38): the claimed medal is found by MedalManager; its upgrade takes the guild contribution the medal view shows and checks,
     /// turns it into the next medal, and the medal's attack counts in the power.</summary>
     [Fact]

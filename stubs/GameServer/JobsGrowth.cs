@@ -52,6 +52,7 @@ namespace GameServer
             public readonly Dictionary<int, long> finished = new Dictionary<int, long>();
             public readonly HashSet<int> titles = new HashSet<int>();
             public readonly Dictionary<int, int> worn = new Dictionary<int, int>();  // title type -> worn title id
+            public readonly Dictionary<string, int> fruits = new Dictionary<string, int>();  // eaten fruits by attribute (FruitAttrGoodsDataTbl)
         }
 
         readonly Dictionary<long, Growth> growth = new Dictionary<long, Growth>();
@@ -66,7 +67,7 @@ namespace GameServer
         static JObject Attr(string type, int value) => new JObject { ["propertyType"] = type, ["propertyValue"] = value };
 
         /// <summary>The attributes the growth parts give (the character's power counts them), from the rows their panels show:
-        /// god weapons (level and refining), god armour, the mount's star, the wings' points, owned costumes, medals, cards and card sets, the nobility's rank and claimed achievements.</summary>
+        /// god weapons (level and refining), god armour, the mount's star, the wings' points, owned costumes, medals, cards and card sets, the nobility's rank, claimed achievements and eaten fruits.</summary>
         IEnumerable<JToken> GrowthAttrs(Role r)
         {
             var g = GrowthOf(r);
@@ -82,6 +83,7 @@ namespace GameServer
             attrs.AddRange((Row("DataDukeTbl", c => (int)c["level"] == g.dukeLv)?["attr"] ?? new JArray()).Where(e => (int)e["career"] == r.career)
                 .SelectMany(e => e["addAttr"] ?? new JArray()).Select(p => Attr((string)p["attr"], (int)p["value"])));
             attrs.AddRange(AchievementAttrs(g));
+            attrs.AddRange(g.fruits.Select(f => Attr(f.Key, f.Value)));
             return attrs;
         }
 
@@ -99,6 +101,21 @@ namespace GameServer
 
         /// <summary>The claimed achievements' attributes (DataAchievementTbl's attrs.add).</summary>
         IEnumerable<JToken> AchievementAttrs(Growth g) => g.finished.Keys.SelectMany(id => Row("DataAchievementTbl", c => (int)c["id"] == id)?["attrs"]?["add"] ?? new JArray());
+
+        /// <summary>The eaten fruits' points by PlayerProperty index, as the fruit view reads them (13330).</summary>
+        static JObject FruitAttrs(Growth g) => new JObject { ["attrs"] = Indexed(g.fruits.Select(f => Attr(f.Key, f.Value))) };
+
+        /// <summary>How many more fruits of an attribute the character may eat: FruitLimitDataTbl's number for its level and career less those eaten.</summary>
+        int FruitRoom(Role r, string attr) => ((int?)Row("FruitLimitDataTbl", c => (int)c["level"] == r.level)?[r.career == 100 ? "warrior" : r.career == 200 ? "mage" : "taoist"]
+            ?.FirstOrDefault(a => (string)a["attr"] == attr)?["num"] ?? 0) - GrowthOf(r).fruits.GetValueOrDefault(attr);
+
+        /// <summary>Fruits eaten from the bag (15550): each gives its attribute one point, which the fruit view (13330) and the character's attributes and power show.</summary>
+        IEnumerable<Reply> EatFruit(Session s, string attr, int num)
+        {
+            var g = GrowthOf(s.role);
+            g.fruits[attr] = g.fruits.GetValueOrDefault(attr) + num;
+            return new[] { R(13330, FruitAttrs(g)), PowerPush(s.role, Of(s.role)) };
+        }
 
         /// <summary>Attributes summed by their PlayerProperty index, as the panels' attribute lists take them.</summary>
         static JArray Indexed(IEnumerable<JToken> attrs) => new JArray(attrs.Where(a => PropertyIndex.ContainsKey((string)a["propertyType"]))

@@ -258,8 +258,9 @@ namespace GameServer
             var g = h.goods.FirstOrDefault(x => x.id == id && x.location == BAG);
             var p = PlaceOf(s.role);
             int subtype = (int?)GoodsRow(g?.goodsId ?? 0)?["subtype"] ?? 0;
-            // A potion whose HP (or MP) is full is refused and kept; a full HP is told as the potion button tells it (TipsDataTbl 3241).
-            if (g == null || num <= 0 || num > g.total || subtype == HP_POTION && p.hp >= p.hpMax || subtype == MP_POTION && p.mp >= p.mpMax)
+            var fruit = Row("FruitAttrGoodsDataTbl", c => (long)c["goodsId"] == (g?.goodsId ?? 0));
+            // A potion whose HP (or MP) is full, or fruit past its limit, is refused and kept; a full HP is told as the potion button tells it (TipsDataTbl 3241).
+            if (g == null || num <= 0 || num > g.total || subtype == HP_POTION && p.hp >= p.hpMax || subtype == MP_POTION && p.mp >= p.mpMax || fruit != null && num > FruitRoom(s.role, (string)fruit["attr"]))
                 return new[] { R(15550, new JObject { ["goods_id"] = id, ["status"] = 0 }, REFUSED) }.Concat(subtype == HP_POTION && p.hp >= p.hpMax ? new[] { Tip(3241) } : new Reply[0]);
             g.total -= num;
             if (g.total == 0)
@@ -281,6 +282,8 @@ namespace GameServer
                 p.mp = Math.Min(p.mpMax, p.mp + ((int?)GoodsRow(g.goodsId)["otherValue"] ?? 0) * num);
                 replies.Add(R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = P_MP, ["data"] = p.mp }) }));
             }
+            if (fruit != null)
+                replies.AddRange(EatFruit(s, (string)fruit["attr"], num));
             return replies;
         }
 

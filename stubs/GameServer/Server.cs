@@ -158,7 +158,7 @@ namespace GameServer
                     case 10004: return new[] { R(10004, Enter(s, (long?)req["user_id"] ?? 0)) };
                     case 10005: return new[] { R(10004, QuickEnter(s, req)) };
                     case 10007: return new[] { R(code, new JObject { ["role_list"] = RoleList(s.account) }) };
-                    case 13001: InfoAsked(s); return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions(s.role)), R(13081, NewbieRecords(s.role)), R(25001, Cards(s.role, GrowthOf(s.role))), R(13337, Achievements(s.role, GrowthOf(s.role))) };
+                    case 13001: InfoAsked(s); return s.role == null ? new Reply[0] : new[] { R(code, new JObject { ["info"] = PlayerInfo(s.role) }), R(31001, OpenFunctions(s.role)), R(13081, NewbieRecords(s.role)), R(25001, Cards(s.role, GrowthOf(s.role))), R(13337, Achievements(s.role, GrowthOf(s.role))), R(13330, FruitAttrs(GrowthOf(s.role))) };
                     case 10006: return new[] { R(code, new JObject { ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }) };
                     default: return HandleJob(s, code, req);
                 }
