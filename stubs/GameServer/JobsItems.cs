@@ -610,6 +610,8 @@ namespace GameServer
             new MallRow { id = 6, type = 5, goodsId = 900001, price = 10, currency = "gold" },       // slot token (the slot machine's where-from)
             new MallRow { id = 7, type = 6, goodsId = 800001, price = 20, currency = "bind_gold" },  // god ore (the refine's where-from)
             new MallRow { id = 8, type = 5, goodsId = 900021, price = 10, currency = "gold" },       // treasure map (the treasure hunt's where-from)
+            new MallRow { id = 9, type = 5, goodsId = 800002, price = 10, currency = "gold" },       // mount feed (the mount's where-from)
+            new MallRow { id = 10, type = 5, goodsId = 800003, price = 10, currency = "gold" },      // wing feather (the wing's where-from)
         };
 
         static JObject MallInfo(MallRow m) => new JObject
