@@ -303,7 +303,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Nobility (job 37): the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once.</summary>
+    /// <summary>Nobility (job 37): the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once; in the open view the top rank, once bought, is the one entry chosen.</summary>
     [Fact]
     public void NobilityRankPaysOncePerDay()
     {
@@ -321,12 +321,15 @@ public class GrowthJobsTests
                 Facade.Instance.SendNotification(DukeCommand.NAME, new DukeRewardReq(), DukeNotes.DukeGetReward);
                 Pump(() => duke.CurRewardTime == 0 && PlayerManager.me.coin == 950, world);
                 Gm(world, "!level 10", () => PlayerManager.me.lv == 10);
-                Facade.Instance.SendNotification(DukeCommand.NAME, new DukeLvupReq(), DukeNotes.DukeLevelUp);
-                Pump(() => duke.DukeLevel == 2, world);   // the top rank: the view shows it held, with no promote button or cost
                 ManagerTemplate<ItemManager>.instance.Init();   // the view's pay slots name their goods
                 var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/BackPack/DukeView") as UnityEngine.GameObject).GetComponent<DukeView>();
+                Func<bool[]> toggles = () => view.GetComponentsInChildren<DukeItem>().Where(i => i.gameObject.activeSelf).Select(i => i.toggle.value).ToArray();
+                Pump(() => toggles().SequenceEqual(new[] { true, false }), world);
+                Facade.Instance.SendNotification(DukeCommand.NAME, new DukeLvupReq(), DukeNotes.DukeLevelUp);
+                Pump(() => duke.DukeLevel == 2, world);   // the top rank: the view shows it held, with no promote button or cost, and only its entry chosen
                 Pump(() => view.locked.text.EndsWith(OTManager.Get("Duke_isOpened")), world);   // "Rank held"
                 Assert.False(view.btnLevelUp.gameObject.activeInHierarchy || view.costValue.gameObject.activeInHierarchy);
+                Assert.Equal(new[] { false, true }, toggles());
             }
             finally
             {
