@@ -446,7 +446,7 @@ public class ServerItemsTests
             {
                 ((MallProxy)Facade.Instance.RetrieveProxy(MallProxy.NAME)).MallPageInfoReq(5);
                 Pump(() => mall.GetData(5) != null, world.Log);
-                Assert.Equal(5, mall.GetData(5).list.Length);
+                Assert.Equal(7, mall.GetData(5).list.Length);
                 MallShopInfo potion = mall.GetData(5).list.First(m => m.goods_id == 400002);
 
                 Gm("!money gold 100");
