@@ -303,7 +303,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Nobility (job 37): the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once.</summary>
+    /// <summary>Nobility (job 37): the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once; in the open view the top rank, once bought, is the one entry chosen.</summary>
     [Fact]
     public void NobilityRankPaysOncePerDay()
     {
@@ -321,12 +321,15 @@ public class GrowthJobsTests
                 Facade.Instance.SendNotification(DukeCommand.NAME, new DukeRewardReq(), DukeNotes.DukeGetReward);
                 Pump(() => duke.CurRewardTime == 0 && PlayerManager.me.coin == 950, world);
                 Gm(world, "!level 10", () => PlayerManager.me.lv == 10);
-                Facade.Instance.SendNotification(DukeCommand.NAME, new DukeLvupReq(), DukeNotes.DukeLevelUp);
-                Pump(() => duke.DukeLevel == 2, world);   // the top rank: the view shows it held, with no promote button or cost
                 ManagerTemplate<ItemManager>.instance.Init();   // the view's pay slots name their goods
                 var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/BackPack/DukeView") as UnityEngine.GameObject).GetComponent<DukeView>();
+                Func<bool[]> toggles = () => view.GetComponentsInChildren<DukeItem>().Where(i => i.gameObject.activeSelf).Select(i => i.toggle.value).ToArray();
+                Pump(() => toggles().SequenceEqual(new[] { true, false }), world);
+                Facade.Instance.SendNotification(DukeCommand.NAME, new DukeLvupReq(), DukeNotes.DukeLevelUp);
+                Pump(() => duke.DukeLevel == 2, world);   // the top rank: the view shows it held, with no promote button or cost, and only its entry chosen
                 Pump(() => view.locked.text.EndsWith(OTManager.Get("Duke_isOpened")), world);   // "Rank held"
                 Assert.False(view.btnLevelUp.gameObject.activeInHierarchy || view.costValue.gameObject.activeInHierarchy);
+                Assert.Equal(new[] { false, true }, toggles());
             }
             finally
             {
@@ -334,6 +337,24 @@ public class GrowthJobsTests
                 Facade.Instance.RemoveProxy(DukeProxy.NAME);
                 duke.Dispose();
             }
+        }
+    }
+
+    /// <summary>Fruits: the guild panel's fruit tab (RoleFruitView) lists the level's fruits (FruitLimitDataTbl) with those in the bag; a row's add button eats them (15550),
+    /// and the attribute's points (13330) and the hero's attack rise by one a fruit.</summary>
+    [Fact]
+    public void GuildFruitIsEatenForItsAttribute()
+    {
+        using (new WaysInTests.Town("grower"))
+        {
+            GuildActivityTests.Found("!level 40");
+            long attack = PlayerManager.me.attack;
+            ServerItemsTests.Gm("!goods 800041 3");
+            CrossBattleTests.Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(800041) == 3, "the fruits");
+            CrossBattleTests.Click(CrossBattleTests.Until(CrossBattleTests.Active<GuildView>, "the guild panel").BtnFruit);
+            Func<RoleFruitItem> row = () => CrossBattleTests.Active<RoleFruitView>()?.GetComponentsInChildren<RoleFruitItem>().FirstOrDefault(i => i.attr_Desc.text == "Attack : ");
+            CrossBattleTests.Click(CrossBattleTests.Until(() => row()?.attr_value.text == "0/40" ? row() : null, "the attack row").addButton);
+            CrossBattleTests.Until(() => row().attr_value.text == "3/40" && PlayerManager.me.attack == attack + 3, "the attack risen by the fruits");
         }
     }
 
