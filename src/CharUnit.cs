@@ -35,12 +35,13 @@ public class CharUnit : MonoBehaviour
     }
 
     /// <summary>
-    /// An empty slot selects nothing.
+    /// An empty slot leads to the create page.
     /// </summary>
     public void SelectChar()
     {
         if (roledata == null)
         {
+            GetComponentInParent<PageSelectChar>().PrepareCreateChar();
             return;
         }
         PageSelectChar page = GetComponentInParent<PageSelectChar>();

@@ -10,7 +10,7 @@ using Xunit;
 /// The start of the game as a new user goes through it, against the game-server stand-in: the
 /// boot object with EngineCreater, the local login page, the server list, character creation
 /// (a Taoist; an empty name is refused by the create page), the data load and the town with the HUD; then
-/// leaving the character, which is listed, and entering the town again.
+/// leaving the character, which is listed, a second one made from an empty slot, and entering the town again.
 /// </summary>
 public class StartTests
 {
@@ -72,6 +72,17 @@ public class StartTests
             Do("click " + Program.PathOf(settings.BtnNewAvatar.transform));
             CharUnit listed = Until(() => Active<CharUnit>(u => u.txtName.text == "Hero"), "the character in the list");
             Assert.Equal("1", listed.txtLevel.text);
+
+            // An empty slot leads to the create page; the second character made there enters, and the list shows both.
+            Do("click " + Program.PathOf(Active<PageSelectChar>().CharUnitList[1].transform));
+            Do("type " + Program.PathOf(Until(() => Active<CreateCharView>(), "the create page").NameInput.transform) + " Second");
+            Do(createButton);
+            Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene && Active<PlayerInfoMenuGroup>()?.txtPlayerName.text == "Second" ? "" : null, "the second character in the town");
+            Do("click " + Program.PathOf(Active<TownUI>().btnSetting.transform));
+            Do("click " + Program.PathOf(Until(() => Active<SysSettingView>(), "the settings").BtnNewAvatar.transform));
+            Until(() => Active<CharUnit>(u => u.txtName.text == "Second"), "the second character in the list");
+            Frames(5);
+            Do("click " + Program.PathOf(Active<CharUnit>(u => u.txtName.text == "Hero").transform));
             Do("click " + Program.PathOf(Active<PageSelectChar>().btnEnterGame.transform));
             hud = Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene
                 ? Active<PlayerInfoMenuGroup>() : null, "the town again");
