@@ -240,7 +240,7 @@ public class QuestJobsTests
 
     /// <summary>
     /// Rune mine (events hub): its state and tries come on entering the world; at its level 40 entering as GoldMinerPanel does
-    /// (ENTER_GOLDEN_MINE, 12006) loads the mine and uses a try; the overlay's leave (DUNGEONS_BOSSHOME_LEAVE) goes back.
+    /// (ENTER_GOLDEN_MINE, 12006) loads the mine and uses a try; the scene panel's QuitBT and its dialog's QuitEnterTown go back.
     /// </summary>
     [Fact]
     public void RuneMineIsEnteredFromLevel40AndLeft()
@@ -254,7 +254,10 @@ public class QuestJobsTests
             Dungeons(DungeonsNotes.ENTER_GOLDEN_MINE, new GoldenMineEnterReq());
             InScene(2003);
             Until(() => dungeons.timesResp.times == 1, "a try used");
-            Quit(DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
+            var plane = Shown<DungeonScenePlane>();
+            Click(plane.transform.Find("QuitBT"));
+            Click(Until(() => plane.nQuitPanel.activeSelf ? plane.nQuitPanel.transform.Find("main/QuitEnterTown") : null, "the quit dialog"));
+            InScene(1001);
         }
     }
 
