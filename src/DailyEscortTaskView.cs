@@ -133,6 +133,7 @@ public class DailyEscortTaskView : MonoBehaviour {
         switch (info.type)
         {
             case (int)DailyEscortType.common:   //若为日常押镖
+            case (int)DailyEscortType.information:
                 {
                     failedTime = 0;
                     isShowLeftTime = false;

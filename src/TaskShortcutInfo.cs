@@ -241,6 +241,17 @@ public class TaskShortcutInfo : MonoBehaviour
     //更新每日护送情报任务信息
     private void RefreshDailyEscortTaskViewInfo(params object[] args)
     {
+        DailyEscortInfo info = (DailyEscortInfo)args[0];
+        isEscortTaskViewInfoTime = (bool)args[1];
+        if (info == null) return;
+        DelayCallManager.Instance().AddDelay(
+            delegate(object msgArg)
+            {
+                if(dailyEscortTaskView_info)
+                    dailyEscortTaskView_info.SetInfo((DailyEscortInfo)msgArg, isEscortTaskViewInfoTime);
+                taskGrid.Reposition();
+            },
+            info, 1, true);
     }
 
     /// <summary>

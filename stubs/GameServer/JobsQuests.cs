@@ -706,38 +706,37 @@ namespace GameServer
             return new[] { R(19103, new JObject { ["result"] = 0, ["buy"] = count, ["remain_count"] = e.remain, ["max_count"] = ArenaTries, ["buy_count"] = e.buy }), Money(me, h) };
         }
     
-        // Daily escort: the character's common escort slot (DailyEscortInfo) and its carts (EscortInfo).
+        // Daily escort: the character's slot of each kind (DailyEscortInfo, type 1 common, 2 information) and its carts (EscortInfo).
         class Escort
         {
             public int id, times, escortId, cargo;
             public readonly List<JObject> cargos = new List<JObject>();
         }
 
-        readonly Dictionary<long, Escort> escorts = new Dictionary<long, Escort>();
+        readonly Dictionary<(long, int), Escort> escorts = new Dictionary<(long, int), Escort>();
         int nextCargo = 1;
 
-        Escort EscortOf(Role r)
+        Escort EscortOf(Role r, int type = 1)
         {
-            if (!escorts.TryGetValue(r.id, out var e))
-                escorts[r.id] = e = new Escort();
+            if (!escorts.TryGetValue((r.id, type), out var e))
+                escorts[(r.id, type)] = e = new Escort();
             return e;
         }
 
         JObject DailyEscorts(Role r)
         {
-            var e = EscortOf(r);
-            return new JObject { ["daily_escorts"] = new JArray(new JObject { ["type"] = 1, ["times"] = e.times, ["id"] = e.id, ["cargo_id"] = e.cargo, ["escort_id"] = e.escortId }) };
+            return new JObject { ["daily_escorts"] = new JArray(new[] { 1, 2 }.Select(t => (t, e: EscortOf(r, t))).Select(x => new JObject { ["type"] = x.t, ["times"] = x.e.times, ["id"] = x.e.id, ["cargo_id"] = x.e.cargo, ["escort_id"] = x.e.escortId })) };
         }
 
-        JObject Cargos(Role r) => new JObject { ["cargos"] = new JArray(EscortOf(r).cargos.Select(c => c.DeepClone())) };
+        JObject Cargos(Role r) => new JObject { ["cargos"] = new JArray(EscortOf(r).cargos.Concat(EscortOf(r, 2).cargos).Select(c => c.DeepClone())) };
 
         static JObject DailyEscortCfg(int id) => Table("DataDailyEscortTbl").FirstOrDefault(c => (int)c["id"] == id);
 
         // Opening a daily escort the character's level and today's tries allow: its first cart is offered.
         IEnumerable<Reply> OpenEscort(Role me, int id)
         {
-            var e = EscortOf(me);
             var cfg = DailyEscortCfg(id);
+            var e = EscortOf(me, (int?)cfg?["type"] ?? 1);
             if (cfg == null || e.cargo != 0 || me.level < (int)cfg["minLv"] || me.level > (int)cfg["maxLv"] || e.times >= (int)cfg["times"])
                 return new[] { R(21003, DailyEscorts(me), REFUSED) };
             e.id = id;
@@ -751,8 +750,8 @@ namespace GameServer
 
         IEnumerable<Reply> RefreshEscort(Role me, int id, int oneKey)
         {
-            var e = EscortOf(me);
             var cfg = DailyEscortCfg(id);
+            var e = EscortOf(me, (int?)cfg?["type"] ?? 1);
             var cost = cfg?["refreshCost"]?.FirstOrDefault();
             var carts = (cfg?["escorts"] as JArray ?? new JArray()).Select(x => (row: Table("DataSingleEscortTbl").FirstOrDefault(c => (int)c["id"] == (int)x["id"]), weight: (int)x["num"]))
                 .Where(x => x.row != null).ToList();
@@ -761,7 +760,7 @@ namespace GameServer
             Func<int> colour = () => (int?)carts.FirstOrDefault(x => (int)x.row["id"] == e.escortId).row?["color"] ?? 0;
             int best = carts.Select(x => (int)x.row["color"]).DefaultIfEmpty(0).Max();
             if (cost == null || e.id != id || e.cargo != 0 || carts.Count < 2 || colour() >= best || !affordable())
-                return new[] { R(21006, new JObject { ["type"] = 1, ["to"] = e.escortId }, REFUSED) };
+                return new[] { R(21006, new JObject { ["type"] = (int?)cfg?["type"] ?? 1, ["to"] = e.escortId }, REFUSED) };
             var spent = new List<Goods>();
             do
             {
@@ -771,14 +770,14 @@ namespace GameServer
                 e.escortId = (int)(others.FirstOrDefault(x => (roll -= x.weight) < 0).row ?? others[0].row)["id"];
             }
             while (oneKey == 1 && colour() < best && affordable());
-            return new[] { R(21006, new JObject { ["type"] = 1, ["to"] = e.escortId }), Changed(BAG, spent.Distinct().ToArray()), R(21003, DailyEscorts(me)) };  // the bag first: the panel counts the writs left on 21003
+            return new[] { R(21006, new JObject { ["type"] = (int?)cfg?["type"] ?? 1, ["to"] = e.escortId }), Changed(BAG, spent.Distinct().ToArray()), R(21003, DailyEscorts(me)) };  // the bag first: the panel counts the writs left on 21003
         }
 
         // Taking the offered cart (or another of the escort's carts): it starts at progress 0 with its time limit.
         IEnumerable<Reply> StartEscort(Role me, int id, int escortId)
         {
-            var e = EscortOf(me);
             var cfg = DailyEscortCfg(id);
+            var e = EscortOf(me, (int?)cfg?["type"] ?? 1);
             // DailyEscortPanel sends the slot's id as the cart; a cart not of this escort means the one offered.
             if (cfg != null && !cfg["escorts"].Any(x => (int)x["id"] == escortId))
                 escortId = e.escortId;
@@ -796,7 +795,7 @@ namespace GameServer
         IEnumerable<Reply> CommitEscort(Session s, int cargoId, int npc)
         {
             var me = s.role;
-            var e = EscortOf(me);
+            var e = EscortOf(me, EscortOf(me, 2).cargo == cargoId && cargoId != 0 ? 2 : 1);
             var cargo = e.cargos.FirstOrDefault(c => (int)c["id"] == cargoId);
             var cart = cargo == null ? null : Table("DataSingleEscortTbl").FirstOrDefault(c => (int)c["id"] == (int)cargo["escort_id"]);
             var path = cart?["path"] as JArray;
