@@ -154,7 +154,7 @@ public class QuestJobsTests
     /// <summary>
     /// Daily escort (DailyEscortPanel, with the escort lists that come on entering the world): the panel opens the day's cart
     /// (21004), its start (21005) loads the cargo, and at the Guard, the path's last NPC, EscortRewardPanel's btnGet hands it
-    /// in for the cart's bounty and a try is used.
+    /// in for the cart's bounty and a try is used. The Elder's letter escort (event 1021) then shows in the tracker's info entry.
     /// </summary>
     [Fact]
     public void DailyEscortStartsAndIsHandedInForItsBounty()
@@ -175,6 +175,10 @@ public class QuestJobsTests
             Click(reward.btnGet);
             Until(() => escort.CachedPlayerCargos.cargos.Length == 0 && ItemManager.instance.SpecifyItemCount(850005) > 0, "the bounty");
             Assert.Equal(1, escort.DailyEscortCommonLeftTime);
+            Show<DailyEscortPanel>("UI/Prefab/DailyActivity/DailyEscort").UpdateData(1021);  // the Elder's letter escort
+            var letter = TaskShortcutInfo.Instance().dailyEscortTaskView_info;
+            Until(() => escort.OpendDailyEscort_info.id == 2 && letter.gameObject.activeInHierarchy, "the letter in the tracker");
+            Assert.Equal("Letter escort: Find Elder to accept", letter.label_title.text + ": " + letter.label_context.text);
         }
     }
 
