@@ -66,6 +66,21 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Job 58 at the map's edge: right after entering the field the camera stops at the edge, off the hero, and a tap on
+    /// the cell in the middle of the screen (where the HUD's buttons, laid out nowhere, sit) walks the hero there.</summary>
+    [Fact]
+    public void ATapWalksTheHeroWhileTheCameraStopsAtTheEdge()
+    {
+        using (var town = new WaysInTests.Town("edger"))
+        {
+            IntoTheField(town.Ui);
+            Vector2 middle = MapSceneManager.PathGrid.GetNode(Camera.main.ScreenToWorldPoint(new Vector3(640f, 360f, 0f)));
+            Assert.NotEqual(PlayerManager.heroVO.curGridPos, middle);
+            Tap(MapSceneManager.PathGrid.GetCellCenter((int)middle.x, (int)middle.y));
+            Until(() => PlayerManager.heroVO.curGridPos == middle ? "" : null, "the hero on the tapped cell");
+        }
+    }
+
     /// <summary>Jobs 58, 59: in the field a tap on the ground walks the hero there; a tap on a wolf selects it and shows its name and
     /// HP bar, and the first skill button hits it until it falls.</summary>
     [Fact]
@@ -74,7 +89,7 @@ public class WorldJobsTests
         using (var town = new WaysInTests.Town("hunter"))
         {
             IntoTheField(town.Ui);
-            // Above the wolves (the views, laid out nowhere, take taps at the middle of the screen).
+            // Above the wolves.
             Tap(MapSceneManager.PathGrid.GetCellCenter(14, 25));
             Until(() => PlayerManager.heroVO.curGridPos == new Vector2(14, 25) ? "" : null, "the hero above the wolves");
             PlayerVO wolf = Avatars(PlayerData.PlayerType.Monster).First(v => v.curGridPos == new Vector2(14, 20));
