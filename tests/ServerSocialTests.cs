@@ -46,7 +46,7 @@ public class ServerSocialTests
     }
 
     /// <summary>The tips the client asks its tips view to show (TipsManager's SHOP_TIPS notes), id and texts.</summary>
-    sealed class Tips : Mediator
+    internal sealed class Tips : Mediator
     {
         public readonly List<TipsResp> seen = new List<TipsResp>();
         public Tips() : base("ServerSocialTestsTips") { }

@@ -140,8 +140,12 @@ public class SocialTests
             WorldJobsTests.FollowedByAPker(town.Ui, third);
             WorldJobsTests.Hit(third);
             Until(() => Rows().Contains("[44fd6c]<自己>[-] 75%"), "the hero's HP on its row");
+            // the kick's tip is taken as it is raised (TipsManager's SHOP_TIPS): another tip of the same frame may take its place on screen
+            var tips = new ServerSocialTests.Tips();
+            Facade.Instance.RegisterMediator(tips);
             leader.Send(13030, new JObject { ["player_id"] = PlayerManager.me.id });
-            Tip("You are no longer in Captain's team");
+            Until(() => tips.Saw((int)TipsManager.TipType.PartyInfoKickTeam, "Captain") ? "" : null, "the kick's tip");
+            Facade.Instance.RemoveMediator(tips.MediatorName);
             Assert.Equal(("X0", 0L), (town.Ui.txtTeamCount.text, PlayerManager.me.team_id));
             Click(tracker.buttonTask);
             Until(() => tracker.txtTaskInfo.gameObject.activeInHierarchy && tracker.txtTaskInfo.text != "" && !tracker.noTaskTips.activeInHierarchy, "the quests back");
