@@ -460,7 +460,7 @@ namespace GameServer
 
         const int GuildContestAct = 6, GuildPkAct = 7, GuildPowerAct = 8;   // TimeActivityConfigTbl rows of the guild contests
 
-        // A contest's guilds in order, each with its master, level, members and the figure the contest counts (power), and the character's guild's place.
+        // A contest's guilds in order, each with its master, level and the figure the contest counts (power), and the character's guild's place.
         JObject GuildContest(Role me, IEnumerable<Guild> order, Func<Guild, long> figure)
         {
             var gs = order.ToList();
@@ -469,8 +469,8 @@ namespace GameServer
                 ["my_guild_rank"] = gs.FindIndex(g => g.id == SocialOf(me.id).guild) + 1,
                 ["rank_guilds"] = new JArray(gs.Select((g, i) => new JObject
                 {
-                    ["id"] = g.id, ["rank"] = i + 1, ["name"] = RoleById(g.members[0])?.name ?? "", ["guild_name"] = g.name, ["career"] = 0, ["sex"] = g.members.Count,
-                    ["level"] = g.level, ["power"] = (int)Math.Min(int.MaxValue, figure(g)), ["badge"] = 0,
+                    ["id"] = g.id, ["rank"] = i + 1, ["name"] = RoleById(g.members[0])?.name ?? "", ["guild_name"] = g.name,
+                    ["level"] = g.level, ["power"] = (int)Math.Min(int.MaxValue, figure(g)),
                 })),
             };
         }
