@@ -32,7 +32,9 @@ public class QuestJobsTests
     internal static void Level(int level)
     {
         Gm("!level " + level);
-        Until(() => PlayerManager.me.lv == level, "level " + level);
+        // The functions the level opens (31001) may come a frame after the level (13018); requests wait on them.
+        var me = PlayerManager.instance;
+        Until(() => PlayerManager.me.lv == level && Enumerable.Range(1, 200).All(id => me.GetFmOpenLv(id) is int lv && (lv == 0 || lv > level || me.CheckOwnFunction(id))), "level " + level);
     }
 
     /// <summary>A leave (the dungeon HUD's quit, DUNGEONS_QUIT, or an overlay's) back to town.</summary>
