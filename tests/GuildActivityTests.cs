@@ -282,17 +282,22 @@ public class GuildActivityTests
             WorldJobsTests.KilledBy(town.Ui, other);   // the rival's PK kill: Owls' honour
             var tabs = Show<GuildActComView>("UI/Prefab/ExcitingAct/OpenServiceComPanel", "1").btnGrid.GetComponentsInChildren<UIButton>();
             Assert.Equal(5, tabs.Length);
+            // A tab asks for its board as it opens; its rows name the leader once the reply is in, and the rank button reads that reply.
+            Action<Component, string> replied = (view, first) => Until(() => view.GetComponentsInChildren<UILabel>().Any(l => l.text.Contains(first)), "the board's reply");
             Func<Component, string[]> board = list => Until(() => list.GetComponentsInChildren<UILabel>().Where(l => l.name == "txtName").Select(l => l.text).ToArray() is var names && names.Length == 2 ? names : null, "the board");
             Click(tabs[0]);
             var contest = Shown<GuildRankActView>();
+            replied(contest, "Hawks");
             Click(contest.nRankInfoBt);
             Assert.Equal(new[] { "Hawks", "Owls" }, board(contest.nRankInfoView));
             Click(tabs[4]);
             var power = Shown<GuildPowerActView>();
+            replied(power, "Owls");
             Click(power.nRankInfoBt);
             Assert.Equal(new[] { "Owls", "Hawks" }, board(power.nRankInfoView));
             Click(tabs[2]);
             var pk = Shown<BangHuiActPK>();
+            replied(pk, "Owls");
             Click(pk.nRankInfoBt);
             Assert.Equal(new[] { "Owls", "Hawks" }, board(pk.nRankInfoView));
             Assert.Equal("1", pk.nRankInfoView.GetComponentsInChildren<UILabel>().First(l => l.name == "txtValue").text);
