@@ -1,11 +1,13 @@
+using System.Linq;
 using PrireLin.Managers;
 using Xunit;
 using static CrossBattleTests;
 using static QuestJobsTests;
 
 /// <summary>
-/// The dungeon hall's (FloorPanel) story dungeons and treasure realms, for a new character in the town (WaysInTests.Town)
-/// on a stand-in of its own: the tabs' own items and panels send, and the replies land in DungeonsManager and the panels.
+/// The dungeon hall's (FloorPanel) story dungeons and treasure realms, and the chapter panel's (DungeonsPanel) main-line
+/// stages, for a new character in the town (WaysInTests.Town) on a stand-in of its own: the tabs' own items and panels send,
+/// and the replies land in DungeonsManager and the panels.
 /// </summary>
 public class FloorDungeonTests
 {
@@ -61,6 +63,50 @@ public class FloorDungeonTests
             Click(panel.btnWipeout);
             Until(() => dungeons.GetMainLineLayerInfo(701, 1).times == 2 && ItemManager.instance.SpecifyItemCount(850004) == 2, "the quick clear");
             Assert.False(DramaDiffcultyPanel.CountEnough());
+        }
+    }
+
+    /// <summary>
+    /// Main-line stage: the chapter panel (the HUD's btnMainDun) closes by its frame and opens again; Wolf Den's start panel
+    /// enters it and its wolves fall to the auto-attack within the three-star time; opened again the stage shows its
+    /// three-star row (DungeonTbl layer 2) and, at VIP 0, no sweep; at VIP 1 its sweep uses the day's second try and pays
+    /// the stage's output, which the sweep's reward panel lists.
+    /// </summary>
+    [Fact]
+    public void MainLineStageClearedWithThreeStarsIsSwept()
+    {
+        using (var town = new WaysInTests.Town("sweeper"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            System.Func<DungeonsView> chapters = () =>
+            {
+                Click(town.Ui.subMenuGroup.btnMainDun);
+                return Shown<DungeonsView>();
+            };
+            Click(chapters().GetComponentInChildren<PanelBG>().closeButton);
+            Until(() => !UIManager.instance.isPanelShow("UI/Prefab/Dungeons/DungeonsPanel"), "the chapters closed");
+            var start = chapters().nStartPanel;
+            Click(Shown<DungeonBT>());
+            Click(start.transform.Find("btnEnter"));
+            InScene(2001);
+            AutoAttack(town);
+            Until(() => dungeons.getDungeonLayer(1) != null, "the stage cleared");
+            Assert.Equal(3, dungeons.getDungeonLayer(1).layer);
+            AutoAttack(town);
+            Quit();
+
+            start = chapters().nStartPanel;
+            Click(Shown<DungeonBT>());
+            Until(() => start.nSceneDec.text == dungeons.GetDungeonTemplateEx(1, 2).passCondition, "the three-star stage");
+            Assert.Equal("VIP1开启扫荡", start.nVipDec.text);
+            town.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
+            Shown<VipView>();   // the new VIP level's panel takes the chapters' place
+            start = chapters().nStartPanel;
+            Click(Shown<DungeonBT>());
+            Click(start.nShaoDangMin);
+            var rewards = Shown<SaoDangRewardPanel>();
+            Until(() => dungeons.getDungeonCiShu(1) == 2 && ItemManager.instance.SpecifyItemCount(850004) == 2, "the sweep");
+            Assert.Equal(850004, rewards.items.Single(i => i.gameObject.activeSelf).Item.itemcfg.id);
         }
     }
 

@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: the dungeon hall's (FloorPanel) story dungeons (DungeonTbl type 1002, a row per
 // difficulty layer) and treasure realms (type 6). Their runs are JobsQuests.cs's dungeon runs (enter, monsters,
 // settlement, leave); this part keeps what is their own: each story layer's tries today and best clear time (the layer's
-// info, 32025, and the main-line state, 32007), the story layers' quick clear (32015) and the realms' tries (32014).
+// info, 32025, and the main-line state, 32007), the quick clear (32015) of story layers and main-line stages, and the realms' tries (32014).
 // Each reply is computed from the request and the character's state kept for the run.
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,7 @@ namespace GameServer
             {
                 // The difficulty screen asks for the selected layer's tries and clear times.
                 case 32025: return new[] { R(code, DramaLayerInfo(s.role, (int?)req["dungeon"] ?? 0, (int?)req["layer"] ?? 1)) };
-                // Its quick clear (wipe) of a layer once cleared within the layer's oneKeyTime.
+                // Its quick clear (wipe) of a layer once cleared within the layer's oneKeyTime; DungeonStartPanel's of a cleared main-line stage.
                 case 32015: return DramaSweep(s.role, (int?)req["dungeon"] ?? 0, (int?)req["layer"] ?? 1, (int?)req["times"] ?? 1);
                 // A treasure realm's try bought back (ForbiddenItem's buy) or its tries reset (its reset).
                 case 32071: return RealmBuy(s.role, (int?)req["dungeon_id"] ?? 0);
@@ -94,27 +94,31 @@ namespace GameServer
             return new[] { R(32007, MainLine(s.role)), R(32025, DramaLayerInfo(s.role, id, layer)) };  // 32007 first: the client rebuilds its layers from it
         }
 
-        // Each quick clear uses one of the layer's tries and pays its output, as a fought run does; the layer's info and the
-        // main-line state go first, so the reward panel's repeat button sees the tries left.
+        // Each quick clear uses one of the day's tries and pays its output, as a fought run does; the main-line state and a story
+        // layer's info go first, so the reward panel's repeat button sees the tries left. A main-line stage is swept once
+        // cleared, from VIP 1 (DungeonStartPanel: "VIP1开启扫荡").
         IEnumerable<Reply> DramaSweep(Role me, int id, int layer, int times)
         {
-            var cfg = Table("DungeonTbl").FirstOrDefault(d => (int)d["type"] == DramaType && (int)d["dungeonId"] == id && (int)d["dungeonLayer"] == layer);
-            var l = DramaOf(me, id, layer);
-            if (cfg == null || times < 1 || l.best == 0 || l.best > (int)cfg["oneKeyTime"] || l.times + times > (int)cfg["enterCount"])
+            var cfg = Table("DungeonTbl").FirstOrDefault(d => ((int)d["type"] == DramaType || (int)d["type"] == MainLineType) && (int)d["dungeonId"] == id && (int)d["dungeonLayer"] == layer);
+            bool story = cfg != null && (int)cfg["type"] == DramaType;
+            var l = story ? DramaOf(me, id, layer) : null;
+            bool cleared = story ? l.best > 0 && l.best <= (int)cfg["oneKeyTime"]
+                : cfg != null && Of(me).vip >= 1 && mainLineBest.TryGetValue(me.id, out var best) && best.ContainsKey(id);
+            if (cfg == null || times < 1 || !cleared || TriesUsed(me, cfg) + times > (int)cfg["enterCount"])
                 return new[] { R(32015, new JObject { ["dungeon"] = id, ["layer"] = layer, ["awards"] = new JArray() }, REFUSED) };
-            l.times += times;
+            for (int i = 0; i < times; i++)
+                UseTry(me, cfg);
             var output = (cfg["mainOutput"] as JArray ?? new JArray()).FirstOrDefault(o => (int)o["id"] == me.career)?["nums"] as JArray ?? new JArray();
             var h = Of(me);
             var got = Enumerable.Range(0, times).SelectMany(_ => output.Select(g => Add(h, BAG, (int)g, 1, 1, 0))).Where(g => g != null).Distinct().ToArray();
-            var replies = new List<Reply>
+            var replies = new List<Reply> { R(32007, MainLine(me)) };
+            if (story)
+                replies.Add(R(32025, DramaLayerInfo(me, id, layer)));
+            replies.Add(R(32015, new JObject
             {
-                R(32007, MainLine(me)), R(32025, DramaLayerInfo(me, id, layer)),
-                R(32015, new JObject
-                {
-                    ["dungeon"] = id, ["layer"] = layer,
-                    ["awards"] = new JArray(Enumerable.Range(0, times).Select(_ => new JObject { ["awards"] = new JArray(output.Select(g => new JObject { ["type"] = (int)g, ["num"] = 1 })) })),
-                }),
-            };
+                ["dungeon"] = id, ["layer"] = layer,
+                ["awards"] = new JArray(Enumerable.Range(0, times).Select(_ => new JObject { ["awards"] = new JArray(output.Select(g => new JObject { ["type"] = (int)g, ["num"] = 1 })) })),
+            }));
             if (got.Length > 0)
                 replies.Add(Changed(BAG, got));
             return replies;

@@ -848,7 +848,7 @@ namespace GameServer
                 .Select(d => new JObject { ["dungeon_id"] = (int)d["dungeonId"], ["times"] = DungeonTimesOf(r)[(int)d["dungeonId"]], ["is_kill"] = 1 })),
         };
 
-        // The main-line chapters' stages (DungeonTbl type 1): each cleared stage with its best stars
+        // The main-line chapters' stages (DungeonTbl type 1, layer 0; DungeonStartPanel shows layers 1 and 2 for two and three stars): each cleared stage with its best stars
         // (layer) and time, and today's entries of each stage; the story dungeons' layers (JobsFloor.cs) go with them.
         const int MainLineType = 1;
         readonly Dictionary<long, Dictionary<int, (int star, int time)>> mainLineBest = new Dictionary<long, Dictionary<int, (int star, int time)>>();
@@ -856,7 +856,7 @@ namespace GameServer
         JObject MainLine(Role r)
         {
             var best = mainLineBest.TryGetValue(r.id, out var b) ? b : new Dictionary<int, (int star, int time)>();
-            var stages = Table("DungeonTbl").Where(d => (int)d["type"] == MainLineType).ToList();
+            var stages = Table("DungeonTbl").Where(d => (int)d["type"] == MainLineType && (int)d["dungeonLayer"] == 0).ToList();
             return new JObject
             {
                 ["dungeon_info"] = new JArray(best.Select(c => new JObject { ["dungeon_id"] = c.Key, ["layer"] = c.Value.star, ["time"] = c.Value.time }).Concat(DramaCleared(r))),
