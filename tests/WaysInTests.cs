@@ -125,6 +125,32 @@ public class WaysInTests
         }
     }
 
+    /// <summary>
+    /// PK King (the events hub's "Daily events" from the HUD, its PK King tab): outside its rounds (stage 0) the tab's enter
+    /// button (查看奖励) shows the round's reward list, a row per DataPkKingRewardTbl band with its goods, and its close hides it.
+    /// </summary>
+    [Fact]
+    public void PkKingRewardListShowsItsBandsAndCloses()
+    {
+        using (var town = new Town("rewarded"))
+        {
+            CrossBattleTests.Gm("!level 40");
+            Town.Until(() => PlayerManager.instance.CheckOwnFunction(84) ? "" : null, "PK King open");
+            if (ManagerTemplate<DungeonsManager>.instance.pkSceneStageResp.stage != 0)
+                return;   // in a round the button enters it (QuestJobsTests)
+            Do("click " + Program.PathOf(Town.Until(() => town.Ui.funcOpenCon.funcContainerList.SelectMany(c => c.FunctionUnitList)
+                .FirstOrDefault(u => u.fcfg.name == "Daily events" && u.gameObject.activeInHierarchy), "Daily events").btnFunction.transform));
+            Do("click " + Program.PathOf(Town.Until(() => Active<ExctingPanel>(), "the events hub").nKingOfPkTog.transform));
+            KingOfPkView pk = Town.Until(() => Active<KingOfPkView>(), "the PK King tab");
+            Do("click " + Program.PathOf(pk.btnEnter.transform));
+            PkKingRewardPanel list = Town.Until(() => pk.RewardPanel.gameObject.activeInHierarchy ? pk.RewardPanel : null, "the reward list");
+            Assert.Equal(new[] { "Rank 1: Silver medalx2 Coinx5000", "Ranks 2-10: Bronze medalx2 Coinx2000" },
+                list.nGrid.GetComponentsInChildren<UILabel>().Where(l => l.gameObject.activeSelf).Select(l => l.text));
+            Do("click " + Program.PathOf(list.nCloseBt.transform));
+            Town.Until(() => list.gameObject.activeSelf ? null : "", "the list closed");
+        }
+    }
+
     static void CloseAndOpenAgain<T>(Action open, Func<T, Transform> close) where T : Component
     {
         open();
