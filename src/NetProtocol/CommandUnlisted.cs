@@ -1265,7 +1265,7 @@ namespace NetProtocol
     {
     }
 
-    [Cmd(27005, typeof(NotExistResponse), typeof(WingFashionUplvReq), "请求翅膀时装升阶")]
+    [Cmd(27005, typeof(WingFashionUplvResp), typeof(WingFashionUplvReq), "请求翅膀时装升阶")]
     class WingFashionUplvReqCommand : Command
     {
     }

@@ -31,7 +31,7 @@ namespace GameServer
             // Refining (15567/15568): kept attribute values and the last roll waiting to be kept, by property name.
             public readonly Dictionary<string, int> refined = new Dictionary<string, int>(), pending = new Dictionary<string, int>();
         }
-        class Wing { public int cfgId, star; public int[] points; }
+        class Wing { public int cfgId, star, fashion; public int[] points; public readonly Dictionary<int, int> fashions = new Dictionary<int, int>(); }  // fashions: costume id -> level
         class Mount { public int cfgId, star, progress, status, operType; }
         class Card { public int id, star, num; }
 
@@ -67,7 +67,7 @@ namespace GameServer
         static JObject Attr(string type, int value) => new JObject { ["propertyType"] = type, ["propertyValue"] = value };
 
         /// <summary>The attributes the growth parts give (the character's power counts them), from the rows their panels show:
-        /// god weapons (level and refining), god armour, the mount's star, the wings' points, owned costumes, medals, cards and card sets, the nobility's rank, claimed achievements and eaten fruits.</summary>
+        /// god weapons (level and refining), god armour, the mount's star, the wings' points and costumes, owned costumes, medals, cards and card sets, the nobility's rank, claimed achievements and eaten fruits.</summary>
         IEnumerable<JToken> GrowthAttrs(Role r)
         {
             var g = GrowthOf(r);
@@ -87,13 +87,14 @@ namespace GameServer
             return attrs;
         }
 
-        // The attributes of each part: god weapons (level and refining), god armour, the mount's star, the wings' points (the rankings weigh each).
+        // The attributes of each part: god weapons (level and refining), god armour, the mount's star, the wings' points and costumes (the rankings weigh each).
         IEnumerable<JToken> WeaponAttrs(Growth g) => g.weapons.Values.Where(w => w.state > 0).SelectMany(w => (Row("DataPraticeGodWeaponCfgTbl", c => (int)c["id"] == w.cfgId && (int)c["lv"] == w.lv + w.stage * 10)?["attr"] ?? new JArray())
             .Concat(w.refined.Select(k => Attr(k.Key, k.Value))));
         IEnumerable<JToken> ArmourAttrs(Growth g) => g.armours.SelectMany(a => Row("DataGodEquipTbl", c => (int)c["id"] == a.Key && (int)c["lv"] == a.Value)?["properties"] ?? new JArray());
         IEnumerable<JToken> MountAttrs(Growth g) => g.mount == null ? new JArray() : Row("MountAttrsDataTbl", c => (int)c["id"] == g.mount.cfgId && (int)c["star"] == g.mount.star)?["attr"] ?? new JArray();
         IEnumerable<JToken> WingAttrs(Growth g) => Enumerable.Range(0, g.wing?.points.Length ?? 0)
-            .SelectMany(i => Row("WingAttrsDataTbl", c => (int)c["id"] == g.wing.cfgId && (int)c["star"] == g.wing.star && (int)c["lv"] == g.wing.points[i])?["attrs"]?[i]?["attr"] ?? new JArray());
+            .SelectMany(i => Row("WingAttrsDataTbl", c => (int)c["id"] == g.wing.cfgId && (int)c["star"] == g.wing.star && (int)c["lv"] == g.wing.points[i])?["attrs"]?[i]?["attr"] ?? new JArray())
+            .Concat((g.wing?.fashions ?? new Dictionary<int, int>()).SelectMany(f => WingFashionRow(f.Key, f.Value)?["attr"]?["add"] ?? new JArray()));
 
         /// <summary>The owned costumes' attributes for the character's career (DataFashionTbl's warrior/mage/taoistFashionProperty).</summary>
         IEnumerable<JToken> FashionAttrs(Role r, Growth g) => g.fashions.SelectMany(id => (Row("DataFashionTbl", c => (int)c["id"] == id)?[(r.career == 100 ? "warrior" : r.career == 200 ? "mage" : "taoist") + "FashionProperty"] ?? new JArray())
@@ -153,6 +154,10 @@ namespace GameServer
                 case 26004: return MountTrain(s, g, (long?)req["item"] ?? 0);
                 case 27000: return g.wing == null && !GiveWing(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, WingInfo(g.wing, Weigh(s.role, WingAttrs(g)))) };
                 case 27001: return WingTrain(s, g, Int("index"), Int("item"));
+                case 27004: return WingUpstage(s, g);
+                case 27003: return WingFashionActivate(s, g, Int("id"), Int("index"));
+                case 27005: return WingFashionLevelUp(s, g, Int("id"));
+                case 27002: return WingFashionChange(s, g, Int("id"));
                 case 14003: return SkillUp(s, (int)((long?)req["skill_id"] ?? 0));
                 case 14004: return SkillSlot(s, Int("type"), Int("src_pos"), Int("dest_pos"));
                 case 14008: return new[] { R(code, Runes(s.role, g)) };
@@ -468,7 +473,8 @@ namespace GameServer
 
         static JObject WingInfo(Wing w, long power) => new JObject
         {
-            ["cfg_id"] = w.cfgId, ["star"] = w.star, ["power"] = power, ["fashion"] = 0, ["fashions"] = new JArray(),
+            ["cfg_id"] = w.cfgId, ["star"] = w.star, ["power"] = power, ["fashion"] = w.fashion,
+            ["fashions"] = new JArray(w.fashions.Select(f => new JObject { ["id"] = f.Key, ["lv"] = f.Value, ["time"] = 0 })),
             ["point"] = new JArray(w.points.Select((lv, i) => new JObject { ["index"] = i + 1, ["lv"] = lv })),
         };
 
@@ -490,6 +496,58 @@ namespace GameServer
                 w.star++;
             replies.Add(R(27000, WingInfo(w, Weigh(s.role, WingAttrs(g)))));
             return replies;
+        }
+
+        /// <summary>At the stage's top star the wing moves to the next stage (nextId), at its first star with no points, for the stage's goods (upgradeCond) once the character has its level (upgradeAdvanceLv).</summary>
+        IEnumerable<Reply> WingUpstage(Session s, Growth g)
+        {
+            var w = g.wing;
+            var cfg = w == null ? null : Row("WingcfgTbl", c => (int)c["id"] == w.cfgId);
+            var replies = new List<Reply>();
+            if (cfg == null || (int)cfg["nextId"] == 0 || w.star < (int)cfg["starsPerId"] || s.role.level < (int)cfg["upgradeAdvanceLv"]
+                || !Charge(s.role, GoodsCost(cfg["upgradeCond"]), new (string, long)[0], replies))
+                return Refuse(replies, R(27004, new JObject(), REFUSED));
+            w.cfgId = (int)cfg["nextId"];
+            w.star = 0;
+            w.points = new int[w.points.Length];
+            replies.Add(R(27000, WingInfo(w, Weigh(s.role, WingAttrs(g)))));
+            return replies;
+        }
+
+        static JObject WingFashionRow(int id, int lv) => Row("WingFashionDataTbl", c => (int)c["id"] == id && (int)c["level"] == lv);
+
+        /// <summary>A wing costume bought at level 1 for the cost of its timeCost entry (index, from 1).</summary>
+        IEnumerable<Reply> WingFashionActivate(Session s, Growth g, int id, int index)
+        {
+            var cfg = WingFashionRow(id, 1);
+            var cost = (cfg?["timeCost"] as JArray)?.ElementAtOrDefault(index - 1);
+            var replies = new List<Reply>();
+            if (g.wing == null || cost == null || g.wing.fashions.ContainsKey(id) || !Charge(s.role, GoodsCost(cost["cost"]), new (string, long)[0], replies))
+                return Refuse(replies, R(27003, new JObject(), REFUSED));
+            g.wing.fashions[id] = 1;
+            replies.Add(R(27000, WingInfo(g.wing, Weigh(s.role, WingAttrs(g)))));
+            return replies;
+        }
+
+        /// <summary>An owned wing costume raised a level, for its level's lvCost, while the table has the next level.</summary>
+        IEnumerable<Reply> WingFashionLevelUp(Session s, Growth g, int id)
+        {
+            int lv = g.wing == null ? 0 : g.wing.fashions.GetValueOrDefault(id);
+            var replies = new List<Reply>();
+            if (lv == 0 || WingFashionRow(id, lv + 1) == null || !Charge(s.role, GoodsCost(WingFashionRow(id, lv)["lvCost"]), new (string, long)[0], replies))
+                return Refuse(replies, R(27005, new JObject(), REFUSED));
+            g.wing.fashions[id] = lv + 1;
+            replies.Add(R(27005, new JObject { ["id"] = id, ["lv"] = lv + 1 }));
+            return replies;
+        }
+
+        /// <summary>The wing shows an owned costume (id), or its own look again (id 0).</summary>
+        IEnumerable<Reply> WingFashionChange(Session s, Growth g, int id)
+        {
+            if (g.wing == null || (id != 0 && !g.wing.fashions.ContainsKey(id)))
+                return new[] { R(27002, new JObject(), REFUSED) };
+            g.wing.fashion = id;
+            return new[] { R(27000, WingInfo(g.wing, Weigh(s.role, WingAttrs(g)))) };
         }
 
         // A cost row may name a currency by its goods id (CurrencyUtil: 1 coin, 2 gold, 3 bind gold).
