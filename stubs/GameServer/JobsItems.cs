@@ -89,7 +89,7 @@ namespace GameServer
                 case 15808: return Inlay(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0, (long?)req["goodsid"] ?? 0);
                 case 15809: return TearDown(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0);
                 case 15812: return GemLevelUp(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0);
-                case 46000: return new[] { R(code, new JObject { ["type"] = (int?)req["type"] ?? 0, ["time"] = 0, ["list"] = new JArray(MallRows.Where(m => m.type == ((int?)req["type"] ?? 0)).Select(MallInfo)) }) };
+                case 46000: return new[] { R(code, new JObject { ["type"] = (int?)req["type"] ?? 0, ["time"] = 0, ["list"] = new JArray(MallRows.Where(m => m.type == ((int?)req["type"] ?? 0)).OrderBy(m => !WhereFromMall(m)).Select(MallInfo)) }) };
                 case 46025: return NewShopBuy(s, h, (int?)req["shop_goods_id"] ?? 0, (int?)req["num"] ?? 0, (string)req["cost_type"] ?? "");
                 case 46001: return MallBuy(s, h, (long?)req["shopid"] ?? 0, (int?)req["currency_no"] ?? 0, Math.Max(1, (int?)req["number"] ?? 1));
                 case 41028: return new[] { R(41020, AuctionPage(req, SellHallQuery(req))) };  // the sell hall's page request, answered with the page
@@ -613,6 +613,11 @@ namespace GameServer
             new MallRow { id = 9, type = 5, goodsId = 800002, price = 10, currency = "gold" },       // mount feed (the mount's where-from)
             new MallRow { id = 10, type = 5, goodsId = 800003, price = 10, currency = "gold" },      // wing feather (the wing's where-from)
         };
+
+        // A page lists first the goods a where-from sends to it (MaterialOutPutWayCfgTbl's mall ways; the mall's tab 1 is type 5, tab 2 type 6),
+        // so the where-from's go-to, which opens the tab at its first page, shows them.
+        static bool WhereFromMall(MallRow m) => Table("MaterialOutPutWayCfgTbl").Any(w => (long)w["id"] == m.goodsId
+            && (w["getWayInfo"] as JArray ?? new JArray()).Any(g => (string)g["panelPath"] == "UI/Prefab/Mall/ShopPanel" && (string)g["panelIndex"] == (m.type == 5 ? "1" : "2")));
 
         static JObject MallInfo(MallRow m) => new JObject
         {
