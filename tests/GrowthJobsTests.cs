@@ -240,6 +240,51 @@ public class GrowthJobsTests
         }
     }
 
+    /// <summary>Wings (job 35), from the function menu: at the stage's top star (2) the level-up page gives way to the stage-up page with the top star's values, whose button takes
+    /// the stage's feathers and brings the next stage's rows back; the costume tab (幻化) buys a costume, wears it and raises it, and the level-up tab, clicked back, names it.</summary>
+    [Fact]
+    public void WingsRiseAStageAndWearACostume()
+    {
+        using (var town = new WaysInTests.Town("flyer3"))
+        {
+            ServerItemsTests.Gm("!level 40");
+            ServerItemsTests.Gm("!goods 800003 30");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 40 && ItemManager.instance.SpecifyItemCount(800003) == 30 && WingManager.instance.WingInfo != null, "level 40, the feathers and the wing");
+            CrossBattleTests.Click(town.Ui.btnMainMenu);
+            FunctionContainer menu = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => menu.FunctionUnitList.FirstOrDefault(u => u.fcfg.name == "Wings" && u.gameObject.activeInHierarchy), "the wings button").btnFunction);
+            WingPanel panel = CrossBattleTests.Until(() => CrossBattleTests.Active<WingPanel>(), "the wing panel");
+            WingLevelupPanel levelUp = CrossBattleTests.Until(() => CrossBattleTests.Active<WingLevelupPanel>(), "the level-up page");
+            WingGetResp wing() => WingManager.instance.WingInfo;
+            int first = wing().cfg_id;
+            for (int i = 0; i < 8; i++)   // two points each at star 0, four at star 1, as the page's button sends them
+                ProtocolManager.instance.SendMessage(27001, new WingPracticeReq { type = 0, index = (byte)(i % 2 + 1), item = 800003 });
+            CrossBattleTests.Until(() => wing().star == 2 && levelUp.WingUpgradeStage.gameObject.activeSelf, "the stage-up page at star 2");
+            Assert.False(levelUp.grid.gameObject.activeSelf || levelUp.objLevelUp.activeSelf);
+            Assert.Equal(new[] { "160", "40" }, levelUp.WingUpgradeStage.PropertyGrid.GetComponentsInChildren<PropertyUnit>().Select(u => u.txtValue.text));
+            CrossBattleTests.Click(levelUp.WingUpgradeStage.UpStageButton);
+            CrossBattleTests.Until(() => wing().cfg_id == first + 1 && wing().star == 0 && levelUp.grid.gameObject.activeSelf && !levelUp.WingUpgradeStage.gameObject.activeSelf, "the next stage's rows");
+            Assert.Equal("Storm wings", levelUp.txtWingName.text);
+            Assert.Equal(17, ItemManager.instance.SpecifyItemCount(800003));
+
+            UIToggle[] tabs = panel.btnGrid.GetComponentsInChildren<UIToggle>();
+            CrossBattleTests.Click(tabs[1]);
+            WingFashionPanel costumes = CrossBattleTests.Until(() => CrossBattleTests.Active<WingFashionPanel>(), "the costume tab");
+            Assert.False(levelUp.gameObject.activeInHierarchy);
+            CrossBattleTests.Click(costumes.btnActive);
+            CrossBattleTests.Until(() => wing().fashions.Any(f => f.id == 6901) && costumes.btnHuanHua.gameObject.activeSelf, "the costume bought");
+            CrossBattleTests.Click(costumes.btnHuanHua);
+            CrossBattleTests.Until(() => wing().fashion == 6901 && costumes.btnCancle.gameObject.activeSelf, "the costume worn");
+            CrossBattleTests.Click(costumes.btnUpLv);
+            CrossBattleTests.Until(() => wing().fashions.Single().lv == 2 && costumes.PropertyLabels[0].GetComponent<UILabel>().text == "Attack : 20", "the costume at level 2");
+            Assert.Equal(9, ItemManager.instance.SpecifyItemCount(800003));
+            CrossBattleTests.Click(tabs[0]);
+            CrossBattleTests.Until(() => levelUp.gameObject.activeInHierarchy && !costumes.gameObject.activeInHierarchy ? "" : null, "the level-up tab again");
+            Assert.Equal(new[] { true, false }, tabs.Select(t => t.value));
+            Assert.Equal("Azure wings", levelUp.txtWingName.text);
+        }
+    }
+
     /// <summary>Skills and runes (job 36): at level 5 a skill upgrade takes its coin and the new level reaches SkillManager; it opens the skill's two runes,
     /// each worn in its turn (the other taken off), and a stone raises one.</summary>
     [Fact]
@@ -330,6 +375,49 @@ public class GrowthJobsTests
                 Pump(() => view.locked.text.EndsWith(OTManager.Get("Duke_isOpened")), world);   // "Rank held"
                 Assert.False(view.btnLevelUp.gameObject.activeInHierarchy || view.costValue.gameObject.activeInHierarchy);
                 Assert.Equal(new[] { false, true }, toggles());
+            }
+            finally
+            {
+                Facade.Instance.RemoveCommand(DukeCommand.NAME);
+                Facade.Instance.RemoveProxy(DukeProxy.NAME);
+                duke.Dispose();
+            }
+        }
+    }
+
+    /// <summary>Nobility (job 37): at the second rank its two buffs show; a buff's button shows its detail (name, 使用), whose use switches to it (13335) and the detail, shown again, tells it in use.</summary>
+    [Fact]
+    public void NobilityBuffDetailIsShownAndUsed()
+    {
+        using (var world = new ServerItemsTests.World("Count"))
+        {
+            DukeManager duke = ManagerTemplate<DukeManager>.instance;
+            duke.Init();
+            Facade.Instance.RegisterProxy(new DukeProxy());
+            Facade.Instance.RegisterCommand(DukeCommand.NAME, typeof(DukeCommand));
+            try
+            {
+                Gm(world, "!level 10", () => PlayerManager.me.lv == 10);
+                for (int rank = 1; rank <= 2; rank++)
+                {
+                    Facade.Instance.SendNotification(DukeCommand.NAME, new DukeLvupReq(), DukeNotes.DukeLevelUp);
+                    Pump(() => duke.DukeLevel == rank, world);
+                }
+                ManagerTemplate<ItemManager>.instance.Init();   // the view's pay slots name their goods
+                var view = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/Prefab/BackPack/DukeView") as UnityEngine.GameObject).GetComponent<DukeView>();
+                Func<DukeBuffItem> fury = () => view.GetComponentsInChildren<DukeBuffItem>().SingleOrDefault(b => b.Cfg?.id == 2);
+                Pump(() => fury() != null, world);
+                UnityEngine.PlayerLoop.Run(2);   // the buff items start and wire their buttons
+                Click(fury().btn.transform);
+                DukeBuffDetail detail = fury().detailPanel;
+                Assert.True(detail.gameObject.activeInHierarchy);
+                Assert.Equal(("Fury LV1", "使用"), (detail.name.text, detail.btnUse.mLabel.text));
+                UnityEngine.PlayerLoop.Run(2);   // the shown detail starts and wires its buttons
+                Click(detail.btnUse.transform);
+                Pump(() => duke.CurChoosedBuffid == 2, world);
+                Assert.False(detail.gameObject.activeSelf);
+                Click(fury().btn.transform);
+                Assert.Equal("使用中", detail.btnUse.mLabel.text);
             }
             finally
             {
