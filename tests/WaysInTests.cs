@@ -125,6 +125,35 @@ public class WaysInTests
         }
     }
 
+    /// <summary>
+    /// The role window's tabs (jobs 29, 33, 37), from the main menu's Role: each tab, clicked after each other one (and again), is the only
+    /// tab on and its page the only page shown.
+    /// </summary>
+    [Fact]
+    public void RoleWindowTabsShowOnePageAtATime()
+    {
+        using (var town = new Town("tabs1"))
+        {
+            CrossBattleTests.Gm("!level 45");
+            Town.Until(() => PlayerManager.instance.isOpenUI(96) && PlayerManager.instance.isOpenUI(106) ? "" : null, "the nobility and strengthen tabs open");
+            Do("click " + Program.PathOf(town.Ui.btnMainMenu.transform));
+            FunctionContainer menu = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight);
+            Do("click " + Program.PathOf(Town.Until(() => menu.FunctionUnitList.SingleOrDefault(u => u.fcfg.name == "Role" && u.gameObject.activeInHierarchy), "the role button").btnFunction.transform));
+            RoleComPanel panel = Town.Until(() => Active<RoleComPanel>(), "the role window");
+            UIToggle[] tabs = panel.btnGrid.GetComponentsInChildren<UIToggle>();
+            Assert.Equal(new[] { "0", "10", "20", "30", "05" }, tabs.Select(t => t.name));
+            foreach (UIToggle from in tabs)
+                foreach (UIToggle to in tabs)
+                    foreach (UIToggle tab in new[] { from, to })
+                    {
+                        Do("click " + Program.PathOf(tab.transform));
+                        PlayerLoop.Run(2);
+                        Assert.Equal(tabs.Select(t => t == tab), tabs.Select(t => t.value));
+                        Assert.Equal(tabs.Select(t => t == tab), tabs.Select(t => t.GetComponent<UIToggledObjects>().activate[0].activeSelf));
+                    }
+        }
+    }
+
     static void CloseAndOpenAgain<T>(Action open, Func<T, Transform> close) where T : Component
     {
         open();
