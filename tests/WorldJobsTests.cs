@@ -215,6 +215,29 @@ public class WorldJobsTests
         }
     }
 
+    static bool HeaderShown() => PlayerManager.PlayerView.GetComponentsInChildren<UILabel>().Any(l => l.name == "PlayerName" && l.gameObject.activeInHierarchy);
+
+    /// <summary>Job 2 (revive in place): the revive panel's in-place button (13041 type 1) takes its price in bind diamonds and
+    /// brings the hero back where it fell at full HP, its header shown again (12404 behaviour 3, PlayerView.Realive).</summary>
+    [Fact]
+    public void AHeroKilledInTheFieldRevivesInPlaceForBindDiamonds()
+    {
+        using (var town = new WaysInTests.Town("fallen"))
+        using (var killer = new ServerSocialTests.OtherPlayer(town.server.Port, "slayer", "Slayer"))
+        {
+            Gm("!money bind_gold 10");
+            ReviveView revive = KilledBy(town.Ui, killer);
+            Vector2 fell = PlayerManager.heroVO.curGridPos;
+            Assert.False(HeaderShown());
+
+            Click(revive.btnCurPosition);
+            Until(() => PlayerManager.me.hp == PlayerManager.me.hp_lim && HeaderShown() ? "" : null, "the hero back with its header");
+            Assert.Equal(0, PlayerManager.heroVO.bindGold);
+            Assert.Equal(1010001, MapSceneManager.curMapID);
+            Assert.Equal(fell, PlayerManager.heroVO.curGridPos);
+        }
+    }
+
     /// <summary>Job 55 (potion): a hero hit below the auto-use line (80% HP) drinks its small potion by itself (15550): the potion
     /// button shows its cooldown, and the HP comes back by the potion's 50 up to the limit (12004, 13018), on the HUD too; one used at full HP is refused and kept.</summary>
     [Fact]

@@ -710,6 +710,13 @@ namespace GameServer
             replies.Add(R(13018, back));
             if (type != 1)
                 replies.Add(MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY));
+            else
+            {
+                // Alive again where he fell (behaviour 3): the client's PlayerView.Realive, here and for those near, brings back his header and bar.
+                var reborn = new JObject { ["obj_type"] = T_PLAYER, ["obj_id"] = me.id, ["pos_x"] = p.x, ["pos_y"] = p.y, ["cur_hp"] = p.hp, ["max_hp"] = p.hpMax, ["status"] = 0, ["behaviour"] = 3 };
+                ToNear(s, 12404, reborn);
+                replies.Add(R(12404, reborn));
+            }
             return replies;
         }
 
