@@ -153,6 +153,24 @@ public class QuestJobsTests
         }
     }
 
+    /// <summary>Bounty offer's tracker entry (TaskShortcutInfo): the offer taken in the town, its entry asks for the scene of its
+    /// wolves (PlayerManager.ChangeScene, 12802) and the hero is taken there, at the end of the portal into it (12003).</summary>
+    [Fact]
+    public void BountyOfferTrackerEntryTakesTheHeroToItsScene()
+    {
+        using (new WaysInTests.Town("tracker"))
+        {
+            var tasks = ManagerTemplate<TaskManager>.instance;
+            Level(35);
+            Until(() => tasks.getOfferTask() != null && tasks.dailyOfferTaskResp != null, "the offer");
+            Click(Show<OfferTaskView>("UI/Prefab/Task/OfferTask").btnReceive);
+            Until(() => tasks.getOfferTask().status == TaskStatus.DOING, "the offer taken");
+            Click(TaskShortcutInfo.Instance().btnOfferTask);
+            InScene(1010001);
+            Assert.Equal(new UnityEngine.Vector2(5, 20), PlayerManager.heroVO.curGridPos);
+        }
+    }
+
     /// <summary>
     /// Daily escort (DailyEscortPanel, with the escort lists that come on entering the world): the panel opens the day's cart
     /// (21004), its start (21005) loads the cargo, and at the Guard, the path's last NPC, EscortRewardPanel's btnGet hands it

@@ -58,6 +58,8 @@ namespace GameServer
                 // Leaving the world boss's (and the monster siege's) Molten Fort back to the main city (DungeonScenePlane's quit).
                 case 12802 when PlaceOf(me).scene == BossScene && (int?)req["scene_id"] == (int)settings.startSceneId:
                     return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
+                // Any other scene change the client asks (PlayerManager.ChangeScene: the tracker's entry of a quest in another map).
+                case 12802: return ChangeScene(s, (int?)req["scene_id"] ?? 0, (int?)req["x"] ?? 0, (int?)req["y"] ?? 0);
 
                 // The world boss's damage reward tier claim (cfg = the tier's damVal).
                 case 12904: return ClaimBossReward(me, (int?)req["cfg"] ?? 0);
@@ -900,6 +902,25 @@ namespace GameServer
             p.y = y;
             TeamPos(s.role);
             return R(12003, new JObject { ["scene_id"] = scene, ["x"] = x, ["y"] = y, ["dir"] = p.dir });
+        }
+
+        /// <summary>12802: into another scene at the cell asked, or with none where a portal into it leads (else the start place); within
+        /// the scene, to the cell asked (the client moves the hero itself and waits for the reply).</summary>
+        IEnumerable<Reply> ChangeScene(Session s, int scene, int x, int y)
+        {
+            var p = PlaceOf(s.role);
+            if (SceneRow(scene) == null || (x != 0 || y != 0) && !Walkable(scene, x, y))
+                return new[] { R(12802, new JObject { ["x"] = p.x, ["y"] = p.y }, REFUSED) };
+            if (scene == p.scene)
+            {
+                p.x = x; p.y = y;
+                ToNear(s, 12301, new JObject { ["player_id"] = s.role.id, ["mode"] = 1, ["dir"] = p.dir, ["pos_x"] = x, ["pos_y"] = y });
+                return new[] { R(12802, new JObject { ["x"] = x, ["y"] = y }) };
+            }
+            if (x != 0 || y != 0)
+                return new[] { MoveTo(s, scene, x, y) };
+            var dest = Table("TransferTbl").Select(r => r["destination"]).FirstOrDefault(d => (int?)d?["sceneId"] == scene);
+            return dest != null ? MoveTo(s, dest, p.dir) : new[] { MoveTo(s, scene, settings.startX, settings.startY) };
         }
 
         IEnumerable<Reply> EnterDungeon(Session s, int id, int layer)
