@@ -4,9 +4,9 @@ using NetProtocol;
 using PureMVC.Patterns;
 
 /// <summary>
-/// The daily common escort's arrival at the last NPC of its path (NpcManager opens it there with
-/// the escort type "1"): the escort's arrival words and the cart with its reward; btnGet hands the
-/// cart in at that NPC, which pays the reward.
+/// A daily escort's arrival at the last NPC of its path (NpcManager opens it there with the escort
+/// type, DailyEscortType: "1" the cart, "2" the letter): the escort's arrival words and the cart or
+/// letter with its reward; btnGet hands it in at that NPC, which pays the reward.
 /// </summary>
 public class EscortRewardPanel : Panel
 {
@@ -24,7 +24,7 @@ public class EscortRewardPanel : Panel
 
     public override void _FunPanel(string funType)
     {
-        escort = EscortManager.instance.OpendDailyEscort_common;
+        escort = funType == "2" ? EscortManager.instance.OpendDailyEscort_info : EscortManager.instance.OpendDailyEscort_common;
         cart = TaskManager.instance.GetSingleEscortCfg(EscortManager.instance.getCurEscortInfoById(escort.cargo_id).escort_id);
         txtDec.text = EscortManager.instance.GetDailyEscortCfgById(escort.id).arriveDialogue;
         award.SetInfo(cart);

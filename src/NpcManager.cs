@@ -443,21 +443,31 @@ public class NpcManager : ManagerTemplate<NpcManager>
             });
 
             //每日活動——植樹
-            int planteridNPC = ManagerTemplate<EscortManager>.instance.IsCurDailyEscortingNpc((int)pv.ConfigID, 2);
+            // The daily cart (single escort type 2), else the letter (type 3), whose path this NPC is on.
+            int escortType = ManagerTemplate<EscortManager>.instance.IsCurDailyEscortingNpc((int)pv.ConfigID, 2) != -1 ? 2 : 3;
+            int planteridNPC = ManagerTemplate<EscortManager>.instance.IsCurDailyEscortingNpc((int)pv.ConfigID, escortType);
+            DailyEscortInfo daily = escortType == 2 ? ManagerTemplate<EscortManager>.instance.OpendDailyEscort_common : ManagerTemplate<EscortManager>.instance.OpendDailyEscort_info;
 
             // The tree-planting escort goes before function 1099; the last tree opens the reward
-            // panel and any other tree sends a progress commit.
+            // panel, a letter not yet taken is taken at its first NPC and any other tree sends a
+            // progress commit.
             if (planteridNPC != -1)//植树
             {
-                if (ManagerTemplate<EscortManager>.instance.isLastNPC(2, (int)pv.ConfigID))//最后一棵树
+                if (ManagerTemplate<EscortManager>.instance.isLastNPC(escortType, (int)pv.ConfigID))//最后一棵树
                 {
                     ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/DailyActivity/EscortRewardPanel", true,
-                        1.ToString(), 0, null, 30, false);
+                        (escortType - 1).ToString(), 0, null, 30, false);
+                }
+                else if (daily.cargo_id == 0)
+                {
+                    StartDailyEscortReq start = new StartDailyEscortReq();
+                    start.id = (short)daily.id;
+                    ProtocolManager.instance.SendMessage((int)ProtoId.StartDailyEscortReq, start);
                 }
                 else
                 {
                     CommitEscortReq req = new CommitEscortReq();
-                    req.id = ManagerTemplate<EscortManager>.instance.OpendDailyEscort_common.cargo_id;
+                    req.id = daily.cargo_id;
                     req.progress = (int)pv.ConfigID;
                     Facade.Instance.SendNotification(EscortCommand.NAME, req, "COMMIT_ESCORT");
                 }

@@ -202,6 +202,29 @@ public class QuestJobsTests
         }
     }
 
+    /// <summary>
+    /// Letter escort (the Elder's event 1021): the letter opened (21004), the hero is walked to the Elder, its path's first NPC,
+    /// who hands it over (NpcManager.ClickNpc, 21005), then to the Shopkeeper, the last, where EscortRewardPanel's btnGet hands
+    /// it in (21001) for its bounty and the day's letter is used.
+    /// </summary>
+    [Fact]
+    public void LetterEscortIsTakenAtTheElderAndHandedInAtTheShopkeeper()
+    {
+        using (new WaysInTests.Town("courier"))
+        {
+            var escort = ManagerTemplate<EscortManager>.instance;
+            Level(30);
+            Show<DailyEscortPanel>("UI/Prefab/DailyActivity/DailyEscort").UpdateData(1021);
+            var reward = Shown<EscortRewardPanel>();
+            var letter = TaskShortcutInfo.Instance().dailyEscortTaskView_info;
+            Assert.StartsWith("Letter escort: Hand the letter to Shopkeeper", letter.label_title.text + ": " + letter.label_context.text);
+            Assert.Equal("The letter arrived safely.", reward.txtDec.text);
+            Click(reward.btnGet);
+            Until(() => escort.CachedPlayerCargos.cargos.Length == 0 && ItemManager.instance.SpecifyItemCount(850005) == 1, "the bounty");
+            Assert.False(escort.IsDailyEscortInfoTimesEnough);
+        }
+    }
+
     /// <summary>Escort refresh (DailyEscortPanel's btnRefresh, one-key, 21006): a writ is spent for the best cart.</summary>
     [Fact]
     public void EscortRefreshSpendsAWritForTheBetterCart()

@@ -775,7 +775,8 @@ namespace GameServer
             return new[] { R(21006, new JObject { ["type"] = (int?)cfg?["type"] ?? 1, ["to"] = e.escortId }), Changed(BAG, spent.Distinct().ToArray()), R(21003, DailyEscorts(me)) };  // the bag first: the panel counts the writs left on 21003
         }
 
-        // Taking the offered cart (or another of the escort's carts): it starts at progress 0 with its time limit.
+        // Taking the offered cart (or another of the escort's carts): it starts at progress 0 with its time limit; a letter (the
+        // information escort, type 2) is taken at its path's first NPC, so that step is done (progress 1).
         IEnumerable<Reply> StartEscort(Role me, int id, int escortId)
         {
             var cfg = DailyEscortCfg(id);
@@ -788,7 +789,7 @@ namespace GameServer
                 return new[] { R(21003, DailyEscorts(me), REFUSED) };
             e.escortId = escortId;
             e.cargo = nextCargo++;
-            e.cargos.Add(new JObject { ["id"] = e.cargo, ["escort_id"] = escortId, ["progress"] = 0, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (int)cart["time"] });
+            e.cargos.Add(new JObject { ["id"] = e.cargo, ["escort_id"] = escortId, ["progress"] = (int)cfg["type"] == 2 ? 1 : 0, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (int)cart["time"] });
             return new[] { R(21002, Cargos(me)), R(21003, DailyEscorts(me)) };
         }
 
