@@ -153,6 +153,24 @@ public class QuestJobsTests
         }
     }
 
+    /// <summary>Bounty offer's tracker entry (TaskShortcutInfo): the offer taken in the town, its entry asks for the scene of its
+    /// wolves (PlayerManager.ChangeScene, 12802) and the hero is taken there, at the end of the portal into it (12003).</summary>
+    [Fact]
+    public void BountyOfferTrackerEntryTakesTheHeroToItsScene()
+    {
+        using (new WaysInTests.Town("tracker"))
+        {
+            var tasks = ManagerTemplate<TaskManager>.instance;
+            Level(35);
+            Until(() => tasks.getOfferTask() != null && tasks.dailyOfferTaskResp != null, "the offer");
+            Click(Show<OfferTaskView>("UI/Prefab/Task/OfferTask").btnReceive);
+            Until(() => tasks.getOfferTask().status == TaskStatus.DOING, "the offer taken");
+            Click(TaskShortcutInfo.Instance().btnOfferTask);
+            InScene(1010001);
+            Assert.Equal(new UnityEngine.Vector2(5, 20), PlayerManager.heroVO.curGridPos);
+        }
+    }
+
     /// <summary>
     /// Daily escort (DailyEscortPanel, with the escort lists that come on entering the world): the panel opens the day's cart
     /// (21004), its start (21005) loads the cargo, and at the Guard, the path's last NPC, EscortRewardPanel's btnGet hands it
@@ -181,6 +199,29 @@ public class QuestJobsTests
             var letter = TaskShortcutInfo.Instance().dailyEscortTaskView_info;
             Until(() => escort.OpendDailyEscort_info.id == 2 && letter.gameObject.activeInHierarchy, "the letter in the tracker");
             Assert.Equal("Letter escort: Find Elder to accept", letter.label_title.text + ": " + letter.label_context.text);
+        }
+    }
+
+    /// <summary>
+    /// Letter escort (the Elder's event 1021): the letter opened (21004), the hero is walked to the Elder, its path's first NPC,
+    /// who hands it over (NpcManager.ClickNpc, 21005), then to the Shopkeeper, the last, where EscortRewardPanel's btnGet hands
+    /// it in (21001) for its bounty and the day's letter is used.
+    /// </summary>
+    [Fact]
+    public void LetterEscortIsTakenAtTheElderAndHandedInAtTheShopkeeper()
+    {
+        using (new WaysInTests.Town("courier"))
+        {
+            var escort = ManagerTemplate<EscortManager>.instance;
+            Level(30);
+            Show<DailyEscortPanel>("UI/Prefab/DailyActivity/DailyEscort").UpdateData(1021);
+            var reward = Shown<EscortRewardPanel>();
+            var letter = TaskShortcutInfo.Instance().dailyEscortTaskView_info;
+            Assert.StartsWith("Letter escort: Hand the letter to Shopkeeper", letter.label_title.text + ": " + letter.label_context.text);
+            Assert.Equal("The letter arrived safely.", reward.txtDec.text);
+            Click(reward.btnGet);
+            Until(() => escort.CachedPlayerCargos.cargos.Length == 0 && ItemManager.instance.SpecifyItemCount(850005) == 1, "the bounty");
+            Assert.False(escort.IsDailyEscortInfoTimesEnough);
         }
     }
 

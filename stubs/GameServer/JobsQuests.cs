@@ -58,6 +58,8 @@ namespace GameServer
                 // Leaving the world boss's (and the monster siege's) Molten Fort back to the main city (DungeonScenePlane's quit).
                 case 12802 when PlaceOf(me).scene == BossScene && (int?)req["scene_id"] == (int)settings.startSceneId:
                     return new[] { MoveTo(s, (int)settings.startSceneId, settings.startX, settings.startY) };
+                // Any other scene change the client asks (PlayerManager.ChangeScene: the tracker's entry of a quest in another map).
+                case 12802: return ChangeScene(s, (int?)req["scene_id"] ?? 0, (int?)req["x"] ?? 0, (int?)req["y"] ?? 0);
 
                 // The world boss's damage reward tier claim (cfg = the tier's damVal).
                 case 12904: return ClaimBossReward(me, (int?)req["cfg"] ?? 0);
@@ -773,7 +775,8 @@ namespace GameServer
             return new[] { R(21006, new JObject { ["type"] = (int?)cfg?["type"] ?? 1, ["to"] = e.escortId }), Changed(BAG, spent.Distinct().ToArray()), R(21003, DailyEscorts(me)) };  // the bag first: the panel counts the writs left on 21003
         }
 
-        // Taking the offered cart (or another of the escort's carts): it starts at progress 0 with its time limit.
+        // Taking the offered cart (or another of the escort's carts): it starts at progress 0 with its time limit; a letter (the
+        // information escort, type 2) is taken at its path's first NPC, so that step is done (progress 1).
         IEnumerable<Reply> StartEscort(Role me, int id, int escortId)
         {
             var cfg = DailyEscortCfg(id);
@@ -786,7 +789,7 @@ namespace GameServer
                 return new[] { R(21003, DailyEscorts(me), REFUSED) };
             e.escortId = escortId;
             e.cargo = nextCargo++;
-            e.cargos.Add(new JObject { ["id"] = e.cargo, ["escort_id"] = escortId, ["progress"] = 0, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (int)cart["time"] });
+            e.cargos.Add(new JObject { ["id"] = e.cargo, ["escort_id"] = escortId, ["progress"] = (int)cfg["type"] == 2 ? 1 : 0, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (int)cart["time"] });
             return new[] { R(21002, Cargos(me)), R(21003, DailyEscorts(me)) };
         }
 
@@ -900,6 +903,25 @@ namespace GameServer
             p.y = y;
             TeamPos(s.role);
             return R(12003, new JObject { ["scene_id"] = scene, ["x"] = x, ["y"] = y, ["dir"] = p.dir });
+        }
+
+        /// <summary>12802: into another scene at the cell asked, or with none where a portal into it leads (else the start place); within
+        /// the scene, to the cell asked (the client moves the hero itself and waits for the reply).</summary>
+        IEnumerable<Reply> ChangeScene(Session s, int scene, int x, int y)
+        {
+            var p = PlaceOf(s.role);
+            if (SceneRow(scene) == null || (x != 0 || y != 0) && !Walkable(scene, x, y))
+                return new[] { R(12802, new JObject { ["x"] = p.x, ["y"] = p.y }, REFUSED) };
+            if (scene == p.scene)
+            {
+                p.x = x; p.y = y;
+                ToNear(s, 12301, new JObject { ["player_id"] = s.role.id, ["mode"] = 1, ["dir"] = p.dir, ["pos_x"] = x, ["pos_y"] = y });
+                return new[] { R(12802, new JObject { ["x"] = x, ["y"] = y }) };
+            }
+            if (x != 0 || y != 0)
+                return new[] { MoveTo(s, scene, x, y) };
+            var dest = Table("TransferTbl").Select(r => r["destination"]).FirstOrDefault(d => (int?)d?["sceneId"] == scene);
+            return dest != null ? MoveTo(s, dest, p.dir) : new[] { MoveTo(s, scene, settings.startX, settings.startY) };
         }
 
         IEnumerable<Reply> EnterDungeon(Session s, int id, int layer)
