@@ -207,6 +207,47 @@ public class GrowthJobsTests
         }
     }
 
+    /// <summary>Mounts (job 34): trained to its stage's top star, the mount's ride page shows the stage-up view; its button is refused below the row's level (40) and then raises the stage, which the page shows, and shows again once reopened.</summary>
+    [Fact]
+    public void MountStageIsRaisedAtItsTopStar()
+    {
+        using (var town = new WaysInTests.Town("stager"))
+        {
+            ServerItemsTests.Gm("!level 20");
+            ServerItemsTests.Gm("!goods 800002 7");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 20 && ItemManager.instance.SpecifyItemCount(800002) == 7, "level 20 and the feed");
+            NewRideProperty ride = OpenMount(town);
+            for (int star = 1; star <= 2; star++)
+                for (int i = 0; i < 2; i++)
+                {
+                    CrossBattleTests.Until(() => ride.praticeRide.btClickup.isEnabled, "the train button");
+                    CrossBattleTests.Click(ride.praticeRide.btClickup);
+                    CrossBattleTests.Until(() => ItemManager.instance.SpecifyItemCount(800002) == 7 - (star - 1) * 2 - i - 1, "the feed taken");
+                }
+            CrossBattleTests.Until(() => ride.MountUpgradeStage.gameObject.activeInHierarchy, "the stage-up view");
+            CrossBattleTests.Click(ride.MountUpgradeStage.UpStageButton);
+            CrossBattleTests.Tip("等级不足");
+            ServerItemsTests.Gm("!level 40");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 40, "level 40");
+            CrossBattleTests.Click(ride.MountUpgradeStage.UpStageButton);
+            CrossBattleTests.Until(() => ride.LevelStageLabel.text == "2阶0星" && !ride.MountUpgradeStage.gameObject.activeSelf, "the second stage");
+            Assert.Equal(0, ItemManager.instance.SpecifyItemCount(800002));
+            CrossBattleTests.Click(CrossBattleTests.Active<MountViewPanel>().GetComponentInChildren<PanelBG>().closeButton);
+            CrossBattleTests.Until(() => CrossBattleTests.Active<MountViewPanel>() == null ? "" : null, "the panel closed");
+            ride = OpenMount(town);
+            CrossBattleTests.Until(() => ride.LevelStageLabel.text == "2阶0星" && ride.nRideName.text == "War horse", "the second stage reopened");
+        }
+    }
+
+    /// <summary>The mount panel from the main menu's Mount function; its ride page's view.</summary>
+    static NewRideProperty OpenMount(WaysInTests.Town town)
+    {
+        CrossBattleTests.Click(town.Ui.btnMainMenu);
+        FunctionContainer menu = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight);
+        CrossBattleTests.Click(CrossBattleTests.Until(() => menu.FunctionUnitList.FirstOrDefault(u => u.fcfg.name == "Mount" && u.gameObject.activeInHierarchy), "the mount button").btnFunction);
+        return CrossBattleTests.Until(() => CrossBattleTests.Active<NewRideProperty>(), "the ride page");
+    }
+
     /// <summary>Wings (job 35): at the wing's level (30) a feather raises the chosen attribute (index 2, the row PropertyItem labels attack), and its attack counts in the power, as the wing's power tells.</summary>
     [Fact]
     public void WingAttributeIsTrained()

@@ -151,6 +151,7 @@ namespace GameServer
                 case 26002: return MountRide(s.role, g, Int("oper_type"), code);
                 case 26003: return MountRide(s.role, g, Int("status"), code);
                 case 26004: return MountTrain(s, g, (long?)req["item"] ?? 0);
+                case 26024: return MountUpstage(s, g);
                 case 27000: return g.wing == null && !GiveWing(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, WingInfo(g.wing, Weigh(s.role, WingAttrs(g)))) };
                 case 27001: return WingTrain(s, g, Int("index"), Int("item"));
                 case 14003: return SkillUp(s, (int)((long?)req["skill_id"] ?? 0));
@@ -408,7 +409,7 @@ namespace GameServer
             return new[] { R(23004, new JObject { ["hidden_status"] = g.hidden }), Outlook(s.role, FASHION_CLOTHES, g.hidden == 1 ? 0 : g.dressed) };
         }
 
-        // ---- mounts (26000-26004): the first mount comes with the level its row asks ----
+        // ---- mounts (26000-26004, 26024): the first mount comes with the level its row asks ----
 
         bool GiveMount(Role r, Growth g)
         {
@@ -451,6 +452,22 @@ namespace GameServer
             }
             replies.Add(R(26004, new JObject { ["progress_cris"] = new JArray(new JObject { ["progress"] = (int)step["process"], ["critical"] = 1 }) }));
             replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
+            return replies;
+        }
+
+        /// <summary>A mount at its stage's top star is raised to the next row's star 0, for the row's upgradeCond goods at its upgradeAdvanceLv.</summary>
+        IEnumerable<Reply> MountUpstage(Session s, Growth g)
+        {
+            var cfg = g.mount == null ? null : Row("MountcfgTbl", c => (int)c["id"] == g.mount.cfgId);
+            var replies = new List<Reply>();
+            if (cfg == null || (int)cfg["nextId"] == 0 || g.mount.star < (int)cfg["starsPerId"] || s.role.level < (int)cfg["upgradeAdvanceLv"]
+                || !Charge(s.role, GoodsCost(cfg["upgradeCond"]), new (string, long)[0], replies))
+                return Refuse(replies, R(26024, new JObject(), REFUSED));
+            g.mount.cfgId = (int)cfg["nextId"];
+            g.mount.star = g.mount.progress = 0;
+            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
+            if (g.mount.status == 1)
+                replies.Add(Outlook(s.role, MOUNT, g.mount.cfgId));
             return replies;
         }
 
