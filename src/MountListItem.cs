@@ -25,7 +25,7 @@ public class MountListItem : MonoBehaviour
         ManagerTemplate<MountManager>.instance.UpdateRedForSoul(btnMount, cfg);
     }
 
-    private void OnClickMount(GameObject go)
+    public void OnClickMount(GameObject go)
     {
         if (curCfg == null) return;
         MountManager mgr = ManagerTemplate<MountManager>.instance;

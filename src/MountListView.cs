@@ -24,7 +24,8 @@ public class MountListView : MonoBehaviour
         }
         if (cfgs.Count > 0 && MountShowList.Count > 0 && MountShowList[0].btnMount != null)
         {
-            MountShowList[0].btnMount.gameObject.SendMessage("OnClick");
+            // Called, not clicked: on the page's first showing the items wake after this list.
+            MountShowList[0].OnClickMount(MountShowList[0].btnMount.gameObject);
         }
     }
 }

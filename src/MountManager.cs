@@ -7,7 +7,7 @@ using Config;
 /// <summary>
 /// The mount state every feature reads: the player's mount (MountGetResp, 26000; ride state from
 /// 26002), the last training result (MountPracticeResp, 26004), the mount skill (26006), the
-/// temporary lucky-draw mount (20062) and the feed-back activities (mount 26014, gem 26015,
+/// mount souls (26010), the temporary lucky-draw mount (20062) and the feed-back activities (mount 26014, gem 26015,
 /// wing 26020); the mount tables; the red points of the mount features and activities; and the
 /// activity reward claims.
 /// </summary>
@@ -96,6 +96,7 @@ public class MountManager : ManagerTemplate<MountManager>
         ProtocolManager.instance.AddProtocolListent(CommandCode.MOUNT_UP_DOWN_RESP, OnMountUpDownResp);
         ProtocolManager.instance.AddProtocolListent(CommandCode.MOUNT_PRACTICE_RESP, OnMountPracticeResp);
         ProtocolManager.instance.AddProtocolListent(CommandCode.MOUNT_SKILL_PRACTICE_REQ, OnMountSkillResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MOUNT_SOUL_PRACTICE_RESP, OnMountSoulResp);
         ProtocolManager.instance.AddProtocolListent(CommandCode.ONE_ARM_BANDIT_MOUNT_FASHION_RIDE_RESP, OnMountFashionRideResp);
         ProtocolManager.instance.AddProtocolListent(CommandCode.MOUNT_ACTIVITY_INFO_RESP, OnMountActResp);
         ProtocolManager.instance.AddProtocolListent(CommandCode.GEMSTONE_ACTIVITY_INFO_RESP, OnStoneActResp);
@@ -110,6 +111,7 @@ public class MountManager : ManagerTemplate<MountManager>
         ProtocolManager.instance.RemoveProtocolListent(CommandCode.MOUNT_UP_DOWN_RESP, OnMountUpDownResp);
         ProtocolManager.instance.RemoveProtocolListent(CommandCode.MOUNT_PRACTICE_RESP, OnMountPracticeResp);
         ProtocolManager.instance.RemoveProtocolListent(CommandCode.MOUNT_SKILL_PRACTICE_REQ, OnMountSkillResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MOUNT_SOUL_PRACTICE_RESP, OnMountSoulResp);
         ProtocolManager.instance.RemoveProtocolListent(CommandCode.ONE_ARM_BANDIT_MOUNT_FASHION_RIDE_RESP, OnMountFashionRideResp);
         ProtocolManager.instance.RemoveProtocolListent(CommandCode.MOUNT_ACTIVITY_INFO_RESP, OnMountActResp);
         ProtocolManager.instance.RemoveProtocolListent(CommandCode.GEMSTONE_ACTIVITY_INFO_RESP, OnStoneActResp);
@@ -167,6 +169,17 @@ public class MountManager : ManagerTemplate<MountManager>
         Panel panel = ManagerTemplate<UIManager>.instance.getPanel(MOUNT_PANEL);
         NewRideSkill view = panel != null ? panel.GetComponentInChildren<NewRideSkill>() : null;
         if (view != null) view.UpdateData(true);
+    }
+
+    /// <summary>A soul's training result (26010): its level and attributes, which the soul page and the mount equipment read.</summary>
+    private void OnMountSoulResp(params object[] args)
+    {
+        if ((int)args[0] != 0) return;
+        MountSoulPracticeResp resp = args[1] as MountSoulPracticeResp;
+        if (resp == null || resp.soul == null) return;
+        MountSoulData data = GetMountSoulRespByMountCfg(resp.mount_id);
+        data.soul = resp.soul;
+        data.attrs = resp.attrs ?? new PlayerChangeInt64[0];
     }
 
     private void OnMountFashionRideResp(params object[] args)

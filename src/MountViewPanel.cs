@@ -2,8 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The mount panel (UI/Prefab/Mount/MountPanel): one tab per page (ride, costumes, soul
-/// training, equipment...) and the currency row. The function string is the tab index.
+/// The mount panel (UI/Prefab/Mount/MountPanel): one tab per page (0 ride, 1 costumes, 2 soul
+/// training, which chooses the mount its equipment goes on, 3 skill tiers) and the currency row.
+/// The function string is the tab index. It stays open under the bag (a fitted panel), whose tips
+/// put mount equipment on the chosen mount only while this panel is open.
 /// </summary>
 public class MountViewPanel : Panel
 {

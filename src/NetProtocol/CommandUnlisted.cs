@@ -1185,8 +1185,25 @@ namespace NetProtocol
     {
     }
 
-    [Cmd(26006, typeof(NotExistResponse), typeof(MountSkillPracticeReq), "请求坐骑技能修炼")]
+    [Cmd(26006, typeof(QueryMountSkillResp), typeof(MountSkillPracticeReq), "请求坐骑技能修炼")]
     class MountSkillPracticeReqCommand : Command
+    {
+    }
+
+    [Cmd(26010, typeof(MountSoulPracticeResp), typeof(MountSoulPracticeReq), "请求坐骑器灵获得")]
+    class MountSoulPracticeRespCommand : Command
+    {
+    }
+
+    // The mount equipment's put-on and take-off that NewMountEquipProxy sends have no code of their own in the source: 26011
+    // and 26012, free codes between the soul's 26010 and the activity's 26013, are the stand-in's; the change comes back as 15145.
+    [Cmd(26011, typeof(NotExistResponse), typeof(MountPutOnEquipReq), "坐骑装备穿戴")]
+    class MountPutOnEquipReqCommand : Command
+    {
+    }
+
+    [Cmd(26012, typeof(NotExistResponse), typeof(MountTakeOffEquipReq), "坐骑装备卸下")]
+    class MountTakeOffEquipReqCommand : Command
     {
     }
 

@@ -32,7 +32,13 @@ namespace GameServer
             public readonly Dictionary<string, int> refined = new Dictionary<string, int>(), pending = new Dictionary<string, int>();
         }
         class Wing { public int cfgId, star; public int[] points; }
-        class Mount { public int cfgId, star, progress, status, operType; }
+        class Mount
+        {
+            public int cfgId, star, progress, status, operType;
+            public int fashion, skillLv, skillTimes;
+            public readonly Dictionary<int, int> fashions = new Dictionary<int, int>();  // costume id -> level
+            public readonly Dictionary<int, int> souls = new Dictionary<int, int>();     // mount (MountsoulcfgTbl) id -> soul level
+        }
         class Card { public int id, star, num; }
 
         class Growth
@@ -147,11 +153,18 @@ namespace GameServer
                 case 23001: return FashionActivate(s, g, Int("id"));
                 case 23003: return FashionDress(s, g, Int("id"));
                 case 23004: return FashionHide(s, g, Int("hidden_status"));
-                case 26000: return g.mount == null && !GiveMount(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))) };
+                case 26000: return g.mount == null && !GiveMount(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))), R(26006, MountSkill(s.role, g.mount)) };
                 case 26002: return MountRide(s.role, g, Int("oper_type"), code);
                 case 26003: return MountRide(s.role, g, Int("status"), code);
                 case 26004: return MountTrain(s, g, (long?)req["item"] ?? 0);
                 case 26024: return MountUpstage(s, g);
+                case 26006: return MountSkillUp(s, g);
+                case 26010: return MountSoulTrain(s, g, Int("mount_id"), Int("type"));
+                case 26011: return MountEquip(s, g, (long?)req["goods_id"] ?? 0, Int("mount_id"));
+                case 26012: return MountUnequip(s, (long?)req["goods_id"] ?? 0);
+                case 26023: return MountFashionActivate(s, g, Int("id"), Int("index"));
+                case 26025: return MountFashionUp(s, g, Int("id"));
+                case 26022: return MountFashionChange(s, g, Int("id"));
                 case 27000: return g.wing == null && !GiveWing(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, WingInfo(g.wing, Weigh(s.role, WingAttrs(g)))) };
                 case 27001: return WingTrain(s, g, Int("index"), Int("item"));
                 case 14003: return SkillUp(s, (int)((long?)req["skill_id"] ?? 0));
@@ -423,7 +436,7 @@ namespace GameServer
         static JObject MountInfo(Mount m, long power) => new JObject
         {
             ["cfg_id"] = m.cfgId, ["star"] = m.star, ["cur_progress"] = m.progress, ["power"] = power, ["oper_type"] = m.operType,
-            ["status"] = m.status, ["fashion"] = 0, ["fashions"] = new JArray(), ["point"] = 0,
+            ["status"] = m.status, ["fashion"] = m.fashion, ["fashions"] = new JArray(m.fashions.Select(f => new JObject { ["id"] = f.Key, ["lv"] = f.Value, ["time"] = 0 })), ["point"] = 0,
         };
 
         IEnumerable<Reply> MountRide(Role role, Growth g, int up, int code)
@@ -469,6 +482,120 @@ namespace GameServer
             if (g.mount.status == 1)
                 replies.Add(Outlook(s.role, MOUNT, g.mount.cfgId));
             return replies;
+        }
+
+        // ---- the mount's other pages: skill tiers (26006), souls (26010) and their equipment (26011/26012), costumes (26022-26025) ----
+
+        /// <summary>The mount skill's tiers of the character's career (DataMountSkillTbl, one stage), in order.</summary>
+        static List<JObject> SkillRows(Role r) => Table("DataMountSkillTbl").Where(c => (int)c["career"] == r.career).OrderBy(c => (int)c["lv"]).ToList();
+
+        JObject MountSkill(Role r, Mount m) => new JObject
+        {
+            ["lv"] = m.skillLv, ["stage"] = 1, ["times"] = m.skillTimes,
+            ["power"] = Weigh(r, SkillRows(r).Take(m.skillLv).SelectMany(c => c["attr"]).Select(a => Attr((string)a["name"], (int)a["value"]))),
+        };
+
+        /// <summary>The next tier, for its coin cost by today's upgrades (bindGold, which the skill page checks against coin), within its daily times.</summary>
+        IEnumerable<Reply> MountSkillUp(Session s, Growth g)
+        {
+            var next = g.mount == null ? null : SkillRows(s.role).ElementAtOrDefault(g.mount.skillLv);
+            var costs = next?["bindGold"] as JArray;
+            var replies = new List<Reply>();
+            if (next == null || costs.Count == 0 || g.mount.skillTimes >= (int)next["timesLimit"][0]["times"]
+                || !Charge(s.role, new (long, int)[0], new[] { ("coin", (long)costs[Math.Min(g.mount.skillTimes, costs.Count - 1)]) }, replies))
+                return Refuse(replies, R(26006, new JObject(), REFUSED));
+            g.mount.skillLv++;
+            g.mount.skillTimes++;
+            replies.Add(R(26006, MountSkill(s.role, g.mount)));
+            return replies;
+        }
+
+        /// <summary>A soul, open once the mount's stage reaches its openLv, is trained a level (to maxLevel) for bind diamonds (type 1) or diamonds (2) by its level; it gives its attributes times its level.</summary>
+        IEnumerable<Reply> MountSoulTrain(Session s, Growth g, int mountId, int type)
+        {
+            var soul = Row("MountsoulcfgTbl", c => (int)c["id"] == mountId);
+            var cur = g.mount == null ? null : Row("MountcfgTbl", c => (int)c["id"] == g.mount.cfgId);
+            int lv = g.mount?.souls.GetValueOrDefault(mountId) ?? 0;
+            var costs = soul?[type == 1 ? "bindGoldPerTime" : "goldPerTime"] as JArray;
+            var replies = new List<Reply>();
+            if (soul == null || cur == null || (int)cur["lv"] < (int)soul["openLv"] || lv >= (int)soul["maxLevel"] || (type != 1 && type != 2)
+                || !Charge(s.role, new (long, int)[0], new[] { (type == 1 ? "bind_gold" : "gold", (long)costs[Math.Min(lv, costs.Count - 1)]) }, replies))
+                return Refuse(replies, R(26010, new JObject(), REFUSED));
+            g.mount.souls[mountId] = ++lv;
+            replies.Add(R(26010, new JObject
+            {
+                ["mount_id"] = mountId, ["soul"] = new JObject { ["level"] = lv },
+                ["attrs"] = Indexed(soul["attrs"].Select(a => Attr((string)a["propertyType"], (int)a["propertyValue"] * lv))),
+            }));
+            return replies;
+        }
+
+        /// <summary>A mount equipment piece (goods type 13) from the bag to the mount's equipment, once the chosen mount's soul is at the piece's level; a piece of the same subtype goes back to the bag.</summary>
+        IEnumerable<Reply> MountEquip(Session s, Growth g, long id, int mountId)
+        {
+            var h = Of(s.role);
+            var item = h.goods.FirstOrDefault(x => x.id == id && x.location == BAG);
+            var row = item == null ? null : GoodsRow(item.goodsId);
+            if (row == null || (int)row["type"] != 13 || g.mount == null || g.mount.souls.GetValueOrDefault(mountId) < (int)row["level"])
+                return new[] { R(26011, new JObject(), REFUSED) };
+            var old = h.goods.FirstOrDefault(x => x.location == MOUNT_EQUIP && (int?)GoodsRow(x.goodsId)?["subtype"] == (int)row["subtype"]);
+            var leftBag = new Goods { id = item.id, goodsId = item.goodsId, total = 0, location = BAG, cell = item.cell };
+            var leftMount = old == null ? null : new Goods { id = old.id, goodsId = old.goodsId, total = 0, location = MOUNT_EQUIP, cell = old.cell };
+            if (old != null)
+            {
+                old.location = BAG;
+                old.cell = item.cell;
+            }
+            item.location = MOUNT_EQUIP;
+            item.cell = (int)row["subtype"] - 1300;
+            return new[] { Changed(BAG, leftBag, old), Changed(MOUNT_EQUIP, leftMount, item), PowerPush(s.role, h) };
+        }
+
+        IEnumerable<Reply> MountUnequip(Session s, long id)
+        {
+            var h = Of(s.role);
+            var item = h.goods.FirstOrDefault(x => x.id == id && x.location == MOUNT_EQUIP);
+            if (item == null || h.goods.Count(x => x.location == BAG) >= h.bagCells)
+                return new[] { R(26012, new JObject(), REFUSED) };
+            var left = new Goods { id = item.id, goodsId = item.goodsId, total = 0, location = MOUNT_EQUIP, cell = item.cell };
+            item.location = BAG;
+            item.cell = Enumerable.Range(1, h.bagCells).First(c => !h.goods.Any(x => x.location == BAG && x.cell == c));
+            return new[] { Changed(MOUNT_EQUIP, left), Changed(BAG, item), PowerPush(s.role, h) };
+        }
+
+        static JObject FashionRow(int id, int lv) => Row("MountFashionDataTbl", c => (int)c["id"] == id && (int)c["level"] == lv);
+
+        /// <summary>A costume is activated at level 1 for the goods of its cost entry (index, 1-based).</summary>
+        IEnumerable<Reply> MountFashionActivate(Session s, Growth g, int id, int index)
+        {
+            var cost = (FashionRow(id, 1)?["cost"] as JArray)?.ElementAtOrDefault(index - 1);
+            var replies = new List<Reply>();
+            if (cost == null || g.mount == null || g.mount.fashions.ContainsKey(id) || !Charge(s.role, GoodsCost(cost["cost"]), new (string, long)[0], replies))
+                return Refuse(replies, R(26023, new JObject(), REFUSED));
+            g.mount.fashions[id] = 1;
+            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
+            return replies;
+        }
+
+        /// <summary>An owned costume is raised a level, to the last row of the table, for its level's lvCost.</summary>
+        IEnumerable<Reply> MountFashionUp(Session s, Growth g, int id)
+        {
+            int lv = g.mount?.fashions.GetValueOrDefault(id) ?? 0;
+            var replies = new List<Reply>();
+            if (lv == 0 || FashionRow(id, lv + 1) == null || !Charge(s.role, GoodsCost(FashionRow(id, lv)["lvCost"]), new (string, long)[0], replies))
+                return Refuse(replies, R(26025, new JObject(), REFUSED));
+            g.mount.fashions[id] = lv + 1;
+            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
+            return replies;
+        }
+
+        /// <summary>The mount takes an owned costume's look, or its own (id 0).</summary>
+        IEnumerable<Reply> MountFashionChange(Session s, Growth g, int id)
+        {
+            if (g.mount == null || (id != 0 && !g.mount.fashions.ContainsKey(id)))
+                return new[] { R(26022, new JObject(), REFUSED) };
+            g.mount.fashion = id;
+            return new[] { R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))) };
         }
 
         // ---- wings (27000/27001): the first wing of the career, trained once the level its row asks is reached ----
