@@ -239,6 +239,108 @@ public class GrowthJobsTests
         }
     }
 
+    /// <summary>Mount skill tiers (job 34): the skill page's upgrade takes the tier's coin (500) and raises the tier; the next one (2000) is more than the purse, which the page refuses.</summary>
+    [Fact]
+    public void MountSkillTierIsRaisedForCoin()
+    {
+        using (var town = new WaysInTests.Town("hoofer"))
+        {
+            NewRideSkill skill = OpenMountPage<NewRideSkill>(town, 3);
+            CrossBattleTests.Until(() => skill.nLv.text == "一阶0级" && skill.nSkillName.text == "Swift hooves", "the first tier");
+            CrossBattleTests.Click(skill.nClickUp);
+            CrossBattleTests.Until(() => skill.nLv.text == "一阶1级" && PlayerManager.me.coin == 600, "the tier raised for its coin");
+            CrossBattleTests.Click(skill.nClickUp);
+            CrossBattleTests.Tip("你的绑定金币不足,无法升级");
+            Assert.Equal(1, MountManager.instance.nQMSR.lv);
+        }
+    }
+
+    /// <summary>Mount costumes (job 34): a costume short of its feed cannot be activated (its where-from shows the feed); with the feed it is activated, worn and its look named on the ride page.</summary>
+    [Fact]
+    public void MountCostumeIsActivatedAndWorn()
+    {
+        using (var town = new WaysInTests.Town("dresser"))
+        {
+            ServerItemsTests.Gm("!goods 800002 1");
+            CrossBattleTests.Until(() => ItemManager.instance.SpecifyItemCount(800002) == 1, "a feed");
+            NewMountFashionPanel fashion = OpenMountPage<NewMountFashionPanel>(town, 1);
+            CrossBattleTests.Until(() => fashion.txtCost.text == "1/2" && !fashion.btnActive.isEnabled, "the costume short of its feed");
+            CrossBattleTests.Click(fashion.btnGetMetaial);
+            CrossBattleTests.Until(() => CrossBattleTests.Active<AlertPanel>()?.name == "AlertPanelMaterialWhereFrom", "the feed's where-from");
+            ServerItemsTests.Gm("!goods 800002 1");
+            CrossBattleTests.Until(() => ItemManager.instance.SpecifyItemCount(800002) == 2, "the second feed");
+            MountViewPanel panel = CrossBattleTests.Active<MountViewPanel>();
+            CrossBattleTests.Click(panel.togPageList[0]);
+            CrossBattleTests.Click(panel.togPageList[1]);
+            CrossBattleTests.Until(() => fashion.btnActive.isEnabled, "the costume affordable");
+            CrossBattleTests.Click(fashion.btnActive);
+            CrossBattleTests.Until(() => fashion.btnHuanHua.gameObject.activeInHierarchy, "the costume owned");
+            CrossBattleTests.Click(fashion.btnHuanHua);
+            CrossBattleTests.Until(() => fashion.btnCancle.gameObject.activeInHierarchy && MountManager.instance.MountInfo.fashion == 1, "the costume worn");
+            Assert.Equal(0, ItemManager.instance.SpecifyItemCount(800002));
+            CrossBattleTests.Click(panel.togPageList[0]);
+            CrossBattleTests.Until(() => CrossBattleTests.Active<NewRideProperty>()?.nRideName.text == "Cloud horse", "the look on the ride page");
+        }
+    }
+
+    /// <summary>Mount souls (job 34): the second stage's soul is locked at the first stage; the first one's training is refused without bind diamonds and then takes 100 for a level, whose attack the page shows.</summary>
+    [Fact]
+    public void MountSoulIsTrainedWithBindDiamonds()
+    {
+        using (var town = new WaysInTests.Town("souler"))
+        {
+            TrainPageView soul = OpenMountPage<TrainPageView>(town, 2);
+            CrossBattleTests.Click(soul.mountListView.MountShowList[1].btnMount);
+            CrossBattleTests.Click(soul.mountInfoView.btnBindGoldTrain);
+            CrossBattleTests.Tip("该兽魂暂未解锁");
+            CrossBattleTests.Click(soul.mountListView.MountShowList[0].btnMount);
+            CrossBattleTests.Click(soul.mountInfoView.btnBindGoldTrain);
+            CrossBattleTests.Tip("Not enough currency");
+            ServerItemsTests.Gm("!money bind_gold 100");
+            CrossBattleTests.Until(() => PlayerManager.me.bind_gold == 100, "the bind diamonds");
+            CrossBattleTests.Click(soul.mountInfoView.btnBindGoldTrain);
+            CrossBattleTests.Until(() => soul.mountInfoView.txtLevel.text == "1/2" && soul.mountInfoView.propertyView.propertyUnits[0].txtValue.text == "10" && PlayerManager.me.bind_gold == 0, "the soul's first level");
+        }
+    }
+
+    /// <summary>Mount equipment (job 34): with the soul page open under the bag, a bag piece's equip puts it on the chosen mount if its soul has the piece's level (the level-2 horseshoe is refused, the level-1 saddle goes on and leaves the bag).</summary>
+    [Fact]
+    public void MountEquipmentGoesOnTheChosenMount()
+    {
+        using (var town = new WaysInTests.Town("saddler"))
+        {
+            ServerItemsTests.Gm("!goods 830001 1");
+            ServerItemsTests.Gm("!goods 830002 1");
+            ServerItemsTests.Gm("!money bind_gold 100");
+            CrossBattleTests.Until(() => ItemManager.instance.SpecifyItemCount(830002) == 1 && PlayerManager.me.bind_gold == 100, "the pieces and bind diamonds");
+            TrainPageView soul = OpenMountPage<TrainPageView>(town, 2);
+            CrossBattleTests.Click(soul.mountInfoView.btnBindGoldTrain);
+            CrossBattleTests.Until(() => soul.mountInfoView.txtLevel.text == "1/2", "the soul's first level");
+            CrossBattleTests.Click(town.Ui.subMenuGroup.btnBackpack);
+            Action<long> equip = goodsId =>
+            {
+                CrossBattleTests.Click(CrossBattleTests.Until(() => UnityEngine.Object.FindObjectsOfType<BackpackSlot>().FirstOrDefault(sl => sl.gameObject.activeInHierarchy && sl.slotItem?.itemcfg.id == goodsId), "the piece in the bag").btnCusSlot);
+                CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<NewNormalTips>(), "its tips").transform.Find("zb"));
+            };
+            equip(830002);
+            CrossBattleTests.Tip("兽魂等级小于装备等级,无法装备.");
+            equip(830001);
+            CrossBattleTests.Until(() => ItemManager.instance.MountEquipList.Any(i => i.itemcfg.id == 830001) && ItemManager.instance.SpecifyItemCount(830001) == 0, "the saddle on the mount");
+            Assert.NotNull(CrossBattleTests.Active<MountViewPanel>());
+        }
+    }
+
+    /// <summary>The mount panel at level 20 (the mount's), its page of that tab.</summary>
+    static T OpenMountPage<T>(WaysInTests.Town town, int tab) where T : UnityEngine.Component
+    {
+        ServerItemsTests.Gm("!level 20");
+        CrossBattleTests.Until(() => PlayerManager.me.lv == 20, "level 20");
+        OpenMount(town);
+        CrossBattleTests.Until(() => MountManager.instance.MountInfo != null, "the mount");
+        CrossBattleTests.Click(CrossBattleTests.Active<MountViewPanel>().togPageList[tab]);
+        return CrossBattleTests.Until(() => CrossBattleTests.Active<T>(), typeof(T).Name);
+    }
+
     /// <summary>The mount panel from the main menu's Mount function; its ride page's view.</summary>
     static NewRideProperty OpenMount(WaysInTests.Town town)
     {
