@@ -548,7 +548,7 @@ namespace GameServer
             }
             item.location = MOUNT_EQUIP;
             item.cell = (int)row["subtype"] - 1300;
-            return new[] { Changed(BAG, leftBag, old), Changed(MOUNT_EQUIP, leftMount, item), PowerPush(s.role, h) };
+            return new[] { Changed(BAG, leftBag, old), Changed(MOUNT_EQUIP, leftMount, item) };
         }
 
         IEnumerable<Reply> MountUnequip(Session s, long id)
@@ -560,7 +560,7 @@ namespace GameServer
             var left = new Goods { id = item.id, goodsId = item.goodsId, total = 0, location = MOUNT_EQUIP, cell = item.cell };
             item.location = BAG;
             item.cell = Enumerable.Range(1, h.bagCells).First(c => !h.goods.Any(x => x.location == BAG && x.cell == c));
-            return new[] { Changed(MOUNT_EQUIP, left), Changed(BAG, item), PowerPush(s.role, h) };
+            return new[] { Changed(MOUNT_EQUIP, left), Changed(BAG, item) };
         }
 
         static JObject FashionRow(int id, int lv) => Row("MountFashionDataTbl", c => (int)c["id"] == id && (int)c["level"] == lv);
