@@ -749,4 +749,42 @@ public class ServerItemsTests
             }
         }
     }
+
+    /// <summary>Part strengthening (jobs 29, 30) on the sheet's strengthen tab: the weapon part with the sword worn takes
+    /// NewStrengthenTbl's cost (500 coin and a stone, then 1000 and two) and rises to +1, then to its highest level (+2),
+    /// which the page tells; the part's level shows on the part and in the worn sword's tip.</summary>
+    [Fact]
+    public void PartStrengthenOnTheSheetShowsOnThePartAndInTheTip()
+    {
+        using (var town = new WaysInTests.Town("parter"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            int sword = PlayerManager.me.career * 1000 + 11;
+            Gm("!level 10");
+            Gm("!money coin 1500");
+            Gm("!goods " + sword + " 1");
+            Gm("!goods 420001 3");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(420001) == 3, "the sword and stones");
+            long coin = PlayerManager.me.coin;
+            Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = items.BackpackList.Single(i => i.itemcfg.id == sword).miteminfo.id });
+            CrossBattleTests.Until(() => items.EquipList.Any(e => e.itemcfg.id == sword), "the sword worn");
+
+            CrossBattleTests.Click(town.Ui.btnPlayerICON);
+            RoleComPanel sheet = CrossBattleTests.Until(() => CrossBattleTests.Active<RoleComPanel>(), "the sheet");
+            CrossBattleTests.Click(sheet.btnGrid.transform.Find("05"));
+            NewStrengthItem weapon = CrossBattleTests.Until(() => sheet.GetComponentsInChildren<NewStrengthItem>().FirstOrDefault(i => i.cachedColumn == 1 && i.gameObject.activeInHierarchy), "the weapon part");
+            CrossBattleTests.Click(weapon);
+            NewStrengthRightItem right = sheet.GetComponentInChildren<NewStrengthRightItem>();
+            CrossBattleTests.Until(() => right.costMeterialCount.text.EndsWith("3/1"), "the part chosen");
+            CrossBattleTests.Click(right.btnStrengthen);
+            CrossBattleTests.Until(() => weapon.txtLevel.text == "+1" && right.costMeterialCount.text.EndsWith("2/2") && PlayerManager.me.coin == coin - 500, "+1");
+            CrossBattleTests.Click(right.btnStrengthen);
+            CrossBattleTests.Until(() => weapon.txtLevel.text == "+2" && right.txtStrengthenHint.text.EndsWith("highest level") && PlayerManager.me.coin == coin - 1500, "+2, the highest");
+
+            CrossBattleTests.Click(sheet.btnGrid.transform.Find("0"));
+            CrossBattleTests.Click(sheet.nRoleViewClone.GetComponentsInChildren<UIEquipmentSlot>().First(e => e.name == "equip1").transform.Find("btnSlot"));
+            NewNormalTips tip = CrossBattleTests.Until(() => CrossBattleTests.Active<NewNormalTips>(), "the sword's tip");
+            Assert.Equal("[00ff00]强化: +2", tip.nEndLab.text);
+        }
+    }
 }

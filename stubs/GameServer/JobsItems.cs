@@ -45,6 +45,7 @@ namespace GameServer
             public readonly HashSet<int> vipRewardsTaken = new HashSet<int>();      // VIP levels whose gift was taken
             public int bagCells = BAG_CELLS, vipCells;  // the bag's size and the cell tiers bought (15200, CellbuycfgTbl)
             public int innerLv, innerValue, innerExchanges;
+            public readonly Dictionary<int, int> parts = new Dictionary<int, int>();  // part strengthening levels (the sheet's strengthen tab), by equipment place
             public readonly Dictionary<DateTime, long> goldSpent = new Dictionary<DateTime, long>();  // diamonds (gold) paid, by day (the spending rebate)
         }
 
@@ -71,7 +72,7 @@ namespace GameServer
             var h = Of(s.role);
             switch (code)
             {
-                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG).Concat(((int?)req["location"] ?? BAG) == BAG ? new[] { R(13432, InnerInfo(s.role, h)), R(15811, GemInfo(h)), R(46024, NewShops(h, Table("DataNewShopTbl").Select(r => (int)r["id"]))) } : new Reply[0]);
+                case 15510: return StoreList(s, h, (int?)req["location"] ?? BAG).Concat(((int?)req["location"] ?? BAG) == BAG ? new[] { R(13432, InnerInfo(s.role, h)), R(15811, GemInfo(h)), R(15000, PartsInfo(h)), R(46024, NewShops(h, Table("DataNewShopTbl").Select(r => (int)r["id"]))) } : new Reply[0]);
                 case 15200: return BuyCells(s, h, (int?)req["vip_cell"] ?? 0);
                 case 15142: return new[] { R(code, new JObject { ["cell_num"] = h.goods.Count(g => g.location == STONES) }) };
                 case 15532: return Sort(s, h, (int?)req["location"] ?? BAG);
@@ -83,6 +84,7 @@ namespace GameServer
                 case 15152: return Move(h, req["ids"] as JArray, WAREHOUSE, BAG, 15140);
                 case 15600: return NpcBuy(s, h, (int?)req["shop_id"] ?? 0, (long?)req["shop_item_id"] ?? 0);
                 case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
+                case 15001: return StrengthenPart(s, h, (int?)req["loc"] ?? 0);
                 case 15530: return Equip(s, h, (long?)req["id"] ?? 0);
                 case 15531: return Unequip(s, h, (long?)req["id"] ?? 0);
                 case 13329: return Rename(s, h, ((string)req["new_name"] ?? "").Trim());
@@ -362,7 +364,7 @@ namespace GameServer
 
         static int SellPrice(long goodsId) => (int?)GoodsRow(goodsId)?["sellPrice"] ?? 0;
 
-        /// <summary>The character's power: each worn piece's properties (and +10% a strengthening level) weighed by PowercfgTbl, plus inlaid gems, learnt guild skills and the growth parts.</summary>
+        /// <summary>The character's power: each worn piece's properties (and +10% a strengthening level, and its place's part strengthening rate) weighed by PowercfgTbl, plus inlaid gems, learnt guild skills and the growth parts.</summary>
         long Power(Role r, Holdings h) => EquipPower(r, h) + Weigh(r, GuildSkillAttrs(r).Concat(GrowthAttrs(r)));
 
         /// <summary>The worn pieces' and inlaid gems' part of the power (the equipment board ranks by it).</summary>
@@ -372,7 +374,7 @@ namespace GameServer
             long power = 0;
             foreach (var g in h.goods.Where(x => x.location == EQUIPMENT))
                 foreach (var p in GoodsRow(g.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray())
-                    power += (weights.TryGetValue((string)p["propertyType"] ?? "", out int w) ? w : 0) * ((int?)p["propertyValue"] ?? 0) * (10 + g.strengthen) / 1000;
+                    power += (weights.TryGetValue((string)p["propertyType"] ?? "", out int w) ? w : 0) * ((int?)p["propertyValue"] ?? 0) * (100 + 10 * g.strengthen + PartRate(h, g)) / 10000;
             foreach (var gem in h.gems.Values)
                 foreach (var p in GoodsRow(gem)?["otherProperty"] ?? new JArray())
                     power += (weights.TryGetValue((string)p["propertyName"] ?? "", out int w) ? w : 0) * ((int?)p["num"] ?? 0) / 100;
@@ -395,7 +397,7 @@ namespace GameServer
             ("critical", "critical", 48), ("critical_resist", "criticalResist", 49), ("hit", "hit", 50), ("dodge", "dodge", 51),
         };
 
-        /// <summary>The character's attributes: its career's PlayerlvcfgTbl row at its level (the last row below it) plus each worn piece's properties, +10% a strengthening level, and what the growth parts give.</summary>
+        /// <summary>The character's attributes: its career's PlayerlvcfgTbl row at its level (the last row below it) plus each worn piece's properties, +10% a strengthening level and its place's part strengthening rate, and what the growth parts give.</summary>
         JObject Attributes(Role r, Holdings h)
         {
             var lv = Table("PlayerlvcfgTbl").Where(x => (int?)x["career"] == r.career && (int?)x["level"] <= r.level).OrderBy(x => (int?)x["level"]).LastOrDefault();
@@ -405,7 +407,7 @@ namespace GameServer
             foreach (var g in h.goods.Where(x => x.location == EQUIPMENT))
                 foreach (var p in GoodsRow(g.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray())
                     if (a[(string)p["propertyType"] ?? ""] is JToken v)
-                        a[(string)p["propertyType"]] = (long)v + ((int?)p["propertyValue"] ?? 0) * (10 + g.strengthen) / 10;
+                        a[(string)p["propertyType"]] = (long)v + ((int?)p["propertyValue"] ?? 0) * (100 + 10 * g.strengthen + PartRate(h, g)) / 100;
             foreach (var p in GrowthAttrs(r))
                 if (a[(string)p["propertyType"] ?? ""] is JToken v)
                     a[(string)p["propertyType"]] = (long)v + ((int?)p["propertyValue"] ?? 0);
@@ -513,6 +515,33 @@ namespace GameServer
             var used = materials.Select(m => Take(h, m.Item1, m.Item2)).ToArray();
             g.strengthen++;
             return new[] { Changed(g.location, g), Changed(BAG, used), Money(s.role, h), PowerPush(s.role, h), R(15554, Result(1)) };  // the page refreshes from the bag on 15554
+        }
+
+        // Part strengthening (the character sheet's strengthen tab): each equipment place (1..10) has its own level,
+        // which the piece worn there takes. Level n+1 takes NewStrengthenTbl's row n+1: its costCurs and costGoods,
+        // and succeeds by its upChance (of 10000), else drops a level by its downChance (res 2) or keeps it (res 0).
+        // A place with nothing worn, at the table's last level, or a short purse or bag is refused and nothing is taken.
+        const int PARTS = 10;
+
+        static JObject PartsInfo(Holdings h) => new JObject
+        {
+            ["stren"] = new JArray(Enumerable.Range(1, PARTS).Select(loc => new JObject { ["loc"] = loc, ["lv"] = h.parts.TryGetValue(loc, out int lv) ? lv : 0 })),
+        };
+
+        /// <summary>The propertyRate (percent) of the part strengthening level of the place a worn piece is in.</summary>
+        static int PartRate(Holdings h, Goods g) => (int?)Table("NewStrengthenTbl").FirstOrDefault(r => h.parts.TryGetValue(g.cell, out int lv) && (int?)r["strengthenLevel"] == lv)?["propertyRate"] ?? 0;
+
+        IEnumerable<Reply> StrengthenPart(Session s, Holdings h, int loc)
+        {
+            int lv = h.parts.TryGetValue(loc, out int had) ? had : 0;
+            var row = h.goods.Any(x => x.location == EQUIPMENT && x.cell == loc) ? Table("NewStrengthenTbl").FirstOrDefault(r => (int?)r["strengthenLevel"] == lv + 1) : null;
+            var materials = (row?["costGoods"] as JArray ?? new JArray()).Select(m => ((long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0)).ToList();
+            if (row == null || materials.Any(m => h.goods.Where(x => x.location == BAG && x.goodsId == m.Item1).Sum(x => x.total) < m.Item2) || !PayAll(h, row["costCurs"]))
+                return new[] { R(15001, new JObject { ["loc"] = loc, ["res"] = 0, ["lv"] = lv }, REFUSED) };
+            var used = materials.Select(m => Take(h, m.Item1, m.Item2)).ToArray();
+            int res = luck.Next(10000) < ((int?)row["upChance"] ?? 0) ? 1 : lv > 0 && luck.Next(10000) < ((int?)row["downChance"] ?? 0) ? 2 : 0;
+            h.parts[loc] = lv = res == 1 ? lv + 1 : res == 2 ? lv - 1 : lv;
+            return new[] { Changed(BAG, used), Money(s.role, h), R(15001, new JObject { ["loc"] = loc, ["res"] = res, ["lv"] = lv }), PowerPush(s.role, h) };
         }
 
         // Recycling (decompose) equipment from the bag: each piece goes, and its GoodscfgTbl sell price
