@@ -787,4 +787,46 @@ public class ServerItemsTests
             Assert.Equal("[00ff00]强化: +2", tip.nEndLab.text);
         }
     }
+
+    /// <summary>The character sheet (job 29): rename with the panel's random name; the head image uploaded (the device's
+    /// picture's address sent as the icon URL); the location shown; reincarnation's tab (open from level 30): two exchanges
+    /// fill the inner value and the level-up takes it, the page showing the new level's power.</summary>
+    [Fact]
+    public void SheetRenamesUploadsTheHeadShowsTheLocationAndReincarnates()
+    {
+        using (var town = new WaysInTests.Town("sheeter"))
+        {
+            Gm("!level 30");
+            Gm("!money gold 150");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 30 && PlayerManager.me.gold == 150, "level 30 and gold");
+            CrossBattleTests.Click(town.Ui.btnPlayerICON);
+            RoleComPanel sheet = CrossBattleTests.Until(() => CrossBattleTests.Active<RoleComPanel>(), "the sheet");
+
+            CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<RoleInfoView>(), "the role page").transform.Find("changeNameBtn"));
+            ChangeNamePanel rename = CrossBattleTests.Until(() => CrossBattleTests.Active<ChangeNamePanel>() is ChangeNamePanel p && p.mNameInput.value.Length > 0 ? p : null, "the rename panel's name");
+            rename.mNameInput.value = "";
+            CrossBattleTests.Click(rename.transform.Find("btnRandom"));
+            string random = CrossBattleTests.Until(() => rename.mNameInput.value.Length > 0 ? rename.mNameInput.value : null, "a random name");
+            CrossBattleTests.Click(rename.transform.Find("btnEnsure"));
+            CrossBattleTests.Until(() => PlayerManager.me.nick_name == random && PlayerManager.me.gold == 50, "renamed");
+
+            CrossBattleTests.Click(sheet.nRoleViewClone.transform.Find("RolePanel_new/btnViewHeadImg"));
+            HeadImageView head = CrossBattleTests.Until(() => CrossBattleTests.Active<HeadImageView>(), "the head page");
+            CrossBattleTests.Click(head.btnUploadImg);
+            CrossBattleTests.Until(() => PlayerManager.me.icon_url.StartsWith("http://"), "the uploaded head image");
+            CrossBattleTests.Click(head.btnShow);
+            CrossBattleTests.Until(() => PlayerManager.me.is_show_location == 1 && head.txtAddress.text == OTManager.Get("gpsLocationNo"), "the location shown");
+
+            CrossBattleTests.Click(sheet.btnGrid.transform.Find("50"));
+            ReincarnationView inner = CrossBattleTests.Until(() => CrossBattleTests.Active<ReincarnationView>(), "the reincarnation page");
+            CrossBattleTests.Click(inner.transform.Find("btnExchange"));
+            CrossBattleTests.Until(() => PlayerManager.me.inner_value == 50, "one exchange");
+            CrossBattleTests.Click(inner.transform.Find("btnExchange"));
+            CrossBattleTests.Until(() => PlayerManager.me.inner_value == 100, "two exchanges");
+            CrossBattleTests.Click(inner.transform.Find("btnReincarnation"));
+            CrossBattleTests.Until(() => PlayerManager.me.inner_lv == 1 && PlayerManager.me.inner_value == 0, "reincarnated");
+            Assert.NotEqual("0", inner.transform.Find("txtPower").GetComponent<UILabel>().text);
+            Assert.Equal(ManagerTemplate<PlayerManager>.instance.InnerInfoResp.power.ToString(), inner.transform.Find("txtPower").GetComponent<UILabel>().text);
+        }
+    }
 }

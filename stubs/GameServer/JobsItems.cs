@@ -46,6 +46,8 @@ namespace GameServer
             public int bagCells = BAG_CELLS, vipCells;  // the bag's size and the cell tiers bought (15200, CellbuycfgTbl)
             public int innerLv, innerValue, innerExchanges;
             public readonly Dictionary<int, int> parts = new Dictionary<int, int>();  // part strengthening levels (the sheet's strengthen tab), by equipment place
+            public byte showLocation;       // the head page's location privacy (13388; PlayerAllInfo.is_show_location, 0 hidden)
+            public string iconUrl = "";     // the head image uploaded (13332; PlayerAllInfo.icon_url)
             public readonly Dictionary<DateTime, long> goldSpent = new Dictionary<DateTime, long>();  // diamonds (gold) paid, by day (the spending rebate)
         }
 
@@ -88,6 +90,8 @@ namespace GameServer
                 case 15530: return Equip(s, h, (long?)req["id"] ?? 0);
                 case 15531: return Unequip(s, h, (long?)req["id"] ?? 0);
                 case 13329: return Rename(s, h, ((string)req["new_name"] ?? "").Trim());
+                case 13388: h.showLocation = (byte)((int?)req["is_show"] == 1 ? 1 : 0); return new[] { R(13018, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = 80, ["data"] = h.showLocation }) }) };
+                case 13332: h.iconUrl = (string)req["icon_url"] ?? ""; return new Reply[0];
                 case 15808: return Inlay(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0, (long?)req["goodsid"] ?? 0);
                 case 15809: return TearDown(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0);
                 case 15812: return GemLevelUp(s, h, (int?)req["column"] ?? 0, (int?)req["cell"] ?? 0);
@@ -1005,7 +1009,8 @@ namespace GameServer
 
         // Reincarnation (the character sheet's inner tab): exchanging pays InnerExchangeDataTbl's cost
         // for the character's level and adds its inner value (5 a day); levelling up needs DataInnerTbl's
-        // reqInnerValue and pays its reqCurs. Inner value and level go out as 13018 (81, 82) and 13432.
+        // reqInnerValue and pays its reqCurs. Inner value and level go out as 13432 and then 13018 (81, 82),
+        // on which the sheet's page refreshes (its power from the 13432 before).
         const int INNER_EXCHANGES = 5;
 
         // The power of the inner level: its DataInnerTbl row's added properties weighed by PowercfgTbl, as Power weighs them.
@@ -1030,7 +1035,7 @@ namespace GameServer
                 return new[] { R(13430, new JObject { ["result"] = 0 }) };
             h.innerExchanges++;
             h.innerValue += (int?)row["innerExp"] ?? 0;
-            return new[] { R(13430, new JObject { ["result"] = 1 }), Money(s.role, h), InnerPush(s.role, h), R(13432, InnerInfo(s.role, h)) };
+            return new[] { R(13430, new JObject { ["result"] = 1 }), Money(s.role, h), R(13432, InnerInfo(s.role, h)), InnerPush(s.role, h) };
         }
 
         IEnumerable<Reply> InnerLevelUp(Session s, Holdings h)
@@ -1041,7 +1046,7 @@ namespace GameServer
                 return new[] { R(13431, new JObject { ["result"] = 0 }) };
             h.innerValue -= (int?)cur["reqInnerValue"] ?? 0;
             h.innerLv++;
-            return new[] { R(13431, new JObject { ["result"] = 1 }), Money(s.role, h), InnerPush(s.role, h), R(13432, InnerInfo(s.role, h)) };
+            return new[] { R(13431, new JObject { ["result"] = 1 }), Money(s.role, h), R(13432, InnerInfo(s.role, h)), InnerPush(s.role, h) };
         }
 
         static JObject FundState(Holdings h) => new JObject

@@ -285,7 +285,7 @@ namespace GameServer
             ["id"] = r.id, ["server_no"] = 1, ["sex"] = r.sex, ["lv"] = r.level, ["career"] = r.career,
             ["exp"] = PlaceOf(r).exp, ["max_exp"] = MaxExp(r.level), ["coin"] = Of(r).coin, ["gold"] = Of(r).gold, ["bind_gold"] = Of(r).bindGold, ["hp"] = PlaceOf(r).hp, ["hp_lim"] = PlaceOf(r).hpMax, ["mp"] = PlaceOf(r).mp, ["mp_lim"] = PlaceOf(r).mpMax,
             ["walk_speed"] = 150, ["run_speed"] = 250, ["create_time"] = r.createTime, ["nick_name"] = r.name, ["vip"] = Of(r).vip,
-            ["team_id"] = SocialOf(r.id).team, ["guild_id"] = GuildOf(r.id)?.id ?? 0, ["guild_name"] = GuildOf(r.id)?.name ?? "", ["icon_url"] = "", ["location_info"] = "", ["jpush_tag"] = "",
+            ["team_id"] = SocialOf(r.id).team, ["guild_id"] = GuildOf(r.id)?.id ?? 0, ["guild_name"] = GuildOf(r.id)?.name ?? "", ["icon_url"] = Of(r).iconUrl, ["location_info"] = "", ["jpush_tag"] = "", ["is_show_location"] = Of(r).showLocation,
             ["outlook_property"] = new JArray(), ["buff_infos"] = new JArray(), ["stren"] = PartsInfo(Of(r))["stren"],
         };
     }

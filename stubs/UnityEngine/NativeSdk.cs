@@ -3,7 +3,8 @@
 // comes from a settings file (env SERVERINFO_XML = path) or, by default, points every server at
 // 127.0.0.1 (env GAME_SERVER_PORT, default 4301; env GAME_HTTP_URL, default http://127.0.0.1:8080/).
 // There is no native login window (login goes through the game's local login page) and no native
-// payment: calls the device has nothing to answer for return null.
+// payment: calls the device has nothing to answer for return null. The head image upload picks the
+// device's picture and answers, as the native side does, through the callback its Init named.
 using System;
 using System.IO;
 using System.Linq;
@@ -13,10 +14,26 @@ namespace UnityEngine
 {
     public static class NativeSdk
     {
+        // The game object (found by its name when Init(objectName, method) is called; the engine's object is
+        // renamed later) and the method each native class calls back.
+        static readonly System.Collections.Generic.Dictionary<string, (GameObject target, string method)> callbacks = new System.Collections.Generic.Dictionary<string, (GameObject, string)>();
+
         public static object Call(string javaClass, string method, object[] args)
         {
             switch (method)
             {
+                case "Init":
+                    if (args.Length > 1)
+                        callbacks[javaClass] = (GameObject.Find(args[0] as string), args[1] as string);
+                    return null;
+                case "startImageUpload":
+                    // The picture, as uploaded to the avatar address (the Voice/Url of the server info, HeadImageLogic's
+                    // "rs/updown/img_sound"), is named by server and player; its URL is called back (result 1).
+                    var voice = System.Text.RegularExpressions.Regex.Match(ServerInfoXml(), "<Voice Url=\"([^\"]*)\"");
+                    string url = (voice.Success ? voice.Groups[1].Value : "http://127.0.0.1:4301/") + "rs/updown/img_sound/" + args[0] + "_" + args[1] + ".png";
+                    if (callbacks.TryGetValue(javaClass, out var back))
+                        back.target?.SendMessage(back.method, "{\"result\":1,\"value\":\"" + url + "\"}");
+                    return null;
                 case "GetText":
                     return ServerInfoXml();
                 case "GetDeviceID":
