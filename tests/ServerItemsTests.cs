@@ -432,6 +432,34 @@ public class ServerItemsTests
         }
     }
 
+    /// <summary>Gems (job 31): the second socket takes green gems (subtype 3102) and says so; the Emerald, the green gem, goes into it and is named there.</summary>
+    [Fact]
+    public void SecondSocketTakesTheGreenGem()
+    {
+        using (var world = new World("Emeralds"))
+        {
+            ItemManager items = EnterWithBag(world);
+            try
+            {
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 410011 });
+                Pump(() => items.SpecifyItemCount(410011) == 1, world.Log);
+                var view = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/BackPack/StoneView") as GameObject).GetComponent<StoneView>();
+                PlayerLoop.Run(2);
+                Func<EquipedStoneItem> second = () => view.GetComponentsInChildren<EquipedStoneItem>().FirstOrDefault(g => g.name.StartsWith("equippedStoneItem(") && g.sb.mGCI?.cell == 2);
+                Assert.Equal("[44fd6c]绿宝石", Until(second).sb.nItemName.text);
+                Assert.Equal("Green gems", second().tips_canEquip.text);
+                Do("click " + Program.PathOf(Until(() => view.GetComponentsInChildren<EquipedStoneItem>().FirstOrDefault(g => g.name.StartsWith("canEquipStoneItem(") && g.gameObject.activeInHierarchy)).button.transform));
+                Pump(() => ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells.First(c => c.cell == 2).goods_id == 410011, world.Log);
+                view.RefreshAll();
+                Until(() => second()?.nameLabel.text == "Emerald Lv1" ? "" : null, world.Log);
+            }
+            finally
+            {
+                LeaveBag();
+            }
+        }
+    }
+
     /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; with gold from the GM a buy takes the price and fills the bag.</summary>
     [Fact]
     public void MallListsItsGoodsAndBuysWithGold()
@@ -827,6 +855,23 @@ public class ServerItemsTests
             CrossBattleTests.Until(() => PlayerManager.me.inner_lv == 1 && PlayerManager.me.inner_value == 0, "reincarnated");
             Assert.NotEqual("0", inner.transform.Find("txtPower").GetComponent<UILabel>().text);
             Assert.Equal(ManagerTemplate<PlayerManager>.instance.InnerInfoResp.power.ToString(), inner.transform.Find("txtPower").GetComponent<UILabel>().text);
+        }
+    }
+
+    /// <summary>Item tips (job 27): the bag's Mount feed shows its whole tip (its use level and description), not only its title.</summary>
+    [Fact]
+    public void MountFeedTipShowsItsDescription()
+    {
+        using (var town = new WaysInTests.Town("feeder"))
+        {
+            Gm("!goods 800002 1");
+            CrossBattleTests.Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(800002) == 1, "the mount feed");
+            CrossBattleTests.Click(town.Ui.subMenuGroup.btnBackpack);
+            BackPackPanel bag = CrossBattleTests.Until(() => CrossBattleTests.Active<BackPackPanel>(), "the bag");
+            CrossBattleTests.Click(CrossBattleTests.Until(() => bag.bStorage.slotlist.FirstOrDefault(s => s.slotItem?.itemcfg.id == 800002), "the feed").btnCusSlot);
+            NewNormalTips tip = CrossBattleTests.Until(() => CrossBattleTests.Active<NewNormalTips>(), "the feed's tip");
+            Assert.Equal("Mount feed", tip.nTitle.text);
+            Assert.Equal("Trains a mount.", tip.nItemDec1.text);
         }
     }
 }
