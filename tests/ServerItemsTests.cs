@@ -432,6 +432,34 @@ public class ServerItemsTests
         }
     }
 
+    /// <summary>Gems (job 31): the second socket takes green gems (subtype 3102) and says so; the Emerald, the green gem, goes into it and is named there.</summary>
+    [Fact]
+    public void SecondSocketTakesTheGreenGem()
+    {
+        using (var world = new World("Emeralds"))
+        {
+            ItemManager items = EnterWithBag(world);
+            try
+            {
+                Bag(BackPackNotes.BACKPACK_ADD_ITEM, new GoodsAddTestReq { goods_id = 410011 });
+                Pump(() => items.SpecifyItemCount(410011) == 1, world.Log);
+                var view = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/BackPack/StoneView") as GameObject).GetComponent<StoneView>();
+                PlayerLoop.Run(2);
+                Func<EquipedStoneItem> second = () => view.GetComponentsInChildren<EquipedStoneItem>().FirstOrDefault(g => g.name.StartsWith("equippedStoneItem(") && g.sb.mGCI?.cell == 2);
+                Assert.Equal("[44fd6c]绿宝石", Until(second).sb.nItemName.text);
+                Assert.Equal("Green gems", second().tips_canEquip.text);
+                Do("click " + Program.PathOf(Until(() => view.GetComponentsInChildren<EquipedStoneItem>().FirstOrDefault(g => g.name.StartsWith("canEquipStoneItem(") && g.gameObject.activeInHierarchy)).button.transform));
+                Pump(() => ManagerTemplate<PlayerManager>.instance.nGemstoneInfoResp.gemstone_column_info[0].cells.First(c => c.cell == 2).goods_id == 410011, world.Log);
+                view.RefreshAll();
+                Until(() => second()?.nameLabel.text == "Emerald Lv1" ? "" : null, world.Log);
+            }
+            finally
+            {
+                LeaveBag();
+            }
+        }
+    }
+
     /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; with gold from the GM a buy takes the price and fills the bag.</summary>
     [Fact]
     public void MallListsItsGoodsAndBuysWithGold()
@@ -747,6 +775,103 @@ public class ServerItemsTests
                 Facade.Instance.RemoveProxy(VipProxy.NAME);
                 LeaveBag();
             }
+        }
+    }
+
+    /// <summary>Part strengthening (jobs 29, 30) on the sheet's strengthen tab: the weapon part with the sword worn takes
+    /// NewStrengthenTbl's cost (500 coin and a stone, then 1000 and two) and rises to +1, then to its highest level (+2),
+    /// which the page tells; the part's level shows on the part and in the worn sword's tip.</summary>
+    [Fact]
+    public void PartStrengthenOnTheSheetShowsOnThePartAndInTheTip()
+    {
+        using (var town = new WaysInTests.Town("parter"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            int sword = PlayerManager.me.career * 1000 + 11;
+            Gm("!level 10");
+            Gm("!money coin 1500");
+            Gm("!goods " + sword + " 1");
+            Gm("!goods 420001 3");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(420001) == 3, "the sword and stones");
+            long coin = PlayerManager.me.coin;
+            Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = items.BackpackList.Single(i => i.itemcfg.id == sword).miteminfo.id });
+            CrossBattleTests.Until(() => items.EquipList.Any(e => e.itemcfg.id == sword), "the sword worn");
+
+            CrossBattleTests.Click(town.Ui.btnPlayerICON);
+            RoleComPanel sheet = CrossBattleTests.Until(() => CrossBattleTests.Active<RoleComPanel>(), "the sheet");
+            CrossBattleTests.Click(sheet.btnGrid.transform.Find("05"));
+            NewStrengthItem weapon = CrossBattleTests.Until(() => sheet.GetComponentsInChildren<NewStrengthItem>().FirstOrDefault(i => i.cachedColumn == 1 && i.gameObject.activeInHierarchy), "the weapon part");
+            CrossBattleTests.Click(weapon);
+            NewStrengthRightItem right = sheet.GetComponentInChildren<NewStrengthRightItem>();
+            CrossBattleTests.Until(() => right.costMeterialCount.text.EndsWith("3/1"), "the part chosen");
+            CrossBattleTests.Click(right.btnStrengthen);
+            CrossBattleTests.Until(() => weapon.txtLevel.text == "+1" && right.costMeterialCount.text.EndsWith("2/2") && PlayerManager.me.coin == coin - 500, "+1");
+            CrossBattleTests.Click(right.btnStrengthen);
+            CrossBattleTests.Until(() => weapon.txtLevel.text == "+2" && right.txtStrengthenHint.text.EndsWith("highest level") && PlayerManager.me.coin == coin - 1500, "+2, the highest");
+
+            CrossBattleTests.Click(sheet.btnGrid.transform.Find("0"));
+            CrossBattleTests.Click(sheet.nRoleViewClone.GetComponentsInChildren<UIEquipmentSlot>().First(e => e.name == "equip1").transform.Find("btnSlot"));
+            NewNormalTips tip = CrossBattleTests.Until(() => CrossBattleTests.Active<NewNormalTips>(), "the sword's tip");
+            Assert.Equal("[00ff00]强化: +2", tip.nEndLab.text);
+        }
+    }
+
+    /// <summary>The character sheet (job 29): rename with the panel's random name; the head image uploaded (the device's
+    /// picture's address sent as the icon URL); the location shown; reincarnation's tab (open from level 30): two exchanges
+    /// fill the inner value and the level-up takes it, the page showing the new level's power.</summary>
+    [Fact]
+    public void SheetRenamesUploadsTheHeadShowsTheLocationAndReincarnates()
+    {
+        using (var town = new WaysInTests.Town("sheeter"))
+        {
+            Gm("!level 30");
+            Gm("!money gold 150");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 30 && PlayerManager.me.gold == 150, "level 30 and gold");
+            CrossBattleTests.Click(town.Ui.btnPlayerICON);
+            RoleComPanel sheet = CrossBattleTests.Until(() => CrossBattleTests.Active<RoleComPanel>(), "the sheet");
+
+            CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<RoleInfoView>(), "the role page").transform.Find("changeNameBtn"));
+            ChangeNamePanel rename = CrossBattleTests.Until(() => CrossBattleTests.Active<ChangeNamePanel>() is ChangeNamePanel p && p.mNameInput.value.Length > 0 ? p : null, "the rename panel's name");
+            rename.mNameInput.value = "";
+            CrossBattleTests.Click(rename.transform.Find("btnRandom"));
+            string random = CrossBattleTests.Until(() => rename.mNameInput.value.Length > 0 ? rename.mNameInput.value : null, "a random name");
+            CrossBattleTests.Click(rename.transform.Find("btnEnsure"));
+            CrossBattleTests.Until(() => PlayerManager.me.nick_name == random && PlayerManager.me.gold == 50, "renamed");
+
+            CrossBattleTests.Click(sheet.nRoleViewClone.transform.Find("RolePanel_new/btnViewHeadImg"));
+            HeadImageView head = CrossBattleTests.Until(() => CrossBattleTests.Active<HeadImageView>(), "the head page");
+            CrossBattleTests.Click(head.btnUploadImg);
+            CrossBattleTests.Until(() => PlayerManager.me.icon_url.StartsWith("http://"), "the uploaded head image");
+            CrossBattleTests.Click(head.btnShow);
+            CrossBattleTests.Until(() => PlayerManager.me.is_show_location == 1 && head.txtAddress.text == OTManager.Get("gpsLocationNo"), "the location shown");
+
+            CrossBattleTests.Click(sheet.btnGrid.transform.Find("50"));
+            ReincarnationView inner = CrossBattleTests.Until(() => CrossBattleTests.Active<ReincarnationView>(), "the reincarnation page");
+            CrossBattleTests.Click(inner.transform.Find("btnExchange"));
+            CrossBattleTests.Until(() => PlayerManager.me.inner_value == 50, "one exchange");
+            CrossBattleTests.Click(inner.transform.Find("btnExchange"));
+            CrossBattleTests.Until(() => PlayerManager.me.inner_value == 100, "two exchanges");
+            CrossBattleTests.Click(inner.transform.Find("btnReincarnation"));
+            CrossBattleTests.Until(() => PlayerManager.me.inner_lv == 1 && PlayerManager.me.inner_value == 0, "reincarnated");
+            Assert.NotEqual("0", inner.transform.Find("txtPower").GetComponent<UILabel>().text);
+            Assert.Equal(ManagerTemplate<PlayerManager>.instance.InnerInfoResp.power.ToString(), inner.transform.Find("txtPower").GetComponent<UILabel>().text);
+        }
+    }
+
+    /// <summary>Item tips (job 27): the bag's Mount feed shows its whole tip (its use level and description), not only its title.</summary>
+    [Fact]
+    public void MountFeedTipShowsItsDescription()
+    {
+        using (var town = new WaysInTests.Town("feeder"))
+        {
+            Gm("!goods 800002 1");
+            CrossBattleTests.Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(800002) == 1, "the mount feed");
+            CrossBattleTests.Click(town.Ui.subMenuGroup.btnBackpack);
+            BackPackPanel bag = CrossBattleTests.Until(() => CrossBattleTests.Active<BackPackPanel>(), "the bag");
+            CrossBattleTests.Click(CrossBattleTests.Until(() => bag.bStorage.slotlist.FirstOrDefault(s => s.slotItem?.itemcfg.id == 800002), "the feed").btnCusSlot);
+            NewNormalTips tip = CrossBattleTests.Until(() => CrossBattleTests.Active<NewNormalTips>(), "the feed's tip");
+            Assert.Equal("Mount feed", tip.nTitle.text);
+            Assert.Equal("Trains a mount.", tip.nItemDec1.text);
         }
     }
 }
