@@ -167,7 +167,7 @@ public class WaysInTests
             Do("click " + Program.PathOf(Town.Until(() => menu.FunctionUnitList.SingleOrDefault(u => u.fcfg.name == "Role" && u.gameObject.activeInHierarchy), "the role button").btnFunction.transform));
             RoleComPanel panel = Town.Until(() => Active<RoleComPanel>(), "the role window");
             UIToggle[] tabs = panel.btnGrid.GetComponentsInChildren<UIToggle>();
-            Assert.Equal(new[] { "0", "10", "20", "30", "05" }, tabs.Select(t => t.name));
+            Assert.Equal(new[] { "0", "10", "20", "30", "05", "50" }, tabs.Select(t => t.name));
             foreach (UIToggle from in tabs)
                 foreach (UIToggle to in tabs)
                     foreach (UIToggle tab in new[] { from, to })
