@@ -6,9 +6,10 @@ using PrireLin.Managers;
 
 /// <summary>
 /// The forging panel (UI/Prefab/Craft/CraftPanel2): one tab per page. A tab shows its page root
-/// (pagelist, same order as togpagelist); the page that is in front decides
-/// CraftManager.CurrentSelectType, which CraftMediator checks before it acts on a page. The
-/// function string is the tab index and goes through CRAFT_REF_PANEL_WITH_INDEX.
+/// (pagelist, same order as togpagelist) and has CraftMediator prepare it (CRAFT_REF_PANEL_WITH_INDEX,
+/// whose indexes are the tabs': 0 strengthen, 1 compose, 2 refresh, 3 evolution, 4 spirit, 5 recast,
+/// 6 transfer); the page that is in front decides CraftManager.CurrentSelectType, which CraftMediator
+/// checks before it acts on a page. The function string is the tab index.
 /// </summary>
 public class CraftPanel : Panel
 {
@@ -44,6 +45,7 @@ public class CraftPanel : Panel
             }
         }
         SyncSelectType();
+        Facade.Instance.SendNotification(SystemCommand.CRAFT_REF_PANEL_WITH_INDEX, index);
     }
 
     void Update()
@@ -74,7 +76,9 @@ public class CraftPanel : Panel
         int index;
         if (int.TryParse(funType, out index) && togpagelist != null && index >= 0 && index < togpagelist.Count)
         {
-            Facade.Instance.SendNotification(SystemCommand.CRAFT_REF_PANEL_WITH_INDEX, index);
+            // A tab turned on shows its page and prepares it (OnToggle); the tab in front is prepared again.
+            if (togpagelist[index].value) Facade.Instance.SendNotification(SystemCommand.CRAFT_REF_PANEL_WITH_INDEX, index);
+            else togpagelist[index].value = true;
         }
     }
 
