@@ -590,6 +590,10 @@ public class CraftPageStrengthen : UIViewBase
                 txtSafetyCost.text = "[ff0000]" + s2;
             }
 
+            // The one-click chance costs buyBase, scaled by the part and level ratios as the strengthen cost is.
+            buychancecost = (int)(Math.Ceiling(mStrengthenInfo.buyBase.value * ratio.ratio * lvRatio.ratio * 0.001f - 0.01f));
+            txtBuyChanceCost.text = (ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(mStrengthenInfo.buyBase.type) >= buychancecost ? ColorConst.colorStringA : ColorConst.colorString07) + SimpleCalculator.FormatNum_Tenthousand(buychancecost);
+
             // isMeterialFulfill is only recalculated when the level ratio lists goods. Otherwise
             // it keeps the value from the last item shown, which starts as true.
             if (lvRatio.goods.Count > 0)

@@ -83,6 +83,7 @@ namespace GameServer
                 case 15152: return Move(h, req["ids"] as JArray, WAREHOUSE, BAG, 15140);
                 case 15600: return NpcBuy(s, h, (int?)req["shop_id"] ?? 0, (long?)req["shop_item_id"] ?? 0);
                 case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
+                case 15555: return BuyStrengthenChance(s, h, (long?)req["id"] ?? 0, (int?)req["type"] ?? 0);
                 case 15530: return Equip(s, h, (long?)req["id"] ?? 0);
                 case 15531: return Unequip(s, h, (long?)req["id"] ?? 0);
                 case 13329: return Rename(s, h, ((string)req["new_name"] ?? "").Trim());
@@ -513,6 +514,29 @@ namespace GameServer
             var used = materials.Select(m => Take(h, m.Item1, m.Item2)).ToArray();
             g.strengthen++;
             return new[] { Changed(g.location, g), Changed(BAG, used), Money(s.role, h), PowerPush(s.role, h), R(15554, Result(1)) };  // the page refreshes from the bag on 15554
+        }
+
+        // Buying a strengthen chance (15555) buys the stones of the piece's next level (StrengthenTbl's row n+1): type 0 pays
+        // its buyBase money, type 1 its first buyBaseMaterial goods, each scaled as the page shows it (StrengthenRatioTbl by the
+        // piece's subtype, DataStrengthenLvRatioTbl by its level and colour, in thousandths); a short purse or bag is refused
+        // (status 0) and nothing is taken. The piece goes out again with the stones, so the page, which shows the piece anew on
+        // status 1, reads the new stone count.
+        IEnumerable<Reply> BuyStrengthenChance(Session s, Holdings h, long id, int type)
+        {
+            var g = h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
+            var cfg = GoodsRow(g?.goodsId ?? 0);
+            var row = g == null ? null : Table("StrengthenTbl").FirstOrDefault(r => (int?)r["strengthenLevel"] == g.strengthen + 1);
+            int ratio = (int?)Table("StrengthenRatioTbl").FirstOrDefault(r => (int?)r["position"] == (int?)cfg?["subtype"])?["ratio"] ?? 1;
+            int lvRatio = (int?)Table("DataStrengthenLvRatioTbl").FirstOrDefault(r => (int?)r["level"] == (int?)cfg?["level"] && (int?)r["color"] == (int?)cfg?["color"])?["ratio"] ?? 1000;
+            var material = (row?["buyBaseMaterial"] as JArray)?.FirstOrDefault();
+            var cost = type == 1 ? material : row?["buyBase"];
+            long price = (long)Math.Ceiling(((int?)(type == 1 ? cost?["num"] : cost?["value"]) ?? 0) * ratio * lvRatio * 0.001 - 0.01);
+            Goods used = null;
+            bool paid = cost != null && (type == 1 ? (used = Take(h, (long?)cost["goodsId"] ?? 0, (int)price)) != null : Pay(h, (string)cost["type"] ?? "gold", price));
+            if (!paid)
+                return new[] { R(15555, new JObject { ["id"] = id, ["status"] = 0 }, REFUSED) };
+            var bought = (row["stone"] as JArray ?? new JArray()).Select(m => Add(h, BAG, (long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0, 0, SellPrice((long?)m["goodsId"] ?? 0))).ToArray();
+            return new[] { Changed(BAG, bought.Append(used).ToArray()), Money(s.role, h), Changed(g.location, g), R(15555, new JObject { ["id"] = id, ["status"] = 1 }) };
         }
 
         // Recycling (decompose) equipment from the bag: each piece goes, and its GoodscfgTbl sell price
