@@ -373,6 +373,39 @@ public class ServerItemsTests
         }
     }
 
+    /// <summary>Buying a strengthen chance (job 30): the chosen sword's next level's stones are bought for StrengthenTbl's buyBase (10 gold,
+    /// which the page shows), so the strengthen goes on; the next chance (20 gold) with 5 left is refused by the page itself.</summary>
+    [Fact]
+    public void BuyingAStrengthenChanceBuysTheNextLevelsStones()
+    {
+        using (var town = new WaysInTests.Town("chancer"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            int sword = PlayerManager.me.career * 1000 + 11;
+            Gm("!level 10");
+            Gm("!goods " + sword + " 1");
+            Gm("!money gold 15");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(sword) == 1 && PlayerManager.me.gold == 15, "the sword and gold");
+            CrossBattleTests.Click(town.Ui.btnMainMenu);
+            FunctionContainer menu = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => menu.FunctionUnitList.FirstOrDefault(u => u.fcfg.name == "Equipment" && u.gameObject.activeInHierarchy), "the equipment button").btnFunction);
+            CraftPageStrengthen page = CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPageStrengthen>(), "the strengthen page");
+            CrossBattleTests.Click(page.btnBackpack);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => page.invStorage.slotlist.FirstOrDefault(s => s.slotItem?.itemcfg.id == sword), "the sword listed").btnCusSlot);
+            CrossBattleTests.Until(() => page.costMeterialCount.text.EndsWith("0[a3bed1]/1") && page.txtBuyChanceCost.text.EndsWith("10"), "the sword chosen");
+
+            CrossBattleTests.Click(page.btnBuyChance);
+            CrossBattleTests.Until(() => page.costMeterialCount.text.EndsWith("1/1") && PlayerManager.me.gold == 5 && items.SpecifyItemCount(420001) == 1, "the stone bought");
+            CrossBattleTests.Click(page.btnStrengthen);
+            CrossBattleTests.Until(() => page.PreviewItemSlot.txtItemName.text.EndsWith(" +1") && page.txtBuyChanceCost.text.EndsWith("20"), "+1");
+            CrossBattleTests.Click(page.btnBuyChance);
+            CrossBattleTests.Until(() => CrossBattleTests.Active<JumpChargePanel>() != null, "the page's refusal");
+            PlayerLoop.Run(30);
+            Assert.Equal(5, PlayerManager.me.gold);
+            Assert.Equal(0, items.SpecifyItemCount(420001));
+        }
+    }
+
     /// <summary>Bag (job 27): tapping a piece whose slot is worn shows the worn piece's tip beside its own (NewNormalTips.nComputTips).</summary>
     [Fact]
     public void BagTipShowsTheWornPieceBeside()
