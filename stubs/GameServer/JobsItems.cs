@@ -27,6 +27,7 @@ namespace GameServer
         {
             public long id, goodsId;
             public int total, bind, location, strengthen, price;
+            public int spirit;  // spirit infusion level (GoodsInfo.spirit_lv)
             public int cell;  // the goods' place in its store (1-based; for equipment its slot), sent as GoodsInfo.location
         }
 
@@ -83,6 +84,7 @@ namespace GameServer
                 case 15152: return Move(h, req["ids"] as JArray, WAREHOUSE, BAG, 15140);
                 case 15600: return NpcBuy(s, h, (int?)req["shop_id"] ?? 0, (long?)req["shop_item_id"] ?? 0);
                 case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
+                case 15579: return SpiritUse(s, h, (long?)req["id"] ?? 0);
                 case 15555: return BuyStrengthenChance(s, h, (long?)req["id"] ?? 0, (int?)req["type"] ?? 0);
                 case 15530: return Equip(s, h, (long?)req["id"] ?? 0);
                 case 15531: return Unequip(s, h, (long?)req["id"] ?? 0);
@@ -126,7 +128,7 @@ namespace GameServer
         static JObject Info(Goods g) => new JObject
         {
             ["id"] = g.id, ["goods_id"] = g.goodsId, ["total"] = g.total, ["bind"] = g.bind, ["location"] = g.cell,
-            ["strengthen"] = g.strengthen, ["spirit_lv"] = 0, ["lucky"] = 0, ["recommended_price"] = g.price,
+            ["strengthen"] = g.strengthen, ["spirit_lv"] = g.spirit, ["lucky"] = 0, ["recommended_price"] = g.price,
             ["rand_property_list"] = new JArray(), ["special_effect"] = new JArray(), ["effect_temp"] = new JArray(),
         };
 
@@ -537,6 +539,26 @@ namespace GameServer
                 return new[] { R(15555, new JObject { ["id"] = id, ["status"] = 0 }, REFUSED) };
             var bought = (row["stone"] as JArray ?? new JArray()).Select(m => Add(h, BAG, (long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0, 0, SellPrice((long?)m["goodsId"] ?? 0))).ToArray();
             return new[] { Changed(BAG, bought.Append(used).ToArray()), Money(s.role, h), Changed(g.location, g), R(15555, new JObject { ["id"] = id, ["status"] = 1 }) };
+        }
+
+        // Spirit infusion (15579): a piece below its GoodscfgTbl maxSpiritNum takes the goods and money of its next level
+        // (SpiritCostDataTbl's row for the piece's innerLevel, level and colour, the entries of index n+1); a short purse or bag
+        // is refused and nothing is taken.
+        IEnumerable<Reply> SpiritUse(Session s, Holdings h, long id)
+        {
+            var g = h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
+            var cfg = GoodsRow(g?.goodsId ?? 0);
+            var row = g == null || g.spirit >= ((int?)cfg?["maxSpiritNum"] ?? 0) ? null : Table("SpiritCostDataTbl").FirstOrDefault(r =>
+                (int?)r["innerLevel"] == ((int?)cfg["innerLevel"] ?? 0) && (int?)r["level"] == (int?)cfg["level"] && (int?)r["color"] == (int?)cfg["color"]);
+            var goods = (row?["costGoods"] as JArray)?.FirstOrDefault(c => (int?)c["index"] == g.spirit + 1)?["spiritCostGoods"] as JArray ?? new JArray();
+            var money = (row?["costCurrency"] as JArray)?.FirstOrDefault(c => (int?)c["index"] == g.spirit + 1)?["spiritCostCurrency"] as JArray ?? new JArray();
+            if (row == null || goods.Any(c => GoodsCount(h, (long?)c["cfgId"] ?? 0) < ((int?)c["num"] ?? 0)) || money.Any(c => Have(h, (string)c["currency"] ?? "coin") < ((int?)c["num"] ?? 0)))
+                return new[] { R(15579, new JObject { ["id"] = id, ["spirit_lv"] = g?.spirit ?? 0, ["spirit_attr"] = new JArray() }, REFUSED) };
+            foreach (var c in money)
+                Pay(h, (string)c["currency"] ?? "coin", (int?)c["num"] ?? 0);
+            var used = goods.Select(c => Take(h, (long?)c["cfgId"] ?? 0, (int?)c["num"] ?? 0)).ToArray();
+            g.spirit++;
+            return new[] { Changed(g.location, g), Changed(BAG, used), Money(s.role, h), R(15579, new JObject { ["id"] = id, ["spirit_lv"] = g.spirit, ["spirit_attr"] = new JArray() }) };
         }
 
         // Recycling (decompose) equipment from the bag: each piece goes, and its GoodscfgTbl sell price
