@@ -73,12 +73,19 @@ public class CraftPanel : Panel
 
     public override void _FunPanel(string funType)
     {
-        int index;
-        if (int.TryParse(funType, out index) && togpagelist != null && index >= 0 && index < togpagelist.Count)
+        // "1#<recipe id>" (a goods tip's compose) opens the compose page on that recipe.
+        string[] parts = funType.Split('#');
+        int index, recipeId;
+        if (int.TryParse(parts[0], out index) && togpagelist != null && index >= 0 && index < togpagelist.Count)
         {
             // A tab turned on shows its page and prepares it (OnToggle); the tab in front is prepared again.
             if (togpagelist[index].value) Facade.Instance.SendNotification(SystemCommand.CRAFT_REF_PANEL_WITH_INDEX, index);
             else togpagelist[index].value = true;
+            if (index == 1 && parts.Length > 1 && int.TryParse(parts[1], out recipeId))
+            {
+                Config.Composecfg recipe = ManagerTemplate<CraftManager>.instance.GetComposeRecipe(recipeId);
+                if (recipe != null) Facade.Instance.SendNotification(SystemCommand.CRAFT_LOCATE_RECIPE, recipe);
+            }
         }
     }
 

@@ -84,6 +84,7 @@ namespace GameServer
                 case 15152: return Move(h, req["ids"] as JArray, WAREHOUSE, BAG, 15140);
                 case 15600: return NpcBuy(s, h, (int?)req["shop_id"] ?? 0, (long?)req["shop_item_id"] ?? 0);
                 case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
+                case 15558: return ComposeRecipe(s, h, (long?)req["compose_id"] ?? 0, Math.Max(1, (int?)req["compose_num"] ?? 1));
                 case 15579: return SpiritUse(s, h, (long?)req["id"] ?? 0);
                 case 15555: return BuyStrengthenChance(s, h, (long?)req["id"] ?? 0, (int?)req["type"] ?? 0);
                 case 15530: return Equip(s, h, (long?)req["id"] ?? 0);
@@ -539,6 +540,32 @@ namespace GameServer
                 return new[] { R(15555, new JObject { ["id"] = id, ["status"] = 0 }, REFUSED) };
             var bought = (row["stone"] as JArray ?? new JArray()).Select(m => Add(h, BAG, (long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0, 0, SellPrice((long?)m["goodsId"] ?? 0))).ToArray();
             return new[] { Changed(BAG, bought.Append(used).ToArray()), Money(s.role, h), Changed(g.location, g), R(15555, new JObject { ["id"] = id, ["status"] = 1 }) };
+        }
+
+        // Forging compose (15558): a ComposecfgTbl recipe the character may use (career, sex, level) takes its costGoods and
+        // costMoney num times and gives one goods of each composeGoods package by its chances; GoodsComposeGoodsResp.status
+        // is 0 for done, 1 for refused (a short purse or bag), nothing taken.
+        IEnumerable<Reply> ComposeRecipe(Session s, Holdings h, long id, int num)
+        {
+            var row = Table("ComposecfgTbl").FirstOrDefault(r => (long?)r["id"] == id);
+            var costs = (row?["costGoods"] as JArray ?? new JArray()).ToList();
+            string cur = (string)row?["costMoney"]?["type"] ?? "coin";
+            long money = ((long?)row?["costMoney"]?["value"] ?? 0) * num;
+            int career = (int?)row?["career"] ?? 0, sex = (int?)row?["sex"] ?? 0;
+            if (row == null || (career != 0 && career != s.role.career) || (sex != 0 && sex != s.role.sex) || ((int?)row["lv"] ?? 0) > s.role.level
+                || costs.Any(c => GoodsCount(h, (int)c["cfgId"]) < (int)c["num"] * num) || Have(h, cur) < money)
+                return new[] { R(15558, new JObject { ["status"] = 1 }, REFUSED) };
+            Pay(h, cur, money);
+            var changed = costs.Select(c => Take(h, (int)c["cfgId"], (int)c["num"] * num)).ToList();
+            foreach (var pack in row["composeGoods"] as JArray ?? new JArray())
+            {
+                var list = (pack["goodsList"] as JArray ?? new JArray()).ToList();
+                if (list.Count == 0)
+                    continue;
+                var pick = list[Weighted(luck, list.Select(x => (int?)x["chance"] ?? 0).ToList())];
+                changed.Add(Add(h, BAG, (int)pick["id"], ((int?)pick["num"] ?? 1) * num, (int?)pick["bind"] ?? 0, SellPrice((int)pick["id"])));
+            }
+            return new[] { Changed(BAG, changed.ToArray()), Money(s.role, h), R(15558, new JObject { ["status"] = 0 }) };
         }
 
         // Spirit infusion (15579): a piece below its GoodscfgTbl maxSpiritNum takes the goods and money of its next level
