@@ -434,6 +434,8 @@ public class CraftMediator : Mediator
                 _UI.pageTransfer.TransferComplete(findItem);
                 _UI.pageTransfer.nTransferCompleteView.SetInfo(findItem);
                 _UI.pageTransfer.ChangeAfter();
+                // The list is built again from the changed goods (the source back to +0, the target strengthened).
+                OnFillTransferStorage();
             }
         }
     }

@@ -84,6 +84,7 @@ namespace GameServer
                 case 15152: return Move(h, req["ids"] as JArray, WAREHOUSE, BAG, 15140);
                 case 15600: return NpcBuy(s, h, (int?)req["shop_id"] ?? 0, (long?)req["shop_item_id"] ?? 0);
                 case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
+                case 15570: return StrengthenExtend(s, h, (long?)req["extend_equip_id"] ?? 0, (long?)req["equip_id"] ?? 0, (int?)req["type"] ?? 0);
                 case 15558: return ComposeRecipe(s, h, (long?)req["compose_id"] ?? 0, Math.Max(1, (int?)req["compose_num"] ?? 1));
                 case 15579: return SpiritUse(s, h, (long?)req["id"] ?? 0);
                 case 15555: return BuyStrengthenChance(s, h, (long?)req["id"] ?? 0, (int?)req["type"] ?? 0);
@@ -540,6 +541,36 @@ namespace GameServer
                 return new[] { R(15555, new JObject { ["id"] = id, ["status"] = 0 }, REFUSED) };
             var bought = (row["stone"] as JArray ?? new JArray()).Select(m => Add(h, BAG, (long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0, 0, SellPrice((long?)m["goodsId"] ?? 0))).ToArray();
             return new[] { Changed(BAG, bought.Append(used).ToArray()), Money(s.role, h), Changed(g.location, g), R(15555, new JObject { ["id"] = id, ["status"] = 1 }) };
+        }
+
+        // Strengthen transfer (15570): the source piece's strengthening passes to a target with less, for the goods of
+        // DataStrengthenExtendTbl's row (source level, target level, source strengthening) and, paid (type 1, sure to pass),
+        // its success money; a normal transfer passes by the row's ratio (in 10000ths), its goods taken either way. Status 1
+        // passed (the source back to +0), 0 failed; a short purse or bag is refused and nothing is taken. The reply goes before
+        // the pieces, as the page waits for the goods' change after a pass.
+        IEnumerable<Reply> StrengthenExtend(Session s, Holdings h, long sourceId, long targetId, int type)
+        {
+            var src = h.goods.FirstOrDefault(x => x.id == sourceId && (x.location == EQUIPMENT || x.location == BAG));
+            var dst = h.goods.FirstOrDefault(x => x.id == targetId && x.id != sourceId && (x.location == EQUIPMENT || x.location == BAG));
+            var row = src == null || dst == null || dst.strengthen >= src.strengthen ? null : Table("DataStrengthenExtendTbl").FirstOrDefault(r =>
+                (int?)r["equipLv"] == (int?)GoodsRow(src.goodsId)?["level"] && (int?)r["extendEquipLv"] == (int?)GoodsRow(dst.goodsId)?["level"] && (int?)r["strengthenLv"] == src.strengthen);
+            var goods = (row?["generalGoodsCost"] as JArray ?? new JArray()).ToList();
+            var money = (row?["generalCurrencyCost"] as JArray ?? new JArray()).Concat(type == 1 ? row?["successCurrencyCost"] as JArray ?? new JArray() : new JArray()).ToList();
+            if (row == null || goods.Any(c => GoodsCount(h, (long?)c["goodsId"] ?? 0) < ((int?)c["value"] ?? 0))
+                || money.GroupBy(c => (string)c["type"] ?? "coin").Any(m => Have(h, m.Key) < m.Sum(c => (int?)c["value"] ?? 0)))
+                return new[] { R(15570, new JObject { ["status"] = 2 }, REFUSED) };
+            foreach (var c in money)
+                Pay(h, (string)c["type"] ?? "coin", (int?)c["value"] ?? 0);
+            var used = goods.Select(c => Take(h, (long?)c["goodsId"] ?? 0, (int?)c["value"] ?? 0)).ToArray();
+            bool passed = type == 1 || luck.Next(10000) < ((int?)row["ratio"] ?? 0);
+            if (passed)
+            {
+                dst.strengthen = src.strengthen;
+                src.strengthen = 0;
+            }
+            // One change a store, the target's first: the page shows the target as the first change after the reply finds it.
+            var changes = new[] { dst, src }.Concat(used).Where(x => x != null).GroupBy(x => x.location).Select(c => Changed(c.Key, c.ToArray()));
+            return new[] { R(15570, new JObject { ["status"] = passed ? 1 : 0 }) }.Concat(changes).Concat(new[] { Money(s.role, h), PowerPush(s.role, h) });
         }
 
         // Forging compose (15558): a ComposecfgTbl recipe the character may use (career, sex, level) takes its costGoods and
