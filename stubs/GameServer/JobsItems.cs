@@ -28,6 +28,7 @@ namespace GameServer
             public long id, goodsId;
             public int total, bind, location, strengthen, price;
             public int spirit;  // spirit infusion level (GoodsInfo.spirit_lv)
+            public JArray rand = new JArray();  // random properties (GoodsInfo.rand_property_list)
             public int cell;  // the goods' place in its store (1-based; for equipment its slot), sent as GoodsInfo.location
         }
 
@@ -84,6 +85,8 @@ namespace GameServer
                 case 15152: return Move(h, req["ids"] as JArray, WAREHOUSE, BAG, 15140);
                 case 15600: return NpcBuy(s, h, (int?)req["shop_id"] ?? 0, (long?)req["shop_item_id"] ?? 0);
                 case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
+                case 15573: return RefreshReplace(s, h, (long?)req["equip_id"] ?? 0, (int?)req["index"] ?? 0, (long?)req["equip_rep_id"] ?? 0, (int?)req["index_rep"] ?? 0);
+                case 15575: return RefreshExtend(s, h, (long?)req["equip_id"] ?? 0, (long?)req["child_equip_id"] ?? 0);
                 case 15570: return StrengthenExtend(s, h, (long?)req["extend_equip_id"] ?? 0, (long?)req["equip_id"] ?? 0, (int?)req["type"] ?? 0);
                 case 15558: return ComposeRecipe(s, h, (long?)req["compose_id"] ?? 0, Math.Max(1, (int?)req["compose_num"] ?? 1));
                 case 15579: return SpiritUse(s, h, (long?)req["id"] ?? 0);
@@ -131,7 +134,7 @@ namespace GameServer
         {
             ["id"] = g.id, ["goods_id"] = g.goodsId, ["total"] = g.total, ["bind"] = g.bind, ["location"] = g.cell,
             ["strengthen"] = g.strengthen, ["spirit_lv"] = g.spirit, ["lucky"] = 0, ["recommended_price"] = g.price,
-            ["rand_property_list"] = new JArray(), ["special_effect"] = new JArray(), ["effect_temp"] = new JArray(),
+            ["rand_property_list"] = new JArray(g.rand), ["special_effect"] = new JArray(), ["effect_temp"] = new JArray(),
         };
 
         static Reply Changed(int location, params Goods[] changed)
@@ -176,10 +179,20 @@ namespace GameServer
             }
             if (h.goods.Count(g => g.location == location) >= (location == BAG ? h.bagCells : BAG_CELLS))
                 return null;
-            var g = new Goods { id = nextGoodsId++, goodsId = goodsId, total = count, bind = bind, location = location, price = price };
+            var g = new Goods { id = nextGoodsId++, goodsId = goodsId, total = count, bind = bind, location = location, price = price, rand = RandProperties(goodsId) };
             g.cell = FreeCell(h, location);
             h.goods.Add(g);
             return g;
+        }
+
+        /// <summary>The random properties a new piece rolls: as many as GoodscfgTbl's maxRandNum gives (weighed by ratio), each one of
+        /// the character's attributes (its 13018 index) with 1..5 a piece level; the refresh page moves them between pieces.</summary>
+        JArray RandProperties(long goodsId)
+        {
+            var counts = (GoodsRow(goodsId)?["maxRandNum"] as JArray ?? new JArray()).ToList();
+            int n = counts.Count == 0 ? 0 : (int?)counts[Weighted(luck, counts.Select(c => (int?)c["ratio"] ?? 0).ToList())]["num"] ?? 0;
+            int level = Math.Max(1, (int?)GoodsRow(goodsId)?["level"] ?? 1);
+            return new JArray(Enumerable.Range(0, n).Select(_ => new JObject { ["type"] = 0, ["key"] = Attrs[luck.Next(Attrs.Length)].index, ["value"] = luck.Next(1, 6) * level, ["is_best"] = 0 }));
         }
 
         /// <summary>The lowest free place (1-based) in a store.</summary>
@@ -541,6 +554,65 @@ namespace GameServer
                 return new[] { R(15555, new JObject { ["id"] = id, ["status"] = 0 }, REFUSED) };
             var bought = (row["stone"] as JArray ?? new JArray()).Select(m => Add(h, BAG, (long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0, 0, SellPrice((long?)m["goodsId"] ?? 0))).ToArray();
             return new[] { Changed(BAG, bought.Append(used).ToArray()), Money(s.role, h), Changed(g.location, g), R(15555, new JObject { ["id"] = id, ["status"] = 1 }) };
+        }
+
+        // The refresh page's cost (DataReplaceTbl's row for the piece's level and innerLevel): the first money entry the purse
+        // covers and the first goods entry the bag covers, as the page shows them; false, and nothing taken, when none does.
+        bool PayRefresh(Holdings h, JToken row, string money, string goods, List<Goods> used)
+        {
+            var cur = (row?[money] as JArray ?? new JArray()).ToList();
+            var mats = (row?[goods] as JArray ?? new JArray()).ToList();
+            var payCur = cur.FirstOrDefault(c => Have(h, (string)c["type"] ?? "coin") >= ((int?)c["value"] ?? 0));
+            var payMat = mats.FirstOrDefault(c => GoodsCount(h, (long?)c["goodsId"] ?? 0) >= ((int?)c["value"] ?? 0));
+            if (row == null || (cur.Count > 0 && payCur == null) || (mats.Count > 0 && payMat == null))
+                return false;
+            if (payCur != null)
+                Pay(h, (string)payCur["type"] ?? "coin", (int?)payCur["value"] ?? 0);
+            if (payMat != null)
+                used.Add(Take(h, (long?)payMat["goodsId"] ?? 0, (int?)payMat["value"] ?? 0));
+            return true;
+        }
+
+        JToken RefreshRow(Goods g) => g == null ? null : Table("DataReplaceTbl").FirstOrDefault(r =>
+            (int?)r["lv"] == (int?)GoodsRow(g.goodsId)?["level"] && (int?)r["innerLevel"] == ((int?)GoodsRow(g.goodsId)?["innerLevel"] ?? 0));
+
+        Goods Piece(Holdings h, long id) => h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
+
+        // Refresh (15573): the donor's random property index_rep (1-based) takes the place of the piece's property index (a
+        // place past its properties, up to the row's maxNum, is added), for the row's replace cost; the donor, of the same
+        // part, keeps its own. The pieces' change goes before the reply, which has the page read them at once.
+        IEnumerable<Reply> RefreshReplace(Session s, Holdings h, long id, int index, long donorId, int donorIndex)
+        {
+            Goods g = Piece(h, id), d = Piece(h, donorId);
+            var row = RefreshRow(g);
+            var used = new List<Goods>();
+            if (g == null || d == null || g == d || (int?)GoodsRow(g.goodsId)?["subtype"] != (int?)GoodsRow(d.goodsId)?["subtype"]
+                || index < 1 || index > Math.Min(g.rand.Count + 1, (int?)row?["maxNum"] ?? 0) || donorIndex < 1 || donorIndex > d.rand.Count
+                || !PayRefresh(h, row, "replaceCurrencyCost", "replaceGoodsCost", used))
+                return new[] { R(15573, new JObject { ["equip_id"] = id, ["index"] = index }, REFUSED) };
+            var old = index <= g.rand.Count ? g.rand[index - 1] : null;
+            var taken = d.rand[donorIndex - 1].DeepClone();
+            if (old != null)
+                g.rand[index - 1] = taken;
+            else
+                g.rand.Add(taken);
+            var changes = new[] { g }.Concat(used).Where(x => x != null).GroupBy(x => x.location).Select(c => Changed(c.Key, c.ToArray()));
+            return changes.Concat(new[] { Money(s.role, h), R(15573, new JObject { ["equip_id"] = id, ["index"] = index, ["old_attr"] = old?.DeepClone(), ["new_attr"] = taken.DeepClone() }) });
+        }
+
+        // Property transfer (15575): the donor's random properties replace the target's (child_equip_id), for the target's
+        // row's extend cost. The cost goes before the reply and the target after it, as the page shows the pieces and the cost
+        // at the goods' change after the reply.
+        IEnumerable<Reply> RefreshExtend(Session s, Holdings h, long donorId, long id)
+        {
+            Goods g = Piece(h, id), d = Piece(h, donorId);
+            var row = RefreshRow(g);
+            var used = new List<Goods>();
+            if (g == null || d == null || g == d || (int?)GoodsRow(g.goodsId)?["subtype"] != (int?)GoodsRow(d.goodsId)?["subtype"] || d.rand.Count == 0
+                || !PayRefresh(h, row, "extendCurrencyCost", "extendGoodsCost", used))
+                return new[] { R(15575, new JObject { ["result"] = 1 }, REFUSED) };
+            g.rand = (JArray)d.rand.DeepClone();
+            return new[] { Changed(BAG, used.ToArray()), Money(s.role, h), R(15575, new JObject { ["result"] = 0 }), Changed(g.location, g) };
         }
 
         // Strengthen transfer (15570): the source piece's strengthening passes to a target with less, for the goods of
