@@ -406,6 +406,47 @@ public class ServerItemsTests
         }
     }
 
+    /// <summary>The forging pages (job 30): the panel opened with the first commit's page indexes shows that page (ReviveView's "2"
+    /// the refresh page, UIEquipmentSlot's "4" the spirit page), each tab its own page alone; on the compose page the Gems menu's
+    /// recipe takes 3 Ruby Lv1 and 100 coin for a Ruby Lv2, and with one ruby left the page refuses.</summary>
+    [Fact]
+    public void ForgingPagesOpenByIndexAndTabAndComposeTakesTheRecipe()
+    {
+        using (var town = new WaysInTests.Town("forger"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            Gm("!level 10");
+            Gm("!goods 410001 4");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(410001) == 4, "the rubies");
+            long coin = PlayerManager.me.coin;
+            ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Craft/CraftPanel2", true, "2");
+            CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPageRefresh>(), "the refresh page");
+            ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Craft/CraftPanel2", true, "4", 13, null, 100, false);
+            CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPageZhuLing>(), "the spirit page");
+            CraftPanel panel = CrossBattleTests.Active<CraftPanel>();
+            for (int i = 0; i < panel.togpagelist.Count; i++)
+            {
+                CrossBattleTests.Click(panel.togpagelist[i]);
+                int tab = i;
+                CrossBattleTests.Until(() => Enumerable.Range(0, panel.pagelist.Count).All(p => panel.pagelist[p].activeSelf == (p == tab)), "tab " + i + "'s page alone");
+            }
+
+            CrossBattleTests.Click(panel.togpagelist[1]);
+            CraftComposeMenu menu = panel.pageCompose.composeMenu;
+            CrossBattleTests.Click(CrossBattleTests.Until(() => menu.firstMenuList.FirstOrDefault(t => t.GetComponent<UILabel>().text == "Gems"), "the Gems menu"));
+            CrossBattleTests.Click(CrossBattleTests.Until(() => menu.secondMenuList.FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<UILabel>().text == "Rubies"), "the Rubies menu"));
+            CrossBattleTests.Click(CrossBattleTests.Until(() => menu.recipeToggleList.FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<UILabel>().text == "Ruby Lv2"), "the recipe"));
+            CrossBattleTests.Until(() => panel.pageCompose.materialLabels[0].text.EndsWith("4[-]/3"), "the rubies owned and needed");
+            CrossBattleTests.Click(panel.pageCompose.btnCompose);
+            CrossBattleTests.Until(() => items.SpecifyItemCount(410002) == 1 && items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin == coin - 100
+                && panel.pageCompose.materialLabels[0].text.EndsWith("1[-]/3"), "the Ruby Lv2 composed");
+            CrossBattleTests.Click(panel.pageCompose.btnCompose);
+            PlayerLoop.Run(30);
+            Assert.Equal(1, items.SpecifyItemCount(410001));
+            Assert.Equal(1, items.SpecifyItemCount(410002));
+        }
+    }
+
     /// <summary>Bag (job 27): tapping a piece whose slot is worn shows the worn piece's tip beside its own (NewNormalTips.nComputTips).</summary>
     [Fact]
     public void BagTipShowsTheWornPieceBeside()
