@@ -29,6 +29,7 @@ namespace GameServer
             public int total, bind, location, strengthen, price;
             public int spirit;  // spirit infusion level (GoodsInfo.spirit_lv)
             public JArray rand = new JArray();  // random properties (GoodsInfo.rand_property_list)
+            public JArray effects = new JArray(), effectsTemp = new JArray();  // special effects, and a recast's candidates (special_effect, effect_temp)
             public int cell;  // the goods' place in its store (1-based; for equipment its slot), sent as GoodsInfo.location
         }
 
@@ -87,6 +88,8 @@ namespace GameServer
                 case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
                 case 15573: return RefreshReplace(s, h, (long?)req["equip_id"] ?? 0, (int?)req["index"] ?? 0, (long?)req["equip_rep_id"] ?? 0, (int?)req["index_rep"] ?? 0);
                 case 15575: return RefreshExtend(s, h, (long?)req["equip_id"] ?? 0, (long?)req["child_equip_id"] ?? 0);
+                case 15576: return RecastEffects(s, h, (long?)req["id"] ?? 0);
+                case 15577: return ChangeEffect(h, (long?)req["id"] ?? 0, (int?)req["pos"] ?? 0);
                 case 15570: return StrengthenExtend(s, h, (long?)req["extend_equip_id"] ?? 0, (long?)req["equip_id"] ?? 0, (int?)req["type"] ?? 0);
                 case 15558: return ComposeRecipe(s, h, (long?)req["compose_id"] ?? 0, Math.Max(1, (int?)req["compose_num"] ?? 1));
                 case 15579: return SpiritUse(s, h, (long?)req["id"] ?? 0);
@@ -134,7 +137,7 @@ namespace GameServer
         {
             ["id"] = g.id, ["goods_id"] = g.goodsId, ["total"] = g.total, ["bind"] = g.bind, ["location"] = g.cell,
             ["strengthen"] = g.strengthen, ["spirit_lv"] = g.spirit, ["lucky"] = 0, ["recommended_price"] = g.price,
-            ["rand_property_list"] = new JArray(g.rand), ["special_effect"] = new JArray(), ["effect_temp"] = new JArray(),
+            ["rand_property_list"] = new JArray(g.rand), ["special_effect"] = new JArray(g.effects), ["effect_temp"] = new JArray(g.effectsTemp),
         };
 
         static Reply Changed(int location, params Goods[] changed)
@@ -613,6 +616,44 @@ namespace GameServer
                 return new[] { R(15575, new JObject { ["result"] = 1 }, REFUSED) };
             g.rand = (JArray)d.rand.DeepClone();
             return new[] { Changed(BAG, used.ToArray()), Money(s.role, h), R(15575, new JObject { ["result"] = 0 }), Changed(g.location, g) };
+        }
+
+        // Recasting special effects (15576): a piece whose GoodscfgTbl otherValue names effects ("{1},{2}") pays the goods and
+        // money of SpecialEffectChangeDataTbl's row for its part and level and gets a candidate of each named effect, its
+        // argument rolled in the effect's randArgs (SpecialEffectDataTbl); the piece goes out with the candidates (effect_temp),
+        // which the page offers, after the cost. A short purse or bag is refused and nothing is taken.
+        IEnumerable<Reply> RecastEffects(Session s, Holdings h, long id)
+        {
+            var g = Piece(h, id);
+            var cfg = GoodsRow(g?.goodsId ?? 0);
+            var ids = System.Text.RegularExpressions.Regex.Matches((string)cfg?["otherValue"] ?? "", @"\{(\d+)\}").Select(m => int.Parse(m.Groups[1].Value)).ToList();
+            var row = ids.Count == 0 ? null : Table("SpecialEffectChangeDataTbl").FirstOrDefault(r => (int?)r["type"] == (int?)cfg["subtype"] && (int?)r["level"] == (int?)cfg["level"]);
+            var goods = (row?["costGoods"] as JArray ?? new JArray()).ToList();
+            var money = (row?["costCurrency"] as JArray ?? new JArray()).ToList();
+            if (row == null || goods.Any(c => GoodsCount(h, (long?)c["cfgId"] ?? 0) < ((int?)c["num"] ?? 0))
+                || money.GroupBy(c => (string)c["type"] ?? "coin").Any(m => Have(h, m.Key) < m.Sum(c => (int?)c["value"] ?? 0)))
+                return new[] { R(15576, new JObject(), REFUSED) };
+            foreach (var c in money)
+                Pay(h, (string)c["type"] ?? "coin", (int?)c["value"] ?? 0);
+            var used = goods.Select(c => Take(h, (long?)c["cfgId"] ?? 0, (int?)c["num"] ?? 0)).ToArray();
+            g.effectsTemp = new JArray(ids.Select(e =>
+            {
+                var range = (Table("SpecialEffectDataTbl").FirstOrDefault(r => (int?)r["id"] == e)?["randArgs"] as JArray ?? new JArray()).Select(a => int.Parse((string)a)).ToList();
+                return new JObject { ["id"] = e, ["args"] = new JArray(range.Count < 2 ? 0 : luck.Next(range[0], range[1] + 1)) };
+            }));
+            return new[] { Changed(BAG, used), Money(s.role, h), Changed(g.location, g) };
+        }
+
+        // Keeping a recast candidate (15577): the candidate at pos (1-based) becomes the piece's special effect and the
+        // candidates go; the piece goes out again.
+        IEnumerable<Reply> ChangeEffect(Holdings h, long id, int pos)
+        {
+            var g = Piece(h, id);
+            if (g == null || pos < 1 || pos > g.effectsTemp.Count)
+                return new[] { R(15577, new JObject(), REFUSED) };
+            g.effects = new JArray(g.effectsTemp[pos - 1].DeepClone());
+            g.effectsTemp = new JArray();
+            return new[] { Changed(g.location, g) };
         }
 
         // Strengthen transfer (15570): the source piece's strengthening passes to a target with less, for the goods of
