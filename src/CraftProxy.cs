@@ -5,7 +5,7 @@ using NetProtocol;
 /// <summary>
 /// Sends the forging requests to the server; the replies are handled by CraftManager
 /// (strengthen, chances, decomposition exp, spirit), CraftMediator (transfer, reroll) and here
-/// (compose, which ends in CRAFT_MERGE_DONE).
+/// (compose, which ends in CRAFT_MERGE_DONE, and evolution, in CRAFT_EVOLUTON_DONE).
 /// </summary>
 public class CraftProxy : Proxy
 {
@@ -18,11 +18,13 @@ public class CraftProxy : Proxy
     public override void OnRegister()
     {
         ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_COMPOSE_GOODS_RESP, OnComposeResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_GRADUALE_GOODS_RESP, OnGradualeResp);
     }
 
     public override void OnRemove()
     {
         ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOODS_COMPOSE_GOODS_RESP, OnComposeResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOODS_GRADUALE_GOODS_RESP, OnGradualeResp);
     }
 
     /// <summary>GoodsComposeGoodsResp: status 0 is a finished compose.</summary>
@@ -33,6 +35,16 @@ public class CraftProxy : Proxy
         if (resp != null && resp.status == 0)
         {
             SendNotification(SystemCommand.CRAFT_MERGE_DONE);
+        }
+    }
+
+    /// <summary>GoodsGradualeGoodsResp: result 0 is an evolved piece (CRAFT_EVOLUTON_DONE shows the evolution page anew).</summary>
+    private void OnGradualeResp(params object[] args)
+    {
+        GoodsGradualeGoodsResp resp = args[1] as GoodsGradualeGoodsResp;
+        if ((int)args[0] == 0 && resp != null && resp.result == 0)
+        {
+            SendNotification(SystemCommand.CRAFT_EVOLUTON_DONE);
         }
     }
 

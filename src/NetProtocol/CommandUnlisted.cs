@@ -815,7 +815,7 @@ namespace NetProtocol
     {
     }
 
-    [Cmd(15805, typeof(NotExistResponse), typeof(GoodsGradualeGoodsReq), "装备续炼")]
+    [Cmd(15805, typeof(GoodsGradualeGoodsResp), typeof(GoodsGradualeGoodsReq), "装备续炼")]
     class GoodsGradualeGoodsReqCommand : Command
     {
     }

@@ -88,6 +88,7 @@ namespace GameServer
                 case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
                 case 15573: return RefreshReplace(s, h, (long?)req["equip_id"] ?? 0, (int?)req["index"] ?? 0, (long?)req["equip_rep_id"] ?? 0, (int?)req["index_rep"] ?? 0);
                 case 15575: return RefreshExtend(s, h, (long?)req["equip_id"] ?? 0, (long?)req["child_equip_id"] ?? 0);
+                case 15805: return Graduale(s, h, (long?)req["dest_id"] ?? 0);
                 case 15576: return RecastEffects(s, h, (long?)req["id"] ?? 0);
                 case 15577: return ChangeEffect(h, (long?)req["id"] ?? 0, (int?)req["pos"] ?? 0);
                 case 15570: return StrengthenExtend(s, h, (long?)req["extend_equip_id"] ?? 0, (long?)req["equip_id"] ?? 0, (int?)req["type"] ?? 0);
@@ -616,6 +617,24 @@ namespace GameServer
                 return new[] { R(15575, new JObject { ["result"] = 1 }, REFUSED) };
             g.rand = (JArray)d.rand.DeepClone();
             return new[] { Changed(BAG, used.ToArray()), Money(s.role, h), R(15575, new JObject { ["result"] = 0 }), Changed(g.location, g) };
+        }
+
+        // Evolution (15805): a piece with a GradualecfgTbl row (its id the piece's goods id) pays the row's goods and money and
+        // becomes the row's output, keeping its strengthening, spirit and properties; GoodsGradualeGoodsResp.result 0 done,
+        // 1 refused (a short purse or bag, nothing taken). The pieces go before the reply, on which the page shows them anew.
+        IEnumerable<Reply> Graduale(Session s, Holdings h, long id)
+        {
+            var g = Piece(h, id);
+            var row = g == null ? null : Table("GradualecfgTbl").FirstOrDefault(r => (long?)r["id"] == g.goodsId);
+            var goods = (row?["costGoods"] as JArray ?? new JArray()).ToList();
+            string cur = (string)row?["costCurrency"]?["type"] ?? "coin";
+            int money = (int?)row?["costCurrency"]?["value"] ?? 0;
+            if (row == null || goods.Any(c => GoodsCount(h, (long?)c["cfgId"] ?? 0) < ((int?)c["num"] ?? 0)) || Have(h, cur) < money)
+                return new[] { R(15805, new JObject { ["result"] = 1, ["dest_id"] = id }, REFUSED) };
+            Pay(h, cur, money);
+            var used = goods.Select(c => Take(h, (long?)c["cfgId"] ?? 0, (int?)c["num"] ?? 0)).ToArray();
+            g.goodsId = (long?)row["output"] ?? g.goodsId;
+            return new[] { Changed(BAG, used), Money(s.role, h), Changed(g.location, g), PowerPush(s.role, h), R(15805, new JObject { ["result"] = 0, ["dest_id"] = id }) };
         }
 
         // Recasting special effects (15576): a piece whose GoodscfgTbl otherValue names effects ("{1},{2}") pays the goods and
