@@ -27,6 +27,9 @@ namespace GameServer
         {
             public long id, goodsId;
             public int total, bind, location, strengthen, price;
+            public int spirit;  // spirit infusion level (GoodsInfo.spirit_lv)
+            public JArray rand = new JArray();  // random properties (GoodsInfo.rand_property_list)
+            public JArray effects = new JArray(), effectsTemp = new JArray();  // special effects, and a recast's candidates (special_effect, effect_temp)
             public int cell;  // the goods' place in its store (1-based; for equipment its slot), sent as GoodsInfo.location
         }
 
@@ -87,6 +90,15 @@ namespace GameServer
                 case 15600: return NpcBuy(s, h, (int?)req["shop_id"] ?? 0, (long?)req["shop_item_id"] ?? 0);
                 case 15554: return Strengthen(s, h, (long?)req["id"] ?? 0);
                 case 15001: return StrengthenPart(s, h, (int?)req["loc"] ?? 0);
+                case 15573: return RefreshReplace(s, h, (long?)req["equip_id"] ?? 0, (int?)req["index"] ?? 0, (long?)req["equip_rep_id"] ?? 0, (int?)req["index_rep"] ?? 0);
+                case 15575: return RefreshExtend(s, h, (long?)req["equip_id"] ?? 0, (long?)req["child_equip_id"] ?? 0);
+                case 15805: return Graduale(s, h, (long?)req["dest_id"] ?? 0);
+                case 15576: return RecastEffects(s, h, (long?)req["id"] ?? 0);
+                case 15577: return ChangeEffect(h, (long?)req["id"] ?? 0, (int?)req["pos"] ?? 0);
+                case 15570: return StrengthenExtend(s, h, (long?)req["extend_equip_id"] ?? 0, (long?)req["equip_id"] ?? 0, (int?)req["type"] ?? 0);
+                case 15558: return ComposeRecipe(s, h, (long?)req["compose_id"] ?? 0, Math.Max(1, (int?)req["compose_num"] ?? 1));
+                case 15579: return SpiritUse(s, h, (long?)req["id"] ?? 0);
+                case 15555: return BuyStrengthenChance(s, h, (long?)req["id"] ?? 0, (int?)req["type"] ?? 0);
                 case 15530: return Equip(s, h, (long?)req["id"] ?? 0);
                 case 15531: return Unequip(s, h, (long?)req["id"] ?? 0);
                 case 13329: return Rename(s, h, ((string)req["new_name"] ?? "").Trim());
@@ -131,8 +143,8 @@ namespace GameServer
         static JObject Info(Goods g) => new JObject
         {
             ["id"] = g.id, ["goods_id"] = g.goodsId, ["total"] = g.total, ["bind"] = g.bind, ["location"] = g.cell,
-            ["strengthen"] = g.strengthen, ["spirit_lv"] = 0, ["lucky"] = 0, ["recommended_price"] = g.price,
-            ["rand_property_list"] = new JArray(), ["special_effect"] = new JArray(), ["effect_temp"] = new JArray(),
+            ["strengthen"] = g.strengthen, ["spirit_lv"] = g.spirit, ["lucky"] = 0, ["recommended_price"] = g.price,
+            ["rand_property_list"] = new JArray(g.rand), ["special_effect"] = new JArray(g.effects), ["effect_temp"] = new JArray(g.effectsTemp),
         };
 
         static Reply Changed(int location, params Goods[] changed)
@@ -177,10 +189,20 @@ namespace GameServer
             }
             if (h.goods.Count(g => g.location == location) >= (location == BAG ? h.bagCells : BAG_CELLS))
                 return null;
-            var g = new Goods { id = nextGoodsId++, goodsId = goodsId, total = count, bind = bind, location = location, price = price };
+            var g = new Goods { id = nextGoodsId++, goodsId = goodsId, total = count, bind = bind, location = location, price = price, rand = RandProperties(goodsId) };
             g.cell = FreeCell(h, location);
             h.goods.Add(g);
             return g;
+        }
+
+        /// <summary>The random properties a new piece rolls: as many as GoodscfgTbl's maxRandNum gives (weighed by ratio), each one of
+        /// the character's attributes (its 13018 index) with 1..5 a piece level; the refresh page moves them between pieces.</summary>
+        JArray RandProperties(long goodsId)
+        {
+            var counts = (GoodsRow(goodsId)?["maxRandNum"] as JArray ?? new JArray()).ToList();
+            int n = counts.Count == 0 ? 0 : (int?)counts[Weighted(luck, counts.Select(c => (int?)c["ratio"] ?? 0).ToList())]["num"] ?? 0;
+            int level = Math.Max(1, (int?)GoodsRow(goodsId)?["level"] ?? 1);
+            return new JArray(Enumerable.Range(0, n).Select(_ => new JObject { ["type"] = 0, ["key"] = Attrs[luck.Next(Attrs.Length)].index, ["value"] = luck.Next(1, 6) * level, ["is_best"] = 0 }));
         }
 
         /// <summary>The lowest free place (1-based) in a store.</summary>
@@ -546,6 +568,220 @@ namespace GameServer
             int res = luck.Next(10000) < ((int?)row["upChance"] ?? 0) ? 1 : lv > 0 && luck.Next(10000) < ((int?)row["downChance"] ?? 0) ? 2 : 0;
             h.parts[loc] = lv = res == 1 ? lv + 1 : res == 2 ? lv - 1 : lv;
             return new[] { Changed(BAG, used), Money(s.role, h), R(15001, new JObject { ["loc"] = loc, ["res"] = res, ["lv"] = lv }), PowerPush(s.role, h) };
+        }
+
+        // Buying a strengthen chance (15555) buys the stones of the piece's next level (StrengthenTbl's row n+1): type 0 pays
+        // its buyBase money, type 1 its first buyBaseMaterial goods, each scaled as the page shows it (StrengthenRatioTbl by the
+        // piece's subtype, DataStrengthenLvRatioTbl by its level and colour, in thousandths); a short purse or bag is refused
+        // (status 0) and nothing is taken. The piece goes out again with the stones, so the page, which shows the piece anew on
+        // status 1, reads the new stone count.
+        IEnumerable<Reply> BuyStrengthenChance(Session s, Holdings h, long id, int type)
+        {
+            var g = h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
+            var cfg = GoodsRow(g?.goodsId ?? 0);
+            var row = g == null ? null : Table("StrengthenTbl").FirstOrDefault(r => (int?)r["strengthenLevel"] == g.strengthen + 1);
+            int ratio = (int?)Table("StrengthenRatioTbl").FirstOrDefault(r => (int?)r["position"] == (int?)cfg?["subtype"])?["ratio"] ?? 1;
+            int lvRatio = (int?)Table("DataStrengthenLvRatioTbl").FirstOrDefault(r => (int?)r["level"] == (int?)cfg?["level"] && (int?)r["color"] == (int?)cfg?["color"])?["ratio"] ?? 1000;
+            var material = (row?["buyBaseMaterial"] as JArray)?.FirstOrDefault();
+            var cost = type == 1 ? material : row?["buyBase"];
+            long price = (long)Math.Ceiling(((int?)(type == 1 ? cost?["num"] : cost?["value"]) ?? 0) * ratio * lvRatio * 0.001 - 0.01);
+            Goods used = null;
+            bool paid = cost != null && (type == 1 ? (used = Take(h, (long?)cost["goodsId"] ?? 0, (int)price)) != null : Pay(h, (string)cost["type"] ?? "gold", price));
+            if (!paid)
+                return new[] { R(15555, new JObject { ["id"] = id, ["status"] = 0 }, REFUSED) };
+            var bought = (row["stone"] as JArray ?? new JArray()).Select(m => Add(h, BAG, (long?)m["goodsId"] ?? 0, (int?)m["num"] ?? 0, 0, SellPrice((long?)m["goodsId"] ?? 0))).ToArray();
+            return new[] { Changed(BAG, bought.Append(used).ToArray()), Money(s.role, h), Changed(g.location, g), R(15555, new JObject { ["id"] = id, ["status"] = 1 }) };
+        }
+
+        // The refresh page's cost (DataReplaceTbl's row for the piece's level and innerLevel): the first money entry the purse
+        // covers and the first goods entry the bag covers, as the page shows them; false, and nothing taken, when none does.
+        bool PayRefresh(Holdings h, JToken row, string money, string goods, List<Goods> used)
+        {
+            var cur = (row?[money] as JArray ?? new JArray()).ToList();
+            var mats = (row?[goods] as JArray ?? new JArray()).ToList();
+            var payCur = cur.FirstOrDefault(c => Have(h, (string)c["type"] ?? "coin") >= ((int?)c["value"] ?? 0));
+            var payMat = mats.FirstOrDefault(c => GoodsCount(h, (long?)c["goodsId"] ?? 0) >= ((int?)c["value"] ?? 0));
+            if (row == null || (cur.Count > 0 && payCur == null) || (mats.Count > 0 && payMat == null))
+                return false;
+            if (payCur != null)
+                Pay(h, (string)payCur["type"] ?? "coin", (int?)payCur["value"] ?? 0);
+            if (payMat != null)
+                used.Add(Take(h, (long?)payMat["goodsId"] ?? 0, (int?)payMat["value"] ?? 0));
+            return true;
+        }
+
+        JToken RefreshRow(Goods g) => g == null ? null : Table("DataReplaceTbl").FirstOrDefault(r =>
+            (int?)r["lv"] == (int?)GoodsRow(g.goodsId)?["level"] && (int?)r["innerLevel"] == ((int?)GoodsRow(g.goodsId)?["innerLevel"] ?? 0));
+
+        Goods Piece(Holdings h, long id) => h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
+
+        // Refresh (15573): the donor's random property index_rep (1-based) takes the place of the piece's property index (a
+        // place past its properties, up to the row's maxNum, is added), for the row's replace cost; the donor, of the same
+        // part, keeps its own. The pieces' change goes before the reply, which has the page read them at once.
+        IEnumerable<Reply> RefreshReplace(Session s, Holdings h, long id, int index, long donorId, int donorIndex)
+        {
+            Goods g = Piece(h, id), d = Piece(h, donorId);
+            var row = RefreshRow(g);
+            var used = new List<Goods>();
+            if (g == null || d == null || g == d || (int?)GoodsRow(g.goodsId)?["subtype"] != (int?)GoodsRow(d.goodsId)?["subtype"]
+                || index < 1 || index > Math.Min(g.rand.Count + 1, (int?)row?["maxNum"] ?? 0) || donorIndex < 1 || donorIndex > d.rand.Count
+                || !PayRefresh(h, row, "replaceCurrencyCost", "replaceGoodsCost", used))
+                return new[] { R(15573, new JObject { ["equip_id"] = id, ["index"] = index }, REFUSED) };
+            var old = index <= g.rand.Count ? g.rand[index - 1] : null;
+            var taken = d.rand[donorIndex - 1].DeepClone();
+            if (old != null)
+                g.rand[index - 1] = taken;
+            else
+                g.rand.Add(taken);
+            var changes = new[] { g }.Concat(used).Where(x => x != null).GroupBy(x => x.location).Select(c => Changed(c.Key, c.ToArray()));
+            return changes.Concat(new[] { Money(s.role, h), R(15573, new JObject { ["equip_id"] = id, ["index"] = index, ["old_attr"] = old?.DeepClone(), ["new_attr"] = taken.DeepClone() }) });
+        }
+
+        // Property transfer (15575): the donor's random properties replace the target's (child_equip_id), for the target's
+        // row's extend cost. The cost goes before the reply and the target after it, as the page shows the pieces and the cost
+        // at the goods' change after the reply.
+        IEnumerable<Reply> RefreshExtend(Session s, Holdings h, long donorId, long id)
+        {
+            Goods g = Piece(h, id), d = Piece(h, donorId);
+            var row = RefreshRow(g);
+            var used = new List<Goods>();
+            if (g == null || d == null || g == d || (int?)GoodsRow(g.goodsId)?["subtype"] != (int?)GoodsRow(d.goodsId)?["subtype"] || d.rand.Count == 0
+                || !PayRefresh(h, row, "extendCurrencyCost", "extendGoodsCost", used))
+                return new[] { R(15575, new JObject { ["result"] = 1 }, REFUSED) };
+            g.rand = (JArray)d.rand.DeepClone();
+            return new[] { Changed(BAG, used.ToArray()), Money(s.role, h), R(15575, new JObject { ["result"] = 0 }), Changed(g.location, g) };
+        }
+
+        // Evolution (15805): a piece with a GradualecfgTbl row (its id the piece's goods id) pays the row's goods and money and
+        // becomes the row's output, keeping its strengthening, spirit and properties; GoodsGradualeGoodsResp.result 0 done,
+        // 1 refused (a short purse or bag, nothing taken). The pieces go before the reply, on which the page shows them anew.
+        IEnumerable<Reply> Graduale(Session s, Holdings h, long id)
+        {
+            var g = Piece(h, id);
+            var row = g == null ? null : Table("GradualecfgTbl").FirstOrDefault(r => (long?)r["id"] == g.goodsId);
+            var goods = (row?["costGoods"] as JArray ?? new JArray()).ToList();
+            string cur = (string)row?["costCurrency"]?["type"] ?? "coin";
+            int money = (int?)row?["costCurrency"]?["value"] ?? 0;
+            if (row == null || goods.Any(c => GoodsCount(h, (long?)c["cfgId"] ?? 0) < ((int?)c["num"] ?? 0)) || Have(h, cur) < money)
+                return new[] { R(15805, new JObject { ["result"] = 1, ["dest_id"] = id }, REFUSED) };
+            Pay(h, cur, money);
+            var used = goods.Select(c => Take(h, (long?)c["cfgId"] ?? 0, (int?)c["num"] ?? 0)).ToArray();
+            g.goodsId = (long?)row["output"] ?? g.goodsId;
+            return new[] { Changed(BAG, used), Money(s.role, h), Changed(g.location, g), PowerPush(s.role, h), R(15805, new JObject { ["result"] = 0, ["dest_id"] = id }) };
+        }
+
+        // Recasting special effects (15576): a piece whose GoodscfgTbl otherValue names effects ("{1},{2}") pays the goods and
+        // money of SpecialEffectChangeDataTbl's row for its part and level and gets a candidate of each named effect, its
+        // argument rolled in the effect's randArgs (SpecialEffectDataTbl); the piece goes out with the candidates (effect_temp),
+        // which the page offers, after the cost. A short purse or bag is refused and nothing is taken.
+        IEnumerable<Reply> RecastEffects(Session s, Holdings h, long id)
+        {
+            var g = Piece(h, id);
+            var cfg = GoodsRow(g?.goodsId ?? 0);
+            var ids = System.Text.RegularExpressions.Regex.Matches((string)cfg?["otherValue"] ?? "", @"\{(\d+)\}").Select(m => int.Parse(m.Groups[1].Value)).ToList();
+            var row = ids.Count == 0 ? null : Table("SpecialEffectChangeDataTbl").FirstOrDefault(r => (int?)r["type"] == (int?)cfg["subtype"] && (int?)r["level"] == (int?)cfg["level"]);
+            var goods = (row?["costGoods"] as JArray ?? new JArray()).ToList();
+            var money = (row?["costCurrency"] as JArray ?? new JArray()).ToList();
+            if (row == null || goods.Any(c => GoodsCount(h, (long?)c["cfgId"] ?? 0) < ((int?)c["num"] ?? 0))
+                || money.GroupBy(c => (string)c["type"] ?? "coin").Any(m => Have(h, m.Key) < m.Sum(c => (int?)c["value"] ?? 0)))
+                return new[] { R(15576, new JObject(), REFUSED) };
+            foreach (var c in money)
+                Pay(h, (string)c["type"] ?? "coin", (int?)c["value"] ?? 0);
+            var used = goods.Select(c => Take(h, (long?)c["cfgId"] ?? 0, (int?)c["num"] ?? 0)).ToArray();
+            g.effectsTemp = new JArray(ids.Select(e =>
+            {
+                var range = (Table("SpecialEffectDataTbl").FirstOrDefault(r => (int?)r["id"] == e)?["randArgs"] as JArray ?? new JArray()).Select(a => int.Parse((string)a)).ToList();
+                return new JObject { ["id"] = e, ["args"] = new JArray(range.Count < 2 ? 0 : luck.Next(range[0], range[1] + 1)) };
+            }));
+            return new[] { Changed(BAG, used), Money(s.role, h), Changed(g.location, g) };
+        }
+
+        // Keeping a recast candidate (15577): the candidate at pos (1-based) becomes the piece's special effect and the
+        // candidates go; the piece goes out again.
+        IEnumerable<Reply> ChangeEffect(Holdings h, long id, int pos)
+        {
+            var g = Piece(h, id);
+            if (g == null || pos < 1 || pos > g.effectsTemp.Count)
+                return new[] { R(15577, new JObject(), REFUSED) };
+            g.effects = new JArray(g.effectsTemp[pos - 1].DeepClone());
+            g.effectsTemp = new JArray();
+            return new[] { Changed(g.location, g) };
+        }
+
+        // Strengthen transfer (15570): the source piece's strengthening passes to a target with less, for the goods of
+        // DataStrengthenExtendTbl's row (source level, target level, source strengthening) and, paid (type 1, sure to pass),
+        // its success money; a normal transfer passes by the row's ratio (in 10000ths), its goods taken either way. Status 1
+        // passed (the source back to +0), 0 failed; a short purse or bag is refused and nothing is taken. The reply goes before
+        // the pieces, as the page waits for the goods' change after a pass.
+        IEnumerable<Reply> StrengthenExtend(Session s, Holdings h, long sourceId, long targetId, int type)
+        {
+            var src = h.goods.FirstOrDefault(x => x.id == sourceId && (x.location == EQUIPMENT || x.location == BAG));
+            var dst = h.goods.FirstOrDefault(x => x.id == targetId && x.id != sourceId && (x.location == EQUIPMENT || x.location == BAG));
+            var row = src == null || dst == null || dst.strengthen >= src.strengthen ? null : Table("DataStrengthenExtendTbl").FirstOrDefault(r =>
+                (int?)r["equipLv"] == (int?)GoodsRow(src.goodsId)?["level"] && (int?)r["extendEquipLv"] == (int?)GoodsRow(dst.goodsId)?["level"] && (int?)r["strengthenLv"] == src.strengthen);
+            var goods = (row?["generalGoodsCost"] as JArray ?? new JArray()).ToList();
+            var money = (row?["generalCurrencyCost"] as JArray ?? new JArray()).Concat(type == 1 ? row?["successCurrencyCost"] as JArray ?? new JArray() : new JArray()).ToList();
+            if (row == null || goods.Any(c => GoodsCount(h, (long?)c["goodsId"] ?? 0) < ((int?)c["value"] ?? 0))
+                || money.GroupBy(c => (string)c["type"] ?? "coin").Any(m => Have(h, m.Key) < m.Sum(c => (int?)c["value"] ?? 0)))
+                return new[] { R(15570, new JObject { ["status"] = 2 }, REFUSED) };
+            foreach (var c in money)
+                Pay(h, (string)c["type"] ?? "coin", (int?)c["value"] ?? 0);
+            var used = goods.Select(c => Take(h, (long?)c["goodsId"] ?? 0, (int?)c["value"] ?? 0)).ToArray();
+            bool passed = type == 1 || luck.Next(10000) < ((int?)row["ratio"] ?? 0);
+            if (passed)
+            {
+                dst.strengthen = src.strengthen;
+                src.strengthen = 0;
+            }
+            // One change a store, the target's first: the page shows the target as the first change after the reply finds it.
+            var changes = new[] { dst, src }.Concat(used).Where(x => x != null).GroupBy(x => x.location).Select(c => Changed(c.Key, c.ToArray()));
+            return new[] { R(15570, new JObject { ["status"] = passed ? 1 : 0 }) }.Concat(changes).Concat(new[] { Money(s.role, h), PowerPush(s.role, h) });
+        }
+
+        // Forging compose (15558): a ComposecfgTbl recipe the character may use (career, sex, level) takes its costGoods and
+        // costMoney num times and gives one goods of each composeGoods package by its chances; GoodsComposeGoodsResp.status
+        // is 0 for done, 1 for refused (a short purse or bag), nothing taken.
+        IEnumerable<Reply> ComposeRecipe(Session s, Holdings h, long id, int num)
+        {
+            var row = Table("ComposecfgTbl").FirstOrDefault(r => (long?)r["id"] == id);
+            var costs = (row?["costGoods"] as JArray ?? new JArray()).ToList();
+            string cur = (string)row?["costMoney"]?["type"] ?? "coin";
+            long money = ((long?)row?["costMoney"]?["value"] ?? 0) * num;
+            int career = (int?)row?["career"] ?? 0, sex = (int?)row?["sex"] ?? 0;
+            if (row == null || (career != 0 && career != s.role.career) || (sex != 0 && sex != s.role.sex) || ((int?)row["lv"] ?? 0) > s.role.level
+                || costs.Any(c => GoodsCount(h, (int)c["cfgId"]) < (int)c["num"] * num) || Have(h, cur) < money)
+                return new[] { R(15558, new JObject { ["status"] = 1 }, REFUSED) };
+            Pay(h, cur, money);
+            var changed = costs.Select(c => Take(h, (int)c["cfgId"], (int)c["num"] * num)).ToList();
+            foreach (var pack in row["composeGoods"] as JArray ?? new JArray())
+            {
+                var list = (pack["goodsList"] as JArray ?? new JArray()).ToList();
+                if (list.Count == 0)
+                    continue;
+                var pick = list[Weighted(luck, list.Select(x => (int?)x["chance"] ?? 0).ToList())];
+                changed.Add(Add(h, BAG, (int)pick["id"], ((int?)pick["num"] ?? 1) * num, (int?)pick["bind"] ?? 0, SellPrice((int)pick["id"])));
+            }
+            return new[] { Changed(BAG, changed.ToArray()), Money(s.role, h), R(15558, new JObject { ["status"] = 0 }) };
+        }
+
+        // Spirit infusion (15579): a piece below its GoodscfgTbl maxSpiritNum takes the goods and money of its next level
+        // (SpiritCostDataTbl's row for the piece's innerLevel, level and colour, the entries of index n+1); a short purse or bag
+        // is refused and nothing is taken.
+        IEnumerable<Reply> SpiritUse(Session s, Holdings h, long id)
+        {
+            var g = h.goods.FirstOrDefault(x => x.id == id && (x.location == EQUIPMENT || x.location == BAG));
+            var cfg = GoodsRow(g?.goodsId ?? 0);
+            var row = g == null || g.spirit >= ((int?)cfg?["maxSpiritNum"] ?? 0) ? null : Table("SpiritCostDataTbl").FirstOrDefault(r =>
+                (int?)r["innerLevel"] == ((int?)cfg["innerLevel"] ?? 0) && (int?)r["level"] == (int?)cfg["level"] && (int?)r["color"] == (int?)cfg["color"]);
+            var goods = (row?["costGoods"] as JArray)?.FirstOrDefault(c => (int?)c["index"] == g.spirit + 1)?["spiritCostGoods"] as JArray ?? new JArray();
+            var money = (row?["costCurrency"] as JArray)?.FirstOrDefault(c => (int?)c["index"] == g.spirit + 1)?["spiritCostCurrency"] as JArray ?? new JArray();
+            if (row == null || goods.Any(c => GoodsCount(h, (long?)c["cfgId"] ?? 0) < ((int?)c["num"] ?? 0)) || money.Any(c => Have(h, (string)c["currency"] ?? "coin") < ((int?)c["num"] ?? 0)))
+                return new[] { R(15579, new JObject { ["id"] = id, ["spirit_lv"] = g?.spirit ?? 0, ["spirit_attr"] = new JArray() }, REFUSED) };
+            foreach (var c in money)
+                Pay(h, (string)c["currency"] ?? "coin", (int?)c["num"] ?? 0);
+            var used = goods.Select(c => Take(h, (long?)c["cfgId"] ?? 0, (int?)c["num"] ?? 0)).ToArray();
+            g.spirit++;
+            return new[] { Changed(g.location, g), Changed(BAG, used), Money(s.role, h), R(15579, new JObject { ["id"] = id, ["spirit_lv"] = g.spirit, ["spirit_attr"] = new JArray() }) };
         }
 
         // Recycling (decompose) equipment from the bag: each piece goes, and its GoodscfgTbl sell price
