@@ -308,13 +308,11 @@ public class CraftMediator : Mediator
             return;
         }
         // Switching the toggle first lets the panel show the page, then the craft type is set so
-        // that the page-active checks in this mediator match it.
+        // that the page-active checks in this mediator match it. Indices 0 and 1 both open
+        // compose, 5 and 6 both open recast.
         _UI.togpagelist[i].value = true;
         switch (i) {
             case 0:
-                ManagerTemplate<CraftManager>.instance.CurrentSelectType = CraftType.Strengthen;
-                _UI.pageStrengthen.PreparePage();
-                break;
             case 1:
                 ManagerTemplate<CraftManager>.instance.CurrentSelectType = CraftType.Compose;
                 _UI.pageCompose.PreparePage();
@@ -332,12 +330,9 @@ public class CraftMediator : Mediator
                 _UI.pageZhuLing.PreparePage();
                 break;
             case 5:
+            case 6:
                 ManagerTemplate<CraftManager>.instance.CurrentSelectType = CraftType.EvolutionRecast;
                 _UI.pageEvolutionRecast.PreparePage_recast();
-                break;
-            case 6:
-                ManagerTemplate<CraftManager>.instance.CurrentSelectType = CraftType.Transfer;
-                _UI.pageTransfer.PreparePage(false);
                 break;
         }
     }

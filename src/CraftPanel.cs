@@ -6,10 +6,9 @@ using PrireLin.Managers;
 
 /// <summary>
 /// The forging panel (UI/Prefab/Craft/CraftPanel2): one tab per page. A tab shows its page root
-/// (pagelist, same order as togpagelist) and has CraftMediator prepare it (CRAFT_REF_PANEL_WITH_INDEX,
-/// whose indexes are the tabs': 0 strengthen, 1 compose, 2 refresh, 3 evolution, 4 spirit, 5 recast,
-/// 6 transfer); the page that is in front decides CraftManager.CurrentSelectType, which CraftMediator
-/// checks before it acts on a page. The function string is the tab index.
+/// (pagelist, same order as togpagelist: 0 strengthen, 1 compose, 2 refresh, 3 evolution, 4 spirit,
+/// 5 recast, 6 transfer) and has it prepared (Prepare); the page that is in front decides
+/// CraftManager.CurrentSelectType, which CraftMediator checks before it acts on a page. The function string is the tab index.
 /// </summary>
 public class CraftPanel : Panel
 {
@@ -45,7 +44,16 @@ public class CraftPanel : Panel
             }
         }
         SyncSelectType();
-        Facade.Instance.SendNotification(SystemCommand.CRAFT_REF_PANEL_WITH_INDEX, index);
+        Prepare(index);
+    }
+
+    /// <summary>CraftMediator prepares the pages of tabs 1-5 (CRAFT_REF_PANEL_WITH_INDEX, whose 0 and 6 are
+    /// compose and recast again); strengthen (0) and transfer (6) are prepared here.</summary>
+    private void Prepare(int index)
+    {
+        if (index == 0) pageStrengthen.PreparePage();
+        else if (index == 6) pageTransfer.PreparePage(false);
+        else Facade.Instance.SendNotification(SystemCommand.CRAFT_REF_PANEL_WITH_INDEX, index);
     }
 
     void Update()
@@ -79,7 +87,7 @@ public class CraftPanel : Panel
         if (int.TryParse(parts[0], out index) && togpagelist != null && index >= 0 && index < togpagelist.Count)
         {
             // A tab turned on shows its page and prepares it (OnToggle); the tab in front is prepared again.
-            if (togpagelist[index].value) Facade.Instance.SendNotification(SystemCommand.CRAFT_REF_PANEL_WITH_INDEX, index);
+            if (togpagelist[index].value) Prepare(index);
             else togpagelist[index].value = true;
             if (index == 1 && parts.Length > 1 && int.TryParse(parts[1], out recipeId))
             {
