@@ -303,4 +303,45 @@ public class GuildActivityTests
             Assert.Equal("1", pk.nRankInfoView.GetComponentsInChildren<UILabel>().First(l => l.name == "txtValue").text);
         }
     }
+
+    /// <summary>
+    /// Panels from the function menu (jobs 8, 46, 47) open on the page their code chooses: the guild panel (its host opens it with no
+    /// function) on the guild info page, the opening and festival events (FuncCfgTbl's function 0) on their first tab; another tab
+    /// then shows its own page in its place.
+    /// </summary>
+    [Fact]
+    public void MenuPanelsOpenOnTheirFirstPage()
+    {
+        using (var town = new WaysInTests.Town("opener"))
+        {
+            Found("!level 30");
+            Func<string, FunctionUnit> unit = name => Until(() => town.Ui.funcOpenCon.funcContainerList.SelectMany(c => c.FunctionUnitList)
+                .FirstOrDefault(u => u.fcfg.name == name && u.gameObject.activeInHierarchy), name);
+            Click(town.Ui.btnMainMenu);
+            Click(unit("Guild").btnFunction);
+            Func<string, bool> page = name => Active<GuildView>()?.transform.Find("ViewCon/" + name)?.gameObject.activeInHierarchy == true;
+            Until(() => Active<GuildView>()?.BtnGuildInfo.value == true && page("GuildInfo"), "the info page");
+            Click(Active<GuildView>().BtnGuildMember);
+            Until(() => page("MemberView") && !page("GuildInfo"), "the member page");
+            Click(Active<GuildView>().GetComponentInChildren<PanelBG>().closeButton);
+
+            Click(town.Ui.nLeftBT);   // the events row
+            Click(unit("Opening events").btnFunction);
+            var events = Shown<OpenServiceComPanel>().btnGrid.GetComponentsInChildren<UIToggle>();
+            Assert.True(events[0].value);
+            var first = Shown<OpenServicePanel>();
+            Click(events[1]);
+            Shown<GuildActComView>();
+            Assert.False(first.gameObject.activeInHierarchy);
+            Click(Shown<OpenServiceComPanel>().GetComponentInChildren<PanelBG>().closeButton);
+
+            Click(unit("Festival").btnFunction);
+            var festival = Shown<FestivalComPanel>().btnGrid.GetComponentsInChildren<UIToggle>();
+            Assert.True(festival[0].value);
+            var invest = Shown<NewInvestPanel>();
+            Click(festival[1]);
+            Shown<NewBigWheelPanel>();
+            Assert.False(invest.gameObject.activeInHierarchy);
+        }
+    }
 }
