@@ -79,7 +79,8 @@ public class ActivityJobsTests
                 Gm("!money gold 110");
                 Pump(() => PlayerManager.me.gold == 110);
                 var shown = ManagerTemplate<LuckyManager>.instance.GetLuckBaseCfg(1).showItemWarrior[0].itemlist;
-                var held = shown.Distinct().ToDictionary(id => id, id => items.SpecifyItemCount(id));
+                var shownTen = ManagerTemplate<LuckyManager>.instance.GetLuckBaseCfg(3).showItemWarrior[0].itemlist;   // the ten-draw's box (type 3)
+                var held = shown.Concat(shownTen).Distinct().ToDictionary(id => id, id => items.SpecifyItemCount(id));
                 Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_REQ);
                 Pump(() => ManagerTemplate<LuckyManager>.instance.GetUsedLuckyTimes(1) == 1 && wins.Count == 1);
                 Assert.Equal(110, PlayerManager.me.gold);   // the free one
@@ -88,7 +89,8 @@ public class ActivityJobsTests
                 Facade.Instance.SendNotification(LuckyCommand.NAME, 2, LuckyNotes.LUCKY_REQ);
                 Pump(() => wins.Count == 3 && PlayerManager.me.gold == 10);
                 Assert.Equal(10, wins[2].item.Length);
-                Assert.All(wins.SelectMany(r => r.item), i => Assert.Contains(i.type, shown));
+                Assert.All(wins.Take(2).SelectMany(r => r.item), i => Assert.Contains(i.type, shown));
+                Assert.All(wins[2].item, i => Assert.Contains(i.type, shownTen));
                 // The prizes went into the bag (the bag push 15140 reaches ItemManager).
                 Pump(() => held.All(kv => items.SpecifyItemCount(kv.Key) == kv.Value + wins.SelectMany(r => r.item).Where(i => i.type == kv.Key).Sum(i => i.num)));
 
@@ -293,6 +295,34 @@ public class ActivityJobsTests
             UIManager.instance.ShowUIPanel("UI/Prefab/ExcitingAct/OpenServiceComPanel", true, "2");   // the carnival's tab, as its close parameter reopens it
             Click(CrossBattleTests.Until(() => UnityEngine.Object.FindObjectsOfType<SevenDayActivityRewardItem>().Select(i => i.transform.Find("btnTransfer")).FirstOrDefault(b => b != null && b.gameObject.activeInHierarchy), "the go-to button"));
             CrossBattleTests.Until(() => UIManager.instance.isPanelShow("UI/Prefab/Lucky/MainPanel"), "the lucky draw");
+        }
+    }
+
+    /// <summary>
+    /// Lucky draw (41): each box's check button shows its prizes (LuckyShowItemView, LuckyBaseConfigTplTbl types 1 and 3), the
+    /// tier of the hero's level: below 40 the first, from 40 the second.
+    /// </summary>
+    [Fact]
+    public void LuckyBoxesListTheirPrizesByLevel()
+    {
+        using (new WaysInTests.Town("looker"))
+        {
+            Gm("!level 20");
+            CrossBattleTests.Until(() => PlayerManager.instance.CheckOwnFunction(22), "the lucky draw open");
+            var view = QuestJobsTests.Show<LuckyView>("UI/Prefab/Lucky/MainPanel");
+            Action<int, int, int> lists = (box, type, tier) =>
+            {
+                Click(view.checkItemBtList[box].transform);
+                var want = ManagerTemplate<LuckyManager>.instance.GetLuckBaseCfg(type).showItemWarrior[tier].itemlist.Select(id => ManagerTemplate<ItemManager>.instance.GetGoodsSpriteName(id)).ToArray();
+                CrossBattleTests.Until(() => view.nShowItemView.GetComponentsInChildren<CommonItemSlot>().Select(c => c.spItemIcon.spriteName).SequenceEqual(want) ? "" : null, "box " + box + "'s prizes");
+                Click(view.nShowItemView.mask.transform);
+            };
+            lists(0, 1, 0);
+            lists(1, 3, 0);
+            Gm("!level 40");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 40, "level 40");
+            lists(0, 1, 1);
+            lists(1, 3, 1);
         }
     }
 

@@ -403,12 +403,12 @@ namespace GameServer
             return replies;
         }
 
-        // One prize of a box type: its shown items for the career and level, weighted by DataLuckyExtraItemTbl's rates (row id = box type).
+        // One prize of a box type: its shown items for the career and level (the first tier whose lv is above the level, as the box's
+        // prize list shows), weighted by DataLuckyExtraItemTbl's rates (row id = box type).
         int LuckyPick(Role me, int type)
         {
             var baseRow = Table("LuckyBaseConfigTplTbl").FirstOrDefault(r => (int?)r["type"] == type);
-            var shown = (baseRow?[CareerKey(me, "showItem")] as JArray ?? new JArray()).Where(x => ((int?)x["lv"] ?? 0) <= me.level)
-                .OrderByDescending(x => (int?)x["lv"] ?? 0).FirstOrDefault();
+            var shown = (baseRow?[CareerKey(me, "showItem")] as JArray ?? new JArray()).FirstOrDefault(x => me.level < ((int?)x["lv"] ?? 0));
             var items = (shown?["itemlist"] as JArray ?? new JArray()).Select(x => (int)x).ToList();
             if (items.Count == 0)
                 return 0;
