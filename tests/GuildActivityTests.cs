@@ -344,4 +344,36 @@ public class GuildActivityTests
             Assert.False(invest.gameObject.activeInHierarchy);
         }
     }
+
+    /// <summary>
+    /// Teamwork (the guild tab's 齐心协力, time activity 9): once the hero and another member have donated, BangHuiActHelp lists
+    /// its two rows, both due; the first's claim (20042) gives its potions.
+    /// </summary>
+    [Fact]
+    public void TeamworkTabListsTheMembersDonations()
+    {
+        using (var town = new WaysInTests.Town("teamer"))
+        using (var other = new ServerSocialTests.OtherPlayer(town.server.Port, "helper", "Helper"))
+        {
+            Found("!level 20");
+            other.Send(40009, new JObject { ["gid"] = PlayerManager.me.guild_id });
+            other.Wait(40009);
+            Note("APPLY_PASS", new[] { other.id });
+            other.Wait(40012);
+            Note("GUILD_DONATE", new DonateOBJ(1, 0));
+            other.Send(40005, new JObject { ["type"] = 1 });
+            Assert.Equal(0, (int)other.Wait(40005)["result"]);
+            Until(() => PlayerManager.me.donate > 0, "the donation");
+            var tabs = Show<GuildActComView>("UI/Prefab/ExcitingAct/OpenServiceComPanel", "1").btnGrid.GetComponentsInChildren<UIButton>();
+            Click(tabs[3]);
+            var help = Shown<BangHuiActHelp>();
+            Func<BangHuiActHelpItem[]> rows = () => help.GetComponentsInChildren<BangHuiActHelpItem>();
+            Until(() => rows().Length == 2 && rows().All(r => r.nGetRewardBt.isEnabled), "the rows due");
+            Assert.Equal(new[] { "One member of the guild donated", "Two members of the guild donated" }, rows().Select(r => r.nDesRewardtxt.text).OrderBy(t => t.Length).ToArray());
+            var items = ManagerTemplate<ItemManager>.instance;
+            int potions = items.SpecifyItemCount(400001);
+            Click(rows().Single(r => r.nDesRewardtxt.text.StartsWith("One")).nGetRewardBt);
+            Until(() => items.SpecifyItemCount(400001) == potions + 2 && !rows().Single(r => r.nDesRewardtxt.text.StartsWith("One")).nGetRewardBt.gameObject.activeSelf, "the claim");
+        }
+    }
 }

@@ -207,17 +207,18 @@ namespace GameServer
                 case 20002: return new[] { R(20002, new JObject { ["data"] = OpeningCfg((int?)req["type"] ?? 0) }) };
                 case 20000: return new[] { R(20000, new JObject { ["data"] = new JArray(Table("ActivitycfgTbl").Select(r => OpeningInfo(me, r))) }) };
                 // The teamwork activity (the guild activities' tab): each reward of its time activity as an entry with its goal
-                // (the reward's largest condition), today's progress and claim state.
-                case 20041:
+                // (the reward's largest condition), the guild's members who donated as progress, and the claim state; 20042 claims one.
+                case 20041: return new[] { R(20041, Teamwork(me, a)) };
+                case 20042:
                 {
-                    var team = (JObject)TimeAct(a, TeamworkAct)["time_act_info"];
-                    var acts = ((JArray)team["rewards"]).Select(r => new JObject
-                    {
-                        ["id"] = r["reward_id"], ["a_state"] = team["status"], ["progress"] = r["progress"], ["p_state"] = r["status"],
-                        ["max"] = (Table("TimeActiivtyRewardConfigTbl").FirstOrDefault(x => (int?)x["id"] == (int)r["reward_id"])?["conditions"] as JArray ?? new JArray())
-                            .Select(c => int.TryParse((string)c["value"], out var v) ? v : 0).DefaultIfEmpty(0).Max(),
-                    });
-                    return new[] { R(20041, new JObject { ["act_info"] = new JArray(acts), ["time_act_info"] = team }) };
+                    int id = (int?)req["id"] ?? 0;
+                    var rr = Table("TimeActiivtyRewardConfigTbl").FirstOrDefault(r => (int?)r["id"] == id);
+                    if (rr == null || !Teamwork(me, a)["act_info"].Any(e => (int)e["id"] == id && (int)e["p_state"] == 1))
+                        return new[] { R(20041, Teamwork(me, a), REFUSED) };
+                    a.timeClaimed.Add(id);
+                    var replies = new List<Reply> { R(20041, Teamwork(me, a)) };
+                    replies.AddRange(Reward(me, h, rr["rewardGoods"] as JArray, null, 1, "goodsId", "number", "value"));
+                    return replies;
                 }
                 case 13370: return LoginActClaim(me, a, h, req["id"] as JArray);
                 case 20003: return new[] { R(20003, Rank((int?)req["type"] ?? 0, me)) };
@@ -277,9 +278,27 @@ namespace GameServer
             return list;
         }
 
-        const int TeamworkAct = 20;                       // the time activity the HUD asks for at login
+        const int TeamworkAct = 9;                        // the teamwork time activity (TimeActivityConfigTbl), asked for at each map load
         const long CdkeyGift = 900011;                    // goods a CDKEY gives (GoodscfgTbl row of this part)
         const int CdkeyRefusedTip = 3085;                 // TipsDataTbl row of a code not issued or already redeemed
+
+        // The teamwork activity's entries (20041): its progress is the number of the character's guild's members who donated.
+        JObject Teamwork(Role me, Acts a)
+        {
+            var guild = GuildOf(me.id);
+            int done = guild == null ? 0 : guild.members.Count(m => SocialOf(m).donations.Count > 0);
+            var team = (JObject)TimeAct(a, TeamworkAct)["time_act_info"];
+            var acts = ((JArray)team["rewards"]).Select(r => (int)r["reward_id"]).Select(rid => new
+            {
+                rid, max = (Table("TimeActiivtyRewardConfigTbl").FirstOrDefault(x => (int?)x["id"] == rid)?["conditions"] as JArray ?? new JArray())
+                    .Select(c => int.TryParse((string)c["value"], out var v) ? v : 0).DefaultIfEmpty(0).Max(),
+            }).Select(r => new JObject
+            {
+                ["id"] = r.rid, ["a_state"] = team["status"], ["progress"] = done, ["max"] = r.max,
+                ["p_state"] = a.timeClaimed.Contains(r.rid) ? 2 : done >= r.max ? 1 : 0,
+            });
+            return new JObject { ["act_info"] = new JArray(acts), ["time_act_info"] = team };
+        }
 
         // Pushes what the client waits for after entering the world: draw counts, sign-in, eggs, seven-day login, carnival,
         // online and Wi-Fi gifts, find-back, slot machine, group buy and the time activities running today.
