@@ -343,6 +343,43 @@ public class ServerSocialTests
     }
 
     /// <summary>
+    /// The lucky boards through BillboardPanel: the hero draws once free, twice by diamonds and once by coin, another player once free,
+    /// once by diamonds and ten at once by coin; the draws board (101) puts the other first, the diamonds board (102) the hero and
+    /// the coin board (103) the other, each with its count.
+    /// </summary>
+    [Fact]
+    public void LuckyBoardsRankTheDrawsByHowTheyWerePaid()
+    {
+        using (var town = new WaysInTests.Town("drawer"))
+        using (var other = new OtherPlayer(town.server.Port, "gambler", "Gambler"))
+        {
+            foreach (var line in new[] { "!level 20", "!money gold 10", "!money coin 2000" })
+                other.Send(61002, new JObject { ["content"] = line });
+            foreach (int type in new[] { 1, 1, 2 })
+                other.Send(13065, new JObject { ["type"] = type });
+            CrossBattleTests.Gm("!level 20");
+            CrossBattleTests.Gm("!money gold 20");
+            CrossBattleTests.Until(() => PlayerManager.me.gold == 20, "the diamonds");
+            for (int i = 0; i < 4; i++)
+            {
+                int gold = PlayerManager.me.gold, coin = (int)PlayerManager.me.coin;
+                Facade.Instance.SendNotification(LuckyCommand.NAME, 1, LuckyNotes.LUCKY_REQ);
+                CrossBattleTests.Until(() => i == 0 ? ManagerTemplate<LuckyManager>.instance.GetUsedLuckyTimes(1) == 1 : PlayerManager.me.gold < gold || PlayerManager.me.coin < coin, "draw " + i);
+            }
+            CrossBattleTests.Until(() => other.received.Count(r => r.Item1 == 13065) == 3, "the other's draws");
+            Assert.All(other.received.Where(r => r.Item1 == 13065), r => Assert.Equal(0, (int)r.Item2["result"]));
+            var panel = QuestJobsTests.Show<BillboardPanel>("UI/Prefab/Billboard/BillboardPanel");
+            Action<string[]> shows = want => CrossBattleTests.Until(() => panel.grid.GetComponentsInChildren<BillboardBT>().Select(r => r.nName.text + " " + r.nZhanLi.text).SequenceEqual(want), string.Join(", ", want));
+            CrossBattleTests.Click(panel.GetComponentsInChildren<SortSubBT>().Single(b => b.nTitleName.text == "寻宝排行").nBt);
+            shows(new[] { "Gambler 12", "Hero 4" });
+            CrossBattleTests.Click(panel.GetComponentsInChildren<SortSubSubTweens>().Single(b => b.nLab.text == "钻石寻宝"));
+            shows(new[] { "Hero 2", "Gambler 1" });
+            CrossBattleTests.Click(panel.GetComponentsInChildren<SortSubSubTweens>().Single(b => b.nLab.text == "金币寻宝"));
+            shows(new[] { "Gambler 10", "Hero 1" });
+        }
+    }
+
+    /// <summary>
     /// Invitation inbox: another player adds the hero as a friend; the 16005 notice lands in InstantMessageManager's inbox
     /// with its tip, and answering it there (INSTNATMESSAGE_REPLY_MSG -> Social_NewCommand -> 16001) adds that player
     /// back, which the list update (16006) brings into SocialManager's friend list.

@@ -19,6 +19,7 @@ namespace GameServer
             public readonly Dictionary<int, int> luckyCd = new Dictionary<int, int>();    // next free draw (server seconds)
             public readonly List<int[]> luckyBag = new List<int[]>();                 // goods won by draws that the full bag could not take: {goodsId, count}
             public int luckyPoints;
+            public readonly Dictionary<string, int> draws = new Dictionary<string, int>();  // prizes drawn, by what paid the draw ("free", "goods" or the currency)
             public int slotTimes, slotReward, slotPoints;                             // slot machine: spins today, prize waiting, points
             public readonly Dictionary<int, int> slotWon = new Dictionary<int, int>();   // slot prizes taken and not yet spent on exchanges, by DataOneArmBanditTbl id
             public readonly Dictionary<string, int> deeds = new Dictionary<string, int>();  // today's actions counted for vitality, by name
@@ -382,6 +383,7 @@ namespace GameServer
             var replies = new List<Reply>();
             int used = a.luckyUsed.TryGetValue(id, out var u) ? u : 0;
             int cd = a.luckyCd.TryGetValue(id, out var c) ? c : 0;
+            string paid = "free";
             if (used < ((int?)row["costFree"]?["times"] ?? 0) && cd <= Now)
             {
                 a.luckyUsed[id] = used + 1;
@@ -397,6 +399,7 @@ namespace GameServer
                     replies.Add(Money(me, h));
                 else
                     return refused;
+                paid = goods != null ? "goods" : (string)money["currency"];
             }
             var won = new JArray();
             var moved = new List<Goods>();
@@ -416,11 +419,15 @@ namespace GameServer
             if (moved.Count > 0)
                 replies.Add(Changed(BAG, moved.Distinct().ToArray()));
             a.luckyPoints += LuckyPointsPerDraw * won.Count;
+            a.draws[paid] = (a.draws.TryGetValue(paid, out var drawn) ? drawn : 0) + won.Count;
             Deed(me, a, "lucky", won.Count);
             replies.Insert(0, R(13065, new JObject { ["result"] = 0, ["type"] = id, ["item"] = won }));
             replies.Add(R(13069, LuckyTimes(a)));
             return replies;
         }
+
+        // The prizes a character drew (the lucky boards), all or those of draws paid so.
+        int Drawn(Role r, params string[] paid) => acts.TryGetValue(r.id, out var a) ? a.draws.Where(d => paid.Length == 0 || paid.Contains(d.Key)).Sum(d => d.Value) : 0;
 
         // One prize of a box type: its shown items for the career and level (the first tier whose lv is above the level, as the box's
         // prize list shows), weighted by DataLuckyExtraItemTbl's rates (row id = box type).

@@ -27,6 +27,7 @@ namespace GameServer
             public long invitedBy;                                    // the role id whose invite code this character took (0 = none)
             public readonly List<int> inviteClaimed = new List<int>();  // the FriendInviteConfigTbl rewards claimed
             public int pkKills;                                       // the characters this one killed in PK (the guild PK contest's honour)
+            public int bossKills;                                     // the bosses (MonDataTbl type 3) this one killed
         }
 
         class Guild
@@ -83,8 +84,8 @@ namespace GameServer
             {
                 // Rankings (8 a page): the boards of characters by level (all, and per career), by power (the items' Power), by coin; the part
                 // boards by that part's power as its panel weighs it (equipment, skills' combat, mount, wings, god weapons, god armour), by
-                // nobility rank and monster kills, listing the characters that have some; the guilds (201) by GuildRanking. Honour, the
-                // treasure hunts' draws and boss kills are kept for no character here, so those boards are empty.
+                // nobility rank, honour (PK kills), lucky draws (all, by diamonds, by coin), boss kills and monster kills, listing the
+                // characters that have some; the guilds (201) by GuildRanking.
                 case 45001:
                 {
                     int type = (int?)req["type"] ?? 0;
@@ -95,6 +96,8 @@ namespace GameServer
                         : type == 8 ? r => Weigh(r, MountAttrs(GrowthOf(r))) : type == 9 ? r => Weigh(r, WingAttrs(GrowthOf(r)))
                         : type == 10 ? r => Weigh(r, WeaponAttrs(GrowthOf(r))) : type == 11 ? r => Weigh(r, ArmourAttrs(GrowthOf(r)))
                         : type == 12 ? r => Of(r).coin : type == 13 ? r => GrowthOf(r).dukeLv
+                        : type == 14 ? r => SocialOf(r.id).pkKills : type == 101 ? r => Drawn(r) : type == 102 ? r => Drawn(r, "gold") : type == 103 ? r => Drawn(r, "coin")
+                        : type == 104 ? r => SocialOf(r.id).bossKills
                         : type == 105 ? r => GrowthOf(r).events.TryGetValue(EVENT_KILL, out int kills) ? kills : 0 : (Func<Role, long>)null;
                     IEnumerable<Role> board = type == 1 ? all.OrderByDescending(r => r.level).ThenBy(r => r.id)
                         : type >= 2 && type <= 4 ? all.Where(r => r.career == (type - 1) * 100).OrderByDescending(r => r.level).ThenBy(r => r.id)

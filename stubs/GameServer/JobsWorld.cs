@@ -549,6 +549,8 @@ namespace GameServer
                 exp *= CHEST_EXP_TIMES;   // the chest round's four-fold exp, as ActivityMapChestInfoView tells
             replies.AddRange(GainExp(me, exp));
             replies.Add(MonsterKilled(me));
+            if ((int?)mob.row["type"] == 3)   // a boss (MonDataTbl type 3): the boss board (104) counts it
+                SocialOf(me.id).bossKills++;
             replies.AddRange(QuestKilled(s, (int?)mob.row["monid"] ?? 0));
             replies.AddRange(ChestKill(s, w));
             replies.AddRange(BossHomeKilled(s, mob));
