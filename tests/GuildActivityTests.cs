@@ -303,4 +303,77 @@ public class GuildActivityTests
             Assert.Equal("1", pk.nRankInfoView.GetComponentsInChildren<UILabel>().First(l => l.name == "txtValue").text);
         }
     }
+
+    /// <summary>
+    /// Panels from the function menu (jobs 8, 46, 47) open on the page their code chooses: the guild panel (its host opens it with no
+    /// function) on the guild info page, the opening and festival events (FuncCfgTbl's function 0) on their first tab; another tab
+    /// then shows its own page in its place.
+    /// </summary>
+    [Fact]
+    public void MenuPanelsOpenOnTheirFirstPage()
+    {
+        using (var town = new WaysInTests.Town("opener"))
+        {
+            Found("!level 30");
+            Func<string, FunctionUnit> unit = name => Until(() => town.Ui.funcOpenCon.funcContainerList.SelectMany(c => c.FunctionUnitList)
+                .FirstOrDefault(u => u.fcfg.name == name && u.gameObject.activeInHierarchy), name);
+            Click(town.Ui.btnMainMenu);
+            Click(unit("Guild").btnFunction);
+            Func<string, bool> page = name => Active<GuildView>()?.transform.Find("ViewCon/" + name)?.gameObject.activeInHierarchy == true;
+            Until(() => Active<GuildView>()?.BtnGuildInfo.value == true && page("GuildInfo"), "the info page");
+            Click(Active<GuildView>().BtnGuildMember);
+            Until(() => page("MemberView") && !page("GuildInfo"), "the member page");
+            Click(Active<GuildView>().GetComponentInChildren<PanelBG>().closeButton);
+
+            Click(town.Ui.nLeftBT);   // the events row
+            Click(unit("Opening events").btnFunction);
+            var events = Shown<OpenServiceComPanel>().btnGrid.GetComponentsInChildren<UIToggle>();
+            Assert.True(events[0].value);
+            var first = Shown<OpenServicePanel>();
+            Click(events[1]);
+            Shown<GuildActComView>();
+            Assert.False(first.gameObject.activeInHierarchy);
+            Click(Shown<OpenServiceComPanel>().GetComponentInChildren<PanelBG>().closeButton);
+
+            Click(unit("Festival").btnFunction);
+            var festival = Shown<FestivalComPanel>().btnGrid.GetComponentsInChildren<UIToggle>();
+            Assert.True(festival[0].value);
+            var invest = Shown<NewInvestPanel>();
+            Click(festival[1]);
+            Shown<NewBigWheelPanel>();
+            Assert.False(invest.gameObject.activeInHierarchy);
+        }
+    }
+
+    /// <summary>
+    /// Teamwork (the guild tab's 齐心协力, time activity 9): once the hero and another member have donated, BangHuiActHelp lists
+    /// its two rows, both due; the first's claim (20042) gives its potions.
+    /// </summary>
+    [Fact]
+    public void TeamworkTabListsTheMembersDonations()
+    {
+        using (var town = new WaysInTests.Town("teamer"))
+        using (var other = new ServerSocialTests.OtherPlayer(town.server.Port, "helper", "Helper"))
+        {
+            Found("!level 20");
+            other.Send(40009, new JObject { ["gid"] = PlayerManager.me.guild_id });
+            other.Wait(40009);
+            Note("APPLY_PASS", new[] { other.id });
+            other.Wait(40012);
+            Note("GUILD_DONATE", new DonateOBJ(1, 0));
+            other.Send(40005, new JObject { ["type"] = 1 });
+            Assert.Equal(0, (int)other.Wait(40005)["result"]);
+            Until(() => PlayerManager.me.donate > 0, "the donation");
+            var tabs = Show<GuildActComView>("UI/Prefab/ExcitingAct/OpenServiceComPanel", "1").btnGrid.GetComponentsInChildren<UIButton>();
+            Click(tabs[3]);
+            var help = Shown<BangHuiActHelp>();
+            Func<BangHuiActHelpItem[]> rows = () => help.GetComponentsInChildren<BangHuiActHelpItem>();
+            Until(() => rows().Length == 2 && rows().All(r => r.nGetRewardBt.isEnabled), "the rows due");
+            Assert.Equal(new[] { "One member of the guild donated", "Two members of the guild donated" }, rows().Select(r => r.nDesRewardtxt.text).OrderBy(t => t.Length).ToArray());
+            var items = ManagerTemplate<ItemManager>.instance;
+            int potions = items.SpecifyItemCount(400001);
+            Click(rows().Single(r => r.nDesRewardtxt.text.StartsWith("One")).nGetRewardBt);
+            Until(() => items.SpecifyItemCount(400001) == potions + 2 && !rows().Single(r => r.nDesRewardtxt.text.StartsWith("One")).nGetRewardBt.gameObject.activeSelf, "the claim");
+        }
+    }
 }

@@ -19,6 +19,7 @@ namespace GameServer
             public readonly Dictionary<int, int> luckyCd = new Dictionary<int, int>();    // next free draw (server seconds)
             public readonly List<int[]> luckyBag = new List<int[]>();                 // goods won by draws that the full bag could not take: {goodsId, count}
             public int luckyPoints;
+            public readonly Dictionary<string, int> draws = new Dictionary<string, int>();  // prizes drawn, by what paid the draw ("free", "goods" or the currency)
             public int slotTimes, slotReward, slotPoints;                             // slot machine: spins today, prize waiting, points
             public readonly Dictionary<int, int> slotWon = new Dictionary<int, int>();   // slot prizes taken and not yet spent on exchanges, by DataOneArmBanditTbl id
             public readonly Dictionary<string, int> deeds = new Dictionary<string, int>();  // today's actions counted for vitality, by name
@@ -207,17 +208,18 @@ namespace GameServer
                 case 20002: return new[] { R(20002, new JObject { ["data"] = OpeningCfg((int?)req["type"] ?? 0) }) };
                 case 20000: return new[] { R(20000, new JObject { ["data"] = new JArray(Table("ActivitycfgTbl").Select(r => OpeningInfo(me, r))) }) };
                 // The teamwork activity (the guild activities' tab): each reward of its time activity as an entry with its goal
-                // (the reward's largest condition), today's progress and claim state.
-                case 20041:
+                // (the reward's largest condition), the guild's members who donated as progress, and the claim state; 20042 claims one.
+                case 20041: return new[] { R(20041, Teamwork(me, a)) };
+                case 20042:
                 {
-                    var team = (JObject)TimeAct(a, TeamworkAct)["time_act_info"];
-                    var acts = ((JArray)team["rewards"]).Select(r => new JObject
-                    {
-                        ["id"] = r["reward_id"], ["a_state"] = team["status"], ["progress"] = r["progress"], ["p_state"] = r["status"],
-                        ["max"] = (Table("TimeActiivtyRewardConfigTbl").FirstOrDefault(x => (int?)x["id"] == (int)r["reward_id"])?["conditions"] as JArray ?? new JArray())
-                            .Select(c => int.TryParse((string)c["value"], out var v) ? v : 0).DefaultIfEmpty(0).Max(),
-                    });
-                    return new[] { R(20041, new JObject { ["act_info"] = new JArray(acts), ["time_act_info"] = team }) };
+                    int id = (int?)req["id"] ?? 0;
+                    var rr = Table("TimeActiivtyRewardConfigTbl").FirstOrDefault(r => (int?)r["id"] == id);
+                    if (rr == null || !Teamwork(me, a)["act_info"].Any(e => (int)e["id"] == id && (int)e["p_state"] == 1))
+                        return new[] { R(20041, Teamwork(me, a), REFUSED) };
+                    a.timeClaimed.Add(id);
+                    var replies = new List<Reply> { R(20041, Teamwork(me, a)) };
+                    replies.AddRange(Reward(me, h, rr["rewardGoods"] as JArray, null, 1, "goodsId", "number", "value"));
+                    return replies;
                 }
                 case 13370: return LoginActClaim(me, a, h, req["id"] as JArray);
                 case 20003: return new[] { R(20003, Rank((int?)req["type"] ?? 0, me)) };
@@ -277,9 +279,27 @@ namespace GameServer
             return list;
         }
 
-        const int TeamworkAct = 20;                       // the time activity the HUD asks for at login
+        const int TeamworkAct = 9;                        // the teamwork time activity (TimeActivityConfigTbl), asked for at each map load
         const long CdkeyGift = 900011;                    // goods a CDKEY gives (GoodscfgTbl row of this part)
         const int CdkeyRefusedTip = 3085;                 // TipsDataTbl row of a code not issued or already redeemed
+
+        // The teamwork activity's entries (20041): its progress is the number of the character's guild's members who donated.
+        JObject Teamwork(Role me, Acts a)
+        {
+            var guild = GuildOf(me.id);
+            int done = guild == null ? 0 : guild.members.Count(m => SocialOf(m).donations.Count > 0);
+            var team = (JObject)TimeAct(a, TeamworkAct)["time_act_info"];
+            var acts = ((JArray)team["rewards"]).Select(r => (int)r["reward_id"]).Select(rid => new
+            {
+                rid, max = (Table("TimeActiivtyRewardConfigTbl").FirstOrDefault(x => (int?)x["id"] == rid)?["conditions"] as JArray ?? new JArray())
+                    .Select(c => int.TryParse((string)c["value"], out var v) ? v : 0).DefaultIfEmpty(0).Max(),
+            }).Select(r => new JObject
+            {
+                ["id"] = r.rid, ["a_state"] = team["status"], ["progress"] = done, ["max"] = r.max,
+                ["p_state"] = a.timeClaimed.Contains(r.rid) ? 2 : done >= r.max ? 1 : 0,
+            });
+            return new JObject { ["act_info"] = new JArray(acts), ["time_act_info"] = team };
+        }
 
         // Pushes what the client waits for after entering the world: draw counts, sign-in, eggs, seven-day login, carnival,
         // online and Wi-Fi gifts, find-back, slot machine, group buy and the time activities running today.
@@ -363,6 +383,7 @@ namespace GameServer
             var replies = new List<Reply>();
             int used = a.luckyUsed.TryGetValue(id, out var u) ? u : 0;
             int cd = a.luckyCd.TryGetValue(id, out var c) ? c : 0;
+            string paid = "free";
             if (used < ((int?)row["costFree"]?["times"] ?? 0) && cd <= Now)
             {
                 a.luckyUsed[id] = used + 1;
@@ -378,6 +399,7 @@ namespace GameServer
                     replies.Add(Money(me, h));
                 else
                     return refused;
+                paid = goods != null ? "goods" : (string)money["currency"];
             }
             var won = new JArray();
             var moved = new List<Goods>();
@@ -397,18 +419,22 @@ namespace GameServer
             if (moved.Count > 0)
                 replies.Add(Changed(BAG, moved.Distinct().ToArray()));
             a.luckyPoints += LuckyPointsPerDraw * won.Count;
+            a.draws[paid] = (a.draws.TryGetValue(paid, out var drawn) ? drawn : 0) + won.Count;
             Deed(me, a, "lucky", won.Count);
             replies.Insert(0, R(13065, new JObject { ["result"] = 0, ["type"] = id, ["item"] = won }));
             replies.Add(R(13069, LuckyTimes(a)));
             return replies;
         }
 
-        // One prize of a box type: its shown items for the career and level, weighted by DataLuckyExtraItemTbl's rates (row id = box type).
+        // The prizes a character drew (the lucky boards), all or those of draws paid so.
+        int Drawn(Role r, params string[] paid) => acts.TryGetValue(r.id, out var a) ? a.draws.Where(d => paid.Length == 0 || paid.Contains(d.Key)).Sum(d => d.Value) : 0;
+
+        // One prize of a box type: its shown items for the career and level (the first tier whose lv is above the level, as the box's
+        // prize list shows), weighted by DataLuckyExtraItemTbl's rates (row id = box type).
         int LuckyPick(Role me, int type)
         {
             var baseRow = Table("LuckyBaseConfigTplTbl").FirstOrDefault(r => (int?)r["type"] == type);
-            var shown = (baseRow?[CareerKey(me, "showItem")] as JArray ?? new JArray()).Where(x => ((int?)x["lv"] ?? 0) <= me.level)
-                .OrderByDescending(x => (int?)x["lv"] ?? 0).FirstOrDefault();
+            var shown = (baseRow?[CareerKey(me, "showItem")] as JArray ?? new JArray()).FirstOrDefault(x => me.level < ((int?)x["lv"] ?? 0));
             var items = (shown?["itemlist"] as JArray ?? new JArray()).Select(x => (int)x).ToList();
             if (items.Count == 0)
                 return 0;
