@@ -1275,17 +1275,25 @@ namespace GameServer
             long money = ((long?)row?["costMoney"]?["value"] ?? 0) * Math.Max(1, times);
             if (row == null || times < 1 || costs.Any(c => GoodsCount(h, (int)c["cfgId"]) < (int)c["num"] * times) || Have(h, cur) < money)
                 return new[] { R(15561, new JObject { ["status"] = 0 }, REFUSED) };
+            var changed = ComposeGoods(h, row, cur, money, times, 1, false);
+            return new[] { R(15561, new JObject { ["status"] = 1 }), Changed(BAG, changed.ToArray()), Money(me, h) };
+        }
+
+        // A compose row (the exchange's, the forging's) checked by its caller: pays the money, takes its costGoods times over and
+        // gives one goods of each composeGoods package by its chances (bind: a package entry's default; priced: with its sell price).
+        List<Goods> ComposeGoods(Holdings h, JToken row, string cur, long money, int times, int bind, bool priced)
+        {
             Pay(h, cur, money);
-            var changed = costs.Select(c => Take(h, (int)c["cfgId"], (int)c["num"] * times)).ToList();
+            var changed = (row["costGoods"] as JArray ?? new JArray()).Select(c => Take(h, (int)c["cfgId"], (int)c["num"] * times)).ToList();
             foreach (var pack in row["composeGoods"] as JArray ?? new JArray())
             {
                 var list = (pack["goodsList"] as JArray ?? new JArray()).ToList();
                 if (list.Count == 0)
                     continue;
                 var pick = list[Weighted(luck, list.Select(x => (int?)x["chance"] ?? 0).ToList())];
-                changed.Add(Add(h, BAG, (int)pick["id"], ((int?)pick["num"] ?? 1) * times, (int?)pick["bind"] ?? 1, 0));
+                changed.Add(Add(h, BAG, (int)pick["id"], ((int?)pick["num"] ?? 1) * times, (int?)pick["bind"] ?? bind, priced ? SellPrice((int)pick["id"]) : 0));
             }
-            return new[] { R(15561, new JObject { ["status"] = 1 }), Changed(BAG, changed.ToArray()), Money(me, h) };
+            return changed;
         }
 
         JObject PeopleInfo(Acts a) => new JObject

@@ -751,16 +751,7 @@ namespace GameServer
             if (row == null || (career != 0 && career != s.role.career) || (sex != 0 && sex != s.role.sex) || ((int?)row["lv"] ?? 0) > s.role.level
                 || costs.Any(c => GoodsCount(h, (int)c["cfgId"]) < (int)c["num"] * num) || Have(h, cur) < money)
                 return new[] { R(15558, new JObject { ["status"] = 1 }, REFUSED) };
-            Pay(h, cur, money);
-            var changed = costs.Select(c => Take(h, (int)c["cfgId"], (int)c["num"] * num)).ToList();
-            foreach (var pack in row["composeGoods"] as JArray ?? new JArray())
-            {
-                var list = (pack["goodsList"] as JArray ?? new JArray()).ToList();
-                if (list.Count == 0)
-                    continue;
-                var pick = list[Weighted(luck, list.Select(x => (int?)x["chance"] ?? 0).ToList())];
-                changed.Add(Add(h, BAG, (int)pick["id"], ((int?)pick["num"] ?? 1) * num, (int?)pick["bind"] ?? 0, SellPrice((int)pick["id"])));
-            }
+            var changed = ComposeGoods(h, row, cur, money, num, 0, true);
             return new[] { Changed(BAG, changed.ToArray()), Money(s.role, h), R(15558, new JObject { ["status"] = 0 }) };
         }
 
