@@ -134,6 +134,39 @@ public class HudTests
     }
 
     /// <summary>
+    /// Job 2, red envelopes: another player's recharge, paid (only a test may pay one), comes to the hero online (20048) and
+    /// opens MoneyPanel naming its sender by its amount (60 diamonds: 充值红包); the button's claim (20047) puts one share
+    /// (a tenth) into the hero's diamonds. A third player entering later is offered it too and takes his share; the sender is
+    /// never offered his own, and a claim of it gives him nothing.
+    /// </summary>
+    [Fact]
+    public void ARechargesEnvelopeIsSharedByTheOthersButNotItsSender()
+    {
+        using (var town = new WaysInTests.Town("grabber"))
+        using (var rich = new ServerSocialTests.OtherPlayer(town.server.Port, "rich", "Rich"))
+        {
+            CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>(), "the newbie guide").firstPlane.transform);   // the greeting read: no envelope shows over the guide
+            town.server.SetRechargePaidForTest("Rich", 1);   // a paid recharge of 60 diamonds: never from the game
+            var panel = QuestJobsTests.Shown<MoneyPanel>();
+            Assert.Equal("土豪[f9ff61]【Rich】[-]发放了[f9ff61]充值红包[-]", panel.nDesLabel.text);
+            CrossBattleTests.Click(panel.nGetMoneyBt);
+            CrossBattleTests.Until(() => PlayerManager.me.gold == 6, "the hero's share");
+
+            using (var late = new ServerSocialTests.OtherPlayer(town.server.Port, "late", "Late"))
+            {
+                late.Send(13001, new Newtonsoft.Json.Linq.JObject());
+                late.Send(13069, new Newtonsoft.Json.Linq.JObject());   // a first request after the info: the client's listeners are up
+                long id = (long)late.Wait(20048)["info"].Single()["id"];
+                late.Send(20047, new Newtonsoft.Json.Linq.JObject { ["id"] = id });
+                Assert.Equal(6, (int)late.Wait(20049)["amount"]);
+                rich.Send(20047, new Newtonsoft.Json.Linq.JObject { ["id"] = id });
+                Assert.Equal(0, (int)rich.Wait(20049)["amount"]);
+                Assert.Equal(0, rich.Count(20048));
+            }
+        }
+    }
+
+    /// <summary>
     /// The newbie guide's records: a guide done is recorded with the server (13080, here the
     /// dungeon-pass guide, whose first check records it), and on the next entry the list arrives
     /// with the hero's info (13081), so a fresh guide manager finds it done.

@@ -3,7 +3,7 @@
 // JobsGm.cs (the stand-in's own GM commands), JobsWorld.cs (scene, NPCs, monsters, combat),
 // JobsGrowth.cs (god weapons, costumes, mounts, wings, skills, ranks, medals, cards, achievements),
 // JobsActivities.cs (draws, activities, gifts, sign-in), JobsQuests.cs (quests, dungeons, camp war,
-// arena, escort), JobsCross.cs (cross-server battle), JobsTreasure.cs (treasure hunt, spending rebate), JobsBossHome.cs (boss home floors), JobsFloor.cs (the dungeon hall's story dungeons and treasure realms), JobsGuildActs.cs (guild boss, manor stage), JobsGuildStorage.cs (guild storage), JobsTeamDungeon.cs (team dungeons), JobsSocial.cs (chat, mail, friends, party, guild) and JobsItems.cs (bag, shops,
+// arena, escort), JobsCross.cs (cross-server battle), JobsTreasure.cs (treasure hunt, spending rebate), JobsBossHome.cs (boss home floors), JobsFloor.cs (the dungeon hall's story dungeons and treasure realms), JobsGuildActs.cs (guild boss, manor stage), JobsGuildStorage.cs (guild storage), JobsTeamDungeon.cs (team dungeons), JobsEnvelopes.cs (recharge red envelopes), JobsSocial.cs (chat, mail, friends, party, guild) and JobsItems.cs (bag, shops,
 // mall, auction, trade, recharge); each answers null for a code it does not serve.
 using System;
 using System.Collections.Generic;
@@ -19,7 +19,7 @@ namespace GameServer
         {
             if (s.role == null)
                 return new Reply[0];
-            return Spending(s, Followed(s, TreasureJob(s, code, req) ?? GmJob(s, code, req) ?? WorldJob(s, code, req) ?? GrowthJob(s, code, req) ?? ActivityJob(s, code, req)
+            return Spending(s, Followed(s, EnvelopeJob(s, code, req) ?? TreasureJob(s, code, req) ?? GmJob(s, code, req) ?? WorldJob(s, code, req) ?? GrowthJob(s, code, req) ?? ActivityJob(s, code, req)
                 ?? CampWarJob(s, code, req) ?? CrossJob(s, code, req) ?? FloorJob(s, code, req) ?? QuestJob(s, code, req) ?? BossHomeJob(s, code, req) ?? GuildActJob(s, code, req) ?? GuildStorageJob(s, code, req) ?? SocialJob(s, code, req) ?? ItemJob(s, code, req) ?? TeamDungeonJob(s, code, req) ?? new Reply[0]));
         }
 
