@@ -215,6 +215,25 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Jobs 2, 30: the death dialog's shortcuts (equipment, skills, mount) follow the open functions: at level 10 the mount's
+    /// is disabled with its tip, and the equipment's leads to the forging panel's page "2" (the refresh page).</summary>
+    [Fact]
+    public void DeathDialogShortcutLeadsToForging()
+    {
+        using (var town = new WaysInTests.Town("forgotten"))
+        using (var killer = new ServerSocialTests.OtherPlayer(town.server.Port, "reaper", "Reaper"))
+        {
+            Gm("!level 10");
+            Until(() => PlayerManager.instance.isOpenUI(13) ? "" : null, "equipment open");
+            ReviveView revive = KilledBy(town.Ui, killer);
+            Assert.Equal(new[] { true, true, false }, revive.nButton.Select(b => b.isEnabled));
+            Assert.Equal(new[] { false, false, true }, revive.nTips.Select(t => t.activeSelf));
+
+            Click(revive.nButton[0]);
+            Until(() => Active<CraftPageRefresh>() != null && Active<ReviveView>() == null ? "" : null, "the refresh page");
+        }
+    }
+
     static bool HeaderShown() => PlayerManager.PlayerView.GetComponentsInChildren<UILabel>().Any(l => l.name == "PlayerName" && l.gameObject.activeInHierarchy);
 
     /// <summary>Job 2 (revive in place): the revive panel's in-place button (13041 type 1) takes its price in bind diamonds and
