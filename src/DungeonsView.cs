@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Config;
 using NetProtocol;
+using PrireLin.Managers;
 using PureMVC.Patterns;
 using UnityEngine;
 
@@ -225,10 +226,29 @@ public class DungeonsView : Panel
         return template != null ? template.dungeonLayer : floor;
     }
 
-    /// <summary>Resets the chosen stage's tries for today.</summary>
+    /// <summary>Resets the chosen stage's tries for today; the new main-line info shows them on the start panel.</summary>
     public void ShowResetPlane()
     {
         Facade.Instance.SendNotification(DungeonsCommand.NAME, dungeonsSelectedID, DungeonsNotes.DUNGEONS_RESET_MAIN);
+    }
+
+    protected override void _OnEnable()
+    {
+        EventManager.instance.AddEventListener(ManagerTemplate<DungeonsManager>.instance, GameEvent.MAIN_LINE_DUNGEON_INFO_UPDATE, OnMainLineInfoUpdate);
+    }
+
+    protected override void _OnDisable()
+    {
+        EventManager.instance.RemoveEventListener(ManagerTemplate<DungeonsManager>.instance, GameEvent.MAIN_LINE_DUNGEON_INFO_UPDATE, OnMainLineInfoUpdate);
+    }
+
+    /// <summary>The stages' tries changed (a reset): the open start panel shows the chosen stage again.</summary>
+    private void OnMainLineInfoUpdate(params object[] args)
+    {
+        if (nStartPanel != null && nStartPanel.gameObject.activeSelf)
+        {
+            OnOpenStartPanel();
+        }
     }
 
     /// <summary>Not enough stamina: offers the stamina purchase.</summary>

@@ -111,6 +111,54 @@ public class FloorDungeonTests
     }
 
     /// <summary>
+    /// Main-line stage reset: Wolf Den cleared once, then at VIP 1 swept to its last try (0/3); its enter is refused with the
+    /// tip, and its reset (VipDataTbl privilege 21: one at VIP 1) gives the three tries back on the start panel for the stage's
+    /// first resetCost (20 diamonds); a second reset is refused with its tip.
+    /// </summary>
+    [Fact]
+    public void MainLineStageAtItsLastTryIsResetOnce()
+    {
+        using (var town = new WaysInTests.Town("resetter"))
+        {
+            var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            System.Func<DungeonStartPanel> stage = () =>
+            {
+                Click(town.Ui.subMenuGroup.btnMainDun);
+                var panel = Shown<DungeonsView>().nStartPanel;
+                Click(Shown<DungeonBT>());
+                return panel;
+            };
+            Click(stage().transform.Find("btnEnter"));
+            InScene(2001);
+            AutoAttack(town);
+            Until(() => dungeons.getDungeonCiShu(1) == 1, "the stage cleared");
+            AutoAttack(town);
+            Quit();
+            town.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
+            Gm("!money gold 100");
+            Shown<VipView>();   // the new VIP level's panel takes the chapters' place
+            for (int i = 2; i <= 3; i++)
+            {
+                Click(stage().nShaoDangMin);
+                Until(() => dungeons.getDungeonCiShu(1) == i, "a sweep");
+                Click(Shown<SaoDangRewardPanel>().closeBtn);   // it took the chapters' place
+            }
+            var start = stage();
+            Assert.Equal("0/3", start.nCiShu.text);
+            Click(start.transform.Find("btnEnter"));
+            Tip("No tries left today");
+
+            Until(() => PlayerManager.me.gold == 100, "the diamonds");
+            Click(start.nResetBt);
+            Until(() => start.nCiShu.text == "3/3" && PlayerManager.me.gold == 80, "the reset");
+            Assert.False(start.nResetBt.gameObject.activeSelf);
+            Assert.Equal(1, dungeons.GetMainDungeonResetCount(1));
+            Dungeons(DungeonsNotes.DUNGEONS_RESET_MAIN, 1);
+            Tip("No resets left today. Raise your VIP level for more?");
+        }
+    }
+
+    /// <summary>
     /// Treasure realm: the realms' tries come on entering the world, none used, so the hall's badge is up; the Gilded Vault's
     /// enter panel (DungeonEnterPanel) loads it, its keeper falls and the try is counted; the item's reset gives the day's
     /// tries back for the realm's resetCost (1000 coin).

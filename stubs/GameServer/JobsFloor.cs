@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -28,6 +29,9 @@ namespace GameServer
         // Each character's treasure realms: tries bought back and resets done.
         readonly Dictionary<(long role, int id), (int bought, int resets)> realmDeals = new Dictionary<(long role, int id), (int bought, int resets)>();
         const int VIP_REALM_BUYS = 17;
+        // Each character's main-line stage resets done; VipDataTbl's privilege 21 gives each stage's resets ("[{dungeonId,resets},...]").
+        readonly Dictionary<(long role, int id), int> mainLineResets = new Dictionary<(long role, int id), int>();
+        const int VIP_MAIN_LINE_RESETS = 21;
 
         IEnumerable<Reply> FloorJob(Session s, int code, JObject req)
         {
@@ -40,6 +44,8 @@ namespace GameServer
                 // A treasure realm's try bought back (ForbiddenItem's buy) or its tries reset (its reset).
                 case 32071: return RealmBuy(s.role, (int?)req["dungeon_id"] ?? 0);
                 case 32075: return RealmReset(s.role, (int?)req["dungeon"] ?? 0);
+                // A main-line stage's tries reset (DungeonStartPanel's reset at no try left; DungeonsProxy.ResetMainCiShu).
+                case 32076: return MainLineReset(s.role, (int?)req["dungeon"] ?? 0);
                 default: return null;
             }
         }
@@ -186,6 +192,28 @@ namespace GameServer
             DungeonTimesOf(me)[id] = 0;
             realmDeals[(me.id, id)] = (deal.bought, deal.resets + 1);
             return new[] { Money(me, h), R(32014, RealmTimes(me)) };
+        }
+
+        // A main-line stage's tries all back (the main-line state, 32007, carries them and the resets done): as many resets as the VIP level's
+        // privilege 21 gives the stage, each for the stage's resetCost of that reset (its last beyond them).
+        IEnumerable<Reply> MainLineReset(Role me, int id)
+        {
+            var cfg = Table("DungeonTbl").FirstOrDefault(d => (int)d["type"] == MainLineType && (int)d["dungeonId"] == id && (int)d["dungeonLayer"] == 0);
+            var h = Of(me);
+            string parms = (string)(Table("VipDataTbl").FirstOrDefault(v => (int)v["level"] == h.vip)?["privilege"] as JArray)?.FirstOrDefault(p => (int)p["function"] == VIP_MAIN_LINE_RESETS)?["parms"] ?? "";
+            var allowed = Regex.Match(parms, @"\{\s*" + id + @"\s*,\s*(\d+)\s*\}");
+            mainLineResets.TryGetValue((me.id, id), out int done);
+            var costs = cfg?["resetCost"] as JArray ?? new JArray();
+            var cost = costs.Count == 0 ? null : costs[Math.Min(done, costs.Count - 1)];
+            if (done >= (allowed.Success ? int.Parse(allowed.Groups[1].Value) : 0))
+                return new[] { Tip(TIP_TEXT, "No resets left today. Raise your VIP level for more?") };
+            if (cfg == null || TriesUsed(me, cfg) == 0)
+                return new[] { Tip(TIP_TEXT, "No try to reset") };
+            if (cost != null && !Pay(h, (string)cost["type"], (int)cost["num"]))
+                return new[] { Tip((string)cost["type"] == "coin" ? 260 : 232) };   // TipsDataTbl: not enough coins, diamonds
+            DungeonTimesOf(me)[id] = 0;
+            mainLineResets[(me.id, id)] = done + 1;
+            return new[] { Money(me, h), R(32007, MainLine(me)) };
         }
     }
 }

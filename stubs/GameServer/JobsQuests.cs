@@ -854,6 +854,7 @@ namespace GameServer
         // The main-line chapters' stages (DungeonTbl type 1, layer 0; DungeonStartPanel shows layers 1 and 2 for two and three stars): each cleared stage with its best stars
         // (layer) and time, and today's entries of each stage; the story dungeons' layers (JobsFloor.cs) go with them.
         const int MainLineType = 1;
+        const int TIP_NO_TRIES = 226;   // TipsDataTbl: no tries left today
         readonly Dictionary<long, Dictionary<int, (int star, int time)>> mainLineBest = new Dictionary<long, Dictionary<int, (int star, int time)>>();
 
         JObject MainLine(Role r)
@@ -868,7 +869,7 @@ namespace GameServer
                     ["dungeon_id"] = (int)d["dungeonId"], ["layer"] = (int)d["dungeonLayer"], ["time"] = best.TryGetValue((int)d["dungeonId"], out var c) ? c.time : 0,
                     ["times"] = DungeonTimesOf(r)[(int)d["dungeonId"]], ["extra_times"] = 0,
                 }).Concat(DramaTimes(r))),
-                ["reset_times"] = new JArray(),
+                ["reset_times"] = new JArray(mainLineResets.Where(k => k.Key.role == r.id).Select(k => new JObject { ["dungeon_id"] = k.Key.id, ["reset_times"] = k.Value })),
             };
         }
 
@@ -930,7 +931,8 @@ namespace GameServer
             var cfg = Table("DungeonTbl").FirstOrDefault(d => (int)d["dungeonId"] == id && (int)d["dungeonLayer"] == layer);
             bool levelOk = cfg != null && (cfg["conds"] as JArray ?? new JArray()).All(c => (int)c["type"] == 1 ? me.level >= (int)c["value"] : (int)c["type"] != 3 || Of(me).vip >= (int)c["value"]);  // 3: the VIP level
             if (cfg == null || !levelOk || dungeonRuns.ContainsKey(me.id) || TriesUsed(me, cfg) >= (int)cfg["enterCount"])
-                return new[] { R(32001, new JObject { ["dungeon_id"] = id, ["dungeon_layer"] = layer }, REFUSED) };
+                return new[] { R(32001, new JObject { ["dungeon_id"] = id, ["dungeon_layer"] = layer }, REFUSED) }
+                    .Concat(cfg != null && TriesUsed(me, cfg) >= (int)cfg["enterCount"] ? new[] { Tip(TIP_NO_TRIES) } : new Reply[0]);
             dungeonRuns[me.id] = new DungeonRun
             {
                 cfg = cfg, start = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
