@@ -112,7 +112,7 @@ public class FloorDungeonTests
 
     /// <summary>
     /// Main-line stage reset: Wolf Den cleared once, then at VIP 1 swept to its last try (0/3); its enter is refused with the
-    /// tip, and its reset (VipDataTbl privilege 21: one at VIP 1) gives the three tries back on the start panel for the stage's
+    /// tip, and its reset (VipDataTbl privilege 21: one at VIP 0 and 1) gives the three tries back on the start panel for the stage's
     /// first resetCost (20 diamonds); a second reset is refused with its tip.
     /// </summary>
     [Fact]
