@@ -456,7 +456,7 @@ public class NpcManager : ManagerTemplate<NpcManager>
                 if (ManagerTemplate<EscortManager>.instance.isLastNPC(escortType, (int)pv.ConfigID))//最后一棵树
                 {
                     ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/DailyActivity/EscortRewardPanel", true,
-                        (escortType - 1).ToString(), 0, null, 30, false);
+                        (escortType - 1).ToString(), 0, null, 100, false);
                 }
                 else if (daily.cargo_id == 0)
                 {

@@ -225,6 +225,28 @@ public class QuestJobsTests
         }
     }
 
+    /// <summary>
+    /// A click on the tracker's letter entry at the Shopkeeper asks for the open reward panel again; after the hand-in it
+    /// does not come back (blank, its cargo gone), and the day's second letter is refused with its tip.
+    /// </summary>
+    [Fact]
+    public void LetterHandedInAfterATrackerClickAndTheDaysSecondRefused()
+    {
+        using (new WaysInTests.Town("letterer"))
+        {
+            Level(30);
+            Show<DailyEscortPanel>("UI/Prefab/DailyActivity/DailyEscort").UpdateData(1021);
+            var reward = Shown<EscortRewardPanel>();
+            Click(TaskShortcutInfo.Instance().dailyEscortTaskView_info.btnDailyEscort);
+            Click(reward.btnGet);
+            Until(() => ItemManager.instance.SpecifyItemCount(850005) == 1, "the bounty");
+            UnityEngine.PlayerLoop.Run(3);
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<EscortRewardPanel>(), p => p.gameObject.activeInHierarchy);
+            Show<DailyEscortPanel>("UI/Prefab/DailyActivity/DailyEscort").UpdateData(1021);
+            Tip("No letter escort tries left today.");
+        }
+    }
+
     /// <summary>Escort refresh (DailyEscortPanel's btnRefresh, one-key, 21006): a writ is spent for the best cart.</summary>
     [Fact]
     public void EscortRefreshSpendsAWritForTheBetterCart()
