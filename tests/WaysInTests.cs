@@ -202,7 +202,7 @@ public class WaysInTests
         readonly string dir = Path.Combine(Path.GetTempPath(), "waysin-test-" + Guid.NewGuid().ToString("N"));
         public readonly TownUI Ui;
 
-        public Town(string account)
+        public Town(string account, int career = -1)
         {
             server = new GameServer.Server(new GameServer.Settings { port = 0 }, log);
             server.Start();
@@ -225,6 +225,8 @@ public class WaysInTests
             // The page settles (its random name and career) before the name is typed, as StartTests lets it.
             for (int i = 0; i < 30; i++)
                 PlayerLoop.Frame();
+            if (career >= 0)   // the page's career item (0..2), else the page's own random pick
+                Do("click " + Program.PathOf(create.createCharItems[career].transform));
             Do("type " + Program.PathOf(create.NameInput.transform) + " Hero");
             Do("click " + Program.PathOf(create.transform.Find("btnCreateChar")));
             Ui = UntilLogged(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene && PlayerManager.instance.OwnPanelList.Count > 0

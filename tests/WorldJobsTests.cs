@@ -104,6 +104,23 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Job 61 (pets): the third career's Summon Spirit (its fourth skill) brings out the spirit wolf, which finds the nearest
+    /// wolf and strikes it (14001 with the pet as user_id, skill 160001) until it falls; the kill's exp is the hero's, who never struck.</summary>
+    [Fact]
+    public void TheSummonedSpiritWolfKillsAWolfByItsStrikes()
+    {
+        using (var town = new WaysInTests.Town("tamer", 2))
+        {
+            IntoTheField(town.Ui);
+            PlayerVO[] wolves = Avatars(PlayerData.PlayerType.Monster);
+            Click(town.Ui.actionButtonGroup.btnSkillList[3]);
+            Until(() => PetManager.instance.getAvatarData(PlayerManager.me.id) != null, "the spirit wolf");
+            Until(() => wolves.Any(v => v.curHP == 0), "a wolf fallen to the pet");
+            Until(() => PlayerManager.me.exp > 0, "the kill's exp");
+            Assert.Equal(30040, FightManager.instance.LastUsedSkillID);
+        }
+    }
+
     /// <summary>Job 60 (collecting): a tap on one of the town's ore veins (12503) walks the hero to it and gathers it for its
     /// CollectDataTbl time (12901); the vein's goods come into the bag.</summary>
     [Fact]

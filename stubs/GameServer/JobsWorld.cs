@@ -12,7 +12,7 @@ namespace GameServer
     public partial class Server
     {
         // PlayerData.PlayerType as the client numbers it.
-        const byte T_PLAYER = 1, T_MONSTER = 2;
+        const byte T_PLAYER = 1, T_MONSTER = 2, T_PET = 3;   // a pet is the client's Mount type (PetManager)
         // FightManager.UseSkillResultType.
         const byte SKILL_OK = 0, SKILL_LESS_MP = 1, SKILL_CD = 2, SKILL_PUB_CD = 3, SKILL_BAD_TARGET = 7, SKILL_UNKNOWN = 8;
         // PlayerProperty.IntPropertyUpdateType indices sent in 13018.
@@ -20,7 +20,7 @@ namespace GameServer
         // A player may be hit only by one in all-PK mode: guild mode needs a guild and good-and-evil a red name, which no character here has.
         // A skill's useEffect of type 16 (the client's ConfigGroup.EFFECT_TYPE_SUMMON) summons the PetDataTbl pet its value names.
         const int SKILL_EFFECT_SUMMON = 16;
-        const int PICK_SKILL = 160001, PEACE = 1, PK_ALL = 10, PK_CD_SECONDS = 60, RESPAWN_MS = 5000, DROP_OWN_SECONDS = 60;
+        const int PET_SKILL = 160001, PEACE = 1, PK_ALL = 10, PK_CD_SECONDS = 60, RESPAWN_MS = 5000, DROP_OWN_SECONDS = 60;
         static readonly byte[] PkModeList = { 1, 2, 3, 10 };   // PKModeManager.PKMode: peace, guild, good-and-evil, all
 
         /// <summary>Where a character stands and what it has in the world.</summary>
@@ -156,6 +156,7 @@ namespace GameServer
                 case 12001: return Enter(s);
                 case 12002: return Move(s, (short?)req["pos_x"] ?? 0, (short?)req["pos_y"] ?? 0, (byte?)req["direction"] ?? 0, (byte?)req["mode"] ?? 0);
                 case 14000: return new[] { R(code, SkillListBody(me)) };
+                case 14001 when ((long?)req["user_id"] ?? 0) != 0: return PetStrike(s, (long)req["user_id"], (int?)req["skill_id"] ?? 0, (byte?)req["use_type"] ?? 0, (long?)req["argv1"] ?? 0);
                 case 14001: return UseSkill(s, (int?)req["skill_id"] ?? 0, (byte?)req["use_type"] ?? 0, (long?)req["argv1"] ?? 0);
                 case 12501: return NpcTransfer(s, (int?)req["transfer_id"] ?? 0, (int?)req["param"] ?? 0);
                 case 12105: return PickUp(s, req["auto_ids"] as JArray ?? new JArray());
@@ -394,7 +395,7 @@ namespace GameServer
             var p = PlaceOf(me);
             var ws = SkillsOf(me);
             long now = NowMs;
-            int level = skillId == PICK_SKILL ? 1 : ws.level.TryGetValue(skillId, out var l) ? l : 0;
+            int level = ws.level.TryGetValue(skillId, out var l) ? l : 0;
             var cfg = level == 0 ? null : SkillRow(skillId, level);
             Reply Result(byte result) => R(14001, new JObject
             {
@@ -405,7 +406,7 @@ namespace GameServer
                 return new[] { Result(SKILL_UNKNOWN) };
             if (p.cdUntil.TryGetValue(skillId, out var until) && until > now)
                 return new[] { Result(SKILL_CD) };
-            if (p.pubCdUntil > now && skillId != PICK_SKILL)
+            if (p.pubCdUntil > now)
                 return new[] { Result(SKILL_PUB_CD) };
             int mpCost = (cfg["useCost"] as JArray ?? new JArray()).Where(c => (string)c["playerAttr"] == "mp").Sum(c => (int?)c["value"] ?? 0);
             if (mpCost > p.mp)
@@ -431,8 +432,7 @@ namespace GameServer
             }
 
             p.cdUntil[skillId] = now + ((int?)cfg["cdTime"] ?? 0);
-            if (skillId != PICK_SKILL)
-                p.pubCdUntil = now + ((int?)cfg["pubCdTime"] ?? 0);
+            p.pubCdUntil = now + ((int?)cfg["pubCdTime"] ?? 0);
             var replies = new List<Reply> { Result(SKILL_OK) };
             if (mpCost > 0)
             {
@@ -487,16 +487,50 @@ namespace GameServer
             return replies;
         }
 
-        JObject Hurt(Role attacker, byte type, long id, int skillId, int value, int before, int max) => new JObject
+        /// <summary>14001 with a user_id: the pet (its id the owner's) strikes a monster with PET_SKILL, from where the pet stands; the
+        /// skill row's damage (useEffect type 1) and the pet's level (the lv its 12502 gives) make the hurt. No pet, another skill, a
+        /// strike in the skill's cooldown or a target out of reach are refused; the reply names the pet as the striker.</summary>
+        IEnumerable<Reply> PetStrike(Session s, long petId, int skillId, byte useType, long targetId)
+        {
+            var me = s.role;
+            var p = PlaceOf(me);
+            long now = NowMs;
+            var cfg = skillId == PET_SKILL ? SkillRow(skillId, 1) : null;
+            Reply Result(byte result) => R(14001, new JObject
+            {
+                ["result"] = result, ["public_skill_cd"] = p.pubCdUntil, ["user_id"] = petId, ["skill_id"] = skillId,
+                ["skill_cd"] = p.cdUntil.TryGetValue(skillId, out var cd) ? cd : 0,
+            });
+            if (cfg == null || p.petDoc == 0 || petId != me.id)
+                return new[] { Result(SKILL_UNKNOWN) };
+            if (p.cdUntil.TryGetValue(skillId, out var until) && until > now)
+                return new[] { Result(SKILL_CD) };
+            int reach = ((int?)cfg["distance"] ?? 1) + 2;
+            var mob = useType != T_MONSTER ? null : WorldOf(p.scene, p.line).mobs
+                .FirstOrDefault(m => m.id == targetId && !m.dead && Math.Abs(m.x - p.petX) <= reach && Math.Abs(m.y - p.petY) <= reach);
+            if (mob == null)
+                return new[] { Result(SKILL_BAD_TARGET) };
+            p.cdUntil[skillId] = now + ((int?)cfg["cdTime"] ?? 0);
+            int damage = (cfg["useEffect"] as JArray ?? new JArray()).Where(e => (int?)e["type"] == 1).Sum(e => int.TryParse((string)e["value"], out var v) ? v : 0) + me.level;
+            var used = new JObject
+            {
+                ["user"] = new JObject { ["user_type"] = T_PET, ["user_id"] = petId, ["pos_x"] = p.petX, ["pos_y"] = p.petY, ["skill_id"] = skillId, ["obj_type"] = T_MONSTER, ["obj_id"] = mob.id },
+                ["targets"] = new JArray(new JObject { ["pos_x"] = mob.x, ["pos_y"] = mob.y, ["target_type"] = T_MONSTER, ["target_id"] = mob.id }),
+            };
+            ToNear(s, 12402, used);
+            return new[] { Result(SKILL_OK), R(12402, used) }.Concat(HitMob(s, mob, skillId, damage, T_PET)).ToList();
+        }
+
+        JObject Hurt(Role attacker, byte type, long id, int skillId, int value, int before, int max, byte attackType = T_PLAYER) => new JObject
         {
             ["hurt_list"] = new JArray(new JObject
             {
-                ["attack_type"] = T_PLAYER, ["attack_id"] = attacker.id, ["type"] = type, ["hurted_id"] = id, ["hurted_type"] = type,
+                ["attack_type"] = attackType, ["attack_id"] = attacker.id, ["type"] = type, ["hurted_id"] = id, ["hurted_type"] = type,
                 ["skill_id"] = skillId, ["hurt_value"] = value, ["befor_hp"] = before, ["max_hp"] = max, ["owner_id"] = 0, ["owner_name"] = "",
             }),
         };
 
-        IEnumerable<Reply> HitMob(Session s, Mob mob, int skillId, int damage)
+        IEnumerable<Reply> HitMob(Session s, Mob mob, int skillId, int damage, byte attackType = T_PLAYER)
         {
             var me = s.role;
             var p = PlaceOf(me);
@@ -504,7 +538,7 @@ namespace GameServer
             int before = mob.hp;
             int hurt = Math.Min(damage, before);
             mob.hp -= hurt;
-            var hurtBody = Hurt(me, T_MONSTER, mob.id, skillId, hurt, before, mob.maxHp);
+            var hurtBody = Hurt(me, T_MONSTER, mob.id, skillId, hurt, before, mob.maxHp, attackType);
             ToNear(s, 12403, hurtBody);
             var replies = new List<Reply> { R(12403, hurtBody) };
             replies.AddRange(GuildActHit(s, mob, hurt));
