@@ -121,6 +121,21 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Job 59: after Summon Spirit the first skill button (the basic attack, whose combo step reads the last skill's
+    /// DataGroupSkillDetailTbl row) still casts the career's first skill.</summary>
+    [Fact]
+    public void TheThirdCareersBasicAttackFollowsASummon()
+    {
+        using (var town = new WaysInTests.Town("summoner", 2))
+        {
+            IntoTheField(town.Ui);
+            Click(town.Ui.actionButtonGroup.btnSkillList[3]);
+            Until(() => FightManager.instance.LastUsedSkillID == 30040 && !FightManager.instance.IsInPublicCD(), "the summon, its public cooldown over");
+            Click(town.Ui.actionButtonGroup.btnSkillList[0]);
+            Until(() => FightManager.instance.LastUsedSkillID == 30001, "the basic attack");
+        }
+    }
+
     /// <summary>Job 60 (collecting): a tap on one of the town's ore veins (12503) walks the hero to it and gathers it for its
     /// CollectDataTbl time (12901); the vein's goods come into the bag.</summary>
     [Fact]
