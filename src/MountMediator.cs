@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using NetProtocol;
+using PrireLin.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
@@ -64,13 +65,26 @@ public class MountMediator : Mediator
 
     public override void OnRegister()
     {
-
+        // The currency row follows the purse: a change of coin, diamonds or bind diamonds raises UPDATE_PLAYER_INFO here.
+        EventManager.instance.AddEventListener(this, "UPDATE_PLAYER_INFO", OnPlayerInfoUpdate);
+        GameEventNeedNotify notify = new GameEventNeedNotify(this, "UPDATE_PLAYER_INFO");
+        notify.addIntProp(PlayerProperty.IntPropertyUpdateType.coin);
+        notify.addIntProp(PlayerProperty.IntPropertyUpdateType.gold);
+        notify.addIntProp(PlayerProperty.IntPropertyUpdateType.bind_gold);
+        ManagerTemplate<PlayerManager>.instance.addGameEventNotify(notify);
     }
 
+    void OnPlayerInfoUpdate(params object[] args)
+    {
+        if (_UI != null)
+        {
+            _UI.UpdateCurrency();
+        }
+    }
 
     public override void OnRemove()
     {
-
+        EventManager.instance.RemoveEventListener(this, "UPDATE_PLAYER_INFO", OnPlayerInfoUpdate);
     }
 
 }

@@ -356,12 +356,14 @@ public class ActivityJobsTests
     /// <summary>
     /// Exchange and group buy (48): ExchangeActCommand's exchange (15561) swaps two jade for a
     /// lantern. Joining a group buy (NewActivityManager.peopleBuyReq, 20053) takes its price, gives
-    /// its goods and shows it bought (20055).
+    /// its goods and shows it bought (20055). Exchange 2 (a jade and 100 coin each) nine times over
+    /// the purse (850) is refused with its tip (260), eight times done.
     /// </summary>
     [Fact]
     public void ExchangeSwapsGoodsAndGroupBuyJoins()
     {
         using (var w = new ServerItemsTests.World("Trader"))
+        using (var tips = new Tips())
         {
             Register(new ExchangeActProxy(), ExchangeActCommand.NAME, typeof(ExchangeActCommand));
             Fresh<RedPointManager>();
@@ -369,16 +371,21 @@ public class ActivityJobsTests
             ItemManager items = ServerItemsTests.EnterWithBag(w);
             try
             {
-                Gm("!goods 900002 2");
-                Pump(() => items.SpecifyItemCount(900002) == 2);
+                Gm("!goods 900002 11");
+                Pump(() => items.SpecifyItemCount(900002) == 11);
                 Facade.Instance.SendNotification(ExchangeActCommand.NAME, new GoodsActivityComposeGoodsReq { compose_id = 1, compose_num = 1 }, "EXCHANGE_GET_REWARD");
-                Pump(() => items.SpecifyItemCount(900002) == 0 && items.SpecifyItemCount(900004) == 1);
+                Pump(() => items.SpecifyItemCount(900002) == 9 && items.SpecifyItemCount(900004) == 1);
 
                 Pump(() => acts.peopleBuyInfoResp != null);
                 acts.peopleBuyReq(1);
                 Pump(() => acts.peopleBuyInfoResp.info.Single(i => i.id == 1).status == 1 && PlayerManager.me.coin == 850);
                 Assert.Equal(5, items.SpecifyItemCount(400001));
                 Assert.Equal(150, acts.peopleBuyInfoResp.integral);
+                Facade.Instance.SendNotification(ExchangeActCommand.NAME, new GoodsActivityComposeGoodsReq { compose_id = 2, compose_num = 9 }, "EXCHANGE_GET_REWARD");
+                Pump(() => tips.shown.Any(t => t.tips_id == 260));
+                Assert.Equal(9, items.SpecifyItemCount(900002));
+                Facade.Instance.SendNotification(ExchangeActCommand.NAME, new GoodsActivityComposeGoodsReq { compose_id = 2, compose_num = 8 }, "EXCHANGE_GET_REWARD");
+                Pump(() => items.SpecifyItemCount(900002) == 1 && PlayerManager.me.coin == 50);
             }
             finally
             {

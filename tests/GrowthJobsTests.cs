@@ -225,12 +225,13 @@ public class GrowthJobsTests
                     CrossBattleTests.Until(() => ItemManager.instance.SpecifyItemCount(800002) == 7 - (star - 1) * 2 - i - 1, "the feed taken");
                 }
             CrossBattleTests.Until(() => ride.MountUpgradeStage.gameObject.activeInHierarchy, "the stage-up view");
+            Assert.False(ride.praticeRide.btClickup.gameObject.activeInHierarchy || ride.LevelStageLabel.gameObject.activeInHierarchy);
             CrossBattleTests.Click(ride.MountUpgradeStage.UpStageButton);
             CrossBattleTests.Tip("等级不足");
             ServerItemsTests.Gm("!level 40");
             CrossBattleTests.Until(() => PlayerManager.me.lv == 40, "level 40");
             CrossBattleTests.Click(ride.MountUpgradeStage.UpStageButton);
-            CrossBattleTests.Until(() => ride.LevelStageLabel.text == "2阶0星" && !ride.MountUpgradeStage.gameObject.activeSelf, "the second stage");
+            CrossBattleTests.Until(() => ride.LevelStageLabel.text == "2阶0星" && !ride.MountUpgradeStage.gameObject.activeSelf && ride.praticeRide.btClickup.gameObject.activeInHierarchy, "the second stage");
             Assert.Equal(0, ItemManager.instance.SpecifyItemCount(800002));
             CrossBattleTests.Click(CrossBattleTests.Active<MountViewPanel>().GetComponentInChildren<PanelBG>().closeButton);
             CrossBattleTests.Until(() => CrossBattleTests.Active<MountViewPanel>() == null ? "" : null, "the panel closed");
@@ -247,8 +248,9 @@ public class GrowthJobsTests
         {
             NewRideSkill skill = OpenMountPage<NewRideSkill>(town, 3);
             CrossBattleTests.Until(() => skill.nLv.text == "一阶0级" && skill.nSkillName.text == "Swift hooves", "the first tier");
+            long power = PlayerManager.me.power;
             CrossBattleTests.Click(skill.nClickUp);
-            CrossBattleTests.Until(() => skill.nLv.text == "一阶1级" && PlayerManager.me.coin == 600, "the tier raised for its coin");
+            CrossBattleTests.Until(() => skill.nLv.text == "一阶1级" && CrossBattleTests.Active<MountViewPanel>().txtCoin.text == "600" && PlayerManager.me.power == power + 5, "the tier raised for its coin, in the power");
             CrossBattleTests.Click(skill.nClickUp);
             CrossBattleTests.Tip("你的绑定金币不足,无法升级");
             Assert.Equal(1, MountManager.instance.nQMSR.lv);
@@ -273,8 +275,9 @@ public class GrowthJobsTests
             CrossBattleTests.Click(panel.togPageList[0]);
             CrossBattleTests.Click(panel.togPageList[1]);
             CrossBattleTests.Until(() => fashion.btnActive.isEnabled, "the costume affordable");
+            long power = PlayerManager.me.power;
             CrossBattleTests.Click(fashion.btnActive);
-            CrossBattleTests.Until(() => fashion.btnHuanHua.gameObject.activeInHierarchy, "the costume owned");
+            CrossBattleTests.Until(() => fashion.btnHuanHua.gameObject.activeInHierarchy && PlayerManager.me.power == power + 8, "the costume owned, in the power");
             CrossBattleTests.Click(fashion.btnHuanHua);
             CrossBattleTests.Until(() => fashion.btnCancle.gameObject.activeInHierarchy && MountManager.instance.MountInfo.fashion == 1, "the costume worn");
             Assert.Equal(0, ItemManager.instance.SpecifyItemCount(800002));
@@ -297,9 +300,11 @@ public class GrowthJobsTests
             CrossBattleTests.Click(soul.mountInfoView.btnBindGoldTrain);
             CrossBattleTests.Tip("Not enough currency");
             ServerItemsTests.Gm("!money bind_gold 100");
-            CrossBattleTests.Until(() => PlayerManager.me.bind_gold == 100, "the bind diamonds");
+            MountViewPanel panel = CrossBattleTests.Active<MountViewPanel>();
+            CrossBattleTests.Until(() => panel.txtBindGold.text == "100", "the bind diamonds");
+            long power = PlayerManager.me.power;
             CrossBattleTests.Click(soul.mountInfoView.btnBindGoldTrain);
-            CrossBattleTests.Until(() => soul.mountInfoView.txtLevel.text == "1/2" && soul.mountInfoView.propertyView.propertyUnits[0].txtValue.text == "10" && PlayerManager.me.bind_gold == 0, "the soul's first level");
+            CrossBattleTests.Until(() => soul.mountInfoView.txtLevel.text == "1/2" && soul.mountInfoView.propertyView.propertyUnits[0].txtValue.text == "10" && panel.txtBindGold.text == "0" && PlayerManager.me.power == power + 10, "the soul's first level, in the power");
         }
     }
 

@@ -190,7 +190,7 @@ namespace GameServer
                     var g = GrowthOf(me);
                     return new[] { R(13006, new JObject { ["powers"] = new JArray(
                         new JObject { ["id"] = 1, ["power"] = Power(me, h) },
-                        new JObject { ["id"] = 2, ["power"] = Weigh(me, MountAttrs(g)) },
+                        new JObject { ["id"] = 2, ["power"] = Weigh(me, MountAttrs(me, g)) },
                         new JObject { ["id"] = 3, ["power"] = Weigh(me, WingAttrs(g)) }) }) };
                 }
 
@@ -1273,8 +1273,12 @@ namespace GameServer
             var costs = (row?["costGoods"] as JArray ?? new JArray()).ToList();
             string cur = (string)row?["costMoney"]?["type"] ?? "coin";
             long money = ((long?)row?["costMoney"]?["value"] ?? 0) * Math.Max(1, times);
-            if (row == null || times < 1 || costs.Any(c => GoodsCount(h, (int)c["cfgId"]) < (int)c["num"] * times) || Have(h, cur) < money)
+            var lack = costs.FirstOrDefault(c => GoodsCount(h, (int)c["cfgId"]) < (int)c["num"] * times);
+            if (row == null || times < 1)
                 return new[] { R(15561, new JObject { ["status"] = 0 }, REFUSED) };
+            // A short cost is told with the client's tips (TipsDataTbl 216 "Not enough #1", 260 "Not enough coins", 261 "Not enough currency").
+            if (lack != null || Have(h, cur) < money)
+                return new[] { R(15561, new JObject { ["status"] = 0 }, REFUSED), lack != null ? Tip(216, (string)GoodsRow((int)lack["cfgId"])?["goodsName"]) : Tip(cur == "coin" ? 260 : 261) };
             var changed = ComposeGoods(h, row, cur, money, times, 1, false);
             return new[] { R(15561, new JObject { ["status"] = 1 }), Changed(BAG, changed.ToArray()), Money(me, h) };
         }

@@ -73,12 +73,12 @@ namespace GameServer
         static JObject Attr(string type, int value) => new JObject { ["propertyType"] = type, ["propertyValue"] = value };
 
         /// <summary>The attributes the growth parts give (the character's power counts them), from the rows their panels show:
-        /// god weapons (level and refining), god armour, the mount's star, the wings' points and costumes, owned costumes, medals, cards and card sets, the nobility's rank, claimed achievements and eaten fruits.</summary>
+        /// god weapons (level and refining), god armour, the mount's star, costumes, souls and skill tiers, the wings' points and costumes, owned costumes, medals, cards and card sets, the nobility's rank, claimed achievements and eaten fruits.</summary>
         IEnumerable<JToken> GrowthAttrs(Role r)
         {
             var g = GrowthOf(r);
             var attrs = new List<JToken>();
-            attrs.AddRange(WeaponAttrs(g).Concat(ArmourAttrs(g)).Concat(MountAttrs(g)).Concat(WingAttrs(g)));
+            attrs.AddRange(WeaponAttrs(g).Concat(ArmourAttrs(g)).Concat(MountAttrs(r, g)).Concat(WingAttrs(g)));
             attrs.AddRange(FashionAttrs(r, g));
             foreach (var m in Of(r).goods.Where(x => x.location != EQUIPMENT && Row("MedalUpgradeTbl", c => (long)c["id"] == x.goodsId) != null))
                 attrs.AddRange(GoodsRow(m.goodsId)?["equipAttr"]?["addProperty"] ?? new JArray());
@@ -93,11 +93,14 @@ namespace GameServer
             return attrs;
         }
 
-        // The attributes of each part: god weapons (level and refining), god armour, the mount's star, the wings' points and costumes (the rankings weigh each).
+        // The attributes of each part: god weapons (level and refining), god armour, the mount's star, costumes, souls and skill tiers, the wings' points and costumes (the rankings weigh each).
         IEnumerable<JToken> WeaponAttrs(Growth g) => g.weapons.Values.Where(w => w.state > 0).SelectMany(w => (Row("DataPraticeGodWeaponCfgTbl", c => (int)c["id"] == w.cfgId && (int)c["lv"] == w.lv + w.stage * 10)?["attr"] ?? new JArray())
             .Concat(w.refined.Select(k => Attr(k.Key, k.Value))));
         IEnumerable<JToken> ArmourAttrs(Growth g) => g.armours.SelectMany(a => Row("DataGodEquipTbl", c => (int)c["id"] == a.Key && (int)c["lv"] == a.Value)?["properties"] ?? new JArray());
-        IEnumerable<JToken> MountAttrs(Growth g) => g.mount == null ? new JArray() : Row("MountAttrsDataTbl", c => (int)c["id"] == g.mount.cfgId && (int)c["star"] == g.mount.star)?["attr"] ?? new JArray();
+        IEnumerable<JToken> MountAttrs(Role r, Growth g) => g.mount == null ? new JArray() : (Row("MountAttrsDataTbl", c => (int)c["id"] == g.mount.cfgId && (int)c["star"] == g.mount.star)?["attr"] ?? new JArray())
+            .Concat(g.mount.fashions.SelectMany(f => FashionRow(f.Key, f.Value)?["attr"]?["add"] ?? new JArray()))
+            .Concat(g.mount.souls.SelectMany(k => (Row("MountsoulcfgTbl", c => (int)c["id"] == k.Key)?["attrs"] ?? new JArray()).Select(a => Attr((string)a["propertyType"], (int)a["propertyValue"] * k.Value))))
+            .Concat(SkillRows(r).Take(g.mount.skillLv).SelectMany(c => c["attr"]).Select(a => Attr((string)a["name"], (int)a["value"])));
         IEnumerable<JToken> WingAttrs(Growth g) => Enumerable.Range(0, g.wing?.points.Length ?? 0)
             .SelectMany(i => Row("WingAttrsDataTbl", c => (int)c["id"] == g.wing.cfgId && (int)c["star"] == g.wing.star && (int)c["lv"] == g.wing.points[i])?["attrs"]?[i]?["attr"] ?? new JArray())
             .Concat((g.wing?.fashions ?? new Dictionary<int, int>()).SelectMany(f => WingFashionRow(f.Key, f.Value)?["attr"]?["add"] ?? new JArray()));
@@ -154,7 +157,7 @@ namespace GameServer
                 case 23001: return FashionActivate(s, g, Int("id"));
                 case 23003: return FashionDress(s, g, Int("id"));
                 case 23004: return FashionHide(s, g, Int("hidden_status"));
-                case 26000: return g.mount == null && !GiveMount(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))), R(26006, MountSkill(s.role, g.mount)) };
+                case 26000: return g.mount == null && !GiveMount(s.role, g) ? new[] { R(code, new JObject(), REFUSED) } : new[] { R(code, MountInfo(g.mount, Weigh(s.role, MountAttrs(s.role, g)))), R(26006, MountSkill(s.role, g.mount)) };
                 case 26002: return MountRide(s.role, g, Int("oper_type"), code);
                 case 26003: return MountRide(s.role, g, Int("status"), code);
                 case 26004: return MountTrain(s, g, (long?)req["item"] ?? 0);
@@ -469,7 +472,7 @@ namespace GameServer
                 g.mount.star++;
             }
             replies.Add(R(26004, new JObject { ["progress_cris"] = new JArray(new JObject { ["progress"] = (int)step["process"], ["critical"] = 1 }) }));
-            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
+            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(s.role, g)))));
             return replies;
         }
 
@@ -483,7 +486,7 @@ namespace GameServer
                 return Refuse(replies, R(26024, new JObject(), REFUSED));
             g.mount.cfgId = (int)cfg["nextId"];
             g.mount.star = g.mount.progress = 0;
-            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
+            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(s.role, g)))));
             if (g.mount.status == 1)
                 replies.Add(Outlook(s.role, MOUNT, g.mount.cfgId));
             return replies;
@@ -578,7 +581,7 @@ namespace GameServer
             if (cost == null || g.mount == null || g.mount.fashions.ContainsKey(id) || !Charge(s.role, GoodsCost(cost["cost"]), new (string, long)[0], replies))
                 return Refuse(replies, R(26023, new JObject(), REFUSED));
             g.mount.fashions[id] = 1;
-            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
+            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(s.role, g)))));
             return replies;
         }
 
@@ -590,7 +593,7 @@ namespace GameServer
             if (lv == 0 || FashionRow(id, lv + 1) == null || !Charge(s.role, GoodsCost(FashionRow(id, lv)["lvCost"]), new (string, long)[0], replies))
                 return Refuse(replies, R(26025, new JObject(), REFUSED));
             g.mount.fashions[id] = lv + 1;
-            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))));
+            replies.Add(R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(s.role, g)))));
             return replies;
         }
 
@@ -600,7 +603,7 @@ namespace GameServer
             if (g.mount == null || (id != 0 && !g.mount.fashions.ContainsKey(id)))
                 return new[] { R(26022, new JObject(), REFUSED) };
             g.mount.fashion = id;
-            return new[] { R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(g)))) };
+            return new[] { R(26000, MountInfo(g.mount, Weigh(s.role, MountAttrs(s.role, g)))) };
         }
 
         // ---- wings (27000/27001): the first wing of the career, trained once the level its row asks is reached ----

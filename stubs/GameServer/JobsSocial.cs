@@ -93,7 +93,7 @@ namespace GameServer
                     var all = accounts.Values.SelectMany(l => l);
                     Func<Role, long> figure = type == 5 ? r => Power(r, Of(r)) : type == 6 ? r => EquipPower(r, Of(r))
                         : type == 7 ? r => SkillsOf(r).level.Sum(k => (long?)Row("SkillcfgTbl", c => (int)c["id"] == k.Key && (int)c["level"] == k.Value)?["combat"] ?? 0)
-                        : type == 8 ? r => Weigh(r, MountAttrs(GrowthOf(r))) : type == 9 ? r => Weigh(r, WingAttrs(GrowthOf(r)))
+                        : type == 8 ? r => Weigh(r, MountAttrs(r, GrowthOf(r))) : type == 9 ? r => Weigh(r, WingAttrs(GrowthOf(r)))
                         : type == 10 ? r => Weigh(r, WeaponAttrs(GrowthOf(r))) : type == 11 ? r => Weigh(r, ArmourAttrs(GrowthOf(r)))
                         : type == 12 ? r => Of(r).coin : type == 13 ? r => GrowthOf(r).dukeLv
                         : type == 14 ? r => SocialOf(r.id).pkKills : type == 101 ? r => Drawn(r) : type == 102 ? r => Drawn(r, "gold") : type == 103 ? r => Drawn(r, "coin")
