@@ -32,7 +32,8 @@ public class NewStrengthItem : MonoBehaviour
 
     private void OnClickItem(GameObject go)
     {
-        InvGameItem item = ManagerTemplate<ItemManager>.instance.EquipList.Find(e => e.location == cachedColumn);
+        // By the worn slot (the server's location), not InvGameItem.location, which the storages renumber as they list items.
+        InvGameItem item = ManagerTemplate<ItemManager>.instance.getMyEquip(cachedColumn);
         StrenInfo info = ManagerTemplate<PlayerManager>.instance.GetStrenInfoByLoc((byte)cachedColumn);
         EventManager.instance.DispatchEvent(EventManager.instance, GameEvent.EQUIP_PART_STRENGTH_CHOOSE, new object[] { item, info, cachedColumn });
     }

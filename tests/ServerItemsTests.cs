@@ -890,6 +890,45 @@ public class ServerItemsTests
         }
     }
 
+    /// <summary>Part strengthening after the forging panel (jobs 29, 30): its strengthen page's tabs list the bag's sword before the worn
+    /// one and renumber the pieces' locations to that order; the sheet's weapon part still finds the worn sword by its slot.</summary>
+    [Fact]
+    public void PartStrengthenOnTheSheetAfterTheForgingPanelsBagTab()
+    {
+        using (var town = new WaysInTests.Town("parter2"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            int sword = PlayerManager.me.career * 1000 + 11;
+            Gm("!level 10");
+            Gm("!goods " + sword + " 1");
+            Gm("!goods " + (sword + 1) + " 1");
+            Gm("!goods 420001 1");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(sword + 1) == 1 && items.SpecifyItemCount(420001) == 1, "two swords and a stone");
+            Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = items.BackpackList.Single(i => i.itemcfg.id == sword + 1).miteminfo.id });
+            CrossBattleTests.Until(() => items.EquipList.Any(e => e.itemcfg.id == sword + 1), "the sword worn");
+            CrossBattleTests.Click(town.Ui.btnMainMenu);
+            FunctionContainer menu = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => menu.FunctionUnitList.FirstOrDefault(u => u.fcfg.name == "Equipment" && u.gameObject.activeInHierarchy), "the equipment button").btnFunction);
+            CraftPageStrengthen page = CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPageStrengthen>(), "the strengthen page");
+            CrossBattleTests.Click(page.btnBackpack);
+            CrossBattleTests.Until(() => page.invStorage.slotlist.Any(s => s.slotItem?.itemcfg.id == sword) && !page.invStorage.slotlist.Any(s => s.slotItem?.itemcfg.id == sword + 1), "the bag's sword alone");
+            CrossBattleTests.Click(page.btnRole);
+            CrossBattleTests.Until(() => page.invStorage.slotlist.Any(s => s.slotItem?.itemcfg.id == sword + 1), "the worn tab");
+            CrossBattleTests.Click(CrossBattleTests.Active<CraftPanel>().GetComponentInChildren<PanelBG>().closeButton);
+            CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPanel>() == null, "the forging panel closed");
+
+            CrossBattleTests.Click(town.Ui.btnPlayerICON);
+            RoleComPanel sheet = CrossBattleTests.Until(() => CrossBattleTests.Active<RoleComPanel>(), "the sheet");
+            CrossBattleTests.Click(sheet.btnGrid.transform.Find("05"));
+            NewStrengthItem weapon = CrossBattleTests.Until(() => sheet.GetComponentsInChildren<NewStrengthItem>().FirstOrDefault(i => i.cachedColumn == 1 && i.gameObject.activeInHierarchy), "the weapon part");
+            CrossBattleTests.Click(weapon);
+            NewStrengthRightItem right = sheet.GetComponentInChildren<NewStrengthRightItem>();
+            CrossBattleTests.Until(() => right.costMeterialCount.text.EndsWith("1/1"), "the part chosen");
+            CrossBattleTests.Click(right.btnStrengthen);
+            CrossBattleTests.Until(() => weapon.txtLevel.text == "+1", "+1");
+        }
+    }
+
     /// <summary>The character sheet (job 29): rename with the panel's random name; the head image uploaded (the device's
     /// picture's address sent as the icon URL); the location shown; reincarnation's tab (open from level 30): two exchanges
     /// fill the inner value and the level-up takes it, the page showing the new level's power.</summary>
