@@ -447,6 +447,50 @@ public class ServerItemsTests
         }
     }
 
+    /// <summary>The refresh page's confirm (job 30): its hint, with its check and cancel, is hidden until a refresh needs it
+    /// (DataConstantTbl's isReplaceCost 1: the donor is used up); cancel sends nothing, check moves the donor's property onto
+    /// the first helmet for DataReplaceTbl's cost (100 coin, a stone) and takes the donor.</summary>
+    [Fact]
+    public void RefreshConfirmsTheDonorsLossBeforeItIsSent()
+    {
+        using (var town = new WaysInTests.Town("refresher"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            int helmet = PlayerManager.me.career * 1000 + 21;
+            Gm("!level 10");
+            Gm("!goods " + helmet + " 1");
+            Gm("!goods " + helmet + " 1");
+            Gm("!goods 420002 1");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(helmet) == 2 && items.SpecifyItemCount(420002) == 1, "two helmets and a stone");
+            Bag(BackPackNotes.EQUIP_ITEM, new GoodsLoadEquipReq { id = items.BackpackList.First(i => i.itemcfg.id == helmet).miteminfo.id });
+            CrossBattleTests.Until(() => items.EquipList.Any(e => e.itemcfg.id == helmet), "a helmet worn");
+            long coin = PlayerManager.me.coin;
+            ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Craft/CraftPanel2", true, "2");
+            CraftPageRefresh page = CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPageRefresh>(), "the refresh page");
+            Assert.False(page.EquipDisappearHintCheckButton.gameObject.activeInHierarchy || page.EquipDisappearHintCancelButton.gameObject.activeInHierarchy);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => page.storage.slotlist.FirstOrDefault(x => x.slotItem?.itemcfg.id == helmet), "the worn helmet listed").btnCusSlot);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => page.storage.slotlist.FirstOrDefault(x => x.slotItem?.itemcfg.id == helmet && x.slotItem != page.nFirstItem), "the other helmet").btnCusSlot);
+            CrossBattleTests.Until(() => page.nCostItem != null, "the donor chosen");
+            InvGameItem first = page.nFirstItem, donor = page.nCostItem;
+            CrossBattleTests.Click(page.nFirstPropertyView.nGrid.GetComponentsInChildren<CraftPageRefreshPropertyItem>()[0].nTogglebt);
+            CrossBattleTests.Click(page.nCostPropertyView.nGrid.GetComponentsInChildren<CraftPageRefreshPropertyItem>()[0].nTogglebt);
+            CrossBattleTests.Click(page.btnRefreshTransfer);
+            CrossBattleTests.Until(() => page.EquipDisappearHint.activeInHierarchy, "the hint");
+            CrossBattleTests.Click(page.EquipDisappearHintCancelButton);
+            PlayerLoop.Run(30);
+            Assert.False(page.EquipDisappearHint.activeSelf);
+            Assert.Equal(1, items.SpecifyItemCount(helmet));
+
+            var taken = donor.miteminfo.rand_property_list[0];
+            CrossBattleTests.Click(page.btnRefreshTransfer);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => page.EquipDisappearHint.activeInHierarchy ? page.EquipDisappearHintCheckButton : null, "the hint again"));
+            CrossBattleTests.Until(() => items.SpecifyItemCount(helmet) == 0 && items.SpecifyItemCount(420002) == 0 && PlayerManager.me.coin == coin - 100, "the donor taken");
+            Assert.False(page.EquipDisappearHint.activeSelf);
+            var got = items.locateItem(first.miteminfo.id).miteminfo.rand_property_list[0];
+            Assert.Equal((taken.key, taken.value), (got.key, got.value));
+        }
+    }
+
     /// <summary>Bag (job 27): tapping a piece whose slot is worn shows the worn piece's tip beside its own (NewNormalTips.nComputTips).</summary>
     [Fact]
     public void BagTipShowsTheWornPieceBeside()

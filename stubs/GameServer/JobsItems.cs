@@ -617,7 +617,8 @@ namespace GameServer
 
         // Refresh (15573): the donor's random property index_rep (1-based) takes the place of the piece's property index (a
         // place past its properties, up to the row's maxNum, is added), for the row's replace cost; the donor, of the same
-        // part, keeps its own. The pieces' change goes before the reply, which has the page read them at once.
+        // part, is used up where DataConstantTbl's isReplaceCost is 1 (the page's confirm says so), else keeps its own. The
+        // pieces' change goes before the reply, which has the page read them at once.
         IEnumerable<Reply> RefreshReplace(Session s, Holdings h, long id, int index, long donorId, int donorIndex)
         {
             Goods g = Piece(h, id), d = Piece(h, donorId);
@@ -633,6 +634,12 @@ namespace GameServer
                 g.rand[index - 1] = taken;
             else
                 g.rand.Add(taken);
+            if ((int?)Table("DataConstantTbl").FirstOrDefault()?["isReplaceCost"] == 1)
+            {
+                h.goods.Remove(d);
+                d.total = 0;
+                used.Add(d);
+            }
             var changes = new[] { g }.Concat(used).Where(x => x != null).GroupBy(x => x.location).Select(c => Changed(c.Key, c.ToArray()));
             return changes.Concat(new[] { Money(s.role, h), R(15573, new JObject { ["equip_id"] = id, ["index"] = index, ["old_attr"] = old?.DeepClone(), ["new_attr"] = taken.DeepClone() }) });
         }
