@@ -402,7 +402,7 @@ public class NewRideSkill : UIViewBase
         for (int i = 0; i < ManagerTemplate<MountManager>.instance.nMountSkillTbl.data.Count; i++)
         {
             dmscfg = ManagerTemplate<MountManager>.instance.nMountSkillTbl.data[i];
-            if (dmscfg.career == (byte)PlayerManager.me.career)
+            if (dmscfg.career == PlayerManager.me.career)
             {
                 // zhunuId counts only rows of the player's career, so career-0 rows share the
                 // index of the preceding career row.
@@ -417,7 +417,7 @@ public class NewRideSkill : UIViewBase
                     mNextDMS = dmscfg;
                 }
             }
-            if (dmscfg.career == (byte)PlayerManager.me.career || dmscfg.career == 0)
+            if (dmscfg.career == PlayerManager.me.career || dmscfg.career == 0)
             {
                 if (count+1 == zhunuId)
                 {
@@ -428,7 +428,7 @@ public class NewRideSkill : UIViewBase
                     nSkillName.text = dmscfg.name;
                 }
             }
-            if (dmscfg.career == (byte)PlayerManager.me.career || dmscfg.career == 0)
+            if (dmscfg.career == PlayerManager.me.career || dmscfg.career == 0)
             {
                 if (dmscfg.activeSkill.Count > 0 && dmscfg.activeSkill[0].skillId != string.Empty && dmscfg.activeSkill[0].skillId != "0")
                 {
@@ -440,7 +440,7 @@ public class NewRideSkill : UIViewBase
                 
             }
 
-            if (dmscfg.career == (byte)PlayerManager.me.career || dmscfg.career == 0)
+            if (dmscfg.career == PlayerManager.me.career || dmscfg.career == 0)
             {
 
                 if (zhunuId <= count)
@@ -556,7 +556,7 @@ public class NewRideSkill : UIViewBase
     /// </summary>
     void _addPro(string key, int typeCareer, int num)
     {
-        if (typeCareer == (byte)PlayerManager.me.career || typeCareer == 0)
+        if (typeCareer == PlayerManager.me.career || typeCareer == 0)
         {
             MountSkillShowData xx = new MountSkillShowData();
             xx.dec = key;

@@ -244,7 +244,7 @@ public class GrowthJobsTests
     [Fact]
     public void MountSkillTierIsRaisedForCoin()
     {
-        using (var town = new WaysInTests.Town("hoofer"))
+        using (var town = new WaysInTests.Town("hoofer", 2))
         {
             NewRideSkill skill = OpenMountPage<NewRideSkill>(town, 3);
             CrossBattleTests.Until(() => skill.nLv.text == "一阶0级" && skill.nSkillName.text == "Swift hooves", "the first tier");
