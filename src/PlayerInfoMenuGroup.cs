@@ -375,6 +375,7 @@ public class PlayerInfoMenuGroup:MonoBehaviour {
         last_maxexp = data.max_exp;
         last_lv = data.lv;
 
+        txtPlayerName.text = data.nick_name;
         txtSelfLV.text = data.lv.ToString();
         if (PlayerManager.me.vip == 98)
         {

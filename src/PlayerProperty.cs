@@ -83,7 +83,7 @@ public class PlayerProperty
 	/// </summary>
 	public enum StringPropertyUpdateType
 	{
-		nickName = 1,
+		nick_name = 1,
 		jpush_tag = 64,
         guild_name = 62,
 	}

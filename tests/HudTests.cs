@@ -202,4 +202,22 @@ public class HudTests
             }
         }
     }
+
+    /// <summary>A rename on the character sheet with the rename card (so no money push follows) shows the new name on the HUD:
+    /// the stand-in pushes it (13017, index 1) and the HUD's player-info refresh writes it.</summary>
+    [Fact]
+    public void RenameShowsTheNewNameOnTheHud()
+    {
+        using (var town = new WaysInTests.Town("renamer"))
+        {
+            ServerItemsTests.Gm("!goods 291001 1");
+            CrossBattleTests.Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItemCount(291001) == 1, "the rename card");
+            CrossBattleTests.Click(town.Ui.btnPlayerICON);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<RoleInfoView>(), "the role page").transform.Find("changeNameBtn"));
+            ChangeNamePanel rename = CrossBattleTests.Until(() => CrossBattleTests.Active<ChangeNamePanel>() is ChangeNamePanel p && p.mNameInput.value.Length > 0 ? p : null, "the rename panel's name");
+            rename.mNameInput.value = "Newname";
+            CrossBattleTests.Click(rename.transform.Find("btnEnsure"));
+            CrossBattleTests.Until(() => town.Ui.playerInfoMenuGroup.txtPlayerName.text == "Newname", "the HUD's new name");
+        }
+    }
 }

@@ -503,7 +503,7 @@ namespace GameServer
         }
 
         // PlayerChangeNameResp.result: 0 renamed, 1 name taken, 2 not a valid name; the rename goods
-        // (RenameDataTbl) are taken first, gold when none is held.
+        // (RenameDataTbl) are taken first, gold when none is held; the new name is pushed as the string property 1 (13017).
         IEnumerable<Reply> Rename(Session s, Holdings h, string name)
         {
             var cost = Table("RenameDataTbl").FirstOrDefault();
@@ -515,7 +515,8 @@ namespace GameServer
             if (card == null && !Pay(h, "gold", (int?)cost["gold"] ?? 0))
                 return new[] { R(13329, new JObject { ["result"] = 2, ["name"] = s.role.name }) };
             s.role.name = name;
-            return new[] { R(13329, new JObject { ["result"] = 0, ["name"] = name }), card != null ? Changed(BAG, card) : Money(s.role, h) };
+            return new[] { R(13329, new JObject { ["result"] = 0, ["name"] = name }), card != null ? Changed(BAG, card) : Money(s.role, h),
+                R(13017, new JObject { ["obj_id"] = s.role.id, ["change_list"] = new JArray(new JObject { ["index"] = 1, ["data"] = name }) }) };
         }
 
         // Strengthening to level n+1 takes StrengthenTbl's row n+1: its successBase currency and its
