@@ -296,6 +296,17 @@ public class ServerItemsTests
         }
     }
 
+    /// <summary>`!goods` of goods that don't stack (the sword, GoodscfgTbl maxOverlap 1) gives a bag cell a piece.</summary>
+    [Fact]
+    public void GoodsThatDontStackTakeACellEach()
+    {
+        using (var town = new WaysInTests.Town("swords"))
+        {
+            Gm("!goods 100011 2");
+            CrossBattleTests.Until(() => ManagerTemplate<ItemManager>.instance.SpecifyItem(100011L).Count(i => i.miteminfo.total == 1) == 2, "two swords in two cells");
+        }
+    }
+
     /// <summary>Rename (job 29): the rename panel's confirm with the rename card (RenameDataTbl's goods) changes the name and uses the card up.</summary>
     [Fact]
     public void RenameTakesTheRenameCard()

@@ -31,6 +31,7 @@ namespace GameServer
             public JArray rand = new JArray();  // random properties (GoodsInfo.rand_property_list)
             public JArray effects = new JArray(), effectsTemp = new JArray();  // special effects, and a recast's candidates (special_effect, effect_temp)
             public int cell;  // the goods' place in its store (1-based; for equipment its slot), sent as GoodsInfo.location
+            public Goods[] more = new Goods[0];  // the other entries the Add that returned this one filled, sent with it in the next update
         }
 
         class Holdings
@@ -149,7 +150,7 @@ namespace GameServer
 
         static Reply Changed(int location, params Goods[] changed)
         {
-            var list = new JArray(changed.Where(g => g != null).Select(Info));
+            var list = new JArray(changed.Where(g => g != null).SelectMany(g => { var all = g.more.Prepend(g).ToArray(); g.more = new Goods[0]; return all; }).Select(Info));
             int code = location == EQUIPMENT ? 15141 : location == WAREHOUSE ? 15144 : location == MOUNT_EQUIP ? 15145 : location == STONES ? 15803 : 15140;
             return R(code, location == BAG ? new JObject { ["flag"] = 1, ["goods_list"] = list } : new JObject { ["goods_list"] = list });
         }
@@ -179,20 +180,24 @@ namespace GameServer
         {
             if (goodsId <= 0 || count <= 0)
                 return null;
-            // Goods that stack (GoodscfgTbl maxOverlap) join a stack of the same id and binding with room left.
-            int overlap = (int?)GoodsRow(goodsId)?["maxOverlap"] ?? 1;
-            var stack = h.goods.FirstOrDefault(g => g.location == location && g.goodsId == goodsId && g.bind == bind && g.total + count <= overlap);
-            if (stack != null)
-            {
-                stack.total += count;
-                return stack;
-            }
-            if (h.goods.Count(g => g.location == location) >= (location == BAG ? h.bagCells : BAG_CELLS))
+            // Goods fill the room left in stacks of the same id and binding, then new entries of at most GoodscfgTbl's maxOverlap
+            // each (goods that don't stack, one a piece); without cells for them all nothing is added. The other entries filled
+            // ride on the returned one (more) to the next bag update.
+            int overlap = Math.Max(1, (int?)GoodsRow(goodsId)?["maxOverlap"] ?? 1);
+            var filled = h.goods.Where(g => g.location == location && g.goodsId == goodsId && g.bind == bind && g.total < overlap).ToList();
+            if (h.goods.Count(g => g.location == location) + (Math.Max(0, count - filled.Sum(g => overlap - g.total)) + overlap - 1) / overlap > (location == BAG ? h.bagCells : BAG_CELLS))
                 return null;
-            var g = new Goods { id = nextGoodsId++, goodsId = goodsId, total = count, bind = bind, location = location, price = price, rand = RandProperties(goodsId) };
-            g.cell = FreeCell(h, location);
-            h.goods.Add(g);
-            return g;
+            foreach (var g in filled.ToList())
+                if (count == 0) filled.Remove(g); else { int n = Math.Min(count, overlap - g.total); g.total += n; count -= n; }
+            for (int n; count > 0; count -= n)
+            {
+                var g = new Goods { id = nextGoodsId++, goodsId = goodsId, total = n = Math.Min(count, overlap), bind = bind, location = location, price = price, rand = RandProperties(goodsId) };
+                g.cell = FreeCell(h, location);
+                h.goods.Add(g);
+                filled.Add(g);
+            }
+            filled[0].more = filled.Skip(1).ToArray();
+            return filled[0];
         }
 
         /// <summary>The random properties a new piece rolls: as many as GoodscfgTbl's maxRandNum gives (weighed by ratio), each one of
