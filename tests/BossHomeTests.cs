@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using System.Threading;
+using Newtonsoft.Json.Linq;
 using PrireLin.Managers;
+using UnityEngine;
 using Xunit;
 using static CrossBattleTests;
 using static QuestJobsTests;
@@ -39,6 +42,46 @@ public class BossHomeTests
             AutoAttack(town);
             Until(() => dungeons.getBossExCount(3) == 1, "a boss down");
             Quit(DungeonsNotes.DUNGEONS_BOSSHOME_LEAVE);
+        }
+    }
+
+    /// <summary>
+    /// A floor is a PK area (SceneTbl pkType 1): a hero killed there by another player in all-PK mode gets the revive panel
+    /// (the scene's relivePanel) naming the killer.
+    /// </summary>
+    [Fact]
+    public void AHeroKilledOnABossHomeFloorGetsTheRevivePanel()
+    {
+        using (var town = new WaysInTests.Town("prey"))
+        using (var pker = new ServerSocialTests.OtherPlayer(town.server.Port, "stalker", "Stalker"))
+        {
+            Gm("!goods 850021 1");
+            Level(40);
+            Until(() => ItemManager.instance.SpecifyItemCount(850021) == 1, "the ticket");
+            var home = Show<BossHome2>("UI/Prefab/Dungeons/FloorPanel", "6");
+            Click(Until(() => home.mItemGrid.GetComponentsInChildren<BossHomeItem>().FirstOrDefault(), "the floors"));
+            Click(home.mTranPanel.transform.Find("btnEnter"));
+            InScene(2041);
+            foreach (var line in new[] { "!level 40", "!goods 850021 1" })
+                pker.Send(61002, new JObject { ["content"] = line });
+            pker.Send(32020, new JObject { ["chapter"] = 201 });
+            pker.Wait(32020);
+            pker.Send(12001, new JObject());
+            pker.Send(13012, new JObject { ["new_mode"] = 10 });
+            pker.Wait(13013);
+            ReviveView revive = null;
+            for (int i = 0; i < 12 && revive == null; i++)
+            {
+                WorldJobsTests.Hit(pker);
+                for (DateTime until = DateTime.UtcNow.AddMilliseconds(1100); DateTime.UtcNow < until && revive == null; Thread.Sleep(5))
+                {
+                    PlayerLoop.Frame();
+                    revive = Active<ReviveView>();
+                }
+            }
+            Assert.Equal(0, PlayerManager.me.hp);
+            Assert.NotNull(revive);
+            Assert.Contains("Stalker", revive.content.text);
         }
     }
 
