@@ -729,6 +729,7 @@ public class EscortManager : ManagerTemplate<EscortManager>
         if ((int)args[0] == 0)
         {
             PlayerDailyEscortsResp escortInfo = args[1] as PlayerDailyEscortsResp;
+            bool guideInfo = false;
             if (escortInfo != null)
             {
                 //情报传递
@@ -756,10 +757,11 @@ public class EscortManager : ManagerTemplate<EscortManager>
                             // compared with the new one. An id that goes from 0 to set means an
                             // information escort was just opened, so the player is guided. A
                             // cargo_id that goes from 0 to set means it was just accepted, so the
-                            // quality result is checked.
+                            // quality result is checked. The guide waits for the state kept below,
+                            // as a hero already at the NPC arrives (ClickNpc) at once.
                             if (lastInfomation.id == 0 && infomationEscort.id != 0)
                             {
-                                DailyEscortGuide(false);
+                                guideInfo = true;
                             }
                             else if (lastInfomation.cargo_id == 0 && infomationEscort.cargo_id != 0)
                             {
@@ -820,6 +822,8 @@ public class EscortManager : ManagerTemplate<EscortManager>
                     }
                 }
             }
+            if (guideInfo)
+                DailyEscortGuide(false);
         }
     }
     public bool hasCargoByType(int type)

@@ -247,6 +247,25 @@ public class QuestJobsTests
         }
     }
 
+    /// <summary>
+    /// Before a letter, the tracker's letter entry opens the events hub on the letter's tab (activity 9); a hero already at
+    /// the Elder takes the letter (21005) as the Elder's Letter button opens it (21004), its arrival coming at once.
+    /// </summary>
+    [Fact]
+    public void LetterTabFromTheTrackerAndTheLetterTakenByAHeroAtTheElder()
+    {
+        using (new WaysInTests.Town("standby"))
+        {
+            Level(30);
+            Click(TaskShortcutInfo.Instance().dailyEscortTaskView_info.btnDailyEscort);
+            var tab = Shown<ExctingPanel>().nDailyEscortTog_info;
+            Assert.True(tab.value && tab.gameObject.activeInHierarchy);
+            NpcManager.instance.GuideToNpcNearPos(101);
+            Click(Shown<NpcPanel>().PanelType[3]);
+            Until(() => ManagerTemplate<EscortManager>.instance.OpendDailyEscort_info.cargo_id != 0, "the letter taken");
+        }
+    }
+
     /// <summary>Escort refresh (DailyEscortPanel's btnRefresh, one-key, 21006): a writ is spent for the best cart.</summary>
     [Fact]
     public void EscortRefreshSpendsAWritForTheBetterCart()
