@@ -217,6 +217,7 @@ public class GrowthJobsTests
             ServerItemsTests.Gm("!goods 800002 7");
             CrossBattleTests.Until(() => PlayerManager.me.lv == 20 && ItemManager.instance.SpecifyItemCount(800002) == 7, "level 20 and the feed");
             NewRideProperty ride = OpenMount(town);
+            CrossBattleTests.Until(() => ride.LevelStageLabel.text == "1阶0星", "the mount's info");   // the train button reads it
             for (int star = 1; star <= 2; star++)
                 for (int i = 0; i < 2; i++)
                 {
