@@ -103,7 +103,7 @@ public class AccountState : State
         EventManager.instance.RemoveEventListener(SocketManager.instance, SocketManager.SOCKET_CLOSE, _OnSocketClose);
         EventManager.instance.RemoveEventListener(SocketManager.instance, SocketManager.SOCKET_CONNECT, _OnConnectAccountServer);
         ProtocolManager.instance.RemoveProtocolListent((int)ProtocolEnum.CenterLogout, _onLogOut);
-        EventManager.instance.AddEventListener(EventManager.instance, SDKManager.GAME_SWITCH_ACCOUNT, _OnGameSwitchAccount);
+        EventManager.instance.RemoveEventListener(EventManager.instance, SDKManager.GAME_SWITCH_ACCOUNT, _OnGameSwitchAccount);
     }
 
     /// <summary>
@@ -118,6 +118,7 @@ public class AccountState : State
             // have been removed on connect.
             RemoveEvent();
             RegisterEvent();
+            ProtocolManager.instance.AddProtocolListent((int)ProtocolEnum.CenterLogout, _onLogOut);
             TriggerEvent(CONNECT_SERVER);
 			return;
         }
