@@ -44,9 +44,9 @@ public class ActUpdatePostItem : MonoBehaviour
     private string spiltContent(string content)
     {
         string ret = string.Empty;
-        // The string is split at every '@' and at every 'n' character separately, and empty pieces
+        // The string is split at every "@n" marker, and empty pieces
         // are dropped. Each piece becomes its own line.
-        string[] c = content.Split("@n".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
+        string[] c = content.Split(new string[] { "@n" }, System.StringSplitOptions.RemoveEmptyEntries);
         foreach (string str in c)
         {
             ret += (str + "\n");
