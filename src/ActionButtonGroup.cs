@@ -563,6 +563,7 @@ public class ActionButtonGroup : MonoBehaviour
                 anger_cd.fillAmount = f;
                 needPlay = true;
             }
+            _isShowEffectFull = false;
             if (f >= 1.0f)
             {
                 // At full rage the "add" effect is dropped in favour of the full effect.
