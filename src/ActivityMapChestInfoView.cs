@@ -10,11 +10,16 @@ public class ActivityMapChestInfoView : MonoBehaviour {
 	private int curBoxNum;
 
 	private Vector3 originalTitlePos = Vector3.zero;
+	private bool hasOriginalTitlePos;
 
 	void Start()
 	{
-		originalTitlePos = txtTitle.transform.localPosition;
-		UpdateInfo(null);
+		if(!hasOriginalTitlePos)
+		{
+			originalTitlePos = txtTitle.transform.localPosition;
+			hasOriginalTitlePos = true;
+			UpdateInfo(null);
+		}
 	}
 
 	public void UpdateInfo(NetProtocol.MapContendChestInfoResp data)
@@ -31,9 +36,10 @@ public class ActivityMapChestInfoView : MonoBehaviour {
 		}
 
 		// Covers UpdateInfo running before Start has stored the title position.
-		if(originalTitlePos == Vector3.zero)
+		if(!hasOriginalTitlePos)
 		{
 			originalTitlePos = txtTitle.transform.localPosition;
+			hasOriginalTitlePos = true;
 		}
 		if(data.status == 1)
 		{
