@@ -125,6 +125,8 @@ public class ActivitySevenDaysPage : ActivityInfoPage
             BuildRewardList();
             isRewardListBuilt = true;
         }
+        for (int i = 0; i < rewardUnitList.Count; i++)
+            rewardUnitList[i].gameObject.SetActive(false);
         if (dayactivity != null)
         {
             RewardScrollView.ResetPosition();
