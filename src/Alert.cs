@@ -14,7 +14,8 @@ public class Alert : Panel
 	protected override void _OnDisable()
 	{
 		// Unsubscribes the mask click so a pooled alert does not handle clicks twice after reuse.
-		_maskListener.onClick-=new UIEventListener.VoidDelegate(_OnClickMask);
+		if (_maskListener != null)
+			_maskListener.onClick-=new UIEventListener.VoidDelegate(_OnClickMask);
 	}
 
     void _OnClickMask(GameObject go)
