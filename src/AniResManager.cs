@@ -272,7 +272,7 @@ public class AniResManager : ManagerTemplate<AniResManager>, PrireLin.Interfaces
 
     public void SetItemIcon(UISprite spIcon, string spriteName, bool hasBg = true)
     {
-        this.SetIcon(spIcon, (!hasBg) ? ResConfig.ITEM_LOADER_NAME_NoBG : ResConfig.ITEM_LOADER_NAME, "FunctionIcon", spriteName, Color.white);
+        this.SetIcon(spIcon, (!hasBg) ? ResConfig.ITEM_LOADER_NAME_NoBG : ResConfig.ITEM_LOADER_NAME, (!hasBg) ? "AtlasPackItemIconNoBG" : "AtlasPackItemIcon", spriteName, Color.white);
         spIcon.MakePixelPerfect();
     }
 
