@@ -100,6 +100,7 @@ public class AnimationFollow : MonoBehaviour {
         {
             lastDirectionStatus = playerAniControl.directionStatus;
             lastActionStatus = playerAniControl.actionStatus;
+            isAttackEvent = false;
             _AnimationChange(playerAniControl.directionStatus,
                 playerAniControl.actionStatus);
         }
@@ -129,13 +130,13 @@ public class AnimationFollow : MonoBehaviour {
         if(lastActionStatus == PlayerAniConifg.actionStatus.ATTACK || lastActionStatus == PlayerAniConifg.actionStatus.HURT)
         {
 
-            // The frame event fires once per attack; the flag holds it until the body clip ends,
-            // and skill id zero fires nothing.
+            // The frame event fires once per attack; the flag holds it until the body clip ends
+            // or the action or direction changes, and skill id zero fires nothing.
             if (isAttackEvent == false && (playerAniControl.currentSkillId != 0 && lastActionStatus == PlayerAniConifg.actionStatus.ATTACK))
             {
                 isAttackEvent = true;
                 AnimationUtil.AnimationFramsEventOperate.animationFramsEventTrigger(playerVO.playerID, partAnimator, 0, playerAniControl.currentSkillId,
-                    new object[] { playerView.playerVO.playerID });
+                    new object[] { playerVO.playerID });
             }
             
             // Only the BODY part ends the attack or hurt, on its last frame, so the other parts
@@ -165,7 +166,7 @@ public class AnimationFollow : MonoBehaviour {
         string animtionName = string.Empty;
         // With no outlook shown, or with the default library already loaded, the part plays the
         // default clip whatever the action is.
-        if (!playerView.isShowOutLook() || (partAnimator.Library != null && partAnimator.Library.name == "s_0000_animation"))
+        if ((playerView != null && !playerView.isShowOutLook()) || (partAnimator.Library != null && partAnimator.Library.name == "s_0000_animation"))
         {
             animtionName = "s_0000";           //没有外装显示 则显示为缺省人物衣服
         }
@@ -541,9 +542,8 @@ public class AnimationFollow : MonoBehaviour {
                     this.gameObject.SetActive(true);
                 }
             }  
-            // Sets the part active after the mount check, so a mount part is shown even when it
-            // has no mount.
-            this.gameObject.SetActive(true);
+            // Sets the part active after the mount check; a mount part only when it has a mount.
+            this.gameObject.SetActive(AnimationType != AnimationResData.AniType.ride || this.gameObject.GetComponent<MountPart>().hasMount);
         }
         catch (Exception err)
         {
