@@ -36,6 +36,8 @@ namespace AnimationUtil
                         // skill event on this animator is dispatched.
                         partAnimator.AnimationEventTriggered = delegate(tk2dSpriteAnimator DelAnimator, tk2dSpriteAnimationClip DelAnimatorClip, int DelFram)
                         {
+                            frame.triggerEvent = false;
+                            partAnimator.AnimationEventTriggered = null;
                             EventManager.instance.DispatchEvent(obj, animationFramsEvent.eventName, args);
                         };
                     }
@@ -44,6 +46,11 @@ namespace AnimationUtil
                         // With no frame to bind to, the effect fires immediately.
                         eventTriggerByType(obj, EventType, args);
                     }
+                }
+                else
+                {
+                    // With no current clip to bind to, the effect fires immediately.
+                    eventTriggerByType(obj, EventType, args);
                 }
 
             }
