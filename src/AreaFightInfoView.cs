@@ -364,7 +364,7 @@ public class AreaFightInfoView : Panel
 				}
 				else
 				{
-					defendAvatar.PlayerVO.playerInfo.nick_name = ColorConst.colorString07 + defendName + "[-]";
+					defendAvatar.PlayerVO.playerInfo.nick_name = defendName.StartsWith(ColorConst.colorString07, StringComparison.Ordinal) ? defendName : ColorConst.colorString07 + defendName + "[-]";
 					defendAvatar.PlayerView.UpdatePlayerName();
 				}
 			}
@@ -373,6 +373,10 @@ public class AreaFightInfoView : Panel
 
 	private void UpdateGuildInfo()
 	{
+		if (this.GetFightInfo() == null)
+		{
+			return;
+		}
 		if (this.mIsMeAttack)
 		{
 			this.MyGuildName.text = this.GetFightInfo().attack_guild_name;
