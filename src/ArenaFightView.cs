@@ -293,11 +293,14 @@ public class ArenaFightView : Panel {
 	}
 
 	private void _OnArenaFightingStatusChanged(params object[] args) {
+		if (ManagerTemplate<ArenaManager>.instance.targetPlayerInfo != null) {
+			_UpdateFightInfo ();
+		}
 		_Routing ();
 	}
 
 	private void _OnTargetPlayerUpdated(params object[] args) {
-		_UpdateOppHp ();
+		_UpdateFightInfo ();
 	}
 
 	private void _ChangeStatus(){
