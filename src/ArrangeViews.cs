@@ -50,7 +50,7 @@ public class MemberAccessView : MonoBehaviour
         // args[0] must be the List<MemberInfo>; any other payload leaves li null and the loop
         // below throws.
         List<MemberInfo> li = args[0] as List<MemberInfo>;
-        MemberEditItem[] memberEditItemGroup = this.listParent.GetComponentsInChildren<MemberEditItem>();
+        MemberEditItem[] memberEditItemGroup = this.listParent.GetComponentsInChildren<MemberEditItem>(true);
         if (memberEditItemGroup.Length > 0)
         {
             // All existing items are returned to the pool before new ones are taken, so rows from
