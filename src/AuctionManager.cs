@@ -101,7 +101,7 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
             return;
         }
        logResp= args[1] as AuctionSelfLogResp;
-       List<AuctionLog> tmp = new List<AuctionLog>(logResp.auction_self_logs);
+       List<AuctionLog> tmp = logResp.auction_self_logs != null ? new List<AuctionLog>(logResp.auction_self_logs) : new List<AuctionLog>();
         loglist = tmp ;
 
        Panel Pan = ManagerTemplate<UIManager>.instance.getPanel(ResConfig.SELL_HALL_PANEL);

@@ -91,7 +91,7 @@ public class SellLogView : UIViewBase ,IViewDataUpdate
             item.gameObject.SetActive(false);
         }
         //顺序设置items信息
-        for (int i = 0; i < data.auction_self_logs.Length; i++)
+        for (int i = 0; data.auction_self_logs != null && i < data.auction_self_logs.Length; i++)
         {
             AuctionLog log = data.auction_self_logs[i];
             SellLogItem curItem = null;
