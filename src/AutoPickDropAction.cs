@@ -35,6 +35,7 @@ public class AutoPickDropAction : DelayTickOBJ
         this.HasMoveToPosition = false;
         this.LastPickItem = this.curPickItem;
         this.curPickItem = null;
+        this.pickableItem = null;
     }
 
     public override void DelayUpdate()
