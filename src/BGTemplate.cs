@@ -153,8 +153,10 @@ public class BGTemplate : MonoBehaviour {
     public void ReCreate()
     {
         // Clear must run first. Otherwise InitPanel finds the old ClonePrefab and bails out.
+        System.Action onClose = OnClose;
         Clear();
         Awake();
+        OnClose = onClose;
     }
 
 	[ContextMenu ("Clear")]
