@@ -33,6 +33,11 @@ public class BackpackStorage : CommonStorage
 		PrireLin.Managers.EventManager.instance.RemoveEventListener(PrireLin.Managers.EventManager.instance, "STORAGE_ONEKEY_SELL", OnkeySell);
 	}
 
+	private void OnDestroy()
+	{
+		OnDestory();
+	}
+
 	/// <summary>
 	/// Returns true when no item of the same subtype is equipped, so gear for an empty slot is
 	/// always kept.
@@ -200,6 +205,7 @@ public class BackpackStorage : CommonStorage
 		int num = _itemlist.Count;
 		pagecontroller.pageLength = slotlist.Count;
 		pagecontroller.maxpage = SimpleCalculator.CalMaxPage (num, pagecontroller.pageLength);
+		pagecontroller.currentPage = pagecontroller.maxpage;
 
 		pagecontroller.UpdatePageTXT();
 		ShowStoragePage (pagecontroller.maxpage);
