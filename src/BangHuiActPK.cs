@@ -91,6 +91,8 @@ public class BangHuiActPK : UIViewBase
     {
         Resp = args[1] as GuildPkActivityInfoResp;
         if (Resp != null)
+            cfg = ManagerTemplate<NewActivityManager>.instance.GetTimeActConfigByID(Resp.guild_pk_activity_info.id);
+        if (Resp != null && cfg != null)
             SetInfo();
     }
 
