@@ -291,7 +291,7 @@ public class BaseEffectAction : ITickObject
         get
         {
             Vector3 pos = Vector3.zero;
-            if (targetData.target_id == 0)
+            if (targetData.target_id <= 0)
             {
                 pos = MapSceneManager.PathGrid.GetCellCenter((int)targetData.pos_x, (int)targetData.pos_y);
             }
@@ -313,7 +313,7 @@ public class BaseEffectAction : ITickObject
         get
         {
             float posY = 0f;
-            if (targetData.target_id != 0)
+            if (targetData.target_id > 0)
             {
                 // The constant 65 looks like a units-per-world-unit scale. The result is the
                 // body's local y, minus 100/65, plus half the body height, also divided by 65.
@@ -328,7 +328,7 @@ public class BaseEffectAction : ITickObject
         get
         {
             Vector3 pos = Vector3.zero;
-            if (targetData.target_id == 0)
+            if (targetData.target_id <= 0)
             {
                 pos = MapSceneManager.PathGrid.GetCellCenter((int)targetData.pos_x, (int)targetData.pos_y);
             }
