@@ -378,8 +378,8 @@ public class TurnEffectStage3 : BaseTurnEffect
             numberPopView.Reset();
             numberPopView.InitWithPlayViewPosition(playerName.transform.localPosition);
 
-            // Pop direction comes from the releaser's offset from the target.
-            Vector3 start = releasePlayer.transform.localPosition - targetPlayer.transform.localPosition;
+            // Pop direction comes from the releaser's offset from the target, when a releaser exists.
+            Vector3 start = releasePlayer != null ? releasePlayer.transform.localPosition - targetPlayer.transform.localPosition : Vector3.zero;
             numberPop.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
             numberPopView.SetNumber(curAction.hurtValue.ToString(), NumberPopView.ColorType.red);
             numberPopView.ShowAdd("-");
