@@ -59,6 +59,9 @@ public class BossActRewardItem : MonoBehaviour {
                 cfgindex++;
             }
         }
+        for (int i = cfgindex; i < nRewardsGood.Count; i++) {
+            nRewardsGood[i].gameObject.SetActive(false);
+        }
         //按钮状态 可领：true 默认：false
         string processCol = string.Empty;
         // Claiming is blocked when a_state is 1 or 5, or when p_state is 0 (not reached) or 2
