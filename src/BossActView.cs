@@ -60,6 +60,9 @@ public class BossActView : Panel {
 
     public void SetInfo() {
         List<MountActivityInfo> resps = SortTheResp(Resp);
+        for (int j = 0; j < nItemList.Count; j++) {
+            nItemList[j].gameObject.SetActive(false);
+        }
         if (resps.Count <= 0) {
             return;
         }
@@ -69,7 +72,7 @@ public class BossActView : Panel {
                 GameObject go = null;
                 BossActRewardItem dathItem = null;
                 // Rows beyond the ones already built are cloned from the hidden template. If the
-                // list gets shorter, the extra rows stay active with their old data.
+                // list gets shorter, the extra rows stay hidden.
                 if (i >= nItemList.Count) {
                     Vector3 pos = nItem.transform.localPosition;
                     pos.y -= (145 * i);
