@@ -22,6 +22,8 @@ public class BossHomeTransPanel : UIViewBase
 
     BossHome2 mBossHome;
 
+    Vector3 mItemStartPos;
+
 	public List<CommonItemSlot> mItemList = new List<CommonItemSlot>();
 
     
@@ -31,6 +33,7 @@ public class BossHomeTransPanel : UIViewBase
         // handlers.
         Pool.GetComponent<UIEventListener>(closeBtn).onClick = OnClickCloseBtn;
         Pool.GetComponent<UIEventListener>(mButtonIcon).onClick = OnClickIconBtn;
+        mItemStartPos = mItemPos.transform.localPosition;
     }
 
     void OnClickCloseBtn(GameObject go)
@@ -63,6 +66,7 @@ public class BossHomeTransPanel : UIViewBase
         cfg.descReward = cfg.descReward.Replace('}', ' ');
         cfg.descReward = cfg.descReward.Replace('，', ',');
         string[] temp = cfg.descReward.Split(new char[] { ',' });
+        mItemPos.transform.localPosition = mItemStartPos;
         // At most 5 reward slots are shown; slots from earlier calls are reused and new ones are
         // created only when more are needed.
         for (int i = 0; i < 5; ++i)
@@ -87,8 +91,8 @@ public class BossHomeTransPanel : UIViewBase
             item.UpdateSlotWithNum(iTemp, Vector3.zero, -1, null, true);
             item.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 
-            // The anchor moves 80 to the right on every filled slot and is never moved back, so
-            // each later Show starts further to the right.
+            // The anchor moves 80 to the right on every filled slot and is moved back to its
+            // starting position at the start of each Show.
             var tempPos = mItemPos.transform.localPosition;
             tempPos.x += 80f;
             mItemPos.transform.localPosition = tempPos;
