@@ -180,7 +180,8 @@ public class BreakEggPanel : Panel
                     type = count + 1;
                     costCur.SetActive(true);
                     costCur.GetObject<CurrencyOption>(true).Init(CurrencyParam.Create(temp.type, temp.num, ColorConst.colorA), false, false, false);
-                    break;
+                    if (count >= 0)
+                        break;
                 }
             }
         }
