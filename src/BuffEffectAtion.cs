@@ -106,7 +106,7 @@ public class BuffEffectAtion : ITickObject
             // buff does not stack two copies.
             RemoveBuffEffect(effectLayer, effectID);
             EffectOBJ = Pool.Get(effectID, ResConfig.MAP_BODY_BUFF_EFFECT, effectLayer.transform);
-            NGUITools.AddChild(effectLayer, EffectOBJ);
+            NGUITools.AddChild(effectLayer, EffectOBJ, false);
 
             // Z scale is 0 because the sprite is flat.
             EffectOBJ.transform.localScale = new Vector3(EffectAvatar.PlayerView.playerVO.BuffScale, EffectAvatar.PlayerView.playerVO.BuffScale, 0);
@@ -247,7 +247,7 @@ public class BuffEffectAtion : ITickObject
             }
             else if (EffectAvatar.PlayerView.isRiding() == false && EffectOBJ != null && EffectOBJ.activeInHierarchy == false)
             {
-                if (EffectOBJ.transform.parent == EffectAvatar.PlayerView.UEffectLayer)
+                if (EffectOBJ.transform.parent == EffectAvatar.PlayerView.UEffectLayer.transform)
                 {
                     if (isResReady)
                     {
