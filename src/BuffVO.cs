@@ -81,9 +81,14 @@ public class BuffVO
     {
         if (hasBuff(id))
         {
-            // Relies on infoCfg being non-null, which the public addBuff ensures. This also drops
-            // the type entry even when it now belongs to another buff id.
-            buffCfgDict.Remove(buffDict[id].infoCfg.dataType);
+            // Relies on infoCfg being non-null, which the public addBuff ensures. The type entry
+            // is dropped only when it still belongs to this buff.
+            BuffData data = buffDict[id];
+            BuffData typed;
+            if (buffCfgDict.TryGetValue(data.infoCfg.dataType, out typed) && typed == data)
+            {
+                buffCfgDict.Remove(data.infoCfg.dataType);
+            }
             buffDict.Remove(id);
         }
 
