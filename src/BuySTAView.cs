@@ -164,6 +164,8 @@ public class BuySTAView : UIViewBase
     {
         CloseParam cp = new CloseParam();
         cp.name = "UI/Prefab/Dungeons/DungeonsPanel";
+        if (sb == null)
+            ShowGoldInfo();
 
         // Gold is checked before the remaining purchases, so a player short on both is sent to
         // recharge, not to VIP.
