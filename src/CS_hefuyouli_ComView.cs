@@ -52,6 +52,7 @@ public class CS_hefuyouli_ComView : UIViewBase
         viewList.Add(go1);
         btnTmplet.SetActive(false);
         cloneTmplet.SetActive(false);
+        HideAct();
         btnGrid.Reposition();
     }
     private void OnEnable()
