@@ -44,6 +44,7 @@ public class CS_wanzhezhengba_ComView : UIViewBase
         viewList.Add(go1);
         btnTmplet.SetActive(false);
         cloneTmplet.SetActive(false);
+        HideAct();
         btnGrid.Reposition();
     }
     private void OnEnable()
