@@ -38,14 +38,19 @@ public class CampWarHonorView : MonoBehaviour {
 
     private void Start()
     {
-        // This listener is added in Start and never removed here, so it keeps calling UpdateInfo
-        // for as long as the event source holds it.
+        // This listener is added in Start and removed in OnDestroy, so it only calls UpdateInfo
+        // while this view exists.
         EventManager.instance.AddEventListener(ManagerTemplate<CampWarManager>.instance, "UPDATE_CAMP_WAR_STATE", OnUpdateCampWarState);
         
         Pool.GetComponent<UIEventListener>(this.BtnRule).onClick = this.OnClickBtnRule;
         Pool.GetComponent<UIEventListener>(this.BtnState).onClick = this.OnClickBtnState;
 
         UpdateInfo();
+    }
+
+    private void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(ManagerTemplate<CampWarManager>.instance, "UPDATE_CAMP_WAR_STATE", OnUpdateCampWarState);
     }
 
     /// <summary>
