@@ -68,9 +68,12 @@ public class CampWarManager : ManagerTemplate<CampWarManager>
         else if (doorDate != null)
         {
             if (doorDate.maxHP == 0)
+            {
                 JZLog.LogError("服务器发送的城门数据有问题,maxHp == " + doorDate.maxHP + ", curHp == " + doorDate.curHP);
-            // Integer percent, e.g. curHP 350 of maxHP 1000 gives 35; a maxHP of 0 is only logged
-            // and still divides.
+                return -1;
+            }
+            // Integer percent, e.g. curHP 350 of maxHP 1000 gives 35; a maxHP of 0 is logged
+            // and reported as unknown (-1).
             return doorDate.curHP * 100 / doorDate.maxHP;
         }
         return -1;
