@@ -52,7 +52,7 @@ public class CardChapterDetialShow : UIViewBase
             cfgs = CardManager.instance.CardCombinDic[chapterID];
 
             // Sorts the list stored in CardManager in place. Combinations that can be activated
-            // now come first; within the same group, higher ids come first.
+            // now come first; within the same group, lower ids come first.
             cfgs.Sort(delegate(CfgPlayerCardCombination item2, CfgPlayerCardCombination item1)
             {
 
@@ -65,12 +65,20 @@ public class CardChapterDetialShow : UIViewBase
                     {
                         return -1;
                     }
+                if (canActiveA && !canActiveB)
+                {
+                    return 1;
+                }
                 // When the activation state is equal, the id decides the order; equal ids return
                 // 0.
                 if (!(canActiveA^canActiveB))
                     if (item2.combinationId<item1.combinationId)
                     {
                         return -1;
+                    }
+                    else if (item2.combinationId > item1.combinationId)
+                    {
+                        return 1;
                     }
                 return 0;
             });
