@@ -232,6 +232,7 @@ public class CardCollectPanel : UIViewBase {
                 }
             }
         }
+        CardManager.instance.usingCardId = -1;
     }
     /// <summary>
     /// amount is the page count. The dot row is centred on zero, e.g. 4 dots with spacing 30 start
