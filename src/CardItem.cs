@@ -86,14 +86,24 @@ public class CardItem : MonoBehaviour {
     {
 		if(canLevelUp && _canClick)
         {
-			// Blocks repeat sends until the Progressing coroutine finishes and sets _canClick back
-			// to true.
+			// Blocks repeat sends until the next slider update, or the Progressing coroutine it
+			// starts, sets _canClick back to true, or the server refuses the request.
 			_canClick = false;
             int protocalId = 25004;
             NetProtocol.GoodsChangeReq req = new NetProtocol.GoodsChangeReq();
             req.card_id = cardId;
+            PrireLin.Managers.ProtocolManager.instance.AddProtocolListent((int)OpCode.RAISE_STAR_RESP, _OnRaiseStarResp);
             PrireLin.Managers.ProtocolManager.Send(protocalId, req);
             ShowLevelUpEffect();
+        }
+    }
+    private void _OnRaiseStarResp(params object[] args)
+    {
+        PrireLin.Managers.ProtocolManager.RemoveListener((int)OpCode.RAISE_STAR_RESP, _OnRaiseStarResp);
+        // A refused request brings no slider update to free the button.
+        if ((int)args[0] != 0)
+        {
+            _canClick = true;
         }
     }
     private void ShowLevelUpEffect()
@@ -211,6 +221,7 @@ public class CardItem : MonoBehaviour {
         {
             Slider.value = 0;
             CardAmountLabel.text = string.Empty;
+            _canClick = true;
             return;
         }
         if (!starChanged)
@@ -223,6 +234,7 @@ public class CardItem : MonoBehaviour {
         }
         if (!needAnimation)
         {
+            _canClick = true;
             if (isMaxStarLevel)
             {
                 Slider.value = 1;
