@@ -22,6 +22,11 @@ public class ChangeNamePanel : Panel
         ManagerTemplate<UIManager>.instance.CloseUIPanel(this, true);
     }
 
+    protected override void _OnDestroy()
+    {
+        ProtocolManager.instance.RemoveProtocolListent(10002, OnGetRandomNameComp);
+    }
+
     protected override void _FirstInit()
     {
         mDataTbl = ConfigDataManage.getInstance().RenameDataTbl;
@@ -137,8 +142,7 @@ public class ChangeNamePanel : Panel
         RandomNameReq req = new RandomNameReq();
         req.sex = PlayerManager.me.sex;
         ProtocolManager.instance.SendMessage(10002, req);
-        // The listener is added after sending and is never removed, so each Show adds another
-        // handler.
+        // The listener is added after sending and is removed when the panel is destroyed on close.
         ProtocolManager.instance.AddProtocolListent(10002, OnGetRandomNameComp);
     }
 
