@@ -140,7 +140,7 @@ public class ChatItemsCreater
         }
         else
         {
-            return new List<IChatMessageUnit>();
+            return list;
         }
     }
 
@@ -267,7 +267,7 @@ public class ChatItemsCreater
                     }
                     else if (i == htmlFilter.Value + 1)
                     {
-                        if (currentContentLabel.localSize.x > 5)
+                        if (labelWidth > 5)
                         {
                             currentContentLabel.text = content.ToString();
                             labelWidth = 0;
@@ -288,7 +288,8 @@ public class ChatItemsCreater
                 if (subType == RichTextSubType.URLPlayer
                     && null != chatInfo.player_list
                     && badgeIndex < chatInfo.player_list.Count()
-                    && 0 != chatInfo.player_list[badgeIndex].badge)
+                    && 0 != chatInfo.player_list[badgeIndex].badge
+                    && null != ManagerTemplate<DesignManager>.instance.GetTitleCfg(chatInfo.player_list[badgeIndex].badge))
                 {
                     if (null != currentContentLabel)
                     {
@@ -339,6 +340,7 @@ public class ChatItemsCreater
                     // use the caller's outline.
                     currentContentLabel = _CreateContentLabel(contentColor, i < htmlFilter.Key || i > htmlFilter.Value ? cp.outlineDistance : new Vector2(1, 1), cp.enableUrl, richTags);
                     content = new System.Text.StringBuilder(currentContentLabel.text);
+                    noActualLength = content.Length;
                     labelWidth = (int)currentContentLabel.localSize.x;
                     _distance = 0;
                     // A tag that starts a label is already in the label's text through richTags,
