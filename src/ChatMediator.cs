@@ -131,6 +131,10 @@ public class ChatMediator : Mediator
         {
             OnShowMsgPanel(channel);
         }
+        else if (chatView == null)
+        {
+            chatView = ManagerTemplate<UIManager>.instance.getPanel(CHAT_PANEL_PATH).gameObject.GetComponent<ChatView>();
+        }
         chatView.ShowGoodsToOther(chatShowGoods);
     }
 
@@ -485,17 +489,17 @@ public class ChatMediator : Mediator
         {
             sendChatMsg.channel = 4;
             sendChatMsg.param = chatView.privateChatPlayerID;
-            // For a private message the private header is cut off the front, so msg must start
-            // with privateMSGHead.
-            sendChatMsg.msg = msg.Substring(chatView.privateMSGHead.Length);
+            // For a private message the private header, when msg starts with privateMSGHead, is
+            // cut off the front.
+            sendChatMsg.msg = msg.StartsWith(chatView.privateMSGHead, StringComparison.Ordinal) ? msg.Substring(chatView.privateMSGHead.Length) : msg;
         }
 
         if (chatView.showGoodsObj != null)
         {
-            // Only the text after the shown item's name is kept. For example, "Sword hello" with
-            // item "Sword" sends " hello" plus the item id.
-            int position = msg.IndexOf(chatView.showGoodsObj.goodName) + chatView.showGoodsObj.goodName.Length;
-            string showGoodStr = msg.Substring(position);
+            // Only the text after the shown item's name is kept, or the whole text when the name is
+            // gone. For example, "Sword hello" with item "Sword" sends " hello" plus the item id.
+            int position = msg.IndexOf(chatView.showGoodsObj.goodName);
+            string showGoodStr = position < 0 ? sendChatMsg.msg : msg.Substring(position + chatView.showGoodsObj.goodName.Length);
             // Message text is capped at 30 characters. A 45-character message sends its first 30.
             showGoodStr = showGoodStr.Length <= 30 ? showGoodStr : showGoodStr.Substring(0, 30);
             sendChatMsg.msg = showGoodStr;
@@ -536,6 +540,10 @@ public class ChatMediator : Mediator
         }
         else
         {
+            if (chatView == null)
+            {
+                chatView = ManagerTemplate<UIManager>.instance.getPanel(CHAT_PANEL_PATH).gameObject.GetComponent<ChatView>();
+            }
             chatView.Show();
         }
 
