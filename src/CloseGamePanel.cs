@@ -111,8 +111,7 @@ public class CloseGamePanel : Panel
 
     public void BuildRewardList()
     {
-        // Both builders dereference the chosen reward data, so they assume both a next day and a
-        // big reward were found.
+        // Each builder skips its list when no next day or big reward was found.
         _BuildTomorrowRewardList();
         _BuildBigRewardList();
         showRewardData(nextBigRewardData, nextBigReward, nextBigRewardslotlist);
@@ -123,6 +122,7 @@ public class CloseGamePanel : Panel
     /// </summary>
     void _BuildTomorrowRewardList()
     {
+        if (nextDayRewardData == null) return;
         _tomorrowRewardsBox.Reset(1, nextDayRewardData.rewardGoods.Count, nextDayRewardData.rewardGoods.Count);
 
         for (int i = 0; i < _tomorrowRewardsBox.items.Count; i++)
@@ -138,6 +138,7 @@ public class CloseGamePanel : Panel
 
     void _BuildBigRewardList()
     {
+        if (nextBigRewardData == null) return;
         _bigRewardsBox.Reset(1, nextBigRewardData.rewardGoods.Count, nextBigRewardData.rewardGoods.Count);
 
         for (int i = 0; i < _bigRewardsBox.items.Count; i++)
