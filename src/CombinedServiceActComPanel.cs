@@ -92,21 +92,24 @@ public class CombinedServiceActComPanel : Panel
     public override void _FunPanel(string funType)
     {
         int type = int.Parse(funType);
-        // The requested tab is selected first, but the loop below then selects the first visible
-        // tab, so a hidden request falls back.
-        if(type < btnList.Count)
-        {
-            btnList[type].GetComponent<UIToggle>().value = true;
-        }
         // Visibility must be set before picking the first active tab, since the loop checks
         // activeInHierarchy.
         HideAct();
-        for (int i = 0;i < btnList.Count;i++ )
+        // The requested tab is selected when visible; otherwise the loop below selects the first
+        // visible tab, so a hidden request falls back.
+        if(type < btnList.Count && btnList[type].gameObject.activeInHierarchy)
         {
-            if (btnList[i].gameObject.activeInHierarchy)
+            btnList[type].GetComponent<UIToggle>().value = true;
+        }
+        else
+        {
+            for (int i = 0;i < btnList.Count;i++ )
             {
-                btnList[i].GetComponent<UIToggle>().value = true;
-                break;
+                if (btnList[i].gameObject.activeInHierarchy)
+                {
+                    btnList[i].GetComponent<UIToggle>().value = true;
+                    break;
+                }
             }
         }
         btnGrid.Reposition();
