@@ -311,9 +311,9 @@ public class CommonItemSlot : UIViewBase
             }
             else
             {
-                // CancelInvoke with no arguments also stops any UpdateCDValue countdown started by
-                // ItemisCD on this component.
-                CancelInvoke();
+                // Only the long-press tick is cancelled, so any UpdateCDValue countdown started by
+                // ItemisCD on this component keeps running.
+                CancelInvoke("PressTimeGrow");
                 deltaTime = 0;
             }
         }
@@ -335,7 +335,7 @@ public class CommonItemSlot : UIViewBase
             }
             // Cancelling here stops repeat tips while the button is still held. Release then
             // resets deltaTime.
-            CancelInvoke();
+            CancelInvoke("PressTimeGrow");
         }
     }
 
