@@ -68,8 +68,9 @@ namespace Config
     }
 
     /// <summary>
-    /// Not marked Serializable, so Unity does not save this array inside the asset.
+    /// Marked Serializable, so Unity saves this array inside the asset.
     /// </summary>
+    [Serializable]
     public class  MountUpgradeRequie
     {
         public int itemID;  //删除的物品ID 
