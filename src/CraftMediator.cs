@@ -1324,6 +1324,18 @@ public class CraftMediator : Mediator
         bool isActive = false;
         // Every slot gets otherEnable, and the slot that matches the item by id gets selectEnable;
         // with a null item all slots get otherEnable.
+        if (IsPageEvolution())
+        {
+            ListUtils.ForEach(ref _UI.pageEvolution.storage.slotlist, (e) => {
+                isActive = otherEnable;
+                if (item != null && e.slotItem != null && e.slotItem.miteminfo.id == item.miteminfo.id)
+                {
+                    isActive = selectEnable;
+                }
+                (e as CraftEvoStorageSlot).ChooseMark.SetActive(isActive);
+            });
+            return;
+        }
         ListUtils.ForEach(ref _UI.pageEvolutionRecast.storage_recast.slotlist, (e) => {
             isActive = otherEnable;
             if (item != null && e.slotItem!=null && e.slotItem.miteminfo.id == item.miteminfo.id)
