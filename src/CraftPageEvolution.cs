@@ -509,11 +509,14 @@ public class CraftPageEvolution : UIViewBase
 
         //预览改变特效
         var effectIds = getSpecialEffectIds(item.itemcfg.otherValue);
+        for (int i = effectIds.Count; i < attrsList.Count; i++)
+        {
+            attrsList[i].SetActive(false);
+        }
 
 
         // Rows are pooled: extra rows are cloned from the template only when more ids exist than
-        // rows, and existing rows are reused. Rows beyond the current id count are never hidden
-        // here, so they keep showing from an earlier item with more ids.
+        // rows, and existing rows are reused. Rows beyond the current id count are hidden above.
         for (int i = 0; i < effectIds.Count; i++)
         {
             GameObject tfs = null;
@@ -813,13 +816,21 @@ public class CraftPageEvolution : UIViewBase
 
         }
         
-        // Only the first rolled option starts selected; this sets the startsActive flag and does
-        // not change the current toggle values.
+        // Only the first rolled option starts selected; this sets the startsActive flag and the
+        // current toggle values, then hides rows beyond the rolled options.
         for (int i = 0; i < tmpAttrsList.Count; i++)
         {
             tmpAttrsList[i].startsActive = false;
         }
         if (tmpAttrsList.Count > 0) tmpAttrsList[0].startsActive = true;
+        for (int i = 0; i < tmpAttrsList.Count; i++)
+        {
+            tmpAttrsList[i].value = i == 0;
+        }
+        for (int i = _recastItem.miteminfo.effect_temp.Length; i < tmpAttrsList.Count; i++)
+        {
+            tmpAttrsList[i].gameObject.SetActive(false);
+        }
     }
     bool _isMoneyEnogh = false;
     public void PlaySuccessAni(bool _playEvolution)
