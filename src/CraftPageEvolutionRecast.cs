@@ -167,7 +167,7 @@ public class CraftPageEvolutionRecast : UIViewBase
         // 1-based index of the chosen candidate, and it stays 1 when none is selected.
         for (int i = 0; i < tmpAttrsList.Count; ++i)
         {
-            if (tmpAttrsList[i].value)
+            if (tmpAttrsList[i].value && tmpAttrsList[i].gameObject.activeSelf)
             {
                 // The cast to byte truncates when there are more than 255 candidates.
                 req.pos = (byte)(i + 1);
@@ -375,14 +375,17 @@ public class CraftPageEvolutionRecast : UIViewBase
         }
 
         // startsActive only takes effect when a toggle initialises. The first candidate is marked
-        // as the default choice, and the others are cleared from any earlier roll.
+        // as the default choice, and the others are cleared from any earlier roll. value is set as
+        // well for toggles that have already initialised.
         foreach(UIToggle t in tmpAttrsList)
         {
             t.startsActive = false;
+            t.value = false;
         }
         if(tmpAttrsList.Count > 0)
         {
             tmpAttrsList[0].startsActive = true;
+            tmpAttrsList[0].value = true;
         }
     }
 
@@ -541,9 +544,8 @@ public class CraftPageEvolutionRecast : UIViewBase
 
                     // This subtracts one so the character before the first digit also gets the
                     // value colour, such as a sign or an opening bracket. If the digit is the
-                    // first character, idx is -1 and Substring throws. If there is no digit at
-                    // all, idx is also -1.
-                    int idx = System.Text.RegularExpressions.Regex.Match(newdesc, @"\d").Index - 1;
+                    // first character, or there is no digit at all, idx is kept at 0.
+                    int idx = Math.Max(System.Text.RegularExpressions.Regex.Match(newdesc, @"\d").Index - 1, 0);
 
                     string namePart = ColorConst.colorStringA + newdesc.Substring(0, idx) + "[-]";
                     string valuePart = ColorConst.colorString06 + newdesc.Substring(idx);
