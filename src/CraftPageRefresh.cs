@@ -209,7 +209,7 @@ public class CraftPageRefresh : UIViewBase
                 }
 				
 				//更新花费数据
-                nCostView.SetInfo( indexInfo,item , nFirstItem);
+                nCostView.SetInfo( indexInfo, (item == nCostItem && nFirstItem.itemcfg.level < nCostItem.itemcfg.level) ? nCostItem : nFirstItem, nFirstItem);
                 if (indexInfo != -1)
                 {
                     // The stat grade rows are shown only in reroll mode; in transfer mode the side
