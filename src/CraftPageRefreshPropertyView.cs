@@ -174,6 +174,11 @@ public class CraftPageRefreshPropertyView : MonoBehaviour
 				go.SetActive(true);
 				behavier.SetInfo(_item,i,mtype);
 			}
+			for (int i = itemmaxCount; i < nCraftPropertyList.Count; i++)
+			{
+				nCraftPropertyList[i].ReSet();
+				nCraftPropertyList[i].gameObject.SetActive(false);
+			}
 			// Reposition after activating rows so the grid lays out the new set.
 			nGrid.Reposition();
 		}
