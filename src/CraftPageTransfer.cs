@@ -562,6 +562,7 @@ public class CraftPageTransfer : UIViewBase
         if (costslot.slotitem != null)
         {
             baseItem = null;
+            nextItem = null;
             Facade.Instance.SendNotification("CRAFT_REMOVE_TRANSFER_BASE_ITEM", costslot.slotitem);
             Facade.Instance.SendNotification("CRAFT_FILL_TRANSFER_STORAGE", null);
         }
