@@ -37,8 +37,8 @@ public class CraftPageTransferCompleteView : MonoBehaviour
                 mItemSlot.gameObject.transform.localScale = nicoPos.transform.localScale;
             }
             mItemSlot.UpdateCommonItemSlot(item, true, CommonItemSlot.ShowLevelType.strength);
-            // Substring(0,8) throws when goodsName is shorter than 8 characters.
-            nNameLabel.text = item.itemcfg.goodsName + item.itemcfg.goodsName.Substring(0,8) + "+" + item.miteminfo.strengthen;
+            // The name is followed by "+" and the strengthen level.
+            nNameLabel.text = item.itemcfg.goodsName + "+" + item.miteminfo.strengthen;
             nPropertyLabel.text = string.Empty;
             List<ItemManager.ItemProperty> plist = new List<ItemManager.ItemProperty>();
             // Wings and fashion items show no properties; strengthened equipment uses its real
