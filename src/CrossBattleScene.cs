@@ -91,6 +91,10 @@ public class CrossBattleScene : Panel
 	}
 	public void UpdateDatePlane()
 	{
+		if (CrossServiceBattleManager.instance.nCrossSceneStateResp == null)
+		{
+			return;
+		}
 		CrossServiceBattleConfig cfg = ManagerTemplate<CrossServiceBattleManager>.instance.GetCfgByID(CrossServiceBattleManager.instance.nCrossSceneStateResp.type);
 		nDecWin.text = ColorConst.colorStringA + "达到" + ColorConst.colorString06 + cfg.topHonourValue.ToString() + "点荣誉值" + ColorConst.colorStringA + "即获胜";
 		CrossFightSceneHonorResp honorResp = CrossServiceBattleManager.instance.nCrossSceneHonorResp;
