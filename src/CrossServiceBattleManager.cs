@@ -191,6 +191,7 @@ public class CrossServiceBattleManager : ManagerTemplate<CrossServiceBattleManag
     private void OnCollectResp(params object[] args)
     {
         if ((ResultNo)args[0] != ResultNo.Result_OK) {
+            ManagerTemplate<PlayerManager>.instance.isCollect = false;
             return;
         }
         ManagerTemplate<PlayerManager>.instance.isCollect = true;
