@@ -386,7 +386,7 @@ public class CrossServiceBattleView : Panel {
         switch (state)
         {
             case CrossBattleState.None:
-                nChooseBattleFieldObj.SetActive(true);
+                nChooseBattleFieldObj.SetActive(false);
                 nStartLineInfoObj.SetActive(false);
 
                 nWaitLable.gameObject.SetActive(false);
