@@ -118,6 +118,7 @@ public class CrossShopView : Panel
         if (num == 0)
         {
             this.txtCost.text = "[00ff00]本次刷新免费";
+            this.btnRefresh.isEnabled = true;
         }
         else
         {

@@ -84,6 +84,7 @@ public class DungeonPointShopView : Panel
         if (num == 0)
         {
             this.txtCost.text = "[00ff00]本次刷新免费";
+            this.btnRefresh.isEnabled = true;
         }
         else
         {
