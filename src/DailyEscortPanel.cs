@@ -185,6 +185,7 @@ public class DailyEscortPanel : Panel {
             //刷新货物品质消耗
             if (dailyEscortCfg.refreshCost.Count <= 0)
             {
+                isRefreshGoodsEnough = true;
                 costSlot.gameObject.SetActive(false);
                 refreshCost.gameObject.SetActive(false);
             }
