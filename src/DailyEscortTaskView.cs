@@ -82,7 +82,7 @@ public class DailyEscortTaskView : MonoBehaviour {
                             else
                             {
                                 SetGuideType();
-                                NpcManager.instance.GuideToNPC(singleCfg.path[curEscortInfo.progress].npc, singleCfg.path[curEscortInfo.progress].scene);
+                                NpcManager.instance.GuideToNPC(singleCfg.path[curEscortInfo.progress - 1].npc, singleCfg.path[curEscortInfo.progress - 1].scene);
                             }
                         }
                         else
