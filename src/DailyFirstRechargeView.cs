@@ -82,6 +82,8 @@ public class DailyFirstRechargeView : UIViewBase
     {
         // Rows with a_state 1 are dropped before display.
         List<ActInfo> SortList = SortTheResp(Resp);
+        foreach (var row in nItemList)
+            row.gameObject.SetActive(false);
         if (SortList.Count > 0)
         {
             bool isHasDone = false;
@@ -105,7 +107,7 @@ public class DailyFirstRechargeView : UIViewBase
                     GameObject go = null;
                     DailyFirstRewardItem script = null;
                     // Rows are cloned from the hidden template only as needed and reused on later
-                    // calls; rows left over from a longer earlier list are never hidden.
+                    // calls; rows left over from a longer earlier list stay hidden.
                     if (i >= nItemList.Count)
                     {
                         Vector3 npos = nItem.transform.localPosition;
