@@ -107,6 +107,11 @@ public class DailyFirstRewardItem : MonoBehaviour
         }
 
 
+        for (int k = i; k < nRewardsGood.Count; k++)
+        {
+            nRewardsGood[k].gameObject.SetActive(false);
+        }
+
         //不可领取
         if(_respinfo.a_state == 5)
         {
