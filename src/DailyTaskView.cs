@@ -83,6 +83,8 @@ public class DailyTaskView : Panel
             // finish is only used after this check, so having no runs left shows a tip and no cost
             // is read.
             DailyTaskFinish finish = ManagerTemplate<TaskManager>.instance.GetDailyTaskFinish(vip, awardTimes);
+            if (finish == null)
+                finish = ManagerTemplate<TaskManager>.instance.GetDailyTaskFinish(minVip, awardTimes);
             if (ManagerTemplate<TaskManager>.instance.DailyTaskCounts == 0)
             {
                 TipsManager.ShowTip(3131);
