@@ -431,8 +431,8 @@ public class DataManager : ManagerTemplate<DataManager>, ITickObject
     protected override void OnDispose()
     {
 		reGetCount = 0;
-        // Requires that a loader exists, so it assumes UpdateAsset has run at least once.
-        AssetsLoader.Unload(loader.versionVO.id);
+        // The bundle is unloaded only when a loader exists.
+        if (loader != null) AssetsLoader.Unload(loader.versionVO.id);
         hasLoadDataCount = 0;
         loadDataTotal = 0;
         listCount = 0;
