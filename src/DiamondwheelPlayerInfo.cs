@@ -28,8 +28,14 @@ public class DiamondwheelPlayerInfo : MonoBehaviour {
 		if (info.op == 1)
 		{			
 			m_info.Clear();
-			// Existing rows are reused first, so rewards must hold at least as many entries as
-			// there are rows.
+			// Rows beyond the number of entries in rewards are removed; the rest are reused first.
+			while (nPlayerInfoList.Count > info.rewards.Length)
+			{
+				int last = nPlayerInfoList.Count - 1;
+				nPlayerInfoList[last].gameObject.SetActive(false);
+				Destroy(nPlayerInfoList[last].gameObject);
+				nPlayerInfoList.RemoveAt(last);
+			}
 			for (int i = 0; i < nPlayerInfoList.Count; i++)
 			{
 				nPlayerInfoList[i].gameObject.SetActive(true);

@@ -47,9 +47,11 @@ public class NewBigWheelInfomation : MonoBehaviour
 				nGoInfo = nPlayerInfoList[i].gameObject;
 				mCont = nPlayerInfoList[i];
 			}
-			// Leftover rows from a longer earlier list are never hidden.
+			// Leftover rows from a longer earlier list are hidden after the loop.
 			nGoInfo.SetActive(true);
 			mCont.SetInfo(info[i]);
 		}
+		for(int i = info.Length; i < nPlayerInfoList.Count; i++)
+			nPlayerInfoList[i].gameObject.SetActive(false);
 	}
 }
