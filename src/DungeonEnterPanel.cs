@@ -81,11 +81,12 @@ public class DungeonEnterPanel : MonoBehaviour
 		action = callback;
 
 		// Reward slots are created only when needed and reused later, and slots beyond the new
-		// list count stay as they were.
+		// list count are hidden.
 		for (int i = 0; i < rewardsGoodsIdList.Count; i++)
 		{
 			if (mItemList.Count > i)
 			{
+				mItemList[i].gameObject.SetActive(true);
 				mItemList[i].UpdateSlotWithLocalNameLabel(rewardsGoodsIdList[i], -1, mItemPos, true);
 			}
 			else
@@ -97,6 +98,10 @@ public class DungeonEnterPanel : MonoBehaviour
 				itemSlot.gameObject.transform.localPosition = new Vector3(i * 85, 0, 0);
 				mItemList.Add(itemSlot);
 			}
+		}
+		for (int i = rewardsGoodsIdList.Count; i < mItemList.Count; i++)
+		{
+			mItemList[i].gameObject.SetActive(false);
 		}
 
 		string colorS = "[a3bdd1]";
