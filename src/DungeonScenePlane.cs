@@ -323,9 +323,9 @@ public class DungeonScenePlane : Panel
             }
 
 
-            // changeResp is dereferenced here outside the null check above, so
-            // GetMainLineLayerInfo has to return a layer record for this path.
-            if (changeResp.my_time != 0)
+            // When GetMainLineLayerInfo has no layer record for this path, the one-key
+            // clear check below is skipped.
+            if (changeResp != null && changeResp.my_time != 0)
             {
                 // A stored clear time that is nonzero and no more than oneKeyTime sends a single
                 // one-key clear request. When this happens the method returns before the re-entry
