@@ -97,9 +97,8 @@ public class DungeonTeamInfo : MonoBehaviour
             }
 
 
-            // The job label uses the local player's career, not the member's, so every card shows
-            // the same job.
-            switch (ManagerTemplate<PlayerManager>.instance.player.career)
+            // The job label uses the member's career, so each card shows that member's job.
+            switch ((int)info.career)
             {
                 case 100:
                     nJob.text = "战士";
