@@ -1248,16 +1248,16 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
                     if (P1.Value.position < P2.Value.position)
                         return -1;
                     else if (P1.Value.position > P2.Value.position)
-                        return -1;
+                        return 1;
                     else
                     {
                         if (P1.Value.time < P2.Value.time)
                             return -1;
                         if (P1.Value.time > P2.Value.time)
-                            return 0;
+                            return 1;
                     }
 
-                    return -1;
+                    return 0;
                 }
                           );
             }
@@ -2064,13 +2064,13 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
             int curTime = hour * 60 + min;
             if (curTime < sTime)
             {
-                int day = Mathf.RoundToInt(TimeManager.instance.CurServerTimeSec() / (float)86400);
+                int day = Mathf.FloorToInt((TimeManager.instance.CurServerTimeSec() + 8 * 3600) / (float)86400);
                 int secday = day * 24 * 3600;
                 int secTime = sTime * 60;
                 return secday + secTime - 8 * 3600;//换算成秒
             }
         }
-        return Mathf.RoundToInt(TimeManager.instance.CurServerTimeSec() / (float)86400) * 24 * 3600 + 24 * 3600 + (cfg.time[0].openTime / 100 * 60 + cfg.time[0].openTime % 100) * 60 - 8 * 3600;
+        return Mathf.FloorToInt((TimeManager.instance.CurServerTimeSec() + 8 * 3600) / (float)86400) * 24 * 3600 + 24 * 3600 + (cfg.time[0].openTime / 100 * 60 + cfg.time[0].openTime % 100) * 60 - 8 * 3600;
     }
 
     public DungeonDetailInfo getDoungeonInfo(int id)
@@ -2138,6 +2138,10 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
             if (dungInfos[i].dungeon_type == 1001)
             {
                 BossInfoList.Add(dungInfos[i]);
+            }
+            if (dungInfos[i].dungeon_type == 1002)
+            {
+                mainDungeonInfoList.Add(dungInfos[i]);
             }
         }
     }
