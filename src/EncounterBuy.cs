@@ -142,10 +142,20 @@ public class EncounterBuy : Panel
     }
 
     /// <summary>
-    /// Only the total is recomputed here; the quantity is not increased.
+    /// Raises the quantity by one while it stays within EnenyAll, then recomputes the total.
     /// </summary>
     void OnClickbtnAdd(GameObject go)
     {
+        if (mTotle + mCurEng < EnenyAll)
+        {
+            mTotle++;
+            nInput.label.text = mTotle.ToString();
+            nSub.isEnabled = true;
+        }
+        if (mTotle + mCurEng >= EnenyAll)
+        {
+            nAdd.isEnabled = false;
+        }
         string nco =  UpdateColor();
         nSumCost = mTotle * oneprice;
         nSumPrice.text = "总价：" + nco + nSumCost.ToString() + "[-]";
