@@ -475,7 +475,7 @@ public class EndComputPlane : MonoBehaviour
         {
             mDungeonPickedResp = args[1] as DungeonPickedResp;
 
-            for (int i = 0; i < mDungeonPickedResp.goods.Length; i++)
+            for (int i = 0; mDungeonPickedResp.goods != null && i < mDungeonPickedResp.goods.Length; i++)
             {
                 TeamBossGoods input = new TeamBossGoods();
                 input.id = mDungeonPickedResp.goods[i].id;
