@@ -45,8 +45,8 @@ public class EscortBodyPart : BasePart
         }
         else
         {
-            // Unlike InitPart, this reloads from the mercenary path, not the escort path.
-            partAniFollow.UpdatePartView(resConfigID, ResConfig.MERCE_ANI_PATH, AnimationResData.AniType.merce, string.Empty);
+            // Like InitPart, this reloads from the escort path.
+            partAniFollow.UpdatePartView(resConfigID, ResConfig.ESCORT_ANI_PATH, AnimationResData.AniType.escort, string.Empty);
             transform.localScale = carLocalSacle;
         }
     }
