@@ -44,7 +44,7 @@ public class FakeStorage : CommonStorage
                 }
 
                 // Takes levellist[num] in order for the slots after the buy slot.
-                if (i - loc < levellist.Count + 1)
+                if (num < levellist.Count)
                 {
                     _slotlist[i].UpdateSlot(levellist[num]);
                     num++;
