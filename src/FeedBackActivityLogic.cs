@@ -46,9 +46,9 @@ public class FeedBackActivityLogic
                 if (mountActivityInfo.p_state == p_can_reward)
                 {
                     wingHasReward = true;
-                    // Breaking on the first reward can end the scan before a later entry marks the
-                    // activity open, leaving the open flag false.
-                    break;
+                    // Stop early only once both reward and open are known; otherwise keep
+                    // scanning.
+                    if (wingHaveOpen) break;
                 }
             }
         }
@@ -69,7 +69,7 @@ public class FeedBackActivityLogic
                 if (mountActivityInfo.p_state == p_can_reward)
                 {
                     mountHasReward = true;
-                    break;
+                    if (mountHaveOpen) break;
                 }
             }
         }
@@ -90,7 +90,7 @@ public class FeedBackActivityLogic
                 if (mountActivityInfo.p_state == p_can_reward)
                 {
                     stoneHasReward = true;
-                    break;
+                    if (stoneHaveOpen) break;
                 }
             }
         }
@@ -111,7 +111,7 @@ public class FeedBackActivityLogic
                 if (mountActivityInfo.p_state == p_can_reward)
                 {
                     bossHasReward = true;
-                    break;
+                    if (bossHaveOpen) break;
                 }
             }
         }
