@@ -47,13 +47,13 @@ public class FestivalDescInfo : MonoBehaviour
         txtDesc.text = configData.desc;
         curPanelPath = configData.buttonAddress.panel;
         txtName.text = configData.name;
-        if(curPanelPath == "null")
+        if(string.IsNullOrEmpty(curPanelPath) || curPanelPath == "null")
         {
             btnGoto.gameObject.SetActive(false);
         }
         else
         {
-            btnGoto.gameObject.SetActive(false);
+            btnGoto.gameObject.SetActive(!isTram && configData.closeTime >= (int)ManagerTemplate<TimeManager>.instance.CurServerTimeSec());
         }
         curFuncId = configData.buttonAddress.func;
     }
