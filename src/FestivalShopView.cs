@@ -12,6 +12,10 @@ public class FestivalShopView : UIViewBase, IViewDataUpdate  {
         PrireLin.Managers.EventManager.instance.AddEventListener(ManagerTemplate<MallManager>.instance, "EVENT_SHOP_UPDATED", _OnShopUpdated);
     }
 
+    private void OnDestroy() {
+        PrireLin.Managers.EventManager.instance.RemoveEventListener(ManagerTemplate<MallManager>.instance, "EVENT_SHOP_UPDATED", _OnShopUpdated);
+    }
+
     private void OnEnable() {
         // Refreshes each time the view is shown.
         UpdatePlane(true);
