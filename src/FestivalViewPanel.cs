@@ -159,7 +159,7 @@ public class FestivalViewPanel : UIViewBase
     /// </summary>
     void ForLoard()
     {
-        if (btnList == null || btnList.Count == 0)
+        if (btnList == null)
         {
             return;
         }
@@ -188,6 +188,7 @@ public class FestivalViewPanel : UIViewBase
                     // A tab created here goes to the end of btnList, so its index follows creation
                     // order.
                     btnObj = CreatePageView(configDataList[i]);
+                    btnObj.gameObject.SetActive(true);
                 }
                 Transform trans = btnObj.gameObject.transform.FindChild("BlackSprite");
                 if (trans != null)
@@ -210,16 +211,16 @@ public class FestivalViewPanel : UIViewBase
 
     /// <summary>
     /// OnEnable runs before Start, while btnList is still empty. On the first enable ForLoard
-    /// returns early and UpdateShine is left to Start.
+    /// and UpdateShine are left to Start.
     /// </summary>
     void OnEnable()
     {
-        ForLoard();
         if (isFirst)
         {
             isFirst = false;
             return;
         }
+        ForLoard();
         UpdateShine();
     }
 
