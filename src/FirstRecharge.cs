@@ -34,8 +34,8 @@ public class FirstRecharge : Panel
             getAward.gameObject.SetActive(false);
         }
 
-	    // isInit is static, so the reward slots are filled only once per process, even if another
-	    // instance of this panel is created later.
+	    // isInit is per instance, so the reward slots are filled once for each instance of this
+	    // panel.
 	    if (isInit)
 	        return;
 
@@ -113,5 +113,5 @@ public class FirstRecharge : Panel
         }
     }
 
-    private static bool isInit = false;
+    private bool isInit = false;
 }
