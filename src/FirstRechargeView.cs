@@ -146,6 +146,8 @@ public class FirstRechargeView : MonoBehaviour
         cumulativeDayRechargeResp = ManagerTemplate<FundManager>.instance.CumulativeDayRecharge;
         if (cumulativeDayRechargeResp == null)
         {
+            firstUnRecharegeId = 0;
+            firstRewardId = 0;
             buttonText.gameObject.SetActive(true);
             buttonText.text = string.Empty;
             textImg.gameObject.SetActive(true);
