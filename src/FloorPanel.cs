@@ -60,7 +60,7 @@ public class FloorPanel : Panel
     }
 
     /// <summary>
-    /// Holds the funType string from the last _FunPanel call, after any remapping to "3".
+    /// Holds the funType string from the last _FunPanel call, after any remapping to "7".
     /// </summary>
     public string nLastDungeonData = string.Empty; //最近一次进入的副本Index
 
@@ -164,16 +164,16 @@ public class FloorPanel : Panel
         TeamDungeonLogic.ShowTeamDungeonRedPoint();
 
         // Any funType with an underscore, e.g. "team_5", is treated the same as "team" and maps to
-        // "3".
+        // "7".
         string[] temp = funType.Split('_');
 
         if (temp.Length > 1)
         {
-            funType = "3";
+            funType = "7";
         }
         if (funType == "team")
         {
-            funType = "3";
+            funType = "7";
         }
 
         nLastDungeonData = funType;
