@@ -40,6 +40,10 @@ public class FloorScenceView : DungeonSceneBase {
     {
         if (isShwo)
         {
+            if (ManagerTemplate<DungeonsManager>.instance.nDungeonChonglouBuffResp == null)
+            {
+                ManagerTemplate<DungeonsManager>.instance.nDungeonChonglouBuffResp = new DungeonChonglouBuffResp();
+            }
             long tim = ManagerTemplate<DungeonsManager>.instance.nDungeonChonglouBuffResp.time - ManagerTemplate<TimeManager>.instance.CurServerTimeSec();
             if (tim <= 0)
             {
