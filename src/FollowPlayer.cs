@@ -95,9 +95,9 @@ public class FollowPlayer : MonoBehaviour
 
     void OnDestroy()
     {
-        // Only petAvatarData is checked here; PlayerView and its NavigationAgentComponent are
+        // Only petAvatarData and PlayerView are checked here; its NavigationAgentComponent is
         // expected to be present.
-        if (ManagerTemplate<PetManager>.instance.petAvatarData != null)
+        if (ManagerTemplate<PetManager>.instance.petAvatarData != null && ManagerTemplate<PetManager>.instance.petAvatarData.PlayerView != null)
         {
             ManagerTemplate<PetManager>.instance.petAvatarData.PlayerView.GetComponent<NavigationAgentComponent>().CancelActiveRequest();
         }
