@@ -65,6 +65,7 @@ public class ForbiddenChallengePanel : Panel
         _txtDungeonName.text = _dungeonCfg.dungeonName;
 
         NetProtocol.IdTimes bossTimes = ManagerTemplate<DungeonsManager>.instance.GetBossIdTimes(cfg.dungeonId);
+        _isFree = false;
         if (bossTimes != null)
         {
             // Entry is free while the used free count is below the configured allowance, e.g.
