@@ -266,6 +266,8 @@ public class ForbiddenItem : MonoBehaviour
         }
         txtLeftTimes.gameObject.SetActive(isFree);
         cost.SetActive(!isFree);
+        costGoodsId = 0;
+        costGoodsNum = 0;
         if (!isFree)
         {
             int _needCount = 0;
