@@ -71,6 +71,14 @@ public class FuirtCreater : MonoBehaviour
     {        
         RemoveFruitObj(fruits);
         hasUsePos.Clear();
+        for (int i = 0; i < fruits.Length && i < fruitsPosList.Count; i++)
+        {
+            int storedPos = PlayerPrefs.GetInt(fruits[i].id.ToString(), -1);
+            if (storedPos != -1)
+            {
+                hasUsePos.Add(storedPos);
+            }
+        }
         for (int i = 0; i < fruits.Length; i++)
         {
             GameObject fuirtGo = fruitItemList.Find(e => e.GetComponent<Fuirt>().info.id == fruits[i].id);
