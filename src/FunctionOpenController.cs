@@ -198,6 +198,10 @@ public class FunctionOpenController : UnityEngine.MonoBehaviour {
         InvokeRepeating("SetInoutHint", 0, 0.5f);
     }
 
+    void OnDestroy() {
+        Destroy();
+    }
+
     void Destroy() {
         EventManager.instance.RemoveEventListener(EventManager.instance, "SCENE_PREPARED", OnEnter);
 
@@ -703,9 +707,9 @@ public class FunctionTimer {
 
         bool dispatch = false;
         // Removing from openFunction inside this loop is safe only because checkDailyActivityEnd
-        // removes just the current entry and the bound len is fixed; after a removal the next
+        // removes just the current entry and the bound is read on each pass; after a removal the next
         // entry shifts into i and is skipped until the next two-second check.
-        for (int i = 0, len = openFunction.Count; i < len; i++) {
+        for (int i = 0; i < openFunction.Count; i++) {
             int temp = openFunction[i];
             if (activityFun.ContainsKey(temp)) {
                 // The || short-circuits, so once dispatch is true the remaining mapped activities
