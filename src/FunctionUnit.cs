@@ -169,6 +169,10 @@ public class FunctionUnit : MonoBehaviour {
         // the icon. openIndex becomes -1 for a null config.
         if (this.myfcfg != fcfg)
         {
+            CancelInvoke();
+            isCounting = false;
+            isCountDownTimeStart = false;
+            _lunkyMachineTimerRunning = false;
             this.myfcfg = fcfg;
             myfudata.fcfg = fcfg;
             if (this.myfcfg != null)
