@@ -785,7 +785,7 @@ public class FundManager :ManagerTemplate<FundManager>
                         // Claimed rewards keep GOT_IT. Everything else is recomputed, so a drop in
                         // power can turn CAN_RECEIVE back into NOT_RECEIVE.
                         if (reward.status != (int)NetProtocol.FundPacket.ReceiveState.GOT_IT)
-                            reward.status = this.checkFundRewardStatus(reward.rewardConditionList);
+                            reward.status = reward.rewardConditionList.Count == 0 ? (int)NetProtocol.FundPacket.ReceiveState.CAN_RECEIVE : this.checkFundRewardStatus(reward.rewardConditionList);
                         
                         if (reward.status == (int)NetProtocol.FundPacket.ReceiveState.CAN_RECEIVE)
                             redPointCount++;
