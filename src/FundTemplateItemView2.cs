@@ -120,6 +120,9 @@ public class FundTemplateItemView2 : MonoBehaviour
                     }
                 }
             }
+            for (int j = itemrewardNum; j < itemSlots.Count; j++) {
+                itemSlots[j].gameObject.SetActive(false);
+            }
         }
     }
 }
