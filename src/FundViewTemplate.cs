@@ -126,12 +126,12 @@ public class FundViewTemplate : UIViewBase {
         setDesc();
 
         if (template.status == 1) {
-            // setInfo never sets hasBuy back to false, so once a template arrives with status 1
-            // this view keeps treating it as bought.
+            // hasBuy follows the status of the template passed to each call.
             hasBuy = true;
             buyBtn.gameObject.SetActive(false);
             txtHasBuy.gameObject.SetActive(true);
         } else {
+            hasBuy = false;
             buyBtn.gameObject.SetActive(true);
             txtHasBuy.gameObject.SetActive(false);
             // This compares the subType stored by setType, not template.subType.
