@@ -121,6 +121,7 @@ public class FundViewTemplate2 : UIViewBase {
             hasBuy = true;
             this.buyBtn.SetButtonLabel("一键领取");
         } else {
+            hasBuy = false;
             // This compares the subType stored by setType, not template.subType.
             if (subType == 1){
                 this.buyBtn.SetButtonLabel("我要充值");
@@ -215,6 +216,10 @@ public class FundViewTemplate2 : UIViewBase {
 
             go.SetActive(true);
             temp.setInfo(template.rewardList[i]);
+        }
+
+        for (int i = count; i < itemViewList.Count; i++) {
+            itemViewList[i].gameObject.SetActive(false);
         }
 
         // Runs after the rows are placed so the scroll position is recomputed over the new
