@@ -43,8 +43,8 @@ public class GameState : State
     }
 
     /// <summary>
-    /// Most recently logged-in role, chosen from the role list on a Quick connect; it is never
-    /// reset here, so a later Quick login compares against any role kept from an earlier one.
+    /// Most recently logged-in role, chosen from the role list on a Quick connect; it is reset
+    /// before each choice, so no role is kept from an earlier login.
     /// </summary>
     private NetProtocol.RoleSnapshot lastRole;
 
@@ -69,6 +69,7 @@ public class GameState : State
     protected override void OnDispose()
     {
         ReleaseSocketEvent();
+        ProtocolManager.instance.RemoveProtocolListent((int)MsgCode.ACCOUNT_LOGIN_RESP, _OnAccountLogined);
     }
 
     protected override IEventResult OnEvent(string eventName, object[] eventParams)
@@ -155,8 +156,8 @@ public class GameState : State
                     accountLoginReq.ticket = ServerInfoManager.instance.accountLoginInfo.ticket;
                     accountLoginReq.server_no = SettingManager.instance.accountData.lastServerInfo.server_id;
                     ProtocolManager.instance.SendMessage((int)MsgCode.ACCOUNT_LOGIN_REQ, accountLoginReq);
-                    // The response listener is registered after the send; it is not removed in
-                    // _OnAccountLogined.
+                    // The response listener is registered after the send; adding it again is
+                    // ignored, and it is removed in OnDispose.
                     ProtocolManager.instance.AddProtocolListent((int)MsgCode.ACCOUNT_LOGIN_RESP, _OnAccountLogined);
                 }
                 break;
@@ -289,10 +290,11 @@ public class GameState : State
 
     private void DnsComplete(int flag, string host)
     {
-        // A flag of 1 means DNS failed; the panel only closes and nothing retries, so isConnecting
-        // stays true and later ConnectGameServer events are ignored.
+        // A flag of 1 means DNS failed; the panel only closes and nothing retries, and isConnecting
+        // is cleared so a later ConnectGameServer event can try again.
         if (flag == 1)
         {
+            isConnecting = false;
             Action<ClosePanel> closePopCallback = (e) =>
             {
                 e.Close();
@@ -405,6 +407,7 @@ public class GameState : State
             {
                 // Picks the role with the greatest last_login_time; on equal times the earlier one
                 // in the list is kept.
+                lastRole = null;
                 for (int i = 0; i < accountLoginResp.role_list.Length; i++)
                 {
                     if (lastRole == null)
