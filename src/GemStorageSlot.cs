@@ -143,6 +143,7 @@ public class GemStorageSlot : UIStorageSlot
 
 		if(spGemColor != null)
 		{
+			spGemColor.gameObject.SetActive(true);
 			spGemColor.color = item.color;
 		}
 	}
@@ -167,8 +168,7 @@ public class GemStorageSlot : UIStorageSlot
 		if(spGemColor != null)
 		{
 
-			// The color sprite is hidden here, but _UpdateSlot only sets its color and never shows
-			// it again.
+			// The color sprite is hidden here, and _UpdateSlot shows it again when it sets its color.
 			spGemColor.gameObject.SetActive(false);
 
 		}
