@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows are reused by index; extra rows from a longer earlier list stay visible with their old
-/// data.
+/// Rows are reused by index; extra rows from a longer earlier list are hidden.
 /// </summary>
 public class GoodsItemCreater : MonoBehaviour {
 
@@ -25,8 +24,12 @@ public class GoodsItemCreater : MonoBehaviour {
 			}
 			else
 			{
+				goodsItemList[i].SetActive(true);
 				goodsItemList[i].GetComponent<GoodsItem>().SetInfo(cultureInfos[i]);
 			}
+		}
+		for (int i = cultureInfos.Count; i < goodsItemList.Count; i++) {
+			goodsItemList[i].SetActive(false);
 		}
 		// The grid lays out again because rows may have been added.
 		grid.repositionNow = true;
