@@ -20,10 +20,10 @@ public class GuildActivityContentsView : MonoBehaviour
         rows.Reset(rowNum, 1, rowNum);
         for (int i = 0; i < rows.items.Count; i++)
         {
-            // The start index is hard-coded as i * 5, so it only lines up with Count when
-            // numPerRow stays 5.
+            // The start index is i * numPerRow, so it lines up with Count for any
+            // numPerRow.
             rows.items[i].GetComponent<GuildActivityContentRow>()
-                .UpdateContent(acts.GetRange(i * 5, Mathf.Min((acts.Count - i * 5), numPerRow)));
+                .UpdateContent(acts.GetRange(i * numPerRow, Mathf.Min((acts.Count - i * numPerRow), numPerRow)));
         }
     }
 }
