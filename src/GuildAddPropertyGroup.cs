@@ -23,6 +23,11 @@ public class GuildAddPropertyGroup : MonoBehaviour
         UpdateInfo();
     }
 
+    void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_GUILD_INFO_COMP", UpdateInfo);
+    }
+
     void OnClickExit(GameObject go)
     {
         // A leader cannot leave; only other positions send the exit request, the leader gets a tip

@@ -94,4 +94,9 @@ public class NoticeView : MonoBehaviour
     {
         this.OnClickConfirmNotice(null);
     }
+
+    private void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_GUILD_INFO_COMP", new EventListener(this.OnUpdateGuildInfo));
+    }
 }
