@@ -29,6 +29,12 @@ public class GuildButtonGroup : MonoBehaviour
         SetApplyRedHint();
     }
 
+    void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_APPLIED_PLAYER_LIST_COMP", SetApplyRedHint);
+        EventManager.instance.RemoveEventListener(EventManager.instance, "CONTRIBUTE_TO_GUILD_COMP", SetDonateRedHint);
+    }
+
     void SetApplyRedHint(params object[] args)
     {
         // The apply hint only lights for members allowed to edit applications, and only when at

@@ -43,9 +43,15 @@ public class UpgradeGuildView : MonoBehaviour {
 
     void Awake()
     {
-        // Listeners are added in Awake and are not removed anywhere in this class.
+        // Listeners are added in Awake and removed in OnDestroy.
         EventManager.instance.AddEventListener(EventManager.instance, "CONTRIBUTE_TO_GUILD_COMP", OnDonateComp);
         EventManager.instance.AddEventListener(EventManager.instance, "GET_GUILD_INFO_COMP", OnGetGuildInfoComp);
+    }
+
+    void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "CONTRIBUTE_TO_GUILD_COMP", OnDonateComp);
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_GUILD_INFO_COMP", OnGetGuildInfoComp);
     }
 
     void OnGetGuildInfoComp(params object[] args)
