@@ -26,6 +26,11 @@ public class GuildInvitView : MonoBehaviour
         OnGetMemberList();
     }
 
+    void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_APPLIED_PLAYER_LIST_COMP", OnGetMemberList);
+    }
+
     /// <summary>
     /// Unity calls OnEnable, not OnEnabled, so this method is not called by the engine.
     /// </summary>
