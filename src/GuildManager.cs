@@ -1096,8 +1096,8 @@ public class GuildManager : ManagerTemplate<GuildManager>
 	} 
 
 	/// <summary>
-	/// Applied to one newly learned level. These values are added onto the existing modifiers
-	/// rather than replacing them.
+	/// Applied to one newly learned level. These values replace the existing modifiers, as the
+	/// full reset does.
 	/// </summary>
 	void CalculateNewAddSkillCdAndAnger(int guildSkillId,int  guildSkillLv)
 	{
@@ -1112,12 +1112,12 @@ public class GuildManager : ManagerTemplate<GuildManager>
 				{
 					if(guildSkillCDAnageDict.ContainsKey(confSkill.effects[j].skill) == true )
 					{
-						guildSkillCDAnageDict[confSkill.effects[j].skill]._cdValue += confFuwe.cdTime.fixedValue;
-						guildSkillCDAnageDict[confSkill.effects[j].skill]._cdPresent += confFuwe.cdTime.percent;
+						guildSkillCDAnageDict[confSkill.effects[j].skill]._cdValue = confFuwe.cdTime.fixedValue;
+						guildSkillCDAnageDict[confSkill.effects[j].skill]._cdPresent = confFuwe.cdTime.percent;
 						if(confFuwe.useCost .Count >  0 )
 						{
-							guildSkillCDAnageDict[confSkill.effects[j].skill]._angerValue += confFuwe.useCost[0].value;
-							guildSkillCDAnageDict[confSkill.effects[j].skill]._angerPresent +=  confFuwe.useCost[0].percent;
+							guildSkillCDAnageDict[confSkill.effects[j].skill]._angerValue = confFuwe.useCost[0].value;
+							guildSkillCDAnageDict[confSkill.effects[j].skill]._angerPresent =  confFuwe.useCost[0].percent;
 						}
 					}
 					else
@@ -1844,6 +1844,9 @@ public class GuildManager : ManagerTemplate<GuildManager>
 		// quit hint is sent even on failure.
 		if (resp.result == 0)
 		{
+			// The guild info without a guild comes after guildInfo is cleared here, so the quit tip
+			// is shown here.
+			TipsManager.ShowOTTip("quit_guild_suc");
 			this.guildInfo = null;
 			this.memberInfo = null;
             bossDungeonResp = null;
@@ -2172,6 +2175,7 @@ public class GuildManager : ManagerTemplate<GuildManager>
         }
 
         List<NetProtocol.InvoterInfo> updateList = new List<NetProtocol.InvoterInfo>();
+        appliedPlayerList.Clear();
         foreach (NetProtocol.InvoterInfo t in appliedPlayerDict.Values)
         {
             updateList.Add(t);
@@ -2609,7 +2613,7 @@ public class GuildManager : ManagerTemplate<GuildManager>
         // entering the game already in a guild, IsInitHasGuild suppresses them.
         if (!IsInitHasGuild)
         {
-            if (guildInfo == null)
+            if ((guildInfo == null || guildInfo.id == 0) && resp.info.id > 0)
             {
                 // On the first info after joining, a master is sent to the guild panel, while
                 // other members get a join tip.
@@ -2622,11 +2626,12 @@ public class GuildManager : ManagerTemplate<GuildManager>
 					TipsManager.ShowOTTip("join_guild_suc");
                 }
             }
-            else if (resp.info.id == 0 && guildInfo.id > 0)
+            else if (resp.info.id == 0 && guildInfo != null && guildInfo.id > 0)
             {
 				TipsManager.ShowOTTip("quit_guild_suc");
             }
         }
+        IsInitHasGuild = false;
         // guildInfo is replaced before the badges are recomputed, since they all read it.
         guildInfo = resp.info;
             
