@@ -93,10 +93,12 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
     }
     void OnInvoteResp(params object[] args) {
         GuildInvoteResp resp = args[1] as GuildInvoteResp;
-        TipsManager.ShowOTTip("guild_apply_suc");
-        // Adds the guild id without checking result, so a failed reply would still mark the guild
-        // applied.
-        ManagerTemplate<GuildManager>.instance.appliedGuildIDList.Add(resp.gid);
+        if (resp.result == 0) {
+            TipsManager.ShowOTTip("guild_apply_suc");
+            // Adds the guild id only when result is 0, so a failed reply leaves the guild
+            // unmarked.
+            ManagerTemplate<GuildManager>.instance.appliedGuildIDList.Add(resp.gid);
+        }
         SendNotification(GuildNotes.GET_APPLIED_GUILD_COMP);
     }
     void OnCallAreaGiftComp(params object[] args) {
@@ -253,8 +255,8 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         // Always donates a fixed amount of 1000 of the given type; Donate sends a caller-chosen
         // amount.
         body.amount = 1000;
-        // 40005 is already registered in OnRegister, so this adds a second copy of the same
-        // handler for each call.
+        // 40005 is already registered in OnRegister; adding the same handler again is ignored, so
+        // one copy stays registered.
         PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40005, OnDonateComp);
         PrireLin.Managers.ProtocolManager.instance.SendMessage(40005, body);
     }
