@@ -26,6 +26,7 @@ public class GuildStorageItemSlot : UIStorageSlot {
 	/// </summary>
 	public void UpdateContent(InvGameItem inv){
 		_data = null;
+		_SetNotInProtecting ();
 		this.UpdateSlotContent(inv,CommonItemSlot.ShowLevelType.strength);
 	}
 	void OnEnable(){
