@@ -210,6 +210,7 @@ public class GuildStorageView : CommonStorage
     List<CommonItemSlot> _beenCreateGoodsItems = new List<CommonItemSlot>();
     List<CommonItemSlot> _canUseGoodsItems = new List<CommonItemSlot>();
     Vector2 _spacing = new Vector2(95f, -95f);
+    private Coroutine _donateCoroutine;
     
     /// <summary>
     /// Rebuilds the donate grid from the backpack. Slot objects made by an earlier call are reused
@@ -239,11 +240,15 @@ public class GuildStorageView : CommonStorage
 
         // Moves the previously created slots into the reuse pool, then clears the created list for
         // this pass.
-        _canUseGoodsItems = new List<CommonItemSlot>(_beenCreateGoodsItems);
+        if (_donateCoroutine != null)
+        {
+            StopCoroutine(_donateCoroutine);
+        }
+        _canUseGoodsItems.AddRange(_beenCreateGoodsItems);
         _beenCreateGoodsItems.Clear();
         _currentCol = 0;
         _currentRow = 0;
-        StartCoroutine(CreateDonateGoods());
+        _donateCoroutine = StartCoroutine(CreateDonateGoods());
         DelayCallManager.Instance().AddDelay(v =>
         {
             DonageGoodsScrollView.ResetPosition();
