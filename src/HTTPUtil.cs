@@ -269,10 +269,12 @@ public class HttpUtil
         }
 
         WWW data = new WWW(getUrl);
-        do
-        {
-        }
-        while (data.isDone == false);
+        PrireLin.ZALMERIOBaseEngine.instance.StartCoroutine(WaitRequest(data, CompCallBack, ErrorCallBack));
+    }
+
+    private static System.Collections.IEnumerator WaitRequest(WWW data, System.Action<string> CompCallBack, System.Action ErrorCallBack)
+    {
+        yield return data;
 
         // A non-empty error calls ErrorCallBack; otherwise the response text goes to CompCallBack.
         if (!string.IsNullOrEmpty(data.error))//没有成功的
