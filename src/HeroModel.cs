@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using PrireLin.Managers;
 using System;
 using Config;
@@ -18,6 +19,7 @@ public class HeroModel : MonoBehaviour {
 	private AnimationResData.AniType _AnimationType  ;
     private string lastAnimationResId;
     private AnimationResData.AniType lastAnimationType;
+    private Dictionary<AnimationResData.AniType, string> _partResIDs = new Dictionary<AnimationResData.AniType, string>();
 
     private string animatiomprefix = "s_";
 
@@ -52,14 +54,14 @@ public class HeroModel : MonoBehaviour {
 	{
         _UpdateBody( career, sex );
 		_UpdateWeapon (weaponConfigID);
-		_UpdateWing (wingConfigID, 0);
+		_UpdateWing (0, wingConfigID);
 	}
 
     public void InitHeroModel(int bodyConfigID, int weaponConfigID, int wingConfigID)
     {
         _UpdateBody(bodyConfigID);
         _UpdateWeapon(weaponConfigID);
-        _UpdateWing(wingConfigID, 0);
+        _UpdateWing(0, wingConfigID);
     }
 
     /// <summary>
@@ -119,8 +121,7 @@ public class HeroModel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// sex is the first parameter, so the callers' argument order (configID, 0) passes the ID as
-	/// sex and 0 as configID, which skips the wing.
+	/// sex is the first parameter, so callers pass sex first and the wing config ID second.
 	/// </summary>
 	private void _UpdateWing (int sex, int configID = 0)
 	{
@@ -155,18 +156,22 @@ public class HeroModel : MonoBehaviour {
 		tk2dSpriteAnimator partAnimator = null;
 		string path = string.Empty;
         bool enable = false;
+        System.Action onLoadComp = null;
 
 		switch (aniType) {
 			case AnimationResData.AniType.weapon:
 				partAnimator = weapon;
+				onLoadComp = WeaponResLoadComp;
 				path = path + ResConfig.WEAPON_ANI_PATH;
 				break;
 			case AnimationResData.AniType.clothes:
                 partAnimator = body;
+                onLoadComp = BodyResLoadComp;
                 path = path + ResConfig.HERO_ANI_PATH;
 				break;
 			case AnimationResData.AniType.wing:
 				partAnimator = wing;
+				onLoadComp = WingResLoadComp;
 				path = path + ResConfig.WING_ANI_PATH;
 				break;
 			default:
@@ -175,7 +180,7 @@ public class HeroModel : MonoBehaviour {
 
 		if(partAnimator != null)
 		{
-            enable = _UpdatePartView(assetName, path + assetName + "/", aniType, partAnimator);
+            enable = _UpdatePartView(assetName, path + assetName + "/", aniType, partAnimator, onLoadComp);
             // The part is hidden whenever its animation could not be resolved right away.
             partAnimator.gameObject.SetActive(enable);
         }
@@ -188,14 +193,15 @@ public class HeroModel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Swaps the tracked resource ID and type and then releases the previous one. _AnimationResID
-    /// holds only the last part loaded, whatever its kind, so the release count follows load order
-    /// and not part type.
+    /// Swaps the tracked resource ID and type and then releases the previous one of the same part.
+    /// _AnimationResID holds only the last part loaded, whatever its kind, while the previous ID
+    /// to release is looked up per part type.
     /// </summary>
     private bool _UpdatePartView(string assetName, string path, AnimationResData.AniType aniType, tk2dSpriteAnimator partAnimator, System.Action OnResLoadComp = null)
     {
-        lastAnimationResId = _AnimationResID;
+        _partResIDs.TryGetValue(aniType, out lastAnimationResId);
         lastAnimationType = _AnimationType;
+        _partResIDs[aniType] = assetName;
         
         _AnimationResID = assetName;
         _AnimationType = aniType;
@@ -237,9 +243,7 @@ public class HeroModel : MonoBehaviour {
 	/// </summary>
 	private void BodyResLoadComp ()
 	{
-		tk2dSpriteAnimation animAsset = ManagerTemplate<AniResManager>.instance.GetAssetAnimation (_AnimationResID, _AnimationType);
-        // This release happens in addition to the one already made when the load was requested.
-        disposeRes();
+		tk2dSpriteAnimation animAsset = ManagerTemplate<AniResManager>.instance.GetAssetAnimation (_partResIDs[AnimationResData.AniType.clothes], AnimationResData.AniType.clothes);
 		if(animAsset != null)
 		{
             if (body.Library != animAsset)
@@ -255,9 +259,8 @@ public class HeroModel : MonoBehaviour {
 	/// </summary>
 	private void WeaponResLoadComp ()
 	{
-		tk2dSpriteAnimation animAsset = ManagerTemplate<AniResManager>.instance.GetAssetAnimation (_AnimationResID, _AnimationType);
+		tk2dSpriteAnimation animAsset = ManagerTemplate<AniResManager>.instance.GetAssetAnimation (_partResIDs[AnimationResData.AniType.weapon], AnimationResData.AniType.weapon);
 
-        disposeRes();
         if (animAsset != null)
 		{
             if (weapon.Library != animAsset)
@@ -273,9 +276,8 @@ public class HeroModel : MonoBehaviour {
 	/// </summary>
 	private void WingResLoadComp ()
 	{
-		tk2dSpriteAnimation animAsset = ManagerTemplate<AniResManager>.instance.GetAssetAnimation (_AnimationResID, _AnimationType);
+		tk2dSpriteAnimation animAsset = ManagerTemplate<AniResManager>.instance.GetAssetAnimation (_partResIDs[AnimationResData.AniType.wing], AnimationResData.AniType.wing);
 
-        disposeRes();
         if (animAsset != null)
 		{
             if (wing.Library != animAsset)
