@@ -16,6 +16,7 @@ public class HintNumController : MonoBehaviour {
     public void ShowHint()
     {
         hintnum += 1;
+        this.gameObject.SetActive(true);
         txtHintNum.text = hintnum.ToString();
     }
 
