@@ -40,11 +40,11 @@ public class HolidayActivityManager : ManagerTemplate<HolidayActivityManager>
 
     void _runTimer()
     {
-        if (delayRun == null)
+        if (delayRun == null && onlineActivityResponse != null)
         {
             // Only one countdown runs at a time; a new response while delayRun is set keeps the
             // old timer and its old duration. remaining_time is read from the last successful
-            // response, so a failed first reply leaves onlineActivityResponse null here.
+            // response, so no countdown starts before a reply has succeeded.
             delayRun = new DelayRun(onlineActivityResponse.remaining_time * 1.0f, (e) =>
             {
                 // Zeroing remaining_time lets the red point logic see the reward as ready;
