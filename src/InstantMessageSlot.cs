@@ -39,9 +39,9 @@ public class InstantMessageSlot : MonoBehaviour {
     void OnClickbtnAccept(GameObject go)
     {
         // Protocol 32058 messages cannot be accepted while in scene type 1999; a tip is shown
-        // instead. mMessage is null until UpdateSlotInfo has rendered something, so this check
-        // needs a rendered message.
-        if(MapSceneManager.instance.getCurMapInfo().sceneType == 1999 && mMessage.InstantMessageProtocol == 32058)
+        // instead. The check reads the container's current message, the same one the reply
+        // carries.
+        if(MapSceneManager.instance.getCurMapInfo().sceneType == 1999 && observedMessage != null && observedMessage.InstantMessageProtocol == 32058)
         {
             TipsManager.ShowTip(4711);
             return;
@@ -93,10 +93,11 @@ public class InstantMessageSlot : MonoBehaviour {
     {
 
         InstantMessage curMessate = observedMessage;
-        // mMessage is not updated here, so every later list update for the same message runs the
-        // switch again and adds another UpdateTime repeat.
+        // mMessage is updated here, so later list updates for the same message do not run the
+        // switch again or add another UpdateTime repeat.
         if (curMessate != null && mMessage != curMessate)
         {
+            mMessage = curMessate;
             switch (curMessate.InstantMessageProtocol )
             {
                 case 13032: //邀请入队
@@ -182,13 +183,13 @@ public class InstantMessageSlot : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs only when the container holds a message different from the one last rendered; 41006 and
+    /// Runs when the container holds a message for this slot; 41006 and
     /// 16013 have no accept branch.
     /// </summary>
     public void OnClickAccept()
     {
             InstantMessage curMsg = observedMessage;
-            if (curMsg != null && mMessage != curMsg)
+            if (curMsg != null)
             {
                 switch (curMsg.InstantMessageProtocol)
                 {
