@@ -40,6 +40,7 @@ public class JoyStickEffect : MonoBehaviour {
             if (joyStick != null)
             {
                 JoyStickEffect jse = joyStick.gameObject.AddComponent<JoyStickEffect>();
+                jse.Initialize(joyStick);
             }
         }
         return gInstance;
