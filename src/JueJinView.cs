@@ -125,7 +125,7 @@ public class JueJinView : DungeonSceneBase
     {
         int change = (int)args[0];
         // Negative changes are clamped to 0, so spending coins never lowers the tally.
-        mCurChangeCoinNum = Mathf.Max(0, change);
+        mCurChangeCoinNum = Mathf.Max(0, mCurChangeCoinNum) + Mathf.Max(0, change);
     }
 
     private bool isCanGetNextMonster()
