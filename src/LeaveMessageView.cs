@@ -75,6 +75,11 @@ public class LeaveMessageView : Panel
         
         WWW www = new WWW(url);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            TipsManager.ShowTip("提交失败，请稍后重试");
+            yield break;
+        }
         
 		TipsManager.ShowTip("感谢您的反馈，我们会及时查看，祝您游戏愉快！");
 		CloseEnd();
