@@ -197,4 +197,13 @@ public class LuckyMachineReward : MonoBehaviour
 		// a new config.
 		StopAllCoroutines();
 	}
+
+	void OnEnable()
+	{
+		// Resumes a countdown that was stopped while the object was disabled.
+		if(_cfg != null && _remainTime > 0)
+		{
+			StartCoroutine(Timer());
+		}
+	}
 }
