@@ -52,6 +52,7 @@ public class LuckyMachineStart : MonoBehaviour
     {
 		// Restarting avoids doubled timers when the screen is shown again.
 		StopAllCoroutines();
+		StartCoroutine(Timer());
 		StartCoroutine(WingTimer());
 		StartCoroutine(MountTimer());
 
@@ -80,7 +81,7 @@ public class LuckyMachineStart : MonoBehaviour
     }
     
 	/// <summary>
-	/// Cooldown timer; UpdateInfo never starts it, so timeSpan stays at its last value.
+	/// Cooldown timer; UpdateInfo starts it and it counts timeSpan down to zero.
 	/// </summary>
 	private IEnumerator Timer()
 	{
