@@ -274,7 +274,7 @@ public class LuckyManager : ManagerTemplate<LuckyManager>
     private LuckyConfigTbl luckConfigTbl {get; set; }
     private LuckyBaseConfigTplTbl luckbaseTbl { get; set; }
 
-    private LuckyTimes[] _luckyTimes;
+    private LuckyTimes[] _luckyTimes = new LuckyTimes[0];
 
 	private Dictionary<int, List<KeyValuePair<int, int>>> _vipExtraTimes = new Dictionary<int, List<KeyValuePair<int, int>>>();
 
