@@ -27,6 +27,13 @@ public class LuckyProxy : Proxy
         ProtocolManager.AddListener((int)ProtocolEnum.PlayerLuckyGetResp, OnPlayerGetResp);
     }
 
+    public override void OnRemove()
+    {
+        ProtocolManager.RemoveListener((int)ProtocolEnum.PlayerLuckyResp, OnPlayerLuckyResp);
+        ProtocolManager.RemoveListener((int)ProtocolEnum.PlayerLuckyExchangeResp, OnPlayerExchangeResp);
+        ProtocolManager.RemoveListener((int)ProtocolEnum.PlayerLuckyGetResp, OnPlayerGetResp);
+    }
+
     private void OnPlayerGetResp(params object[] args)
     {
         // The response is expected at args[1]. If the packet has another type, the "as" cast gives
