@@ -25,8 +25,7 @@ public class LuckyRewardManager : ManagerTemplate<LuckyRewardManager>
 
 	/// <summary>
 	/// Merges server progress into the local list. An entry whose id already exists is replaced in
-	/// place, keeping its position. The first unknown id appends the whole incoming array and stops
-	/// the merge.
+	/// place, keeping its position. An unknown id is appended at the end of the list.
 	/// </summary>
 	public void SetExchangeInfo(OneArmBanditExchangeInfoResp info)
 	{
@@ -36,8 +35,8 @@ public class LuckyRewardManager : ManagerTemplate<LuckyRewardManager>
 			int num = exchangeProgress.FindIndex((ExchangeProgress d) => d.id == exchangeResp.progress[i].id);
 			if (num == -1)
 			{
-				exchangeProgress.AddRange(exchangeResp.progress);
-				break;
+				exchangeProgress.Add(exchangeResp.progress[i]);
+				continue;
 			}
 			// Insert at num pushes the old entry to num + 1, which is then removed. The net effect
 			// is a swap in place.
