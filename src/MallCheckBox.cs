@@ -25,8 +25,8 @@ public class MallCheckBox : MonoBehaviour
         }
         set
         {
-            // Returns when nothing changes. Because _isEnabled starts true, the click handler is
-            // wired only after the box has been disabled and enabled again.
+            // Returns when nothing changes. Because _isEnabled starts true, Start wires the click
+            // handler for a box that begins enabled.
             if (this._isEnabled == value)
             {
                 return;
@@ -75,6 +75,10 @@ public class MallCheckBox : MonoBehaviour
 
     void Start()
     {
+        if (_isEnabled)
+        {
+            Pool.GetComponent<UIEventListener>(enabledButton).onClick = OnClickButton;
+        }
     }
 
     void Update()
