@@ -99,6 +99,10 @@ public class MallShopItem : PoolViewShowItem
             // so 80 shows as 8折. A discount of 85 also shows as 8折.
             dicountLabel.text = (levelSaleGoods.discount/10)+"折";
         }
+        else
+        {
+            dicountLabel.text = string.Empty;
+        }
         // oPrice shows the price actually paid, so it takes the scaled value divided by 100. With
         // value 200 and discount 80 that is 16000 / 100 = 160. dPrice shows the original 200,
         // struck through when there is a discount.
@@ -469,9 +473,9 @@ public class MallShopItem : PoolViewShowItem
 			CloseParam closeParam = new CloseParam();
 			closeParam.name = "UI/Prefab/Npc/ShopComPanel";
 			closeParam.funEx = pageIndex.ToString();
-			// The maximum quantity is the remaining count. This reads number_limit directly,
-			// whereas the display above checks it for null.
-			ShopItemDialog.Show(ShopItemDialogParams.Create().SetGoodsID(mallShopInfo.goods_id).SetMaxNum(mallShopInfo.number_limit.number - mallShopInfo.buy_times).SetMinNum(1).SetNum(1).SetItemNum(mallShopInfo.number).SetShowCurrencyList(showCurrencyList).SetEnableCurrencyList(enableCurrencyList).SetExParams(mallShopInfo.shop_goods_id).SetCloseParam(closeParam).SetOnBuy((shopItemEvent) => {
+			// The maximum quantity is the remaining count. A missing number_limit is treated like
+			// the unlimited value 99999, matching the display above.
+			ShopItemDialog.Show(ShopItemDialogParams.Create().SetGoodsID(mallShopInfo.goods_id).SetMaxNum((mallShopInfo.number_limit != null ? mallShopInfo.number_limit.number : 99999) - mallShopInfo.buy_times).SetMinNum(1).SetNum(1).SetItemNum(mallShopInfo.number).SetShowCurrencyList(showCurrencyList).SetEnableCurrencyList(enableCurrencyList).SetExParams(mallShopInfo.shop_goods_id).SetCloseParam(closeParam).SetOnBuy((shopItemEvent) => {
 				// 购买
                 BuyShopGoodsReq req = new BuyShopGoodsReq( );
                 // exParams carries shop_goods_id as an int, and the chosen quantity is narrowed to
