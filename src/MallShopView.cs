@@ -380,7 +380,7 @@ public class MallShopView : Panel
             return;
         }
         int page = mallPageNav.CurrentPage;
-        int last = CurrentPanel;
+        int last = LastPanel;
         CurrentPanel = panel;
         CurrentPanelIndex = buttonIndexDict[panel];
         if (panel != last)
@@ -396,6 +396,7 @@ public class MallShopView : Panel
     }
     private void OnUpdatePanelInfo(int page, bool isFirst = false)
     {
+        lastPanel = currentPanel;
         emptyLabel.gameObject.SetActive(false);
         left.isEnabled = false;
         right.isEnabled = false;
