@@ -216,6 +216,7 @@ public class ManekiNekoPanel : UIViewBase {
 
     private void OnGetPlayResp(params object[] args) {
         if ((int)args[0] != 0) {
+            UnlockAfterFailedPlay();
             return;
         }
         _rewardInfo = args[1] as WheelGoldBuyPlayResp;
@@ -225,6 +226,7 @@ public class ManekiNekoPanel : UIViewBase {
         _notGetReward = true;
         var index = ManagerTemplate<NewActivityManager>.instance.WheelGoldCfgs.FindIndex(e => e.id == _rewardInfo.id);
         if (index == -1) {
+            UnlockAfterFailedPlay();
             return;
         }
         // The tier to highlight is the position of the won amount in the config's rewards list. An
@@ -232,6 +234,7 @@ public class ManekiNekoPanel : UIViewBase {
         // recorded.
         _rewardIndex = ManagerTemplate<NewActivityManager>.instance.WheelGoldCfgs[index].rewards.FindIndex(e => e == _rewardInfo.num);
         if (_rewardIndex == -1) {
+            UnlockAfterFailedPlay();
             return;
         }
         var currentCfg = ManagerTemplate<NewActivityManager>.instance.GetWheeelGoldDataById(_rewardInfo.id);
@@ -253,6 +256,11 @@ public class ManekiNekoPanel : UIViewBase {
     private void SendGetRewardMessage() {
         var request = new WheelGoldBuyRewardReq();
         ProtocolManager.instance.SendMessage(20076, request);
+    }
+
+    private void UnlockAfterFailedPlay() {
+        _mask.SetActive(false);
+        _remainUnBindDiamondDescLabel.text = SimpleCalculator.FormatNum_Tenthousand(PlayerManager.me.gold, "f2");
     }
 
     /// <summary>
