@@ -83,9 +83,9 @@ public class MapAvatarManager : ManagerTemplate<MapAvatarManager> {
                 if (ManagerTemplate<PlayerManager>.instance.IsInHeroSightArea(vo.PlayerVO.toGridPos))
                 {
                     showAvatrCount++;
-                    // Only views that are not already active are shown again, which avoids
-                    // re-running ShowPlayerView on every update.
-                    if (!vo.AvatarView.activeInHierarchy)
+                    // Only views that are not already active and not hidden by the user are shown
+                    // again, which avoids re-running ShowPlayerView on every update.
+                    if (!vo.AvatarView.activeInHierarchy && !vo.isHiddle)
                         ShowPlayerView(vo);
                 }
                 else
