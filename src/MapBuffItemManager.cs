@@ -430,7 +430,7 @@ public class MapBuffItemManager : ManagerTemplate<MapBuffItemManager>
 
     public void reset()
     {
-        foreach (BuffItem item in buffView.Values)
+        foreach (BuffItem item in buffView.Values.Distinct())
         {
             // Items with no buffData cannot be returned to a pool keyed by effect id, so they are
             // destroyed instead.
