@@ -284,6 +284,7 @@ public class MapChestManager : ManagerTemplate<MapChestManager>
 
     private void RemoveItem(long chestId)
     {
+        itemData.RemoveAll(c => c.id == chestId);
         if (itemDict.ContainsKey(chestId))
         {
             // Stops the walk-then-open flow for a chest the server has deleted.
