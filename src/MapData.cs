@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 using PrireLin.Loader;
 using Config;
 
@@ -24,9 +25,9 @@ public class MapData
 		// Parse throw.
 		this.mapID = int.Parse(xmlDocument2.SelectSingleNode("body").SelectSingleNode("id").InnerText);
 		this.mapName = xmlDocument2.SelectSingleNode("body").SelectSingleNode("name").InnerText;
-		// float.Parse uses the current culture, so decimal separators in the XML must match it.
-		this.minCameraY = float.Parse(xmlDocument2.SelectSingleNode("body").SelectSingleNode("minCameraY").InnerText);
-		this.maxCameraX = float.Parse(xmlDocument2.SelectSingleNode("body").SelectSingleNode("maxCameraX").InnerText);
+		// float.Parse uses the invariant culture, so decimal values in the XML use a dot separator.
+		this.minCameraY = float.Parse(xmlDocument2.SelectSingleNode("body").SelectSingleNode("minCameraY").InnerText, CultureInfo.InvariantCulture);
+		this.maxCameraX = float.Parse(xmlDocument2.SelectSingleNode("body").SelectSingleNode("maxCameraX").InnerText, CultureInfo.InvariantCulture);
 		this.bgWidth = int.Parse(xmlDocument2.SelectSingleNode("body").SelectSingleNode("width").InnerText);
 		this.bgHeight = int.Parse(xmlDocument2.SelectSingleNode("body").SelectSingleNode("height").InnerText);
 		this.row = int.Parse(xmlDocument2.SelectSingleNode("body").SelectSingleNode("row").InnerText);
