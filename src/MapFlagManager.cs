@@ -153,11 +153,11 @@ public class MapFlagManager : ManagerTemplate<MapFlagManager>
             foreach (FlagInfo fInfo in resp.flag_enter_infos)
             {
                 StoneNpc item = GetFlag(fInfo.flag_id);
-                // Only ids with no view are added; if metadata exists for an id without a view,
-                // flagData.Add throws on the duplicate key.
+                // Only ids with no view are added; metadata already stored for an id without a
+                // view is replaced.
                 if (null == item)
                 {
-                    flagData.Add(fInfo.flag_id, fInfo);
+                    flagData[fInfo.flag_id] = fInfo;
                     // Before the scene loads, only the metadata is stored; OnSeneEntered builds
                     // the views once the ground layer and path grid exist.
                     if (MapSceneManager.IsSceneLoaded)
