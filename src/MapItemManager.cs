@@ -717,11 +717,10 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
         }
         //打乱
         mListExist.Clear();
-        // Fisher-Yates style draw into mListExist; the loop stops at one element, so the last
-        // remaining entry is never moved and the result holds one fewer node than the pooled list.
-        // Callers index it by goods position, so with a pool of exactly iCount the final goods
-        // index falls outside the list.
-        while (mListNotExist.Count > 1)
+        // Fisher-Yates style draw into mListExist; every pooled entry is moved, so the result
+        // holds as many nodes as the pooled list, at least iCount. Callers index it by goods
+        // position.
+        while (mListNotExist.Count > 0)
         {
             var iRandIndex = UnityEngine.Random.Range((int)0, mListNotExist.Count);
             mListExist.Add(mListNotExist[iRandIndex]);
@@ -817,9 +816,9 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
                 var trans = GetPickableItem(item);
                 if (null == trans)
                 {
-                    // Returns, not continues: the first id with no local item stops the rest of
-                    // the list from flying or being removed, and also skips the pick sound.
-                    return;
+                    // Ids with no local item are skipped; the rest of the list still flies and
+                    // is removed.
+                    continue;
                 }
 
                 trans.SetEnableFly(true, fDelay);
@@ -908,10 +907,9 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
             //原来没有这个物资
             if (mItem == null)
             {
-                // Dictionary.Add throws if the id is already in mDicResourceGood without a live
-                // item (for example, before the scene has loaded). OnMapResSyn catches that and
-                // logs it, and the rest of the sync is then dropped.
-                mDicResourceGood.Add(item.id, item);
+                // The id may already be in mDicResourceGood without a live item (for example,
+                // before the scene has loaded); the newer record replaces it.
+                mDicResourceGood[item.id] = item;
                 if (mDicPickableItemPos.ContainsKey(mUnityPos))
                 {
                     mDicPickableItemPos[mUnityPos].Add(item);
@@ -1005,6 +1003,7 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
     {
         var mItem = GetPickableItem(id);
         RemoveItem(mItem, true);
+        mDicResourceGood.Remove(id);
         if (mHashDeleteItem.Count > 20)
         {
             mHashDeleteItem.Clear();
