@@ -528,8 +528,8 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
         float minDis = 1000f;
         float deltaX = 0;
         float deltaY = 0;
-        // Only the first entry that passes the guild and team masks is measured, because the loop
-        // breaks after it. deltaX and deltaY therefore belong to that player.
+        // The loop stops at the first entry that passes the guild and team masks and lies inside
+        // the spawn window. deltaX and deltaY therefore belong to that player.
         foreach (var p in EnterPlayerDict.Values)
         {
             ++everyRenderPlayerNum;
@@ -549,12 +549,13 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
             // Manhattan distance in grid cells, for example |12-10| + |7-3| = 6. It is compared
             // against the starting value of 1000.
             var dis = deltaX + deltaY;
-            if (dis < minDis)
+            if (dis < minDis && deltaX < 15 && deltaY < 10)
             {
                 minDis = dis;
                 curInitPlayerInfo = p;
             }
-            break;
+            if (curInitPlayerInfo == p)
+                break;
         }
 
         everyRenderPlayerNum = 0;
@@ -798,9 +799,8 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
             if (playerInfo != null)
             {
                 // For a queued player, only incoming effects whose id is not already held are
-                // kept. The array is replaced with that list, so any previously held effects are
-                // dropped.
-                List<EffectInfo> effectsResult = new List<EffectInfo>();
+                // added. The previously held effects are kept.
+                List<EffectInfo> effectsResult = new List<EffectInfo>((EffectInfo[])playerInfo.effects);
                 foreach (EffectInfo info in effects.effect_infos)
                 {
                     bool had = false;
