@@ -100,7 +100,9 @@ public class MapTileView : MonoBehaviour
         int index = int.Parse(CurTileFileName.Split('_')[1]);
         if (texture != null)
         {
-            tk2dSpriteFromTexture spriteTexture = gameObject.AddComponent<tk2dSpriteFromTexture>();
+            tk2dSpriteFromTexture spriteTexture = gameObject.GetComponent<tk2dSpriteFromTexture>();
+            if (spriteTexture == null)
+                spriteTexture = gameObject.AddComponent<tk2dSpriteFromTexture>();
             spriteTexture.texture = texture;
             tk2dBaseSprite.Anchor anchor = tk2dBaseSprite.Anchor.MiddleCenter;
             tk2dSpriteCollectionSize sizeSetting = new tk2dSpriteCollectionSize();
