@@ -7,8 +7,8 @@ public class MaterialTipsPanel : Panel
    void Start()
     {
         // The root panel and the first child panel get fixed render queues starting at 3806 and
-        // 3820, so the tips draw above other UI. GetComponentInChildren also searches this object,
-        // so if the root itself has a UIPanel it gets 3820.
+        // 3820, so the tips draw above other UI. The root's own UIPanel is skipped when looking
+        // for the child panel.
         UIPanel panel = GetComponent<UIPanel>();
         if (null != panel)
         {
@@ -16,7 +16,11 @@ public class MaterialTipsPanel : Panel
             panel.startingRenderQueue = 3806;
         }
 
-        panel = GetComponentInChildren<UIPanel>();
+        panel = null;
+        foreach (UIPanel child in GetComponentsInChildren<UIPanel>())
+        {
+            if (child.gameObject != gameObject) { panel = child; break; }
+        }
         if (null != panel)
         {
             panel.renderQueue = UIPanel.RenderQueue.StartAt;
