@@ -246,6 +246,7 @@ public class Member : MonoBehaviour
 
         //战力
         txtPower.text = info.player_info.power.ToString();
+        powerPlace.SetActive(true);
         powerTitle.gameObject.SetActive(true);//显示战力
         // Scaled width of the power icon; the icon and number are centred together around x = 0.
         float titleWidth = powerTitle.width * powerTitle.gameObject.transform.localScale.x;
