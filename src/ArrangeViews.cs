@@ -36,6 +36,11 @@ public class MemberAccessView : MonoBehaviour
         EventManager.instance.AddEventListener(EventManager.instance, "GET_MEMBER_LIST_COMP", new EventListener(this.OnGetMemberList), false, false);
     }
 
+    private void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_MEMBER_LIST_COMP", new EventListener(this.OnGetMemberList));
+    }
+
     /// <summary>
     /// Each time the view opens it starts in action-choice mode, with the confirm controls and
     /// checkboxes hidden.

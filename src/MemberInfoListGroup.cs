@@ -21,6 +21,11 @@ public class MemberInfoListGroup : MonoBehaviour
         this.OnGetMemberListUpdate(new object[0]);
     }
 
+    private void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_MEMBER_LIST_COMP", new EventListener(this.OnGetMemberListUpdate));
+    }
+
     private void OnGetMemberListUpdate(params object[] args)
     {
         List<MemberInfo> memberList = ManagerTemplate<GuildManager>.instance.MemberInfoList;

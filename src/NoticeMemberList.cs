@@ -34,6 +34,11 @@ public class NoticeMemberList : MonoBehaviour
         this.OnGetMemberList(new object[0]);
     }
 
+    private void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_MEMBER_LIST_COMP", new EventListener(this.OnGetMemberList));
+    }
+
     private void OnEnabled()
     {
         this.OnGetMemberList(new object[0]);

@@ -166,6 +166,11 @@ public class MemberInfoGroup : MonoBehaviour
         this.ShowPlayerInfo(ManagerTemplate<GuildManager>.instance.GetMemberInfo(PlayerManager.me.id));
     }
 
+    private void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_MEMBER_LIST_COMP", new EventListener(this.UpdateMemberInfo));
+    }
+
     private void OnClickBtnQuitGuild(GameObject go)
     {
         Pool.Get("UI/Prefab/Guild/Page/Member/QuitGuildPanel", Scene.Instance.uiLayer);
