@@ -74,13 +74,13 @@ public class MeterialStorage : MonoBehaviour {
             List<InvGameItem> list = ManagerTemplate<ItemManager>.instance.GetItemlistByType(type);
             
             // At least 25 slots are shown. For larger lists, list.Count plus list.Count%5 are
-            // shown, e.g. 32 items show 34. This goes past maxMaterialCount once the list reaches
-            // about 60 items, and meterialSlotlist[i] then throws.
+            // shown, e.g. 32 items show 34. The count is capped at the number of built slots.
             int count = 25;
             if(list.Count + list.Count%5 > count)
             {
                 count = list.Count + list.Count% 5;
             }
+            count = Mathf.Min(count, meterialSlotlist.Count);
 			for (int i = 0; i < count; ++i) {
                 meterialSlotlist[i].gameObject.SetActive(true);
             }
