@@ -134,6 +134,10 @@ public class MoneyPanel : Panel
                 if (index != -1)
                 {
                     nRespItemList.RemoveAt(index);
+                    if (nRespList != null)
+                    {
+                        nRespList.info = System.Array.FindAll(nRespList.info, e => e.id != nMoneyComp.id);
+                    }
 
                     if (nRespItemList.Count > 0)
                     {
