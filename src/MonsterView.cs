@@ -60,7 +60,7 @@ public class MonsterView : MonoBehaviour {
     /// <summary>
     /// 当销毁时释放身上装备动画
     /// </summary>
-    void Destory()
+    void OnDestroy()
     {
         disposeRes();
     }
