@@ -34,7 +34,7 @@ public class MountActRewardItem : MonoBehaviour {
 	}
 	/// <summary>
 	/// Rows are reused, so every call must overwrite all visible state; slots beyond the filtered
-	/// reward count keep their previous content.
+	/// reward count are hidden.
 	/// </summary>
 	public void SetInfo(MountActivityCfg cfg,MountActivityInfo resp)
 	{
@@ -76,6 +76,10 @@ public class MountActRewardItem : MonoBehaviour {
 					reIndex ++;
 				}
 			}
+		}
+		for(int j=reIndex;j<nRewardsGood.Count;j++)
+		{
+			nRewardsGood[j].gameObject.SetActive(false);
 		}
 		string stateDesc = string.Empty;
 		// Claiming is disabled once achieved, overdue, already received or not yet reached; only
