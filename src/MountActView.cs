@@ -82,11 +82,6 @@ public class MountActView : UIViewBase {
 	public void SetInfo()
 	{
 		List<MountActivityInfo> sortlist = SortTheResp (Resp);
-		// With no entries the existing rows are left as they are.
-		if(sortlist.Count <= 0)
-		{ 
-			return;
-		}
 		for(int i=0;i<sortlist.Count ;i++)
 		{
 			MountActivityCfg tempcfg = ManagerTemplate<MountManager>.instance.GetCfgByid(sortlist[i].id);
@@ -114,6 +109,14 @@ public class MountActView : UIViewBase {
 				item.SetActive(true);
 				citem.SetInfo(tempcfg,sortlist[i]);
 			}
+			else if(i < nItemList.Count)
+			{
+				nItemList[i].gameObject.SetActive(false);
+			}
+		}
+		for(int j=sortlist.Count;j<nItemList.Count;j++)
+		{
+			nItemList[j].gameObject.SetActive(false);
 		}
 	}
 	/// <summary>
