@@ -152,6 +152,7 @@ public class MountFashionItem : MonoBehaviour
 		if (mountFashion != null)
 		{
 			shengji = mountFashion.lv;
+			timeShow.SetActive(0 != mountFashion.time);
 
 			if (mountInfo.fashion == infoCfg.id)
 			{
@@ -167,6 +168,7 @@ public class MountFashionItem : MonoBehaviour
 			
 			
 			//已拥有的不显示，尚未拥有的显示
+			chanDi.enabled = true;
 			chanDi.text = infoCfg.desc;
 			
 		}

@@ -181,6 +181,7 @@ public class WingFashionItem : MonoBehaviour
 		if (wingFashion != null)
 		{
 			lv = wingFashion.lv;
+			timeShow.SetActive(0 != wingFashion.time);
 			
 			if (mInfo.fashion == fashionCfg.id)
 			{
@@ -195,6 +196,7 @@ public class WingFashionItem : MonoBehaviour
 		else {
 			
 			PropertyLabel.text = "未激活";
+			chanDi.enabled = true;
 			chanDi.text = fashionCfg.desc;	
 		}
 
