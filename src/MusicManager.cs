@@ -281,6 +281,7 @@ public class MusicManager
             {
                 // The once-only entry is left in the dictionary; PlayMusic then sees a destroyed
                 // object and creates a new one.
+                AudioObj.count--;
                 UnityEngine.GameObject.Destroy(temp.gameObject);
             }    
         }        
@@ -367,6 +368,22 @@ public class MusicManager
 
     public void ResAudioObject(AudioObj obj)
     {
+        string staleKey = null;
+        foreach (var item in onlyOncePlaying)
+        {
+            if (item.Value == obj)
+            {
+                staleKey = item.Key;
+            }
+        }
+        if (staleKey != null)
+        {
+            onlyOncePlaying.Remove(staleKey);
+        }
+        if (AudioEx.ContainsValue(obj))
+        {
+            AudioEx.Clear();
+        }
         // The pool keeps at most five idle objects; any returned beyond that are destroyed.
         if (AudioObjectList.Count > 4)
         {
