@@ -91,13 +91,6 @@ public class MyPlaceMap : MonoBehaviour
     public void InitMap(SimpleAI.Steering.PolylinePathway lastPath = null)
     {
         path = lastPath;
-        // A path carried over from before is redrawn first. Points already passed, by
-        // NavPassIndex, are then removed.
-        if (path != null)
-        {
-            buildPoint(path);
-            ClearPassNavPoint();
-        }
 
         // Listeners are added on every InitMap call and removed in OnDisable. Calling InitMap
         // twice without a disable in between would register them twice.
@@ -122,6 +115,14 @@ public class MyPlaceMap : MonoBehaviour
         // markers would use the previous map's scale.
         LOCALCOLUMNSIZE = map.width / (float)TOTALCOLUMN;
         LOCALROWSIZE = map.height / (float)TOTALROW;
+
+        // A path carried over from before is redrawn once the grid and cell sizes are set.
+        // Points already passed, by NavPassIndex, are then removed.
+        if (path != null)
+        {
+            buildPoint(path);
+            ClearPassNavPoint();
+        }
 
         InitStaticPoint();
         InitMemberPoint();
@@ -182,7 +183,7 @@ public class MyPlaceMap : MonoBehaviour
 
     void _OnSceneEnter(params object[] args)
     {
-        // On a scene change only portal markers are recycled here. InitStaticPoint then clears and
+        // On a scene change portal and ore markers are recycled here. InitStaticPoint then clears and
         // rebuilds monsters, NPCs and members. Ore markers are not rebuilt on this path.
         ClearPoint();
 
@@ -207,6 +208,12 @@ public class MyPlaceMap : MonoBehaviour
             Pool.Recycle(monpoint);
         }
         tppoints.Clear();
+
+        foreach (GameObject point in stoneNpcs)
+        {
+            Pool.Recycle(point);
+        }
+        stoneNpcs.Clear();
     }
 
     private GameObject _mapPointEnd;
@@ -887,7 +894,7 @@ public class MyPlaceMap : MonoBehaviour
         // The hero's marker position relative to the minimap's screen origin. It is the anchor the
         // blocked-cell search walks back toward.
         Vector3 prtPos = Scene.Instance.uiCamera2D.WorldToScreenPoint(Me.transform.position);
-        Vector3 right = prtPos - MAP_SCREEN_POS;
+        Vector3 right = prtPos - _localPosition;
         Vector3 ctPos = touchOffset - right;
         Vector3 normallized = Vector3.Normalize(ctPos);
 
@@ -917,10 +924,11 @@ public class MyPlaceMap : MonoBehaviour
     void ShowMapPointEnd(Vector3 position)
     {
         // Only one end marker exists at a time. A later path or click moves it instead of creating
-        // another. The bobbing tween is added once, when the marker is created.
+        // another. The bobbing tween is added when the marker is created and reset when it moves.
         if (_mapPointEnd != null)
         {
             SetPosition(_mapPointEnd, position);   
+            AddUpDownTweenPosition(_mapPointEnd);
         }
         else
         {
