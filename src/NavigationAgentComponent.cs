@@ -103,6 +103,7 @@ public class NavigationAgentComponent : MonoBehaviour
             return;
         }
         Vector3[] path = null;
+        curPlanParams = null;
         // This is the Chebyshev distance in tiles, so a diagonal step counts as one. From (3,5) to
         // (6,4) it gives 3.
         int diffGridCount = (int)Mathf.Max(Mathf.Abs(node.x - playerVO.curGridPos.x), Mathf.Abs(node.y - playerVO.curGridPos.y));
