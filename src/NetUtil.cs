@@ -54,7 +54,6 @@ public class NetUtil
         catch (Exception ex)
         {
             JZLog.LogError("GetIPByDns:" + ex.Message, String.Empty);
-            EventManager.RemoveListener(EventManager.instance, EVENT, OnDnsComplete);
             EventManager.Dispatch(EventManager.instance, EVENT, OnComplete, Fail, url);
         }
     }
