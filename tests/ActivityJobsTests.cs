@@ -193,16 +193,16 @@ public class ActivityJobsTests
 
     /// <summary>
     /// Eat chicken (52) from the town: the meal state comes once the town has loaded, so in a meal time (the stand-in's
-    /// clock) RewardManager's prompt (CampWarPanel "chicken") is up; outside one there is none.
+    /// mealHours, here the hour now) RewardManager's prompt (CampWarPanel "chicken") is up.
     /// </summary>
     [Fact]
     public void MealPromptIsUpOnceTheTownHasLoaded()
     {
-        using (new WaysInTests.Town("diner"))
+        int hour = DateTime.UtcNow.Hour;
+        using (new WaysInTests.Town("diner", -1, new[] { new[] { hour, hour + 1 } }))
         {
             CrossBattleTests.Until(() => ManagerTemplate<RewardManager>.instance.nChickenInfo != null, "the meal state");
-            int hour = DateTime.UtcNow.Hour;
-            Assert.Equal(hour >= 12 && hour < 14 || hour >= 18 && hour < 20, CrossBattleTests.Active<CampWarPanel>()?.enterWarPage._isEatChincken == true);
+            Assert.True(CrossBattleTests.Active<CampWarPanel>()?.enterWarPage._isEatChincken == true);
         }
     }
 

@@ -124,7 +124,7 @@ public class StartTests
 
     GameServer.Server StartServer(int port = 0)
     {
-        var server = new GameServer.Server(new GameServer.Settings { port = port, stateFile = Path.Combine(dir, "state.json") }, serverLog);
+        var server = new GameServer.Server(new GameServer.Settings { port = port, mealHours = new int[0][], stateFile = Path.Combine(dir, "state.json") }, serverLog);
         server.Start();
         // The device's settings (host/serverinfo.xml) with the stand-in's port of this run.
         string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "serverinfo.xml")).Replace("4301", server.Port.ToString());

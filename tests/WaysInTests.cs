@@ -202,9 +202,10 @@ public class WaysInTests
         readonly string dir = Path.Combine(Path.GetTempPath(), "waysin-test-" + Guid.NewGuid().ToString("N"));
         public readonly TownUI Ui;
 
-        public Town(string account, int career = -1)
+        // No meal time unless a test asks for one (the meal prompt closes the panels open when it comes, at any frame).
+        public Town(string account, int career = -1, int[][] mealHours = null)
         {
-            server = new GameServer.Server(new GameServer.Settings { port = 0 }, log);
+            server = new GameServer.Server(new GameServer.Settings { port = 0, mealHours = mealHours ?? new int[0][] }, log);
             server.Start();
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "serverinfo.xml"),

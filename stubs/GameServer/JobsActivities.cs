@@ -481,12 +481,12 @@ namespace GameServer
 
         // ---- eat chicken ----
 
-        // The meal times EatChickenView shows (12:00-14:00, 18:00-20:00, the stand-in's clock). The meal's stamina has no
-        // field in the client's PlayerAllInfo (13018 index 16 'sta' would be skipped), so a meal is only recorded.
-        static readonly int[][] MealHours = { new[] { 12, 14 }, new[] { 18, 20 } };
+        // The meal times EatChickenView shows (settings.mealHours: 12:00-14:00, 18:00-20:00, the stand-in's clock). The meal's
+        // stamina has no field in the client's PlayerAllInfo (13018 index 16 'sta' would be skipped), so a meal is only recorded.
+        int[][] MealHours => settings.mealHours;
 
         // The start of the meal time now open, 0 outside them.
-        static int MealStart()
+        int MealStart()
         {
             var meal = MealHours.FirstOrDefault(m => DateTime.UtcNow.Hour >= m[0] && DateTime.UtcNow.Hour < m[1]);
             return meal == null ? 0 : Today0 + meal[0] * 3600;

@@ -39,6 +39,8 @@ namespace GameServer
         public string updateContent = "";
         /// <summary>Where the accounts, characters and quick-login keys are kept across a restart (relative to the settings file); none if empty.</summary>
         public string stateFile = "";
+        /// <summary>The meal times (start and end hour, the stand-in's clock, UTC) in which RewardManager's meal prompt comes up.</summary>
+        public int[][] mealHours = { new[] { 12, 14 }, new[] { 18, 20 } };
 
         public static Settings Load(string path)
         {
