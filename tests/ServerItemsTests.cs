@@ -502,6 +502,59 @@ public class ServerItemsTests
         }
     }
 
+    /// <summary>The evolution page (job 30): of two swords in its list, the one chosen is marked as chosen there and the other is
+    /// not (CraftEvoStorageSlot.ChooseMark).</summary>
+    [Fact]
+    public void EvolutionMarksTheChosenPieceInItsList()
+    {
+        using (var town = new WaysInTests.Town("evolver"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            int sword = PlayerManager.me.career * 1000 + 11;
+            Gm("!level 10");
+            Gm("!goods " + sword + " 2");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(sword) == 2, "two swords");
+            ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Craft/CraftPanel2", true, "3");
+            CraftPageEvolution page = CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPageEvolution>(), "the evolution page");
+            var swords = CrossBattleTests.Until(() => page.storage.slotlist.Where(x => x.slotItem?.itemcfg.id == sword).Cast<CraftEvoStorageSlot>().ToArray() is var s && s.Length == 2 ? s : null, "the swords listed");
+            CrossBattleTests.Click(swords[1].btnCusSlot);
+            CrossBattleTests.Until(() => swords[1].ChooseMark.activeSelf && !swords[0].ChooseMark.activeSelf, "the chosen sword marked alone");
+        }
+    }
+
+    /// <summary>The transfer page (job 30, 15570): a +1 sword's level passes to a second sword for DataStrengthenExtendTbl's stone,
+    /// and the completion popup names the second sword with its new level (CraftPageTransferCompleteView).</summary>
+    [Fact]
+    public void TransferCompletionNamesTheTargetWithItsNewLevel()
+    {
+        using (var town = new WaysInTests.Town("heir"))
+        {
+            ItemManager items = ManagerTemplate<ItemManager>.instance;
+            int sword = PlayerManager.me.career * 1000 + 11;
+            Gm("!level 10");
+            Gm("!goods " + sword + " 2");
+            Gm("!goods 420001 2");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(sword) == 2 && items.SpecifyItemCount(420001) == 2, "two swords and stones");
+            ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Craft/CraftPanel2", true, "0");
+            CraftPageStrengthen strengthen = CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPageStrengthen>(), "the strengthen page");
+            CrossBattleTests.Click(strengthen.btnBackpack);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => strengthen.invStorage.slotlist.FirstOrDefault(s => s.slotItem?.itemcfg.id == sword), "a sword listed").btnCusSlot);
+            CrossBattleTests.Until(() => strengthen.PreviewItemSlot.txtItemName.text.EndsWith(" +0"), "the sword chosen");
+            CrossBattleTests.Click(strengthen.btnStrengthen);
+            CrossBattleTests.Until(() => items.BackpackList.Any(i => i.itemcfg.id == sword && i.miteminfo.strengthen == 1), "+1");
+
+            ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Craft/CraftPanel2", true, "6");
+            CraftPageTransfer page = CrossBattleTests.Until(() => CrossBattleTests.Active<CraftPageTransfer>(), "the transfer page");
+            CrossBattleTests.Click(CrossBattleTests.Until(() => page.storage.slotlist.FirstOrDefault(s => s.slotItem?.miteminfo.strengthen == 1), "the +1 sword listed").btnCusSlot);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => page.storage.slotlist.FirstOrDefault(s => s.slotItem?.itemcfg.id == sword && s.slotItem.miteminfo.strengthen == 0), "the other sword listed").btnCusSlot);
+            CrossBattleTests.Until(() => page.nextItem != null, "the target chosen");
+            long target = page.nextItem.miteminfo.id;
+            CrossBattleTests.Click(page.btnTransfer);
+            CrossBattleTests.Until(() => items.locateItem(target).miteminfo.strengthen == 1 && page.nTransferCompleteView.gameObject.activeInHierarchy, "the completion popup");
+            Assert.Equal(items.locateItem(target).itemcfg.goodsName + "+1", page.nTransferCompleteView.nNameLabel.text);
+        }
+    }
+
     /// <summary>Bag (job 27): tapping a piece whose slot is worn shows the worn piece's tip beside its own (NewNormalTips.nComputTips).</summary>
     [Fact]
     public void BagTipShowsTheWornPieceBeside()
