@@ -167,6 +167,29 @@ public class HudTests
     }
 
     /// <summary>
+    /// Two envelopes open (two players' paid recharges): the claim of the first leaves one, the second's, on MoneyPanel;
+    /// the claimed one is not merged back from the pushed list.
+    /// </summary>
+    [Fact]
+    public void AClaimedEnvelopeLeavesOnlyTheOtherOnTheMoneyPanel()
+    {
+        using (var town = new WaysInTests.Town("grabber"))
+        using (var rich = new ServerSocialTests.OtherPlayer(town.server.Port, "rich", "Rich"))
+        using (var richer = new ServerSocialTests.OtherPlayer(town.server.Port, "richer", "Richer"))
+        {
+            CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>(), "the newbie guide").firstPlane.transform);
+            town.server.SetRechargePaidForTest("Rich", 1);
+            town.server.SetRechargePaidForTest("Richer", 1);
+            var panel = QuestJobsTests.Shown<MoneyPanel>();
+            CrossBattleTests.Until(() => panel.nHintLabel.text == "2", "both envelopes");
+            CrossBattleTests.Click(panel.nGetMoneyBt);
+            CrossBattleTests.Until(() => PlayerManager.me.gold == 6, "the hero's share");
+            Assert.Equal("1", panel.nHintLabel.text);
+            Assert.Equal("土豪[f9ff61]【Richer】[-]发放了[f9ff61]充值红包[-]", panel.nDesLabel.text);
+        }
+    }
+
+    /// <summary>
     /// The newbie guide's records: a guide done is recorded with the server (13080, here the
     /// dungeon-pass guide, whose first check records it), and on the next entry the list arrives
     /// with the hero's info (13081), so a fresh guide manager finds it done.
