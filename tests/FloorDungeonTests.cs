@@ -185,4 +185,22 @@ public class FloorDungeonTests
             Assert.Equal(1, dungeons.GetBossIdTimes(801).reset_times);
         }
     }
+
+    /// <summary>
+    /// The hall opened for the team (the team's start, DungeonsManager.TeamStartInfo, asks for "team") shows the team
+    /// dungeon tab and its page, not the story tab.
+    /// </summary>
+    [Fact]
+    public void HallOpenedForTheTeamShowsTheTeamTab()
+    {
+        using (var town = new WaysInTests.Town("teamhall"))
+        {
+            Level(20);
+            Show<DungeonTeamPanel>("UI/Prefab/Dungeons/FloorPanel", "team");
+            var hall = Shown<FloorPanel>();
+            Assert.True(hall.nToggleBT[6].value);
+            Assert.True(hall.nTogglePlane[6].activeSelf);
+            Assert.False(hall.nTogglePlane[2].activeSelf);
+        }
+    }
 }
