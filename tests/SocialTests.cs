@@ -209,4 +209,74 @@ public class SocialTests
             Assert.Equal("免费刷新", shop.btnRefresh.mLabel.text);
         }
     }
+
+    /// <summary>
+    /// Leaving a guild: the founder's leaving (EXIT_GUILD, 40004, then the guild info without a guild, 40012) is told by the
+    /// leave tip, not by the join tip.
+    /// </summary>
+    [Fact]
+    public void LeavingTheGuildIsToldByTheLeaveTip()
+    {
+        using (new WaysInTests.Town("leaver"))
+        {
+            var guild = GuildActivityTests.Found("!level 40");
+            var tips = new ServerSocialTests.Tips();
+            Facade.Instance.RegisterMediator(tips);
+            try
+            {
+                GuildActivityTests.Note("EXIT_GUILD");
+                Until(() => PlayerManager.me.guild_id == 0 && guild.guildInfo != null && guild.guildInfo.id == 0, "the guild left");
+                PlayerLoop.Run(5);
+                Assert.True(tips.Saw(1, "You left the guild"));
+                Assert.False(tips.Saw(1, "You joined the guild"));
+            }
+            finally
+            {
+                Facade.Instance.RemoveMediator(tips.MediatorName);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Applying to a guild that is gone: the hero lists the guilds (40000, with its applications, 40016) while another
+    /// player's guild is there, then its only member leaves it; the hero's application (APPLY_ENTER_GUILD, 40009) is
+    /// refused, so no sent tip is shown and the guild is not marked as applied to.
+    /// </summary>
+    [Fact]
+    public void AnApplicationToAGuildThatIsGoneIsNotToldAsSent()
+    {
+        using (var town = new WaysInTests.Town("applier"))
+        using (var founder = new ServerSocialTests.OtherPlayer(town.server.Port, "founder", "Founder"))
+        {
+            founder.Send(61002, new JObject { ["content"] = "!level 40" });
+            founder.Send(61002, new JObject { ["content"] = "!money gold 500" });
+            founder.Send(40003, new JObject { ["name"] = "Owls" });
+            Assert.Equal(0, (int)founder.Wait(40003)["result"]);
+            founder.Send(40000, new JObject { ["page"] = 1 });
+            long gid = (long)founder.Wait(40000)["list"][0]["id"];
+            GuildActivityTests.Note("GET_APPLYABLE_GUILD_LIST", 1);
+            Until(() => ManagerTemplate<GuildManager>.instance.appliedGuildIDList != null, "the guild list");
+            founder.Send(40004, new JObject());
+            founder.Wait(40004);
+
+            var tips = new ServerSocialTests.Tips();
+            Facade.Instance.RegisterMediator(tips);
+            try
+            {
+                bool replied = false;
+                EventListener reply = args => replied = true;
+                ProtocolManager.instance.AddProtocolListent(40009, reply);
+                GuildActivityTests.Note("APPLY_ENTER_GUILD", gid);
+                Until(() => replied, "the refusal");
+                ProtocolManager.instance.RemoveProtocolListent(40009, reply);
+                PlayerLoop.Run(5);
+                Assert.False(tips.Saw(1, "Application sent"));
+                Assert.DoesNotContain(gid, ManagerTemplate<GuildManager>.instance.appliedGuildIDList);
+            }
+            finally
+            {
+                Facade.Instance.RemoveMediator(tips.MediatorName);
+            }
+        }
+    }
 }
