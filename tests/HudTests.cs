@@ -96,6 +96,32 @@ public class HudTests
     }
 
     /// <summary>
+    /// The joystick's rocker (JoyStickEffect, added to the map's joystick at the first scene entry): while the stick is held a
+    /// half-size copy of its dead-zone sprite shows, and letting go hides it again.
+    /// </summary>
+    [Fact]
+    public void AHeldJoystickShowsItsRocker()
+    {
+        using (var town = new WaysInTests.Town("rocker"))
+        {
+            // The newbie guide holds the joystick until it is closed.
+            if (CrossBattleTests.Active<NewbieGuidePanel>() is NewbieGuidePanel guide)
+            {
+                CrossBattleTests.Click(guide.firstPlane.transform);
+                CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>() == null ? "" : null, "the guide closed");
+            }
+            EasyJoystick stick = UnityEngine.Object.FindObjectsOfType<EasyJoystick>().Single();
+            Func<UISprite> rocker = () => stick.GetComponentsInChildren<UISprite>(true).SingleOrDefault(s => s.gameObject != stick.deadZoneMask);
+            Do("joystick 1 0");
+            PlayerLoop.Frame();
+            Assert.True(rocker() != null && rocker().gameObject.activeSelf, "the rocker shows while the stick is held");
+            Do("joystick 0 0");
+            PlayerLoop.Frame();
+            Assert.False(rocker().gameObject.activeSelf);
+        }
+    }
+
+    /// <summary>
     /// Job 2 (next-function preview): the HUD shows the next function that opens by level (FunctionOpenAfterConfigTbl) with the
     /// levels still missing, and its button opens that function's panel (once the newbie guide is done with).
     /// </summary>
