@@ -36,6 +36,11 @@ public class MemberAccessView : MonoBehaviour
         EventManager.instance.AddEventListener(EventManager.instance, "GET_MEMBER_LIST_COMP", new EventListener(this.OnGetMemberList), false, false);
     }
 
+    private void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "GET_MEMBER_LIST_COMP", new EventListener(this.OnGetMemberList));
+    }
+
     /// <summary>
     /// Each time the view opens it starts in action-choice mode, with the confirm controls and
     /// checkboxes hidden.
@@ -50,7 +55,7 @@ public class MemberAccessView : MonoBehaviour
         // args[0] must be the List<MemberInfo>; any other payload leaves li null and the loop
         // below throws.
         List<MemberInfo> li = args[0] as List<MemberInfo>;
-        MemberEditItem[] memberEditItemGroup = this.listParent.GetComponentsInChildren<MemberEditItem>();
+        MemberEditItem[] memberEditItemGroup = this.listParent.GetComponentsInChildren<MemberEditItem>(true);
         if (memberEditItemGroup.Length > 0)
         {
             // All existing items are returned to the pool before new ones are taken, so rows from

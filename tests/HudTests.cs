@@ -96,6 +96,32 @@ public class HudTests
     }
 
     /// <summary>
+    /// The joystick's rocker (JoyStickEffect, added to the map's joystick at the first scene entry): while the stick is held a
+    /// half-size copy of its dead-zone sprite shows, and letting go hides it again.
+    /// </summary>
+    [Fact]
+    public void AHeldJoystickShowsItsRocker()
+    {
+        using (var town = new WaysInTests.Town("rocker"))
+        {
+            // The newbie guide holds the joystick until it is closed.
+            if (CrossBattleTests.Active<NewbieGuidePanel>() is NewbieGuidePanel guide)
+            {
+                CrossBattleTests.Click(guide.firstPlane.transform);
+                CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>() == null ? "" : null, "the guide closed");
+            }
+            EasyJoystick stick = UnityEngine.Object.FindObjectsOfType<EasyJoystick>().Single();
+            Func<UISprite> rocker = () => stick.GetComponentsInChildren<UISprite>(true).SingleOrDefault(s => s.gameObject != stick.deadZoneMask);
+            Do("joystick 1 0");
+            PlayerLoop.Frame();
+            Assert.True(rocker() != null && rocker().gameObject.activeSelf, "the rocker shows while the stick is held");
+            Do("joystick 0 0");
+            PlayerLoop.Frame();
+            Assert.False(rocker().gameObject.activeSelf);
+        }
+    }
+
+    /// <summary>
     /// Job 2 (next-function preview): the HUD shows the next function that opens by level (FunctionOpenAfterConfigTbl) with the
     /// levels still missing, and its button opens that function's panel (once the newbie guide is done with).
     /// </summary>
@@ -163,6 +189,29 @@ public class HudTests
                 Assert.Equal(0, (int)rich.Wait(20049)["amount"]);
                 Assert.Equal(0, rich.Count(20048));
             }
+        }
+    }
+
+    /// <summary>
+    /// Two envelopes open (two players' paid recharges): the claim of the first leaves one, the second's, on MoneyPanel;
+    /// the claimed one is not merged back from the pushed list.
+    /// </summary>
+    [Fact]
+    public void AClaimedEnvelopeLeavesOnlyTheOtherOnTheMoneyPanel()
+    {
+        using (var town = new WaysInTests.Town("grabber"))
+        using (var rich = new ServerSocialTests.OtherPlayer(town.server.Port, "rich", "Rich"))
+        using (var richer = new ServerSocialTests.OtherPlayer(town.server.Port, "richer", "Richer"))
+        {
+            CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>(), "the newbie guide").firstPlane.transform);
+            town.server.SetRechargePaidForTest("Rich", 1);
+            town.server.SetRechargePaidForTest("Richer", 1);
+            var panel = QuestJobsTests.Shown<MoneyPanel>();
+            CrossBattleTests.Until(() => panel.nHintLabel.text == "2", "both envelopes");
+            CrossBattleTests.Click(panel.nGetMoneyBt);
+            CrossBattleTests.Until(() => PlayerManager.me.gold == 6, "the hero's share");
+            Assert.Equal("1", panel.nHintLabel.text);
+            Assert.Equal("土豪[f9ff61]【Richer】[-]发放了[f9ff61]充值红包[-]", panel.nDesLabel.text);
         }
     }
 
