@@ -206,8 +206,9 @@ public class HudTests
             CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>(), "the newbie guide").firstPlane.transform);
             town.server.SetRechargePaidForTest("Rich", 1);
             town.server.SetRechargePaidForTest("Richer", 1);
+            // Each envelope pushed shows the panel anew, so the panel is taken once both are listed.
+            CrossBattleTests.Until(() => CrossBattleTests.Active<MoneyPanel>()?.nHintLabel.text == "2", "both envelopes");
             var panel = QuestJobsTests.Shown<MoneyPanel>();
-            CrossBattleTests.Until(() => panel.nHintLabel.text == "2", "both envelopes");
             CrossBattleTests.Click(panel.nGetMoneyBt);
             CrossBattleTests.Until(() => PlayerManager.me.gold == 6, "the hero's share");
             Assert.Equal("1", panel.nHintLabel.text);
