@@ -149,8 +149,12 @@ public class ServerSocialTests
         using (new Module(new PartyProxy(), typeof(PartyCommand)))
         {
             PartyWith(other, "Member");
+            bool live = false;
+            EventListener heard = args => live = true;
+            ProtocolManager.instance.AddProtocolListent(61001, heard);
             other.Send(61001, new JObject { ["channel"] = 3, ["content"] = "gather at the gate" });
-            other.Wait(61001);
+            Pump(() => live);
+            ProtocolManager.instance.RemoveProtocolListent(61001, heard);
             using (new Module(new ChatProxy(), typeof(ChatCommand)))
             {
                 Pump(() => Chat(SendChatMSG.ChatType.Team).Count == 1);
