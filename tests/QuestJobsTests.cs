@@ -313,6 +313,7 @@ public class QuestJobsTests
         using (var town = new WaysInTests.Town("chapter"))
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            Until(() => dungeons.mianChapterInfo, "the main-line state");
             Assert.Equal(2, dungeons.AllMaxChapter());
             Assert.Empty(dungeons.getChapterInfo(1).dungeon_layers);
             Assert.Null(dungeons.getChapterInfo(2));
@@ -336,6 +337,7 @@ public class QuestJobsTests
         using (new WaysInTests.Town("miner"))
         {
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
+            Until(() => dungeons.stateResp != null && dungeons.timesResp != null, "the mine's state and tries");
             Assert.Equal(1, dungeons.stateResp.state);
             Assert.Equal(0, dungeons.timesResp.times);
             Level(40);
