@@ -260,10 +260,20 @@ class NewAccumulativeActivityView : NewActivityChild
             else
             {
                 item = itemDic[j];
+                item.gameObject.SetActive(true);
             }
             item.activityType = (byte)resp.type;
             item.activity_id = resp.activity_id;
             item.updateInfo(reward, itemInfo);
+        }
+        for (int k = rewardList.Count; k < itemDic.Count; k++)
+        {
+            itemDic[k].gameObject.SetActive(false);
+        }
+        itemList.Reposition();
+        foreach (NewActivityRechargeHole oldHole in holeDic.Values)
+        {
+            oldHole.gameObject.SetActive(false);
         }
 
         // Holes follow config order, not the sorted list, because bar positions depend on
@@ -286,6 +296,7 @@ class NewAccumulativeActivityView : NewActivityChild
             else
             {
                 hole = holeDic[reward.id];
+                hole.gameObject.SetActive(true);
             }
 
             int value = itemInfo.conditions[0].value;
@@ -323,6 +334,7 @@ class NewAccumulativeActivityView : NewActivityChild
             lastValue = value;
             hole.Init(value, isFull);
         }
+        holeList.Reposition();
 
         // An amount above the last milestone never set the fill, so the bar shows full; an amount
         // of 0 leaves it empty.
