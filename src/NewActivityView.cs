@@ -74,6 +74,8 @@ public class NewActivityView : Panel
         if (this.GetFunType() == string.Empty)
         {
             toggleList[0].Trigger();
+            UpdateToggle(activityList);
+            CardShine();
         }
         else
         {
