@@ -21,6 +21,11 @@ public class NewCampWarPanel : MonoBehaviour {
         
     }
 
+    void OnDisable()
+    {
+        ProtocolManager.instance.RemoveProtocolListent(18006, CampWarTime);
+    }
+
     void CampWarTime(params object[] args)
     {
         CampBattleTimeResp responseData = args[1] as CampBattleTimeResp;
