@@ -212,7 +212,7 @@ public class NewCampWarShowPanel : Panel {
 		}
 
 		// The self row is created on the first draw and reused afterwards.
-		bool firstShow = currentCount == 0;
+		bool firstShow = poolSelf.ItemCount == 0;
 
 		if(firstShow || allLength == 0)poolSelf.Init();
 
