@@ -27,6 +27,7 @@ public class NewChaptePlane : UIViewBase
     float JIANGE = 30;
     int nChapter = 0;
     int nSelectId = -1;
+    Coroutine mDianCoroutine = null;
 
     public void setInfo(int chapter)
     {
@@ -386,7 +387,11 @@ public class NewChaptePlane : UIViewBase
         }
         DungeonsManager.instance.mLastBTnum[nChapter] = mHasBTnum;
                  
-        this.StartCoroutine(CreateDianCoroutine(beginCur, mHasBTnum));
+        if (mDianCoroutine != null)
+        {
+            this.StopCoroutine(mDianCoroutine);
+        }
+        mDianCoroutine = this.StartCoroutine(CreateDianCoroutine(beginCur, mHasBTnum));
 
         //判断锁状态
         if (!mIsOpenExBT[0] || !scir_DungeonsView.nIsSelectTop)
