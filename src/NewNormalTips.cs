@@ -283,9 +283,20 @@ public class NewNormalTips : UIViewBase {
     float xStartPos = 5;
 
     List<UIWidget> mWidgetList = new List<UIWidget>();
+    List<GameObject> mPropertyRows = new List<GameObject>();
     private void Begin()
     {
         mWidgetList.Clear();
+        TotalHeight = 0;
+        descHeight = 0;
+        offsetHeight = 0;
+        subPropertyHeight = 0;
+        frameStartYPosi = 0;
+        for (int i = 0; i < mPropertyRows.Count; i++)
+        {
+            Destroy(mPropertyRows[i]);
+        }
+        mPropertyRows.Clear();
     }
 
     /// <summary>
@@ -373,6 +384,7 @@ public class NewNormalTips : UIViewBase {
                 Frame.gameObject.transform.localPosition = new Vector3(Frame.gameObject.transform.localPosition.x, Frame.gameObject.transform.localPosition.y - frameStartYPosi, 0);
                 scroView.gameObject.transform.localPosition = new Vector3(scroView.gameObject.transform.localPosition.x, scroView.gameObject.transform.localPosition.y - frameStartYPosi / 2, 0);
                 scroView.panel.baseClipRegion = new Vector4(scroView.panel.baseClipRegion.x, scroView.panel.baseClipRegion.y, scroView.panel.baseClipRegion.z, scroView.panel.baseClipRegion.w - frameStartYPosi);
+                frameStartYPosi = 0;
             }
             Frame.height = nBack.height + (int)Frame.transform.localPosition.y - 38;
         }
@@ -658,8 +670,7 @@ public class NewNormalTips : UIViewBase {
                 offsetHeight = nItemDec0.height + 70;
             }
 
-            // descHeight is added to, not assigned, so repeated calls on the same instance keep
-            // growing it.
+            // descHeight is added to, not assigned; Begin resets it for each item shown.
             descHeight += 20;
             descHeight += line.height + nItemDec1.height + 15 + nItemDec0.height;
             TotalHeight = TotalHeight == 0 ? descHeight : TotalHeight;
@@ -918,6 +929,7 @@ public class NewNormalTips : UIViewBase {
         tpv.addPersent = addPersent;
         tpv.setInfo(tp, (int)17, NGUIText.Alignment.Left);
         obj.gameObject.transform.parent = itemBody.gameObject.transform;
+        mPropertyRows.Add(obj);
         obj.gameObject.transform.localPosition = new Vector3(xStartPos, -TotalHeight, 0);
         obj.gameObject.transform.localScale = Vector3.one;
         TotalHeight += 27;
