@@ -114,6 +114,10 @@ public class NewbieGuideManager : ManagerTemplate<NewbieGuideManager>
         // The server list replaces all local records, so a guide marked locally but not yet echoed
         // back is dropped until the next sync.
         PlayerNewRecordDataResp resq = args[1] as PlayerNewRecordDataResp;
+        if (resq == null || resq.list == null)
+        {
+            return;
+        }
 
         mNewGuideOverList.Clear();
         for ( int i = 0; i < resq.list.Length; ++i )
