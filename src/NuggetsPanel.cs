@@ -182,7 +182,7 @@ public class NuggetsPanel : Panel
             {
                 // Also stores the next VIP level that the CountNotEnough click uses in its prompt.
                 mResetType = GetResetChallengeTimesType(out mNextVIPLevel);
-                if (mResetType == ResetVIP.CurVIP&&ManagerTemplate<VipManager>.instance.GetVipPrivilegeInt(PlayerManager.me.vip, VipManager.PrivilegeType.GuildDungeonResetNum)> ManagerTemplate<GuildManager>.instance.mDGSSR.reset_times)
+                if (mResetType == ResetVIP.CurVIP&&ManagerTemplate<VipManager>.instance.GetVipPrivilegeInt(PlayerManager.me.vip, VipManager.PrivilegeType.GuildDungeonResetNum)> (ManagerTemplate<GuildManager>.instance.mDGSSR == null ? 0 : ManagerTemplate<GuildManager>.instance.mDGSSR.reset_times))
                 {
                     type = ButtonType.CanReset;
                 }
