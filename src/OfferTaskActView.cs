@@ -50,9 +50,10 @@ public class OfferTaskActView : UIViewBase
             }
             // dailyOffer is only set inside setInfo when resp is non-null, so setInfo must run
             // before this click.
-            if (taskInfo == null && resp != null && dailyOffer != null)
+            if (taskInfo == null)
             {//今天的任务已经完成了
-                NpcManager.instance.GuildToNpc(dailyOffer.npc);
+                if (resp != null && dailyOffer != null)
+                    NpcManager.instance.GuildToNpc(dailyOffer.npc);
             } else if (taskInfo.status == 4)
             {//此任务完成，去领取
                 NpcManager.instance.GuildToNpc(dailyOffer.npc);
