@@ -366,7 +366,7 @@ public class OfferTaskView :Panel{
                 // the panel.
                 if (taskInfo.status == TaskStatus.COMPLETE_WITHOUT_MINUS || taskInfo.status == TaskStatus.NORMAL)
                 {
-                    taskInitShow(dailyOfferTaskResp.color);
+                    taskInitShow(4);
                 }
                 else
                 {
@@ -438,7 +438,7 @@ public class OfferTaskView :Panel{
 
         btnReceive.isEnabled = true;
         // Reroll is disabled at colour 4, matching the check in onBtnRefresh.
-        if (dailyOfferTaskResp.color == 4)
+        if (color == 4)
         {
             btnRefresh.isEnabled = false;
         }else
@@ -590,6 +590,11 @@ public class OfferTaskView :Panel{
 
             // Slots are reparented under the grid so Reposition lays them out.
             NGUITools.AddChild(this.gr.gameObject, iconData.gameObject, false);
+        }
+
+        for (int i = rewardGoodsList.Count; i < rewardSlot.Count; i++)
+        {
+            rewardSlot[i].gameObject.SetActive(false);
         }
 
         this.gr.Reposition();
