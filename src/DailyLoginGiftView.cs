@@ -97,7 +97,11 @@ public class DailyLoginGiftView : Panel
         go.transform.localPosition = OneDayLoginObj.gameObject.transform.localPosition - vector;
         go.transform.localScale = OneDayLoginObj.transform.localScale;
 
-        _OneDayLoginGift.setOneDayLoginPanelDeta(GetCfgData(day));
+        LoginRewardData cfgData = GetCfgData(day);
+        if (cfgData != null)
+        {
+            _OneDayLoginGift.setOneDayLoginPanelDeta(cfgData);
+        }
 
         if (day <= this.stateData.login_reward_data.Length)
         {

@@ -118,7 +118,11 @@ public class LoginAwardView : UIViewBase ,IViewDataUpdate {
         mNewtype.SetActive(true);
         // Uses the day field, which CreateAwardList sets as position + 1, not the entry's own day
         // value.
-        dailyRewards.setOneDayLoginPanelDeta(GetCfgData(day));
+        Config.LoginRewardData cfgData = GetCfgData(day);
+        if (cfgData != null)
+        {
+            dailyRewards.setOneDayLoginPanelDeta(cfgData);
+        }
         if (day <= stateData.login_reward_data.Length)
         {
             dailyRewards.SetState(playerLoginRewardDataInfo);

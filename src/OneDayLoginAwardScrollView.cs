@@ -22,7 +22,11 @@ public class OneDayLoginAwardScrollView : MonoBehaviour
         {
             return;
         }
-        mOneDayLoginAward.setOneDayLoginPanelDeta(GetCfgData(info.day));
+        Config.LoginRewardData cfgData = GetCfgData(info.day);
+        if (cfgData != null)
+        {
+            mOneDayLoginAward.setOneDayLoginPanelDeta(cfgData);
+        }
 
         // State is only applied to days inside the daily gift response's range; days past it keep
         // the button state from earlier use.
