@@ -181,10 +181,14 @@ public class OpenServicePanel : UIViewBase
                 else
                 {
                     hidetoggle[i].SetActive(true);
+                    if (i < basetoggle.Count)
+                    {
+                        basetoggle[i].gameObject.SetActive(false);
+                    }
                 }
             }
             SetToggleDesc();
-            if (isFirst)
+            if (isFirst && openserviceResp.open_activity_rank.Length > 0)
             {
                 // On first open the newest contest (the last entry) is selected, and the strip is
                 // scrolled toward it.
@@ -209,7 +213,7 @@ public class OpenServicePanel : UIViewBase
             {
                 // Every selected tab reloads the page. Only one should be on, because they are a
                 // toggle group.
-                if (basetoggle[i].value && (openserviceResp.open_activity_rank[i] != null))
+                if (basetoggle[i].value && i < openserviceResp.open_activity_rank.Length && (openserviceResp.open_activity_rank[i] != null))
                 {
                     nPageClone.SetActive(true);
                     OpenServicePage page = (nPageClone.instance as OpenServicePage);
