@@ -18,6 +18,10 @@ public class PackageLoaderManager : ManagerTemplate<PackageLoaderManager>
     {
         List<VersionVO> resList = new List<VersionVO>();
         PackageDownloadStrategy stragegy = GetStrategyByLvType(lv);
+        if (stragegy == null)
+        {
+            return false;
+        }
         foreach (string fileName in stragegy.resList)
         {
             string realFileName = string.Empty;
@@ -48,8 +52,8 @@ public class PackageLoaderManager : ManagerTemplate<PackageLoaderManager>
     {
         return _tpl.data.Find((PackageDownloadStrategy e) =>
         {
-            // Only strategy type 1 rows are searched; with no match stragegy is null and the
-            // foreach above throws.
+            // Only strategy type 1 rows are searched; with no match null is returned and the
+            // caller skips the check.
             return (e.strategyType == 1) && (e.lv == lv);
         });
     }
