@@ -61,7 +61,7 @@ public class ParalysisBuffEffectAction : ITickObject
             DestoryEffect();
             return;
         }
-        if (!EffectAvatar.PlayerVO.buffVO.hasBuff(BuffInfo.buffid))
+        if (BuffInfo != null && !EffectAvatar.PlayerVO.buffVO.hasBuff(BuffInfo.buffid))
         {
             DestoryEffect();
             return;
