@@ -632,9 +632,9 @@ public class PartyManager : ManagerTemplate<PartyManager>
 
             if (tbCfg != null)
             {
-                // The level must be strictly above minLevel. With minLevel 30, a level-30 player
+                // The level must be at least minLevel. With minLevel 30, a level-29 player
                 // gets the "not enough level" tip.
-                if (tbCfg.minLevel < PlayerManager.me.lv)
+                if (tbCfg.minLevel <= PlayerManager.me.lv)
                 {
                     var req = new DungeonTeamStartReq();
                     ProtocolManager.instance.SendMessage((int)ProtocolConfig.ServerMsgId.DungeonTeamStartReq, req);

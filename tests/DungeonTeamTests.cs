@@ -59,6 +59,31 @@ public class DungeonTeamTests
     }
 
     /// <summary>
+    /// Team dungeon Wolf Den (TeamBossDataTbl 1, level 1): when a third member joins, the leader is offered to go
+    /// (PartyManager.FullMenberHandle), and its OK, at exactly the dungeon's level, starts it (13403) and moves him in.
+    /// </summary>
+    [Fact]
+    public void AFullPartyStartsItsDungeonAtExactlyItsLevel()
+    {
+        using (var town = new WaysInTests.Town("wolfleader"))
+        using (var first = new ServerSocialTests.OtherPlayer(town.server.Port, "wolfone", "WolfOne"))
+        using (var second = new ServerSocialTests.OtherPlayer(town.server.Port, "wolftwo", "WolfTwo"))
+        {
+            Assert.Equal(1, PlayerManager.me.lv);
+            ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Dungeons/DungeonTeamPanel");
+            Click(Until(() => Active<DungeonTeamMapView>(), "the team dungeons").CreateOrFindMenberBtn);
+            foreach (var joiner in new[] { first, second })
+            {
+                joiner.Send(13400, new JObject { ["index"] = 1 });
+                joiner.Send(13026, new JObject { ["agree_or_reject"] = 1, ["team_id"] = (long)joiner.Wait(13400)["teams"][0]["team_id"] });
+                joiner.Wait(13021);
+            }
+            Click(Until(() => Active<TipPanel>(), "the full party's offer").BtnOK);
+            Until(() => MapSceneManager.curMapID == 2051 && !MapSceneManager.instance.isLoadingScene, "the Wolf Den");
+        }
+    }
+
+    /// <summary>
     /// VIP dungeons (DungeonTbl type 1005, VipDungeonItem's challenge 32001): at VIP 0 the Gilded
     /// Vault is locked by the client's rule (CheckDungeonActive); at its VIP level (only a test sets
     /// one) it opens.
