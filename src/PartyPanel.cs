@@ -147,6 +147,7 @@ public class PartyPanel : Panel
     // 显示选择队伍挑战副本面板  (dungeonId = -1,,说明不是设置当前副本，不打开详情)
     public void ShowSelectDungeonPanel(int dungeonId = -1)
     {
+        _createParty = false;
         SelectDungeonPanel.gameObject.SetActive(true);
         if (dungeonId == -1)
         {
