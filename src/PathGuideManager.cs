@@ -127,6 +127,13 @@ public class PathGuideManager : ManagerTemplate<PathGuideManager> {
     void OnPlayerEnteredScene(params object[] args){
         // A non-null path means the scene load came from taking a portal, so the next hop is taken
         // from the front of the chain.
+        if (finalPath != null && finalPath.Count == 0) {
+            //已走完所有传送门，进入目标场景
+            finalPath = null;
+            if (_worldGuideTargetSceneId == 0) {
+                return;
+            }
+        }
         if (finalPath != null) {  //按传送门进入下个场景
             //目前发现已经到达传送门，并且已经传送完成，进入新的场景
             if(finalPath.Count > 0){
@@ -253,9 +260,9 @@ public class PathGuideManager : ManagerTemplate<PathGuideManager> {
                     continue;
                 }
                 SceneNode node = new SceneNode(curSceneId, sceneId, id);
-                // Only exact duplicates still waiting in the frontier are skipped; already
-                // expanded scenes can be queued again, which is why the cap above is needed.
-                if(isInPathSceneList(node)){
+                // Scenes already expanded or already waiting in the frontier are skipped; the cap
+                // above still guards against runaway searches.
+                if(isInPathSceneList(node) || findedPathList.Exists(e => e.curSceneID == sceneId) || scenePathList.Exists(e => e.curSceneID == sceneId)){
                     continue;
                 }
                 scenePathList.Add(node);
@@ -273,7 +280,7 @@ public class PathGuideManager : ManagerTemplate<PathGuideManager> {
     }
     bool isInPathSceneList(SceneNode node){
         foreach(SceneNode sceneNode in scenePathList){
-            if(sceneNode.Equals(node)){
+            if(sceneNode.EqualsValue(node)){
                 return true;
             }
         }
