@@ -101,6 +101,7 @@ public class PersonalDungeonItem : MonoBehaviour
 	 		if (isUnlock)
 	 		{
 	 			UnlockMask.SetActive(false);
+	 			btnChallenge.isEnabled = true;
 	           	btnChallenge.gameObject.SetActive(singleDungeon == null || singleDungeon.times < template.enterCount);
 	        }
 	        else
@@ -208,9 +209,9 @@ public class PersonalDungeonItem : MonoBehaviour
 				slot.gameObject.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 				slotList.Add(slot);
 			}
-			slotList[i].txtItemNum.color = Color.white;
+			slotList[Mathf.Min(i, slotList.Count - 1)].txtItemNum.color = Color.white;
 			// The count label is hidden for goods of type 1.
-			slotList[i].txtItemNum.gameObject.SetActive(goodsCfg.type != 1);
+			slotList[Mathf.Min(i, slotList.Count - 1)].txtItemNum.gameObject.SetActive(goodsCfg.type != 1);
         }
         gridItemList.Reposition();
         
