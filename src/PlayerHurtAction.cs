@@ -212,7 +212,7 @@ public class PlayerHurtAction : DelayTickOBJ
                 ZALMERIOBaseEngine.AddTickObject(new AvatarDeadAction(0, targetAvatarData, effectData.attack_id == PlayerManager.me.id || PlayerManager.me.id == targetId, deltVec, CanPlaySound() && !isPlaySound));
             }
         }
-        else if (targetAvatarData != null && targetAvatarData.AvatarView != null &&  targetAvatarData.PlayerVO.isDead() )
+        else if (targetAvatarData != null && targetAvatarData.AvatarView != null && targetAvatarData.PlayerVO != null && targetAvatarData.PlayerVO.isDead() )
         {
             if (effectData.attack_id == PlayerManager.me.id && MapChestManager.instance.IsInChestActivity())
             {
