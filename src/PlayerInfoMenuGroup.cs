@@ -305,6 +305,7 @@ public class PlayerInfoMenuGroup:MonoBehaviour {
 	int last_lv = -1;
     long LastProcess = 0;
     bool isUping = false;
+    Coroutine expRoutine = null;
     public void updatePlayerInfo(PlayerAllInfo data)
     {
         if (data == null)
@@ -331,8 +332,8 @@ public class PlayerInfoMenuGroup:MonoBehaviour {
                 // unless an animation is already running.
                 if (exp * 10 > data.max_exp)
                 {
-                    StopAllCoroutines();
-                    StartCoroutine(Exp_IEnumerator(exp, data));
+                    if (expRoutine != null) StopCoroutine(expRoutine);
+                    expRoutine = StartCoroutine(Exp_IEnumerator(exp, data));
                 }else
                 {
                     if (!isUping)
@@ -349,8 +350,8 @@ public class PlayerInfoMenuGroup:MonoBehaviour {
                 exp = last_maxexp - last_exp + data.exp;
                 if (exp * 10 > last_maxexp)
                 {
-                    StopAllCoroutines();
-                    StartCoroutine(Exp_IEnumerator(exp, data));
+                    if (expRoutine != null) StopCoroutine(expRoutine);
+                    expRoutine = StartCoroutine(Exp_IEnumerator(exp, data));
                 }
                 else
                 {
@@ -365,8 +366,8 @@ public class PlayerInfoMenuGroup:MonoBehaviour {
                 // On a jump of several levels or a lower level, the gain counts only the old
                 // level's remainder plus the new exp, and it is always animated.
                 exp = last_maxexp - last_exp + data.exp;
-                StopAllCoroutines();
-                StartCoroutine(Exp_IEnumerator(exp, data));
+                if (expRoutine != null) StopCoroutine(expRoutine);
+                expRoutine = StartCoroutine(Exp_IEnumerator(exp, data));
             }
           
         }
