@@ -361,11 +361,11 @@ public class PlayerInputManager :ManagerTemplate<PlayerInputManager>, ITickObjec
 				{
 					if( playerAniContoller.directionStatus==PlayerAniConifg.directionStatus.NORTHWEST)
 					{
-						lastSubDirection=PlayerAniConifg.directionStatus.NORTH;
+						lastAddDirection=PlayerAniConifg.directionStatus.NORTH;
 					}
 					else
 					{
-						lastSubDirection=(PlayerAniConifg.directionStatus)((int)playerAniContoller.directionStatus+1);
+						lastAddDirection=(PlayerAniConifg.directionStatus)((int)playerAniContoller.directionStatus+1);
 					}
 					
 				}
@@ -373,6 +373,8 @@ public class PlayerInputManager :ManagerTemplate<PlayerInputManager>, ITickObjec
 				{	
 					playerAniContoller.changeActionStatus(PlayerAniConifg.actionStatus.IDEL);
 					ManagerTemplate<PlayerManager>.instance.SynPlayerMove(heroData.curGridPos, true, false);
+					lastSubDirection=PlayerAniConifg.directionStatus.None;
+					lastAddDirection=PlayerAniConifg.directionStatus.None;
 				}
 				// Returning here leaves speed and stepCount unchanged, so nothing moves on this
 				// frame.
@@ -438,6 +440,11 @@ public class PlayerInputManager :ManagerTemplate<PlayerInputManager>, ITickObjec
 	
 	void On_JoystickMoveStart (MovingJoystick move)
 	{
+        if (stepCount == 0)
+        {
+            toPos = PathGridComp.PathTerrain.GetNode(ManagerTemplate<PlayerManager>.instance.playerView.transform.position);
+        }
+
         FightManager.CleanAutoATKState();
 
         EventManager.instance.DispatchEvent(EventManager.instance, "USER_INPUT");

@@ -122,6 +122,35 @@ public class HudTests
     }
 
     /// <summary>
+    /// The joystick against the town's west wall (PlayerInputManager): held into it, the hero tries the neighbouring
+    /// directions and stops where he is; pushed the other way, he walks off.
+    /// </summary>
+    [Fact]
+    public void AJoystickHeldIntoAWallStopsTheHeroAndLetsHimWalkOff()
+    {
+        using (var town = new WaysInTests.Town("wallpusher"))
+        {
+            if (CrossBattleTests.Active<NewbieGuidePanel>() is NewbieGuidePanel guide)
+            {
+                CrossBattleTests.Click(guide.firstPlane.transform);
+                CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>() == null ? "" : null, "the guide closed");
+            }
+            Transform hero = ManagerTemplate<PlayerManager>.instance.playerView.transform;
+            Func<Vector2> cell = () => MapSceneManager.PathGrid.GetNode(hero.position);
+            Do("joystick -1 0");
+            for (int i = 0; i < 3000 && cell().x > 1; i++)
+                PlayerLoop.Frame();
+            Vector2 atWall = cell();
+            PlayerLoop.Run(60);
+            Assert.Equal(atWall, cell());
+            Do("joystick 1 0");
+            PlayerLoop.Run(300);
+            Do("joystick 0 0");
+            Assert.True(cell().x > atWall.x, "the hero walked off the wall");
+        }
+    }
+
+    /// <summary>
     /// Job 2 (next-function preview): the HUD shows the next function that opens by level (FunctionOpenAfterConfigTbl) with the
     /// levels still missing, and its button opens that function's panel (once the newbie guide is done with).
     /// </summary>
