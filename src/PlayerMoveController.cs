@@ -244,11 +244,11 @@ public class PlayerMoveController : MonoBehaviour
                 playerData.curGridPos = CurToPositonGrid;
 
                 Vector3 tempTar = Vector3.zero;
-                if (MapSceneManager.PathGrid != null)
+                if (MapSceneManager.PathGrid != null && CurToPositonGrid != Vector2.zero)
                 {
-                    // tempTar is computed but never applied; the character is not moved to the
-                    // cell center here.
+                    // The character is snapped to the cell center here.
                     tempTar = MapSceneManager.PathGrid.GetCellCenter((int)CurToPositonGrid.x, (int)CurToPositonGrid.y);
+                    playerTransform.position = new Vector3(tempTar.x, tempTar.y, playerTransform.position.z);
                 }
 
                 if (aniContorl != null && playerData.isDead() == false)
@@ -317,9 +317,9 @@ public class PlayerMoveController : MonoBehaviour
             return;
         }
 
-        // When the queue is empty, the new target replaces the current one instead of queuing, so
-        // a target issued mid-walk overrides the remaining path.
-        if (toPositionQueue.Count == 0)
+        // When no walk is in progress, the new target becomes the current one; otherwise it is
+        // queued behind the remaining path.
+        if (toPositionQueue.Count == 0 && CurToPositonGrid == Vector2.zero)
         {
             CurToPositonGrid = toGridPos;
         }

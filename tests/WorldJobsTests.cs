@@ -368,6 +368,22 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Job 61: a second player's move of more than four cells (a jump, PlayerMoveController.MoveToGrid) puts its avatar on that cell at once.</summary>
+    [Fact]
+    public void AnotherPlayersJumpPutsItsAvatarThere()
+    {
+        using (var town = new WaysInTests.Town("jumpseer"))
+        using (var other = new ServerSocialTests.OtherPlayer(town.server.Port, "jumper", "Jumper"))
+        {
+            other.Send(12001, new JObject());
+            PlayerVO seen = Until(() => Avatars(PlayerData.PlayerType.Player).FirstOrDefault(v => v != PlayerManager.heroVO), "the other player");
+            other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 27, ["pos_y"] = 20, ["mode"] = 0 });
+            Until(() => seen.curGridPos == new Vector2(27, 20) ? "" : null, "it there");
+            Vector3 centre = MapSceneManager.PathGrid.GetCellCenter(27, 20);
+            Assert.Equal((centre.x, centre.y), (seen.transform.position.x, seen.transform.position.y));
+        }
+    }
+
     /// <summary>Job 23 (NPC shop): a buy the character's level is too low for (the goods' buyCond) is refused with its tip.</summary>
     [Fact]
     public void AShopBuyAboveTheLevelShowsItsTip()
