@@ -675,6 +675,7 @@ public class PlayerVO : MonoBehaviour
 
         //restore player info to default values.
         mineCount = 0;
+        isBoss = false;
         _buffVO.Reset();
         _playerInfo = new NetProtocol.PlayerAllInfo();
     }
