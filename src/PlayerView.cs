@@ -170,6 +170,14 @@ public class PlayerView : MonoBehaviour, IMapDepth
         npcTaskHint.gameObject.SetActive(false);
     }
 
+    void OnDestroy()
+    {
+        if (npcTaskHint != null)
+        {
+            EventManager.instance.RemoveEventListener(EventManager.instance, "ENTER_CROSS_FIGHT_SCENE", UpdateHead);
+        }
+    }
+
     void OnDisable()
     {
         // Only NPCs subscribe to UPDATE_TASK_LIST in Init, so only they unsubscribe here.
@@ -851,7 +859,7 @@ public class PlayerView : MonoBehaviour, IMapDepth
                 {
                     // Letter escorts only change the header. True and follow escorts need a cart,
                     // and the cart is replaced when its config id differs from this entry.
-                    for (int i = 0; i < item.extra_data.Length; i++)
+                    for (int i = 0; item.extra_data != null && i < item.extra_data.Length; i++)
                     {
                         CfgSingleEscort singleEscortCfg = ManagerTemplate<TaskManager>.instance.GetSingleEscortCfg(item.extra_data[i]);
                         if (singleEscortCfg != null)
