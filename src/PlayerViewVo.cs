@@ -31,6 +31,7 @@ public class PlayerViewVo
         Lastdonate = playerVO.playerInfo.donate;
         lastCrossFightpoint = playerVO.playerInfo.cross_fight_point;
         lastPkHonor = playerVO.playerInfo.pk_honor;
+        LastInnerValue = playerVO.playerInfo.inner_value;
     }
     private int LastLevel;
     private int LastBindCoin;
