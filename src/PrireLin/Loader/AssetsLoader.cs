@@ -28,6 +28,7 @@ namespace PrireLin.Loader
         private bool _isLoadComplete;
         private AssetBundle _bundle;
         private string _id;
+        private bool _isLoadError;
 
         /// <summary>
         /// 加载完成的回调函数，该函数传入该类的对象loader：
@@ -165,6 +166,7 @@ namespace PrireLin.Loader
                     {
                         return;
                     }
+                    queueLoadCount++;
                     loader._Load(loader.versionVO);
                 }
             }   
@@ -188,6 +190,12 @@ namespace PrireLin.Loader
                         preLoaderQueue.Enqueue(_als[v.id]);
                     }
                 }
+            }
+            else if (_als[v.id]._isLoadError)
+            {
+                _als[v.id]._loadComplete.Clear();
+                _als[v.id]._loadError.Clear();
+                _als[v.id]._Load(v);
             }
 
             _als[v.id].SetLoadCallBack(loadComplete, loadError);
@@ -239,6 +247,7 @@ namespace PrireLin.Loader
             if(preLoaderKey.Contains(_versionVO.id))
             {
                 preLoaderKey.Remove(_versionVO.id);
+                if (!preLoaderQueue.Contains(this)) queueLoadCount--;
             }
             _versionVO = null;
 
@@ -274,6 +283,7 @@ namespace PrireLin.Loader
         private void _Load(VersionVO v)
         {
             _versionVO = v;
+            _isLoadError = false;
 
             string basePath = (_versionVO.shouldUpdate ? ZALMERIOBaseEngine.HOST : (_versionVO.existCacheVersion ?  ZALMERIOBaseEngine.CACHE_ASSETS_PATH : ZALMERIOBaseEngine.DATA_PATH));
 
@@ -452,6 +462,7 @@ namespace PrireLin.Loader
         }
         private void resLoadError()
         {
+            _isLoadError = true;
             try
             {
                 for (int i = 0; i < _loadError.Count; ++i)
