@@ -7,6 +7,10 @@ namespace PrireLin.Managers
     {
 		private WeakReference _weakReference;
 
+		private System.Reflection.MethodInfo _method;
+
+		private Type _delegateType;
+
 		private Delegate _listener;
 
         private bool _needCheckNull;
@@ -15,9 +19,11 @@ namespace PrireLin.Managers
 
         public EventReference(Delegate listener, bool useWeakReference, bool isOnce)
 		{
-            if (useWeakReference)
+            if (useWeakReference && listener.Target != null && listener.GetInvocationList().Length == 1)
 			{
-				_weakReference = new WeakReference( listener );
+				_weakReference = new WeakReference( listener.Target );
+				_method = listener.Method;
+				_delegateType = listener.GetType();
 			}
 			else
 			{
@@ -41,7 +47,8 @@ namespace PrireLin.Managers
 				}
 				else if (_weakReference != null)
 				{
-                    return _weakReference.Target as Delegate;
+                    object target = _weakReference.Target;
+                    return target != null ? Delegate.CreateDelegate(_delegateType, target, _method) : null;
 				}
 				else
 				{
