@@ -431,6 +431,7 @@ namespace PrireLin.Managers
         {
             // Errors are logged, not thrown.
             string srcUrl = ZALMERIOBaseEngine.CACHE_ASSETS_PATH + url;
+            content = null;
             
             if (File.Exists(srcUrl))
             {
