@@ -52,6 +52,11 @@ public class Radar : MonoBehaviour
         PrireLin.Managers.EventManager.instance.RemoveEventListener(EventManager.instance, "HERO_DIRECTION_CHANGE", _OnUpdateFocusDirection);
     }
 
+    void Update()
+    {
+        Detect();
+    }
+
     /// <summary>
     /// 更新视角方向
     /// </summary>
