@@ -16,7 +16,7 @@ public class RareWeaponRefreshView : UIViewBase
 
     Config.RefreshGodWeaponDataCfg nItemCfg;
 
-    NetProtocol.GodWeaponPracInfoResp nRespAll;
+    static NetProtocol.GodWeaponPracInfoResp nRespAll;
     void OnEnable()
     {
         // Redraws from the manager's cached response each time the view is shown.
@@ -55,6 +55,7 @@ public class RareWeaponRefreshView : UIViewBase
        int i = 0;
         // ql is a running total of attribute values per index over the stages passed so far.
         Dictionary<byte, long> ql = new Dictionary<byte, long>();
+        bool addTotals = Resp != nRespAll;
         NetProtocol.GodWeaponPracInfo resp = null;
        foreach (var item in Resp.god_weapon_prac_infos)
        {
@@ -67,9 +68,9 @@ public class RareWeaponRefreshView : UIViewBase
                {
                    if (ql.ContainsKey(resp.cur_attrs[j].index))
                    {
-                       // These += lines change the response objects themselves, so a second
-                       // UpdatePanel on the same response adds the totals again.
-                       resp.cur_attrs[j].data += ql[resp.cur_attrs[j].index];
+                       // These += lines change the response objects themselves, so they run
+                       // only the first time UpdatePanel sees a given response.
+                       if (addTotals) resp.cur_attrs[j].data += ql[resp.cur_attrs[j].index];
                    }
                    else
                    {
@@ -85,7 +86,7 @@ public class RareWeaponRefreshView : UIViewBase
                {
                    if (ql.ContainsKey(resp.cur_attrs[j].index))
                    {
-                       resp.cur_attrs[j].data += ql[resp.cur_attrs[j].index];
+                       if (addTotals) resp.cur_attrs[j].data += ql[resp.cur_attrs[j].index];
                    }
                    else
                    {
@@ -101,7 +102,7 @@ public class RareWeaponRefreshView : UIViewBase
                {
                    if (ql.ContainsKey(resp.cur_attrs[j].index))
                    {
-                       resp.cur_attrs[j].data += ql[resp.cur_attrs[j].index];
+                       if (addTotals) resp.cur_attrs[j].data += ql[resp.cur_attrs[j].index];
                    }
                    else
                    {

@@ -104,6 +104,43 @@ public class GrowthJobsTests
         }
     }
 
+    /// <summary>God-weapon refining (job 32): the fighting weapon's page adds the kept values of the waiting weapon before it; the
+    /// god-weapon panel closed and opened again shows the same values, not the totals added once more.</summary>
+    [Fact]
+    public void RefiningPageShowsTheSameValuesWhenOpenedAgain()
+    {
+        using (var town = new WaysInTests.Town("Refiner2"))
+        {
+            var battle = ManagerTemplate<CrossServiceBattleManager>.instance;
+            int[] ids = ConfigDataManage.getInstance().DataActiveGodWeaponCfgTbl.data.Where(c => c.career == PlayerManager.me.career).Select(c => c.id).ToArray();
+            CrossBattleTests.Gm("!goods 800001 9");
+            CrossBattleTests.Gm("!money coin 5000");
+            CrossBattleTests.Until(() => ItemManager.instance.SpecifyItemCount(800001) == 9 && PlayerManager.me.coin >= 5000, "the ore and coin");
+            // The second weapon goes out to fight first; the first one waits.
+            Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponActReq { cfg_id = ids[1] }, RareWeaponNotes.RARE_WEAPON_ACTIVE_REQ);
+            CrossBattleTests.Until(() => battle.godWeaponInfoResp?.god_weapons.Any(w => w.cfg_id == ids[1] && w.state == 1) == true, "the fighting weapon");
+            Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponActReq { cfg_id = ids[0] }, RareWeaponNotes.RARE_WEAPON_ACTIVE_REQ);
+            CrossBattleTests.Until(() => battle.godWeaponInfoResp?.god_weapons.Any(w => w.cfg_id == ids[0] && w.state == 2) == true, "the waiting weapon");
+            Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponPracReq { cfg_id = ids[0], type = 0 }, RareWeaponNotes.RARE_WEAPON_REFRESH_REQ);
+            CrossBattleTests.Until(() => battle.godWeaponPracInfoResp.god_weapon_prac_infos.First(w => w.cfg_id == ids[0]).last_attrs.Length > 0, "the roll");
+            Facade.Instance.SendNotification(RareWeaponCommand.NAME, new GodWeaponSaveReq { cfg_id = ids[0] }, RareWeaponNotes.RARE_WEAPON_REFRESH_KEEP_REQ);
+            CrossBattleTests.Until(() => battle.godWeaponPracInfoResp.god_weapon_prac_infos.First(w => w.cfg_id == ids[0]).last_attrs.Length == 0, "the roll kept");
+            string[] kept = battle.godWeaponPracInfoResp.god_weapon_prac_infos.First(w => w.cfg_id == ids[0]).cur_attrs.Select(a => a.data.ToString()).ToArray();
+            Assert.Contains(kept, v => v != "0");
+
+            Func<string[]> shown = () =>
+            {
+                UIManager.instance.ShowUIPanel("UI/Prefab/RareEquip/RareComPanel");
+                RareWeaponRefreshInfo info = CrossBattleTests.Until(() => CrossBattleTests.Active<RareWeaponRefreshInfo>(), "the refining page");
+                return info.nPropertyItems.Where(i => i.gameObject.activeSelf).Select(i => i.PropertyNum.text).ToArray();
+            };
+            Assert.Equal(kept, shown());
+            UIManager.instance.CloseUIPanel("UI/Prefab/RareEquip/RareComPanel");
+            CrossBattleTests.Until(() => CrossBattleTests.Active<RareWeaponRefreshInfo>() == null, "the panel closed");
+            Assert.Equal(kept, shown());
+        }
+    }
+
     /// <summary>God armour (job 32): the info lists the two open pieces; a level paid with the second cost (coin) raises the chosen piece, and its HP counts in the power, as the piece's and the page's power tell.</summary>
     [Fact]
     public void GodArmourLevelsWithCoin()
