@@ -144,6 +144,10 @@ public class RareWearProperty : MonoBehaviour {
     
     public void SetCostShow(params object[] args)
     {
+        if (_pracfg == null)
+        {
+            return;
+        }
         UpdateCostShow();
     }
 
