@@ -137,18 +137,18 @@ public class ReviveView : Panel
         itemNum.text = "拥有玫瑰: " + mCurMeiGui.ToString();
 
         // Any result other than the rose item id is a diamond sprite name; that branch shows the
-        // bind_gold amount.
+        // gold or bind_gold amount matching the sprite.
         string resID = GetReviveCostSp();
         switch (resID)
         {
             default:
                 if (canRelive)
                 {
-                    txtReviveCost.text = ManagerTemplate<PlayerManager>.instance.nowReliveCast.bind_gold.ToString();
+                    txtReviveCost.text = (resID == "RN_diamond01" ? ManagerTemplate<PlayerManager>.instance.nowReliveCast.gold : ManagerTemplate<PlayerManager>.instance.nowReliveCast.bind_gold).ToString();
                 }
                 else
                 {
-                    txtReviveCost.text = "[7d7d7d]" + ManagerTemplate<PlayerManager>.instance.nowReliveCast.bind_gold + "[-]";
+                    txtReviveCost.text = "[7d7d7d]" + (resID == "RN_diamond01" ? ManagerTemplate<PlayerManager>.instance.nowReliveCast.gold : ManagerTemplate<PlayerManager>.instance.nowReliveCast.bind_gold) + "[-]";
                 }
               
                 spReviveCost.spriteName = resID;
