@@ -162,7 +162,7 @@ public class RoleComPanel : Panel
         }
         else
         {
-            RestClone(cloneList[mInitOpenIndex].gameObject);
+            RestClone(btnList[mInitOpenIndex].gameObject);
         }
     }
 
