@@ -140,8 +140,11 @@ public class RoleEquipView : MonoBehaviour
 						shadow.gameObject.SetActive (false);
 					}
 					BodyAssetLoader.autoResize=true;
-					// No null check on the goods config here, unlike the weapon branch.
-					BodyAssetLoader.SetAsset (ManagerTemplate<ItemManager>.instance.GetGoodsCfg (showid).panelResId,null);
+					// The goods config is checked for null here, as in the weapon branch.
+					Config.Goodscfg clothesgoodscfg = ManagerTemplate<ItemManager>.instance.GetGoodsCfg (showid);
+					if(clothesgoodscfg != null){
+						BodyAssetLoader.SetAsset (clothesgoodscfg.panelResId,null);
+					}
 					break;
 				case 46://武器
 					weapon.gameObject.SetActive(true);
@@ -161,7 +164,10 @@ public class RoleEquipView : MonoBehaviour
 					}
 					if(wingFashionConfigId>0)
 					{
-						WingAssetLoader.SetAsset(ManagerTemplate<WingManager>.instance.GetWingFashionCfg(wingFashionConfigId).resourceSmall,null);
+						var wingFashionCfg = ManagerTemplate<WingManager>.instance.GetWingFashionCfg(wingFashionConfigId);
+						if(wingFashionCfg != null){
+							WingAssetLoader.SetAsset(wingFashionCfg.resourceSmall,null);
+						}
 					}
 					else
 					{
@@ -190,7 +196,7 @@ public class RoleEquipView : MonoBehaviour
 
 		// If no outlook entry showed a body, the career's empty-body resource is loaded so the
 		// figure is never blank.
-		if (!body.gameObject.activeInHierarchy) {
+		if (!body.gameObject.activeSelf) {
 			body.gameObject.SetActive(true);
 			if (null != shadow) {
 				shadow.gameObject.SetActive (false);
