@@ -71,6 +71,9 @@ public class RoleReview :MonoBehaviour {
 
 	private void _InitWing(){
 		// A wing is drawn only if the wing entry exists and has a nonzero cfg_id or fashion_id.
+		if(AvatarWingPart != null){
+			(AvatarWingPart as WingPart).gameObject.SetActive(false);
+		}
 		if (_playerVo.OutLookDict.ContainsKey((byte)PlayerData.OutlookProperty.OUTLOOK_PROPERTY_WING)) {
 			if(_playerVo.OutLookDict[(byte)PlayerData.OutlookProperty.OUTLOOK_PROPERTY_WING].cfg_id != 0
 				|| _playerVo.OutLookDict[(byte)PlayerData.OutlookProperty.OUTLOOK_PROPERTY_WING].fashion_id != 0){
@@ -156,6 +159,7 @@ public class RoleReview :MonoBehaviour {
 	void _DisposeStrengthenEffectResources(){
 		if(strengthEffectResId != null){
 			ManagerTemplate<AniResManager>.instance.reduceCount(strengthEffectResId);
+			strengthEffectResId = null;
 		}
 	}
 
@@ -181,6 +185,9 @@ public class RoleReview :MonoBehaviour {
 
 	
 	private void _InitWeapon(){
+		if(AvatarWeaponPart != null){
+			(AvatarWeaponPart as WeaponPart).gameObject.SetActive(false);
+		}
 		if (_playerVo.OutLookDict.ContainsKey((byte)PlayerData.OutlookProperty.OUTLOOK_PROPERTY_WEAPON)) {
 			
 			if(_playerVo.OutLookDict[(byte)PlayerData.OutlookProperty.OUTLOOK_PROPERTY_WEAPON].cfg_id != 0 ||
