@@ -155,7 +155,7 @@ public class SaoDangRewardPanel : Panel
 
 	public void SetInfo(DungeonMainLineOneKeyResp _resp)
 	{
-		_canAgain = false;
+		_canAgain = true;
 		_dungeonId = _resp.dungeon;
         _dungeonLayer = _resp.layer;
 
