@@ -201,7 +201,7 @@ public class ScrollInfoView : UIViewBase
         {
             return;
         }
-        if (mUrlEvent == null)
+        if (mUrlEvent == null || mUrlEvent.gameObject != mLabelDec.gameObject)
         {
             mUrlEvent = mLabelDec.GetComponent<UrlLabEvent>();
         }
