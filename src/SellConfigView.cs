@@ -206,9 +206,10 @@ public class SellConfigView : UIViewBase,IViewDataUpdate
     {
         mItemList = itemlist;
         int num = mItemList.Count;
-        // currentPage is kept as it is, so if the item list shrinks it can end up past the new
-        // maxpage.
+        // currentPage is kept as it is unless the item list shrinks past it; then it moves back
+        // to the new maxpage.
         maxpage = SimpleCalculator.CalMaxPage(num, pageLength);
+        if (currentPage > maxpage) currentPage = Math.Max(maxpage, 1);
 
         ShowStoragePage(currentPage);
 
