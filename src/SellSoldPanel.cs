@@ -109,8 +109,8 @@ public class SellSoldPanel : Panel
         }
 
         int outMoney = 0;
-        // The price box holds the total price for the listing, and its value is sent as
-        // unit_price.
+        // The price box holds the total price for the listing, and it is divided by the
+        // quantity to give unit_price.
         if (!int.TryParse(txtGold.text, out outMoney) || outMoney <= 0)
         {
             TipsManager.ShowTip("请输入正确的值！");
@@ -130,7 +130,7 @@ public class SellSoldPanel : Panel
         req.item_id = itemData.miteminfo.id;
         // The quantity is cast to short, so values above 32767 wrap.
         req.item_num = (short)outNum;
-        req.unit_price = outMoney;
+        req.unit_price = outMoney / outNum;
 
         ProtocolManager.instance.SendMessage(41021,req);
 

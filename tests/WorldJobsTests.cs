@@ -430,6 +430,31 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Job 25 (the sell hall's sell page): a stack of five listed whole (SellSoldPanel's all button) at 50 in the price
+    /// box goes on sale at 10 a piece, so the lot costs the box's 50.</summary>
+    [Fact]
+    public void TheSellPageListsAStackForThePriceBoxsTotal()
+    {
+        using (var town = new WaysInTests.Town("stacker"))
+        {
+            Gm("!goods 400002 5");
+            Until(() => ItemManager.instance.SpecifyItemCount(400002) == 5, "the potions");
+            Gm("!level 30");
+            Click(town.Ui.nLeftBT);
+            FunctionContainer trade = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.TopRight2);
+            Click(Until(() => trade.FunctionUnitList.SingleOrDefault(u => u.fcfg.name == "Auction house" && u.gameObject.activeInHierarchy), "the auction button").btnFunction);
+            Click(Until(() => Active<SellHallView>(), "the sell hall").GetComponentsInChildren<UIButton>().First(b => b.GetComponentInChildren<UILabel>()?.text == "出售物品"));
+            Click(Until(() => UnityEngine.Object.FindObjectsOfType<SellItemSlot>().FirstOrDefault(s => s.gameObject.activeInHierarchy && s.slotItem?.itemcfg.id == 400002), "the potions' slot").btnCusSlot);
+            Click(Until(() => Active<NewNormalTips>(), "their tips").transform.Find("sj"));
+            SellSoldPanel sold = Until(() => Active<SellSoldPanel>(), "the listing panel");
+            Click(sold.btnAll);
+            Do("type " + Program.PathOf(sold.txtGold.transform) + " 50");
+            Click(sold.btnSold);
+            AuctionItemInfo lot = Until(() => ManagerTemplate<AuctionManager>.instance.sellinfolist.FirstOrDefault(l => l.info.goods_id == 400002), "the lot");
+            Assert.Equal(10, lot.unit_price);
+        }
+    }
+
     /// <summary>Job 62: the town's music (its sceneBgm) loops at the music volume, and a change of the music setting (the settings'
     /// slider) changes its volume.</summary>
     [Fact]
