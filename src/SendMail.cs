@@ -17,15 +17,16 @@ public class SendMail
 	{
 		SmtpClient client = new SmtpClient(strSmtpServer);  //创建SmtpClient对象,参数为smtp邮件服务器
 
-		// Credentials are not taken from the current user, and none are assigned here.
+		// Credentials are not taken from the current user; the sender's are assigned here.
 		client.UseDefaultCredentials = false;
+		client.Credentials = new System.Net.NetworkCredential(strFrom, strFromPass);
 		client.DeliveryMethod = SmtpDeliveryMethod.Network;
 		byte[] b;
 	
-		// The body is encoded with the platform default encoding and decoded again as gb2312, so
-		// the result depends on the machine's default encoding.
-		b=System.Text.Encoding.Default.GetBytes(strBody); 
-		strBody=System.Text.Encoding.GetEncoding("gb2312").GetString(b).ToString();
+		// The body is encoded and decoded with the same encoding, so
+		// the result does not depend on the machine's default encoding.
+		b=System.Text.Encoding.UTF8.GetBytes(strBody); 
+		strBody=System.Text.Encoding.UTF8.GetString(b).ToString();
 
         MailMessage message = new MailMessage(strFrom, strTo, strSubject, strBody);
 
