@@ -279,12 +279,16 @@ public class ServerInfoConfig : SDKInterface<ServerInfoConfig> {
                     (ServerInfoType)System.Enum.Parse(typeof(ServerInfoType), n.Attributes["name"].Value)
                 );
                 JZLog.LogError("@LoadXML413", string.Empty);
-                // Every child here is read as a module, so a setup should contain only elements.
+                // Every element child here is read as a module; other children are skipped.
                 // For example, <Server ServerName="h" ServerPort="7304"/> becomes module "Server"
                 // with ServerName=h and ServerPort=7304.
                 foreach (XmlNode subN in n.ChildNodes)
                 {
                     JZLog.LogError("@LoadXML4111", string.Empty);
+                    if (subN.Attributes == null)
+                    {
+                        continue;
+                    }
                     DataModule dataModule = DataModule.Create(subN.Name);
 
                     JZLog.LogError("@LoadXML4112", string.Empty);
