@@ -388,10 +388,13 @@ public class ServerInfoManager
         for (int i = serverListResp.server_list.Length - 1; i >= 0; i--)
         {
             ServerInfo info = serverListResp.server_list[i];
-            if (info != null && info.status == 5 && result.Count == 3)
+            if (info != null && info.status == 5)
             {  //维护
                 result.Add(info);
-                break;
+                if (result.Count == 3)
+                {
+                    break;
+                }
             }
         }
         // Falls back to the first entry of the reply, so a non-empty reply gives at least one
