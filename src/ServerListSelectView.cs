@@ -49,9 +49,9 @@ public class ServerListSelectView : UIViewBase
 			InitTestServerList();
 		}
 
-		// Pages are numbered 0..count/10 inclusive, so 25 servers give pages 0, 1, 2 with labels
+		// Pages are numbered 0..(count-1)/10 inclusive, so 25 servers give pages 0, 1, 2 with labels
 		// 1-10, 11-20, 21-30.
-		int page = ServerInfoManager.instance.serverListResp.server_count / 10;
+		int page = (ServerInfoManager.instance.serverListResp.server_count - 1) / 10;
 		int pageNum = 10;
 
 		for(int i = page;i>=0;--i)
