@@ -114,7 +114,9 @@ public class ShopComPanel : Panel
 		if(index!=-1){
 			currentObj = go;
 			// update shop info.
-			nShopView.SetInfo(shopRespList[allIndexDic[index]],true,isDys);
+			if(allIndexDic.ContainsKey(index) && shopRespList.Count>allIndexDic[index] ){
+				nShopView.SetInfo(shopRespList[allIndexDic[index]],true,isDys);
+			}
 		}
 	}
 
