@@ -155,12 +155,12 @@ public class ShowItemBuy : Panel, IShopItemDialog
     {
         //尝试找出能购买的选项，如果没有找到，造成保留上次所点击选项的效果
         int sum = 0;
-        // sum is the price under the currently selected option and rate. The first option whose
+        // sum is each option's price under its own rate. The first option whose
         // balance covers it becomes current. EnableCurrencyList must not be empty, since it is
         // indexed right after the loop.
         for (var i = 0; i < _data.EnableCurrencyList.Count; i++)
         {
-            sum = Sum();
+            sum = Sum(i, CurrentNum, _data.EnableCurrencyList[i].Rate);
             if (PlayerManager.instance.GetPlayerMoney(_data.EnableCurrencyList[i].Item1) >= sum)
             {
                 currentIndex = i;
@@ -169,8 +169,9 @@ public class ShowItemBuy : Panel, IShopItemDialog
         }
 
         ShopItemCurrency option = _data.EnableCurrencyList[currentIndex];
-        // The rate is read after sum was computed, so a changed rate shows on the next refresh.
+        // The rate is read first, then sum is recomputed for the chosen option.
         currentRate = option.Rate;
+        sum = Sum();
         var currencyValueParam = CurrencyParam.Create(option.CurrencyType, sum);
         currencyValueParam.showPrice = false;
         var currencyIconParam = CurrencyParam.Create(option.CurrencyType, sum);
