@@ -85,7 +85,7 @@ internal static class SimpleCalculator
             }
             else if (rat > Tan60)
             {
-                result = direction + 2;
+                result = (CommonDirection)(((int)direction + 1) % 8 + 1);
             }
         }
 
