@@ -512,7 +512,6 @@ public class SkillManager : ManagerTemplate<SkillManager>
             if (gameskill.mskillinfo.status == 2 && newSkill.mskillinfo.status == 1)
             {
                 EventManager.instance.DispatchEvent(ManagerTemplate<SkillManager>.instance, "SKILL_LEARN_NEW_SKILL", newSkill);
-                EventManager.instance.DispatchEvent(EventManager.instance, "EQUIP_SKILL_UPDATE");
                 if (!SetSkills.ContainsKey(newSkill.mskillinfo.pos_id))
                 {
                     SetSkills.Add(newSkill.mskillinfo.pos_id, newSkill);
@@ -521,6 +520,7 @@ public class SkillManager : ManagerTemplate<SkillManager>
                 {
                     SetSkills[newSkill.mskillinfo.pos_id] = newSkill;
                 }
+                EventManager.instance.DispatchEvent(EventManager.instance, "EQUIP_SKILL_UPDATE");
             }
 
 
@@ -534,9 +534,14 @@ public class SkillManager : ManagerTemplate<SkillManager>
             {
                 OwnSkills[newSkill.mskillinfo.pos_id] = newSkill;
             }
+            if (SetSkills.ContainsKey(newSkill.mskillinfo.pos_id))
+            {
+                SetSkills[newSkill.mskillinfo.pos_id] = newSkill;
+            }
 
             EventManager.instance.DispatchEvent(ManagerTemplate<SkillManager>.instance, "SKILL_INFO_UPDATE", newSkill.mskillinfo.skill_id);
 
+            GetUiShowShills();
             angelCostValue = GetCurAngerValue();
         }
     }
