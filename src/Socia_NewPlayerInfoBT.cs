@@ -106,6 +106,10 @@ public class Socia_NewPlayerInfoBT : MonoBehaviour
 		}
 		this.LeveUI.text = text + fi.lv.ToString() + text2;
 		this.powerUI.text = text + fi.power.ToString() + text2;
+		if (null != this.btAddFriend)
+		{
+			this.btAddFriend.isEnabled = true;
+		}
 	}
 
 	public void clear()
