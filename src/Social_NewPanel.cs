@@ -195,6 +195,7 @@ public class Social_NewPanel : Panel
 
 		if(btnFriendList.value) // 点击了好友按钮
 		{
+			MenuType prevType = mCurType;
 			mCurType = MenuType.Friend;		// 切换到好友列表界面
 			friendPanel.SetActive(true);
 			addFriendPlane.SetActive(false);
@@ -204,9 +205,9 @@ public class Social_NewPanel : Panel
 			awardPanelObj.SetActive(false);
 			inviteCodePanelObj.SetActive(false);
 			invitedFriendListPanelObj.SetActive(false);
-			// mCurType was set to Friend just above, so this branch is never taken. The friend tab
-			// always refreshes from cached data and sends no FriendSelectReq.
-			if(mCurType == MenuType.None)
+			// When no tab was shown before, a FriendSelectReq is sent; otherwise the friend tab
+			// refreshes from cached data.
+			if(prevType == MenuType.None)
 			{	// 如果之前没有打开这个界面
 				// 请求数据
 				mCurType = MenuType.Friend;

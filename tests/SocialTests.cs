@@ -157,6 +157,28 @@ public class SocialTests
         .Select(r => r.nickName.text + " " + r.txtHP.text + (r.outLine.gameObject.activeSelf ? " offline" : "")).OrderBy(r => r, System.StringComparer.Ordinal).ToArray();
 
     /// <summary>
+    /// The friends panel after a relogin (settings, change character, enter): its friend tab asks the friend list (16002)
+    /// when first shown, so the friend added before the relogin is listed.
+    /// </summary>
+    [Fact]
+    public void TheFriendTabListsTheFriendsAfterARelogin()
+    {
+        using (var town = new WaysInTests.Town("befriender"))
+        using (var pal = new ServerSocialTests.OtherPlayer(town.server.Port, "palacc", "Pal"))
+        {
+            Facade.Instance.SendNotification(Social_NewCommand.NAME, new FriendAddReq { ids = new[] { pal.id } }, "_SOCIAL_ADD_FRIEND");
+            Until(() => SocialManager.instance.GetFriendInfoList(Social_NewPanel.MenuType.Friend).Count == 1 ? "" : null, "the friend added");
+
+            Click(town.Ui.btnSetting);
+            Click(Until(() => Active<SysSettingView>(), "the settings").BtnNewAvatar);
+            Click(Until(() => Active<PageSelectChar>(), "the character list").btnEnterGame);
+            Until(() => Scene.Instance is TownScene && !MapSceneManager.instance.isLoadingScene ? Active<TownUI>() : null, "the town again");
+            var panel = QuestJobsTests.Show<Social_NewPanel>("UI/Prefab/Social/SocialPanel");
+            Until(() => panel.mainBox.items.FirstOrDefault(r => r.activeInHierarchy && r.GetComponent<Socia_NewPlayerInfoBT>().NameUI.text.Contains("Pal")), "the friend's row");
+        }
+    }
+
+    /// <summary>
     /// Invite codes on the friends panel: the invite tab lists its two rewards (FriendInviteConfigTbl), the code tab the
     /// hero's code (16020); once another character takes that code (16021) the first reward is reached and claimed
     /// (its button, 16023): its goods come into the bag and its row reads as claimed.
