@@ -253,6 +253,11 @@ public class SpiritWorldPanel : MonoBehaviour
     void _UpdateShowingRewards(NetProtocol.AdventureInfo info)
     {
         Config.Cfgadventure cfg = ManagerTemplate<DungeonsManager>.instance.GetAdventureData(info.cfg_id);
+        if (cfg == null)
+        {
+            showingRewardsGo.gameObject.SetActive(false);
+            return;
+        }
         // With an empty showingAward the box is hidden and reset to zero items, so the loop below
         // does nothing.
         showingRewardsGo.gameObject.SetActive(cfg.showingAward.Count > 0);
@@ -287,14 +292,14 @@ public class SpiritWorldPanel : MonoBehaviour
 
         tempPlayerInfo.SetActive(false);
 
-        // List items are reused by index i, and the player's own entry takes no item, so one slot
-        // can stay hidden between the others.
+        // List items are reused in order, and the player's own entry takes no item.
+        int n = 0;
         for (int i = 0; i < infoArray.Length; i++)
         {
             if (PlayerManager.me.id != infoArray[i].player_info.id)
             {           
-                if (i < playerInfoList.Count)
-                    item = playerInfoList[i];
+                if (n < playerInfoList.Count)
+                    item = playerInfoList[n];
                 else
                 {
                     item = NGUITools.AddChild(infoGrid.gameObject, tempPlayerInfo);
@@ -302,6 +307,7 @@ public class SpiritWorldPanel : MonoBehaviour
                 }
                 item.SetActive(true);
                 item.GetComponent<PlayerInfoItem>().SetInfo(infoArray[i]);
+                n++;
             }
             else //有自己的话覆盖假的
             {
@@ -310,7 +316,7 @@ public class SpiritWorldPanel : MonoBehaviour
             }
         }
         // Hides leftover items from a previous, longer list instead of destroying them.
-        for (int I = infoArray.Length; I < playerInfoList.Count; I++)
+        for (int I = n; I < playerInfoList.Count; I++)
         {
             playerInfoList[I].SetActive(false);
         }
@@ -335,9 +341,9 @@ public class SpiritWorldPanel : MonoBehaviour
         dungeonInfo.player_info.career = PlayerManager.me.career;
         dungeonInfo.player_info.vip = PlayerManager.me.vip;
         Config.Cfgadventure cfg = ManagerTemplate<DungeonsManager>.instance.GetAdventureByLv(PlayerManager.me.lv, PlayerManager.me.inner_lv);
-        // Assumes a config exists for the player's level; unlike OnClickBtnCall, there is no null
-        // check here.
-        dungeonInfo.cfg_id = cfg.id;
+        // Without a config for the player's level, cfg_id keeps its default value.
+        if (cfg != null)
+            dungeonInfo.cfg_id = cfg.id;
         return dungeonInfo;
     }
 
