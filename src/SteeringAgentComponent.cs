@@ -166,6 +166,8 @@ public class SteeringAgentComponent : MonoBehaviour
 				EventManager.instance.DispatchEvent (ManagerTemplate<PathGuideManager>.instance, GameEvent.START_PATH_GUIDE, m_path);	
 			}
 		} else {
+			m_pathTerrain = pathTerrain;
+			toPos = this.transform.position;
 			OnArrived ();
 		}
 	}
