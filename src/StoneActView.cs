@@ -74,6 +74,10 @@ public class StoneActView : UIViewBase {
 	public void SetInfo()
 	{
 		List<MountActivityInfo> sortlist = SortTheResp (Resp);
+		for(int j=sortlist.Count;j<nItemList.Count;j++)
+		{
+			nItemList[j].gameObject.SetActive(false);
+		}
 		if(sortlist.Count <= 0)
 		{ 
 			return;

@@ -76,6 +76,10 @@ public class WingActView : UIViewBase
     {
         //前排序
         List<MountActivityInfo> acts = SortTheResp(Resp);
+        for (int j = acts.Count; j < nItemList.Count; j++)
+        {
+            nItemList[j].gameObject.SetActive(false);
+        }
 
         if (acts.Count <= 0)
         {
@@ -83,8 +87,7 @@ public class WingActView : UIViewBase
         }
 
         // Rows are reused by index and new rows are placed 145 units below the template per index;
-        // a row whose reward config is missing is skipped, leaving a gap, and surplus old rows are
-        // never hidden.
+        // a row whose reward config is missing is skipped, leaving a gap.
         for (int i = 0; i < acts.Count; ++i)
         {
             Config.FbRewardCfg cfg = ManagerTemplate<MountManager>.instance.GetFeedBackActRewardCfgByid(acts[i].id);
