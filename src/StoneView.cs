@@ -322,7 +322,7 @@ public class StoneView : UIViewBase
 		// Throws KeyNotFoundException if the column has no mosaic config row.
 		this.canEquipTyep = this.columnTypeDict[colume];
 		Dictionary<int, int> dictionary = new Dictionary<int, int>();
-		for (int j = 0; j < this.gsir.gemstone_column_info.Length; j++)
+		for (int j = 0; this.gsir != null && j < this.gsir.gemstone_column_info.Length; j++)
 		{
 			if (this.gsir.gemstone_column_info[j].column == (int)this.equipColumn)
 			{
