@@ -65,11 +65,16 @@ public class StoryPanel :MonoBehaviour
 	}
 
 	/// <summary>
-	/// Unity does not call this by itself; the listener stays until it is called.
+	/// Removes the SCENE_PREPARED listener; OnDestroy calls it.
 	/// </summary>
 	void Dispose()
 	{
 		PrireLin.Managers.EventManager.instance.RemoveEventListener(PrireLin.Managers.EventManager.instance, "SCENE_PREPARED", OnSeneEntered);
+	}
+
+	void OnDestroy()
+	{
+		Dispose();
 	}
 
 	void OnSeneEntered( params object[] args)
@@ -102,6 +107,10 @@ public class StoryPanel :MonoBehaviour
 			// mCurMyData moves forward before dispatch, so a step can read its entry through
 			// getMyData.
 			MyData md = mMyTestData.getMyData(mCurMyData.nextKey);
+			if( md == null )
+			{
+				return;
+			}
 			mCurMyData = md;
 			if( md.dataType =="said" )
 			{
