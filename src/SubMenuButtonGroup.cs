@@ -41,6 +41,12 @@ public class SubMenuButtonGroup : MonoBehaviour
         EventManager.instance.AddEventListener(EventManager.instance, "BACKPACK_UPDATE", CheckBtnGoldGiftShow);
     }
 
+    void OnDestroy()
+    {
+        EventManager.instance.RemoveEventListener(ManagerTemplate<ItemManager>.instance, "BACKPACK_STORAGE_VIEW_RESET", CheckBtnGoldGiftShow);
+        EventManager.instance.RemoveEventListener(EventManager.instance, "BACKPACK_UPDATE", CheckBtnGoldGiftShow);
+    }
+
     void CheckBtnGoldGiftShow(params object[] values) 
     {
         btnGoldGift.gameObject.SetActive(null != ManagerTemplate<ItemManager>.instance.myGoldGift);
