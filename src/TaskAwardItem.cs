@@ -193,8 +193,8 @@ public class TaskAwardItem : UIViewBase
     {
         if (number >= 10000)
         {
-            // Integer division happens before formatting, so 15000 shows "1.0万", not "1.5万".
-            return (number / 10000).ToString("#0.0")+ "万";
+            // Floating-point division happens before formatting, so 15000 shows "1.5万".
+            return (number / 10000.0).ToString("#0.0")+ "万";
         }
         else if(number == 1 && !isShowOne)
         {
