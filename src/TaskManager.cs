@@ -1853,11 +1853,11 @@ public class TaskManager : ManagerTemplate<TaskManager>
                 if (right.status == (byte)TaskState.REWARD)
                     r -= 1000;
 
-                // When both tids are equal the right side is decremented, so equal-tid pairs never
-                // compare as 0; a task compared with itself yields 1.
+                // When both tids are equal neither side is decremented, so a task compared with
+                // itself yields 0.
                 if (left.tid < right.tid)
                     l--;
-                else
+                else if (left.tid > right.tid)
                     r--;
 
                 return l > r ? 1 : (l == r ? 0 : -1);
@@ -2050,7 +2050,9 @@ public class TaskManager : ManagerTemplate<TaskManager>
         if (ActiveTaskID == 0)
             return null;
         NetProtocol.TaskInfo find = TaskManager.instance.getTaskInfo(TaskManager.instance.ActiveTaskID);
-        // Throws if the active id is not found in the lists.
+        // Returns null if the active id is not found in the lists.
+        if (find == null)
+            return null;
         return TaskManager.instance.GetTaskDetail((int)find.tid);
     }
 
