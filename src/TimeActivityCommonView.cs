@@ -36,8 +36,11 @@ public class TimeActivityCommonView : UIViewBase
     {
         nItem.SetActive(false);
         // This registers the view under actId so the manager can reach it. actId is only set once
-        // a response has arrived, so it may still hold its default here.
-        ManagerTemplate<NewActivityManager>.instance.AllTimeActivityUIViewBaseDictionary[actId] = this;
+        // a response has arrived, so the view is also registered whenever the response is read.
+        if (Resp != null)
+        {
+            ManagerTemplate<NewActivityManager>.instance.AllTimeActivityUIViewBaseDictionary[actId] = this;
+        }
         Pool.GetComponent<UIEventListener>(shopLinked).onClick = shopLinkedBtn;
         Pool.GetComponent<UIEventListener>(rankInfo).onClick = getRankInfo;
         Pool.GetComponent<UIEventListener>(btnBuy).onClick = onBtnBuy;
@@ -101,6 +104,7 @@ public class TimeActivityCommonView : UIViewBase
         if (subType == (int)NewActivityManager.TimeActivitySubType. TIME_ACT_SUB_MOUNT_UPGRADE_FREE ||
             subType == (int)NewActivityManager.TimeActivitySubType.TIME_ACT_SUB_WING_UPGRADE_FREE)
         {
+            btnBuy.gameObject.SetActive(true);
             // When is_active is 1 the pass is already owned, so the button leads to the upgrade
             // screen instead of buying.
             if (Resp.time_act_info.is_active == 1)
@@ -294,6 +298,7 @@ public class TimeActivityCommonView : UIViewBase
             // actId follows the server's activity id, not the config. Everything keyed by actId
             // depends on this.
             actId = Resp.time_act_info.id;
+            ManagerTemplate<NewActivityManager>.instance.AllTimeActivityUIViewBaseDictionary[actId] = this;
         }
     }
 }
