@@ -380,7 +380,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
         DateTime d = DateTime.Parse("1970-1-1 8:00:00");
         DateTime date = d.AddMilliseconds((double)time);
         DateTime t = DateTime.Parse("1970-1-1 8:00:00");
-        DateTime t2 = t.AddTicks(DateTime.Now.Ticks);
+        DateTime t2 = t.AddTicks(DateTime.UtcNow.Ticks - 0x89f7ff5f7b58000L);
         if (ymdFormat == null)
         {
             ymdFormat = "MM月dd日";
@@ -477,7 +477,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
             int second;
             instance.GetTimeFormat(out hour, out min, out second);
             int elapsed = ((hour * 60) * 60) + (min * 60) + second;
-            return (long)elapsed;
+            return this.CurServerTimeSec() - elapsed;
         }
 
         public long getDayStartTimeSec(long time)
@@ -569,6 +569,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
         // Once a leading unit is shown, every lower unit is shown even when zero: 3605 gives hour
         // 1, minute 0, second 5. dayStr receives only the day part.
         int days = hours / 0x18;
+        hours %= 0x18;
         if (days > 0)
         {
             result = OTManager.instance.GetOT("COMMON_DAY", new string[] { days.ToString() });
@@ -739,10 +740,12 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
         if (month == 1)
         {
             month = 13;
+            year--;
         }
         if (month == 2)
         {
             month = 14;
+            year--;
         }
         int sum = (((((day + (2 * month)) + ((3 * (month + 1)) / 5)) + year) + (year / 4)) - (year / 100)) + (year / 400);
         // sum % 7 + 1 keeps the result in 1–7.
