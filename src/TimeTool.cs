@@ -45,6 +45,10 @@ public class TimeTool
         strHour += RemainderHour.ToString();
 
         string timefinal = strMin + ":" + strSec;
+        if (RemainderHour > 0)
+        {
+            timefinal = strHour + ":" + timefinal;
+        }
 
         return timefinal;
     }
