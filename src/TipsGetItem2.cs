@@ -213,6 +213,7 @@ public class TipsGetItem2 : MonoBehaviour {
         // grow without limit.
         tmpItem = UnityEngine.Object.Instantiate(tmpItem) as TipItem;
         tmpItem.transform.parent = mListTipItem[0].transform.parent;
+        mListTipItem.Add(tmpItem);
         tmpItem.transform.localEulerAngles = Vector3.zero;
         tmpItem.transform.localScale = Vector3.one;
         // The clone starts at y 0, but FlyTop moves it to the start row before the tween.
