@@ -404,6 +404,7 @@ public class TownCommand : SimpleCommand
                 if (lastActiveSkillID != useskill.mskillinfo.skill_id)
                 {
                     UnityEngine.Object.Destroy(targetSeeker);
+                    lastActiveSkillID = useskill.mskillinfo.skill_id;
 
                     TargetSeeker newseaker = myPlayer.AddComponent<TargetSeeker>();
                     newseaker.SkillID = useskill.mskillinfo.skill_id;
@@ -413,7 +414,7 @@ public class TownCommand : SimpleCommand
             }
             else
             {
-                // lastActiveSkillID is set only on this path, where no seeker exists yet.
+                // lastActiveSkillID is also set on this path, where no seeker exists yet.
                 lastActiveSkillID = useskill.mskillinfo.skill_id;
                 
                 TargetSeeker newseaker = myPlayer.AddComponent<TargetSeeker>();
