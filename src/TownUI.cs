@@ -716,7 +716,7 @@ public class TownUI : MonoBehaviour
 
     /// <summary>
     /// Removes the listeners added in Start so the singletons do not call back into a destroyed
-    /// object. Both level-up events are not removed here.
+    /// object, including both level-up events.
     /// </summary>
     private void OnDestroy()
     {
@@ -728,6 +728,8 @@ public class TownUI : MonoBehaviour
         EventManager.instance.RemoveEventListener(ManagerTemplate<TransactionManager>.instance, "TRANSACTION_ON_GET_OTHER_PLAYER_REQ", OnGetTransactionRequest);
         EventManager.instance.RemoveEventListener(EventManager.instance, "SHOW_ESCORT_CONTINE_PANEL", setEscortContinePanelShow);
         EventManager.instance.RemoveEventListener(ManagerTemplate<ActivityManager>.instance, "SEVEN_LOGIN_RESP_UPDATE", OnSevenDayLoginRespUpdate);
+        EventManager.instance.RemoveEventListener(ManagerTemplate<PlayerManager>.instance, "PLAYER_LEVEL_UP", OnSevenDayLoginRespUpdate);
+        EventManager.instance.RemoveEventListener(ManagerTemplate<PlayerManager>.instance, "INNER_LEVEL_UP_SUCCEED", OnSevenDayLoginRespUpdate);
         EventManager.instance.RemoveEventListener(SettingManager.instance, "GUIDE_HINT_EVENT", OnGuideHintUpdate);
         CancelInvoke("SetBatteryLevel");
         isMenuShow = false;   // the menu goes with this HUD; the next scene's starts with it hidden
@@ -1015,7 +1017,7 @@ public class TownUI : MonoBehaviour
 
     /// <summary>
     /// The button hides at once. The 3-second cooldown starts only after a target is found and the
-    /// skill sent; on an early return the cooldown flag stays set until a later successful click.
+    /// skill sent; on an early return the cooldown flag is cleared again.
     /// </summary>
     void OnClickAntiAttack(GameObject go)
     {
@@ -1025,6 +1027,7 @@ public class TownUI : MonoBehaviour
         if (ManagerTemplate<FightManager>.instance.fightBackList.Count == 0)
         {
             FightManager.EnableFightBack = false;
+            isInReAttackCD = false;
             return;
         }
         FightManager.CleanAutoTaskAndMove();
@@ -1032,6 +1035,7 @@ public class TownUI : MonoBehaviour
         GameObject player = ManagerTemplate<FightManager>.instance.FindTarget(true);
         if (player == null)
         {
+            isInReAttackCD = false;
             return;
         }
         ManagerTemplate<FightManager>.instance.SetSelectedAvatar(player.GetComponent<PlayerVO>());
