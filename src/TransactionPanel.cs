@@ -454,7 +454,7 @@ public class TransactionPanel : Panel {
         // Six items per scroll row. TransactionScrollViewData warns about arrays longer than six.
         int iOneSize = 6;
         int iCount = listCfg.Count;
-        for (int i = 0; i < iCount; i += iOneSize)
+        for (int i = 0; i < iCount; i++)
         {
             TransactionScrollViewData mTransactionData = new TransactionScrollViewData();
             TransactionScrollViewData.TransactionItemData[] arrayCfg = new TransactionScrollViewData.TransactionItemData[iOneSize];
@@ -466,7 +466,7 @@ public class TransactionPanel : Panel {
             }
             mTransactionData.SetData(arrayCfg);
             mList.Add(mTransactionData);
-            // Together with the loop's i += iOneSize, this steps one full row at a time. For
+            // Together with the loop's i++, this steps one full row at a time. For
             // example, 13 items make rows starting at 0, 6 and 12, and the last row has one item.
             i = i + iOneSize - 1;
         }

@@ -785,6 +785,35 @@ public class ServerItemsTests
         }
     }
 
+    /// <summary>Trade (job 26): the trade panel's bag list shows every unbound bag item, six to a row (thirteen and more make three rows).</summary>
+    [Fact]
+    public void TradePanelListsEveryUnboundBagItem()
+    {
+        using (var world = new World("Lister"))
+        {
+            ItemManager items = EnterWithBag(world);
+            ManagerTemplate<TransactionManager>.instance.Init();
+            try
+            {
+                long[] goods = { 100011, 100012, 100021, 100031, 100041, 100051, 100061, 100071, 100081, 100091, 100101, 400002, 420002 };
+                foreach (long id in goods)
+                    Gm("!goods " + id + " 1");
+                Pump(() => goods.All(id => items.SpecifyItemCount((int)id) == 1), world.Log);
+                long[] unbound = items.BackpackList.Concat(items.GemStorageList).Where(e => e.miteminfo.bind == 0).Select(e => e.miteminfo.id).OrderBy(id => id).ToArray();
+                Assert.True(unbound.Length >= 13);
+
+                var panel = UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/Transaction/TransactionPanel") as GameObject).GetComponent<TransactionPanel>();
+                Until(() => panel.GetComponentsInChildren<TransactionItem>().FirstOrDefault(t => t.Item.slotitem != null));
+                PlayerLoop.Run(2);
+                Assert.Equal(unbound, panel.GetComponentsInChildren<TransactionItem>().Where(t => t.Item.slotitem != null).Select(t => t.Item.slotitem.miteminfo.id).OrderBy(id => id));
+            }
+            finally
+            {
+                LeaveBag();
+            }
+        }
+    }
+
     /// <summary>Grow fund (job 42): the fund page's buy (FundCommand BUY_FUND) pays DataGrowFundTbl's 500 gold and FundManager's template turns bought.</summary>
     [Fact]
     public void GrowFundIsBoughtWithItsGold()
