@@ -88,6 +88,13 @@ public class TurnBasedFightView : MonoBehaviour {
     /// </summary>
     void JumpToOver(GameObject go)
     {
+        if (IsInvoking("WaitToShow"))
+        {
+            CancelInvoke("WaitToShow");
+            WaitToShow();
+        }
+        CancelInvoke("WaitToStart");
+        CancelInvoke("FightOver");
         ResetFight();
         if (IsTargetWin)
         {
