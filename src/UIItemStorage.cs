@@ -281,7 +281,7 @@ public class UIItemStorage : MonoBehaviour
         for (int i = 0, imax = slotlist.Count; i < imax; ++i)
         {
             UIStorageSlot slot = slotlist[i];
-            if (!slot.gameObject.activeInHierarchy)
+            if (!slot.gameObject.activeInHierarchy && (needShowAll || itemlist.Count > maxItemCount || activeSlotnum == -1))
             {
                 slot.gameObject.SetActive(true);
             }
