@@ -1141,7 +1141,10 @@ public class BackPackMediator : Mediator{
 			ManagerTemplate<ItemManager>.instance.nBetterEqCoick = item;
 			if(!ManagerTemplate<UIManager>.instance.isPanelShow("UI/Prefab/Backpack/BetterEquipPanel"))
 			{
-				ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Backpack/BetterEquipPanel",false).GetComponent<BetterEquipPanel>().UpdateBetterEquipInfo(item);
+				GameObject betterGo = ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Backpack/BetterEquipPanel",false);
+				if (betterGo == null)
+					return;
+				betterGo.GetComponent<BetterEquipPanel>().UpdateBetterEquipInfo(item);
 				
 				// The missing-item panel is closed when the better-equipment panel first opens.
 				Panel getItemPanel = ManagerTemplate<UIManager>.instance.getPanel("UI/Prefab/Backpack/GetItemPanel");

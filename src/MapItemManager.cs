@@ -858,7 +858,9 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
 
                     if (mDicTeamDrop.Count > 0)
                     {
-                        ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Map/DropsPanel", false).GetComponent<DropsPanel>().SetData(mDicTeamDrop);
+                        GameObject drops = ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Map/DropsPanel", false);
+                        if (drops != null)
+                            drops.GetComponent<DropsPanel>().SetData(mDicTeamDrop);
                     }
                 }
                 break;
@@ -879,7 +881,9 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
                 }
                 if (mDicTeamDrop.Count > 0)
                 {
-                    ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Map/DropsPanel", false).GetComponent<DropsPanel>().SetData(mDicTeamDrop);
+                    GameObject drops = ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Map/DropsPanel", false);
+                    if (drops != null)
+                        drops.GetComponent<DropsPanel>().SetData(mDicTeamDrop);
                 }
                 break;
             case ProtocolDef.OP_DEL:
@@ -890,7 +894,9 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
                 }
                 // The panel is shown even when the table becomes empty, so that the removed rows
                 // are taken off it.
-                ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Map/DropsPanel", false).GetComponent<DropsPanel>().Remove(data.drops);
+                GameObject dropsGo = ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Map/DropsPanel", false);
+                if (dropsGo != null)
+                    dropsGo.GetComponent<DropsPanel>().Remove(data.drops);
                 break;
         }
     }

@@ -626,13 +626,12 @@ public class UIManager : ManagerTemplate<UIManager>
                 {
                     return false;
                 }
-                // Only one level panel is shown at a time. The head of the sorted list is removed
-                // here even though the panel being shown is the one just added, so the two can
-                // differ when another entry has a lower level.
+                // Only one level panel is shown at a time. The panel being shown is the one just
+                // added, so that entry is taken out of the queue and any others stay waiting.
                 if (isShowLevelPanelFinish == true)
                 {
                     mIsShowLevelPanel = nLevelName;
-                    mLevelPanelList.RemoveAt(0);
+                    mLevelPanelList.Remove(nLevelName);
                     isShowLevelPanelFinish = false;
                     return true;
                 }
@@ -912,9 +911,14 @@ public class UIManager : ManagerTemplate<UIManager>
     {
         if (null == dungeonEnterPanel)
         {
-            // The panel is cached after the first open. ShowUIPanel can return null, which throws
-            // here; the cached reference is not cleared when the panel is closed.
-            dungeonEnterPanel = ShowUIPanel("UI/Prefab/Dungeons/DungeonEnterPanel", false).GetComponent<DungeonEnterPanel>();
+            // The panel is cached after the first open. ShowUIPanel can return null, in which case
+            // nothing is shown; the cached reference is not cleared when the panel is closed.
+            GameObject enterPanelGo = ShowUIPanel("UI/Prefab/Dungeons/DungeonEnterPanel", false);
+            if (enterPanelGo == null)
+            {
+                return;
+            }
+            dungeonEnterPanel = enterPanelGo.GetComponent<DungeonEnterPanel>();
         }
         dungeonEnterPanel.Show(dungeonName, timeSeconds, rewardsGoodsIdList, callback, costGoodsId, costGoodsNum, sweep, sweepCondition, sweepCallback);
     }
