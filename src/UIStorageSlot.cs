@@ -166,7 +166,7 @@ public class UIStorageSlot : UIItemSlot
     }
     /// <summary>
     /// A full refresh runs only when the item reference changes. Passing the same reference again
-    /// only redraws the count, use status and score mark, so name, icon, colour, bind, strengthen,
+    /// only redraws the icon (while active), count, use status and score mark, so name, colour, bind, strengthen,
     /// level and cooldown stay as they were. `type` only reaches ShowSlot on a full refresh.
     /// </summary>
     public void UpdateSlotContent(InvGameItem item, CommonItemSlot.ShowLevelType type=CommonItemSlot.ShowLevelType.strength)
@@ -200,6 +200,7 @@ public class UIStorageSlot : UIItemSlot
 
                 if (txtName != null)
                 {
+                    txtName.gameObject.SetActive(true);
                     txtName.text = mSlotItem.itemcfg.goodsName;
                 }
 
@@ -247,10 +248,11 @@ public class UIStorageSlot : UIItemSlot
                             if (ShowSlot.spItemCd != null)
                             {
                                 ShowSlot.spItemCd.spriteName = string.Empty;
-                                // Whenever ShowSlot has a cooldown sprite, the manager's ItemIsCD
-                                // list is replaced by this slot's own list before ShowSlot is
-                                // added to it.
-                                ManagerTemplate<ItemManager>.instance.ItemIsCD=ItemIsCDList;
+                                // Whenever ShowSlot has a cooldown sprite and the manager has no
+                                // ItemIsCD list yet, this slot's own list is used before ShowSlot
+                                // is added to it.
+                                if (ManagerTemplate<ItemManager>.instance.ItemIsCD == null)
+                                    ManagerTemplate<ItemManager>.instance.ItemIsCD=ItemIsCDList;
                             }   
                        // ShowSlot is added to ItemIsCD only if it is not already there, so
                        // repeated refreshes never register it twice.
@@ -297,6 +299,8 @@ public class UIStorageSlot : UIItemSlot
         {
             if (mSlotItem != null)
             {
+                if (icon != null && this.gameObject.activeInHierarchy)
+                    ManagerTemplate<AniResManager>.instance.SetItemIcon(icon, mSlotItem.itemcfg.icon);
                 if(numberLabel!=null)
                     UpdateSlotNum();
                 if(iconCantUse!=null)

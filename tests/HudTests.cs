@@ -96,6 +96,26 @@ public class HudTests
     }
 
     /// <summary>
+    /// The settings' HP picker (job 55) names each listed potion under its slot.
+    /// </summary>
+    [Fact]
+    public void SettingsHpPickerNamesItsPotion()
+    {
+        using (var town = new WaysInTests.Town("namer"))
+        {
+            WaysInTests.Town.Until(() => ItemManager.instance.SpecifyItemCount(400001) > 0 ? "" : null, "the potion in the bag");
+            Do("click " + Program.PathOf(town.Ui.btnSetting.transform));
+            SettingPanelView panel = WaysInTests.Town.Until(() => CrossBattleTests.Active<SettingPanelView>(), "the settings");
+            Do("click " + Program.PathOf(panel.BtnAutoATK.transform));
+            PlayerLoop.Run(2);
+            Do("click " + Program.PathOf(panel.AutoATKView.BtnUseHP.transform));
+            UIStorageSlot held = WaysInTests.Town.Until(() => panel.SettingItemPanel.ItemList.slotlist.FirstOrDefault(sl => sl.slotItem != null), "the held potion");
+            Assert.True(held.txtName.gameObject.activeInHierarchy, "the potion's name shows");
+            Assert.Equal("Small HP potion", held.txtName.text);
+        }
+    }
+
+    /// <summary>
     /// The joystick's rocker (JoyStickEffect, added to the map's joystick at the first scene entry): while the stick is held a
     /// half-size copy of its dead-zone sprite shows, and letting go hides it again.
     /// </summary>
