@@ -200,12 +200,12 @@ public static class UIUtil
             return ret;
         }
         // GameObject is not a component, so it is returned directly; any other T is looked up by
-        // its type name string.
+        // its type.
         if ((typeof(T)).ToString() == (typeof(GameObject)).ToString())
         {
             return t.gameObject as T;
         }
-        ret = t.gameObject.GetComponent((typeof(T)).ToString()) as T;
+        ret = t.gameObject.GetComponent(typeof(T)) as T;
         if (ret == null)
         {
             if (bLog)
