@@ -68,14 +68,15 @@ public class MonsterListTimeItem : MonoBehaviour
         if (ManagerTemplate<DungeonsManager>.instance.isKillBoss(monData.sceneId, monData.monid, out killTime))
         {
             _txtTime.color = ColorConst.color2;
-            // If the boss is alive, timeStamp keeps its old value. UpdateState then shows "存活" as
-            // long as that value is already in the past.
+            // A killed boss keeps its respawn time; an alive one gets 0 below, so UpdateState then
+            // shows "存活".
             timeStamp = killTime;
         }
         else
         {
             _txtTime.color = ColorConst.color6;
             _txtTime.text = "存活";
+            timeStamp = 0;
         }
 
         // Setting index to 100 makes the next UpdateState pass its 30-frame gate straight away, so
@@ -194,6 +195,7 @@ public class UndergroundPalaceMonsterListPanel : Panel
 
     protected override void _OnDestroy()
     {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "SELECT_UNDERGROUP_BOSS", SelectBoss);
     }
 
     void OnClickClose()
@@ -252,11 +254,15 @@ public class UndergroundPalaceMonsterListPanel : Panel
                 selectMondData = allMonsterList[i];
             }
         }
+        for (int i = allMonsterList.Count; i < _timeItems.Count; i++)
+        {
+            _timeItems[i].gameObject.SetActive(false);
+        }
         _itemGrid.Reposition();
     }
     
     /// <summary>
-    /// args[0] must be a MonData. The listener is added in _Awake and _OnDestroy does not remove
+    /// args[0] must be a MonData. The listener is added in _Awake and _OnDestroy removes
     /// it.
     /// </summary>
     private void SelectBoss(params object[] args)
