@@ -79,6 +79,7 @@ public class VipDungeonItem : MonoBehaviour
         {
             UnlockMask.SetActive(false);
             btnChallenge.gameObject.SetActive(null != killTime && killTime.times >= template.enterCount ? false : true);
+            btnChallenge.isEnabled = true;
         }
         else
         {
@@ -186,6 +187,7 @@ public class VipDungeonItem : MonoBehaviour
                 return h.id == PlayerManager.me.career; 
             }
             );
+        int slotIndex = 0;
         for (int i = 0; i < mainOutput.nums.Count; i++)
         {
             Goodscfg gcfg = ItemManager.instance.GetGoodsCfg(mainOutput.nums[i]);
@@ -196,9 +198,9 @@ public class VipDungeonItem : MonoBehaviour
 
             // Slots are reused by index and only created when the list is short; extra slots from
             // a longer previous list are left as they are.
-            if ( slotList.Count > i )
+            if ( slotList.Count > slotIndex )
             {
-	            slotList[i].UpdateSlotWithLocalNameLabel(mainOutput.nums[i], 1, base.gameObject);
+	            slotList[slotIndex].UpdateSlotWithLocalNameLabel(mainOutput.nums[i], 1, base.gameObject);
             }
             else
             {
@@ -209,9 +211,10 @@ public class VipDungeonItem : MonoBehaviour
 	            slot.gameObject.transform.localScale = new Vector3( 0.8f , 0.8f , 0.8f );
 	            slotList.Add( slot );
             }
-            slotList[i].txtItemNum.color = Color.white;
+            slotList[slotIndex].txtItemNum.color = Color.white;
             // The count label is hidden for goods of type 1.
-            slotList[i].txtItemNum.gameObject.SetActive( gcfg.type != 1 );
+            slotList[slotIndex].txtItemNum.gameObject.SetActive( gcfg.type != 1 );
+            slotIndex++;
         }
         gridItemList.Reposition();
     }
