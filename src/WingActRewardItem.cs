@@ -111,5 +111,10 @@ public class WingActRewardItem : MonoBehaviour
                 }
             }
         }
+
+        for (int j = kkk; j < nRewardsGood.Count; ++j)
+        {
+            nRewardsGood[j].gameObject.SetActive(false);
+        }
     }
 }
