@@ -66,6 +66,7 @@ public class WingLevelupPanel : UIViewBase
         _firstInit = true;
         WingUpgradeStage.FirstInit();
         ShowWingInfo();
+        _firstInit = false;
     }
 
     private void OnClickWingMetarailButton(GameObject go)
@@ -201,7 +202,7 @@ public class WingLevelupPanel : UIViewBase
             MusicManager.instance.furnaceSuccinctMusic();
             ProtocolManager.instance.SendMessage(27001, info);
             // Both buttons stay disabled until a data update re-enables them: ShowProperty
-            // re-enables btnLevelup, and SkipToUpgrade re-enables both.
+            // and SkipToUpgrade each re-enable both.
             btnOneKeyLevelup.isEnabled = false;
             btnLevelup.isEnabled = false;
         }
@@ -407,6 +408,7 @@ public class WingLevelupPanel : UIViewBase
                 tmpSelect = i + 1;
         }
         btnLevelup.isEnabled = true;
+        btnOneKeyLevelup.isEnabled = true;
 
 
         // On first open, or once any attribute has a level, every row animates. Otherwise only the

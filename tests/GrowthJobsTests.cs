@@ -471,6 +471,26 @@ public class GrowthJobsTests
         }
     }
 
+    /// <summary>Wings (job 35): a feather spent with the level-up page's own button leaves both its buttons usable once the wing's data is back, the one-tap one too.</summary>
+    [Fact]
+    public void WingPageButtonsComeBackAfterAnUpgrade()
+    {
+        using (var town = new WaysInTests.Town("flyer4"))
+        {
+            ServerItemsTests.Gm("!level 30");
+            ServerItemsTests.Gm("!goods 800003 2");
+            CrossBattleTests.Until(() => PlayerManager.me.lv == 30 && ItemManager.instance.SpecifyItemCount(800003) == 2 && WingManager.instance.WingInfo != null, "level 30, the feathers and the wing");
+            CrossBattleTests.Click(town.Ui.btnMainMenu);
+            FunctionContainer menu = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.BottomRight);
+            CrossBattleTests.Click(CrossBattleTests.Until(() => menu.FunctionUnitList.FirstOrDefault(u => u.fcfg.name == "Wings" && u.gameObject.activeInHierarchy), "the wings button").btnFunction);
+            WingLevelupPanel levelUp = CrossBattleTests.Until(() => CrossBattleTests.Active<WingLevelupPanel>(), "the level-up page");
+            CrossBattleTests.Until(() => levelUp.GetComponentsInChildren<PropertyItem>().Any(p => p.toggleSelect.value), "an attribute chosen");
+            CrossBattleTests.Click(levelUp.btnLevelup);
+            CrossBattleTests.Until(() => ItemManager.instance.SpecifyItemCount(800003) == 1 && WingManager.instance.WingInfo.point.Sum(p => p.lv) == 1 && levelUp.btnLevelup.isEnabled, "the feather spent and the page refreshed");
+            Assert.True(levelUp.btnOneKeyLevelup.isEnabled);
+        }
+    }
+
     /// <summary>Skills and runes (job 36): at level 5 a skill upgrade takes its coin and the new level reaches SkillManager; it opens the skill's two runes,
     /// each worn in its turn (the other taken off), and a stone raises one.</summary>
     [Fact]
