@@ -91,6 +91,11 @@ public class WishPanel : MonoBehaviour
             "GUILD_WISHING_UPDATED", new EventListener(this._OnGuildWishUpdated));
     }
 
+    private void OnDestroy()
+    {
+        this.Dispose();
+    }
+
     private void OnClickRefresh(GameObject go)
     {
         WishingListResp wishInfo = ManagerTemplate<SocialManager>.instance.nWishListResp;
@@ -353,7 +358,8 @@ public class WishPanel : MonoBehaviour
     {
         this.nOtherPlane.SetActive(false);
         this._UpdateRefreshTimes(null);
-        WishingInfo[] wishing_info = ManagerTemplate<SocialManager>.instance.nWishListResp.wishing_info;
+        WishingListResp wishListResp = ManagerTemplate<SocialManager>.instance.nWishListResp;
+        WishingInfo[] wishing_info = wishListResp == null ? null : wishListResp.wishing_info;
         if (wishing_info != null)
         {
             BlessingListReq gblr = new BlessingListReq();
