@@ -55,6 +55,11 @@ public class WonderlandTreePanel : MonoBehaviour {
 		EventManager.instance.RemoveEventListener (ManagerTemplate<GuildManager>.instance, "UPDATE_GUILD_TREEE", _OnGuildTreeUpdated);
 	}
 
+	void OnDestroy()
+	{
+		Dispose ();
+	}
+
 	void OnEnable()
 	{
 		for (int i = 0; i < needHidedEffects.Count; i++) {
