@@ -63,7 +63,7 @@ public class YPositionSort : MonoBehaviour {
 			}
 			// Walks backwards so removing entries does not skip the next one.
 			for (int i =SortItems.Count -1 ; i >=0; i--) {
-				if (SortItems[i].getTransform() == null) {
+				if (SortItems[i] == null || SortItems[i].getTransform() == null) {
 					SortItems.Remove(SortItems[i]);
 				}
 			}
