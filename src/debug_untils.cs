@@ -182,7 +182,7 @@ public class PhalanxBoxAsyn : MonoBehaviour
         buildingFinished = false;
         this.buildingFinishedHandler = buildFinishedHandler;
 
-        StopCoroutine(_BuildAsyn());
+        StopAllCoroutines();
 
         // Reloads or hides the template if Reset is called before Awake has set it up.
         if (null == template)
@@ -254,7 +254,8 @@ public class PhalanxBoxAsyn : MonoBehaviour
                             pos = new Vector3((float)(m_InitPosition.x + ((c - 1) * m_Spacing.x)) + lastspacing, m_InitPosition.y + r * m_Spacing.y, 0);
                         }
                         _items[r * maxColumns + c].position = pos;
-                        _items[r * maxColumns + c].item.transform.localPosition = pos;
+                        if (_items[r * maxColumns + c].item != null)
+                            _items[r * maxColumns + c].item.transform.localPosition = pos;
                     }
                     else
                     {
@@ -1424,7 +1425,7 @@ public class GameConfig
 
             else if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                return Application.dataPath  + "/StreamingAssets/";
+                return Application.dataPath  + "/Raw/";
             }
             else
             {
