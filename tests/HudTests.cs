@@ -96,6 +96,26 @@ public class HudTests
     }
 
     /// <summary>
+    /// The settings' HP picker (job 55) names each listed potion under its slot.
+    /// </summary>
+    [Fact]
+    public void SettingsHpPickerNamesItsPotion()
+    {
+        using (var town = new WaysInTests.Town("namer"))
+        {
+            WaysInTests.Town.Until(() => ItemManager.instance.SpecifyItemCount(400001) > 0 ? "" : null, "the potion in the bag");
+            Do("click " + Program.PathOf(town.Ui.btnSetting.transform));
+            SettingPanelView panel = WaysInTests.Town.Until(() => CrossBattleTests.Active<SettingPanelView>(), "the settings");
+            Do("click " + Program.PathOf(panel.BtnAutoATK.transform));
+            PlayerLoop.Run(2);
+            Do("click " + Program.PathOf(panel.AutoATKView.BtnUseHP.transform));
+            UIStorageSlot held = WaysInTests.Town.Until(() => panel.SettingItemPanel.ItemList.slotlist.FirstOrDefault(sl => sl.slotItem != null), "the held potion");
+            Assert.True(held.txtName.gameObject.activeInHierarchy, "the potion's name shows");
+            Assert.Equal("Small HP potion", held.txtName.text);
+        }
+    }
+
+    /// <summary>
     /// The joystick's rocker (JoyStickEffect, added to the map's joystick at the first scene entry): while the stick is held a
     /// half-size copy of its dead-zone sprite shows, and letting go hides it again.
     /// </summary>
@@ -118,6 +138,35 @@ public class HudTests
             Do("joystick 0 0");
             PlayerLoop.Frame();
             Assert.False(rocker().gameObject.activeSelf);
+        }
+    }
+
+    /// <summary>
+    /// The joystick against the town's west wall (PlayerInputManager): held into it, the hero tries the neighbouring
+    /// directions and stops where he is; pushed the other way, he walks off.
+    /// </summary>
+    [Fact]
+    public void AJoystickHeldIntoAWallStopsTheHeroAndLetsHimWalkOff()
+    {
+        using (var town = new WaysInTests.Town("wallpusher"))
+        {
+            if (CrossBattleTests.Active<NewbieGuidePanel>() is NewbieGuidePanel guide)
+            {
+                CrossBattleTests.Click(guide.firstPlane.transform);
+                CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>() == null ? "" : null, "the guide closed");
+            }
+            Transform hero = ManagerTemplate<PlayerManager>.instance.playerView.transform;
+            Func<Vector2> cell = () => MapSceneManager.PathGrid.GetNode(hero.position);
+            Do("joystick -1 0");
+            for (int i = 0; i < 3000 && cell().x > 1; i++)
+                PlayerLoop.Frame();
+            Vector2 atWall = cell();
+            PlayerLoop.Run(60);
+            Assert.Equal(atWall, cell());
+            Do("joystick 1 0");
+            PlayerLoop.Run(300);
+            Do("joystick 0 0");
+            Assert.True(cell().x > atWall.x, "the hero walked off the wall");
         }
     }
 

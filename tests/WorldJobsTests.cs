@@ -368,6 +368,22 @@ public class WorldJobsTests
         }
     }
 
+    /// <summary>Job 61: a second player's move of more than four cells (a jump, PlayerMoveController.MoveToGrid) puts its avatar on that cell at once.</summary>
+    [Fact]
+    public void AnotherPlayersJumpPutsItsAvatarThere()
+    {
+        using (var town = new WaysInTests.Town("jumpseer"))
+        using (var other = new ServerSocialTests.OtherPlayer(town.server.Port, "jumper", "Jumper"))
+        {
+            other.Send(12001, new JObject());
+            PlayerVO seen = Until(() => Avatars(PlayerData.PlayerType.Player).FirstOrDefault(v => v != PlayerManager.heroVO), "the other player");
+            other.Send(12002, new JObject { ["direction"] = 3, ["pos_x"] = 27, ["pos_y"] = 20, ["mode"] = 0 });
+            Until(() => seen.curGridPos == new Vector2(27, 20) ? "" : null, "it there");
+            Vector3 centre = MapSceneManager.PathGrid.GetCellCenter(27, 20);
+            Assert.Equal((centre.x, centre.y), (seen.transform.position.x, seen.transform.position.y));
+        }
+    }
+
     /// <summary>Job 23 (NPC shop): a buy the character's level is too low for (the goods' buyCond) is refused with its tip.</summary>
     [Fact]
     public void AShopBuyAboveTheLevelShowsItsTip()
@@ -411,6 +427,31 @@ public class WorldJobsTests
             Until(() => shown() == "Warrior Sword II,Mage Sword II" ? "" : null, "the blue swords");
             Click(page.GetComponentsInChildren<SellTitleItem>().Single(t => t.name == "Price_4").btnTitle);
             Until(() => shown() == "Mage Sword II,Warrior Sword II" ? "" : null, "the cheaper first");
+        }
+    }
+
+    /// <summary>Job 25 (the sell hall's sell page): a stack of five listed whole (SellSoldPanel's all button) at 50 in the price
+    /// box goes on sale at 10 a piece, so the lot costs the box's 50.</summary>
+    [Fact]
+    public void TheSellPageListsAStackForThePriceBoxsTotal()
+    {
+        using (var town = new WaysInTests.Town("stacker"))
+        {
+            Gm("!goods 400002 5");
+            Until(() => ItemManager.instance.SpecifyItemCount(400002) == 5, "the potions");
+            Gm("!level 30");
+            Click(town.Ui.nLeftBT);
+            FunctionContainer trade = town.Ui.funcOpenCon.funcContainerList.Single(c => c.location == FunctionContainer.Location.TopRight2);
+            Click(Until(() => trade.FunctionUnitList.SingleOrDefault(u => u.fcfg.name == "Auction house" && u.gameObject.activeInHierarchy), "the auction button").btnFunction);
+            Click(Until(() => Active<SellHallView>(), "the sell hall").GetComponentsInChildren<UIButton>().First(b => b.GetComponentInChildren<UILabel>()?.text == "出售物品"));
+            Click(Until(() => UnityEngine.Object.FindObjectsOfType<SellItemSlot>().FirstOrDefault(s => s.gameObject.activeInHierarchy && s.slotItem?.itemcfg.id == 400002), "the potions' slot").btnCusSlot);
+            Click(Until(() => Active<NewNormalTips>(), "their tips").transform.Find("sj"));
+            SellSoldPanel sold = Until(() => Active<SellSoldPanel>(), "the listing panel");
+            Click(sold.btnAll);
+            Do("type " + Program.PathOf(sold.txtGold.transform) + " 50");
+            Click(sold.btnSold);
+            AuctionItemInfo lot = Until(() => ManagerTemplate<AuctionManager>.instance.sellinfolist.FirstOrDefault(l => l.info.goods_id == 400002), "the lot");
+            Assert.Equal(10, lot.unit_price);
         }
     }
 
