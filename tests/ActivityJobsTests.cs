@@ -7,7 +7,7 @@ using PureMVC.Patterns;
 using Xunit;
 
 /// <summary>
-/// The activity jobs (41, 43, 46-53) against the game-server stand-in: a new character logged in
+/// The activity jobs against the game-server stand-in: a new character logged in
 /// through the client's own network (ServerItemsTests.World), then each job's own proxy, command
 /// or manager sends what the game sends and the reply lands in the client's state; the panels
 /// that UIManager opens are run from the town (WaysInTests.Town).

@@ -8,7 +8,7 @@ using Xunit;
 using static CrossBattleTests;
 
 /// <summary>
-/// The camp siege war (job 19) from the town (WaysInTests.Town): CampWarCommand sends what the camp war's panels send,
+/// The camp siege war from the town (WaysInTests.Town): CampWarCommand sends what the camp war's panels send,
 /// TownProxy takes the hero into the siege field, and the replies land in CampWarManager and the war's views.
 /// </summary>
 public class CampWarTests

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The cross-server battlefield (job 20) from the town (WaysInTests.Town): the sign-up and the entry go through
+/// The cross-server battlefield from the town (WaysInTests.Town): the sign-up and the entry go through
 /// CrossServiceBatlleCommand as the battle's panels send them, TownProxy takes the hero into the battle's scene, a
 /// crystal's tap (CrossServiceBattleManager.ClickStone, as PlayerInputManager calls it) walks the hero there and mines
 /// it, and the replies land in CrossServiceBattleManager and the battle's views.

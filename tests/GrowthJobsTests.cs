@@ -6,7 +6,7 @@ using PureMVC.Patterns;
 using Xunit;
 
 /// <summary>
-/// The growth jobs (32-40) as the program joins them: the feature's command, proxy or manager sends
+/// The growth jobs as the program joins them: the feature's command, proxy or manager sends
 /// to the game-server stand-in, which takes the costs from the character's goods and money, and the
 /// reply lands in the state the views read (the hero's power included). Goods and levels come from
 /// the stand-in's GM commands, sent as the chat panel sends them.
@@ -36,7 +36,7 @@ public class GrowthJobsTests
 
     static int Count(ItemManager items, long goodsId) => items.BackpackList.Where(i => i.miteminfo.goods_id == goodsId).Sum(i => i.miteminfo.total);
 
-    /// <summary>God weapons (job 32): activation takes its ore, training takes ore and coin and raises the level, and the weapon's attack counts in the power, as the panel's power tells.</summary>
+    /// <summary>God weapons: activation takes its ore, training takes ore and coin and raises the level, and the weapon's attack counts in the power, as the panel's power tells.</summary>
     [Fact]
     public void GodWeaponActivatesAndTrainsWithItsGoods()
     {
@@ -68,7 +68,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>God-weapon refining (job 32): a refine takes its ore and coin and rolls a change that waits; keeping it makes it the weapon's values, whose power the page weighs as the HUD's.</summary>
+    /// <summary>God-weapon refining: a refine takes its ore and coin and rolls a change that waits; keeping it makes it the weapon's values, whose power the page weighs as the HUD's.</summary>
     [Fact]
     public void GodWeaponRefineRollIsKept()
     {
@@ -104,7 +104,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>God-weapon refining (job 32): the fighting weapon's page adds the kept values of the waiting weapon before it; the
+    /// <summary>God-weapon refining: the fighting weapon's page adds the kept values of the waiting weapon before it; the
     /// god-weapon panel closed and opened again shows the same values, not the totals added once more.</summary>
     [Fact]
     public void RefiningPageShowsTheSameValuesWhenOpenedAgain()
@@ -141,7 +141,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>God armour (job 32): the info lists the two open pieces; a level paid with the second cost (coin) raises the chosen piece, and its HP counts in the power, as the piece's and the page's power tell.</summary>
+    /// <summary>God armour: the info lists the two open pieces; a level paid with the second cost (coin) raises the chosen piece, and its HP counts in the power, as the piece's and the page's power tell.</summary>
     [Fact]
     public void GodArmourLevelsWithCoin()
     {
@@ -176,7 +176,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Costumes (job 33): a costume bought with coin is owned and its attack counts in the power; dressing it marks it worn; a second one's
+    /// <summary>Costumes: a costume bought with coin is owned and its attack counts in the power; dressing it marks it worn; a second one's
     /// attack adds to the first's in the panel's one attack entry and its power.</summary>
     [Fact]
     public void CostumeIsBoughtAndDressed()
@@ -207,7 +207,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Mounts (job 34): at level 20 the first mount comes with the mount info; riding and dismounting go through NewRideCommand, training with feed fills the bar to the next star, and the star's attack counts in the power, as the mount's power tells.</summary>
+    /// <summary>Mounts: at level 20 the first mount comes with the mount info; riding and dismounting go through NewRideCommand, training with feed fills the bar to the next star, and the star's attack counts in the power, as the mount's power tells.</summary>
     [Fact]
     public void MountIsRiddenDismountedAndTrained()
     {
@@ -244,7 +244,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Mounts (job 34): trained to its stage's top star, the mount's ride page shows the stage-up view; its button is refused below the row's level (40) and then raises the stage, which the page shows, and shows again once reopened.</summary>
+    /// <summary>Mounts: trained to its stage's top star, the mount's ride page shows the stage-up view; its button is refused below the row's level (40) and then raises the stage, which the page shows, and shows again once reopened.</summary>
     [Fact]
     public void MountStageIsRaisedAtItsTopStar()
     {
@@ -278,7 +278,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Mount skill tiers (job 34): the skill page's upgrade takes the tier's coin (500) and raises the tier; the next one (2000) is more than the purse, which the page refuses.</summary>
+    /// <summary>Mount skill tiers: the skill page's upgrade takes the tier's coin (500) and raises the tier; the next one (2000) is more than the purse, which the page refuses.</summary>
     [Fact]
     public void MountSkillTierIsRaisedForCoin()
     {
@@ -295,7 +295,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Mount costumes (job 34): a costume short of its feed cannot be activated (its where-from shows the feed); with the feed it is activated, worn and its look named on the ride page.</summary>
+    /// <summary>Mount costumes: a costume short of its feed cannot be activated (its where-from shows the feed); with the feed it is activated, worn and its look named on the ride page.</summary>
     [Fact]
     public void MountCostumeIsActivatedAndWorn()
     {
@@ -324,7 +324,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Mount souls (job 34): the second stage's soul is locked at the first stage; the first one's training is refused without bind diamonds and then takes 100 for a level, whose attack the page shows.</summary>
+    /// <summary>Mount souls: the second stage's soul is locked at the first stage; the first one's training is refused without bind diamonds and then takes 100 for a level, whose attack the page shows.</summary>
     [Fact]
     public void MountSoulIsTrainedWithBindDiamonds()
     {
@@ -346,7 +346,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Mount equipment (job 34): with the soul page open under the bag, a bag piece's equip puts it on the chosen mount if its soul has the piece's level (the level-2 horseshoe is refused, the level-1 saddle goes on and leaves the bag).</summary>
+    /// <summary>Mount equipment: with the soul page open under the bag, a bag piece's equip puts it on the chosen mount if its soul has the piece's level (the level-2 horseshoe is refused, the level-1 saddle goes on and leaves the bag).</summary>
     [Fact]
     public void MountEquipmentGoesOnTheChosenMount()
     {
@@ -393,7 +393,7 @@ public class GrowthJobsTests
         return CrossBattleTests.Until(() => CrossBattleTests.Active<NewRideProperty>(), "the ride page");
     }
 
-    /// <summary>Wings (job 35): at the wing's level (30) a feather raises the chosen attribute (index 2, the row PropertyItem labels attack), and its attack counts in the power, as the wing's power tells.</summary>
+    /// <summary>Wings: at the wing's level (30) a feather raises the chosen attribute (index 2, the row PropertyItem labels attack), and its attack counts in the power, as the wing's power tells.</summary>
     [Fact]
     public void WingAttributeIsTrained()
     {
@@ -426,7 +426,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Wings (job 35), from the function menu: at the stage's top star (2) the level-up page gives way to the stage-up page with the top star's values, whose button takes
+    /// <summary>Wings, from the function menu: at the stage's top star (2) the level-up page gives way to the stage-up page with the top star's values, whose button takes
     /// the stage's feathers and brings the next stage's rows back; the costume tab (幻化) buys a costume, wears it and raises it, and the level-up tab, clicked back, names it.</summary>
     [Fact]
     public void WingsRiseAStageAndWearACostume()
@@ -471,7 +471,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Wings (job 35): a feather spent with the level-up page's own button leaves both its buttons usable once the wing's data is back, the one-tap one too.</summary>
+    /// <summary>Wings: a feather spent with the level-up page's own button leaves both its buttons usable once the wing's data is back, the one-tap one too.</summary>
     [Fact]
     public void WingPageButtonsComeBackAfterAnUpgrade()
     {
@@ -491,7 +491,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Skills and runes (job 36): at level 5 a skill upgrade takes its coin and the new level reaches SkillManager; it opens the skill's two runes,
+    /// <summary>Skills and runes: at level 5 a skill upgrade takes its coin and the new level reaches SkillManager; it opens the skill's two runes,
     /// each worn in its turn (the other taken off), and a stone raises one.</summary>
     [Fact]
     public void SkillUpgradesAndRunesAreWorn()
@@ -532,7 +532,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Runes (job 36): with no rune stone, a rune's level-up button on the skill panel's rune tab brings the stone's where-from alert.</summary>
+    /// <summary>Runes: with no rune stone, a rune's level-up button on the skill panel's rune tab brings the stone's where-from alert.</summary>
     [Fact]
     public void RuneWithNoStoneBringsItsWhereFrom()
     {
@@ -554,7 +554,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Nobility (job 37): the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once; in the open view the top rank, once bought, is the one entry chosen.</summary>
+    /// <summary>Nobility: the first rank is bought with coin, its attack (and HP) count in the character's attack and power, and its pay is claimed once; in the open view the top rank, once bought, is the one entry chosen.</summary>
     [Fact]
     public void NobilityRankPaysOncePerDay()
     {
@@ -591,7 +591,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Nobility (job 37): at the second rank its two buffs show; a buff's button shows its detail (name, 使用), whose use switches to it (13335) and the detail, shown again, tells it in use.</summary>
+    /// <summary>Nobility: at the second rank its two buffs show; a buff's button shows its detail (name, 使用), whose use switches to it (13335) and the detail, shown again, tells it in use.</summary>
     [Fact]
     public void NobilityBuffDetailIsShownAndUsed()
     {
@@ -652,7 +652,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Medals (job 38): the claimed medal is found by MedalManager; its upgrade takes the guild contribution the medal view shows and checks,
+    /// <summary>Medals: the claimed medal is found by MedalManager; its upgrade takes the guild contribution the medal view shows and checks,
     /// turns it into the next medal, and the medal's attack counts in the power.</summary>
     [Fact]
     public void MedalIsClaimedAndUpgradedWithContribution()
@@ -687,7 +687,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Cards (job 39): the card info comes at login; CardPanel's collection CardItem level-up buttons (25004) put each card's goods into the
+    /// <summary>Cards: the card info comes at login; CardPanel's collection CardItem level-up buttons (25004) put each card's goods into the
     /// collection and raise its star once the count covers the next star's cost, and the chapter's CombineItem activates the set whose cards have their stars (25003) with its attribute.</summary>
     [Fact]
     public void CardsAreCollectedAndASetActivated()
@@ -725,7 +725,7 @@ public class GrowthJobsTests
         }
     }
 
-    /// <summary>Achievements and titles (job 40): a GM level makes the level achievement claimable; its claim from the panel's list finishes it (the row
+    /// <summary>Achievements and titles: a GM level makes the level achievement claimable; its claim from the panel's list finishes it (the row
     /// turns claimed at once), gives its title, and its attack counts in the achievements' power and the character's; a claim while the overview shows
     /// updates its power and counts; after a relogin (the manager set up anew, the login's info request) the login's 13337 brings
     /// the finished achievement and the count back, once.</summary>

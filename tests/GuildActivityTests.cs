@@ -10,7 +10,7 @@ using static CrossBattleTests;
 using static QuestJobsTests;
 
 /// <summary>
-/// Guild activities (job 9) as a user goes them: a new character in the town (WaysInTests.Town) founds a guild
+/// Guild activities as a user goes them: a new character in the town (WaysInTests.Town) founds a guild
 /// through the create page's CREATE_GUILD, then the activity pages' buttons, the guild's notes and the HUD's auto-attack
 /// send; the tests read what GuildManager, the pages and the bag made of the replies.
 /// </summary>
@@ -305,7 +305,7 @@ public class GuildActivityTests
     }
 
     /// <summary>
-    /// Panels from the function menu (jobs 8, 46, 47) open on the page their code chooses: the guild panel (its host opens it with no
+    /// Panels from the function menu open on the page their code chooses: the guild panel (its host opens it with no
     /// function) on the guild info page, the opening and festival events (FuncCfgTbl's function 0) on their first tab; another tab
     /// then shows its own page in its place.
     /// </summary>

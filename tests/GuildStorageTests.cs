@@ -7,7 +7,7 @@ using static CrossBattleTests;
 using static GuildActivityTests;
 
 /// <summary>
-/// The guild storage (job 8) as a user goes it: a founder in the town (WaysInTests.Town) opens GuildStorageView with
+/// The guild storage as a user goes it: a founder in the town (WaysInTests.Town) opens GuildStorageView with
 /// GuildView's storage tab (and leaves the panel by its frame's close button); a click on a slot brings GuildMediator's item tips, whose buttons send, and the
 /// replies land in GuildManager, the page and the bag.
 /// </summary>

@@ -96,7 +96,7 @@ public class HudTests
     }
 
     /// <summary>
-    /// The settings' HP picker (job 55) names each listed potion under its slot.
+    /// The settings' HP picker names each listed potion under its slot.
     /// </summary>
     [Fact]
     public void SettingsHpPickerNamesItsPotion()
@@ -171,7 +171,7 @@ public class HudTests
     }
 
     /// <summary>
-    /// Job 2 (next-function preview): the HUD shows the next function that opens by level (FunctionOpenAfterConfigTbl) with the
+    /// Next-function preview: the HUD shows the next function that opens by level (FunctionOpenAfterConfigTbl) with the
     /// levels still missing, and its button opens that function's panel (once the newbie guide is done with).
     /// </summary>
     [Fact]
@@ -189,7 +189,7 @@ public class HudTests
     }
 
     /// <summary>
-    /// Job 52 (power panel): the HUD's nPower opens the panel, whose rows name their parts: the character's power as the HUD shows
+    /// Power panel: the HUD's nPower opens the panel, whose rows name their parts: the character's power as the HUD shows
     /// it, and the mount's and the wing's as the mount and wing panels show them, all weighed alike (the mount's attack is all the power).
     /// </summary>
     [Fact]
@@ -209,7 +209,7 @@ public class HudTests
     }
 
     /// <summary>
-    /// Job 2, red envelopes: another player's recharge, paid (only a test may pay one), comes to the hero online (20048) and
+    /// Red envelopes: another player's recharge, paid (only a test may pay one), comes to the hero online (20048) and
     /// opens MoneyPanel naming its sender by its amount (60 diamonds: 充值红包); the button's claim (20047) puts one share
     /// (a tenth) into the hero's diamonds. A third player entering later is offered it too and takes his share; the sender is
     /// never offered his own, and a claim of it gives him nothing.

@@ -9,7 +9,7 @@ using Xunit;
 /// </summary>
 public class ItemsGrowthTests
 {
-    /// <summary>Attributes (job 29): the level's PlayerlvcfgTbl row gives the base values; a worn helmet adds its armour, taking it off takes it away.</summary>
+    /// <summary>Attributes: the level's PlayerlvcfgTbl row gives the base values; a worn helmet adds its armour, taking it off takes it away.</summary>
     [Fact]
     public void LevelAndWornEquipmentGiveTheAttributes()
     {

@@ -203,7 +203,7 @@ public class ServerItemsTests
         public override void HandleNotification(PureMVC.Interfaces.INotification n) => seen.Add((TipsManager.TipShowData)n.Body);
     }
 
-    /// <summary>Bag (job 27): goods added, sorted, used (with the use tip) and destroyed through BackPackCommand change ItemManager's bag as the server's replies say.</summary>
+    /// <summary>Bag: goods added, sorted, used (with the use tip) and destroyed through BackPackCommand change ItemManager's bag as the server's replies say.</summary>
     [Fact]
     public void BagAddSortUseAndDestroyChangeTheBag()
     {
@@ -236,7 +236,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>NPC shop (job 23): two buys through ShopCommand take NpcShopTbl's prices and put the goods in the bag; recycling one gives its sell price back.</summary>
+    /// <summary>NPC shop: two buys through ShopCommand take NpcShopTbl's prices and put the goods in the bag; recycling one gives its sell price back.</summary>
     [Fact]
     public void NpcShopBuysTakeTheTablePriceAndRecycleGivesItBack()
     {
@@ -268,7 +268,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Equipment (job 27): a weapon of the character's career equipped through BackPackCommand moves to ItemManager's equipment and raises the power (PowercfgTbl); unequipping brings both back.</summary>
+    /// <summary>Equipment: a weapon of the character's career equipped through BackPackCommand moves to ItemManager's equipment and raises the power (PowercfgTbl); unequipping brings both back.</summary>
     [Fact]
     public void EquipAndUnequipMoveTheWeaponAndChangeThePower()
     {
@@ -307,7 +307,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Rename (job 29): the rename panel's confirm with the rename card (RenameDataTbl's goods) changes the name and uses the card up.</summary>
+    /// <summary>Rename: the rename panel's confirm with the rename card (RenameDataTbl's goods) changes the name and uses the card up.</summary>
     [Fact]
     public void RenameTakesTheRenameCard()
     {
@@ -331,7 +331,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Strengthening (job 30) on the main menu's equipment page: the bag's sword chosen, each strengthen takes StrengthenTbl's
+    /// <summary>Strengthening on the main menu's equipment page: the bag's sword chosen, each strengthen takes StrengthenTbl's
     /// cost (100 coin and one stone, then 200 and two) and the page shows the new level and the next level's stones at once (the
     /// bag's change comes before the 15554 the page refreshes on); with the stones gone the button brings the stone's where-from
     /// alert instead of a request; worn, the sword is listed on the worn tab, not the bag tab, and strengthened there up to its maximum (+5).</summary>
@@ -384,7 +384,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Buying a strengthen chance (job 30): the chosen sword's next level's stones are bought for StrengthenTbl's buyBase (10 gold,
+    /// <summary>Buying a strengthen chance: the chosen sword's next level's stones are bought for StrengthenTbl's buyBase (10 gold,
     /// which the page shows), so the strengthen goes on; the next chance (20 gold) with 5 left is refused by the page itself.</summary>
     [Fact]
     public void BuyingAStrengthenChanceBuysTheNextLevelsStones()
@@ -417,7 +417,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>The forging pages (job 30): the panel opened with the first commit's page indexes shows that page (ReviveView's "2"
+    /// <summary>The forging pages: the panel opened with the first commit's page indexes shows that page (ReviveView's "2"
     /// the refresh page, UIEquipmentSlot's "4" the spirit page), each tab its own page alone; on the compose page the Gems menu's
     /// recipe takes 3 Ruby Lv1 and 100 coin for a Ruby Lv2, and with one ruby left the page refuses.</summary>
     [Fact]
@@ -458,7 +458,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>The refresh page's confirm (job 30): its hint, with its check and cancel, is hidden until a refresh needs it
+    /// <summary>The refresh page's confirm: its hint, with its check and cancel, is hidden until a refresh needs it
     /// (DataConstantTbl's isReplaceCost 1: the donor is used up); cancel sends nothing, check moves the donor's property onto
     /// the first helmet for DataReplaceTbl's cost (100 coin, a stone) and takes the donor.</summary>
     [Fact]
@@ -502,7 +502,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>The evolution page (job 30): of two swords in its list, the one chosen is marked as chosen there and the other is
+    /// <summary>The evolution page: of two swords in its list, the one chosen is marked as chosen there and the other is
     /// not (CraftEvoStorageSlot.ChooseMark).</summary>
     [Fact]
     public void EvolutionMarksTheChosenPieceInItsList()
@@ -522,7 +522,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>The transfer page (job 30, 15570): a +1 sword's level passes to a second sword for DataStrengthenExtendTbl's stone,
+    /// <summary>The transfer page (15570): a +1 sword's level passes to a second sword for DataStrengthenExtendTbl's stone,
     /// and the completion popup names the second sword with its new level (CraftPageTransferCompleteView).</summary>
     [Fact]
     public void TransferCompletionNamesTheTargetWithItsNewLevel()
@@ -555,7 +555,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Bag (job 27): tapping a piece whose slot is worn shows the worn piece's tip beside its own (NewNormalTips.nComputTips).</summary>
+    /// <summary>Bag: tapping a piece whose slot is worn shows the worn piece's tip beside its own (NewNormalTips.nComputTips).</summary>
     [Fact]
     public void BagTipShowsTheWornPieceBeside()
     {
@@ -577,7 +577,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Gems (job 31): on the gem page a bag gem's click inlays it in the first socket (CfgGemstoneCellMosaicTbl's cost); the socket's level-up takes its levelUpMaterials and makes it the next gem; the socket's click takes it out for the removal cost.</summary>
+    /// <summary>Gems: on the gem page a bag gem's click inlays it in the first socket (CfgGemstoneCellMosaicTbl's cost); the socket's level-up takes its levelUpMaterials and makes it the next gem; the socket's click takes it out for the removal cost.</summary>
     [Fact]
     public void GemInlayCombineAndRemovalMoveTheGem()
     {
@@ -614,7 +614,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Gems (job 31): the second socket takes green gems (subtype 3102) and says so; the Emerald, the green gem, goes into it and is named there.</summary>
+    /// <summary>Gems: the second socket takes green gems (subtype 3102) and says so; the Emerald, the green gem, goes into it and is named there.</summary>
     [Fact]
     public void SecondSocketTakesTheGreenGem()
     {
@@ -642,7 +642,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Mall (job 24): MallProxy's page request (46000) brings the mall's goods into MallManager; with gold from the GM a buy takes the price and fills the bag.</summary>
+    /// <summary>Mall: MallProxy's page request (46000) brings the mall's goods into MallManager; with gold from the GM a buy takes the price and fills the bag.</summary>
     [Fact]
     public void MallListsItsGoodsAndBuysWithGold()
     {
@@ -672,7 +672,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Auction house (job 25): goods put on the shelf through AuctionProxy leave the bag for AuctionManager's own listings and the first page with goods id, seller and price (the list's columns); another player's buy pays the seller (its gold and the sale's log pushed at once), and the other listing taken off the shelf comes back into the bag.</summary>
+    /// <summary>Auction house: goods put on the shelf through AuctionProxy leave the bag for AuctionManager's own listings and the first page with goods id, seller and price (the list's columns); another player's buy pays the seller (its gold and the sale's log pushed at once), and the other listing taken off the shelf comes back into the bag.</summary>
     [Fact]
     public void AuctionSellsToAnotherPlayerAndTakeOffReturnsTheGoods()
     {
@@ -719,7 +719,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Trade (job 26): at level 40 the interaction panel's trade button sends the request to the other player (41006); on accept both are linked (TransactionManager.LinkResp); both offer goods, lock and confirm, and the goods change bags.</summary>
+    /// <summary>Trade: at level 40 the interaction panel's trade button sends the request to the other player (41006); on accept both are linked (TransactionManager.LinkResp); both offer goods, lock and confirm, and the goods change bags.</summary>
     [Fact]
     public void TradeSwapsTheOfferedGoodsAfterBothConfirm()
     {
@@ -785,7 +785,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Trade (job 26): the trade panel's bag list shows every unbound bag item, six to a row (thirteen and more make three rows).</summary>
+    /// <summary>Trade: the trade panel's bag list shows every unbound bag item, six to a row (thirteen and more make three rows).</summary>
     [Fact]
     public void TradePanelListsEveryUnboundBagItem()
     {
@@ -814,7 +814,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Grow fund (job 42): the fund page's buy (FundCommand BUY_FUND) pays DataGrowFundTbl's 500 gold and FundManager's template turns bought.</summary>
+    /// <summary>Grow fund: the fund page's buy (FundCommand BUY_FUND) pays DataGrowFundTbl's 500 gold and FundManager's template turns bought.</summary>
     [Fact]
     public void GrowFundIsBoughtWithItsGold()
     {
@@ -842,7 +842,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Warehouse (job 28): a bag item moved to the warehouse shows in ItemManager's warehouse; the warehouse slot's move (WarehouseCommand) brings it back.</summary>
+    /// <summary>Warehouse: a bag item moved to the warehouse shows in ItemManager's warehouse; the warehouse slot's move (WarehouseCommand) brings it back.</summary>
     [Fact]
     public void MoveToWarehouseAndBack()
     {
@@ -989,7 +989,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Part strengthening (jobs 29, 30) on the sheet's strengthen tab: the weapon part with the sword worn takes
+    /// <summary>Part strengthening on the sheet's strengthen tab: the weapon part with the sword worn takes
     /// NewStrengthenTbl's cost (500 coin and a stone, then 1000 and two) and rises to +1, then to its highest level (+2),
     /// which the page tells; the part's level shows on the part and in the worn sword's tip.</summary>
     [Fact]
@@ -1027,7 +1027,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Part strengthening after the forging panel (jobs 29, 30): its strengthen page's tabs list the bag's sword before the worn
+    /// <summary>Part strengthening after the forging panel: its strengthen page's tabs list the bag's sword before the worn
     /// one and renumber the pieces' locations to that order; the sheet's weapon part still finds the worn sword by its slot.</summary>
     [Fact]
     public void PartStrengthenOnTheSheetAfterTheForgingPanelsBagTab()
@@ -1066,7 +1066,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>The character sheet (job 29): rename with the panel's random name; the head image uploaded (the device's
+    /// <summary>The character sheet: rename with the panel's random name; the head image uploaded (the device's
     /// picture's address sent as the icon URL); the location shown; reincarnation's tab (open from level 30): two exchanges
     /// fill the inner value and the level-up takes it, the page showing the new level's power.</summary>
     [Fact]
@@ -1108,7 +1108,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>Item tips (job 27): the bag's Mount feed shows its whole tip (its use level and description), not only its title.</summary>
+    /// <summary>Item tips: the bag's Mount feed shows its whole tip (its use level and description), not only its title.</summary>
     [Fact]
     public void MountFeedTipShowsItsDescription()
     {

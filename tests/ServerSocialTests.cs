@@ -99,7 +99,7 @@ public class ServerSocialTests
     }
 
     /// <summary>
-    /// Party (job 7): at level 10 (the team function, 31001) the other player's interaction panel's team button
+    /// Party: at level 10 (the team function, 31001) the other player's interaction panel's team button
     /// (PartyCommand -> PartyProxy.InviteTarget) creates a party and invites that player (13024, 13025); it agrees (13026).
     /// </summary>
     static void PartyWith(OtherPlayer other, string name)

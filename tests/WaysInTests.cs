@@ -47,7 +47,7 @@ public class WaysInTests
     }
 
     /// <summary>
-    /// Settings, auto-attack page (job 55): BtnUseHP shows the first held potion of DataConstant's
+    /// Settings, auto-attack page: BtnUseHP shows the first held potion of DataConstant's
     /// auto-use list and lists the held HP potions (the new character's small potion, not its other
     /// goods); a potion picked is the page's HP item; the settings close while the picker is open,
     /// and the picker opens again next time.
@@ -85,7 +85,7 @@ public class WaysInTests
     }
 
     /// <summary>
-    /// Issue 45: full panels close by the close their class has (a wired btnClose) or by the common frame (BGTemplate's
+    /// Full panels close by the close their class has (a wired btnClose) or by the common frame (BGTemplate's
     /// PanelBG close button), and open again from their way in: the VIP panel (the recharge panel's vipBack; opened and
     /// closed by the one note vip_show_panels), the recharge panel (the HUD's VIP icon), the mount panel and the ranking
     /// board (main menu), the power panel (the HUD's power), the dungeons, manor war and gems panels (function menu) and
@@ -152,7 +152,7 @@ public class WaysInTests
     }
 
     /// <summary>
-    /// The role window's tabs (jobs 29, 33, 37), from the main menu's Role: each tab, clicked after each other one (and again), is the only
+    /// The role window's tabs, from the main menu's Role: each tab, clicked after each other one (and again), is the only
     /// tab on and its page the only page shown.
     /// </summary>
     [Fact]

@@ -50,7 +50,7 @@ public class WorldJobsTests
 
     static void IntoTheField(TownUI ui) => Through(ui, "Field", 1010001);
 
-    /// <summary>Jobs 14, 15, 58: the town's NPCs stand on the map (12501) and the map panel lists them and the portal; the portal's
+    /// <summary>The town's NPCs stand on the map (12501) and the map panel lists them and the portal; the portal's
     /// entry walks the hero into the field, to the portal's far side, where the minimap tells that no guild holds it.</summary>
     [Fact]
     public void MapPanelListsTheTownAndItsPortalLeadsIntoTheField()
@@ -66,7 +66,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 58 at the map's edge: right after entering the field the camera stops at the edge, off the hero, and a tap on
+    /// <summary>At the map's edge: right after entering the field the camera stops at the edge, off the hero, and a tap on
     /// the cell in the middle of the screen (where the HUD's buttons, laid out nowhere, sit) walks the hero there.</summary>
     [Fact]
     public void ATapWalksTheHeroWhileTheCameraStopsAtTheEdge()
@@ -81,7 +81,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Jobs 58, 59: in the field a tap on the ground walks the hero there; a tap on a wolf selects it and shows its name and
+    /// <summary>In the field a tap on the ground walks the hero there; a tap on a wolf selects it and shows its name and
     /// HP bar, and the first skill button hits it until it falls.</summary>
     [Fact]
     public void ATapSelectsAWolfAndTheFirstSkillHitsIt()
@@ -104,7 +104,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 61 (pets): the third career's Summon Spirit (its fourth skill) brings out the spirit wolf, which finds the nearest
+    /// <summary>Pets: the third career's Summon Spirit (its fourth skill) brings out the spirit wolf, which finds the nearest
     /// wolf and strikes it (14001 with the pet as user_id, skill 160001) until it falls; the kill's exp is the hero's, who never struck.</summary>
     [Fact]
     public void TheSummonedSpiritWolfKillsAWolfByItsStrikes()
@@ -121,7 +121,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 59: after Summon Spirit the first skill button (the basic attack, whose combo step reads the last skill's
+    /// <summary>After Summon Spirit the first skill button (the basic attack, whose combo step reads the last skill's
     /// DataGroupSkillDetailTbl row) still casts the career's first skill.</summary>
     [Fact]
     public void TheThirdCareersBasicAttackFollowsASummon()
@@ -136,7 +136,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 60 (collecting): a tap on one of the town's ore veins (12503) walks the hero to it and gathers it for its
+    /// <summary>Collecting: a tap on one of the town's ore veins (12503) walks the hero to it and gathers it for its
     /// CollectDataTbl time (12901); the vein's goods come into the bag.</summary>
     [Fact]
     public void ATapOnAnOreVeinGathersItIntoTheBag()
@@ -152,7 +152,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Jobs 15, 2 (world map, line change): the map panel's world map button opens the world map, whose button of the field
+    /// <summary>World map and line change: the map panel's world map button opens the world map, whose button of the field
     /// closes it and guides the hero there through the town's portal; the field's portal leads to the chapter's outdoor map, which
     /// has lines and is entered on the first; the map panel's line button lists its lines, and the other line's entry (32019) takes
     /// the hero over to it.</summary>
@@ -177,7 +177,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 54: the PK button turns to the next mode (13012/13013, with its tip) and starts the cooldown; a click inside it
+    /// <summary>The PK button turns to the next mode (13012/13013, with its tip) and starts the cooldown; a click inside it
     /// keeps the mode and tells the minutes left.</summary>
     [Fact]
     public void ThePkButtonTurnsTheModeOncePerCooldown()
@@ -229,7 +229,7 @@ public class WorldJobsTests
         return revive;
     }
 
-    /// <summary>Job 2 (revive): a hero killed in the field gets the revive panel naming the killer; its safe-area button (13041)
+    /// <summary>Revive: a hero killed in the field gets the revive panel naming the killer; its safe-area button (13041)
     /// brings the hero back at full HP in the town.</summary>
     [Fact]
     public void AHeroKilledInTheFieldRevivesInTheTown()
@@ -247,7 +247,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Jobs 2, 30: the death dialog's shortcuts (equipment, skills, mount) follow the open functions: at level 10 the mount's
+    /// <summary>The death dialog's shortcuts (equipment, skills, mount) follow the open functions: at level 10 the mount's
     /// is disabled with its tip, and the equipment's leads to the forging panel's page "2" (the refresh page).</summary>
     [Fact]
     public void DeathDialogShortcutLeadsToForging()
@@ -268,7 +268,7 @@ public class WorldJobsTests
 
     static bool HeaderShown() => PlayerManager.PlayerView.GetComponentsInChildren<UILabel>().Any(l => l.name == "PlayerName" && l.gameObject.activeInHierarchy);
 
-    /// <summary>Job 2 (revive in place): the revive panel's in-place button (13041 type 1) takes its price in bind diamonds and
+    /// <summary>Revive in place: the revive panel's in-place button (13041 type 1) takes its price in bind diamonds and
     /// brings the hero back where it fell at full HP, its header shown again (12404 behaviour 3, PlayerView.Realive).</summary>
     [Fact]
     public void AHeroKilledInTheFieldRevivesInPlaceForBindDiamonds()
@@ -289,7 +289,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 55 (potion): a hero hit below the auto-use line (80% HP) drinks its small potion by itself (15550): the potion
+    /// <summary>Potion: a hero hit below the auto-use line (80% HP) drinks its small potion by itself (15550): the potion
     /// button shows its cooldown, and the HP comes back by the potion's 50 up to the limit (12004, 13018), on the HUD too; one used at full HP is refused and kept.</summary>
     [Fact]
     public void AHurtHeroDrinksItsPotionBackToFullHp()
@@ -315,7 +315,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 6 (enemies): the killer becomes the hero's enemy (16003, 16006 group 2 into SocialManager); tracking it
+    /// <summary>Enemies: the killer becomes the hero's enemy (16003, 16006 group 2 into SocialManager); tracking it
     /// (Social_NewPanel's _SOCIAL_LOOK_ENEMY, 16011) with 10 bound diamonds finds it on its map and cell and starts the timed
     /// tracking (16010).</summary>
     [Fact]
@@ -338,7 +338,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 61: a second player entering the town is seen by name (12101), its steps move its avatar (12301) and it stands where its walk stops (12002 mode 0), a tap selects
+    /// <summary>A second player entering the town is seen by name (12101), its steps move its avatar (12301) and it stands where its walk stops (12002 mode 0), a tap selects
     /// it and its target frame follows its level (13018), and its going takes the avatar away.</summary>
     [Fact]
     public void OtherPlayersAppearMoveAndLeave()
@@ -368,7 +368,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 61: a second player's move of more than four cells (a jump, PlayerMoveController.MoveToGrid) puts its avatar on that cell at once.</summary>
+    /// <summary>A second player's move of more than four cells (a jump, PlayerMoveController.MoveToGrid) puts its avatar on that cell at once.</summary>
     [Fact]
     public void AnotherPlayersJumpPutsItsAvatarThere()
     {
@@ -384,7 +384,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 23 (NPC shop): a buy the character's level is too low for (the goods' buyCond) is refused with its tip.</summary>
+    /// <summary>NPC shop: a buy the character's level is too low for (the goods' buyCond) is refused with its tip.</summary>
     [Fact]
     public void AShopBuyAboveTheLevelShowsItsTip()
     {
@@ -395,7 +395,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 25 (the sell hall's buy page, from the function menu's auction button): another player's goods on sale; the page's search (SellSearchPanel) by a name part
+    /// <summary>The sell hall's buy page (from the function menu's auction button): another player's goods on sale; the page's search (SellSearchPanel) by a name part
     /// and a quality lists only those that match (41028), and a column header (SellTitleItem) sorts them by its column.</summary>
     [Fact]
     public void TheSellHallSearchesByNameAndQualityAndSortsByAColumn()
@@ -430,7 +430,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 25 (the sell hall's sell page): a stack of five listed whole (SellSoldPanel's all button) at 50 in the price
+    /// <summary>The sell hall's sell page: a stack of five listed whole (SellSoldPanel's all button) at 50 in the price
     /// box goes on sale at 10 a piece, so the lot costs the box's 50.</summary>
     [Fact]
     public void TheSellPageListsAStackForThePriceBoxsTotal()
@@ -455,7 +455,7 @@ public class WorldJobsTests
         }
     }
 
-    /// <summary>Job 62: the town's music (its sceneBgm) loops at the music volume, and a change of the music setting (the settings'
+    /// <summary>The town's music (its sceneBgm) loops at the music volume, and a change of the music setting (the settings'
     /// slider) changes its volume.</summary>
     [Fact]
     public void TheTownsMusicLoopsAndFollowsTheMusicSetting()

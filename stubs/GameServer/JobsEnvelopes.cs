@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: recharge red envelopes (抢红包, job 2). A paid recharge (RechargeDataTbl row) gives its
+// Stand-in for the game's servers: recharge red envelopes (抢红包). A paid recharge (RechargeDataTbl row) gives its
 // diamonds to the payer and puts out an envelope of that amount; the other players online are told at once (20048), and
 // those who enter later at their entering. Each of them may claim one share of it into his diamonds (20047, answered by
 // 20049), none of his own envelope, until its shares are gone. Payment is never made here, so only a test sets a recharge paid.

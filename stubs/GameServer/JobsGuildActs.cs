@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: guild activities (job 9) — the guild boss stages of GuildDungeonDataTbl kept per
+// Stand-in for the game's servers: guild activities — the guild boss stages of GuildDungeonDataTbl kept per
 // guild (40058 the stages with the character's entries, 40051 an entry into the open stage's lair, where the boss is
 // a monster of the world hit by 14001: 40052 the damage ranking, the kill finishing the stage; 40059 the clear and
 // rank rewards, 32021 leaving the lair; each kill counts in the guild boss raid, time activity 4), the guild dungeon's
