@@ -18,43 +18,43 @@ public class Socia_NewPlayerInfoBT : MonoBehaviour
 	/// </summary>
 	public void setInfo(FriendInfo fi)
 	{
-		string text = "[FEF7AC]";
-		string text2 = "[-]";
+		string colorTag = "[FEF7AC]";
+		string colorEnd = "[-]";
 		if (fi.status == 0)
 		{
-			text = "[465C69]";
-			this.OnlineStatusLabel.text = text + "离线" + text2;
+			colorTag = "[465C69]";
+			this.OnlineStatusLabel.text = colorTag + "离线" + colorEnd;
 		}
 		else
 		{
-			this.OnlineStatusLabel.text = text + "在线" + text2;
+			this.OnlineStatusLabel.text = colorTag + "在线" + colorEnd;
 		}
-		this.powerUI.text = text + fi.power.ToString() + text2;
+		this.powerUI.text = colorTag + fi.power.ToString() + colorEnd;
 		this.mCurFriendInfo = fi;
 		// The name is not closed with the colour end tag, unlike the other labels.
-		this.NameUI.text = text + fi.name;
+		this.NameUI.text = colorTag + fi.name;
 		// Careers 100 and 200 map to named classes; any other value falls back to the third class.
 		if (fi.career == 100)
 		{
-			this.ProfeUI.text = text + "战士" + text2;
+			this.ProfeUI.text = colorTag + "战士" + colorEnd;
 		}
 		else if (fi.career == 200)
 		{
-			this.ProfeUI.text = text + "法师" + text2;
+			this.ProfeUI.text = colorTag + "法师" + colorEnd;
 		}
 		else
 		{
-			this.ProfeUI.text = text + "圣职" + text2;
+			this.ProfeUI.text = colorTag + "圣职" + colorEnd;
 		}
 		if (fi.guild_name == null || fi.guild_name == string.Empty)
 		{
-			this.guildUI.text = text + "无" + text2;
+			this.guildUI.text = colorTag + "无" + colorEnd;
 		}
 		else
 		{
-			this.guildUI.text = text + fi.guild_name + text2;
+			this.guildUI.text = colorTag + fi.guild_name + colorEnd;
 		}
-		this.LeveUI.text = text + fi.lv.ToString() + text2;
+		this.LeveUI.text = colorTag + fi.lv.ToString() + colorEnd;
 		// Re-enables add friend, because OnClickBtnAddFriend disables it until the row is filled
 		// again.
 		if (null != this.btAddFriend)
@@ -71,41 +71,41 @@ public class Socia_NewPlayerInfoBT : MonoBehaviour
 		DaltaVo.Log("######setRecommendFriendInfo" + fi.name, string.Empty);
 		this.mCurFriendInfo = fi;
 		this.OnlineStatusLabel.text = string.Empty;
-		string text = "[FEF7AC]";
-		string text2 = "[-]";
+		string colorTag = "[FEF7AC]";
+		string colorEnd = "[-]";
 		this.mCurFriendInfo = fi;
 		if (fi.status == 0)
 		{
-			text = "[465C69]";
-			this.OnlineStatusLabel.text = text + "离线" + text2;
+			colorTag = "[465C69]";
+			this.OnlineStatusLabel.text = colorTag + "离线" + colorEnd;
 		}
 		else
 		{
-			this.OnlineStatusLabel.text = text + "在线" + text2;
+			this.OnlineStatusLabel.text = colorTag + "在线" + colorEnd;
 		}
-		this.NameUI.text = text + fi.name + text2;
+		this.NameUI.text = colorTag + fi.name + colorEnd;
 		if (fi.career == 100)
 		{
-			this.ProfeUI.text = text + "战士" + text2;
+			this.ProfeUI.text = colorTag + "战士" + colorEnd;
 		}
 		else if (fi.career == 200)
 		{
-			this.ProfeUI.text = text + "法师" + text2;
+			this.ProfeUI.text = colorTag + "法师" + colorEnd;
 		}
 		else
 		{
-			this.ProfeUI.text = text + "圣职" + text2;
+			this.ProfeUI.text = colorTag + "圣职" + colorEnd;
 		}
 		if (fi.guild_name == null || fi.guild_name == string.Empty)
 		{
-			this.guildUI.text = text + "无" + text2;
+			this.guildUI.text = colorTag + "无" + colorEnd;
 		}
 		else
 		{
-			this.guildUI.text = text + fi.guild_name + text2;
+			this.guildUI.text = colorTag + fi.guild_name + colorEnd;
 		}
-		this.LeveUI.text = text + fi.lv.ToString() + text2;
-		this.powerUI.text = text + fi.power.ToString() + text2;
+		this.LeveUI.text = colorTag + fi.lv.ToString() + colorEnd;
+		this.powerUI.text = colorTag + fi.power.ToString() + colorEnd;
 		if (null != this.btAddFriend)
 		{
 			this.btAddFriend.isEnabled = true;
