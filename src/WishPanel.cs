@@ -148,28 +148,28 @@ public class WishPanel : MonoBehaviour
         {
             return "00:00:00";
         }
-        long num = timeTemp % 60L;
-        long num2 = timeTemp / 60L % 60L;
-        long num3 = timeTemp / 3600L;
-        string text = string.Empty;
-        string text2 = string.Empty;
-        string text3 = string.Empty;
-        if (num < 10L)
+        long seconds = timeTemp % 60L;
+        long minutes = timeTemp / 60L % 60L;
+        long hours = timeTemp / 3600L;
+        string secondsText = string.Empty;
+        string minutesText = string.Empty;
+        string hoursText = string.Empty;
+        if (seconds < 10L)
         {
-            text = "0";
+            secondsText = "0";
         }
-        text += num.ToString();
-        if (num2 < 10L)
+        secondsText += seconds.ToString();
+        if (minutes < 10L)
         {
-            text2 = "0";
+            minutesText = "0";
         }
-        text2 += num2.ToString();
-        if (num3 < 10L)
+        minutesText += minutes.ToString();
+        if (hours < 10L)
         {
-            text3 = "0";
+            hoursText = "0";
         }
-        text3 += num3.ToString();
-        string result = text3 + "小时" + text2 + "分";
+        hoursText += hours.ToString();
+        string result = hoursText + "小时" + minutesText + "分";
         return result;
     }
 
@@ -412,16 +412,16 @@ public class WishPanel : MonoBehaviour
                     int last_seek_blessing_time = nWishListResp.last_seek_blessing_time;
                     // Remaining cooldown in seconds: cd 600, last seek at 1000, now 1250 gives 350
                     // left; zero or below means the button may be used.
-                    long num2 = (long)seekBlessingCd - 
+                    long remainingCd = (long)seekBlessingCd - 
                         (long)(ManagerTemplate<TimeManager>.instance.CurServerTimeSec() - last_seek_blessing_time);
-                    if (num2 > 0L)
+                    if (remainingCd > 0L)
                     {
                         this._SetWishButtonStatus("求祝福", false, WishPanel.WishButtonStaus.DISABLED);
-                        this._UpdateWantWishCountDown(num2);
+                        this._UpdateWantWishCountDown(remainingCd);
                     }
                     else
                     {
-                        this._UpdateWantWishCountDown(num2);
+                        this._UpdateWantWishCountDown(remainingCd);
                         this._SetWishButtonStatus("求祝福", true, WishPanel.WishButtonStaus.CAN_WANT_WISH);
                     }
                 }
