@@ -154,49 +154,49 @@ public class StoneView : UIViewBase
 	/// </summary>
 	private void _PutOnStone(params object[] args)
 	{
-		GemstoneCellInfo[] array = null;
+		GemstoneCellInfo[] cells = null;
 		for (int i = 0; i < this.gsir.gemstone_column_info.Length; i++)
 		{
 			if (this.gsir.gemstone_column_info[i].column == (int)this.equipColumn)
 			{
-				array = this.gsir.gemstone_column_info[i].cells;
+				cells = this.gsir.gemstone_column_info[i].cells;
 				break;
 			}
 		}
-		if (array != null)
+		if (cells != null)
 		{
-			int num = (int)args[1];
-			int num2 = -1;
-			for (int j = 0; j < array.Length; j++)
+			int gemType = (int)args[1];
+			int cellId = -1;
+			for (int j = 0; j < cells.Length; j++)
 			{
 				// Picks the first cell that is open, empty, and whose config accepts this gem
 				// type; if none qualifies no request is sent.
-				if (array[j].is_open == 1 && array[j].goods_id == 0)
+				if (cells[j].is_open == 1 && cells[j].goods_id == 0)
 				{
-					GemstoneCellMosaicCfg genStoneCfg = ManagerTemplate<PlayerManager>.instance.GetGenStoneCfg((int)this.equipColumn, (int)array[j].cell);
+					GemstoneCellMosaicCfg genStoneCfg = ManagerTemplate<PlayerManager>.instance.GetGenStoneCfg((int)this.equipColumn, (int)cells[j].cell);
 					if (genStoneCfg != null && genStoneCfg.gemstoneType != null)
 					{
 						for (int k = 0; k < genStoneCfg.gemstoneType.Count; k++)
 						{
-							if (genStoneCfg.gemstoneType[k].type == num)
+							if (genStoneCfg.gemstoneType[k].type == gemType)
 							{
-								num2 = (int)array[j].cell;
+								cellId = (int)cells[j].cell;
 								break;
 							}
 						}
 					}
-					if (num2 != -1)
+					if (cellId != -1)
 					{
 						break;
 					}
 				}
 			}
-			if (num2 != -1)
+			if (cellId != -1)
 			{
 				long goodsid = (long)args[0];
 				ProtocolManager.instance.SendMessage(15808, new MosaicGemstoneReq
 				{
-					cell = (short)num2,
+					cell = (short)cellId,
 					column = this.equipColumn,
 					goodsid = goodsid
 				});
@@ -240,7 +240,7 @@ public class StoneView : UIViewBase
 		{
 			yield return null;
 		}
-		StoneEquipItem tmp = null;
+		StoneEquipItem equipItemCell = null;
 		GameObject go;
 		// Item widgets are pooled: new ones are cloned from the template only when the pool is too
 		// short, otherwise reused.
@@ -248,21 +248,21 @@ public class StoneView : UIViewBase
 		{
 			Vector3 tempPos = this.equipItem.transform.localPosition;
 			go = (UnityEngine.Object.Instantiate(this.equipItem) as GameObject);
-			tmp = go.GetComponent<StoneEquipItem>();
+			equipItemCell = go.GetComponent<StoneEquipItem>();
 			go.transform.parent = this.equipItem.transform.parent;
 			go.transform.localScale = this.equipItem.transform.localScale;
 			go.transform.localPosition = tempPos;
-			this.equipItemList.Add(tmp);
+			this.equipItemList.Add(equipItemCell);
 		}
 		else
 		{
 			go = this.equipItemList[index].gameObject;
-			tmp = this.equipItemList[index];
+			equipItemCell = this.equipItemList[index];
 		}
 		go.SetActive(true);
 		// Columns are one-based, hence index + 1.
-		tmp.CachedColumn = index + 1;
-		tmp.SetInfo(this.gsir.gemstone_column_info[index], this.equipPartName[index]);
+		equipItemCell.CachedColumn = index + 1;
+		equipItemCell.SetInfo(this.gsir.gemstone_column_info[index], this.equipPartName[index]);
 	}
 
 	private void CreateChoosedEquipColumns()
@@ -349,14 +349,14 @@ public class StoneView : UIViewBase
 			List<InvGameItem> itemListBySubtype = ManagerTemplate<ItemManager>.instance.GetItemListBySubtype(this.canEquipTyep[l].type);
 			for (int m = 0; m < itemListBySubtype.Count; m++)
 			{
-				int num = 0;
+				int setLevel = 0;
 				if (dictionary.ContainsKey(itemListBySubtype[m].itemcfg.subtype))
 				{
-					num = dictionary[itemListBySubtype[m].itemcfg.subtype];
+					setLevel = dictionary[itemListBySubtype[m].itemcfg.subtype];
 				}
 				// Offers only gems stronger than the one already set of that subtype; with none
 				// set the bar is level 0, so every level-1+ gem shows.
-				if (itemListBySubtype[m].itemcfg.level > num)
+				if (itemListBySubtype[m].itemcfg.level > setLevel)
 				{
 					this.canEquipStone.Add(itemListBySubtype[m]);
 				}
