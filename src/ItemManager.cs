@@ -2787,7 +2787,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			return false;
 		}
 
-		InvGameItem tmp = ListUtils.Find<InvGameItem>(ref backpackList, e=>{
+		InvGameItem sourceItem = ListUtils.Find<InvGameItem>(ref backpackList, e=>{
 			if(e.mitemcfg.subtype == equip.mitemcfg.subtype){
 				if(e.mitemcfg.career == equip.mitemcfg.career || e.mitemcfg.career == 0){
 					if(e.mitemcfg.innerLevel <= PlayerManager.me.inner_lv){
@@ -2803,7 +2803,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			return false;
 		});
 		
-		if(tmp == null)
+		if(sourceItem == null)
 			return false;
 		
 		return true;
@@ -2823,12 +2823,12 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
                     Config.StrengthenRatio sRcfg = CraftManager.instance.GetStrengthenRatioConfig(item.itemcfg.subtype);
                     if (cfg != null && sRcfg != null && cfg.stone.Count > 0)
                     {
-                        Config.GoodsList cfg1 = cfg.stone[0];
-                        int num = ItemManager.instance.SpecifyItemCount(cfg1.goodsId);
+                        Config.GoodsList stoneGoods = cfg.stone[0];
+                        int stoneCount = ItemManager.instance.SpecifyItemCount(stoneGoods.goodsId);
                         // The stone count needed is the next level's base count times the subtype
                         // ratio. For example, 3 stones at ratio 2 need 6.
-                        int num1 = cfg1.num * sRcfg.ratio;
-                        if (num >= num1 )
+                        int stoneNeeded = stoneGoods.num * sRcfg.ratio;
+                        if (stoneCount >= stoneNeeded )
                         {
 							if(PlayerManager.me.coin >= cfg.currencyBase)
 							{
@@ -2865,10 +2865,10 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 				Config.StrengthenRatio sRcfg = CraftManager.instance.GetStrengthenRatioConfig(equip.itemcfg.subtype);
 				if (cfg != null && sRcfg != null && cfg.stone.Count > 0)
 				{
-					Config.GoodsList cfg1 = cfg.stone[0];
-					int num = ItemManager.instance.SpecifyItemCount(cfg1.goodsId);
-					int num1 = cfg1.num * sRcfg.ratio;
-					if (num >= num1)
+					Config.GoodsList stoneGoods = cfg.stone[0];
+					int stoneCount = ItemManager.instance.SpecifyItemCount(stoneGoods.goodsId);
+					int stoneNeeded = stoneGoods.num * sRcfg.ratio;
+					if (stoneCount >= stoneNeeded)
 					{
 						if(PlayerManager.me.coin >= cfg.currencyBase)
 						{
@@ -2883,7 +2883,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 
 	public bool HasEquipCanZhuling()
 	{
-		InvGameItem tmp = ListUtils.Find<InvGameItem>(ref equipList, equip=>{
+		InvGameItem zhulingEquip = ListUtils.Find<InvGameItem>(ref equipList, equip=>{
 			if(HasEquipSlotCanZhuling(equip))
 			{
 				
@@ -2892,7 +2892,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			return false;
 		});
 
-		if(tmp == null)
+		if(zhulingEquip == null)
 			return false;
 	
 		return true;
