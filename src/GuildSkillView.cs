@@ -106,47 +106,47 @@ public class GuildSkillView : MonoBehaviour
         }
         this.emptyTips.gameObject.SetActive(false);
         this.properties.gameObject.SetActive(true);
-        // One row per key of both maps: flat bonuses first, then percent ones, with num2 running
+        // One row per key of both maps: flat bonuses first, then percent ones, with rowIndex running
         // across both loops.
-        int num = ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap.Count + ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap.Count;
-        this.properties.Reset(num, 1, num);
-        int num2 = 0;
-        Dictionary<string, int>.KeyCollection.Enumerator enumerator = ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap.Keys.GetEnumerator();
+        int rowCount = ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap.Count + ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap.Count;
+        this.properties.Reset(rowCount, 1, rowCount);
+        int rowIndex = 0;
+        Dictionary<string, int>.KeyCollection.Enumerator propertyKeys = ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap.Keys.GetEnumerator();
         try
         {
-            while (enumerator.MoveNext())
+            while (propertyKeys.MoveNext())
             {
-                string current = enumerator.Current;
-                if (this._IsPercentProperty(current))
+                string propertyKey = propertyKeys.Current;
+                if (this._IsPercentProperty(propertyKey))
                 {
                     // Key names are translated through OT for the row title.
-                    this.properties.items[num2].GetComponent<GuildSkillProperties>().UpdateContent(OTManager.instance.GetOT(current, new string[0]), ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap[current], "#1%");
+                    this.properties.items[rowIndex].GetComponent<GuildSkillProperties>().UpdateContent(OTManager.instance.GetOT(propertyKey, new string[0]), ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap[propertyKey], "#1%");
                 }
                 else
                 {
-                    this.properties.items[num2].GetComponent<GuildSkillProperties>().UpdateContent(OTManager.instance.GetOT(current, new string[0]), ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap[current], null);
+                    this.properties.items[rowIndex].GetComponent<GuildSkillProperties>().UpdateContent(OTManager.instance.GetOT(propertyKey, new string[0]), ManagerTemplate<GuildManager>.instance.guildSkillProopertiesMap[propertyKey], null);
                 }
-                num2++;
+                rowIndex++;
             }
         }
         finally
         {
-            enumerator.Dispose();
+            propertyKeys.Dispose();
         }
-        Dictionary<string, int>.KeyCollection.Enumerator enumerator2 = ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap.Keys.GetEnumerator();
+        Dictionary<string, int>.KeyCollection.Enumerator perPropertyKeys = ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap.Keys.GetEnumerator();
         try
         {
-            while (enumerator2.MoveNext())
+            while (perPropertyKeys.MoveNext())
             {
-                string current2 = enumerator2.Current;
+                string perPropertyKey = perPropertyKeys.Current;
                 // Every entry of the percent map is shown with a percent sign.
-                this.properties.items[num2].GetComponent<GuildSkillProperties>().UpdateContent(OTManager.instance.GetOT(current2, new string[0]), ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap[current2], "#1%");
-                num2++;
+                this.properties.items[rowIndex].GetComponent<GuildSkillProperties>().UpdateContent(OTManager.instance.GetOT(perPropertyKey, new string[0]), ManagerTemplate<GuildManager>.instance.guildSkillPerPropertiesMap[perPropertyKey], "#1%");
+                rowIndex++;
             }
         }
         finally
         {
-            enumerator2.Dispose();
+            perPropertyKeys.Dispose();
         }
     }
 
