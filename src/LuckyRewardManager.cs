@@ -87,9 +87,9 @@ public class LuckyRewardManager : ManagerTemplate<LuckyRewardManager>
 	public bool CostEnough()
 	{
 		int type = ConfigDataManage.getInstance().DataContant.gambleCost.type;
-		int num = ConfigDataManage.getInstance().DataContant.gambleCost.num;
-		int num2 = ManagerTemplate<ItemManager>.instance.SpecifyItemCount(type);
-		return num <= num2;
+		int costNum = ConfigDataManage.getInstance().DataContant.gambleCost.num;
+		int ownedCount = ManagerTemplate<ItemManager>.instance.SpecifyItemCount(type);
+		return costNum <= ownedCount;
 	}
 
 	public bool HaveChance()
@@ -119,32 +119,32 @@ public class LuckyRewardManager : ManagerTemplate<LuckyRewardManager>
 		{
 			CfgOneArmBanditExchange cfgOneArmBanditExchange = dataOneArmBanditExchangeTbl.data[i];
 			ExchangeProgress exchangeItemByID = GetExchangeItemByID(cfgOneArmBanditExchange.id);
-			bool flag = false;
+			bool pointsEnough = false;
 			if (cfgOneArmBanditExchange.point == 0)
 			{
-				flag = true;
+				pointsEnough = true;
 			}
 			else if (cfgOneArmBanditExchange.point <= exchangeResp.point)
 			{
-				flag = true;
+				pointsEnough = true;
 			}
-			bool flag2 = false;
+			bool materialsDone = false;
 			if (cfgOneArmBanditExchange.materials.Count < 1)
 			{
-				flag2 = true;
+				materialsDone = true;
 			}
 			else if (exchangeItemByID != null)
 			{
-				flag2 = true;
+				materialsDone = true;
 				for (int j = 0; j < exchangeItemByID.progress.Length; j++)
 				{
 					if (exchangeItemByID.progress[j].max > exchangeItemByID.progress[j].num)
 					{
-						flag2 = false;
+						materialsDone = false;
 					}
 				}
 			}
-			if (flag2 && flag)
+			if (materialsDone && pointsEnough)
 			{
 				return true;
 			}
