@@ -34,34 +34,34 @@ public class CurrencyUtil
 
 	static CurrencyUtil()
 	{
-		Type typeFromHandle = typeof(ConfigGroup);
+		Type configGroupType = typeof(ConfigGroup);
 		BindingFlags flag = BindingFlags.Static | BindingFlags.Public;
 		// The fields are static, so reflection ignores the instance passed to GetValue.
 		ConfigGroup instance = new ConfigGroup();
 		currencyNameList.ForEach(delegate(string e)
 		{
-			FieldInfo field = typeFromHandle.GetField("PLAYER_CURRENCY_" + e, flag);
-			FieldInfo field2 = typeFromHandle.GetField("VALUE_TYPE_" + e, flag);
-			FieldInfo field3 = typeFromHandle.GetField("CURRENCY_GOODS_ID_" + e, flag);
-			if (field == null)
+			FieldInfo currencyField = configGroupType.GetField("PLAYER_CURRENCY_" + e, flag);
+			FieldInfo valueTypeField = configGroupType.GetField("VALUE_TYPE_" + e, flag);
+			FieldInfo goodsIdField = configGroupType.GetField("CURRENCY_GOODS_ID_" + e, flag);
+			if (currencyField == null)
 			{
 				JZLog.LogError("no p field:" + e);
 			}
-			if (field2 == null)
+			if (valueTypeField == null)
 			{
 				JZLog.LogError("no v field:" + e);
 			}
-			string text = (string)field.GetValue(instance);
-			int num = (int)field2.GetValue(instance);
+			string currency = (string)currencyField.GetValue(instance);
+			int valueType = (int)valueTypeField.GetValue(instance);
 			// Dictionary.Add throws on a duplicate key. Every currency string and value type must
 			// therefore be unique, and so must every goods ID.
-			p2vDict.Add(text, num);
-			v2pDict.Add(num, text);
-			if (field3 != null)
+			p2vDict.Add(currency, valueType);
+			v2pDict.Add(valueType, currency);
+			if (goodsIdField != null)
 			{
-				int num2 = (int)field3.GetValue(instance);
-				g2pDict.Add(num2, text);
-				p2gDict.Add(text, num2);
+				int goodsId = (int)goodsIdField.GetValue(instance);
+				g2pDict.Add(goodsId, currency);
+				p2gDict.Add(currency, goodsId);
 			}
 		});
 	}
