@@ -578,13 +578,13 @@ public class FightManager : ManagerTemplate<FightManager>
 
         // The local caster plays its skill effect right away from a fake 12402 broadcast;
         // _onPlayerUsedSkill ignores the server's echo for me, so the effect is not played twice.
-        User12402 obj1 = new User12402();
-        obj1.user_id = PlayerManager.me.id;
-        obj1.user_type = (int)PlayerData.PlayerType.Player;
-        obj1.obj_id =param1;
-        obj1.obj_type = targetType;
-        obj1.skill_id = skillId;
-        ZALMERIOBaseEngine.AddTickObject(new EffectTargetPlayerSkillAction(obj1,null));
+        User12402 selfBroadcast = new User12402();
+        selfBroadcast.user_id = PlayerManager.me.id;
+        selfBroadcast.user_type = (int)PlayerData.PlayerType.Player;
+        selfBroadcast.obj_id =param1;
+        selfBroadcast.obj_type = targetType;
+        selfBroadcast.skill_id = skillId;
+        ZALMERIOBaseEngine.AddTickObject(new EffectTargetPlayerSkillAction(selfBroadcast,null));
 
         // The public CD is estimated from the previous confirmed skill's pubCdTime, or 500 ms if
         // none, before the server replies. The reply to 14001 then overwrites it.
