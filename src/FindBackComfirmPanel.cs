@@ -284,10 +284,10 @@ public class FindBackComfirmPanel : MonoBehaviour
                     {
                         // A new entry is made on first sight, so later += changes only the merged
                         // copy and not the response data.
-                        NetProtocol.CurTypeNum tmp = new NetProtocol.CurTypeNum();
-                        tmp.num = curss.num * GetCfgDataByType(cfg.id, rate);
-                        tmp.type = curss.type;
-                        cursDic.Add(curss.type, tmp);
+                        NetProtocol.CurTypeNum mergedCurrency = new NetProtocol.CurTypeNum();
+                        mergedCurrency.num = curss.num * GetCfgDataByType(cfg.id, rate);
+                        mergedCurrency.type = curss.type;
+                        cursDic.Add(curss.type, mergedCurrency);
                     }
                 }
                 foreach (NetProtocol.FindBackTypeNumIsBind goods in cfg.goods)
@@ -298,12 +298,12 @@ public class FindBackComfirmPanel : MonoBehaviour
                     }
                     else
                     {
-                        NetProtocol.FindBackTypeNumIsBind tmp = new NetProtocol.FindBackTypeNumIsBind();
-                        tmp.num = goods.num * GetCfgDataByType(cfg.id, rate);
-                        tmp.type = goods.type;
+                        NetProtocol.FindBackTypeNumIsBind mergedGoods = new NetProtocol.FindBackTypeNumIsBind();
+                        mergedGoods.num = goods.num * GetCfgDataByType(cfg.id, rate);
+                        mergedGoods.type = goods.type;
                         // The first entry seen for a type decides is_bind for the merged item.
-                        tmp.is_bind = goods.is_bind;
-                        goodsDic.Add(goods.type, tmp);
+                        mergedGoods.is_bind = goods.is_bind;
+                        goodsDic.Add(goods.type, mergedGoods);
                     }
                 }
             }
