@@ -79,17 +79,17 @@ public class NoticeMemberList : MonoBehaviour
         }
         for (int i = 0; i < this.ItemViewList.Count; i++)
         {
-            NoticeMemberInfoItem item2 = this.ItemViewList[i];
+            NoticeMemberInfoItem itemView = this.ItemViewList[i];
             // Page size equals the row count: on page 2 with 10 rows, row 3 shows member 13.
             int infoIndex = (this.PageIndex - 1) * this.ItemViewList.Count + i;
             if (infoIndex < this.MemberInfoList.Count)
             {
-                item2.SetData(this.MemberInfoList[infoIndex]);
-                item2.gameObject.SetActive(true);
+                itemView.SetData(this.MemberInfoList[infoIndex]);
+                itemView.gameObject.SetActive(true);
             }
             else
             {
-                item2.gameObject.SetActive(false);
+                itemView.gameObject.SetActive(false);
             }
         }
     }
