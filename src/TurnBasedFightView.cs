@@ -217,28 +217,28 @@ public class TurnBasedFightView : MonoBehaviour {
     {
         List<TurnBaseFightAction> list = new List<TurnBaseFightAction>();
         long hurtTotalCount = 0;
-        TurnBaseFightAction tmp = null;
+        TurnBaseFightAction action = null;
         for (int i = 0; i < actionCount; i++)
         {
-            tmp = new TurnBaseFightAction();
-            tmp.skillID = GetCareerAutoSkill(releaseCareer, i);
+            action = new TurnBaseFightAction();
+            action.skillID = GetCareerAutoSkill(releaseCareer, i);
             if (i >= actionCount - 1)
             {
                 // The last blow takes whatever damage is left, so the blows add up exactly to
                 // totalValue. For example, 450 over 8 blows of 56 gives 7 × 56 + 58.
-                tmp.hurtValue = totalValue - hurtTotalCount;
+                action.hurtValue = totalValue - hurtTotalCount;
             }
             else
             {
-                tmp.hurtValue = GetHurtValue(tmp.skillID, perActionHurtValue);                
+                action.hurtValue = GetHurtValue(action.skillID, perActionHurtValue);                
             }
-            tmp.waitCount = 3;
-            list.Add(tmp);
-            hurtTotalCount += tmp.hurtValue;
+            action.waitCount = 3;
+            list.Add(action);
+            hurtTotalCount += action.hurtValue;
         }
-        // After the loop the total already matches, so this adds zero. With actionCount 0, tmp is
+        // After the loop the total already matches, so this adds zero. With actionCount 0, action is
         // null and this line throws.
-        tmp.hurtValue += totalValue - hurtTotalCount;
+        action.hurtValue += totalValue - hurtTotalCount;
         return list;
     }
 
