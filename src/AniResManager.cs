@@ -42,20 +42,20 @@ public class AniResManager : ManagerTemplate<AniResManager>, PrireLin.Interfaces
     public void disposeRes()
     {
         long curServerTimeSec = ManagerTemplate<TimeManager>.instance.CurServerTimeSec();
-        foreach (KeyValuePair<string, AnimationResData> keyValuePair in this.resPathDict)
+        foreach (KeyValuePair<string, AnimationResData> resEntry in this.resPathDict)
         {
             // Entries still loading (IsFirstLoad) and the "s_0000" key are never unloaded here.
-            if (!keyValuePair.Value.IsFirstLoad && keyValuePair.Key != "s_0000")
+            if (!resEntry.Value.IsFirstLoad && resEntry.Key != "s_0000")
             {
                 // Skill, buff and NPC assets are kept. Others go only when unreferenced and idle
                 // for unloadOverTime seconds; with the default 10, an entry that dropped to zero
                 // at t=100 can be unloaded from t=110. LastRefZeroTime of 0 means it never dropped
                 // to zero, so it is kept.
-                if (keyValuePair.Value.aniType != AnimationResData.AniType.skill && keyValuePair.Value.aniType != AnimationResData.AniType.buff && keyValuePair.Value.aniType != AnimationResData.AniType.npc && keyValuePair.Value.RequireCout <= 0 && keyValuePair.Value.LastRefZeroTime != 0L && curServerTimeSec - keyValuePair.Value.LastRefZeroTime >= (long)this.unloadOverTime)
+                if (resEntry.Value.aniType != AnimationResData.AniType.skill && resEntry.Value.aniType != AnimationResData.AniType.buff && resEntry.Value.aniType != AnimationResData.AniType.npc && resEntry.Value.RequireCout <= 0 && resEntry.Value.LastRefZeroTime != 0L && curServerTimeSec - resEntry.Value.LastRefZeroTime >= (long)this.unloadOverTime)
                 {
-                    PrireLin.Loader.AssetsLoader.Unload(keyValuePair.Value.loaderName, true);
-                    keyValuePair.Value.Clean();
-                    this.removeKeyList.Add(keyValuePair.Key);
+                    PrireLin.Loader.AssetsLoader.Unload(resEntry.Value.loaderName, true);
+                    resEntry.Value.Clean();
+                    this.removeKeyList.Add(resEntry.Key);
                     // uloadCount is never reset in this class, so once it reaches unloadMaxCount
                     // every later call stops after its first unload.
                     this.uloadCount++;
