@@ -424,10 +424,10 @@ public class WingLevelupPanel : UIViewBase
             for (int i = 0; i < propertyItems.Count; i++)
             {
                 var propertyItem = propertyItems[i];
-                // This relies on progress text of the form "x/y". With no '/' the tmp[1] access
+                // This relies on progress text of the form "x/y". With no '/' the progressParts[1] access
                 // throws.
-                var tmp = propertyItem.txtProgress.text.Split('/');
-                if (tmp[0] != tmp[1])
+                var progressParts = propertyItem.txtProgress.text.Split('/');
+                if (progressParts[0] != progressParts[1])
                 {
                     propertyItem.ArrangeEffectAndStart();
                     break;
