@@ -703,13 +703,13 @@ public class EscortManager : ManagerTemplate<EscortManager>
         }
         else
         {
-            foreach (var item in ManagerTemplate<TaskManager>.instance.ColorCostDict.Values)
+            foreach (var colorCosts in ManagerTemplate<TaskManager>.instance.ColorCostDict.Values)
             {
                 bool good = true;
-                foreach (var item2 in item)
+                foreach (var cost in colorCosts)
                 {
-                    int count = ManagerTemplate<ItemManager>.instance.SpecifyItemCount(item2.type);
-                    if (count < item2.num)
+                    int count = ManagerTemplate<ItemManager>.instance.SpecifyItemCount(cost.type);
+                    if (count < cost.num)
                     {
                         good = false;
                     }
