@@ -434,19 +434,19 @@ public class TipsMediator : Mediator
                 tipsObjectDict[key] = gameobject2;
                 break;
             case 3://itemGettips
-                GameObject gameObject3;
+                GameObject itemTipObject;
                 if (!tipsObjectDict.ContainsKey(key) || tipsObjectDict[key] == null)
                 {
-                    gameObject3 = Pool.Get("UI/Prefab/Common/GetItemTip2", Scene.Instance.uiLayer);
-                    gameObject3.transform.localPosition = new Vector3(-380, -230, 0);
+                    itemTipObject = Pool.Get("UI/Prefab/Common/GetItemTip2", Scene.Instance.uiLayer);
+                    itemTipObject.transform.localPosition = new Vector3(-380, -230, 0);
                 }
                 else
                 {
-                    gameObject3 = tipsObjectDict[key];
+                    itemTipObject = tipsObjectDict[key];
                 }
-                var get = gameObject3.GetComponent<TipsGetItem2>();
+                var get = itemTipObject.GetComponent<TipsGetItem2>();
                 get.AddMsg(ExtendTipsText(text, resp, data.tipsFunc));
-                tipsObjectDict[key] = gameObject3;
+                tipsObjectDict[key] = itemTipObject;
                 break;
             case 4:
                 break;
