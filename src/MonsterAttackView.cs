@@ -60,32 +60,32 @@ public class MonsterAttackView : UIViewBase {
         }
 
         // 获利
-        int num = 0;
+        int shownCount = 0;
         for (int i = 0; i < mCfgDailyActivity.frontData.Count; i++) {
-            FunExString tmp = mCfgDailyActivity.frontData[i];
-            Goodscfg cfg = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(long.Parse(tmp.valueStr));
+            FunExString reward = mCfgDailyActivity.frontData[i];
+            Goodscfg cfg = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(long.Parse(reward.valueStr));
             if (cfg == null) { continue; }
             // A reward is shown only when it matches the player's career, has career 0, or its key
             // is "0"; rewards with an unknown goods id are skipped.
-            if (cfg.career == PlayerManager.me.career || cfg.career == 0 || tmp.keyStr == "0") {
+            if (cfg.career == PlayerManager.me.career || cfg.career == 0 || reward.keyStr == "0") {
                 // At most five rewards are shown; later matches are skipped instead of ending the
                 // loop.
-                if (num >= 5) { continue; }
+                if (shownCount >= 5) { continue; }
             } else {
                 continue;
             }
 
-            if (mCommonItemSlot.Count <= num) {
+            if (mCommonItemSlot.Count <= shownCount) {
                 Vector3 tampTemPos = tempItemPos.transform.localPosition;
                 // New slots are spaced 110 units apart starting from the template position.
-                tampTemPos.x += num * 110;
+                tampTemPos.x += shownCount * 110;
                 CommonItemSlot tmpItem = ManagerTemplate<UIManager>.instance.createItemSlot(tempItemPos, UIManager.ObjectType.OT_ITEM);
                 tmpItem.gameObject.transform.localPosition = tampTemPos;
                 mCommonItemSlot.Add(tmpItem);
             }
-            mCommonItemSlot[num].UpdateSlotWithNum(long.Parse(tmp.valueStr), new Vector3(80, 150, 0), -1, null, true);
-            mCommonItemSlot[num].gameObject.SetActive(true);
-            ++num;
+            mCommonItemSlot[shownCount].UpdateSlotWithNum(long.Parse(reward.valueStr), new Vector3(80, 150, 0), -1, null, true);
+            mCommonItemSlot[shownCount].gameObject.SetActive(true);
+            ++shownCount;
         }
 
         // The level shows in a different color when the player is below the open level.
