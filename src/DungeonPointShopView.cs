@@ -79,31 +79,31 @@ public class DungeonPointShopView : Panel
 
     private void UpdateRefreshInfo()
     {
-        int num = ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCost();
+        int refreshCost = ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCost();
         // A cost of zero shows the free label without checking the remaining count.
-        if (num == 0)
+        if (refreshCost == 0)
         {
             this.txtCost.text = "[00ff00]本次刷新免费";
             this.btnRefresh.isEnabled = true;
         }
         else
         {
-            int num2 = ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCount();
+            int refreshCount = ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCount();
             // When no refreshes are left, the button is disabled. The other branches enable it
             // again.
-            if (num2 == 0)
+            if (refreshCount == 0)
             {
                 this.btnRefresh.isEnabled = false;
                 this.txtCost.text = "[ff0000]今日刷新次数已用完";
             }
             else
             {
-                string text = "[00ff00]";
-                if (num > ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCostType()))
+                string costColor = "[00ff00]";
+                if (refreshCost > ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCostType()))
                 {
-                    text = "[ff0000]";
+                    costColor = "[ff0000]";
                 }
-                this.txtCost.text = text + "本次刷新花费: " + ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCost().ToString() + OTManager.Get(ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCostType() + "_origin");
+                this.txtCost.text = costColor + "本次刷新花费: " + ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCost().ToString() + OTManager.Get(ManagerTemplate<MallManager>.instance.GetDungeonShopRefreshCostType() + "_origin");
                 this.btnRefresh.isEnabled = true;
             }
         }
