@@ -114,32 +114,32 @@ public class CrossShopView : Panel
     {
         // A cost of zero shows the free label and skips the count check, so a free refresh is
         // offered even when the daily count is zero.
-        int num = ManagerTemplate<MallManager>.instance.GetProbabilityRefreshCost(this.MallType);
-        if (num == 0)
+        int refreshCost = ManagerTemplate<MallManager>.instance.GetProbabilityRefreshCost(this.MallType);
+        if (refreshCost == 0)
         {
             this.txtCost.text = "[00ff00]本次刷新免费";
             this.btnRefresh.isEnabled = true;
         }
         else
         {
-            int num2 = ManagerTemplate<MallManager>.instance.GetProbabilityShopRefreshCount(this.MallType);
+            int refreshCount = ManagerTemplate<MallManager>.instance.GetProbabilityShopRefreshCount(this.MallType);
             // A count of zero disables the button; the two other branches enable it again, so the
             // button never stays disabled after the count is reset.
-            if (num2 == 0)
+            if (refreshCount == 0)
             {
                 this.btnRefresh.isEnabled = false;
                 this.txtCost.text = "[ff0000]今日刷新次数已用完";
             }
             else
             {
-                string text = "[00ff00]";
+                string costColor = "[00ff00]";
                 // The cost turns red when the player cannot afford it, but the button stays
                 // enabled; the click handler sends the player to top up instead.
-                if (num > ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(ManagerTemplate<MallManager>.instance.GetProbabilityShopRefreshCostType(this.MallType)))
+                if (refreshCost > ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(ManagerTemplate<MallManager>.instance.GetProbabilityShopRefreshCostType(this.MallType)))
                 {
-                    text = "[ff0000]";
+                    costColor = "[ff0000]";
                 }
-                this.txtCost.text = text + "本次刷新花费: " + ManagerTemplate<MallManager>.instance.GetProbabilityRefreshCost(this.MallType).ToString() + OTManager.Get(ManagerTemplate<MallManager>.instance.GetProbabilityShopRefreshCostType(this.MallType) + "_origin");
+                this.txtCost.text = costColor + "本次刷新花费: " + ManagerTemplate<MallManager>.instance.GetProbabilityRefreshCost(this.MallType).ToString() + OTManager.Get(ManagerTemplate<MallManager>.instance.GetProbabilityShopRefreshCostType(this.MallType) + "_origin");
                 this.btnRefresh.isEnabled = true;
             }
         }
