@@ -22,18 +22,18 @@ namespace PrireLin.Net.Sockets
 
         public virtual void Pack()
         {
-            byte[] array;
+            byte[] lengthBytes;
             if (BitConverter.IsLittleEndian)
             {
-                array = EdianConvert.GetConvertEdian(BitConverter.GetBytes(_length));
+                lengthBytes = EdianConvert.GetConvertEdian(BitConverter.GetBytes(_length));
             }
             else
             {
-                array = BitConverter.GetBytes(_length);
+                lengthBytes = BitConverter.GetBytes(_length);
             }
             // This replaces the first chunk with the big-endian total length. The header's twelve
             // bytes count too, so an 8-byte body gives 20.
-            buffArray[0] = array;
+            buffArray[0] = lengthBytes;
         }
     }
 }
