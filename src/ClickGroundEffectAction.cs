@@ -20,11 +20,11 @@ public class ClickGroundEffectAction : DelayTickOBJ
 		tk2dSprite component2 = gameObject.GetComponent<tk2dSprite>();
 		// Sorting order -2 keeps the marker below other sprites.
 		component2.SortingOrder = -2;
-		GameObject gameObject2 = Pool.GetPrefab("Animation/Effect/click_effects/click_effects_animation") as GameObject;
-		if (gameObject2 != null)
+		GameObject animationPrefab = Pool.GetPrefab("Animation/Effect/click_effects/click_effects_animation") as GameObject;
+		if (animationPrefab != null)
 		{
 			gameObject.name = "click_effects";
-			component.Library = gameObject2.GetComponent<tk2dSpriteAnimation>();
+			component.Library = animationPrefab.GetComponent<tk2dSpriteAnimation>();
 			component.DefaultClipId = component.Library.GetClipIdByName("click_effects");
 			NGUITools.AddChild(ManagerTemplate<MapBuffItemManager>.instance.GetMapEffectLayer(), gameObject, false);
 			gameObject.SetActive(true);

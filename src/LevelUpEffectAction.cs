@@ -28,11 +28,11 @@ public class LevelUpEffectAction : ITickObject
 			string text = "LevelUp_effect";
 			GameObject gameObject = Pool.Get(text, ResConfig.MAP_SKILL_EFFECT, null);
 			tk2dSpriteAnimator component = gameObject.GetComponent<tk2dSpriteAnimator>();
-			GameObject gameObject2 = Pool.GetPrefab("Animation/Effect/LevelUp_Effects/LevelUp_Effects_animation") as GameObject;
-			if (gameObject2 != null)
+			GameObject animationPrefab = Pool.GetPrefab("Animation/Effect/LevelUp_Effects/LevelUp_Effects_animation") as GameObject;
+			if (animationPrefab != null)
 			{
 				gameObject.name = text;
-				component.Library = gameObject2.GetComponent<tk2dSpriteAnimation>();
+				component.Library = animationPrefab.GetComponent<tk2dSpriteAnimation>();
 				NGUITools.AddChild(this.playerView.UEffectLayer, gameObject, false);
 				this.playerView.UpdateBlood(false);
 				gameObject.transform.localPosition += Vector3.up;

@@ -21,10 +21,10 @@ public class NumberPopupEffectAction : ITickObject
 		{
 			// The popup is parented to the view's parent so it does not move with the avatar.
 			GameObject gameObject = this.EffectAvatar.PlayerView.gameObject.transform.parent.gameObject;
-			GameObject gameObject2 = Pool.Get(ResConfig.NUMBER_POP_EFFECT, gameObject.transform);
-			if (null != gameObject2)
+			GameObject popObject = Pool.Get(ResConfig.NUMBER_POP_EFFECT, gameObject.transform);
+			if (null != popObject)
 			{
-				NumberPopView component = gameObject2.GetComponent<NumberPopView>();
+				NumberPopView component = popObject.GetComponent<NumberPopView>();
 				component.Reset();
 				component.ShowAdd((this.EffectColor != NumberPopView.ColorType.green) ? "-" : "+", string.Empty);
 				// Starts 60 units above the avatar, in the parent's local space.

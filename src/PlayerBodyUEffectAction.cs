@@ -21,12 +21,12 @@ public class PlayerBodyUEffectAction : ITickObject
 		string text = (int)this.effectType + "_animation";
 		GameObject gameObject = Pool.Get(text, ResConfig.MAP_SKILL_EFFECT, null);
 		tk2dSpriteAnimator component = gameObject.GetComponent<tk2dSpriteAnimator>();
-		GameObject gameObject2;
+		GameObject animationPrefab;
 		// Both effect types use the same revive animation library and differ only by clip name.
-		if ((gameObject2 = (Pool.GetPrefab("Animation/Effect/revive_animation") as GameObject)) != null)
+		if ((animationPrefab = (Pool.GetPrefab("Animation/Effect/revive_animation") as GameObject)) != null)
 		{
 			gameObject.name = text;
-			component.Library = gameObject2.GetComponent<tk2dSpriteAnimation>();
+			component.Library = animationPrefab.GetComponent<tk2dSpriteAnimation>();
 			component.DefaultClipId = component.GetClipIdByName(this.effectType.ToString());
 			NGUITools.AddChild(this.effectLayer, gameObject, false);
 		}

@@ -17,11 +17,11 @@ public class PlayerLevelUpEffectAction : ITickObject
 		ZALMERIOBaseEngine.RemoveTickObject(this);
 		GameObject gameObject = Pool.Get("shenji_animation", ResConfig.MAP_SKILL_EFFECT, null);
 		tk2dSpriteAnimator component = gameObject.GetComponent<tk2dSpriteAnimator>();
-		GameObject gameObject2;
-		if ((gameObject2 = (Pool.GetPrefab("Animation/Effect/shenji_animation") as GameObject)) != null)
+		GameObject animationPrefab;
+		if ((animationPrefab = (Pool.GetPrefab("Animation/Effect/shenji_animation") as GameObject)) != null)
 		{
 			gameObject.name = "shenji_animation";
-			component.Library = gameObject2.GetComponent<tk2dSpriteAnimation>();
+			component.Library = animationPrefab.GetComponent<tk2dSpriteAnimation>();
 			NGUITools.AddChild(this.effectLayer, gameObject, false);
 			// Lifted 300 local units above the layer's origin.
 			gameObject.transform.localPosition += Vector3.up * 300f;
