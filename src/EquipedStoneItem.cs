@@ -142,13 +142,13 @@ public class EquipedStoneItem : MonoBehaviour
 				}
 				else
 				{
-					GemstoneColumnCfg temp = PlayerManager.instance.GetGemstoneColumnCfg(column, cellInfo.cell);
-					// Reads only the first open condition; temp.open must have at least one entry.
+					GemstoneColumnCfg columnCfg = PlayerManager.instance.GetGemstoneColumnCfg(column, cellInfo.cell);
+					// Reads only the first open condition; columnCfg.open must have at least one entry.
 					// A value of 30 gives "30级解锁".
-					int[] temp2 = { temp.open[0].value };
+					int[] unlockLevelArgs = { columnCfg.open[0].value };
 				    if (null != tips)
 				    {
-				        tips.text = StringFormat("#1级解锁", temp2);
+				        tips.text = StringFormat("#1级解锁", unlockLevelArgs);
 				    }
 				    if (null != tips_canEquip)
 				    {
