@@ -47,10 +47,10 @@ public class CampWarPanel : Panel
 
         StopAllCoroutines();
 
-        string[] array = funType.Split('#');
+        string[] funTypeParts = funType.Split('#');
         enterWarPage.btnEnter.SetButtonLabel("传 送", true);
         // Values containing '#' only reset the button label and set no message.
-        if (array.Length > 1)
+        if (funTypeParts.Length > 1)
         {
             return;
         }
