@@ -112,28 +112,28 @@ public class NewStrengthView : UIViewBase
 			yield return null;
 		}
 		GameObject go = null;
-		NewStrengthItem tmp = null;
+		NewStrengthItem strengthItem = null;
 		
 		// Slot objects are created once and reused on later enables; cachedColumn is 1-based.
 		if (index >= equipItemList.Count)
 		{
 			Vector3 tempPos = equipItem.transform.localPosition;
 			go =  Instantiate(equipItem) as GameObject;
-			tmp = go.GetComponent<NewStrengthItem>();
+			strengthItem = go.GetComponent<NewStrengthItem>();
 			
 			go.transform.parent = equipItem.transform.parent;
 			go.transform.localScale = equipItem.transform.localScale;
 			go.transform.localPosition = tempPos;
 			
-			equipItemList.Add(tmp);
+			equipItemList.Add(strengthItem);
 		}
 		else
 		{
 			go = equipItemList[index].gameObject;
-			tmp = equipItemList[index];
+			strengthItem = equipItemList[index];
 		}
 		go.SetActive(true);
-		tmp.cachedColumn = index + 1;
-		tmp.SetInfo(equipPartName[index]);
+		strengthItem.cachedColumn = index + 1;
+		strengthItem.SetInfo(equipPartName[index]);
 	}
 }
