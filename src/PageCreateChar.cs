@@ -290,11 +290,11 @@ public class PageCreateChar : MonoBehaviour
 
     public int getStringWidet(string abc)
     {
-        char[] array = abc.ToCharArray();
+        char[] chars = abc.ToCharArray();
         int widet = 0;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < chars.Length; i++)
         {
-            if (array[i] > 255)
+            if (chars[i] > 255)
             {
                 widet += 2;
             }
