@@ -201,15 +201,15 @@ public class JoinAreaFightView : MonoBehaviour
 
     private void SetMapAwardInfo()
     {
-        Config.Goodscfg item1;
+        Config.Goodscfg giftCfg;
          if (GuildManager.instance.IsGuildLeader())
-             item1 = ItemManager.instance.GetGoodsCfg(CurManorAreaInfo.awardMaster[0].itemId);
+             giftCfg = ItemManager.instance.GetGoodsCfg(CurManorAreaInfo.awardMaster[0].itemId);
          else
-              item1 = ItemManager.instance.GetGoodsCfg(CurManorAreaInfo.awardCommon[0].itemId);
+              giftCfg = ItemManager.instance.GetGoodsCfg(CurManorAreaInfo.awardCommon[0].itemId);
 
 
-         txtGiftName.text = item1.goodsName;
-         spGiftIcon.spriteName = item1.icon;
+         txtGiftName.text = giftCfg.goodsName;
+         spGiftIcon.spriteName = giftCfg.icon;
 
 
         Config.MonData boss = MonsterManager.instance.getMonsterByIndex(CurManorAreaInfo.boss);
