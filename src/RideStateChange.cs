@@ -15,19 +15,19 @@ public class RideStateChange : ITickObject
 		{
 			if (ManagerTemplate<MountManager>.instance.MountInfo == null && ManagerTemplate<MountManager>.instance.nMountFashionRideResp != null && ManagerTemplate<MountManager>.instance.nMountFashionRideResp.status == 0)
 			{
-				NetProtocol.OneArmBanditMountFashionRideReq obj = new NetProtocol.OneArmBanditMountFashionRideReq
+				NetProtocol.OneArmBanditMountFashionRideReq fashionRideReq = new NetProtocol.OneArmBanditMountFashionRideReq
 				{
 					status = 1
 				};
-				ProtocolManager.Send(20062, obj);
+				ProtocolManager.Send(20062, fashionRideReq);
 			}
 			if (ManagerTemplate<MountManager>.instance.MountInfo != null && !ManagerTemplate<MountManager>.instance.isRiding() && ManagerTemplate<MountManager>.instance.CanAutoRiding())
 			{
-				NetProtocol.MountUpDownRealReq obj2 = new NetProtocol.MountUpDownRealReq
+				NetProtocol.MountUpDownRealReq mountUpReq = new NetProtocol.MountUpDownRealReq
 				{
 					status = 1
 				};
-				PureMVC.Patterns.Facade.Instance.SendNotification(NewRideCommand.NAME, obj2, "NEW_MOUNT_UP_DOWN_REAL");
+				PureMVC.Patterns.Facade.Instance.SendNotification(NewRideCommand.NAME, mountUpReq, "NEW_MOUNT_UP_DOWN_REAL");
 			}
 		}
 	}
