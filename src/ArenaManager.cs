@@ -283,15 +283,15 @@ public class ArenaManager : ManagerTemplate<ArenaManager>
     {
         get
         {
-            List<ClashFightList> tmp = new List<ClashFightList>();
+            List<ClashFightList> fightTargets = new List<ClashFightList>();
             foreach (var item in mArenaFightTargetList)
             {
                 if (item.player_id != 0)
                 {
-                    tmp.Add(item);
+                    fightTargets.Add(item);
                 }
             }
-            return tmp;
+            return fightTargets;
         }
     }
 
