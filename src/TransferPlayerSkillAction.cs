@@ -27,8 +27,8 @@ public class TransferPlayerSkillAction : ITickObject
             // Movement and pathfinding are both cancelled before the snap, so neither moves the
             // avatar away from the server's cell.
             if (moveController != null) moveController.CancelCurMove();
-            NavigationAgentComponent tmp = data.PlayerView.GetComponent<NavigationAgentComponent>();
-            if (tmp != null) tmp.CancelActiveRequest();
+            NavigationAgentComponent navAgent = data.PlayerView.GetComponent<NavigationAgentComponent>();
+            if (navAgent != null) navAgent.CancelActiveRequest();
             PlayerVO vo = data.PlayerVO;
             // Current and target grid cells are set to the same cell so no move remains pending.
             vo.curGridPos = vo.toGridPos=new Vector2(posX, posY);
