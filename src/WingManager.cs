@@ -147,10 +147,10 @@ public class WingManager : ManagerTemplate<WingManager> {
             if(WingInfo.star < wingCfg.pointsPerStar.Count)
             { 
                 int lvCount = 0;
-                foreach (var item0 in WingInfo.point)
+                foreach (var point in WingInfo.point)
                 {
                     //点亮下一星的点只有达到X级才能升级
-                    if (item0.lv < pointlv.point)
+                    if (point.lv < pointlv.point)
                     {
                         lvCount++;
                     }
