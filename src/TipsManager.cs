@@ -582,54 +582,54 @@ public class TipsManager : ManagerTemplate<TipsManager>
 
     private static Config.Goodscfg CloneGoodsConfig(Config.Goodscfg des)
     {
-        Config.Goodscfg temp = new Config.Goodscfg();
-        temp.id = des.id;
-        temp.goodsName = des.goodsName;
-        temp.icon = des.icon;
-        temp.sceneResId = des.sceneResId;
-        temp.panelResId = des.panelResId;
-        temp.intro = des.intro;
-        temp.type = des.type;
-        temp.subtype = des.subtype;
-        temp.bind = des.bind;
-        temp.sellPrice = des.sellPrice;
-        temp.sell = des.sell;
-        temp.career = des.career;
-        temp.sex = des.sex;
-        temp.level = des.level;
-        temp.color = des.color;
-        temp.expireTime = des.expireTime;
-        temp.maxOverlap = des.maxOverlap;
-        temp.suitId = des.suitId;
-        temp.canDecompose = des.canDecompose;
-        temp.opearType = des.opearType;
-        temp.useCond = des.useCond;
-        temp.canCompose = des.canCompose;
-        temp.canStrengthen = des.canStrengthen;
-        temp.otherValue = des.otherValue;
-        temp.otherBuffer = des.otherBuffer;
-        temp.otherPackage = des.otherPackage;
-        temp.otherProperty = des.otherProperty;
-        temp.exp = des.exp;
-        temp.score = des.score;
-        temp.typeDes = des.typeDes;
-        temp.name = des.name;
-        temp.composeRecipeId = des.composeRecipeId;
-        temp.canEvolution = des.canEvolution;
-        temp.evolutionRecipe = des.evolutionRecipe;
-        temp.cd = des.cd;
+        Config.Goodscfg cfgCopy = new Config.Goodscfg();
+        cfgCopy.id = des.id;
+        cfgCopy.goodsName = des.goodsName;
+        cfgCopy.icon = des.icon;
+        cfgCopy.sceneResId = des.sceneResId;
+        cfgCopy.panelResId = des.panelResId;
+        cfgCopy.intro = des.intro;
+        cfgCopy.type = des.type;
+        cfgCopy.subtype = des.subtype;
+        cfgCopy.bind = des.bind;
+        cfgCopy.sellPrice = des.sellPrice;
+        cfgCopy.sell = des.sell;
+        cfgCopy.career = des.career;
+        cfgCopy.sex = des.sex;
+        cfgCopy.level = des.level;
+        cfgCopy.color = des.color;
+        cfgCopy.expireTime = des.expireTime;
+        cfgCopy.maxOverlap = des.maxOverlap;
+        cfgCopy.suitId = des.suitId;
+        cfgCopy.canDecompose = des.canDecompose;
+        cfgCopy.opearType = des.opearType;
+        cfgCopy.useCond = des.useCond;
+        cfgCopy.canCompose = des.canCompose;
+        cfgCopy.canStrengthen = des.canStrengthen;
+        cfgCopy.otherValue = des.otherValue;
+        cfgCopy.otherBuffer = des.otherBuffer;
+        cfgCopy.otherPackage = des.otherPackage;
+        cfgCopy.otherProperty = des.otherProperty;
+        cfgCopy.exp = des.exp;
+        cfgCopy.score = des.score;
+        cfgCopy.typeDes = des.typeDes;
+        cfgCopy.name = des.name;
+        cfgCopy.composeRecipeId = des.composeRecipeId;
+        cfgCopy.canEvolution = des.canEvolution;
+        cfgCopy.evolutionRecipe = des.evolutionRecipe;
+        cfgCopy.cd = des.cd;
 
-        temp.equipAttr = new EquipAttr();
-        temp.equipAttr.percentageProperty = des.equipAttr.percentageProperty;
-        temp.equipAttr.addProperty = new List<PropertyList>();
+        cfgCopy.equipAttr = new EquipAttr();
+        cfgCopy.equipAttr.percentageProperty = des.equipAttr.percentageProperty;
+        cfgCopy.equipAttr.addProperty = new List<PropertyList>();
         for (int i = 0; i < des.equipAttr.addProperty.Count; i++)
         {
-            PropertyList temp1 = new PropertyList();
-            temp1.propertyType = des.equipAttr.addProperty[i].propertyType;
-            temp1.propertyValue = des.equipAttr.addProperty[i].propertyValue;
-            temp.equipAttr.addProperty.Add(temp1);
+            PropertyList propertyCopy = new PropertyList();
+            propertyCopy.propertyType = des.equipAttr.addProperty[i].propertyType;
+            propertyCopy.propertyValue = des.equipAttr.addProperty[i].propertyValue;
+            cfgCopy.equipAttr.addProperty.Add(propertyCopy);
         }
-        return temp;
+        return cfgCopy;
     }
 
     /// <summary>
