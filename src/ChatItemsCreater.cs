@@ -713,8 +713,8 @@ public class ChatItemsCreater
     /// <returns></returns>
     private bool _isNeedSplite(int currentWidth, UIWidget label, int labelWidth = 0, bool exceedHide = false)
     {
-        var tmp = label as UILabel;
-        if (tmp != null)
+        var textLabel = label as UILabel;
+        if (textLabel != null)
         {
             // currentWidth % maxWidth is the width already used on the current line. With maxWidth
             // 400 and currentWidth 850, 50 is used. In hide mode 20 pixels are held back for the
