@@ -1488,11 +1488,11 @@ public class MapCreator : MonoBehaviour {
 
     private void CreatMapSafePoint()
     {
-        byte[] array = MapSceneManager.MapData.safept;
+        byte[] safePoints = MapSceneManager.MapData.safept;
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < safePoints.Length; i++)
         {
-            if (array[i] != 0)
+            if (safePoints[i] != 0)
             {
                 GameObject o = Pool.Get(ResConfig.TPL_MAP_DIAMOND_VIEW, map.transform);
 
