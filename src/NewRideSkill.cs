@@ -273,13 +273,13 @@ public class NewRideSkill : UIViewBase
 
             if (i >= mRideSkillShow.Count)
             {
-                Vector3 xxx = nTempRideSkillShow.gameObject.transform.localPosition;
-                xxx.x = xxx.x + i * 120;
+                Vector3 slotPos = nTempRideSkillShow.gameObject.transform.localPosition;
+                slotPos.x = slotPos.x + i * 120;
                 GameObject g = (GameObject)GameObject.Instantiate(nTempRideSkillShow.gameObject);
                 NewRideSkillShow sb = g.GetComponent<NewRideSkillShow>();
                 g.transform.parent = nTempRideSkillShow.gameObject.transform.parent;
                 g.transform.localScale = nTempRideSkillShow.gameObject.transform.localScale;
-                g.transform.localPosition = xxx;
+                g.transform.localPosition = slotPos;
                 mRideSkillShow.Add(sb);
             }
             // Slot resets to the template position; SetInfo then offsets it by its index.
