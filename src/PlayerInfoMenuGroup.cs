@@ -442,13 +442,13 @@ public class PlayerInfoMenuGroup:MonoBehaviour {
                 isStartHint = false;
             else
             {
-                int tmp = int.Parse(txtPower.text);
-                tmp += interval;
+                int shownPower = int.Parse(txtPower.text);
+                shownPower += interval;
                 // The value is clamped so the last step lands exactly on the target and the
                 // equality check in Update ends the count.
-                if ((interval >= 0 && tmp > cachedAddNum) || (interval <= 0 && tmp < cachedAddNum))
-                    tmp = cachedAddNum;
-                txtPower.text = tmp.ToString();
+                if ((interval >= 0 && shownPower > cachedAddNum) || (interval <= 0 && shownPower < cachedAddNum))
+                    shownPower = cachedAddNum;
+                txtPower.text = shownPower.ToString();
             }
         }
     }
