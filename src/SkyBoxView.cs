@@ -27,17 +27,17 @@ public class SkyBoxView : UIViewBase {
         nTime.text = "[20ff00]全天[-]";
         nContent.text = "击杀怪物达到一定数量即活动开启\n活动开启后，每隔一段时间刷出宝箱\n" + "宝箱有大量宝物奖励，同时杀怪4倍经验";
         // 获利
-        int num = 0;
+        int slotIndex = 0;
         for (int j = 0; j < mTrasCommonItemSlotList.Count; j++) {
             mTrasCommonItemSlotList[j].gameObject.SetActive(false);
         }
 
-        Config.SceneChestInfo tmp = ManagerTemplate<MapChestManager>.instance.GetChestCfgInfo(101);
-        for (int i = 0; i < tmp.rewardID.Count; i++) {
-            if (mTrasCommonItemSlotList.Count <= num) {
+        Config.SceneChestInfo chestCfg = ManagerTemplate<MapChestManager>.instance.GetChestCfgInfo(101);
+        for (int i = 0; i < chestCfg.rewardID.Count; i++) {
+            if (mTrasCommonItemSlotList.Count <= slotIndex) {
                 Vector3 temptrasPos = nTempTrasPos.transform.localPosition;
                 // New slots are spaced 107 units apart along x.
-                temptrasPos.x += num * 107;
+                temptrasPos.x += slotIndex * 107;
                 CommonItemSlot trasItem = ManagerTemplate<UIManager>.instance.createItemSlot(nTempTrasPos, UIManager.ObjectType.OT_ITEM);
                 trasItem.gameObject.transform.localPosition = temptrasPos;
                 mTrasCommonItemSlotList.Add(trasItem);
@@ -45,15 +45,15 @@ public class SkyBoxView : UIViewBase {
 
             // Type 1 rewards show an item id, and type 2 rewards show item 299998 with the value
             // as its amount; other types keep whatever the reused slot last showed.
-            if (tmp.rewardID[i].type == 1) {
-                mTrasCommonItemSlotList[num].UpdateSlotWithNum(tmp.rewardID[i].valve, nTipsPos.transform.localPosition, -1, mTrasCommonItemSlotList[num].txtItemName, true);
-            } else if (tmp.rewardID[i].type == 2) {
-                mTrasCommonItemSlotList[num].UpdateSlotWithNum(299998, nTipsPos.transform.localPosition + Vector3.left * 100, tmp.rewardID[i].valve, mTrasCommonItemSlotList[num].txtItemName, true);
+            if (chestCfg.rewardID[i].type == 1) {
+                mTrasCommonItemSlotList[slotIndex].UpdateSlotWithNum(chestCfg.rewardID[i].valve, nTipsPos.transform.localPosition, -1, mTrasCommonItemSlotList[slotIndex].txtItemName, true);
+            } else if (chestCfg.rewardID[i].type == 2) {
+                mTrasCommonItemSlotList[slotIndex].UpdateSlotWithNum(299998, nTipsPos.transform.localPosition + Vector3.left * 100, chestCfg.rewardID[i].valve, mTrasCommonItemSlotList[slotIndex].txtItemName, true);
             }
-            mTrasCommonItemSlotList[num].gameObject.SetActive(true);
+            mTrasCommonItemSlotList[slotIndex].gameObject.SetActive(true);
             // Stops after the fifth slot is filled.
-            if (num >= 4) { return; }
-            ++num;
+            if (slotIndex >= 4) { return; }
+            ++slotIndex;
         }
     }
 
