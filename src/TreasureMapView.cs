@@ -60,9 +60,9 @@ public class TreasureMapView : UIViewBase {
     }
 
     public void UpdateInfo(params object[] args) {
-        FindTreasureResp tmp = ManagerTemplate<NewActivityManager>.instance.findTreasureResp;
+        FindTreasureResp treasureResp = ManagerTemplate<NewActivityManager>.instance.findTreasureResp;
         // No response yet, or current == 0, counts as not opened.
-        Boolean isOpen = tmp != null && tmp.current != 0;
+        Boolean isOpen = treasureResp != null && treasureResp.current != 0;
         _NotOpened.gameObject.SetActive(!isOpen);
         _Opened.gameObject.SetActive(isOpen);
         // activeInHierarchy also needs this panel to be active, so sub-views are not refreshed
