@@ -87,21 +87,21 @@ public class SaoDangRewardPanel : Panel
 		if (resp.goods.Length != 0)
 		{
 			item.gameObject.SetActive(false);
-			List<TeamBossGoods> tmp = resp.goods.ToList();
+			List<TeamBossGoods> rewards = resp.goods.ToList();
 
 			// Fill existing slots first, then clone the hidden template for the extra rewards;
 			// pooled slots beyond the count are hidden instead.
-			if (items.Count < tmp.Count)
+			if (items.Count < rewards.Count)
 			{
 				for (int i = 0; i < items.Count; i++)
 				{
-					int j = tmp[i].id;
-					int num = tmp[i].num;
+					int goodsId = rewards[i].id;
+					int num = rewards[i].num;
 					items[i].ResetSlotStyle();
-					items[i].UpdateCommonItemSlot(new InvGameItem(j, 0, num), true, true);
+					items[i].UpdateCommonItemSlot(new InvGameItem(goodsId, 0, num), true, true);
 					items[i].gameObject.SetActive(true);
 				}
-				for (int i = items.Count; i < tmp.Count; i++)
+				for (int i = items.Count; i < rewards.Count; i++)
 				{
 					GameObject tb = NGUITools.AddChild(rewardList.gameObject, item.gameObject);
 					tb.transform.parent = rewardList.transform;
@@ -111,23 +111,23 @@ public class SaoDangRewardPanel : Panel
 					CommonItemSlot cis = tb.GetComponent<CommonItemSlot>();
 					items.Add(cis);
 
-					int j = tmp[i].id;
-					int num = tmp[i].num;
+					int goodsId = rewards[i].id;
+					int num = rewards[i].num;
 					cis.ResetSlotStyle();
-					cis.UpdateCommonItemSlot(new InvGameItem(j, 0, num), true, true);
+					cis.UpdateCommonItemSlot(new InvGameItem(goodsId, 0, num), true, true);
 				}
 			}
 			else
 			{
-				for (int i = 0; i < tmp.Count; i++)
+				for (int i = 0; i < rewards.Count; i++)
 				{
-					int j = tmp[i].id;
-					int num = tmp[i].num;
+					int goodsId = rewards[i].id;
+					int num = rewards[i].num;
 					items[i].ResetSlotStyle();
-					items[i].UpdateCommonItemSlot(new InvGameItem(j, 0, num), true, true);
+					items[i].UpdateCommonItemSlot(new InvGameItem(goodsId, 0, num), true, true);
 					items[i].gameObject.SetActive(true);
 				}
-				for (int i = tmp.Count; i < items.Count; i++)
+				for (int i = rewards.Count; i < items.Count; i++)
 				{
 					items[i].gameObject.SetActive(false);
 				}
@@ -135,7 +135,7 @@ public class SaoDangRewardPanel : Panel
 
 			// Links each shown item to the matching backpack entry, if any, so the slot has item
 			// details; the first match by config id is used.
-			for (int i = 0; i < tmp.Count; ++i)
+			for (int i = 0; i < rewards.Count; ++i)
             {
                 if (items[i].Item.miteminfo == null)
                 {
@@ -163,21 +163,21 @@ public class SaoDangRewardPanel : Panel
         if (_resp.awards.Length != 0)
         {
         	item.gameObject.SetActive(false);
-        	List<TypeNum> tmp = _resp.awards[0].awards.ToList();
+        	List<TypeNum> rewards = _resp.awards[0].awards.ToList();
             // Sorted by id so reward order is stable between sweeps.
-            tmp.Sort(new SortDropItemById2());
+            rewards.Sort(new SortDropItemById2());
 
-            if (items.Count < tmp.Count)
+            if (items.Count < rewards.Count)
             {
             	for (int i = 0; i < items.Count; i++)
             	{
-            		int j = tmp[i].type;
-					int num = tmp[i].num;
+            		int goodsId = rewards[i].type;
+					int num = rewards[i].num;
 					items[i].ResetSlotStyle();
-					items[i].UpdateCommonItemSlot(new InvGameItem(j, 0, num), true, true);
+					items[i].UpdateCommonItemSlot(new InvGameItem(goodsId, 0, num), true, true);
 					items[i].gameObject.SetActive(true);
             	}
-            	for (int i = items.Count; i < tmp.Count; i++)
+            	for (int i = items.Count; i < rewards.Count; i++)
             	{
             		GameObject tb = NGUITools.AddChild(rewardList.gameObject, item.gameObject);
 					tb.transform.parent = rewardList.transform;
@@ -187,29 +187,29 @@ public class SaoDangRewardPanel : Panel
 					CommonItemSlot city = tb.GetComponent<CommonItemSlot>();
 					items.Add(city);
 
-					int j = tmp[i].type;
-					int num = tmp[i].num;
+					int goodsId = rewards[i].type;
+					int num = rewards[i].num;
 					city.ResetSlotStyle();
-            		city.UpdateCommonItemSlot(new InvGameItem(j, 0, num), true, true);
+            		city.UpdateCommonItemSlot(new InvGameItem(goodsId, 0, num), true, true);
             	}
             }
             else
             {
-            	for (int i = 0; i < tmp.Count; i++)
+            	for (int i = 0; i < rewards.Count; i++)
             	{
-            		int j = tmp[i].type;
-					int num = tmp[i].num;
+            		int goodsId = rewards[i].type;
+					int num = rewards[i].num;
 					items[i].ResetSlotStyle();
-					items[i].UpdateCommonItemSlot(new InvGameItem(j, 0, num), true, true);
+					items[i].UpdateCommonItemSlot(new InvGameItem(goodsId, 0, num), true, true);
 					items[i].gameObject.SetActive(true);
             	}
-            	for (int i = tmp.Count; i < items.Count; i++)
+            	for (int i = rewards.Count; i < items.Count; i++)
             	{
             		items[i].gameObject.SetActive(false);
             	}
             }
 
-            for (int i = 0; i < tmp.Count; ++i)
+            for (int i = 0; i < rewards.Count; ++i)
             {
                 if (items[i].Item.miteminfo == null)
                 {
