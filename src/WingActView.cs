@@ -140,46 +140,46 @@ public class WingActView : UIViewBase
         {
             // Score is the state weight plus count minus id, so a lower id scores higher; with 3
             // entries a claimable id 1 scores 95 plus 2, which is 97.
-            int base1 = rewardcount - sp1.id;
-            int base2 = rewardcount - sp2.id;
-            int bace3;
+            int idWeight1 = rewardcount - sp1.id;
+            int idWeight2 = rewardcount - sp2.id;
+            int stateWeight1;
 
             if (sp1.p_state == (int)MountManager.PLAYER_REWARD_STATUS.NOT_ACT)
             {
-                bace3 = 1;
+                stateWeight1 = 1;
             }
             else if (sp1.p_state == (int)MountManager.PLAYER_REWARD_STATUS.CAN_GET_AWARD)
             {
-                bace3 = 95;
+                stateWeight1 = 95;
             }
             else
             {
                 // The state weights are far apart, so state decides the order as long as ids stay
                 // small compared with the gaps between weights.
-                bace3 = -200;
+                stateWeight1 = -200;
             }
 
-            int bace4;
+            int stateWeight2;
             if (sp2.p_state == (int)MountManager.PLAYER_REWARD_STATUS.NOT_ACT)
             {
-                bace4 = 1;
+                stateWeight2 = 1;
             }
             else if (sp2.p_state == (int)MountManager.PLAYER_REWARD_STATUS.CAN_GET_AWARD)
             {
-                bace4 = 95;
+                stateWeight2 = 95;
             }
             else
             {
-                bace4 = -200;
+                stateWeight2 = -200;
             }
 
-            int val1 = bace3 + base1;
-            int val2 = bace4 + base2;
-            if (val1 > val2)
+            int score1 = stateWeight1 + idWeight1;
+            int score2 = stateWeight2 + idWeight2;
+            if (score1 > score2)
             {
                 return -1;
             }
-            else if (val1 < val2)
+            else if (score1 < score2)
             {
                 return 1;
             }
