@@ -471,8 +471,8 @@ public class TransactionPanel : Panel {
             i = i + iOneSize - 1;
         }
         // Pads with empty rows up to five, so the list always shows at least five rows.
-        int temp = mList.Count <= 5 ? 5 : 0;
-        for (int j = mList.Count; j < temp; j++)
+        int minRowCount = mList.Count <= 5 ? 5 : 0;
+        for (int j = mList.Count; j < minRowCount; j++)
         {
             TransactionScrollViewData mTransactionData = new TransactionScrollViewData();
             TransactionScrollViewData.TransactionItemData[] arrayCfg = new TransactionScrollViewData.TransactionItemData[iOneSize];
