@@ -82,13 +82,13 @@ public class StrengthenPage : MonoBehaviour
         // gives 5 stars. With no item it is 10. toggleStarList must hold at least this many
         // toggles.
         get { 
-            int temp = 10;
+            int starCount = 10;
             if(mStrengthenItem!=null)
             {
-                temp = mStrengthenItem.miteminfo.remain_strengthen + mStrengthenItem.miteminfo.strengthen;
+                starCount = mStrengthenItem.miteminfo.remain_strengthen + mStrengthenItem.miteminfo.strengthen;
             }
 
-            return temp;
+            return starCount;
         }
     }
     /// <summary>
