@@ -869,8 +869,8 @@ public class AchievementManager : ManagerTemplate<AchievementManager>
     {
         // Message ids from the server for the full data, a finished achievement and event count
         // changes.
-        ProtocolManager.instance.AddProtocolListent<PtAction<GetAchievementResp>>(13337, _OnGetAchievementResp);
-        ProtocolManager.instance.AddProtocolListent<PtAction<SynFinishedResp>>(13338, _OnUpdateFinishedAchievements);
-        ProtocolManager.instance.AddProtocolListent<PtAction<SynEventCountResp>>(13339, _OnUpdateEventCount);
+        ProtocolManager.instance.AddProtocolListent<PtAction<GetAchievementResp>>(CommandCode.GET_ACHIEVEMENT_RESP, _OnGetAchievementResp);
+        ProtocolManager.instance.AddProtocolListent<PtAction<SynFinishedResp>>(CommandCode.SYN_FINISHED_RESP, _OnUpdateFinishedAchievements);
+        ProtocolManager.instance.AddProtocolListent<PtAction<SynEventCountResp>>(CommandCode.SYN_EVENT_COUNT_RESP, _OnUpdateEventCount);
     }
 }

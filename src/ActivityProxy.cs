@@ -19,18 +19,18 @@ public class ActivityProxy : Proxy
     /// </summary>
     public override void OnRegister()
     {
-        ProtocolManager.instance.AddProtocolListent(20003, _OnActiveGetRandDataResp);
-		ProtocolManager.instance.AddProtocolListent(13101, _OnRewardGetResp);
-        ProtocolManager.instance.AddProtocolListent(13103, _OnWifiRewardGetResp);
-        ProtocolManager.instance.AddProtocolListent(20014, _OnGrowGiftInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.ACTIVE_GET_RANK_DATA_RESP, _OnActiveGetRandDataResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.ONLINE_REWARD_GET_RESP, _OnRewardGetResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.WIFI_REWARD_GET_RESP, _OnWifiRewardGetResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GROW_GIFT_INFO_RESP, _OnGrowGiftInfoResp);
     }
 
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent(20003, _OnActiveGetRandDataResp);
-        ProtocolManager.instance.RemoveProtocolListent(13101, _OnRewardGetResp);
-        ProtocolManager.instance.RemoveProtocolListent(13103, _OnWifiRewardGetResp);
-        ProtocolManager.instance.RemoveProtocolListent(20014, _OnGrowGiftInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.ACTIVE_GET_RANK_DATA_RESP, _OnActiveGetRandDataResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.ONLINE_REWARD_GET_RESP, _OnRewardGetResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.WIFI_REWARD_GET_RESP, _OnWifiRewardGetResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GROW_GIFT_INFO_RESP, _OnGrowGiftInfoResp);
     }
 
     private void _OnGrowGiftInfoResp(params object[] args) 

@@ -79,29 +79,29 @@ public class ArenaManager : ManagerTemplate<ArenaManager>
 		_cctpl = ConfigDataManage.getInstance().ClashcountcfgTbl;
 		_crtpl = ConfigDataManage.getInstance().ClashrewardcfgTbl;
 		EventManager.instance.AddEventListener(EventManager.instance, "GET_HERO_INFO", GetArenaInfo);
-        ProtocolManager.instance.AddProtocolListent(19100, _OnClashInfoResp);
-        ProtocolManager.instance.AddProtocolListent(19101, _OnClashNewInfoResp);
-        ProtocolManager.instance.AddProtocolListent(13004, _OnGetOtherPlayerInfoResp);
-        ProtocolManager.instance.AddProtocolListent(19103, _OnBuyCountResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CLASH_INFO_RESP, _OnClashInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CLASH_NEW_INFO_RESP, _OnClashNewInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_GET_OTHER_PLAYER_INFO_RESP, _OnGetOtherPlayerInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CLASH_BUY_COUNT_RESP, _OnBuyCountResp);
 
-        ProtocolManager.instance.AddProtocolListent<PtAction<ArenaFightResp>>(19200, _OnArenaFightResponsed);
-        ProtocolManager.instance.AddProtocolListent<PtAction<ArenaFightStatusUpdateResp>>(19202, _OnArenaFightStatusUpdated);
-        ProtocolManager.instance.AddProtocolListent<PtAction<ArenaFightOverResp>>(19005, _OnArenaFightResultResponsed);
-        ProtocolManager.instance.AddProtocolListent<PtAction<ArenaPlayerChangeAttributeForInt64Resp>>(19204, _OnArenaFightPlayerUpdated);
+        ProtocolManager.instance.AddProtocolListent<PtAction<ArenaFightResp>>(CommandCode.ARENA_FIGHT_RESP, _OnArenaFightResponsed);
+        ProtocolManager.instance.AddProtocolListent<PtAction<ArenaFightStatusUpdateResp>>(CommandCode.ARENA_FIGHT_STATUS_UPDATE_RESP, _OnArenaFightStatusUpdated);
+        ProtocolManager.instance.AddProtocolListent<PtAction<ArenaFightOverResp>>(CommandCode.ARENA_FIGHT_OVER_RESP, _OnArenaFightResultResponsed);
+        ProtocolManager.instance.AddProtocolListent<PtAction<ArenaPlayerChangeAttributeForInt64Resp>>(CommandCode.ARENA_PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, _OnArenaFightPlayerUpdated);
 	}
 	protected override void OnDispose ()
 	{
 		EventManager.instance.RemoveEventListener(EventManager.instance, "GET_HERO_INFO", GetArenaInfo);
-        ProtocolManager.instance.RemoveProtocolListent(19100, _OnClashInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(19101, _OnClashNewInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(13004, _OnGetOtherPlayerInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(19103, _OnBuyCountResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CLASH_INFO_RESP, _OnClashInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CLASH_NEW_INFO_RESP, _OnClashNewInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_GET_OTHER_PLAYER_INFO_RESP, _OnGetOtherPlayerInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CLASH_BUY_COUNT_RESP, _OnBuyCountResp);
 
         //Arena Fighting Protocol
-        ProtocolManager.instance.RemoveProtocolListent<PtAction<ArenaFightResp>>(19200, _OnArenaFightResponsed);
-        ProtocolManager.instance.RemoveProtocolListent<PtAction<ArenaFightStatusUpdateResp>>(19202, _OnArenaFightStatusUpdated);
-        ProtocolManager.instance.RemoveProtocolListent<PtAction<ArenaFightOverResp>>(19005, _OnArenaFightResultResponsed);
-        ProtocolManager.instance.RemoveProtocolListent<PtAction<ArenaPlayerChangeAttributeForInt64Resp>>(19204, _OnArenaFightPlayerUpdated);
+        ProtocolManager.instance.RemoveProtocolListent<PtAction<ArenaFightResp>>(CommandCode.ARENA_FIGHT_RESP, _OnArenaFightResponsed);
+        ProtocolManager.instance.RemoveProtocolListent<PtAction<ArenaFightStatusUpdateResp>>(CommandCode.ARENA_FIGHT_STATUS_UPDATE_RESP, _OnArenaFightStatusUpdated);
+        ProtocolManager.instance.RemoveProtocolListent<PtAction<ArenaFightOverResp>>(CommandCode.ARENA_FIGHT_OVER_RESP, _OnArenaFightResultResponsed);
+        ProtocolManager.instance.RemoveProtocolListent<PtAction<ArenaPlayerChangeAttributeForInt64Resp>>(CommandCode.ARENA_PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, _OnArenaFightPlayerUpdated);
 	}
 
     private void GetArenaInfo(params object[] args)

@@ -36,16 +36,16 @@ public class ArenaProxy : Proxy {
 	/// </summary>
 	public override void OnRegister()
 	{
-		ProtocolManager.instance.AddProtocolListent (19000, _OnImageFightInitResp);
-		ProtocolManager.instance.AddProtocolListent (19102, _OnGetRewardResp);
-		ProtocolManager.instance.AddProtocolListent (19104, _OnGetMaxRankAwardResp);
+		ProtocolManager.instance.AddProtocolListent (CommandCode.IMAGE_FIGHT_INIT_RESP, _OnImageFightInitResp);
+		ProtocolManager.instance.AddProtocolListent (CommandCode.CLASH_GET_REWARD_RESP, _OnGetRewardResp);
+		ProtocolManager.instance.AddProtocolListent (CommandCode.CLASH_MAX_RANK_REWARD_RESP, _OnGetMaxRankAwardResp);
 	}
 
 	public override void OnRemove()
 	{
-		ProtocolManager.instance.RemoveProtocolListent (19000, _OnImageFightInitResp);
-		ProtocolManager.instance.RemoveProtocolListent (19102, _OnGetRewardResp);
-		ProtocolManager.instance.RemoveProtocolListent (19104, _OnGetMaxRankAwardResp);
+		ProtocolManager.instance.RemoveProtocolListent (CommandCode.IMAGE_FIGHT_INIT_RESP, _OnImageFightInitResp);
+		ProtocolManager.instance.RemoveProtocolListent (CommandCode.CLASH_GET_REWARD_RESP, _OnGetRewardResp);
+		ProtocolManager.instance.RemoveProtocolListent (CommandCode.CLASH_MAX_RANK_REWARD_RESP, _OnGetMaxRankAwardResp);
 	}
 
 	/// <summary>

@@ -30,13 +30,13 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
         EventManager.instance.AddEventListener(EventManager.instance, "GET_HERO_INFO",ReqAuctionInfo);
         EventManager.instance.AddEventListener(AuctionManager.instance, "AUCTION_REFETCH_INFO", ReqAuctionInfo);
 
-        ProtocolManager.instance.AddProtocolListent(41020, GetAuctionInfo);
-        ProtocolManager.instance.AddProtocolListent(41021, GetPutOnShelveResp);
-        ProtocolManager.instance.AddProtocolListent(41024, GetSelfInfoResp);
-        ProtocolManager.instance.AddProtocolListent(41023, GetPutOffShelveResp);
-        ProtocolManager.instance.AddProtocolListent(41022, GetBuyResp);
-        ProtocolManager.instance.AddProtocolListent(41026, GetLogResp);
-        ProtocolManager.instance.AddProtocolListent(41027, GetChangeResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.AUCTION_INFO_RESP, GetAuctionInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.AUCTION_PUT_ON_SHELVES_RESP, GetPutOnShelveResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.AUCTION_SELF_INFO_RESP, GetSelfInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.AUCTION_PUT_OFF_SHELVES_RESP, GetPutOffShelveResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.AUCTION_BUY_RESP, GetBuyResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.AUCTION_SELF_LOG_RESP, GetLogResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.AUCTION_INFO_CHANGED_RESP, GetChangeResp);
     }
 
     protected override void OnDispose()
@@ -44,13 +44,13 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
         EventManager.instance.RemoveEventListener(EventManager.instance, "GET_HERO_INFO", ReqAuctionInfo);
         EventManager.instance.RemoveEventListener(AuctionManager.instance, "AUCTION_REFETCH_INFO", ReqAuctionInfo);
 
-        ProtocolManager.instance.RemoveProtocolListent(41020, GetAuctionInfo);
-        ProtocolManager.instance.RemoveProtocolListent(41021, GetPutOnShelveResp);
-        ProtocolManager.instance.RemoveProtocolListent(41024, GetSelfInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(41023, GetPutOffShelveResp);
-        ProtocolManager.instance.RemoveProtocolListent(41022, GetBuyResp);
-        ProtocolManager.instance.RemoveProtocolListent(41026, GetLogResp);
-        ProtocolManager.instance.RemoveProtocolListent(41027, GetChangeResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.AUCTION_INFO_RESP, GetAuctionInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.AUCTION_PUT_ON_SHELVES_RESP, GetPutOnShelveResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.AUCTION_SELF_INFO_RESP, GetSelfInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.AUCTION_PUT_OFF_SHELVES_RESP, GetPutOffShelveResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.AUCTION_BUY_RESP, GetBuyResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.AUCTION_SELF_LOG_RESP, GetLogResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.AUCTION_INFO_CHANGED_RESP, GetChangeResp);
     }
 
    private void GetAuctionInfo(params object[] args)

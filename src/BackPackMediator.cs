@@ -9,6 +9,7 @@ using PureMVC.Patterns;
 using static PlayerProperty;
 
 using UnityEngine;
+using NetProtocol;
 
 public class BackPackMediator : Mediator{
 	public static string NAME = "BackPackMediator";
@@ -970,7 +971,7 @@ public class BackPackMediator : Mediator{
 		EventManager.instance.AddEventListener (ManagerTemplate<ItemManager>.instance, ItemManager.BACKPACK_GET_TAKE_EFFECT_ITEM, _OnGetJustTakeEffectItem);
 
 		// Lucky oil results arrive through protocol 15553; OnRemove removes the same listener.
-		ProtocolManager.AddListener(15553, UseLuckOil);
+		ProtocolManager.AddListener(CommandCode.GOODS_USE_LUCKY_OIL_RESP, UseLuckOil);
 
 		//角色信息更新
 		EventManager.instance.AddEventListener(this, "UPDATE_PLAYER_INFO", _OnPlayerInfoUpdate);		
@@ -1030,7 +1031,7 @@ public class BackPackMediator : Mediator{
 		EventManager.instance.RemoveEventListener (ManagerTemplate<ItemManager>.instance, ItemManager.BACKPACK_GET_VIP_LEVEL_ITEM, _OnGetBuffItem);
 		EventManager.instance.RemoveEventListener (ManagerTemplate<ItemManager>.instance, ItemManager.BACKPACK_GET_EXP_NEED_ITEM, _OnGetBuffItem);
 		EventManager.instance.RemoveEventListener (ManagerTemplate<ItemManager>.instance, ItemManager.BACKPACK_GET_TAKE_EFFECT_ITEM, _OnGetJustTakeEffectItem);
-		ProtocolManager.RemoveListener(15553, UseLuckOil);
+		ProtocolManager.RemoveListener(CommandCode.GOODS_USE_LUCKY_OIL_RESP, UseLuckOil);
 	}
 
 	private void _OnPlayerInfoUpdate (params object[] args) 

@@ -25,10 +25,10 @@ public class BackPackProxy : Proxy
 		{
 				base.OnRegister ();
 				
-				ProtocolManager.instance.AddProtocolListent(15530, new EventListener (_OnEquipment));
-				ProtocolManager.instance.AddProtocolListent(15531, new EventListener (_OnUnloadEquipment));
+				ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_LOAD_EQUIP_RESP, new EventListener (_OnEquipment));
+				ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_UNLOAD_EQUIP_RESP, new EventListener (_OnUnloadEquipment));
 				// 出售物品返回
-                ProtocolManager.instance.AddProtocolListent(15521, new EventListener(_OnSellItem));
+                ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_SELL_GOODS_RESP, new EventListener(_OnSellItem));
 
 				EventManager.instance.AddEventListener (EventManager.instance, "TRADE_CANCE_ITEM", _OnPlayerCancelItem);
 		}

@@ -93,8 +93,8 @@ public class BreakEggPanel : Panel
     {
         // 20051 carries the break result and 20050 the used count; both listeners are removed
         // again in _OnDisable.
-        ProtocolManager.instance.AddProtocolListent(20051, showReward);
-        ProtocolManager.instance.AddProtocolListent(20050, updateBreakEggTimes);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.BREAK_EGG_RESP, showReward);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.BREAK_EGG_TIMES_RESP, updateBreakEggTimes);
         EventManager.instance.AddEventListener(ManagerTemplate<ItemManager>.instance, "BACKPACK_UPDATE", updateCur);
         EventManager.instance.AddEventListener(this, "UPDATE_PLAYER_INFO", updateCur);
         // Refreshes the panel when gold, coin or either bound currency changes.
@@ -112,8 +112,8 @@ public class BreakEggPanel : Panel
     }
     protected override void _OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(20051, showReward);
-        ProtocolManager.instance.RemoveProtocolListent(20050, updateBreakEggTimes);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.BREAK_EGG_RESP, showReward);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.BREAK_EGG_TIMES_RESP, updateBreakEggTimes);
         EventManager.instance.RemoveEventListener(ManagerTemplate<ItemManager>.instance, "BACKPACK_UPDATE", updateCur);
         EventManager.instance.RemoveEventListener(this, "UPDATE_PLAYER_INFO", updateCur);
     }

@@ -61,7 +61,7 @@ public class CampWarHonorView : MonoBehaviour {
     {
         // The listener removes itself once the first reply arrives. Each enable therefore
         // subscribes again, pairing one request with one reply.
-        ProtocolManager.instance.AddProtocolListent(18009, OnGetLordsInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_LORDS_RESP, OnGetLordsInfo);
         ProtocolManager.instance.SendMessage(18009, null);
     }
 
@@ -107,7 +107,7 @@ public class CampWarHonorView : MonoBehaviour {
     {
         // Unsubscribing before handling means a second reply to the same request is ignored until
         // the view is enabled again.
-        ProtocolManager.instance.RemoveProtocolListent(18009, OnGetLordsInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CAMP_BATTLE_LORDS_RESP, OnGetLordsInfo);
         CampBattleLordsResp packet = args[1] as CampBattleLordsResp;
         SetData(packet.lords);
     }

@@ -51,18 +51,18 @@ public class CampWarProxy : Proxy
     public override void OnRegister()
     {
         // Each listener added here must be removed with the same handler in OnRemove.
-        ProtocolManager.instance.AddProtocolListent(18000, OnGetCampBattleInvoteResp);
-        ProtocolManager.instance.AddProtocolListent(18004, OnGetCampBattleNotice);
-        ProtocolManager.instance.AddProtocolListent(18001, OnGetStriverFlagResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_INVOTE_FIGHT_RESP, OnGetCampBattleInvoteResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_NOTICE_CAMP_STATUS_RESP, OnGetCampBattleNotice);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_STRIVER_FLAG_RESP, OnGetStriverFlagResp);
             
     }
 
 
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent(18000, OnGetCampBattleInvoteResp);
-        ProtocolManager.instance.RemoveProtocolListent(18004, OnGetCampBattleNotice);
-        ProtocolManager.instance.RemoveProtocolListent(18001, OnGetStriverFlagResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CAMP_BATTLE_INVOTE_FIGHT_RESP, OnGetCampBattleInvoteResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CAMP_BATTLE_NOTICE_CAMP_STATUS_RESP, OnGetCampBattleNotice);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CAMP_BATTLE_STRIVER_FLAG_RESP, OnGetStriverFlagResp);
     }
 
     #region net get

@@ -24,7 +24,7 @@ public class ChangeNamePanel : Panel
 
     protected override void _OnDestroy()
     {
-        ProtocolManager.instance.RemoveProtocolListent(10002, OnGetRandomNameComp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.RANDOM_NAME_RESP, OnGetRandomNameComp);
     }
 
     protected override void _FirstInit()
@@ -60,14 +60,14 @@ public class ChangeNamePanel : Panel
             req.new_name = newName;
             // The listener is added on every press and removed only in the response, so pressing
             // twice before a reply registers it twice.
-            ProtocolManager.instance.AddProtocolListent(13329, ChangeNameResp);
+            ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_NAME_RESP, ChangeNameResp);
             ProtocolManager.instance.SendMessage(13329, req);
         }
         else if (ownGold > goldCost)
         {
             PlayerChangeNameReq req = new PlayerChangeNameReq();
             req.new_name = newName;
-            ProtocolManager.instance.AddProtocolListent(13329, ChangeNameResp);
+            ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_NAME_RESP, ChangeNameResp);
             ProtocolManager.instance.SendMessage(13329, req);
         }
         else
@@ -98,7 +98,7 @@ public class ChangeNamePanel : Panel
             TipsManager.ShowTip("非法的名字！");
         }
         // The listener is removed after any result, including a failure.
-        ProtocolManager.instance.RemoveProtocolListent(13329, ChangeNameResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_CHANGE_NAME_RESP, ChangeNameResp);
     }
 
     void Show()
@@ -143,7 +143,7 @@ public class ChangeNamePanel : Panel
         req.sex = PlayerManager.me.sex;
         ProtocolManager.instance.SendMessage(10002, req);
         // The listener is added after sending and is removed when the panel is destroyed on close.
-        ProtocolManager.instance.AddProtocolListent(10002, OnGetRandomNameComp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.RANDOM_NAME_RESP, OnGetRandomNameComp);
     }
 
     void OnGetRandomNameComp(object[] args)

@@ -51,7 +51,7 @@ public class CheaPanel : Panel
 
     protected override void _FirstInit()
     {
-        ProtocolManager.instance.AddProtocolListent(46000, MailShopLise);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MALL_SHOPLIST_RESP, MailShopLise);
         ProtocolManager.instance.AddProtocolListent(46002, MailChangeRes);
     }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
+using NetProtocol;
 
 /// <summary>
 /// Sends check-player requests and turns server replies into notifications.
@@ -22,14 +23,14 @@ public class CheckPlayerProxy : Proxy
     public override void OnRegister()
     {
         //别人装备
-        ProtocolManager.instance.AddProtocolListent(15511, _OnGetOtherPlayerGoodsResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_OTHER_PLAYER_GOODS_RESP, _OnGetOtherPlayerGoodsResp);
         //别人信息
-        ProtocolManager.instance.AddProtocolListent(13004, _OnGetOtherPlayerAllInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_GET_OTHER_PLAYER_INFO_RESP, _OnGetOtherPlayerAllInfoResp);
     }
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent(15511, _OnGetOtherPlayerGoodsResp);
-        ProtocolManager.instance.RemoveProtocolListent(13004, _OnGetOtherPlayerAllInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOODS_OTHER_PLAYER_GOODS_RESP, _OnGetOtherPlayerGoodsResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_GET_OTHER_PLAYER_INFO_RESP, _OnGetOtherPlayerAllInfoResp);
     }
     void _OnGetOtherPlayerGoodsResp(params object[] args)
     {

@@ -83,10 +83,10 @@ public partial class CraftManager : ManagerTemplate<CraftManager> {
             default:
                 // Listeners are registered only after every table is loaded, so no handler runs
                 // against half-filled dictionaries.
-                ProtocolManager.instance.AddProtocolListent(15554, OnGetStrengthenResp);
-                ProtocolManager.instance.AddProtocolListent(15555, OnGetBuyStrengthenNumResp);
-                ProtocolManager.instance.AddProtocolListent(15572, OnGetPlayerResolveExp);
-                ProtocolManager.instance.AddProtocolListent(15579, OnGetSpirtResp);
+                ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_STRENGTHEN_EQUIP_RESP, OnGetStrengthenResp);
+                ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_BUY_STRENGTHEN_NUM_RESP, OnGetBuyStrengthenNumResp);
+                ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_RESOLVE_EXP_RESP, OnGetPlayerResolveExp);
+                ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_SPIRIT_USE_RESP, OnGetSpirtResp);
 
 
                 EventManager.instance.AddEventListener(EventManager.instance, "GET_HERO_INFO", OnGetHeroInfo);
@@ -113,10 +113,10 @@ public partial class CraftManager : ManagerTemplate<CraftManager> {
     }
 
     protected override void OnDispose() {
-        ProtocolManager.instance.RemoveProtocolListent(15554, OnGetStrengthenResp);
-        ProtocolManager.instance.RemoveProtocolListent(15555, OnGetBuyStrengthenNumResp);
-        ProtocolManager.instance.RemoveProtocolListent(15572, OnGetPlayerResolveExp);
-        ProtocolManager.instance.RemoveProtocolListent(15579, OnGetSpirtResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOODS_STRENGTHEN_EQUIP_RESP, OnGetStrengthenResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOODS_BUY_STRENGTHEN_NUM_RESP, OnGetBuyStrengthenNumResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_RESOLVE_EXP_RESP, OnGetPlayerResolveExp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOODS_SPIRIT_USE_RESP, OnGetSpirtResp);
 
         EventManager.instance.RemoveEventListener(EventManager.instance, "GET_HERO_INFO", OnGetHeroInfo);
         EventManager.instance.RemoveEventListener(EventManager.instance, "EQUIPMENT_UPDATE", OnPlayerGoodsUpdate);

@@ -228,10 +228,10 @@ public class CraftMediator : Mediator
 
         // Numbered protocol replies from the server; each handler returns early unless its own
         // page is the current craft type and the error code is NONE.
-        ProtocolManager.instance.AddProtocolListent(15570, TransferComResp);
-        ProtocolManager.instance.AddProtocolListent(15573, RefeshTransferComResp); //洗炼
-        ProtocolManager.instance.AddProtocolListent(15575, OnTransferComRespMusic);
-        ProtocolManager.instance.AddProtocolListent(15574, RefeshReComResp); //更换
+        ProtocolManager.instance.AddProtocolListent(CommandCode.EQUIP_STRENGTHEN_EXTEND_RESP, TransferComResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.EQUIP_REPLACE_RESP, RefeshTransferComResp); //洗炼
+        ProtocolManager.instance.AddProtocolListent(CommandCode.EQUIP_ATTR_EXTEND_RESP, OnTransferComRespMusic);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.EQUIP_REPLACE_RENEW_RESP, RefeshReComResp); //更换
     }
 
     public override void OnRemove()
@@ -248,10 +248,10 @@ public class CraftMediator : Mediator
         EventManager.instance.RemoveEventListener(EventManager.instance, ManagerEvent.BACKPACK_UPDATE, OnEquipmentUpdate);
         EventManager.instance.RemoveEventListener(EventManager.instance, ManagerEvent.EQUIPMENT_UPDATE, OnPlayerGoodsUpdate);
 
-        ProtocolManager.instance.RemoveProtocolListent(15570, TransferComResp);
-        ProtocolManager.instance.RemoveProtocolListent(15573, RefeshTransferComResp);
-        ProtocolManager.instance.RemoveProtocolListent(15575, OnTransferComRespMusic);
-        ProtocolManager.instance.RemoveProtocolListent(15574, RefeshReComResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.EQUIP_STRENGTHEN_EXTEND_RESP, TransferComResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.EQUIP_REPLACE_RESP, RefeshTransferComResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.EQUIP_ATTR_EXTEND_RESP, OnTransferComRespMusic);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.EQUIP_REPLACE_RENEW_RESP, RefeshReComResp);
     }
 
     void OnClickTipsButton(string key, NewNormalTips nnt)

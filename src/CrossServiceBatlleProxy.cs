@@ -1,5 +1,6 @@
 using PrireLin.Managers;
 using PureMVC.Patterns;
+using NetProtocol;
 
 public class CrossServiceBatlleProxy : Proxy
 {
@@ -8,11 +9,11 @@ public class CrossServiceBatlleProxy : Proxy
     public override void OnRegister()
     {
         // Must stay paired with the removal in OnRemove, or replies keep arriving after removal.
-        ProtocolManager.AddListener(11002, StartLineResp);        
+        ProtocolManager.AddListener(CommandCode.CROSS_FIGHT_REGISTER_RESP, StartLineResp);        
     }
     public override void OnRemove()
     {
-        ProtocolManager.RemoveListener(11002, StartLineResp);
+        ProtocolManager.RemoveListener(CommandCode.CROSS_FIGHT_REGISTER_RESP, StartLineResp);
     }
     void StartLineResp(params object[] args)
     {

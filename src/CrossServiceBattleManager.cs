@@ -96,19 +96,19 @@ public class CrossServiceBattleManager : ManagerTemplate<CrossServiceBattleManag
         nDataFashionTbl = ConfigDataManage.getInstance().DataFashionTbl;
         // Every protocol and event registered here must have a matching removal in OnDispose with
         // the same code and handler, or handlers keep firing after dispose.
-        ProtocolManager.instance.AddProtocolListent(11000, new EventListener(OnGetBattleState));
-        ProtocolManager.instance.AddProtocolListent(11002, new EventListener(StartLineResp));
-        ProtocolManager.instance.AddProtocolListent(11001, new EventListener(BattleCdResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CROSS_FIGHT_STATE_RESP, new EventListener(OnGetBattleState));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CROSS_FIGHT_REGISTER_RESP, new EventListener(StartLineResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CORSS_FIGHT_REGISTER_CD_RESP, new EventListener(BattleCdResp));
         EventManager.instance.AddEventListener(EventManager.instance, "SCENE_PREPARED", new EventListener(LoadScene), false, false);
-        ProtocolManager.instance.AddProtocolListent(11005, new EventListener(OnFightSceneStateResp));
-        ProtocolManager.instance.AddProtocolListent(11006, new EventListener(OnFightSceneHonorResp));
-        ProtocolManager.instance.AddProtocolListent(11007, new EventListener(OnFightMyInfoResp));
-        ProtocolManager.instance.AddProtocolListent(12901, new EventListener(OnCollectResp));
-        ProtocolManager.instance.AddProtocolListent(12902, new EventListener(OnCollectCancelResp));
-        ProtocolManager.instance.AddProtocolListent(11009, new EventListener(OnCrossFghtResultResp));
-        ProtocolManager.instance.AddProtocolListent(13306, new EventListener(OnCrossCDRelive));
-        ProtocolManager.instance.AddProtocolListent(20048, new EventListener(NewMoneyCom));
-        ProtocolManager.instance.AddProtocolListent(12021, new EventListener(OnGetRankResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CROSS_FIGHT_SCENE_STATE_RESP, new EventListener(OnFightSceneStateResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CROSS_FIGHT_SCENE_HONOR_RESP, new EventListener(OnFightSceneHonorResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CROSS_FIGHT_MY_INFO_RESP, new EventListener(OnFightMyInfoResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_COLLECT_RESP, new EventListener(OnCollectResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_COLLECT_CANCEL_RESP, new EventListener(OnCollectCancelResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CROSS_FIGHT_RESULT_RESP, new EventListener(OnCrossFghtResultResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.RELIVE_CD_RESP, new EventListener(OnCrossCDRelive));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.RED_ENVELOPE_INFO_RESP, new EventListener(NewMoneyCom));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CROSS_FIGHT_RANK_RESP, new EventListener(OnGetRankResp));
     }
 
     //进入地图
@@ -245,19 +245,19 @@ public class CrossServiceBattleManager : ManagerTemplate<CrossServiceBattleManag
 
     protected override void OnDispose()
     {
-        ProtocolManager.instance.RemoveProtocolListent(11000, new EventListener(OnGetBattleState));
-        ProtocolManager.instance.RemoveProtocolListent(11002, new EventListener(StartLineResp));
-        ProtocolManager.instance.RemoveProtocolListent(11001, new EventListener(BattleCdResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CROSS_FIGHT_STATE_RESP, new EventListener(OnGetBattleState));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CROSS_FIGHT_REGISTER_RESP, new EventListener(StartLineResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CORSS_FIGHT_REGISTER_CD_RESP, new EventListener(BattleCdResp));
         EventManager.instance.RemoveEventListener(EventManager.instance, "SCENE_PREPARED", new EventListener(LoadScene));
-        ProtocolManager.instance.RemoveProtocolListent(11005, new EventListener(OnFightSceneStateResp));
-        ProtocolManager.instance.RemoveProtocolListent(11006, new EventListener(OnFightSceneHonorResp));
-        ProtocolManager.instance.RemoveProtocolListent(11007, new EventListener(OnFightMyInfoResp));
-        ProtocolManager.instance.RemoveProtocolListent(12901, new EventListener(OnCollectResp));
-        ProtocolManager.instance.RemoveProtocolListent(12902, new EventListener(OnCollectCancelResp));
-        ProtocolManager.instance.RemoveProtocolListent(11009, new EventListener(OnCrossFghtResultResp));
-        ProtocolManager.instance.RemoveProtocolListent(13306, new EventListener(OnCrossCDRelive));
-        ProtocolManager.instance.RemoveProtocolListent(20048, new EventListener(NewMoneyCom));
-        ProtocolManager.instance.RemoveProtocolListent(12021, new EventListener(OnGetRankResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CROSS_FIGHT_SCENE_STATE_RESP, new EventListener(OnFightSceneStateResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CROSS_FIGHT_SCENE_HONOR_RESP, new EventListener(OnFightSceneHonorResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CROSS_FIGHT_MY_INFO_RESP, new EventListener(OnFightMyInfoResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_COLLECT_RESP, new EventListener(OnCollectResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_COLLECT_CANCEL_RESP, new EventListener(OnCollectCancelResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CROSS_FIGHT_RESULT_RESP, new EventListener(OnCrossFghtResultResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.RELIVE_CD_RESP, new EventListener(OnCrossCDRelive));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.RED_ENVELOPE_INFO_RESP, new EventListener(NewMoneyCom));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CROSS_FIGHT_RANK_RESP, new EventListener(OnGetRankResp));
     }
     /// <summary>
     /// 获取时装数据

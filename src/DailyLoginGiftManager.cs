@@ -43,7 +43,7 @@ public class DailyLoginGiftManager : ManagerTemplate<DailyLoginGiftManager>
 		loginRewardTbl = ConfigDataManage.getInstance().LoginRewardConfigTbl;
 
 		// Removed in OnDispose with the same code and handler.
-		ProtocolManager.instance.AddProtocolListent( 13108 , OnGetServerGiftDataDone);		
+		ProtocolManager.instance.AddProtocolListent( CommandCode.PLAYER_LOGIN_REWARD_DATA_RESP , OnGetServerGiftDataDone);		
 	}
 
 	private void OnGetServerGiftDataDone(params object[] args)
@@ -66,7 +66,7 @@ public class DailyLoginGiftManager : ManagerTemplate<DailyLoginGiftManager>
 
 	protected override void OnDispose ()
 	{
-		ProtocolManager.instance.RemoveProtocolListent( 13108 , OnGetServerGiftDataDone);
+		ProtocolManager.instance.RemoveProtocolListent( CommandCode.PLAYER_LOGIN_REWARD_DATA_RESP , OnGetServerGiftDataDone);
 	}	
 
 }

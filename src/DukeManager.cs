@@ -4,6 +4,7 @@ using PrireLin.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
+using NetProtocol;
 
 	/// <summary>
 	/// Tracks the player's duke rank: reward count, buff switching, upgrade eligibility and the
@@ -46,8 +47,8 @@ using UnityEngine;
 			registerGameEventNotify();
 			dukeSkillTbl = ConfigDataManage.getInstance().DataDukeSkillTbl;
 			
-			ProtocolManager.instance.AddProtocolListent(13336, OnGetDukeRewardTime);
-			ProtocolManager.instance.AddProtocolListent(13335, OnSwtichBuff);
+			ProtocolManager.instance.AddProtocolListent(CommandCode.DUKE_REWARD_TIMES_RESP, OnGetDukeRewardTime);
+			ProtocolManager.instance.AddProtocolListent(CommandCode.DUKE_SWITCH_BUFF_RESP, OnSwtichBuff);
 			
 			EventManager.instance.AddEventListener(EventManager.instance, "REFRESH_REDPOINT_DUKE", _OnRefreshRedPoint);
 			EventManager.instance.AddEventListener(EventManager.instance, "BACKPACK_UPDATE", _OnRefreshRedPoint);
@@ -56,8 +57,8 @@ using UnityEngine;
 
 		protected override void OnDispose()
 		{
-			ProtocolManager.instance.RemoveProtocolListent(13336, OnGetDukeRewardTime);
-			ProtocolManager.instance.RemoveProtocolListent(13335, OnSwtichBuff);
+			ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUKE_REWARD_TIMES_RESP, OnGetDukeRewardTime);
+			ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUKE_SWITCH_BUFF_RESP, OnSwtichBuff);
 			
 			EventManager.instance.RemoveEventListener(EventManager.instance, "REFRESH_REDPOINT_DUKE", _OnRefreshRedPoint);
 			EventManager.instance.RemoveEventListener(EventManager.instance, "BACKPACK_UPDATE", _OnRefreshRedPoint);

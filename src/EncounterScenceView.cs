@@ -14,12 +14,12 @@ public class EncounterScenceView : DungeonSceneBase
 
     protected override void OnEnableView()
     {
-        ProtocolManager.instance.AddProtocolListent(32057, DungeonInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_ADVENTURE_INFO_RESP, DungeonInfo);
     }
 
     protected override void OnDisableView()
     {
-        ProtocolManager.instance.RemoveProtocolListent(32057, DungeonInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_ADVENTURE_INFO_RESP, DungeonInfo);
     }
 
     protected override void ClickLab(string name)

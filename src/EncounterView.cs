@@ -67,8 +67,8 @@ public class EncounterView : MonoBehaviour {
 
     void OnEnable()
     {
-        ProtocolManager.instance.AddProtocolListent(13018, UpdateMoney);
-        ProtocolManager.instance.AddProtocolListent(32050, EncounterPageInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, UpdateMoney);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.ADVENTURE_QUERY_ALL_RESP, EncounterPageInfoResp);
 
         // Always starts from page 1 when the view is shown.
         ManagerTemplate<DungeonsManager>.instance.EncouterPageInfoReq(1);
@@ -76,8 +76,8 @@ public class EncounterView : MonoBehaviour {
     }
     void OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(13018, UpdateMoney);
-        ProtocolManager.instance.RemoveProtocolListent(32050, EncounterPageInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, UpdateMoney);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.ADVENTURE_QUERY_ALL_RESP, EncounterPageInfoResp);
     }
     public void UpdateMoney(params object[] args)
     {

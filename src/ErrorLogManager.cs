@@ -27,7 +27,7 @@ public class ErrorLogManager
 	
 	public void Init()
 	{
-		ProtocolManager.instance.AddProtocolListent(61011, OnLogErrorResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.LOG_RESP, OnLogErrorResp);
 	}
 	
 	private void OnLogErrorResp(params object[] args)

@@ -231,9 +231,9 @@ public class EscortManager : ManagerTemplate<EscortManager>
         maxQuality_DailyEscortCommon = GetMaxQuality_DailyEscortint(TaskData.SingleEscortType.Daily);
         maxQuality_DailyEscortInfo = GetMaxQuality_DailyEscortint(TaskData.SingleEscortType.DailyInfo);
 
-        ProtocolManager.instance.AddProtocolListent(21002, _OnGetEscortList);
-        ProtocolManager.instance.AddProtocolListent(21003, _OnGetDailyEscortList);
-        ProtocolManager.instance.AddProtocolListent(21006, _OnRefreshDailyEscort);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CARGOS_RESP, _OnGetEscortList);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_DAILY_ESCORTS_RESP, _OnGetDailyEscortList);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.REFRESH_DAILY_ESCORT_RESP, _OnRefreshDailyEscort);
         EventManager.instance.AddEventListener(EventManager.instance, "SCENE_INITED", OnSeneEntered);
         EventManager.instance.AddEventListener(EventManager.instance, "SafePointRealive", OnSafePointRealive);
 
@@ -243,9 +243,9 @@ public class EscortManager : ManagerTemplate<EscortManager>
 
     protected override void OnDispose()
     {
-        ProtocolManager.instance.RemoveProtocolListent(21002, _OnGetEscortList);
-        ProtocolManager.instance.RemoveProtocolListent(21003, _OnGetDailyEscortList);
-        ProtocolManager.instance.RemoveProtocolListent(21006, _OnRefreshDailyEscort);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_CARGOS_RESP, _OnGetEscortList);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_DAILY_ESCORTS_RESP, _OnGetDailyEscortList);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.REFRESH_DAILY_ESCORT_RESP, _OnRefreshDailyEscort);
         EventManager.instance.RemoveEventListener(EventManager.instance, "SCENE_INITED", OnSeneEntered);
         EventManager.instance.RemoveEventListener(EventManager.instance, "SafePointRealive", OnSafePointRealive);
         refreshRedPoint.OnExit();

@@ -1,5 +1,6 @@
 using PrireLin.Managers;
 using PureMVC.Patterns;
+using NetProtocol;
 
 public class ExchangeActProxy : Proxy {
     public static string NAME = "ExchangeActProxy";
@@ -9,11 +10,11 @@ public class ExchangeActProxy : Proxy {
     public override void OnRegister() {
         
         // Protocol 15561 both sends exchange requests and carries their responses.
-        ProtocolManager.AddListener(15561, InfoResp);
+        ProtocolManager.AddListener(CommandCode.GOODS_ACTIVITY_COMPOSE_GOODS_RESP, InfoResp);
     }
 
     public override void OnRemove() {
-        ProtocolManager.RemoveListener(15561, InfoResp);
+        ProtocolManager.RemoveListener(CommandCode.GOODS_ACTIVITY_COMPOSE_GOODS_RESP, InfoResp);
     }
 
     void InfoResp(params object[] args) {

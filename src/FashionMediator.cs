@@ -49,15 +49,15 @@ public class FashionMediator : Mediator
 
     public override void OnRegister()
     {
-        ProtocolManager.instance.AddProtocolListent(23004, OnShowOrHideFashion);
-        ProtocolManager.instance.AddProtocolListent(23002, OnGetFashionInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FASHION_HIDDEN_RESP, OnShowOrHideFashion);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FASHION_INFO_RESP, OnGetFashionInfoResp);
         EventManager.instance.AddEventListener(EventManager.instance, "FASHION_OPEN_PANEL", openFashionPanel);
     }
 
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent(23004, OnShowOrHideFashion);
-        ProtocolManager.instance.RemoveProtocolListent(23002, OnGetFashionInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FASHION_HIDDEN_RESP, OnShowOrHideFashion);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FASHION_INFO_RESP, OnGetFashionInfoResp);
         EventManager.instance.RemoveEventListener(EventManager.instance, "FASHION_OPEN_PANEL", openFashionPanel);
     }
 

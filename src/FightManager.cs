@@ -190,20 +190,20 @@ public class FightManager : ManagerTemplate<FightManager>
     protected override void OnInit()
     {
         //攻击返回
-        ProtocolManager.instance.AddProtocolListent(14001, _OnUseSkillComplete);
-        ProtocolManager.instance.AddProtocolListent(12402, _onPlayerUsedSkill);
-        ProtocolManager.instance.AddProtocolListent(12403, _OnPlayerHurt);
-        ProtocolManager.instance.AddProtocolListent(12411, _OnPlayerRecoveryHP);
-        ProtocolManager.instance.AddProtocolListent(12412, _OnPlayerRecoveryMP);
-        ProtocolManager.instance.AddProtocolListent(12406, _OnGetMoveStep);
-        ProtocolManager.instance.AddProtocolListent(12407, _OnGetMovePosition);
-        ProtocolManager.instance.AddProtocolListent(12414, _OnPushBackPosition);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.USE_SKILL_RESP, _OnUseSkillComplete);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_BROADCAST_USE_SKILL_RESP, _onPlayerUsedSkill);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_SKILL_HURT_RESP, _OnPlayerHurt);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_SKILL_TREAT_RESP, _OnPlayerRecoveryHP);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_SKILL_EFFECT_3_RESP, _OnPlayerRecoveryMP);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_SKILL_EFFECT_12_RESP, _OnGetMoveStep);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_SKILL_EFFECT_13_RESP, _OnGetMovePosition);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_SKILL_EFFECT_19_RESP, _OnPushBackPosition);
         //参见 PlayerManager.PlayerDie
-        ProtocolManager.instance.AddProtocolListent(12005, _PlayerDieResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_PLAYER_DIE_TIPS_RESP, _PlayerDieResp);
 
-        ProtocolManager.instance.AddProtocolListent(12013, _OnUpdateAttackResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.ALLY_BE_UNDER_ATTACK_RESP, _OnUpdateAttackResp);
 
-        ProtocolManager.instance.AddProtocolListent(13389, _OnGetAllFightBackList);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FIGHT_BACK_PLAYERS_RESP, _OnGetAllFightBackList);
         EventManager.instance.AddEventListener(EventManager.instance, "EQUIP_SKILL_UPDATE", UpdateEquipSkill);
         EventManager.instance.AddEventListener(ManagerTemplate<PathGuideManager>.instance, "MINI_MAP_PATH_GUIDE", UserInputCancelAutoSkill);
         EventManager.instance.AddEventListener(EventManager.instance, "USER_INPUT", UserInputCancelAutoSkill);
@@ -289,18 +289,18 @@ public class FightManager : ManagerTemplate<FightManager>
     protected override void OnDispose()
     {
         //攻击返回
-        ProtocolManager.instance.RemoveProtocolListent(14001, _OnUseSkillComplete);
-        ProtocolManager.instance.RemoveProtocolListent(12402, _onPlayerUsedSkill);
-        ProtocolManager.instance.RemoveProtocolListent(12403, _OnPlayerHurt);
-        ProtocolManager.instance.RemoveProtocolListent(12411, _OnPlayerRecoveryHP);
-        ProtocolManager.instance.RemoveProtocolListent(12412, _OnPlayerRecoveryMP);
-        ProtocolManager.instance.RemoveProtocolListent(12406, _OnGetMoveStep);
-        ProtocolManager.instance.RemoveProtocolListent(12407, _OnGetMovePosition);
-        ProtocolManager.instance.RemoveProtocolListent(12414, _OnPushBackPosition);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.USE_SKILL_RESP, _OnUseSkillComplete);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_BROADCAST_USE_SKILL_RESP, _onPlayerUsedSkill);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_SKILL_HURT_RESP, _OnPlayerHurt);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_SKILL_TREAT_RESP, _OnPlayerRecoveryHP);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_SKILL_EFFECT_3_RESP, _OnPlayerRecoveryMP);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_SKILL_EFFECT_12_RESP, _OnGetMoveStep);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_SKILL_EFFECT_13_RESP, _OnGetMovePosition);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_SKILL_EFFECT_19_RESP, _OnPushBackPosition);
         //参见 PlayerManager.PlayerDie
-        ProtocolManager.instance.RemoveProtocolListent(12005, _PlayerDieResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_PLAYER_DIE_TIPS_RESP, _PlayerDieResp);
 
-        ProtocolManager.instance.RemoveProtocolListent(12013, _OnUpdateAttackResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.ALLY_BE_UNDER_ATTACK_RESP, _OnUpdateAttackResp);
         EventManager.instance.RemoveEventListener(EventManager.instance, "EQUIP_SKILL_UPDATE", UpdateEquipSkill);
         EventManager.instance.RemoveEventListener(ManagerTemplate<PathGuideManager>.instance, "MINI_MAP_PATH_GUIDE", UserInputCancelAutoSkill);
         EventManager.instance.RemoveEventListener(EventManager.instance, "USER_INPUT", UserInputCancelAutoSkill);

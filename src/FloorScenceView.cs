@@ -124,7 +124,7 @@ public class FloorScenceView : DungeonSceneBase {
     {
         nIsShow = false;
         FloorScenceView.nFloorView = this;
-        ProtocolManager.instance.AddProtocolListent(32067, DungeonPicked);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_PICKED_RESP, DungeonPicked);
        
         ShowGuWuPlane(false);
     }
@@ -132,7 +132,7 @@ public class FloorScenceView : DungeonSceneBase {
     protected override void OnDisableView()
     {
         nIsShow = false;
-        ProtocolManager.instance.RemoveProtocolListent(32067, DungeonPicked);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_PICKED_RESP, DungeonPicked);
     }
 
     protected override void ClickLab(string name)

@@ -72,7 +72,7 @@ public class GuildActComView : UIViewBase
     {
         // Listeners are added on every enable, including the first, and removed in OnDisable so
         // they do not pile up.
-        ProtocolManager.instance.AddProtocolListent(20041, OnTeamworkActInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TEAMWORK_ACT_RESP, OnTeamworkActInfoResp);
         EventManager.instance.AddEventListener(ManagerTemplate<NewActivityManager>.instance, "EVENT_UPDATE_TIME_ACTIVITY", _OnTimeActivityUpdated, false, false);
 
         // On the first enable Start has not run yet and will itself call SertSunny.
@@ -86,7 +86,7 @@ public class GuildActComView : UIViewBase
 
     void OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(20041, OnTeamworkActInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TEAMWORK_ACT_RESP, OnTeamworkActInfoResp);
         EventManager.instance.RemoveEventListener(ManagerTemplate<NewActivityManager>.instance, "EVENT_UPDATE_TIME_ACTIVITY", _OnTimeActivityUpdated);
     }
 

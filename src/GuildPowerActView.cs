@@ -49,14 +49,14 @@ public class GuildPowerActView : UIViewBase
     {
         // The listener is added before the request is sent, so the reply cannot arrive unheard.
         // OnDisable removes it, so a hidden view ignores replies.
-        ProtocolManager.instance.AddProtocolListent(20045, RespComing);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TIME_ACTIVITY_GUILD_POWER_RANK_INFO_RESP, RespComing);
 
         ManagerTemplate<NewActivityManager>.instance.GetGuildPowerinfoReQ();
     }
 
     void OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(20045, RespComing);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TIME_ACTIVITY_GUILD_POWER_RANK_INFO_RESP, RespComing);
     }
 
     void RespComing(params object[] args)

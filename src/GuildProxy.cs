@@ -22,31 +22,31 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
     {
         // Each listener added here must be removed in OnRemove with the same id and handler, or a
         // re-registered proxy would handle replies twice.
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40006, OnManagerGuildComp);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40043, OnCallAreaBossComp);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40042, OnCallAreaGiftComp);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40041, OnApplyAreaComp);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40040, OnGetManorInfoListComp);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40005, OnDonateComp);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40000, OnGetGuildListComp);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40016, OnGetAppliedGuildListComp);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40009, OnInvoteResp);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40011, OnGetGuildEventLogList);
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40021, OnUpdateDonateList);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_MANAGE_RESP, OnManagerGuildComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_MANOR_BOSS_RESP, OnCallAreaBossComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_MANOR_AWARD_RESP, OnCallAreaGiftComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_MANOR_APPLY_RESP, OnApplyAreaComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_MANOR_INFO_RESP, OnGetManorInfoListComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.DONATE_CURRENCY_RESP, OnDonateComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_LIST_RESP, OnGetGuildListComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_INVOTE_LIST_FOR_PLAYER_RESP, OnGetAppliedGuildListComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_INVOTE_RESP, OnInvoteResp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.EVEN_LIST_RESP, OnGetGuildEventLogList);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_DONATE_DAY_LIST_RESP, OnUpdateDonateList);
     }
     public override void OnRemove()
     {
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40006, OnManagerGuildComp);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40043, OnCallAreaBossComp);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40042, OnCallAreaGiftComp);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40041, OnApplyAreaComp);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40040, OnGetManorInfoListComp);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40005, OnDonateComp);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40000, OnGetGuildListComp);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40016, OnGetAppliedGuildListComp);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40009, OnInvoteResp);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40011, OnGetGuildEventLogList);
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40021, OnUpdateDonateList);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_MANAGE_RESP, OnManagerGuildComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_MANOR_BOSS_RESP, OnCallAreaBossComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_MANOR_AWARD_RESP, OnCallAreaGiftComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_MANOR_APPLY_RESP, OnApplyAreaComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_MANOR_INFO_RESP, OnGetManorInfoListComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.DONATE_CURRENCY_RESP, OnDonateComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_LIST_RESP, OnGetGuildListComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_INVOTE_LIST_FOR_PLAYER_RESP, OnGetAppliedGuildListComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_INVOTE_RESP, OnInvoteResp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.EVEN_LIST_RESP, OnGetGuildEventLogList);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_DONATE_DAY_LIST_RESP, OnUpdateDonateList);
     }
     /// <summary>
     /// 获取捐献记录列表
@@ -126,13 +126,13 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         body.name = name;
         // The listener is added per call and removed on the first reply, so two quick creates add
         // it twice while one reply removes only once.
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40003, OnCreateGuildComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_CREATE_RESP, OnCreateGuildComp);
         PrireLin.Managers.ProtocolManager.instance.SendMessage(40003, body);
     }
 
     void OnCreateGuildComp(params object[] args)
     {
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40003, OnCreateGuildComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_CREATE_RESP, OnCreateGuildComp);
         GuildCreateResp resp = args[1] as GuildCreateResp;
         if (resp.result == 0) { 
             TipsManager.ShowOTTip("create_guild_suc");
@@ -244,7 +244,7 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
     {
         // Removes its own listener on the first reply; this handler is never added in the shown
         // code.
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(40001, OnGetMemberPlayerComp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.MEMBER_LIST_RESP, OnGetMemberPlayerComp);
         PrireLin.Managers.EventManager.instance.DispatchEvent(PrireLin.Managers.EventManager.instance, GuildNotes.GET_MEMBER_LIST_COMP, args[1]);
     }
 
@@ -257,7 +257,7 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         body.amount = 1000;
         // 40005 is already registered in OnRegister; adding the same handler again is ignored, so
         // one copy stays registered.
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(40005, OnDonateComp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.DONATE_CURRENCY_RESP, OnDonateComp);
         PrireLin.Managers.ProtocolManager.instance.SendMessage(40005, body);
     }
 

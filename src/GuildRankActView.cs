@@ -47,13 +47,13 @@ public class GuildRankActView : UIViewBase
     {
         // The listener goes in before the request, so the reply is not missed. OnDisable removes
         // it again.
-        ProtocolManager.instance.AddProtocolListent(20043, RespComing);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TIME_ACTIVITY_GUILD_RANK_INFO_RESP, RespComing);
         ManagerTemplate<NewActivityManager>.instance.GetGuildRankinfoReQ();
     }
 
     void OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(20043, RespComing);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TIME_ACTIVITY_GUILD_RANK_INFO_RESP, RespComing);
     }
 
     void RespComing(params object[] args)

@@ -15,7 +15,7 @@ public class HolidayActivityManager : ManagerTemplate<HolidayActivityManager>
     DelayRun delayRun;
     protected override void OnInit()
     {
-        PrireLin.Managers.ProtocolManager.AddListener(20022, _onlineActivityResponse);
+        PrireLin.Managers.ProtocolManager.AddListener(CommandCode.ACTIVITY_ONLINE_TIME_QUERY_RESP, _onlineActivityResponse);
         EventManager.instance.AddEventListener(EventManager.instance, "FIRST_ENTER_MAP", FirstLoad);
     }
 
@@ -61,7 +61,7 @@ public class HolidayActivityManager : ManagerTemplate<HolidayActivityManager>
       
     protected override void OnDispose()
     {
-        PrireLin.Managers.ProtocolManager.RemoveListener(20022, _onlineActivityResponse);
+        PrireLin.Managers.ProtocolManager.RemoveListener(CommandCode.ACTIVITY_ONLINE_TIME_QUERY_RESP, _onlineActivityResponse);
         EventManager.instance.RemoveEventListener(EventManager.instance, "FIRST_ENTER_MAP", FirstLoad);
         
     }

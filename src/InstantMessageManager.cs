@@ -22,28 +22,28 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
 
     protected override void OnInit()
     {
-        ProtocolManager.instance.AddProtocolListent(13032, _OnGetInviteRequest);
-        ProtocolManager.instance.AddProtocolListent(13033, _OnGetApplyRequest);
-        ProtocolManager.instance.AddProtocolListent(16005, _OnGetAddFriendRequest);
-        ProtocolManager.instance.AddProtocolListent(40019, _OnBeinvoteRequest);
-        ProtocolManager.instance.AddProtocolListent(40014, _OnGuildRequest);
-        ProtocolManager.instance.AddProtocolListent(32058, _OnQiyuHelpRequest);
-        ProtocolManager.instance.AddProtocolListent(16013, _OnFriendRecommendReq);
-        ProtocolManager.instance.AddProtocolListent(13305, _OnPlayerMaxPowerResp);    
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_INVOTE_INFO_RESP, _OnGetInviteRequest);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_PETITION_INFO_RESP, _OnGetApplyRequest);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_ADD_FRIEND_NOTICE_RESP, _OnGetAddFriendRequest);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.RELATIONSHIP_BEINVOTE_LIST_RESP, _OnBeinvoteRequest);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PETITION_PLAYER_RESP, _OnGuildRequest);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_ADVENTURE_INVITE_RESP, _OnQiyuHelpRequest);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_RECOMMEND_RESP, _OnFriendRecommendReq);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_MAX_POWER_RESP, _OnPlayerMaxPowerResp);    
 
         EventManager.instance.AddEventListener(EventManager.instance, "INSTNATMESSAGE_REPLY_MSG", _OnReplyMsg);
     }
 
     protected override void OnDispose()
     {
-        ProtocolManager.instance.RemoveProtocolListent(13032, _OnGetInviteRequest);
-        ProtocolManager.instance.RemoveProtocolListent(13033, _OnGetApplyRequest);
-        ProtocolManager.instance.RemoveProtocolListent(16005, _OnGetAddFriendRequest);
-        ProtocolManager.instance.RemoveProtocolListent(16013, _OnFriendRecommendReq);
-        ProtocolManager.instance.RemoveProtocolListent(40019, _OnBeinvoteRequest);
-        ProtocolManager.instance.RemoveProtocolListent(40014, _OnGuildRequest);
-        ProtocolManager.instance.RemoveProtocolListent(32058, _OnQiyuHelpRequest);
-        ProtocolManager.instance.RemoveProtocolListent(13305, _OnPlayerMaxPowerResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_INVOTE_INFO_RESP, _OnGetInviteRequest);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_PETITION_INFO_RESP, _OnGetApplyRequest);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_ADD_FRIEND_NOTICE_RESP, _OnGetAddFriendRequest);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_RECOMMEND_RESP, _OnFriendRecommendReq);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.RELATIONSHIP_BEINVOTE_LIST_RESP, _OnBeinvoteRequest);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PETITION_PLAYER_RESP, _OnGuildRequest);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_ADVENTURE_INVITE_RESP, _OnQiyuHelpRequest);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_MAX_POWER_RESP, _OnPlayerMaxPowerResp);
 
         EventManager.instance.RemoveEventListener(EventManager.instance, "INSTNATMESSAGE_REPLY_MSG", _OnReplyMsg);
     }

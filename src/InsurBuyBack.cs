@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// 保险回购
@@ -22,13 +23,13 @@ public class InsurBuyBack : UIViewBase {
     {
         // Subscribes to protocol 13303 before sending the request, so a reply that arrives at once
         // is still handled.
-        ProtocolManager.instance.AddProtocolListent(13303, BuyBackInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_PLAYER_REPURCHASE_EQUIP_INFO_RESP, BuyBackInfo);
         ManagerTemplate<ItemManager>.instance.BuyBackInfo();
     }
 
     void OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(13303 , BuyBackInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_PLAYER_REPURCHASE_EQUIP_INFO_RESP , BuyBackInfo);
     }
 
     void BuyBackInfo(params object[] args)

@@ -46,7 +46,7 @@ public class InsurancePanle : UIViewBase
     void OnEnable()
     {
         //投保信息反馈
-        ProtocolManager.instance.AddProtocolListent(13302, InsureInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_PLAYER_EQUIP_INSURE_INFO_RESP, InsureInfo);
         // This holds the manager's list itself, so later equip changes show on the next refresh.
         EquipList = ManagerTemplate<ItemManager>.instance.EquipList;
         ManagerTemplate<ItemManager>.instance.GetInsureInfo();
@@ -54,7 +54,7 @@ public class InsurancePanle : UIViewBase
 
     void OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(13302, InsureInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_PLAYER_EQUIP_INSURE_INFO_RESP, InsureInfo);
     }
     /// <summary>
     /// 投保结果回调后刷新

@@ -1,5 +1,6 @@
 using UnityEngine;
 using PrireLin.Managers;
+using NetProtocol;
 
 
 /// <summary>
@@ -25,13 +26,13 @@ public class InsureanceView : UIViewBase
     {
         // Protocol 13018 is listened to only while the view is enabled, to keep the gold label
         // current.
-        ProtocolManager.instance.AddProtocolListent(13018, UpdateMoney);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, UpdateMoney);
         UpdateMoney();
     }
 
     void OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(13018, UpdateMoney);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, UpdateMoney);
     }
     public void UpdateMoney(params object[] args)
     {

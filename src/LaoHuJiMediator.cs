@@ -30,9 +30,9 @@ public class LaoHuJiMediator : Mediator
 
 	public override void OnRegister()
 	{
-		ProtocolManager.AddListener(20058, OnGetBanditState);
-		ProtocolManager.AddListener(20059, OnGetBanditHistory);
-		ProtocolManager.AddListener(20063, OnGetBanditExchange);
+		ProtocolManager.AddListener(CommandCode.ONE_ARM_BANDIT_STATE_RESP, OnGetBanditState);
+		ProtocolManager.AddListener(CommandCode.ONE_ARM_BANDIT_HISTORY_RESP, OnGetBanditHistory);
+		ProtocolManager.AddListener(CommandCode.ONE_ARM_BANDIT_EXCHANGE_INFO_RESP, OnGetBanditExchange);
 	}
 
 	private void OnGetBanditExchange(object[] args)
@@ -144,8 +144,8 @@ public class LaoHuJiMediator : Mediator
 	/// </summary>
 	public override void OnRemove()
 	{
-		ProtocolManager.RemoveListener(20058, OnGetBanditState);
-		ProtocolManager.RemoveListener(20059, OnGetBanditHistory);
-		ProtocolManager.RemoveListener(20063, OnGetBanditExchange);
+		ProtocolManager.RemoveListener(CommandCode.ONE_ARM_BANDIT_STATE_RESP, OnGetBanditState);
+		ProtocolManager.RemoveListener(CommandCode.ONE_ARM_BANDIT_HISTORY_RESP, OnGetBanditHistory);
+		ProtocolManager.RemoveListener(CommandCode.ONE_ARM_BANDIT_EXCHANGE_INFO_RESP, OnGetBanditExchange);
 	}
 }

@@ -128,8 +128,8 @@ public class LevelBuyManager : ManagerTemplate<LevelBuyManager>
     private void _InitListener()
     {
         // Protocol 20070 replaces the full offer list; 20069 reports a single completed purchase.
-        ProtocolManager.instance.AddProtocolListent<PtAction<LvBuyInfoResp>>(20070, _OnLevelBuyItemsUpdated);
-        ProtocolManager.instance.AddProtocolListent<PtAction<LvBuyResp>>(20069, _OnLevelBuyResp);
+        ProtocolManager.instance.AddProtocolListent<PtAction<LvBuyInfoResp>>(CommandCode.LV_BUY_INFO_RESP, _OnLevelBuyItemsUpdated);
+        ProtocolManager.instance.AddProtocolListent<PtAction<LvBuyResp>>(CommandCode.LV_BUY_RESP, _OnLevelBuyResp);
     }
 
     private void _OnLevelBuyItemsUpdated(int errCode, LvBuyInfoResp resp)

@@ -242,15 +242,15 @@ public class LuckyManager : ManagerTemplate<LuckyManager>
 	{
         luckConfigTbl = ConfigDataManage.getInstance().LuckyConfigTbl;
         luckbaseTbl = ConfigDataManage.getInstance().LuckyBaseConfigTplTbl;
-        ProtocolManager.instance.AddProtocolListent<PtAction<PlayerLuckyTimesResp>>(13069, _OnLuckyTimesUpdated);
-        ProtocolManager.instance.AddProtocolListent(13065, LuckyResp);
+        ProtocolManager.instance.AddProtocolListent<PtAction<PlayerLuckyTimesResp>>(CommandCode.PLAYER_LUCKY_TIMES_RESP, _OnLuckyTimesUpdated);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_LUCKY_RESP, LuckyResp);
         ZALMERIOBaseEngine.AddTickObject(new LuckyTicker());
     }
 
 	protected override void OnDispose()
 	{
-	    ProtocolManager.instance.RemoveProtocolListent(13065, LuckyResp);
-		ProtocolManager.instance.RemoveProtocolListent<PtAction<PlayerLuckyTimesResp>>(13069, _OnLuckyTimesUpdated);
+	    ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_LUCKY_RESP, LuckyResp);
+		ProtocolManager.instance.RemoveProtocolListent<PtAction<PlayerLuckyTimesResp>>(CommandCode.PLAYER_LUCKY_TIMES_RESP, _OnLuckyTimesUpdated);
 	}
 
 	private void _OnLuckyTimesUpdated(int code, PlayerLuckyTimesResp resp)

@@ -19,22 +19,22 @@ public class MailManager : ManagerTemplate<MailManager>
 {
 	protected override void OnInit()
 	{
-		ProtocolManager.instance.AddProtocolListent(44004, ReceivedNewMail);
-		ProtocolManager.instance.AddProtocolListent(44000, ReceivedMailInfos);
-		ProtocolManager.instance.AddProtocolListent(44002, DeleteMailInfos);
-		ProtocolManager.instance.AddProtocolListent(44003, GetMailAttachent);
-		ProtocolManager.instance.AddProtocolListent(44001, ReceivedReadMail);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MAIL_INFROM_NEW_RESP, ReceivedNewMail);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MAIL_LIST_RESP, ReceivedMailInfos);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MAIL_DELETE_RESP, DeleteMailInfos);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MAIL_GETATTACHMENT_RESP, GetMailAttachent);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MAIL_READ_RESP, ReceivedReadMail);
 		
 		EventManager.instance.AddEventListener(EventManager.instance, "GET_HERO_INFO", SentMailInfo, false, false);
 	}
 	
 	protected override void OnDispose()
 	{
-		ProtocolManager.instance.RemoveProtocolListent(44004, ReceivedNewMail);
-		ProtocolManager.instance.RemoveProtocolListent(44000, ReceivedMailInfos);
-		ProtocolManager.instance.RemoveProtocolListent(44002, DeleteMailInfos);
-		ProtocolManager.instance.RemoveProtocolListent(44003, GetMailAttachent);
-		ProtocolManager.instance.RemoveProtocolListent(44001, ReceivedReadMail);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAIL_INFROM_NEW_RESP, ReceivedNewMail);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAIL_LIST_RESP, ReceivedMailInfos);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAIL_DELETE_RESP, DeleteMailInfos);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAIL_GETATTACHMENT_RESP, GetMailAttachent);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAIL_READ_RESP, ReceivedReadMail);
 		
 		EventManager.instance.RemoveEventListener(EventManager.instance, "GET_HERO_INFO", SentMailInfo);
 	}

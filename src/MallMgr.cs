@@ -49,28 +49,28 @@ public class MallManager : ManagerTemplate<MallManager>
 		mallData = new Dictionary<int, MallShoplistResp>();
 		allShopData = new Dictionary<int, NewShopInfo>();
 
-		ProtocolManager.instance.AddProtocolListent(46000, OnMallShopListResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MALL_SHOPLIST_RESP, OnMallShopListResp);
 		ProtocolManager.instance.AddProtocolListent(46002, OnMallChangeResp);
-		ProtocolManager.instance.AddProtocolListent(46001, OnBuyResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MALL_BUYSHOP_RESP, OnBuyResp);
 
 		EventManager.instance.AddEventListener(EventManager.instance, "FIRST_ENTER_MAP", OnSceneLoaded, false, false);
-		ProtocolManager.instance.AddProtocolListent(46010, OnLevelSaleListResp);
-		ProtocolManager.instance.AddProtocolListent(46011, OnLevelSaleBuyResp);
-        ProtocolManager.instance.AddProtocolListent(46021, _OnGetDungeonShopMallListSucResp);
-		ProtocolManager.instance.AddProtocolListent(46024, _OnGetAllShopComInfoResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.LEVEL_SALE_LIST_RESP, OnLevelSaleListResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.LEVEL_SALE_BUY_RESP, OnLevelSaleBuyResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PROBABILITY_SHOP_INFO_RESP, _OnGetDungeonShopMallListSucResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.NEW_SHOP_INFO_RESP, _OnGetAllShopComInfoResp);
 	}
 
 	protected override void OnDispose()
 	{
-		ProtocolManager.instance.RemoveProtocolListent(46000, OnMallShopListResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.MALL_SHOPLIST_RESP, OnMallShopListResp);
 		ProtocolManager.instance.RemoveProtocolListent(46002, OnMallChangeResp);
-        ProtocolManager.instance.RemoveProtocolListent(46001, OnBuyResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MALL_BUYSHOP_RESP, OnBuyResp);
 
 		EventManager.instance.RemoveEventListener(EventManager.instance, "FIRST_ENTER_MAP", OnSceneLoaded);
-		ProtocolManager.instance.RemoveProtocolListent(46010, OnLevelSaleListResp);
-		ProtocolManager.instance.RemoveProtocolListent(46011, OnLevelSaleBuyResp);
-		ProtocolManager.instance.RemoveProtocolListent(46021, _OnGetDungeonShopMallListSucResp);
-		ProtocolManager.instance.RemoveProtocolListent(46024, _OnGetAllShopComInfoResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.LEVEL_SALE_LIST_RESP, OnLevelSaleListResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.LEVEL_SALE_BUY_RESP, OnLevelSaleBuyResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.PROBABILITY_SHOP_INFO_RESP, _OnGetDungeonShopMallListSucResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.NEW_SHOP_INFO_RESP, _OnGetAllShopComInfoResp);
 	}
 
     private void _OnGetDungeonShopMallListSucResp(params object[] args)

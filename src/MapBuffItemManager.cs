@@ -39,8 +39,8 @@ public class MapBuffItemManager : ManagerTemplate<MapBuffItemManager>
     public IMapDepth[] VisibleBuffData { get { return buffView.Values.ToArray(); } }
     protected override void OnInit()
     {
-        ProtocolManager.instance.AddProtocolListent(12103, _OnMapBuffEnter);
-        ProtocolManager.instance.AddProtocolListent(12203, _OnMapBuffMiss);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_SURFACE_BUFFER_RESP, _OnMapBuffEnter);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_SURFACE_BUFF_MISS_RESP, _OnMapBuffMiss);
         PrireLin.Managers.EventManager.instance.AddEventListener(ManagerTemplate<PlayerManager>.instance, "TOWN_BUFF_UPDATE", OnPlayerBuffChange);
         PrireLin.Managers.EventManager.instance.AddEventListener(PrireLin.Managers.EventManager.instance, "SCENE_INITED", OnSceneLoaded);
     }
@@ -48,8 +48,8 @@ public class MapBuffItemManager : ManagerTemplate<MapBuffItemManager>
     protected override void OnDispose()
     {
         reset();
-        ProtocolManager.instance.RemoveProtocolListent(12103, _OnMapBuffEnter);
-        ProtocolManager.instance.RemoveProtocolListent(12203, _OnMapBuffMiss);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_SURFACE_BUFFER_RESP, _OnMapBuffEnter);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_SURFACE_BUFF_MISS_RESP, _OnMapBuffMiss);
         PrireLin.Managers.EventManager.instance.RemoveEventListener(ManagerTemplate<PlayerManager>.instance, "TOWN_BUFF_UPDATE", OnPlayerBuffChange);
         PrireLin.Managers.EventManager.instance.RemoveEventListener(PrireLin.Managers.EventManager.instance, "SCENE_INITED", OnSceneLoaded);
     }

@@ -40,22 +40,22 @@ public class MapChestManager : ManagerTemplate<MapChestManager>
     protected override void OnInit()
     {
         _chestTpl = ConfigDataManage.getInstance().SceneChestInfoTbl;
-        ProtocolManager.instance.AddProtocolListent(12700, _OnUpdateMapChest);//宝箱活动进度状态刷新
-        ProtocolManager.instance.AddProtocolListent(12704, _OnUpdateChestGoods);
-        ProtocolManager.instance.AddProtocolListent(12703, OnChestStateChangeResp);
-        ProtocolManager.instance.AddProtocolListent(12701, OnOpenChestResp);
-        ProtocolManager.instance.AddProtocolListent(12505, _OnMapResSyn);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_CONTEND_CHEST_INFO_RESP, _OnUpdateMapChest);//宝箱活动进度状态刷新
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_CONTEND_CHEST_GOODS_RESP, _OnUpdateChestGoods);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_CONTEND_CHEST_MISS_RESP, OnChestStateChangeResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_CONTEND_CHEST_RESP, OnOpenChestResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_CHEST_BOX_SYN_RESP, _OnMapResSyn);
         PrireLin.Managers.EventManager.instance.AddEventListener(PrireLin.Managers.EventManager.instance, "SCENE_INITED", OnSeneEntered);
     }
 
     protected override void OnDispose()
     {
         reset();
-        ProtocolManager.instance.RemoveProtocolListent(12700, _OnUpdateMapChest);
-        ProtocolManager.instance.RemoveProtocolListent(12704, _OnUpdateChestGoods);
-        ProtocolManager.instance.RemoveProtocolListent(12703, OnChestStateChangeResp);
-        ProtocolManager.instance.RemoveProtocolListent(12701, OnOpenChestResp);
-        ProtocolManager.instance.RemoveProtocolListent(12505, _OnMapResSyn);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_CONTEND_CHEST_INFO_RESP, _OnUpdateMapChest);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_CONTEND_CHEST_GOODS_RESP, _OnUpdateChestGoods);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_CONTEND_CHEST_MISS_RESP, OnChestStateChangeResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_CONTEND_CHEST_RESP, OnOpenChestResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_CHEST_BOX_SYN_RESP, _OnMapResSyn);
         PrireLin.Managers.EventManager.instance.RemoveEventListener(PrireLin.Managers.EventManager.instance, "SCENE_INITED", OnSeneEntered);
     }
 

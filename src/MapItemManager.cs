@@ -539,13 +539,13 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
 
     protected override void OnInit()
     {
-        ProtocolManager.instance.AddProtocolListent(12015, OnTeamDrops);
-        ProtocolManager.instance.AddProtocolListent(12104, OnMapResSyn);
-        ProtocolManager.instance.AddProtocolListent(12105, OnPickUp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TEAM_DROPS_RESP, OnTeamDrops);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_GOOD_SYN_RESP, OnMapResSyn);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_PICKUP_GOODS_RESP, OnPickUp);
 
-        ProtocolManager.instance.AddProtocolListent(12603, _OnGetMapHonor);
-        ProtocolManager.instance.AddProtocolListent(12505, _OnGetMapChest);
-        ProtocolManager.instance.AddProtocolListent(13390, _OnGetMapFakeDrops);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_GET_HONOR_RESP, _OnGetMapHonor);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_CHEST_BOX_SYN_RESP, _OnGetMapChest);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FAKE_DROPS_RESP, _OnGetMapFakeDrops);
 
         EventManager.instance.AddEventListener(EventManager.instance, "SCENE_INITED", OnSeneEntered);
         EventManager.instance.AddEventListener(EventManager.instance, "HERO_ACTION_CHANGE", OnHeroActionChange);
@@ -563,13 +563,13 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
         // Clearing state and recycling views happens before the listeners are removed.
         ReSet();
 
-        ProtocolManager.instance.RemoveProtocolListent(12015, OnTeamDrops);
-        ProtocolManager.instance.RemoveProtocolListent(12104, OnMapResSyn);
-        ProtocolManager.instance.RemoveProtocolListent(12105, OnPickUp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TEAM_DROPS_RESP, OnTeamDrops);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_GOOD_SYN_RESP, OnMapResSyn);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_PICKUP_GOODS_RESP, OnPickUp);
 
-        ProtocolManager.instance.RemoveProtocolListent(12603, _OnGetMapHonor);
-        ProtocolManager.instance.RemoveProtocolListent(12505, _OnGetMapChest);
-        ProtocolManager.instance.RemoveProtocolListent(13390, _OnGetMapFakeDrops);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_GET_HONOR_RESP, _OnGetMapHonor);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_CHEST_BOX_SYN_RESP, _OnGetMapChest);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FAKE_DROPS_RESP, _OnGetMapFakeDrops);
 
         EventManager.instance.RemoveEventListener(EventManager.instance, "SCENE_INITED", OnSeneEntered);
         EventManager.instance.RemoveEventListener(EventManager.instance, "HERO_ACTION_CHANGE", OnHeroActionChange);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using PrireLin.Managers;
+using NetProtocol;
 
 public class MedalProxy : Proxy
 {
@@ -15,8 +16,8 @@ public class MedalProxy : Proxy
 	{
 		// Both replies answer with UPDATE_PANEL only on status 0; any other status is dropped
 		// without notice.
-		ProtocolManager.instance.AddProtocolListent(15700, OnGetMedalResp);
-		ProtocolManager.instance.AddProtocolListent(15701, OnUpgradeResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_GET_GUILD_MEDAL_RESP, OnGetMedalResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_MEDAL_UPGRADE_RESP, OnUpgradeResp);
 	}
 
 	void OnGetMedalResp(params object[] args)

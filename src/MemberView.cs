@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PrireLin.Managers;
+using NetProtocol;
 
 public class MemberView : Panel
 {
@@ -58,14 +59,14 @@ public class MemberView : Panel
 		PageView.AddChangeCallback(OnPageChange);
 		Pool.GetComponent<UIEventListener>(BtnQuitGuild).onClick = OnClickQuitGuild;
 		Pool.GetComponent<UIEventListener>(BtnApplyMember).onClick = OnClickApplyMember;
-		ProtocolManager.instance.AddProtocolListent(40001, OnMemberChange);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MEMBER_LIST_RESP, OnMemberChange);
     }
 
     protected override void _OnDestroy() {
         base._OnDestroy();
         Pool.GetComponent<UIEventListener>(BtnQuitGuild).onClick -= OnClickQuitGuild;
 		Pool.GetComponent<UIEventListener>(BtnApplyMember).onClick -= OnClickApplyMember;
-        ProtocolManager.instance.RemoveProtocolListent(40001, OnMemberChange);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MEMBER_LIST_RESP, OnMemberChange);
     }
 
     private void OnPageChange() {

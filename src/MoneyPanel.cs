@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Gift-envelope popup: keeps up to maxCount envelopes from other players and claims the first on
@@ -37,8 +38,8 @@ public class MoneyPanel : Panel
         nRespList = null;
         nRespItemList.Clear();
 
-        ProtocolManager.instance.AddProtocolListent(20048, NewMoneyCom);//提醒有新红包
-        ProtocolManager.instance.AddProtocolListent(20049, GetMoneyCom);//领取红包成功
+        ProtocolManager.instance.AddProtocolListent(CommandCode.RED_ENVELOPE_INFO_RESP, NewMoneyCom);//提醒有新红包
+        ProtocolManager.instance.AddProtocolListent(CommandCode.RED_ENVELOPE_RESULT_RESP, GetMoneyCom);//领取红包成功
         SetInfo();
 
 		StartCoroutine(test());
@@ -48,8 +49,8 @@ public class MoneyPanel : Panel
     protected override void _OnDisable()
     {
         // Listeners are removed on disable so a hidden panel keeps no handlers.
-        ProtocolManager.instance.RemoveProtocolListent(20048,NewMoneyCom);
-        ProtocolManager.instance.RemoveProtocolListent(20049,GetMoneyCom);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.RED_ENVELOPE_INFO_RESP,NewMoneyCom);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.RED_ENVELOPE_RESULT_RESP,GetMoneyCom);
     }
 
 

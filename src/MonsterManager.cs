@@ -63,22 +63,22 @@ public class MonsterManager : ManagerTemplate<MonsterManager>, ITickObject
         ZALMERIOBaseEngine.AddTickObject(instance);
 
         //初始化协议监听
-        ProtocolManager.instance.AddProtocolListent(12404, _OnUpdateMonsterState);
-        ProtocolManager.instance.AddProtocolListent(12102, _OnMonsterSyn);
-        ProtocolManager.instance.AddProtocolListent(12302, _OnMosterMove);
-        ProtocolManager.instance.AddProtocolListent(12403, _OnMonsterHurt);
-        ProtocolManager.instance.AddProtocolListent(12401, _OnRecvHurtValue);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_REFRESH_OBJ_RESP, _OnUpdateMonsterState);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_MONSTER_SYN_RESP, _OnMonsterSyn);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_MONSTER_WALK_RESP, _OnMosterMove);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_SKILL_HURT_RESP, _OnMonsterHurt);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_BROADCAST_HURT_VALUE_RESP, _OnRecvHurtValue);
     }
 
     protected override void OnDispose()
     {
         ZALMERIOBaseEngine.RemoveTickObject(instance);
 
-        ProtocolManager.instance.RemoveProtocolListent(12404, _OnUpdateMonsterState);
-        ProtocolManager.instance.RemoveProtocolListent(12102, _OnMonsterSyn);
-        ProtocolManager.instance.RemoveProtocolListent(12302, _OnMosterMove);
-        ProtocolManager.instance.RemoveProtocolListent(12403, _OnMonsterHurt);
-        ProtocolManager.instance.RemoveProtocolListent(12401, _OnRecvHurtValue);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_REFRESH_OBJ_RESP, _OnUpdateMonsterState);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_MONSTER_SYN_RESP, _OnMonsterSyn);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_MONSTER_WALK_RESP, _OnMosterMove);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_SKILL_HURT_RESP, _OnMonsterHurt);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_BROADCAST_HURT_VALUE_RESP, _OnRecvHurtValue);
 
         reset();
     }

@@ -48,7 +48,7 @@ public class MountActView : UIViewBase {
 	{
 		// Listener is added on enable and removed on disable so a hidden view never handles 26014
 		// responses.
-		ProtocolManager.instance.AddProtocolListent(26014,OnGetMountActResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MOUNT_ACTIVITY_INFO_RESP,OnGetMountActResp);
 		Resp = ManagerTemplate<MountManager>.instance.nMountActResp;
 		if(Resp != null && Resp.activity_infos.Length>0)
 		{
@@ -66,7 +66,7 @@ public class MountActView : UIViewBase {
 	}
 	void OnDisable()
 	{
-		ProtocolManager.instance.RemoveProtocolListent(26014,OnGetMountActResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.MOUNT_ACTIVITY_INFO_RESP,OnGetMountActResp);
 	}
 
 	void OnGetMountActResp(params object[] args)

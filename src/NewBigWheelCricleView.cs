@@ -118,7 +118,7 @@ public class NewBigWheelCricleView : MonoBehaviour
 	{
 		// Clears any spin coroutine left over from before the panel was hidden.
 		StopAllCoroutines();
-		ProtocolManager.instance.AddProtocolListent(20018,WheelingResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.WHEEL_START_RESP,WheelingResp);
 		nClosePanelBt.gameObject.SetActive(true);
 		nClosePanelBt.isEnabled = true;
 		nStartBt.isEnabled = true;
@@ -137,7 +137,7 @@ public class NewBigWheelCricleView : MonoBehaviour
 			DelayTime();
 		}
 		MusicManager.instance.stopWheelLuckyMusic();
-		ProtocolManager.instance.RemoveProtocolListent(20018,WheelingResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.WHEEL_START_RESP,WheelingResp);
 	}
 	
 	void WheelingResp(params object[] args)

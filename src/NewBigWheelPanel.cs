@@ -67,12 +67,12 @@ public class NewBigWheelPanel : UIViewBase {
 	{
 		base.OnEnable();
 		ManagerTemplate<RewardManager>.instance.GetWheelPanelInfoReq();
-		ProtocolManager.instance.AddProtocolListent(20019, UpdateWheelInfo);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.GET_WHEEL_INFO_RESP, UpdateWheelInfo);
 	}
 	
 	void OnDisable()
 	{
-		ProtocolManager.instance.RemoveProtocolListent(20019, UpdateWheelInfo);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_WHEEL_INFO_RESP, UpdateWheelInfo);
 	}
 	
 	void _OnClickHelp(GameObject go)

@@ -17,13 +17,13 @@ public class NewCampWarPanel : MonoBehaviour {
     {
         // args[1] of the reply carries the CampBattleTimeResp.
         ProtocolManager.instance.SendMessage(18006, null);
-        ProtocolManager.instance.AddProtocolListent(18006, CampWarTime);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_TIME_RESP, CampWarTime);
         
     }
 
     void OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(18006, CampWarTime);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CAMP_BATTLE_TIME_RESP, CampWarTime);
     }
 
     void CampWarTime(params object[] args)

@@ -19,14 +19,14 @@ public class NewVitalityPanel : TaskViewChild {
 
 		// 13083 is the same message the proxy sends and handles, so each response also redraws
 		// this panel.
-		ProtocolManager.AddListener(13083, RefreshDaily);
+		ProtocolManager.AddListener(CommandCode.PLAYER_LIVENESS_DATA_RESP, RefreshDaily);
 	}
 
 	void OnDisable()
 	{
 		// The listener is removed here, so the panel ignores responses while it is disabled.
 		loopScrollView.Clean();
-		ProtocolManager.RemoveListener(13083, RefreshDaily);
+		ProtocolManager.RemoveListener(CommandCode.PLAYER_LIVENESS_DATA_RESP, RefreshDaily);
 	}
 
 	/// <summary>

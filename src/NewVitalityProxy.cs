@@ -12,7 +12,7 @@ public class NewVitalityProxy : Proxy
 
 	public override void OnRegister()
 	{
-		ProtocolManager.AddListener(13083, openvitalityResp);
+		ProtocolManager.AddListener(CommandCode.PLAYER_LIVENESS_DATA_RESP, openvitalityResp);
 	}
 
 	protected void openvitalityResp(params object[] args)

@@ -35,7 +35,7 @@ public class NewbieGuideManager : ManagerTemplate<NewbieGuideManager>
     protected override void OnInit()
     {
         //接受协议
-        ProtocolManager.instance.AddProtocolListent(13081, OnGetDatat);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_NEW_RECORD_DATA_RESP, OnGetDatat);
         EventManager.instance.AddEventListener(EventManager.instance, "SCENE_PREPARED", LoadScene);//注册场景加载完成消息
 
         //读取数据
@@ -60,7 +60,7 @@ public class NewbieGuideManager : ManagerTemplate<NewbieGuideManager>
 
         nIsGoto = true;
 
-        ProtocolManager.instance.RemoveProtocolListent(13081, OnGetDatat);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_NEW_RECORD_DATA_RESP, OnGetDatat);
         EventManager.instance.RemoveEventListener(EventManager.instance, "SCENE_PREPARED", LoadScene);
     }
     

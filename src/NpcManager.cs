@@ -68,8 +68,8 @@ public class NpcManager : ManagerTemplate<NpcManager>
         npcFunTbl = ConfigDataManage.getInstance().NpcFunTbl;
         npcTransferTbl = ConfigDataManage.getInstance().NpcTransferTbl;
         npcTbl = ConfigDataManage.getInstance().NpcTbl;
-        ProtocolManager.instance.AddProtocolListent(12501, this._OnNpcSyn);
-        ProtocolManager.instance.AddProtocolListent(12500, _OnNpcInfoUpdate);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_NPC_SYN_RESP, this._OnNpcSyn);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_NPC_UPDATE_RESP, _OnNpcInfoUpdate);
         EventManager.instance.AddEventListener(EventManager.instance, "SCENE_INITED", OnSeneEntered);
     }
 
@@ -77,8 +77,8 @@ public class NpcManager : ManagerTemplate<NpcManager>
     protected override void OnDispose()
     {
         reset();
-        ProtocolManager.instance.RemoveProtocolListent(12501, this._OnNpcSyn);
-        ProtocolManager.instance.RemoveProtocolListent(12500, _OnNpcInfoUpdate);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_NPC_SYN_RESP, this._OnNpcSyn);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_NPC_UPDATE_RESP, _OnNpcInfoUpdate);
         EventManager.instance.RemoveEventListener(EventManager.instance, "SCENE_INITED", OnSeneEntered);
     }
 

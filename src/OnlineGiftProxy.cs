@@ -1,5 +1,6 @@
 using PrireLin.Managers;
 using PureMVC.Patterns;
+using NetProtocol;
 
 public class OnlineGiftProxy : Proxy {
     public static string NAME = "OnlineGiftProxy";
@@ -7,11 +8,11 @@ public class OnlineGiftProxy : Proxy {
     public OnlineGiftProxy() : base(NAME) { }
 
     public override void OnRegister() {
-        ProtocolManager.AddListener(20022, InfoResp);
+        ProtocolManager.AddListener(CommandCode.ACTIVITY_ONLINE_TIME_QUERY_RESP, InfoResp);
     }
 
     public override void OnRemove() {
-        ProtocolManager.RemoveListener(20022, InfoResp);
+        ProtocolManager.RemoveListener(CommandCode.ACTIVITY_ONLINE_TIME_QUERY_RESP, InfoResp);
     }
 
     void InfoResp(params object[] args) {

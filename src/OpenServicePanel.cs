@@ -6,6 +6,7 @@ using PrireLin.Managers;
 using PureMVC.Patterns;
 using System;
 using System.Linq;
+using NetProtocol;
 /// <summary>
 /// Tab strip for the ranking contests. The server lists the open contests, and the config table
 /// gives the total count, so contests not yet open show as placeholder tabs.
@@ -68,14 +69,14 @@ public class OpenServicePanel : UIViewBase
     {
         // Protocol 20011 carries the contest list. The request below is sent after the listener is
         // registered so the reply is not missed.
-        ProtocolManager.instance.AddProtocolListent(20011, GetRespToRefresh);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_OPEN_ACTIVITY_RESP, GetRespToRefresh);
         ostbl = NewActivityManager.instance.getopenServerTbl;
         NewActivityManager.instance.GetOpenInfo(1001);
     }
 
     void OnDisable()
     {
-        ProtocolManager.instance.RemoveProtocolListent(20011, GetRespToRefresh);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_OPEN_ACTIVITY_RESP, GetRespToRefresh);
         // Clears this activity's red point when the panel closes.
         RedPointManager.instance.updateRedPoint("NEW_ACTIVITY" + 8, 0);
     }

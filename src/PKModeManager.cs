@@ -21,9 +21,9 @@ public class PKModeManager : ManagerTemplate<PKModeManager>
     protected override void OnInit()
     {
         EventManager.instance.AddEventListener(EventManager.instance, "GET_HERO_INFO", new EventListener(this.ReqPKModeList), false, false);
-        ProtocolManager.instance.AddProtocolListent(13011, new EventListener(this._OnGetPKModeList));
-        ProtocolManager.instance.AddProtocolListent(13012, new EventListener(this._OnPKModeChange));
-        ProtocolManager.instance.AddProtocolListent(13013, new EventListener(this._OnChangeModeCD));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_MODE_LIST_RESP, new EventListener(this._OnGetPKModeList));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_MODE_RESP, new EventListener(this._OnPKModeChange));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_MODE_CD_RESP, new EventListener(this._OnChangeModeCD));
     }
 
     protected override void OnDispose()
@@ -31,9 +31,9 @@ public class PKModeManager : ManagerTemplate<PKModeManager>
         // Removal passes fresh delegates; in C# these compare equal to the added ones when target
         // and method match.
         EventManager.instance.RemoveEventListener(EventManager.instance, "GET_HERO_INFO", new EventListener(this.ReqPKModeList));
-        ProtocolManager.instance.RemoveProtocolListent(13011, new EventListener(this._OnGetPKModeList));
-        ProtocolManager.instance.RemoveProtocolListent(13012, new EventListener(this._OnPKModeChange));
-        ProtocolManager.instance.RemoveProtocolListent(13013, new EventListener(this._OnChangeModeCD));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_MODE_LIST_RESP, new EventListener(this._OnGetPKModeList));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_CHANGE_MODE_RESP, new EventListener(this._OnPKModeChange));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_CHANGE_MODE_CD_RESP, new EventListener(this._OnChangeModeCD));
     }
 
     private void ReqPKModeList(params object[] args)

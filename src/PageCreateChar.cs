@@ -325,7 +325,7 @@ public class PageCreateChar : MonoBehaviour
         RandomNameReq data = new RandomNameReq();
         data.sex = msex;
         ProtocolManager.instance.SendMessage(10002, data);
-        ProtocolManager.instance.AddProtocolListent(10002, OnGetRandomNameComp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.RANDOM_NAME_RESP, OnGetRandomNameComp);
     }
 
     void OnGetRandomNameComp(object[] args)

@@ -34,7 +34,7 @@ public class PeopleBuyView : Panel
     protected override void _Start()
     {
         // Listens for message 20055 to refresh; the same listener is removed in _OnDestroy.
-        ProtocolManager.instance.AddProtocolListent(20055, infoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PEOPLE_BUY_INFO_RESP, infoResp);
         Pool.GetComponent<UIEventListener>(exchangeBtn).onClick = exchange;
         resp = getPeopleBuyInfoResp();
         initView();
@@ -42,7 +42,7 @@ public class PeopleBuyView : Panel
 
     protected override void _OnDestroy()
     {
-        ProtocolManager.instance.RemoveProtocolListent(20055, infoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PEOPLE_BUY_INFO_RESP, infoResp);
     }
     
     void exchange(GameObject go)

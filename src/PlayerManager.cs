@@ -1412,27 +1412,27 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
         _innerExchangeDataTbl = ConfigDataManage.getInstance().InnerExchangeDataTbl;
         #endregion
         #region  handle protocol register
-        ProtocolManager.instance.AddProtocolListent(13001, _OnGetPlayerInfoComplete);
-        ProtocolManager.instance.AddProtocolListent(13018, _OnUpdatePlayerIntProperty);
-        ProtocolManager.instance.AddProtocolListent(13017, _OnUpdatePlayerStringProperty);
-        ProtocolManager.instance.AddProtocolListent(13004, _OnGetOtherPlayerInfoResp);
-        ProtocolManager.instance.AddProtocolListent(31001 , _OnGetPanelList);
-        ProtocolManager.instance.AddProtocolListent(12002 , _OnFixPlayerPos);
-        ProtocolManager.instance.AddProtocolListent(13014, _OnPlayerBuffChange);
-        ProtocolManager.instance.AddProtocolListent(13015, _OnPlayerBuffDel);
-        ProtocolManager.instance.AddProtocolListent(13300, _DailyMaskResp);
-        ProtocolManager.instance.AddProtocolListent(15811 ,_MyStoneInfo );
-        ProtocolManager.instance.AddProtocolListent(15000,myEquipPartInfo);
-        ProtocolManager.instance.AddProtocolListent(13328,_reliveCastInfo);
-        ProtocolManager.instance.AddProtocolListent(13330, _getFruitInfo);
-        ProtocolManager.instance.AddProtocolListent(40065, _manorBoxTransfer);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_RESPONSE_PLAYER_INFO_RESP, _OnGetPlayerInfoComplete);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, _OnUpdatePlayerIntProperty);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_STRING_RESP, _OnUpdatePlayerStringProperty);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_GET_OTHER_PLAYER_INFO_RESP, _OnGetOtherPlayerInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PANEL_OPEN_RESP , _OnGetPanelList);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_PLAYER_MOVE_RESP , _OnFixPlayerPos);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_BUFF_CHANGE_RESP, _OnPlayerBuffChange);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_BUFF_DEL_RESP, _OnPlayerBuffDel);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DAILY_MASK_RESP, _DailyMaskResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GEMSTONE_INFO_RESP ,_MyStoneInfo );
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_STREN_RESP,myEquipPartInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.RELIVE_COST_RESP,_reliveCastInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_FRUIT_ATTRS_RESP, _getFruitInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_MANOR_BOX_TRANSFER_RESP, _manorBoxTransfer);
 
-        ProtocolManager.instance.AddProtocolListent(13380, _pkHonorKillResp);
-        ProtocolManager.instance.AddProtocolListent(15001, _onNewStrengthResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PK_HONOR_KILL_RESP, _pkHonorKillResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_STREN_LOC_RESP, _onNewStrengthResp);
 
-        ProtocolManager.instance.AddProtocolListent(13432, OnGetPlayerInnerInfo);
-        ProtocolManager.instance.AddProtocolListent(13430, OnGetInnerExchangeResult);
-        ProtocolManager.instance.AddProtocolListent(13431, OnGetInnerLevelUpResult);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_INNER_INFO_RESP, OnGetPlayerInnerInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_INNER_EXCHANGE_RESP, OnGetInnerExchangeResult);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_INNER_UPLV_RESP, OnGetInnerLevelUpResult);
         #endregion
 
 		EventManager.instance.AddEventListener(EventManager.instance, "SCENE_ENTERED", OnSceneLoaded);
@@ -1559,25 +1559,25 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
 		FightPowerView.lastPower = 0;
 		tmpCreateCareer = CreateCharItem.Career.None;
 
-        ProtocolManager.instance.RemoveProtocolListent(13001, _OnGetPlayerInfoComplete);
-        ProtocolManager.instance.RemoveProtocolListent(13018, _OnUpdatePlayerIntProperty);
-        ProtocolManager.instance.RemoveProtocolListent(13017, _OnUpdatePlayerStringProperty);
-        ProtocolManager.instance.RemoveProtocolListent(13004, _OnGetOtherPlayerInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(31001, _OnGetPanelList);
-        ProtocolManager.instance.RemoveProtocolListent(12002, _OnFixPlayerPos);
-        ProtocolManager.instance.RemoveProtocolListent(13014, _OnPlayerBuffChange);
-        ProtocolManager.instance.RemoveProtocolListent(13015, _OnPlayerBuffDel);
-        ProtocolManager.instance.RemoveProtocolListent(13300, _DailyMaskResp);
-        ProtocolManager.instance.RemoveProtocolListent(15811, _MyStoneInfo);
-        ProtocolManager.instance.RemoveProtocolListent(15000, myEquipPartInfo);
-        ProtocolManager.instance.RemoveProtocolListent(13328, _reliveCastInfo);
-        ProtocolManager.instance.RemoveProtocolListent(13330, _getFruitInfo);
-        ProtocolManager.instance.RemoveProtocolListent(40065, _manorBoxTransfer);
-        ProtocolManager.instance.RemoveProtocolListent(13380, _pkHonorKillResp);
-        ProtocolManager.instance.RemoveProtocolListent(15001, _onNewStrengthResp);
-		ProtocolManager.instance.RemoveProtocolListent(13432, OnGetPlayerInnerInfo);
-		ProtocolManager.instance.RemoveProtocolListent(13430, OnGetInnerExchangeResult);
-		ProtocolManager.instance.RemoveProtocolListent(13431, OnGetInnerLevelUpResult);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_RESPONSE_PLAYER_INFO_RESP, _OnGetPlayerInfoComplete);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, _OnUpdatePlayerIntProperty);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_STRING_RESP, _OnUpdatePlayerStringProperty);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_GET_OTHER_PLAYER_INFO_RESP, _OnGetOtherPlayerInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PANEL_OPEN_RESP, _OnGetPanelList);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_PLAYER_MOVE_RESP, _OnFixPlayerPos);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_BUFF_CHANGE_RESP, _OnPlayerBuffChange);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_BUFF_DEL_RESP, _OnPlayerBuffDel);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DAILY_MASK_RESP, _DailyMaskResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GEMSTONE_INFO_RESP, _MyStoneInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_STREN_RESP, myEquipPartInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.RELIVE_COST_RESP, _reliveCastInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_FRUIT_ATTRS_RESP, _getFruitInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GUILD_MANOR_BOX_TRANSFER_RESP, _manorBoxTransfer);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PK_HONOR_KILL_RESP, _pkHonorKillResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_STREN_LOC_RESP, _onNewStrengthResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_INNER_INFO_RESP, OnGetPlayerInnerInfo);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_INNER_EXCHANGE_RESP, OnGetInnerExchangeResult);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_INNER_UPLV_RESP, OnGetInnerLevelUpResult);
 
         EventManager.instance.RemoveEventListener(EventManager.instance, "SCENE_ENTERED", OnSceneLoaded);
         EventManager.instance.RemoveEventListener(ManagerTemplate<PathGuideManager>.instance, "MINI_MAP_PATH_GUIDE", OnMiniMapPathGuide);

@@ -151,7 +151,7 @@ public class QuickShopPage : UIViewBase
     {
         // The listener is added here and removed in OnDisable so each opening holds exactly one
         // subscription.
-        ProtocolManager.instance.AddProtocolListent(15572, _OnGetPlayerResolveExp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_RESOLVE_EXP_RESP, _OnGetPlayerResolveExp);
         Facade.Instance.SendNotification("BACKPACK_REF_QUICKSHOP");
         UpdateGO();
         toggle1.value = false;
@@ -224,7 +224,7 @@ public class QuickShopPage : UIViewBase
             go.SetActive(false);
         }
 
-        ProtocolManager.instance.RemoveProtocolListent(15572, _OnGetPlayerResolveExp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_RESOLVE_EXP_RESP, _OnGetPlayerResolveExp);
         ManagerTemplate<ItemManager>.instance.isOpeningReciverPanel = false;
     }
 

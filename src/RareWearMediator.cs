@@ -68,12 +68,12 @@ public class RareWearMediator: PureMVC.Patterns.Mediator
 
     public override void OnRegister()
     {
-        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(15562, OnGetRareWearInfoResp);
+        PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GOD_ARMOR_RESP, OnGetRareWearInfoResp);
         PrireLin.Managers.EventManager.instance.AddEventListener(PrireLin.Managers.EventManager.instance, "FIRST_ENTER_MAP", FirstLoad, false, false);
     }
     public override void OnRemove()
     {
-        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(15562, OnGetRareWearInfoResp);
+        PrireLin.Managers.ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOD_ARMOR_RESP, OnGetRareWearInfoResp);
         PrireLin.Managers.EventManager.instance.RemoveEventListener(PrireLin.Managers.EventManager.instance, "FIRST_ENTER_MAP", FirstLoad);
     }
     /// <summary>

@@ -90,9 +90,9 @@ public class RewardManager : ManagerTemplate<RewardManager>
         nMyPowerFDataTbl = ConfigDataManage.getInstance().MyPowerFDataTbl;
         _luckytpl = ConfigDataManage.getInstance().RandomEventContentTbl;
         nSecretaryTbl = ConfigDataManage.getInstance().SecretaryDataTbl;
-        ProtocolManager.instance.AddProtocolListent(13061, _GetPlayerSign);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_SIGN_STATE_RESP, _GetPlayerSign);
 
-        ProtocolManager.instance.AddProtocolListent(13083, _GetLiveness);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_LIVENESS_DATA_RESP, _GetLiveness);
 
 
 
@@ -101,11 +101,11 @@ public class RewardManager : ManagerTemplate<RewardManager>
         EventManager.instance.AddEventListener(PlayerManager.instance, "UPDATE_PLAYER_INFO", updatePlayerInfo);
 
 
-        ProtocolManager.instance.AddProtocolListent(13201, GetEatFoodTime);
-        ProtocolManager.instance.AddProtocolListent(13006, PlayerWyqb);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CHICKEN_INFO_RESP, GetEatFoodTime);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_WYBQ_RESP, PlayerWyqb);
 
-        ProtocolManager.instance.AddProtocolListent(20019, UpdateWheelInfo);
-        ProtocolManager.instance.AddProtocolListent(20066, UpdateLuckDrawInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_WHEEL_INFO_RESP, UpdateWheelInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.LUCK_DRAW_ACTIVITY_INFO_RESP, UpdateLuckDrawInfo);
     }
 
     public LuckDrawActivityData GetLuckDrawActivityDataByType(int type)
@@ -226,16 +226,16 @@ public class RewardManager : ManagerTemplate<RewardManager>
 
     protected override void OnDispose()
     {
-        ProtocolManager.instance.RemoveProtocolListent(13061, _GetPlayerSign);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_SIGN_STATE_RESP, _GetPlayerSign);
 
-        ProtocolManager.instance.RemoveProtocolListent(13083, _GetLiveness);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_LIVENESS_DATA_RESP, _GetLiveness);
 
 
-        ProtocolManager.instance.RemoveProtocolListent(13201, GetEatFoodTime);
-        ProtocolManager.instance.RemoveProtocolListent(13006, PlayerWyqb);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CHICKEN_INFO_RESP, GetEatFoodTime);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_WYBQ_RESP, PlayerWyqb);
 
-        ProtocolManager.instance.RemoveProtocolListent(20019, UpdateWheelInfo);
-        ProtocolManager.instance.RemoveProtocolListent(20066, UpdateLuckDrawInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_WHEEL_INFO_RESP, UpdateWheelInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.LUCK_DRAW_ACTIVITY_INFO_RESP, UpdateLuckDrawInfo);
         EventManager.instance.RemoveEventListener(EventManager.instance, "FIRST_ENTER_MAP", OnSceneLoaded);
         EventManager.instance.RemoveEventListener(PlayerManager.instance, "UPDATE_PLAYER_INFO", updatePlayerInfo);
     }

@@ -15,12 +15,12 @@ public class SellHallProxy : Proxy
 	public override void OnRegister()
 	{
 		// The list response comes on protocol 41020, while requests go out on 41028.
-		ProtocolManager.instance.AddProtocolListent(41020, this.OnGetAuctionInfoResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.AUCTION_INFO_RESP, this.OnGetAuctionInfoResp);
 	}
 	
 	public override void OnRemove()
 	{
-		ProtocolManager.instance.RemoveProtocolListent(41020, this.OnGetAuctionInfoResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.AUCTION_INFO_RESP, this.OnGetAuctionInfoResp);
 	}
 
 	private void OnGetAuctionInfoResp(params object[] args)

@@ -110,9 +110,9 @@ public class ServerInfoManager
     {
         // The same protocol ids are used for the requests sent below: 10030 full list, 10031 one
         // page, 10032 one area.
-        ProtocolManager.instance.AddProtocolListent(10030, new EventListener(_OnGetServerListResp));
-        ProtocolManager.instance.AddProtocolListent(10031, new EventListener(_OnPageServerListResp));
-        ProtocolManager.instance.AddProtocolListent(10032, new EventListener(_OnAreaServerListResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.SERVER_LIST_RESP, new EventListener(_OnGetServerListResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PAGE_SERVER_LIST_RESP, new EventListener(_OnPageServerListResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.AREA_SERVER_LIST_RESP, new EventListener(_OnAreaServerListResp));
         // Both special areas reuse protocol 10032; _OnAreaServerListResp tells them apart by
         // area_id.
         getSpecialServerList(ManagerTemplate<ConfigManager>.instance.GetTestServerAreaID());
@@ -175,7 +175,7 @@ public class ServerInfoManager
     private void _OnGetServerListResp(params object[] args)
     {
         // Removed after the first reply, so any later 10030 messages are ignored.
-        ProtocolManager.instance.RemoveProtocolListent(10030, new EventListener(_OnGetServerListResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.SERVER_LIST_RESP, new EventListener(_OnGetServerListResp));
         serverListResp = args[1] as ServerListResp;
         // The page map is reset because a fresh list starts a new paging session; _serverAllList
         // itself is kept and merged into.

@@ -74,12 +74,12 @@ public class ShopComInfoView : MonoBehaviour {
 	void OnEnable() {
 		// Balances and refresh cost hang on player data, so the listener lives only while the view
 		// is enabled. OnDisable removes the same handler.
-		ProtocolManager.instance.AddProtocolListent(13018, _OnPlayerInfoUpdate);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, _OnPlayerInfoUpdate);
 	}
 
 	void OnDisable()
 	{
-		ProtocolManager.instance.RemoveProtocolListent (13018, _OnPlayerInfoUpdate);
+		ProtocolManager.instance.RemoveProtocolListent (CommandCode.PLAYER_CHANGE_ATTRIBUTE_FOR_INT64_RESP, _OnPlayerInfoUpdate);
 	}
 
 	private void _OnPlayerInfoUpdate(params object[] args)

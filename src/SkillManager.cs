@@ -5,6 +5,7 @@ using PureMVC.Interfaces;
 using System.Linq;
 using Config;
 using System;
+using NetProtocol;
 
 public class SkillManager : ManagerTemplate<SkillManager>
 {
@@ -134,9 +135,9 @@ public class SkillManager : ManagerTemplate<SkillManager>
         EventManager.instance.AddEventListener(EventManager.instance, "BACKPACK_UPDATE", _OnPlayerGoodsUpdate);
         EventManager.instance.AddEventListener(ManagerTemplate<PlayerManager>.instance, "UPDATE_PLAYER_INFO", _OnPlayerGoodsUpdate);
         EventManager.instance.AddEventListener(EventManager.instance, "RESET_SKILL_CD", _onResetSkillCDByGuildSkill);//使用有重制CD的技能
-        ProtocolManager.instance.AddProtocolListent(14000, _OnGetSkillListComplete);
-        ProtocolManager.instance.AddProtocolListent(14002, _OnSkillRefresh);
-        ProtocolManager.instance.AddProtocolListent(14008, _OnFuwenRefresh);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_SKILL_LIST_RESP, _OnGetSkillListComplete);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.SKILL_REFRESH_RESP, _OnSkillRefresh);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_FUWEN_INFO_RESP, _OnFuwenRefresh);
 
         skillCfgListToDic();
     }
@@ -147,9 +148,9 @@ public class SkillManager : ManagerTemplate<SkillManager>
         EventManager.instance.RemoveEventListener(EventManager.instance, "BACKPACK_UPDATE", _OnPlayerGoodsUpdate);
         EventManager.instance.RemoveEventListener(ManagerTemplate<PlayerManager>.instance, "UPDATE_PLAYER_INFO", _OnPlayerGoodsUpdate);
         EventManager.instance.RemoveEventListener(EventManager.instance, "RESET_SKILL_CD", _onResetSkillCDByGuildSkill);//使用有重制CD的技能
-        ProtocolManager.instance.RemoveProtocolListent(14000, _OnGetSkillListComplete);
-        ProtocolManager.instance.RemoveProtocolListent(14002, _OnSkillRefresh);
-        ProtocolManager.instance.RemoveProtocolListent(14008, _OnFuwenRefresh);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_SKILL_LIST_RESP, _OnGetSkillListComplete);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.SKILL_REFRESH_RESP, _OnSkillRefresh);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_FUWEN_INFO_RESP, _OnFuwenRefresh);
 
         skillCfgDictionary.Clear();
     }

@@ -89,51 +89,51 @@ public class SocialManager : ManagerTemplate<SocialManager>
 
         // Each id registered here is removed again in OnDispose; keep the two lists matched, or a
         // disposed manager keeps receiving messages.
-        ProtocolManager.instance.AddProtocolListent(16017, ReceivedBlessingResp); //1 我的好友  接收祝福
+        ProtocolManager.instance.AddProtocolListent(CommandCode.SEEKING_BLESSINGS_RESP, ReceivedBlessingResp); //1 我的好友  接收祝福
 
-        ProtocolManager.instance.AddProtocolListent(16011, ReceivedUseTranckingResp); //点击追踪
-        ProtocolManager.instance.AddProtocolListent(16010, ReceivedTrackingTimeResp); //初始化 最大追踪次数 和剩余
-        ProtocolManager.instance.AddProtocolListent(16014, ReceivedWishingList); //我的祈愿
-		ProtocolManager.instance.AddProtocolListent(16019, ReceivedInviteRewardResp); //邀请奖励
-        ProtocolManager.instance.AddProtocolListent(16020, ReceivedInviteCodeResp); //邀请码
-		ProtocolManager.instance.AddProtocolListent(16022, ReceivedInviteFriendListResp);  //邀请朋友列表
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_USE_TRACKING_RESP, ReceivedUseTranckingResp); //点击追踪
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_TRACKING_TIME_RESP, ReceivedTrackingTimeResp); //初始化 最大追踪次数 和剩余
+        ProtocolManager.instance.AddProtocolListent(CommandCode.WISHING_LIST_RESP, ReceivedWishingList); //我的祈愿
+		ProtocolManager.instance.AddProtocolListent(CommandCode.INVITE_REWARD_RESP, ReceivedInviteRewardResp); //邀请奖励
+        ProtocolManager.instance.AddProtocolListent(CommandCode.INVITE_INFO_RESP, ReceivedInviteCodeResp); //邀请码
+		ProtocolManager.instance.AddProtocolListent(CommandCode.INVITE_LIST_RESP, ReceivedInviteFriendListResp);  //邀请朋友列表
         // Once the hero info arrives, the tracking-count request is sent (see SentSocialInfo).
         EventManager.instance.AddEventListener(EventManager.instance, "GET_HERO_INFO", SentSocialInfo);
-        ProtocolManager.instance.AddProtocolListent(16002, ReceivedSelectResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_SELECT_RESP, ReceivedSelectResp);
 
-        ProtocolManager.instance.AddProtocolListent(16000, ReceivedFindResp);
-        ProtocolManager.instance.AddProtocolListent(16001, ReceivedAddFriendResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_FIND_RESP, ReceivedFindResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_ADD_RESP, ReceivedAddFriendResp);
 
-        ProtocolManager.instance.AddProtocolListent(61013, PlayerBlackListResp);
-        ProtocolManager.instance.AddProtocolListent(16004, ReceivedDelResp);
-        ProtocolManager.instance.AddProtocolListent(16003, ReceivedAddFoeResp);
-        ProtocolManager.instance.AddProtocolListent(16006, ReceivedUpdateResp);
-        ProtocolManager.instance.AddProtocolListent(16007, ReceivedLoginNoticeResp);
-        ProtocolManager.instance.AddProtocolListent(16008, ReceivedLogOutNoticeResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.BLACK_LIST_RESP, PlayerBlackListResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_DEL_RESP, ReceivedDelResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_ADD_FOE_RESP, ReceivedAddFoeResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_LIST_UPDATE_RESP, ReceivedUpdateResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_LOGIN_NOTICE_RESP, ReceivedLoginNoticeResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.FRIEND_LOGOUT_NOTICE_RESP, ReceivedLogOutNoticeResp);
 
     }
 
     protected override void OnDispose()
     {
-        ProtocolManager.instance.RemoveProtocolListent(16017, ReceivedBlessingResp); //1 我的好友  接收祝福
-        ProtocolManager.instance.RemoveProtocolListent(16011, ReceivedUseTranckingResp); //点击追踪
-        ProtocolManager.instance.RemoveProtocolListent(16010, ReceivedTrackingTimeResp); //初始化 最大追踪次数 和剩余
-        ProtocolManager.instance.RemoveProtocolListent(16014, ReceivedWishingList); //我的祈愿
-        ProtocolManager.instance.RemoveProtocolListent(16019, ReceivedInviteRewardResp); //邀请奖励
-        ProtocolManager.instance.RemoveProtocolListent(16020, ReceivedInviteCodeResp); //邀请码
-		ProtocolManager.instance.RemoveProtocolListent(16022, ReceivedInviteFriendListResp);  //邀请朋友列表
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.SEEKING_BLESSINGS_RESP, ReceivedBlessingResp); //1 我的好友  接收祝福
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_USE_TRACKING_RESP, ReceivedUseTranckingResp); //点击追踪
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_TRACKING_TIME_RESP, ReceivedTrackingTimeResp); //初始化 最大追踪次数 和剩余
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.WISHING_LIST_RESP, ReceivedWishingList); //我的祈愿
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.INVITE_REWARD_RESP, ReceivedInviteRewardResp); //邀请奖励
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.INVITE_INFO_RESP, ReceivedInviteCodeResp); //邀请码
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.INVITE_LIST_RESP, ReceivedInviteFriendListResp);  //邀请朋友列表
         EventManager.instance.RemoveEventListener(EventManager.instance, "GET_HERO_INFO", SentSocialInfo);
-        ProtocolManager.instance.RemoveProtocolListent(16002, ReceivedSelectResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_SELECT_RESP, ReceivedSelectResp);
 
-        ProtocolManager.instance.RemoveProtocolListent(16000, ReceivedFindResp);
-        ProtocolManager.instance.RemoveProtocolListent(16001, ReceivedAddFriendResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_FIND_RESP, ReceivedFindResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_ADD_RESP, ReceivedAddFriendResp);
 
-        ProtocolManager.instance.RemoveProtocolListent(61013, PlayerBlackListResp);
-        ProtocolManager.instance.RemoveProtocolListent(16004, ReceivedDelResp);
-        ProtocolManager.instance.RemoveProtocolListent(16003, ReceivedAddFoeResp);
-        ProtocolManager.instance.RemoveProtocolListent(16006, ReceivedUpdateResp);
-        ProtocolManager.instance.RemoveProtocolListent(16007, ReceivedLoginNoticeResp);
-        ProtocolManager.instance.RemoveProtocolListent(16008, ReceivedLogOutNoticeResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.BLACK_LIST_RESP, PlayerBlackListResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_DEL_RESP, ReceivedDelResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_ADD_FOE_RESP, ReceivedAddFoeResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_LIST_UPDATE_RESP, ReceivedUpdateResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_LOGIN_NOTICE_RESP, ReceivedLoginNoticeResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.FRIEND_LOGOUT_NOTICE_RESP, ReceivedLogOutNoticeResp);
     }
 
     //获取好友列表

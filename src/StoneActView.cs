@@ -43,7 +43,7 @@ public class StoneActView : UIViewBase {
 	void OnEnable()
 	{
 		// Paired with OnDisable so the listener only lives while the view is shown.
-		ProtocolManager.instance.AddProtocolListent(26015,OnGetStoneActResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.GEMSTONE_ACTIVITY_INFO_RESP,OnGetStoneActResp);
 		Resp = ManagerTemplate<MountManager>.instance.nStoneActResp;
 		if(Resp != null && Resp.activity_infos.Length>0)
 		{
@@ -59,7 +59,7 @@ public class StoneActView : UIViewBase {
 	}
 	void OnDisable()
 	{
-		ProtocolManager.instance.RemoveProtocolListent(26015,OnGetStoneActResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.GEMSTONE_ACTIVITY_INFO_RESP,OnGetStoneActResp);
 	}
 	
 	void OnGetStoneActResp(params object[] args)

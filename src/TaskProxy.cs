@@ -17,20 +17,20 @@ public class TaskProxy : Proxy
     {
         // Each listener added here must be removed with the same id and delegate in OnRemove, or
         // replies keep reaching a removed proxy.
-        ProtocolManager.instance.AddProtocolListent(42001, OnAcceptTask);
-        ProtocolManager.instance.AddProtocolListent(42002, OnRewardTask);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TASK_ACESS_RESP, OnAcceptTask);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TASK_REWARD_RESP, OnRewardTask);
         ProtocolManager.instance.AddProtocolListent(42005, OnVipBuyDayCount);
         ProtocolManager.instance.AddProtocolListent(42006, OnVipFinishAllTask);
-        ProtocolManager.instance.AddProtocolListent(42008, OnTaskOneKeyReward);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TASK_ONE_KEY_REWARD_RESP, OnTaskOneKeyReward);
     }
 
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent(42001, OnAcceptTask);
-        ProtocolManager.instance.RemoveProtocolListent(42002, OnRewardTask);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TASK_ACESS_RESP, OnAcceptTask);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TASK_REWARD_RESP, OnRewardTask);
         ProtocolManager.instance.RemoveProtocolListent(42005, OnVipBuyDayCount);
         ProtocolManager.instance.RemoveProtocolListent(42006, OnVipFinishAllTask);
-        ProtocolManager.instance.RemoveProtocolListent(42008, OnTaskOneKeyReward);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TASK_ONE_KEY_REWARD_RESP, OnTaskOneKeyReward);
     }
 
     void OnTaskOneKeyReward(params object[] args)

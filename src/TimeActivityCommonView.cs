@@ -47,12 +47,12 @@ public class TimeActivityCommonView : UIViewBase
 
         // Protocol 20052 carries rank data. The listener is removed in OnDestroy, so it stays live
         // while the view is only disabled.
-        ProtocolManager.instance.AddProtocolListent(20052, OnRankInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_RANK_INFO_RESP, OnRankInfoResp);
     }
 
     void OnDestroy()
     {
-        ProtocolManager.instance.RemoveProtocolListent(20052, OnRankInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_RANK_INFO_RESP, OnRankInfoResp);
     }
 
     private void OnDisable()

@@ -7,6 +7,7 @@ using UnityEngine;
 using PrireLin;
 using PrireLin.Interfaces;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Keeps a server clock estimate from heartbeat responses, averages ping, checks for speed-ups and
@@ -520,7 +521,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
 
     protected override void OnDispose()
     {
-        ProtocolManager.instance.RemoveProtocolListent(10006, new EventListener(this.OnHeartBeatResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.HEART_BEAT_RESP, new EventListener(this.OnHeartBeatResp));
         ZALMERIOBaseEngine.RemoveTickObject(this);
         ZALMERIOBaseEngine.RemoveTickObject(this.hearBeatAction);
         this.hearBeatAction = null;
@@ -533,7 +534,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
         this._checkTimeOutSeconds = 5;
         this.timeOutSeconds = 5;
         BeginGameTime = BeginGameTime + CurLocalTimeSec();
-        ProtocolManager.instance.AddProtocolListent(10006, new EventListener(this.OnHeartBeatResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.HEART_BEAT_RESP, new EventListener(this.OnHeartBeatResp));
         // hearBeatAction must be assigned before the HeartBeat call below, or no request is sent.
         this.hearBeatAction = new HeartBeatDurationAction();
         ZALMERIOBaseEngine.AddTickObject(this.hearBeatAction);

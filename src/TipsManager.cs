@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using Config;
 using PrireLin.Managers;
+using NetProtocol;
 
 public class TipsManager : ManagerTemplate<TipsManager>
 {
@@ -53,12 +54,12 @@ public class TipsManager : ManagerTemplate<TipsManager>
         }
 
         loadingHintTpl = ConfigDataManage.getInstance().CfgLoadingHintTbl;
-        ProtocolManager.instance.AddProtocolListent(61002, OnTipsResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TIPS_RESP, OnTipsResp);
     }
 
     protected override void OnDispose()
     {
-        ProtocolManager.instance.RemoveProtocolListent(61002, OnTipsResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TIPS_RESP, OnTipsResp);
     }
 
     public string GetRandomLoadingHint()

@@ -27,10 +27,10 @@ public class TownProxy : Proxy
 
         // Protocol 12003 drives scene changes and 12802 handles a fly to a target in the current
         // scene.
-        ProtocolManager.instance.AddProtocolListent(12003, _OnChangeSceneTrigger);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_PLAYER_CHANGE_SCENE_RESP, _OnChangeSceneTrigger);
 
         //切换地图通知
-        ProtocolManager.instance.AddProtocolListent(12802, OnFlyToCurrentSceneTarget);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CHANGE_SCENE_RESP, OnFlyToCurrentSceneTarget);
     }
 
     private void OnFlyToCurrentSceneTarget(params object[] args)
@@ -68,9 +68,9 @@ public class TownProxy : Proxy
 
         EventManager.instance.RemoveEventListener(EventManager.instance, "EQUIP_SKILL_UPDATE", refreshSkillIcon);
 
-        ProtocolManager.instance.RemoveProtocolListent(12003, _OnChangeSceneTrigger);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_PLAYER_CHANGE_SCENE_RESP, _OnChangeSceneTrigger);
         
-        ProtocolManager.instance.RemoveProtocolListent(12802, OnFlyToCurrentSceneTarget);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CHANGE_SCENE_RESP, OnFlyToCurrentSceneTarget);
     }
 
     //等级变化刷新界面

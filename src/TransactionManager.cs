@@ -199,26 +199,26 @@ public class TransactionManager : ManagerTemplate<TransactionManager>
         base.OnInit();
         // Each Add here has a matching Remove in OnDispose; keep the two lists in step or handlers
         // stay registered.
-        ProtocolManager.instance.AddProtocolListent(41000, OnGetTransactionResp);
-        ProtocolManager.instance.AddProtocolListent(41002, OnGetOtherPlayerGoodsResp);
-        ProtocolManager.instance.AddProtocolListent(41003, OnGetOtherPlayerStateResp);
-        ProtocolManager.instance.AddProtocolListent(41004, OnGetCancelTransactionResp);
-        ProtocolManager.instance.AddProtocolListent(41005, OnTransactionEstablishResp);
-        ProtocolManager.instance.AddProtocolListent(41006, OnGetOtherPlayerTransactionReq);
-        ProtocolManager.instance.AddProtocolListent(41011, OnTransactionFinishResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TRANSACTION_REQUEST_RESP, OnGetTransactionResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TRANSACTION_REFRESH_GOODS_RESP, OnGetOtherPlayerGoodsResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TRANSACTION_REFRESH_STATE_RESP, OnGetOtherPlayerStateResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TRANSACTION_CANCEL_RESP, OnGetCancelTransactionResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TRANSACTION_LINK_RESP, OnTransactionEstablishResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TRANSACTION_REQUEST_INFO_RESP, OnGetOtherPlayerTransactionReq);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TRANSACTION_FINISH_RESP, OnTransactionFinishResp);
     }
 
 
     protected override void OnDispose()
     {
         base.OnDispose();
-        ProtocolManager.instance.RemoveProtocolListent(41000, OnGetTransactionResp);
-        ProtocolManager.instance.RemoveProtocolListent(41002, OnGetOtherPlayerGoodsResp);
-        ProtocolManager.instance.RemoveProtocolListent(41003, OnGetOtherPlayerStateResp);
-        ProtocolManager.instance.RemoveProtocolListent(41004, OnGetCancelTransactionResp);
-        ProtocolManager.instance.RemoveProtocolListent(41005, OnTransactionEstablishResp);
-        ProtocolManager.instance.RemoveProtocolListent(41006, OnGetOtherPlayerTransactionReq);
-        ProtocolManager.instance.RemoveProtocolListent(41011, OnTransactionFinishResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TRANSACTION_REQUEST_RESP, OnGetTransactionResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TRANSACTION_REFRESH_GOODS_RESP, OnGetOtherPlayerGoodsResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TRANSACTION_REFRESH_STATE_RESP, OnGetOtherPlayerStateResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TRANSACTION_CANCEL_RESP, OnGetCancelTransactionResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TRANSACTION_LINK_RESP, OnTransactionEstablishResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TRANSACTION_REQUEST_INFO_RESP, OnGetOtherPlayerTransactionReq);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TRANSACTION_FINISH_RESP, OnTransactionFinishResp);
     }
 
 }

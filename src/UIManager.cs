@@ -106,7 +106,7 @@ public class UIManager : ManagerTemplate<UIManager>
 
         EventManager.instance.AddEventListener(SocketManager.instance, "SOCKET_CLOSE", _OnSocketClose);
 
-        ProtocolManager.instance.AddProtocolListent(10020, _OnCloseGame);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.ACCOUNT_LOGOUT_RESP, _OnCloseGame);
 
 
         EventManager.instance.AddEventListener(ManagerTemplate<RewardManager>.instance, "VITALITY_SHOW_RED", _ShineDaily);
@@ -132,7 +132,7 @@ public class UIManager : ManagerTemplate<UIManager>
 
         EventManager.instance.RemoveEventListener(SocketManager.instance, "SOCKET_CLOSE", _OnSocketClose);
 
-        ProtocolManager.instance.RemoveProtocolListent(10020, _OnCloseGame);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.ACCOUNT_LOGOUT_RESP, _OnCloseGame);
 
         // 今日活跃
         EventManager.instance.RemoveEventListener(ManagerTemplate<RewardManager>.instance, "VITALITY_SHOW_RED", _ShineDaily);

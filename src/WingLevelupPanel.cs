@@ -806,12 +806,12 @@ public class WingMediator : Mediator
 
     public override void OnRegister()
     {
-        ProtocolManager.instance.AddProtocolListent(15140, WingHintRs);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_PLAYER_GOODS_UPDATE_RESP, WingHintRs);
     }
 
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent(15140, WingHintRs);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOODS_PLAYER_GOODS_UPDATE_RESP, WingHintRs);
     }
 
     void WingHintRs(params object[] args)
