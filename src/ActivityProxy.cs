@@ -95,7 +95,7 @@ public class ActivityProxy : Proxy
 
     public void reqActivityRank(object body)
     {
-        ProtocolManager.instance.SendMessage(20003, body);
+        ProtocolManager.instance.SendMessage(CommandCode.ACTIVE_GET_RANK_DATA_REQ, body);
     }
 
     /// <summary>
@@ -107,7 +107,7 @@ public class ActivityProxy : Proxy
         {
             if (reward.status == 1)
             {
-                ProtocolManager.instance.SendMessage(13101, new OnlineRewardGetReq { id = reward.id });
+                ProtocolManager.instance.SendMessage(CommandCode.ONLINE_REWARD_GET_REQ, new OnlineRewardGetReq { id = reward.id });
                 return;
             }
         }
@@ -115,20 +115,20 @@ public class ActivityProxy : Proxy
 
     public void reqWifiActivityReward()
     {
-        ProtocolManager.instance.SendMessage(13103, null);
+        ProtocolManager.instance.SendMessage(CommandCode.WIFI_REWARD_GET_REQ, null);
     }
 
     internal void reqNewReward(ExchangeActivityRewardReq exchangeActivityRewardReq)
     {
         // Unlike the other requests, this one goes through SocketManager, not ProtocolManager.
-        SocketManager.instance.SendMessage(20006, exchangeActivityRewardReq);
+        SocketManager.instance.SendMessage(CommandCode.EXCHANGE_ACTIVITY_REWARD_REQ, exchangeActivityRewardReq);
     }
 
     public void reqGrowUpGiftGetReward(byte type) 
     {
         GetGrowGiftReq req = new GetGrowGiftReq();
         req.type = type;
-        ProtocolManager.instance.SendMessage(20015, req);
+        ProtocolManager.instance.SendMessage(CommandCode.GET_GROW_GIFT_REQ, req);
     }
 
     //领取累计消费活动奖励
@@ -140,6 +140,6 @@ public class ActivityProxy : Proxy
     //领取新的累计消费活动奖励
     public void reqNewAccumulativeActivityReward(AcumulativeConsumeRewardReq req) 
     {
-        ProtocolManager.instance.SendMessage(20026, req);
+        ProtocolManager.instance.SendMessage(CommandCode.ACUMULATIVE_CONSUME_REWARD_REQ, req);
     }
 }

@@ -223,7 +223,7 @@ public class ArenaFightResultView : MonoBehaviour {
 	}
 
 	private void _OnClickConfirmBtn(GameObject go) {
-		ProtocolManager.Send(12803, null);
+		ProtocolManager.Send(CommandCode.LEAVE_SCENE_REQ, null);
 	}
 
 }

@@ -305,7 +305,7 @@ public class ArenaFightView : Panel {
 
 	private void _ChangeStatus(){
 		// Protocol 19201 asks the server to move the arena to its next status.
-		ProtocolManager.Send(19201, null);
+		ProtocolManager.Send(CommandCode.ARENA_FIGHT_READY_REQ, null);
 	}
 
 }

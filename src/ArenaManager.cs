@@ -108,7 +108,7 @@ public class ArenaManager : ManagerTemplate<ArenaManager>
     {
         if (PlayerManager.instance.CheckOwnFunction(36))
         {
-            ProtocolManager.instance.SendMessage(19100);
+            ProtocolManager.instance.SendMessage(CommandCode.CLASH_INFO_REQ);
         }
     }
     public long lastRefreshCD;
@@ -117,14 +117,14 @@ public class ArenaManager : ManagerTemplate<ArenaManager>
         lastRefreshCD = TimeManager.instance.CurServerTimeSec();
         if (PlayerManager.instance.CheckOwnFunction(36))
         {
-            ProtocolManager.instance.SendMessage(19106);
+            ProtocolManager.instance.SendMessage(CommandCode.RANDOM_FIGHT_LIST_REQ);
         }
     }
     public void ReqArenaInfo()
     {
         if (PlayerManager.instance.CheckOwnFunction(36))
         {
-            ProtocolManager.instance.SendMessage(19100);
+            ProtocolManager.instance.SendMessage(CommandCode.CLASH_INFO_REQ);
         }
     }
 
@@ -273,7 +273,7 @@ public class ArenaManager : ManagerTemplate<ArenaManager>
     {
         PlayerGetOtherPlayerInfoReq req = new PlayerGetOtherPlayerInfoReq();
         req.id = playerid;
-        ProtocolManager.instance.SendMessage(13004, req);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_GET_OTHER_PLAYER_INFO_REQ, req);
     }
 
     /// <summary>

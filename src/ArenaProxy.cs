@@ -89,7 +89,7 @@ public class ArenaProxy : Proxy {
 
 	public void OnReqChallenge(object body)
 	{
-		ProtocolManager.instance.SendMessage (19200, body);
+		ProtocolManager.instance.SendMessage (CommandCode.ARENA_FIGHT_REQ, body);
 
 		// Any challenge request clears the first-shine flag, whatever the server answers.
 		ManagerTemplate<ArenaManager>.instance.isFirstShine = false;
@@ -98,16 +98,16 @@ public class ArenaProxy : Proxy {
 
 	public void OnReqBuyChallengeChance(object body)
 	{
-		ProtocolManager.instance.SendMessage (19103, body);
+		ProtocolManager.instance.SendMessage (CommandCode.CLASH_BUY_COUNT_REQ, body);
 	}
 
 	public void OnReqRankReward() 
 	{
-		ProtocolManager.instance.SendMessage (19102, null);
+		ProtocolManager.instance.SendMessage (CommandCode.CLASH_GET_REWARD_REQ, null);
 	}
 
 	public void GetHistoryTopAward()
 	{
-		ProtocolManager.instance.SendMessage (19104, null);
+		ProtocolManager.instance.SendMessage (CommandCode.CLASH_MAX_RANK_REWARD_REQ, null);
 	}
 }

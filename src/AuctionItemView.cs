@@ -54,7 +54,7 @@ public class AuctionItemView : MonoBehaviour
             AuctionPutOffShelvesReq reqobj = new AuctionPutOffShelvesReq();
             reqobj.auction_item_id = curInfo.auction_item_id;
 
-            ProtocolManager.instance.SendMessage(41023, reqobj);
+            ProtocolManager.instance.SendMessage(CommandCode.AUCTION_PUT_OFF_SHELVES_REQ, reqobj);
         }
     }
 

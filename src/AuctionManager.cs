@@ -162,8 +162,8 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
      }
      private void ReqAuctionInfo(params object[] args)
      {
-         ProtocolManager.instance.SendMessage(41024);
-         ProtocolManager.instance.SendMessage(41026);
+         ProtocolManager.instance.SendMessage(CommandCode.AUCTION_SELF_INFO_REQ);
+         ProtocolManager.instance.SendMessage(CommandCode.AUCTION_SELF_LOG_REQ);
      }
      public void GotoAuction(int page, int type, int parm)
      {
@@ -226,6 +226,6 @@ public class AuctionManager : ManagerTemplate<AuctionManager>
      }
     public void GetSelfAuctionItemList()
      {
-         ProtocolManager.instance.SendMessage(41024);
+         ProtocolManager.instance.SendMessage(CommandCode.AUCTION_SELF_INFO_REQ);
      }
 }

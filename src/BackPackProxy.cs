@@ -54,17 +54,17 @@ public class BackPackProxy : Proxy
         /// </summary>
         public void getBackpackInfo(object body)
 		{
-            ProtocolManager.instance.SendMessage(15510, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_PLAYER_GOODS_REQ, body);
 		}
 
         public void getEquipmentInfo(object body)
 		{
-            ProtocolManager.instance.SendMessage(15510, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_PLAYER_GOODS_REQ, body);
 		}
 
         public void Equip(object body)
 		{
-            ProtocolManager.instance.SendMessage(15530, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_LOAD_EQUIP_REQ, body);
 		}
 
         private void _OnEquipment(params object[] args)
@@ -74,7 +74,7 @@ public class BackPackProxy : Proxy
 
         public void UnloadEquipment(object body)
 		{
-            ProtocolManager.instance.SendMessage(15531, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_UNLOAD_EQUIP_REQ, body);
 		}
 
         private void _OnUnloadEquipment(params object[] args)
@@ -84,7 +84,7 @@ public class BackPackProxy : Proxy
 
         public void ArrangeBackPack(object body)
 		{
-            ProtocolManager.instance.SendMessage(15532, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_SORT_REQ, body);
 		}
 
         /// <summary>
@@ -105,17 +105,17 @@ public class BackPackProxy : Proxy
 		
         public void UseItem(object body)
 		{
-            ProtocolManager.instance.SendMessage(15550, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_USE_GOODS_REQ, body);
 		}
 
         public void DestoryItem(object body)
 		{
-            ProtocolManager.instance.SendMessage(15551, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_DESTORY_GOODS_REQ, body);
 		}
 
 		public void AddItem(object body)
 		{
-            ProtocolManager.instance.SendMessage(15900, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_ADD_TEST_REQ, body);
 		}
 
 		public void SendTradItem(object body)
@@ -125,17 +125,17 @@ public class BackPackProxy : Proxy
 
 		public void SellItems(object body)
 		{
-            ProtocolManager.instance.SendMessage(15521, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_SELL_GOODS_REQ, body);
 		}
 
 		public void MoveToWarehouse(object body)
 		{
-            ProtocolManager.instance.SendMessage(15151, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_MOVE_BAG_TO_STORE_REQ, body);
 		}
 
         public void reqBuyCell(object body)
         {
-            ProtocolManager.instance.SendMessage(15200, body);
+            ProtocolManager.instance.SendMessage(CommandCode.GOODS_BUY_CELL_REQ, body);
         }
 	#endregion
 }

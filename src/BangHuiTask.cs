@@ -126,7 +126,7 @@ public class BangHuiTask : TaskViewChild
     {
         if (isRefreshMoneyEnough)
         {
-            ProtocolManager.instance.SendMessage(42009, null);
+            ProtocolManager.instance.SendMessage(CommandCode.DAILY_TASK_REFRESH_REQ, null);
         }
         else
         {
@@ -141,7 +141,7 @@ public class BangHuiTask : TaskViewChild
         {
             var req = new DailyTaskOneKeyReq();
             req.type = 0;
-            ProtocolManager.instance.SendMessage(42012, req);
+            ProtocolManager.instance.SendMessage(CommandCode.DAILY_TASK_ONE_KEY_REQ, req);
             _isOneKeyComplete = true;
         }
         else

@@ -22,6 +22,6 @@ public class BillboardProxy : Proxy
 	/// </summary>
 	public void SentRank(NetProtocol.RankPowerReq req)
 	{
-		PrireLin.Managers.ProtocolManager.instance.SendMessage(45001, req);
+		PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.RANK_POWER_REQ, req);
 	} 
 }

@@ -66,7 +66,7 @@ public class BossHome2 : MonoBehaviour
 
     void OnEnable()
     {
-        ProtocolManager.instance.SendMessage(12607, null);
+        ProtocolManager.instance.SendMessage(CommandCode.OUTDOOR_MAP_BOSS_COUNT_REQ, null);
         // The request and polling also run on each enable, so the first activation starts polling
         // in both OnEnable and Start.
         InvokeRepeating("UpdateBossCount", 1f, 0.5f);

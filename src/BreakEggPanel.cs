@@ -255,7 +255,7 @@ public class BreakEggPanel : Panel
             BreakEggReq req = new BreakEggReq();
             // The egg index, 1 to 3, is sent as a byte.
             req.id = (byte)index;
-            ProtocolManager.instance.SendMessage(20051, req);
+            ProtocolManager.instance.SendMessage(CommandCode.BREAK_EGG_REQ, req);
         }
         isEffectTime = true;
         btnStatus = false;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// One enter button whose action depends on a flag. The first flag set wins in the order checked,
@@ -72,7 +73,7 @@ public class CampEnterWarPage : MonoBehaviour
         }
         else if (_isManorTransfor == true)
         {
-            ProtocolManager.instance.SendMessage(40065, null);
+            ProtocolManager.instance.SendMessage(CommandCode.GUILD_MANOR_BOX_TRANSFER_REQ, null);
             _isManorTransfor = false;
         }
         else

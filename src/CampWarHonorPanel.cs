@@ -15,7 +15,7 @@ public class CampWarHonorPanel : Panel
         // The listener is added before sending, so the reply is not missed. The result code in
         // args[0] is not checked.
         ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_LORDS_RESP, OnGetLordsInfo);
-        ProtocolManager.instance.SendMessage(18009, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CAMP_BATTLE_LORDS_REQ, null);
 
         Pool.GetComponent<UIEventListener>(btnClose).onClick = OnClickbtnClose;
     }

@@ -62,7 +62,7 @@ public class CampWarHonorView : MonoBehaviour {
         // The listener removes itself once the first reply arrives. Each enable therefore
         // subscribes again, pairing one request with one reply.
         ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_LORDS_RESP, OnGetLordsInfo);
-        ProtocolManager.instance.SendMessage(18009, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CAMP_BATTLE_LORDS_REQ, null);
     }
 
     private void OnUpdateCampWarState(params object[] args)

@@ -19,19 +19,19 @@ public class CampWarProxy : Proxy
     /// </summary>
     public void ApplyCampWar()
     {
-        ProtocolManager.instance.SendMessage(18000, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CAMP_BATTLE_INVOTE_FIGHT_REQ, null);
     }
     /// <summary>
     /// 询问公会入会
     /// </summary>
     public void EnterCampWar()
     {
-        ProtocolManager.instance.SendMessage(18002, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CAMP_BATTLE_JOIN_REQ, null);
     }
 
     public void EnterMainCity()
     {
-        ProtocolManager.instance.SendMessage(12510, null);
+        ProtocolManager.instance.SendMessage(CommandCode.GOTO_ATTACK_ON_MON_REQ, null);
 
     }
 
@@ -45,7 +45,7 @@ public class CampWarProxy : Proxy
     /// </summary>
     public void RobFlag()
     {
-        ProtocolManager.instance.SendMessage(18001, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CAMP_BATTLE_STRIVER_FLAG_REQ, null);
     }
 
     public override void OnRegister()

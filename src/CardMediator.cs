@@ -5,6 +5,7 @@ using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using Config;
 using PrireLin.Managers;
+using NetProtocol;
 /// <summary>
 /// Links PureMVC notifications and CardManager events to the card panel. Index 0 of TogglePanels is
 /// the collection panel, index 1 the activation panel.
@@ -156,7 +157,7 @@ public class CardMediator : Mediator
 
     //发送升级卡牌协议
 	private void _OnSendLevelCard(NetProtocol.RaiseStarReq req) {
-		PrireLin.Managers.ProtocolManager.Send (25002, req);
+		PrireLin.Managers.ProtocolManager.Send (CommandCode.RAISE_STAR_REQ, req);
     }
 
     // 点击收集卡牌面板中的卡牌章节以设置当前显示的卡牌面板

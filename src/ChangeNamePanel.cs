@@ -61,14 +61,14 @@ public class ChangeNamePanel : Panel
             // The listener is added on every press and removed only in the response, so pressing
             // twice before a reply registers it twice.
             ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_NAME_RESP, ChangeNameResp);
-            ProtocolManager.instance.SendMessage(13329, req);
+            ProtocolManager.instance.SendMessage(CommandCode.PLAYER_CHANGE_NAME_REQ, req);
         }
         else if (ownGold > goldCost)
         {
             PlayerChangeNameReq req = new PlayerChangeNameReq();
             req.new_name = newName;
             ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_NAME_RESP, ChangeNameResp);
-            ProtocolManager.instance.SendMessage(13329, req);
+            ProtocolManager.instance.SendMessage(CommandCode.PLAYER_CHANGE_NAME_REQ, req);
         }
         else
         {
@@ -141,7 +141,7 @@ public class ChangeNamePanel : Panel
     {
         RandomNameReq req = new RandomNameReq();
         req.sex = PlayerManager.me.sex;
-        ProtocolManager.instance.SendMessage(10002, req);
+        ProtocolManager.instance.SendMessage(CommandCode.RANDOM_NAME_REQ, req);
         // The listener is added after sending and is removed when the panel is destroyed on close.
         ProtocolManager.instance.AddProtocolListent(CommandCode.RANDOM_NAME_RESP, OnGetRandomNameComp);
     }

@@ -61,11 +61,11 @@ public class CheckPlayerProxy : Proxy
 
     public void ReqOtherPlayerEquipList(object body)
     {
-        ProtocolManager.instance.SendMessage(15511, body);
+        ProtocolManager.instance.SendMessage(CommandCode.GOODS_OTHER_PLAYER_GOODS_REQ, body);
     }
 
     public void ReqOtherPlayerAllInfo(object body)
     {
-        ProtocolManager.instance.SendMessage(13004, body);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_GET_OTHER_PLAYER_INFO_REQ, body);
     }
 }

@@ -66,7 +66,7 @@ public class CoinSevenDayItem : MonoBehaviour
             // Type 7 is the lookup key shared with CoinSevenDayPanel for the coin draw.
             req.id = (byte)ManagerTemplate<RewardManager>.instance.GetLuckDrawActivityDataByType(7).id;
             req.Type = cachedLuckDrawActivityType.id;
-            ProtocolManager.instance.SendMessage(20065, req);
+            ProtocolManager.instance.SendMessage(CommandCode.LUCK_DRAW_ACTIVITY_REQ, req);
         }
 
         isTweenFinish = true;

@@ -101,7 +101,7 @@ public class CoinSevenDayPanel : UIViewBase
             req.id = (byte)cfgData.id;
             // Type 0 claims the total; a slot's tween finish sends its own id as Type instead.
             req.Type = 0;
-            ProtocolManager.instance.SendMessage(20065, req);
+            ProtocolManager.instance.SendMessage(CommandCode.LUCK_DRAW_ACTIVITY_REQ, req);
 
             StartCoroutine(PlayEffect());
         }

@@ -157,7 +157,7 @@ public class CreateCharView : MonoBehaviour
     {
         RandomNameReq data = new RandomNameReq();
         data.sex = msex;
-        ProtocolManager.instance.SendMessage(10002, data);
+        ProtocolManager.instance.SendMessage(CommandCode.RANDOM_NAME_REQ, data);
         ProtocolManager.instance.AddProtocolListent(CommandCode.RANDOM_NAME_RESP, OnGetRandomNameComp);
     }
 

@@ -66,7 +66,7 @@ public class CrossBattleScene : Panel
 		
 		PlayerReliveReq req = new PlayerReliveReq();
 		req.relive_type = 2;
-		ProtocolManager.instance.SendMessage(13041, req);
+		ProtocolManager.instance.SendMessage(CommandCode.PLAYER_RELIVE_REQ, req);
 		nTimePlane.SetActive(false);
 		// The revive data is cleared so _OnDisable does not send the request a second time.
 		CrossServiceBattleManager.instance.nReliveCdResp = null;
@@ -79,7 +79,7 @@ public class CrossBattleScene : Panel
 		{
 			PlayerReliveReq req = new PlayerReliveReq();
 			req.relive_type = 2;
-			ProtocolManager.instance.SendMessage(13041, req);
+			ProtocolManager.instance.SendMessage(CommandCode.PLAYER_RELIVE_REQ, req);
 			nTimePlane.SetActive(false);
 			CrossServiceBattleManager.instance.nReliveCdResp = null;
 		}
@@ -117,7 +117,7 @@ public class CrossBattleScene : Panel
 	public void QuitBattleScene()
 	{
 		CrossFightQuitReq req = new CrossFightQuitReq();
-		ProtocolManager.instance.SendMessage(11004, req);
+		ProtocolManager.instance.SendMessage(CommandCode.CROSS_FIGHT_QUIT_REQ, req);
 		nWinPlane.SetActive(false);
 	}
 	public void UpdateWinPlane()

@@ -82,7 +82,7 @@ public class CrossNpcPanel : Panel
 		}
 
         CrossFightMineHandReq meg = new CrossFightMineHandReq();
-        ProtocolManager.instance.SendMessage(11008, meg);
+        ProtocolManager.instance.SendMessage(CommandCode.CROSS_FIGHT_MINE_HAND_REQ, meg);
 
         // The panel closes right after sending and does not wait for a reply.
         ManagerTemplate<UIManager>.instance.CloseUIPanel("UI/Prefab/Dungeons/CrossNpPanel", true);

@@ -28,11 +28,11 @@ public class CrossServiceBatlleProxy : Proxy
 
     public void StartLinReq(object body)
     {        
-        ProtocolManager.instance.SendMessage(11002, body);
+        ProtocolManager.instance.SendMessage(CommandCode.CROSS_FIGHT_REGISTER_REQ, body);
     }
     public void EnterBattleReq()
     {
         // Sends no body; no listener for a 11003 reply is registered here.
-        ProtocolManager.instance.SendMessage(11003, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CROSS_FIGHT_ENTER_REQ, null);
     }
 }

@@ -389,7 +389,7 @@ public class CrossServiceBattleManager : ManagerTemplate<CrossServiceBattleManag
             {
                 MapCollectReq req = new MapCollectReq();
                 req.collect_id = mCurStoneNpc.getID();
-                ProtocolManager.instance.SendMessage(12901, req);
+                ProtocolManager.instance.SendMessage(CommandCode.MAP_COLLECT_REQ, req);
             } ManagerTemplate<PlayerManager>.instance.isCollect = true;
         }
         else

@@ -73,7 +73,7 @@ public class DTeamDp : MonoBehaviour {
 
         PlayerTeam2JoinReq req = new PlayerTeam2JoinReq();
         req.team_id = mTeamInfo.team_id;
-        ProtocolManager.instance.SendMessage(13311, req);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_TEAM2_JOIN_REQ, req);
 
 
         // The success tip is shown as soon as the request is sent, before any server reply.

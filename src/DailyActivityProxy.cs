@@ -19,18 +19,18 @@ public class DailyActivityProxy : Proxy
 
     public void getServerGiftData(PlayerLoginRewardDataReq request)
     {
-        ProtocolManager.instance.SendMessage(13108, request);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_LOGIN_REWARD_DATA_REQ, request);
     }
 
     public void takeItem(PlayerLoginRewardReq request)
     {
         JZLog.Log("takeItem proxy");
-        ProtocolManager.instance.SendMessage(13109, request);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_LOGIN_REWARD_REQ, request);
     }
 
     public void takeOnlineItem(OnlineRewardGetReq onlineRewardGetReq)
     {
-        ProtocolManager.instance.SendMessage(13101, onlineRewardGetReq);
+        ProtocolManager.instance.SendMessage(CommandCode.ONLINE_REWARD_GET_REQ, onlineRewardGetReq);
     }
 
 

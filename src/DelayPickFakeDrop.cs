@@ -20,7 +20,7 @@ public class DelayPickFakeDrop {
 
         var req = new FakeDropPickReq();
         req.id = info.id;
-        ProtocolManager.instance.SendMessage(13391, req);
+        ProtocolManager.instance.SendMessage(CommandCode.FAKE_DROP_PICK_REQ, req);
 
     }
 }

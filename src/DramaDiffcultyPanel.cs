@@ -298,7 +298,7 @@ public class DramaDiffcultyPanel : Panel
         req.dungeon = _selectDungeon.dungeonId;
         req.layer = (byte)_selectDungeon.dungeonLayer;
         req.times = 1;
-        ProtocolManager.instance.SendMessage(32015, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_MAIN_LINE_ONE_KEY_REQ, req);
 
         ManagerTemplate<DungeonsManager>.instance.nCurIdDungeon = _selectDungeon.dungeonId;
     }
@@ -313,7 +313,7 @@ public class DramaDiffcultyPanel : Panel
 
         DungeonMainLineResetReq req = new DungeonMainLineResetReq();
 		req.dungeon = _selectDungeon.dungeonId;
-		ProtocolManager.instance.SendMessage(32076, req);
+		ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_MAIN_LINE_RESET_REQ, req);
     }
 
     /// <summary>
@@ -437,7 +437,7 @@ public class DramaDiffcultyPanel : Panel
 
                 req.dungeon_id = _selectDungeon.dungeonId;
                 req.dungeon_layer = (byte)_selectDungeon.dungeonLayer;
-                ProtocolManager.instance.SendMessage(32001, req);
+                ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ENTER_REQ, req);
                 ManagerTemplate<DungeonsManager>.instance.nCurIdDungeon = _selectDungeon.dungeonId;
                 ManagerTemplate<TaskManager>.instance.ActiveTaskID = 0;
             }
@@ -496,6 +496,6 @@ public class DramaDiffcultyPanel : Panel
         DungeonMainLineLayerReq req = new DungeonMainLineLayerReq();
         req.dungeon = _selectDungeon.dungeonId;
         req.layer = (byte)_selectDungeon.dungeonLayer;
-        ProtocolManager.instance.SendMessage(32025, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_MAIN_LINE_LAYER_REQ, req);
     }
 }

@@ -205,7 +205,7 @@ public class DramaDungeonTemplate : MonoBehaviour
 
         DungeonMainLineResetReq req = new DungeonMainLineResetReq();
         req.dungeon = data.dungeonId;
-        ProtocolManager.instance.SendMessage(32076, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_MAIN_LINE_RESET_REQ, req);
     }
 
 	/// <summary>

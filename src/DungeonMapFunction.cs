@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using NetProtocol;
 
 public class DungeonMapFunction : MonoBehaviour {
     //离开地图按钮
@@ -132,7 +133,7 @@ public class DungeonMapFunction : MonoBehaviour {
                 // range send protocol message 32021.
                 if (curSceneInfo.sceneType < 1000 || curSceneInfo.sceneType > 2000)
                 {
-                    PrireLin.Managers.ProtocolManager.instance.SendMessage(32021, null);
+                    PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.QUIT_BOSS_MAP_REQ, null);
                     return;
                 }
                 PureMVC.Patterns.Facade.Instance.SendNotification(DungeonsCommand.NAME, null, "DUNGEONS_QUIT");

@@ -1880,8 +1880,8 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     {
         //看组队副本是否开启
         var req = new TeamworkActReq();
-        ProtocolManager.instance.SendMessage(20041, req);
-        ProtocolManager.instance.SendMessage(12903, null);
+        ProtocolManager.instance.SendMessage(CommandCode.TEAMWORK_ACT_REQ, req);
+        ProtocolManager.instance.SendMessage(CommandCode.WORLD_BOSS_DAMA_REWARD_REQ, null);
         if (DefenseVirus.In != null) DefenseVirus.In.PlayGo();
         // isShow30 is reset only in OnDispose, so the daily panel and red-envelope check run once
         // per login.
@@ -2098,7 +2098,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
 
     public void sendDungeonCurMonPos()
     {
-        ProtocolManager.instance.SendMessage(32074, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_WHERE_IS_MON_REQ, null);
     }
 
     #endregion
@@ -3412,7 +3412,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     public void EnterUndergroundPalace()
     {
         UndergroundPalaceReq req = new UndergroundPalaceReq();
-        ProtocolManager.instance.SendMessage(32078, req);
+        ProtocolManager.instance.SendMessage(CommandCode.UNDERGROUND_PALACE_REQ, req);
         TaskManager.instance.ActiveTaskID = 0;
     }
     #region 打副本boss一键领取奖励回包

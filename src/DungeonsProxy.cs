@@ -15,7 +15,7 @@ public class DungeonsProxy : Proxy
 
     internal void QuitDungeons()
     {
-        ProtocolManager.instance.SendMessage(32002, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_LEAVE_REQ, null);
     }
 
     internal void EnterDungeons(string dungeonID)
@@ -25,18 +25,18 @@ public class DungeonsProxy : Proxy
         req.dungeon_id = int.Parse(dungeonID);
         // The layer is fixed at 3 for every entry made by dungeon id.
         req.dungeon_layer = 3;
-        ProtocolManager.instance.SendMessage(32001, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ENTER_REQ, req);
     }
 
     internal void EnterNextChonglou()
     {
         var req = new EnterNextChonglouReq();
-        ProtocolManager.instance.SendMessage(32003, req);
+        ProtocolManager.instance.SendMessage(CommandCode.ENTER_NEXT_CHONGLOU_REQ, req);
     }
 
     internal void GetAllDungeonsInfo()
     {
-        ProtocolManager.instance.SendMessage(32004, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_INFO_REQ, null);
     }
 
     internal void GetDungeonsChapterAwareInfo(DungeonMainLineAwardReq rqe)
@@ -46,12 +46,12 @@ public class DungeonsProxy : Proxy
     public void EnterFloorDungeons(DungeonEnterReq reg)
     {
         // Uses the same message id as EnterDungeons, but the caller supplies the whole request.
-        ProtocolManager.instance.SendMessage(32001, reg);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ENTER_REQ, reg);
     }
 
     public void ShaoTangBegin()
     {
-        ProtocolManager.instance.SendMessage(32012, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_CHONGLOU_ONE_KEY_FINISH_REQ, null);
     }
 
     public void DungonTrans(DungeonMainLineTransferReq req)
@@ -61,7 +61,7 @@ public class DungeonsProxy : Proxy
 
     public void ShaoTangEnd()
     {
-        ProtocolManager.instance.SendMessage(32013, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_CHONGLOU_ONE_KEY_FINISH_FINISH_REQ, null);
     }
 
     public void ResetFloorVip()
@@ -71,22 +71,22 @@ public class DungeonsProxy : Proxy
 
     public void ResetFloor()
     {
-        ProtocolManager.instance.SendMessage(32011, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_CHONGLOU_RESET_REQ, null);
     }
 
     public void ShaoDangDungeon(DungeonMainLineOneKeyReq req)
     {
-        ProtocolManager.instance.SendMessage(32015, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_MAIN_LINE_ONE_KEY_REQ, req);
     }
 
     public void AddBuf(DungeonChonglouBuffReq req)
     {
-        ProtocolManager.instance.SendMessage(32016, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_CHONGLOU_BUFF_REQ, req);
     }
 
     public void BuySta()
     {
-        ProtocolManager.instance.SendMessage(13086, null);
+        ProtocolManager.instance.SendMessage(CommandCode.BUY_STA_REQ, null);
     }
 
     public void ResetMainCiShu(int id)
@@ -102,19 +102,19 @@ public class DungeonsProxy : Proxy
         var req = new GetPracticeInfoReq();
         // Ids outside the short range are truncated.
         req.para = (short)id;
-        ProtocolManager.instance.SendMessage(13087, req);
+        ProtocolManager.instance.SendMessage(CommandCode.GET_PRACTICE_INFO_REQ, req);
     }
 
     public void SentZhanLin(int id)
     {
         var req = new PracticeFightLocReq();
         req.id = id;
-        ProtocolManager.instance.SendMessage(13090, req);
+        ProtocolManager.instance.SendMessage(CommandCode.PRACTICE_FIGHT_LOC_REQ, req);
     }
 
     public void SentExpReward()
     {
-        ProtocolManager.instance.SendMessage(13095, null);
+        ProtocolManager.instance.SendMessage(CommandCode.PRACTICE_PICK_ITEM_REQ, null);
     }
 
     public void LueDuo(int id)
@@ -123,22 +123,22 @@ public class DungeonsProxy : Proxy
 
         req.id = id;
 
-        ProtocolManager.instance.SendMessage(13094, req);
+        ProtocolManager.instance.SendMessage(CommandCode.PRACTICE_ROB_LOC_REQ, req);
     }
 
     public void SentDetail(GetPracticePlayerDetailReq req)
     {
-        ProtocolManager.instance.SendMessage(13088, req);
+        ProtocolManager.instance.SendMessage(CommandCode.GET_PRACTICE_PLAYER_DETAIL_REQ, req);
     }
 
     public void SentBuyCD()
     {
-        ProtocolManager.instance.SendMessage(13092, null);
+        ProtocolManager.instance.SendMessage(CommandCode.PRACTICE_INSTANT_CD_REQ, null);
     }
 
     public void SentBuyTimece()
     {
-        ProtocolManager.instance.SendMessage(13093, null);
+        ProtocolManager.instance.SendMessage(CommandCode.PRACTICE_BUY_TIMES_REQ, null);
     }
 
     public void SentFirstReward(DungeonFirstPassAwardReq req)
@@ -147,17 +147,17 @@ public class DungeonsProxy : Proxy
 
     public void SentEnterBossHome(DungeonMainLineTransferBossReq req)
     {
-        ProtocolManager.instance.SendMessage(32020, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_MAIN_LINE_TRANSFER_BOSS_REQ, req);
     }
 
     public void SentLeaveBossHome()
     {
-        ProtocolManager.instance.SendMessage(32021, null);
+        ProtocolManager.instance.SendMessage(CommandCode.QUIT_BOSS_MAP_REQ, null);
     }
 
     public void SentBossNumEX(MapBossCountReq req)
     {
-        ProtocolManager.instance.SendMessage(12602, req);
+        ProtocolManager.instance.SendMessage(CommandCode.MAP_BOSS_COUNT_REQ, req);
     }
 
     /// <summary>
@@ -166,26 +166,26 @@ public class DungeonsProxy : Proxy
     /// </summary>
     public void GetEncounterPage(object body)
     {
-        ProtocolManager.instance.SendMessage(32050, body);
+        ProtocolManager.instance.SendMessage(CommandCode.ADVENTURE_QUERY_ALL_REQ, body);
     }
 
     public void EnterEncounter(object body)
     {
-        ProtocolManager.instance.SendMessage(32053, body);
+        ProtocolManager.instance.SendMessage(CommandCode.ENTER_ADVENTURE_REQ, body);
     }
 
     public void ResponseEncounterHelp(object body)
     {
-        ProtocolManager.instance.SendMessage(32059, body);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ADVENTURE_RESPONSE_REQ, body);
     }
 
     public void ResponseGoldenMineHelp(object body)
     {
-        ProtocolManager.instance.SendMessage(12006, body);
+        ProtocolManager.instance.SendMessage(CommandCode.GOLDEN_MINE_ENTER_REQ, body);
     }
 
     public void EnterPkHelp(object body)
     {
-        ProtocolManager.instance.SendMessage(12007, body);
+        ProtocolManager.instance.SendMessage(CommandCode.PK_MAP_ENTER_REQ, body);
     }
 }

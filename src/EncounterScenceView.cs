@@ -24,7 +24,7 @@ public class EncounterScenceView : DungeonSceneBase
 
     protected override void ClickLab(string name)
     {
-        ProtocolManager.instance.SendMessage(32058, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ADVENTURE_INVITE_REQ, null);
         SetExContent(ManagerTemplate<TipsManager>.instance.GetData(471).content);
     }
 

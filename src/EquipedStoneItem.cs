@@ -39,7 +39,7 @@ public class EquipedStoneItem : MonoBehaviour
         msg.column = ( short ) column;
         msg.cell = gemstoneCellInfo.cell;
 
-        ProtocolManager.instance.SendMessage( 15812, msg );
+        ProtocolManager.instance.SendMessage( CommandCode.LEVEL_UP_GEMSTONE_REQ, msg );
     }
 
 	private void OnClickButton(GameObject go)

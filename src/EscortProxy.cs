@@ -26,7 +26,7 @@ public class EscortProxy : Proxy
     {
         StartEscortReq req = new StartEscortReq();
         req.escort_id = escortId;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(21000, req);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.START_ESCORT_REQ, req);
     }
 
     /// <summary>
@@ -34,13 +34,13 @@ public class EscortProxy : Proxy
     /// </summary>
     internal void CommitEscort(CommitEscortReq req)
     {
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(21001, req);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.COMMIT_ESCORT_REQ, req);
     }
 
     internal void RefreshEscortCommon(short id)
     {
         RefreshDailyEscortReq req = new RefreshDailyEscortReq();
         req.id = id;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(21006, req);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.REFRESH_DAILY_ESCORT_REQ, req);
     }
 }

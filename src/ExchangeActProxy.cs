@@ -31,6 +31,6 @@ public class ExchangeActProxy : Proxy {
     }
 
     public void GetReward(object body) {
-        ProtocolManager.instance.SendMessage(15561, body);
+        ProtocolManager.instance.SendMessage(CommandCode.GOODS_ACTIVITY_COMPOSE_GOODS_REQ, body);
     }
 }

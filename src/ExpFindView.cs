@@ -112,13 +112,13 @@ public class ExpFindView : UIViewBase, IViewDataUpdate {
 	{
 		PlayerStartHangReq req = new PlayerStartHangReq();
 		req.is_hang = 1;
-		ProtocolManager.instance.SendMessage(13324, req);
+		ProtocolManager.instance.SendMessage(CommandCode.PLAYER_START_HANG_REQ, req);
 	}
 	private void OnClickBtnStop(GameObject go)
 	{
 		PlayerStartHangReq req = new PlayerStartHangReq();
 		req.is_hang = 0;
-		ProtocolManager.instance.SendMessage(13324, req);
+		ProtocolManager.instance.SendMessage(CommandCode.PLAYER_START_HANG_REQ, req);
 	}
 	private void OnClickBtn4(GameObject go)
 	{
@@ -195,6 +195,6 @@ public class ExpFindView : UIViewBase, IViewDataUpdate {
 		PlayerRewardFindBackReq reqTemp = new PlayerRewardFindBackReq();
 		reqTemp.id = 0; // 0 经验
 		reqTemp.type = (byte)type; // 0 免费 1 金币 2 钻石
-		ProtocolManager.instance.SendMessage (13307,reqTemp);
+		ProtocolManager.instance.SendMessage (CommandCode.PLAYER_REWARD_FIND_BACK_REQ,reqTemp);
 	}
 }

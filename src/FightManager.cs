@@ -537,13 +537,13 @@ public class FightManager : ManagerTemplate<FightManager>
             ManagerTemplate<PlayerManager>.instance.localMountDown();
             MountUpDownRealReq temp = new MountUpDownRealReq();
             temp.status = 0;
-            ProtocolManager.instance.SendMessage(26003, temp);
+            ProtocolManager.instance.SendMessage(CommandCode.MOUNT_UP_DOWN_REAL_REQ, temp);
         }
         else if ((ManagerTemplate<MountManager>.instance.MountInfo == null) && (ManagerTemplate<MountManager>.instance.nMountFashionRideResp != null) && (ManagerTemplate<MountManager>.instance.nMountFashionRideResp.status == 1))
         {
             ManagerTemplate<PlayerManager>.instance.localMountDown();
             OneArmBanditMountFashionRideReq temp = new OneArmBanditMountFashionRideReq();
-            ProtocolManager.Send(20062, temp);
+            ProtocolManager.Send(CommandCode.ONE_ARM_BANDIT_MOUNT_FASHION_RIDE_REQ, temp);
         }
 
         GameSkill info = ManagerTemplate<SkillManager>.instance.GetSkillInfo(skillId);
@@ -572,7 +572,7 @@ public class FightManager : ManagerTemplate<FightManager>
         useSkillreq.use_type = targetType;
         useSkillreq.argv1 = param1;
         useSkillreq.argv2 = param2;
-        ProtocolManager.instance.SendMessage(14001, useSkillreq);
+        ProtocolManager.instance.SendMessage(CommandCode.USE_SKILL_REQ, useSkillreq);
 
         MusicManager.instance.useSkillMusic(skillId);
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Confirm dialog for buying back missed rewards, for one module or for all, paid with coin or
@@ -96,7 +97,7 @@ public class FindBackComfirmPanel : MonoBehaviour
                 // Request type 1 means coin and 2 means gold; the all-module requests use the same
                 // encoding.
                 req.type = (byte) ((ViewType.coin == curType) ? 1 : 2);
-                ProtocolManager.instance.SendMessage(13307, req);
+                ProtocolManager.instance.SendMessage(CommandCode.PLAYER_REWARD_FIND_BACK_REQ, req);
             }
             else
             {
@@ -116,7 +117,7 @@ public class FindBackComfirmPanel : MonoBehaviour
                     NetProtocol.PlayerRewardFindBackReq req = new NetProtocol.PlayerRewardFindBackReq();
                     req.id = (byte)cfg.module;
                     req.type = (byte)((curType == ViewType.coinAll) ? 1 : 2);
-                    ProtocolManager.instance.SendMessage(13307, req);
+                    ProtocolManager.instance.SendMessage(CommandCode.PLAYER_REWARD_FIND_BACK_REQ, req);
                 }
                 else
                 {

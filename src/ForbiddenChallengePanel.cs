@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using NetProtocol;
 
 /// <summary>
 /// 禁地挑战面板
@@ -168,7 +169,7 @@ public class ForbiddenChallengePanel : Panel
         NetProtocol.DungeonBossOneKeyReq req = new NetProtocol.DungeonBossOneKeyReq();
         req.dungeon_id = _dungeonCfg.dungeonId;
         req.layer = _dungeonCfg.dungeonLayer;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(32077, req);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_BOSS_ONE_KEY_REQ, req);
 
         OnClickClose();
     }
@@ -185,7 +186,7 @@ public class ForbiddenChallengePanel : Panel
         req.dungeon_id = _dungeonCfg.dungeonId;
         // The layer is sent as a byte, so values above 255 wrap.
         req.dungeon_layer = (byte)_dungeonCfg.dungeonLayer;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(32001, req);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ENTER_REQ, req);
 
         ManagerTemplate<DungeonsManager>.instance.mDt = _dungeonCfg;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using Config;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using NetProtocol;
 
 public class ForbiddenItem : MonoBehaviour 
 {
@@ -56,7 +57,7 @@ public class ForbiddenItem : MonoBehaviour
             NetProtocol.DungeonEnterReq req = new NetProtocol.DungeonEnterReq();
             req.dungeon_id = data.dungeonId;
             req.dungeon_layer = (byte)data.dungeonLayer;
-            ProtocolManager.instance.SendMessage(32001, req);
+            ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ENTER_REQ, req);
 
             // The template is stored so later dungeon logic knows which tier was entered.
             ManagerTemplate<DungeonsManager>.instance.mDt = data;
@@ -114,7 +115,7 @@ public class ForbiddenItem : MonoBehaviour
 	{
 		NetProtocol.DungeonBossBuyReq req = new NetProtocol.DungeonBossBuyReq();
 		req.dungeon_id = this.data.dungeonId;
-        ProtocolManager.instance.SendMessage(32071, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_BOSS_BUY_REQ, req);
 		ManagerTemplate<UIManager>.instance.CloseUIPanel("UI/Prefab/Common/ComfirmPanel", true);
 	}
 
@@ -147,7 +148,7 @@ public class ForbiddenItem : MonoBehaviour
 
         NetProtocol.DungeonBossResetReq req = new NetProtocol.DungeonBossResetReq();
         req.dungeon = data.dungeonId;
-        ProtocolManager.instance.SendMessage(32075, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_BOSS_RESET_REQ, req);
     }
 
 
@@ -238,7 +239,7 @@ public class ForbiddenItem : MonoBehaviour
             NetProtocol.DungeonBossOneKeyReq req = new NetProtocol.DungeonBossOneKeyReq();
             req.dungeon_id = data.dungeonId;
             req.layer = (byte)data.dungeonLayer;
-            ProtocolManager.instance.SendMessage(32077, req);
+            ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_BOSS_ONE_KEY_REQ, req);
 
             ManagerTemplate<TaskManager>.instance.ActiveTaskID = 0;
         }

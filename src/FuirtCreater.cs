@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Places the fruit objects at fixed spots and remembers each fruit's spot in PlayerPrefs, with the
@@ -152,6 +153,6 @@ public class FuirtCreater : MonoBehaviour
         // out.
         yield return new WaitForSeconds(0.5f);
         NetProtocol.GuildTreeCollectReq req = new NetProtocol.GuildTreeCollectReq();
-        ProtocolManager.instance.SendMessage(40063, req);
+        ProtocolManager.instance.SendMessage(CommandCode.GUILD_TREE_COLLECT_REQ, req);
     }
 }

@@ -78,7 +78,7 @@ public class GoldThreeDayItem : MonoBehaviour {
             req.Type = cachedLuckDrawActivityType.id;
             // This is sent on every stroke frame past the threshold, not once, until SetInfo moves
             // the card out of state 1.
-            ProtocolManager.instance.SendMessage(20065, req);
+            ProtocolManager.instance.SendMessage(CommandCode.LUCK_DRAW_ACTIVITY_REQ, req);
         }
     }
     void Update()
@@ -331,7 +331,7 @@ public class GoldThreeDayPanel : UIViewBase
             req.id = (byte)cfgData.id;
             // Type 0 is the daily diamond claim; a card scratch sends the card id as Type instead.
             req.Type = 0;
-            ProtocolManager.instance.SendMessage(20065, req);
+            ProtocolManager.instance.SendMessage(CommandCode.LUCK_DRAW_ACTIVITY_REQ, req);
             StartCoroutine(PlayEffect());
         }
         else

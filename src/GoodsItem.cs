@@ -1,5 +1,6 @@
 using PrireLin.Managers;
 using UnityEngine;
+using NetProtocol;
 
 /// <summary>
 /// One row of the item-culture list on the guild tree panel; it spends a held item to grow the
@@ -40,7 +41,7 @@ public class GoodsItem : MonoBehaviour {
 			// The world position is queued before the request goes out, so the fruit fly effect
 			// has a start point once the server answers.
 			ManagerTemplate<GuildManager>.instance.fruitSeedLocalPositions.Add(transform.TransformPoint(flyingEffectStartPosition.transform.localPosition));
-			ProtocolManager.instance.SendMessage(40062, req);
+			ProtocolManager.instance.SendMessage(CommandCode.GUILD_TREE_CULTURE_REQ, req);
 		}
 		// The seed sound plays on every click, including when a check above fails and nothing is
 		// sent.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// One guild boss entry; the button shown depends on is_open, is_finish and how many is_rewarded
@@ -161,7 +162,7 @@ public class GuildBossItem : MonoBehaviour
 
     private void OnStartFight(GameObject go)
     {
-        ProtocolManager.instance.SendMessage(40051, null);
+        ProtocolManager.instance.SendMessage(CommandCode.GUILD_DUNGEON_ENTER_REQ, null);
     }
 
     private void OnStartFightGrey(GameObject go)

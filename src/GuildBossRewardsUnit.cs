@@ -1,5 +1,6 @@
 using UnityEngine;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// One row in the reward view; either the clear reward or a rank band reward.
@@ -42,7 +43,7 @@ public class GuildBossRewardsUnit : MonoBehaviour
         req.cfg_id = (byte)_cfgId;
 		req.type = _rewardsType;
         (PureMVC.Patterns.Facade.Instance.RetrieveProxy(GuildProxy.NAME) as GuildProxy).isWaitingBossRewardResp = true;
-		ProtocolManager.instance.SendMessage(40059, req);
+		ProtocolManager.instance.SendMessage(CommandCode.GUILD_REWARD_REQ, req);
     }
 
     public void UpdateContent(int id, Config.GuildDungeonRewardItem item, bool isFinished)

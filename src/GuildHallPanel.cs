@@ -185,7 +185,7 @@ public class GuildHallPanel : MonoBehaviour
             return;
         }
         NetProtocol.GuildDungeonEnterReq r = new NetProtocol.GuildDungeonEnterReq();
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40051, r);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_DUNGEON_ENTER_REQ, r);
     }
 
     /// <summary>

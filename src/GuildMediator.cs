@@ -353,7 +353,7 @@ public class GuildMediator : Mediator
                 GuildStorageDonateReq req = new GuildStorageDonateReq();
                 req.id = (int)_selectGoodsInv.miteminfo.id;
                 // Sent directly via the protocol manager rather than through GuildProxy.
-                PrireLin.Managers.ProtocolManager.instance.SendMessage(40080, req);
+                PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_STORAGE_DONATE_REQ, req);
                 ManagerTemplate<UIManager>.instance.CloseTips();
                 break;
         }

@@ -53,13 +53,13 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
     /// </summary>
     public void GetDonateLogList() { 
         // Null body: the request carries only the id; the reply goes out as GET_GUILD_DONATE_LOG.
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40021,null);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_DONATE_DAY_LIST_REQ,null);
     }
     /// <summary>
     /// 获取公会事件记录列表
     /// </summary>
     public void GetEventLogList() { 
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40011,null);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.EVEN_LIST_REQ,null);
     }
     public void GetGuildStorageInfo() {
         // No request without a guild; storage contents are fetched once and then kept until
@@ -75,13 +75,13 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
     public void ExchangeGuildStorageItem(long itemId) {
         // The id is narrowed to int for this request, so ids above int range wrap; discard sends
         // the full long.
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40068,new GuildStorageBuyReq{id=(int)itemId});
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_STORAGE_BUY_REQ,new GuildStorageBuyReq{id=(int)itemId});
     }
     public void DiscardGuildStorageItem(long itemId) {
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40069,new GuildStorageDiscardReq{id=itemId});
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_STORAGE_DISCARD_REQ,new GuildStorageDiscardReq{id=itemId});
     }
     public void GetGuildStorageInfoForce() {
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40067,new GuildStorageInfoReq());
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_STORAGE_INFO_REQ,new GuildStorageInfoReq());
     }
     void OnGetGuildEventLogList(params object[] args) {
         EvenListResp resp=args[1] as EvenListResp;
@@ -127,7 +127,7 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         // The listener is added per call and removed on the first reply, so two quick creates add
         // it twice while one reply removes only once.
         PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.GUILD_CREATE_RESP, OnCreateGuildComp);
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40003, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_CREATE_REQ, body);
     }
 
     void OnCreateGuildComp(params object[] args)
@@ -142,11 +142,11 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
     public void GetApplyableGuildList(int page) {
         GuildListReq body = new GuildListReq();
         body.page = (short)page;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40000, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_LIST_REQ, body);
 		// The applied-guild list is fetched alongside the first page only, while no page has been
 		// cached yet.
 		if(guildListPageInfoDict.Count==0){
-			PrireLin.Managers.ProtocolManager.instance.SendMessage(40016,null);
+			PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_INVOTE_LIST_FOR_PLAYER_REQ,null);
 		}
     }
     void OnGetGuildListComp(params object[] args) {
@@ -190,24 +190,24 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
     {
         GuildInvoteReq body = new GuildInvoteReq();
         body.gid = id;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40009, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_INVOTE_REQ, body);
     }
 
 	public void ExitGuild(){
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40004,null);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_QUIT_REQ,null);
     }
 
     public void EditGuildNotice(string notice)
     {
         GuildNoticeChangeReq body = new GuildNoticeChangeReq();
         body.notice = notice;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40017, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_NOTICE_CHANGE_REQ, body);
     }
 	
 	public void GetInfoBangPai(long id){
 		GuildGetInfoReq bd=new GuildGetInfoReq();
 		bd.guildid=id;
-		PrireLin.Managers.ProtocolManager.instance.SendMessage(40020,bd);
+		PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_GET_INFO_REQ,bd);
 	}
 	
     internal void ApplyReject(object p)
@@ -217,7 +217,7 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         // The caller must pass a long[]; any other type throws on the cast. Type 3 rejects, type 2
         // passes.
         body.pids = (long[])p;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40007, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.MEMBER_MANAGE_REQ, body);
     }
 
     internal void ApplyPass(object p)
@@ -225,7 +225,7 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         MemberManageReq body = new MemberManageReq();
         body.type = 2;
         body.pids = (long[])p;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40007, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.MEMBER_MANAGE_REQ, body);
     }
     internal void AppointPlayer(object p)
     {
@@ -234,11 +234,11 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         MemberEditObj obj = p as MemberEditObj;
         body.type = obj.type;
         body.pids = obj.ids.ToArray();
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40007, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.MEMBER_MANAGE_REQ, body);
     }
     public void GetMemberPlayerList()
     {
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40001,null);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.MEMBER_LIST_REQ,null);
     }
     void OnGetMemberPlayerComp(params object[] args)
     {
@@ -258,7 +258,7 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         // 40005 is already registered in OnRegister; adding the same handler again is ignored, so
         // one copy stays registered.
         PrireLin.Managers.ProtocolManager.instance.AddProtocolListent(CommandCode.DONATE_CURRENCY_RESP, OnDonateComp);
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40005, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.DONATE_CURRENCY_REQ, body);
     }
 
     void OnDonateComp(params object[] args)
@@ -290,7 +290,7 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
     {
         GuildManageReq body = new GuildManageReq();
         body.type = 1;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40006, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_MANAGE_REQ, body);
     }
 
     public void Donate(DonateOBJ donateObj)
@@ -299,12 +299,12 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         body.amount = donateObj.count;
         body.type = (byte)donateObj.type;
         
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40005, body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.DONATE_CURRENCY_REQ, body);
     }
 
     public void GetManorListInfo()
     {
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40040, null);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_MANOR_INFO_REQ, null);
     }
 
     void OnGetManorInfoListComp(params object[] args)
@@ -320,22 +320,22 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         // Manor id is narrowed to short.
         req.manor_id = (short)obj.manorID;
         req.price = obj.price;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40041,req);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_MANOR_APPLY_REQ,req);
     }
     public void GotoGuildArea() { 
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40046,null);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.ENTER_MANOR_REQ,null);
     }
     /// <summary>
     /// 领取boss奖励
     /// </summary>
     public void GetGuildAreaBoss() {
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40043,null);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_MANOR_BOSS_REQ,null);
     }
     /// <summary>
     /// 领取每日福利
     /// </summary>
     public void GetGuildAreaGift() {
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40042,null);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_MANOR_AWARD_REQ,null);
     }
     /// <summary>
     /// 本公会请愿
@@ -345,7 +345,7 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         // config is shown, or nothing when no config exists.
         if (ManagerTemplate<PlayerManager>.instance.CheckOwnFunction((int)PlayerManager.FunctionID.Society))
         {
-            PrireLin.Managers.ProtocolManager.instance.SendMessage(40014,body);
+            PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.PETITION_PLAYER_REQ,body);
         }
         else
         {
@@ -357,13 +357,13 @@ public class GuildProxy : PureMVC.Patterns.Proxy {
         }
     }
     public void GuildPetitonComp(object body){
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40010,body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.RESPONSE_PETITION_REQ,body);
     }
     /// <summary>
     /// 自动申请入会
     /// </summary>
     public void GuildAutoApply(object body) {
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(40057,body);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.OPEN_CHECK_REQ,body);
     }
 }
 /// <summary>

@@ -53,7 +53,7 @@ public class GuildShop : MonoBehaviour {
                         // The count is narrowed to short for the request.
                         p.num = (short)ShopItemEvent.num;
 
-                        PrireLin.Managers.ProtocolManager.instance.SendMessage(40050, p);
+                        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GUILD_SHOP_BUY_REQ, p);
 
                         // The balance label is refreshed at 1s and again at 3s instead of waiting
                         // for a reply, so a slow server response can still leave a stale figure.

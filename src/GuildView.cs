@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Guild main panel; each toggle lazily loads its page under ViewCon on first selection and
@@ -92,7 +93,7 @@ public class GuildView : Panel
     void ReqAdventrueInfo()
     {
         NetProtocol.AdventureQueryAllReq r = new NetProtocol.AdventureQueryAllReq();
-        ProtocolManager.instance.SendMessage(32050, r);
+        ProtocolManager.instance.SendMessage(CommandCode.ADVENTURE_QUERY_ALL_REQ, r);
     }
 
     void UpdateAllShine()

@@ -283,7 +283,7 @@ public class GuildWarView : MonoBehaviour
             if (data != null)
             {
                 // The chest request is sent only if the owned manor id resolves to area config.
-                ProtocolManager.instance.SendMessage(40046, null);
+                ProtocolManager.instance.SendMessage(CommandCode.ENTER_MANOR_REQ, null);
             }
         }
         else

@@ -160,7 +160,7 @@ public class HeadImageView : UIViewBase
     {
         IsShowLocationReq req = new IsShowLocationReq();
         req.is_show = 0;
-        ProtocolManager.instance.SendMessage(13388, req);
+        ProtocolManager.instance.SendMessage(CommandCode.IS_SHOW_LOCATION_REQ, req);
         txtAddress.text = OTManager.Get(hideLocationOT);
         btnHide.gameObject.SetActive(false);
         btnShow.gameObject.SetActive(true);
@@ -175,7 +175,7 @@ public class HeadImageView : UIViewBase
         PlayerAllInfo info = targetPlayerInfo;
         IsShowLocationReq req = new IsShowLocationReq();
         req.is_show = 1;
-        ProtocolManager.instance.SendMessage(13388, req);
+        ProtocolManager.instance.SendMessage(CommandCode.IS_SHOW_LOCATION_REQ, req);
         btnHide.gameObject.SetActive(true);
         btnShow.gameObject.SetActive(false);
     }
@@ -312,7 +312,7 @@ public class HeadImageView : UIViewBase
     {
         SetIconUrlReq req = new SetIconUrlReq();
         req.icon_url = url;
-        ProtocolManager.instance.SendMessage(13332, req);
+        ProtocolManager.instance.SendMessage(CommandCode.SET_ICON_URL_REQ, req);
 		PlayerManager.me.icon_url = url;
     }
 

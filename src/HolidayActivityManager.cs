@@ -21,7 +21,7 @@ public class HolidayActivityManager : ManagerTemplate<HolidayActivityManager>
 
     public void FirstLoad(params object[] args)
     {
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(20023, null);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.ACTIVITY_ONLINE_TIME_REWARD_REQ, null);
     }
 
     void _onlineActivityResponse(params object[] args)

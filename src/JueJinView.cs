@@ -1,5 +1,6 @@
 using PrireLin.Managers;
 using UnityEngine;
+using NetProtocol;
 
 /// <summary>
 /// Mining dungeon view that adds up coin gains reported by the player manager and shows the running
@@ -45,7 +46,7 @@ public class JueJinView : DungeonSceneBase
             return;
         }
 
-        ProtocolManager.instance.SendMessage(32069, null);
+        ProtocolManager.instance.SendMessage(CommandCode.NEXT_WAVE_MON_REQ, null);
 
         // The warning names the wave after the current one, for example wave 4 when cur is 3.
         if (isCanGetNextMonster())

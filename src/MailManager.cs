@@ -69,7 +69,7 @@ public class MailManager : ManagerTemplate<MailManager>
 		MailListReq req = new MailListReq();
 		req.type = 0;
 		req.page = page;
-        ProtocolManager.instance.SendMessage(44000, req);
+        ProtocolManager.instance.SendMessage(CommandCode.MAIL_LIST_REQ, req);
 	}
 	
 	private void ReceivedNewMail(params object[] args)

@@ -21,17 +21,17 @@ public class MailProxy : Proxy
 
     public void openMail(MailReadReq res)
     {
-        ProtocolManager.instance.SendMessage(44001, res);
+        ProtocolManager.instance.SendMessage(CommandCode.MAIL_READ_REQ, res);
     }
 
     public void deleteMail(MailDeleteReq res)
     {
-        ProtocolManager.instance.SendMessage(44002, res);
+        ProtocolManager.instance.SendMessage(CommandCode.MAIL_DELETE_REQ, res);
     }
 
     public void getAttachment(BatchMailGetattachmentReq res)
     {
-        ProtocolManager.instance.SendMessage(44005, res);
+        ProtocolManager.instance.SendMessage(CommandCode.BATCH_MAIL_GETATTACHMENT_REQ, res);
     }
 
     /// <summary>
@@ -42,6 +42,6 @@ public class MailProxy : Proxy
     {
         MailReadReq res = new MailReadReq();
         res.mail_id = id;
-        ProtocolManager.instance.SendMessage(44001, res);
+        ProtocolManager.instance.SendMessage(CommandCode.MAIL_READ_REQ, res);
     }
 }

@@ -221,7 +221,7 @@ public class MallManager : ManagerTemplate<MallManager>
 		ProbabilityShopInfoReq infoReq = new ProbabilityShopInfoReq();
 		// The type is narrowed to short for the request.
 		infoReq.type = (short)type;
-		ProtocolManager.instance.SendMessage(46021, infoReq);
+		ProtocolManager.instance.SendMessage(CommandCode.PROBABILITY_SHOP_INFO_REQ, infoReq);
 	}
 		
 	public List<ProbabilityShopInfo> GetProbabilityShopItemListInfo(int type)
@@ -257,7 +257,7 @@ public class MallManager : ManagerTemplate<MallManager>
 	{
 		ProbabilityShopInfoReq infoReq = new ProbabilityShopInfoReq();
 		infoReq.type = 1;
-        ProtocolManager.instance.SendMessage(46021, infoReq);
+        ProtocolManager.instance.SendMessage(CommandCode.PROBABILITY_SHOP_INFO_REQ, infoReq);
 	}
 
     public void BuyDungeonPointMallItem(long shopid)
@@ -265,19 +265,19 @@ public class MallManager : ManagerTemplate<MallManager>
         ProbabilityShopBuyReq buyReq = new ProbabilityShopBuyReq();
         // shopid is narrowed to int for the request.
         buyReq.shopid = (int)shopid;
-        ProtocolManager.instance.SendMessage(46023, buyReq);
+        ProtocolManager.instance.SendMessage(CommandCode.PROBABILITY_SHOP_BUY_REQ, buyReq);
     }
 
 	public void BuyAllMallItem( BuyShopGoodsReq req )
 	{
-		ProtocolManager.instance.SendMessage (46025, req);
+		ProtocolManager.instance.SendMessage (CommandCode.BUY_SHOP_GOODS_REQ, req);
 	}
 
     public void RefreshDungeonShopInfo()
     {
         ProbabilityShopRefreshReq refreshReq = new ProbabilityShopRefreshReq();
         refreshReq.type = 1;
-        ProtocolManager.instance.SendMessage(46022, refreshReq);
+        ProtocolManager.instance.SendMessage(CommandCode.PROBABILITY_SHOP_REFRESH_REQ, refreshReq);
     }
 
 	public void RefreshAllComShopInfo( int id )
@@ -285,7 +285,7 @@ public class MallManager : ManagerTemplate<MallManager>
 
 		RefreshShopReq refreshReq = new RefreshShopReq();
 		refreshReq.shop_id = id ;
-		ProtocolManager.instance.SendMessage(46026, refreshReq);
+		ProtocolManager.instance.SendMessage(CommandCode.REFRESH_SHOP_REQ, refreshReq);
 	}
 
     public string GetMalLDesc(int mallType)
@@ -319,7 +319,7 @@ public class MallManager : ManagerTemplate<MallManager>
 
 	void OnSceneLoaded(params object[] args)
 	{
-		SocketManager.instance.SendMessage(46010, null);		
+		SocketManager.instance.SendMessage(CommandCode.LEVEL_SALE_LIST_REQ, null);		
 	}
 
 	void OnMallChangeResp(params object[] args)

@@ -17,13 +17,13 @@ public class MallProxy : Proxy
     {
         MallShoplistReq req = new MallShoplistReq();
         req.type = (byte)type;
-        // 46000 and the other numbers below are message ids passed to SocketManager.
-        SocketManager.instance.SendMessage(46000, req);
+        // MALL_SHOPLIST_REQ and the other codes below are message ids passed to SocketManager.
+        SocketManager.instance.SendMessage(CommandCode.MALL_SHOPLIST_REQ, req);
     }
 
     public void MallBuyReq(MallBuyshopReq req)
     {
-        SocketManager.instance.SendMessage(46001, req);
+        SocketManager.instance.SendMessage(CommandCode.MALL_BUYSHOP_REQ, req);
     }
 
     public override void OnRegister()
@@ -32,11 +32,11 @@ public class MallProxy : Proxy
 
     internal void LevelGoodsBuyReq(LevelSaleBuyReq levelSaleBuyReq)
     {
-        SocketManager.instance.SendMessage(46011, levelSaleBuyReq);
+        SocketManager.instance.SendMessage(CommandCode.LEVEL_SALE_BUY_REQ, levelSaleBuyReq);
     }
 
 	internal void QuickBuyReq(QuickBuyReq quickBuyReq)
 	{
-		SocketManager.instance.SendMessage (46020, quickBuyReq);
+		SocketManager.instance.SendMessage (CommandCode.QUICK_BUY_REQ, quickBuyReq);
 	}
 }

@@ -163,7 +163,7 @@ public class ManekiNekoPanel : UIViewBase {
             return;
         }
         var request = new WheelGoldBuyPlayReq();
-        ProtocolManager.instance.SendMessage(20075, request);
+        ProtocolManager.instance.SendMessage(CommandCode.WHEEL_GOLD_BUY_PLAY_REQ, request);
         // The balance drops on screen before the server replies. The mask blocks further clicks
         // until the claim response clears it.
         _remainUnBindDiamondDescLabel.text = SimpleCalculator.FormatNum_Tenthousand(PlayerManager.me.gold - _currentWheelGoldCfg.lv, "f2");
@@ -255,7 +255,7 @@ public class ManekiNekoPanel : UIViewBase {
 
     private void SendGetRewardMessage() {
         var request = new WheelGoldBuyRewardReq();
-        ProtocolManager.instance.SendMessage(20076, request);
+        ProtocolManager.instance.SendMessage(CommandCode.WHEEL_GOLD_BUY_REWARD_REQ, request);
     }
 
     private void UnlockAfterFailedPlay() {

@@ -142,7 +142,7 @@ public class MapChestManager : ManagerTemplate<MapChestManager>
     public void CancelOpenChest()
     {
         MapContendChestCancelReq cancelMessage = new MapContendChestCancelReq();
-        ProtocolManager.instance.SendMessage(12702, cancelMessage);
+        ProtocolManager.instance.SendMessage(CommandCode.MAP_CONTEND_CHEST_CANCEL_REQ, cancelMessage);
     }
 
     /// <summary>
@@ -192,7 +192,7 @@ public class MapChestManager : ManagerTemplate<MapChestManager>
     {
         MapContendChestReq rq = new MapContendChestReq();
         rq.chest_id = CurOpenChestData.id;
-        ProtocolManager.instance.SendMessage(12701, rq);
+        ProtocolManager.instance.SendMessage(CommandCode.MAP_CONTEND_CHEST_REQ, rq);
     }
 
     void OnOpenChestResp(params object[] args)

@@ -436,7 +436,7 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
 
                 MapPickupGoodsReq req = new MapPickupGoodsReq();
                 req.auto_ids = assignArray;
-                ProtocolManager.instance.SendMessage(12105, req);
+                ProtocolManager.instance.SendMessage(CommandCode.MAP_PICKUP_GOODS_REQ, req);
                 EventManager.instance.DispatchEvent(MapItemManager.instance, "TOWN_AUTOPICK_TRIGGER");
             }
         }
@@ -489,7 +489,7 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
         {
             MapPickupGoodsReq req = new MapPickupGoodsReq();
             req.auto_ids = ids.ToArray();
-            ProtocolManager.instance.SendMessage(12105, req);
+            ProtocolManager.instance.SendMessage(CommandCode.MAP_PICKUP_GOODS_REQ, req);
         }
     }
 

@@ -45,7 +45,7 @@ public class MedalProxy : Proxy
 	internal void GetMedalReq ()
 	{
         // The claim request carries no body; the server takes the player from the session.
-        SocketManager.instance.SendMessage(15700, null);
+        SocketManager.instance.SendMessage(CommandCode.GOODS_GET_GUILD_MEDAL_REQ, null);
 
 	}
 
@@ -54,6 +54,6 @@ public class MedalProxy : Proxy
         NetProtocol.GoodsMedalUpgradeReq req = new NetProtocol.GoodsMedalUpgradeReq();
 		// medal_id is the item instance id of the owned medal, not its goods id.
 		req.medal_id = medalID;
-        SocketManager.instance.SendMessage(15701,req);
+        SocketManager.instance.SendMessage(CommandCode.GOODS_MEDAL_UPGRADE_REQ,req);
 	}
 }

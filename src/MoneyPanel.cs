@@ -62,7 +62,7 @@ public class MoneyPanel : Panel
 
             NetProtocol.RedEnvelopeReq nReq = new NetProtocol.RedEnvelopeReq();
             nReq.id = nRespItemList[0].id;
-            ProtocolManager.instance.SendMessage(20047, nReq);
+            ProtocolManager.instance.SendMessage(CommandCode.RED_ENVELOPE_REQ, nReq);
 
             // When this is the last envelope, closing is scheduled at once instead of waiting for
             // the claim reply.

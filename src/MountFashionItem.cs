@@ -62,7 +62,7 @@ public class MountFashionItem : MonoBehaviour
 				//幻化
 				MountChangeFashionReq fashionChange = new MountChangeFashionReq();
 				fashionChange.id = infoCfg.id;
-				PrireLin.Managers.ProtocolManager.instance.SendMessage(26022, fashionChange);
+				PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.MOUNT_CHANGE_FASHION_REQ, fashionChange);
 				break;
 			case WingFashionItem.activeType.huoqu:
 			case WingFashionItem.activeType.jihuo:
@@ -73,7 +73,7 @@ public class MountFashionItem : MonoBehaviour
 				// Id 0 sends a request to take the current outfit off.
 				MountChangeFashionReq fashionChange1 = new MountChangeFashionReq();
 				fashionChange1.id = 0;
-				PrireLin.Managers.ProtocolManager.instance.SendMessage(26022, fashionChange1);
+				PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.MOUNT_CHANGE_FASHION_REQ, fashionChange1);
 				break;
 		}
 

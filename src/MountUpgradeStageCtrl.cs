@@ -78,7 +78,7 @@ public class MountUpgradeStageCtrl : MonoBehaviour
         
         // The request carries no fields; the target stage comes from the mount's current state.
         MountUpstageReq req = new MountUpstageReq();
-        ProtocolManager.instance.SendMessage(26024, req);
+        ProtocolManager.instance.SendMessage(CommandCode.MOUNT_UPSTAGE_REQ, req);
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Pet brain: once a second it either keeps its current target, finds the nearest monster or falls
@@ -292,7 +293,7 @@ public class MyPetManager : MonoBehaviour
         req.use_type = (byte)targetType;
         req.argv1 = targetId;
         req.argv2 = 0;
-        ProtocolManager.instance.SendMessage(14001, req);
+        ProtocolManager.instance.SendMessage(CommandCode.USE_SKILL_REQ, req);
     }
 
     public void FightResp(NetProtocol.UseSkillResp rs)
@@ -433,7 +434,7 @@ public class MyPetManager : MonoBehaviour
         prot.dir = (byte)3;
         prot.pos_x = (short)toPos.x;
         prot.pos_y = (short)toPos.y;
-        ProtocolManager.instance.SendMessage(12303, prot);
+        ProtocolManager.instance.SendMessage(CommandCode.MAP_PET_WALK_REQ, prot);
 
         if (_myPetVo == null)
         {

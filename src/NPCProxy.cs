@@ -23,6 +23,6 @@ public class NPCProxy : Proxy
 	/// </summary>
 	public void PushProtal(MapNpcTransferReq reg)
 	{
-		ProtocolManager.instance.SendMessage(12501, reg);
+		ProtocolManager.instance.SendMessage(CommandCode.MAP_NPC_TRANSFER_REQ, reg);
 	}
 }

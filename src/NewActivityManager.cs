@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PrireLin.Managers;
+using NetProtocol;
 
 public partial class NewActivityManager : ManagerTemplate<NewActivityManager> {
 	//活动项的内存内容 连接到的是底层的数据.但是确是维护在新活动管理器里面.
@@ -477,7 +478,7 @@ public partial class NewActivityManager : ManagerTemplate<NewActivityManager> {
     public void InvestGold(int gold) {
         NetProtocol.OpenServerInvestReq req = new NetProtocol.OpenServerInvestReq();
         req.num = gold;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(20035, req);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.OPEN_SERVER_INVEST_REQ, req);
     }
 
     public void UpdateInvestView() {

@@ -16,7 +16,7 @@ public class NewCampWarPanel : MonoBehaviour {
     void OnEnable()
     {
         // args[1] of the reply carries the CampBattleTimeResp.
-        ProtocolManager.instance.SendMessage(18006, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CAMP_BATTLE_TIME_REQ, null);
         ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_TIME_RESP, CampWarTime);
         
     }

@@ -116,20 +116,20 @@ public class NewMountFashionPanel : UIViewBase {
 		void OnClickBtnLvUp(GameObject go){
 			MountFashionUplvReq req = new MountFashionUplvReq();
 			req.id = infoCfg.id;
-			ProtocolManager.instance.SendMessage(26025, req);
+			ProtocolManager.instance.SendMessage(CommandCode.MOUNT_FASHION_UPLV_REQ, req);
 		}
 
 		void OnClickBtnCancle(GameObject go){
 			MountChangeFashionReq req = new MountChangeFashionReq();
 			// An id of 0 takes off the current look; any other id puts that look on.
 			req.id = 0;
-			ProtocolManager.instance.SendMessage(26022, req);
+			ProtocolManager.instance.SendMessage(CommandCode.MOUNT_CHANGE_FASHION_REQ, req);
 		}
 
 		void OnClickBtnHuanHua(GameObject go){
 			MountChangeFashionReq req = new MountChangeFashionReq();
 			req.id = infoCfg.id;
-			ProtocolManager.instance.SendMessage(26022, req);
+			ProtocolManager.instance.SendMessage(CommandCode.MOUNT_CHANGE_FASHION_REQ, req);
 		}
 
 		void OnClickBtnActive(GameObject go){
@@ -300,7 +300,7 @@ public class NewMountFashionPanel : UIViewBase {
 			var req = new MountActiveFashionReq();
 			req.id = infoCfg.id;
 			req.index = index;
-			ProtocolManager.instance.SendMessage(26023, req);
+			ProtocolManager.instance.SendMessage(CommandCode.MOUNT_ACTIVE_FASHION_REQ, req);
 		}
 
 		void OnClickWear(GameObject go) {
@@ -312,7 +312,7 @@ public class NewMountFashionPanel : UIViewBase {
 			}
 			var req = new MountChangeFashionReq();
 			req.id = id;
-			ProtocolManager.instance.SendMessage(26022, req);
+			ProtocolManager.instance.SendMessage(CommandCode.MOUNT_CHANGE_FASHION_REQ, req);
 		}
 
 		void OnEnable() {

@@ -36,11 +36,11 @@ public class NewVitalityProxy : Proxy
 
 	public void openvitality(PlayerLivenessDataReq res)
 	{
-		PrireLin.Managers.ProtocolManager.instance.SendMessage(13083, res);
+		PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.PLAYER_LIVENESS_DATA_REQ, res);
 	}
 
 	public void VitalityReward(PlayerLivenessRewardReq req)
 	{
-		PrireLin.Managers.ProtocolManager.instance.SendMessage(13084, req);
+		PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.PLAYER_LIVENESS_REWARD_REQ, req);
 	}
 }

@@ -99,7 +99,7 @@ public class NewbieGuideManager : ManagerTemplate<NewbieGuideManager>
         PlayerNewRecordReq req = new PlayerNewRecordReq();
         req.flag = 1;
         req.indexString = name;
-        ProtocolManager.instance.SendMessage(13080, req);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_NEW_RECORD_REQ, req);
 
         mNewGuideOverList[name] = true;
         return false;
@@ -213,7 +213,7 @@ public class NewbieGuideManager : ManagerTemplate<NewbieGuideManager>
         PlayerNewRecordReq req = new PlayerNewRecordReq();
         req.flag = 1;
         req.indexString = name;
-        ProtocolManager.instance.SendMessage(13080, req);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_NEW_RECORD_REQ, req);
 
         mNewGuideOverList[name] = true;
         ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/NewbieGuide/NewbieGuidePanel", false, string.Empty, 0, null, 100, false);

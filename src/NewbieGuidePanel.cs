@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PrireLin.Managers;
 using UnityEngine;
 using Config;
+using NetProtocol;
 
 /// <summary>
 /// Tutorial overlay: a cut-out mask over a target area, a pointer beside it, a frame sized to the
@@ -161,7 +162,7 @@ public class NewbieGuidePanel : Panel
         serverAction.flag = 1;
         serverAction.indexString = name;
 
-        ProtocolManager.instance.SendMessage(13080, serverAction);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_NEW_RECORD_REQ, serverAction);
     }
 
     /// <summary>

@@ -27,10 +27,10 @@ public class OnlineGiftProxy : Proxy {
     public void GetPanelInfo() {
         // 20022 is both the query request and its response. 20023 claims the reward and is not
         // listened to here.
-        ProtocolManager.instance.SendMessage(20022, null);
+        ProtocolManager.instance.SendMessage(CommandCode.ACTIVITY_ONLINE_TIME_QUERY_REQ, null);
     }
 
     public void GetReward() {
-        ProtocolManager.instance.SendMessage(20023, null);
+        ProtocolManager.instance.SendMessage(CommandCode.ACTIVITY_ONLINE_TIME_REWARD_REQ, null);
     }
 }

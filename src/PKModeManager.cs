@@ -38,7 +38,7 @@ public class PKModeManager : ManagerTemplate<PKModeManager>
 
     private void ReqPKModeList(params object[] args)
     {
-        ProtocolManager.instance.SendMessage(13011, null);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_MODE_LIST_REQ, null);
     }
 
     private void _OnGetPKModeList(params object[] args)

@@ -324,7 +324,7 @@ public class PageCreateChar : MonoBehaviour
     {
         RandomNameReq data = new RandomNameReq();
         data.sex = msex;
-        ProtocolManager.instance.SendMessage(10002, data);
+        ProtocolManager.instance.SendMessage(CommandCode.RANDOM_NAME_REQ, data);
         ProtocolManager.instance.AddProtocolListent(CommandCode.RANDOM_NAME_RESP, OnGetRandomNameComp);
     }
 

@@ -154,7 +154,7 @@ public class PartyMenberInfoPanel : MonoBehaviour
             return;
 
         NetProtocol.PlayerQuitTeamReq info = new NetProtocol.PlayerQuitTeamReq();
-        ProtocolManager.instance.SendMessage(13031, info);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_QUIT_TEAM_REQ, info);
     }
 
     /// <summary>
@@ -259,7 +259,7 @@ public class PartyMenberInfoPanel : MonoBehaviour
 		}
 
         // Message 13401 serves both invite kinds: type 2 is world, type 1 guild.
-        ProtocolManager.instance.SendMessage(13401, new DungeonTeamInviteReq() { type = 2 });
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_TEAM_INVITE_REQ, new DungeonTeamInviteReq() { type = 2 });
         TipsManager.ShowTip(("已向世界玩家发起邀请！"));
         ManagerTemplate<PartyManager>.instance.AddCd(10L, 10);
         Facade.Instance.SendNotification("CHAT_TEAM", SendChatMSG.ChatType.none);
@@ -291,7 +291,7 @@ public class PartyMenberInfoPanel : MonoBehaviour
 		}
 
         var req = new DungeonTeamInviteReq() { type = 1 };
-        ProtocolManager.instance.SendMessage(13401, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_TEAM_INVITE_REQ, req);
         TipsManager.ShowTip(("已向公会玩家发起邀请！"));
         ManagerTemplate<PartyManager>.instance.AddCd(11L, 10);
 		Facade.Instance.SendNotification("CHAT_TEAM", SendChatMSG.ChatType.Guild);
@@ -314,7 +314,7 @@ public class PartyMenberInfoPanel : MonoBehaviour
             else
             {
 			    TipsManager.ShowTip(5702);
-				ProtocolManager.instance.SendMessage(13404, new DungeonTeamRequestStartReq());
+				ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_TEAM_REQUEST_START_REQ, new DungeonTeamRequestStartReq());
                 _alreadyClickStart = true;
 			    Invoke("ResetStartState", 10);
             }
@@ -354,7 +354,7 @@ public class PartyMenberInfoPanel : MonoBehaviour
             return;
         }
 
-		ProtocolManager.instance.SendMessage(13403, new DungeonTeamStartReq());
+		ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_TEAM_START_REQ, new DungeonTeamStartReq());
         // Runs right after the start request, with no wait for the server reply.
         ManagerTemplate<TaskManager>.instance.ActiveTaskID = 0;
 	}
@@ -386,7 +386,7 @@ public class PartyMenberInfoPanel : MonoBehaviour
         {
             PlayerCreateTeamReq info = new PlayerCreateTeamReq();
             info.dungeon = _targetDungeonId;
-            ProtocolManager.instance.SendMessage(13024, info);
+            ProtocolManager.instance.SendMessage(CommandCode.PLAYER_CREATE_TEAM_REQ, info);
         }
         else
         {
@@ -496,7 +496,7 @@ public class PartyMenberInfoPanel : MonoBehaviour
         {
             DungeonTeamChangeDungeonReq req = new DungeonTeamChangeDungeonReq();
             req.dungeon = dungeonId;
-            ProtocolManager.instance.SendMessage(13405, req);
+            ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_TEAM_CHANGE_DUNGEON_REQ, req);
         }
 
 		// Must be set before SendCreateTeamMessage, which reads it as the new team's dungeon.

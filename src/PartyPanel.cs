@@ -178,7 +178,7 @@ public class PartyPanel : Panel
             {
                 PlayerCreateTeamReq info = new PlayerCreateTeamReq();
                 info.dungeon = dungeonId;
-                ProtocolManager.instance.SendMessage(13024, info);
+                ProtocolManager.instance.SendMessage(CommandCode.PLAYER_CREATE_TEAM_REQ, info);
             }
             else
             {

@@ -242,7 +242,7 @@ public class PartyRecruitPanel : MonoBehaviour
         req.dungeons = GetDungeonIdsByIndex(req.index);
         // Message 13400 is also sent by RefreshTeamInfo and _OnClickMenu, so keep the three
         // requests in step.
-        ProtocolManager.instance.SendMessage(13400, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_TEAM_INFO_REQ, req);
     }
 
     private void OnClickCreateParty(UnityEngine.GameObject go)
@@ -291,7 +291,7 @@ public class PartyRecruitPanel : MonoBehaviour
         req.index = (short)_currentSelectDungeonIndex;
         req.dungeons = GetDungeonIdsByIndex(req.index);
 
-        ProtocolManager.instance.SendMessage(13400, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_TEAM_INFO_REQ, req);
     }
 
     private void ResetRefreshFlag()
@@ -398,7 +398,7 @@ public class PartyRecruitPanel : MonoBehaviour
             req.index = (short)_currentSelectDungeonData.Index;
             req.dungeons = GetDungeonIdsByIndex(req.index);
 
-            ProtocolManager.instance.SendMessage(13400, req);
+            ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_TEAM_INFO_REQ, req);
 
             TeamInfoUpdate(ManagerTemplate<PartyManager>.instance.GetDungeonTeamInfosByDungeonIndex(_currentSelectDungeonData.DungeonId));
         }

@@ -64,7 +64,7 @@ public class PersonalDungeonItem : MonoBehaviour
  		NetProtocol.DungeonEnterReq msg = new NetProtocol.DungeonEnterReq();
         msg.dungeon_id = template.dungeonId;
         msg.dungeon_layer = (short)template.dungeonLayer;
-        ProtocolManager.instance.SendMessage(32001, msg);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ENTER_REQ, msg);
 
  	}
 

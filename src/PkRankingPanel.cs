@@ -109,7 +109,7 @@ public class PkRankingPanel : Panel
 
             ManagerTemplate<UIManager>.instance.CloseUIPanel(this);
 
-            ProtocolManager.instance.SendMessage(32021, null);
+            ProtocolManager.instance.SendMessage(CommandCode.QUIT_BOSS_MAP_REQ, null);
             _beenSendQuite = true;
         }
     }
@@ -119,7 +119,7 @@ public class PkRankingPanel : Panel
         // Closing the panel any other way still tells the server the player is leaving.
         if (_beenSendQuite) return;
 
-        ProtocolManager.instance.SendMessage(32021, null);
+        ProtocolManager.instance.SendMessage(CommandCode.QUIT_BOSS_MAP_REQ, null);
     }
 
     public static void ReOpenRankingPanel()

@@ -298,7 +298,7 @@ public class PlayerInteractionView : Panel
             req.player_id = myplayerinfo.id;
             TipsManager.ShowTip(1001007);
             // Sent straight through ProtocolManager with message id 41000, after the tip is shown.
-            ProtocolManager.instance.SendMessage(41000, req);
+            ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_REQUEST_REQ, req);
             OnClickbtnClose(null);
         }
 

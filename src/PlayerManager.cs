@@ -444,7 +444,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
         ((INotifier)Facade.Instance).SendNotification("LOADING_UPDATE_LOAD_STATIC", data);
 
 
-        ProtocolManager.instance.SendMessage(13001, null);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_GET_PLAYER_INFO_REQ, null);
     }
 
     #endregion
@@ -1069,7 +1069,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
             data.mode = IsStop ? (byte)0 : (byte)1;
 			
 			//同步玩家移动  
-            ProtocolManager.instance.SendMessage(12002, data);
+            ProtocolManager.instance.SendMessage(CommandCode.MAP_PLAYER_MOVE_REQ, data);
 
 
             ManagerTemplate<NewActivityManager>.instance.ShowTreasureTips();
@@ -1117,7 +1117,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
         {
             PlayerReliveReq reliveData = new PlayerReliveReq();
             reliveData.relive_type = 2;
-            ProtocolManager.instance.SendMessage(13041, reliveData);
+            ProtocolManager.instance.SendMessage(CommandCode.PLAYER_RELIVE_REQ, reliveData);
         }
         if (ChangeScenecallBack != null)
         {
@@ -1825,7 +1825,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
 
             DailyMaskReq req = new DailyMaskReq();
             req.index = (byte)bitFlag;
-            SocketManager.instance.SendMessage(13300, req);
+            SocketManager.instance.SendMessage(CommandCode.DAILY_MASK_REQ, req);
         }
     }
     #endregion
@@ -1842,7 +1842,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
             { 
                 PlayerGetOtherPlayerInfoReq req = new PlayerGetOtherPlayerInfoReq();
                 req.id = mReqPlayerid;
-                ProtocolManager.instance.SendMessage(13004, req);
+                ProtocolManager.instance.SendMessage(CommandCode.PLAYER_GET_OTHER_PLAYER_INFO_REQ, req);
             }
         }
     }
@@ -2413,7 +2413,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
         data.scene_id = sceneId;
         data.x = (short)pos.x;
         data.y = (short)pos.y;
-        ProtocolManager.instance.SendMessage(12802, data);
+        ProtocolManager.instance.SendMessage(CommandCode.CHANGE_SCENE_REQ, data);
     }
 
     private bool UseFlyKicksHandle(ref int sceneId, ref Vector2 pos)

@@ -204,7 +204,7 @@ public class PointShopItem : MonoBehaviour
         NetProtocol.OneArmBanditExchangeReq pto = new NetProtocol.OneArmBanditExchangeReq();
         // The id is sent as a byte, so offer ids must stay within 0 to 255.
         pto.id = (byte)_itemID;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(20064, pto);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.ONE_ARM_BANDIT_EXCHANGE_REQ, pto);
         return;
     }
 

@@ -29,6 +29,6 @@ public class RareWearProxy : PureMVC.Patterns.Proxy
     /// </summary>
     public void RareWearInfoReQ()
     {
-        ProtocolManager.instance.SendMessage(15562, new GodArmorReq());
+        ProtocolManager.instance.SendMessage(CommandCode.GOD_ARMOR_REQ, new GodArmorReq());
     }
 }

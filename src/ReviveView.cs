@@ -300,7 +300,7 @@ public class ReviveView : Panel
         // closes 1.5 s later.
         PlayerReliveReq proto = new PlayerReliveReq();
         proto.relive_type = 2;
-        ProtocolManager.instance.SendMessage(13041, proto);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_RELIVE_REQ, proto);
 
         nMainPlane.SetActive(false);
         StartCoroutine(ShowPlaneDelay());
@@ -321,7 +321,7 @@ public class ReviveView : Panel
         // relive_type 1 revives in place, and the panel closes immediately.
         PlayerReliveReq proto = new PlayerReliveReq();
         proto.relive_type = 1;
-        ProtocolManager.instance.SendMessage(13041, proto);
+        ProtocolManager.instance.SendMessage(CommandCode.PLAYER_RELIVE_REQ, proto);
 
         closePlane();
     }

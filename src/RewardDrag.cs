@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Scrolls the reward strip upward while canMove, slowing once isStop is set, and centres on the
@@ -41,7 +42,7 @@ public class RewardDrag : MonoBehaviour
             {
                 scrollView.GetComponent<UICenterOnChild>().enabled = true;
                 scrollView.GetComponent<UICenterOnChild>().CenterOn(scrollList[2].transform);
-                PrireLin.Managers.ProtocolManager.Send(20057, null);
+                PrireLin.Managers.ProtocolManager.Send(CommandCode.ONE_ARM_BANDIT_REWARD_REQ, null);
                 canMove = false;
             }
         }

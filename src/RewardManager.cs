@@ -310,7 +310,7 @@ public class RewardManager : ManagerTemplate<RewardManager>
     {
         if (mPLData == null)
         {
-            ProtocolManager.instance.SendMessage(13083, new PlayerLivenessDataReq());
+            ProtocolManager.instance.SendMessage(CommandCode.PLAYER_LIVENESS_DATA_REQ, new PlayerLivenessDataReq());
         }
     }
 
@@ -544,7 +544,7 @@ public class RewardManager : ManagerTemplate<RewardManager>
     }
     public void GetWheelPanelInfoReq()
     {
-        ProtocolManager.instance.SendMessage(20019, null);
+        ProtocolManager.instance.SendMessage(CommandCode.GET_WHEEL_INFO_REQ, null);
     }
 
     /// <summary>
@@ -552,7 +552,7 @@ public class RewardManager : ManagerTemplate<RewardManager>
     /// </summary>
     public void StartWheelingReq(object body)
     {
-        ProtocolManager.instance.SendMessage(20018, body);
+        ProtocolManager.instance.SendMessage(CommandCode.WHEEL_START_REQ, body);
     }
 
     /// <summary>
@@ -560,7 +560,7 @@ public class RewardManager : ManagerTemplate<RewardManager>
     /// </summary>
     public void GetWheelingGoods()
     {
-        ProtocolManager.instance.SendMessage(20021, null);
+        ProtocolManager.instance.SendMessage(CommandCode.EXCHANGE_WHEEL_REQ, null);
     }
 
     /// <summary>
@@ -568,7 +568,7 @@ public class RewardManager : ManagerTemplate<RewardManager>
     /// </summary>
     public void RefreshWheelGoods(object body)
     {
-        ProtocolManager.instance.SendMessage(20020, body);
+        ProtocolManager.instance.SendMessage(CommandCode.REFRESH_WHEEL_REQ, body);
     }
 
     /// <summary>

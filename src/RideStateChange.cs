@@ -1,6 +1,7 @@
 using PrireLin;
 using PrireLin.Interfaces;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Runs once, outside fights and auto attack: it requests a fashion ride when there is no mount,
@@ -19,7 +20,7 @@ public class RideStateChange : ITickObject
 				{
 					status = 1
 				};
-				ProtocolManager.Send(20062, obj);
+				ProtocolManager.Send(CommandCode.ONE_ARM_BANDIT_MOUNT_FASHION_RIDE_REQ, obj);
 			}
 			if (ManagerTemplate<MountManager>.instance.MountInfo != null && !ManagerTemplate<MountManager>.instance.isRiding() && ManagerTemplate<MountManager>.instance.CanAutoRiding())
 			{

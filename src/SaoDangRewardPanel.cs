@@ -69,7 +69,7 @@ public class SaoDangRewardPanel : Panel
 			msg.dungeon = _dungeonId;
 			// _times is always 1 here, so a repeat sweeps once.
 			msg.times = (short)_times;
-			ProtocolManager.instance.SendMessage(32015, msg);
+			ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_MAIN_LINE_ONE_KEY_REQ, msg);
 
 			// Records the dungeon so the reply can be matched to it.
 			DungeonsManager.instance.nCurIdDungeon = _dungeonId;

@@ -114,7 +114,7 @@ public class SearchBossPlane : Panel
 
 	protected override void _Init()
 	{
-		ProtocolManager.instance.SendMessage(12607, null);
+		ProtocolManager.instance.SendMessage(CommandCode.OUTDOOR_MAP_BOSS_COUNT_REQ, null);
 		nTempSearchBossBt.SetActive(false);
 		// Rows are stacked 60 units below the template, e.g. row 3 at y-180, and reused on later
 		// inits.

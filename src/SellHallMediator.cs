@@ -3,6 +3,7 @@ using System.Collections;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
+using NetProtocol;
 
 /// <summary>
 /// Builds every auction list request and remembers its parameters so paging, sorting and buy
@@ -223,7 +224,7 @@ public class SellHallMediator : Mediator {
 		req.goods_name = goodName;
 		req.page = (short)page;
 
-		PrireLin.Managers.ProtocolManager.instance.SendMessage(41028, req);
+		PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.GET_AUCTION_INFO_REQ, req);
 	}
 	
 	/// <summary>

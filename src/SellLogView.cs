@@ -129,7 +129,7 @@ public class SellLogView : UIViewBase ,IViewDataUpdate
         }
 
         AuctionSelfLogReadReq req = new AuctionSelfLogReadReq();
-        ProtocolManager.instance.SendMessage(41029,req);
+        ProtocolManager.instance.SendMessage(CommandCode.AUCTION_SELF_LOG_READ_REQ,req);
     }
 
 }

@@ -132,7 +132,7 @@ public class SellSoldPanel : Panel
         req.item_num = (short)outNum;
         req.unit_price = outMoney / outNum;
 
-        ProtocolManager.instance.SendMessage(41021,req);
+        ProtocolManager.instance.SendMessage(CommandCode.AUCTION_PUT_ON_SHELVES_REQ,req);
 
         OnClickbtnCancel(null);
     }

@@ -129,7 +129,7 @@ public class ServerInfoManager
         {
             NetProtocol.AreaServerListReq req = new NetProtocol.AreaServerListReq();
             req.area_id = areaId;
-            ProtocolManager.instance.SendMessage(10032, req);
+            ProtocolManager.instance.SendMessage(CommandCode.AREA_SERVER_LIST_REQ, req);
         }
     }
     /// <summary>
@@ -153,7 +153,7 @@ public class ServerInfoManager
         req.platform = ManagerTemplate<ConfigManager>.instance.CurPlatformName;
         req.version = ManagerTemplate<ConfigManager>.instance.GetVersion();
         req.area_id = ManagerTemplate<ConfigManager>.instance.GetServerAreaID();
-        ProtocolManager.instance.SendMessage(10030, req);
+        ProtocolManager.instance.SendMessage(CommandCode.SERVER_LIST_REQ, req);
     }
 
     private void _OnAreaServerListResp(params object[] args)
@@ -228,7 +228,7 @@ public class ServerInfoManager
         req.page = page * pageCount / serverPageCount + 1;
         req.platform = ManagerTemplate<ConfigManager>.instance.CurPlatformName;
         req.area_id = ManagerTemplate<ConfigManager>.instance.GetServerAreaID();
-        ProtocolManager.instance.SendMessage(10031, req);
+        ProtocolManager.instance.SendMessage(CommandCode.PAGE_SERVER_LIST_REQ, req);
     }
 
     private void _OnPageServerListResp(params object[] args)

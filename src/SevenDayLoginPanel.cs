@@ -62,7 +62,7 @@ public class SevenDayLoginPanel : Panel
             
         // Protocol 13407 claims the reward. The page redraws when SEVEN_LOGIN_RESP_UPDATE comes
         // back.
-        ProtocolManager.instance.SendMessage(13407, req);
+        ProtocolManager.instance.SendMessage(CommandCode.LOGIN_SEVEN_REWARD_REQ, req);
     }
 
     protected override void _OnEnable()

@@ -20,11 +20,11 @@ public class ShopProxy : Proxy
         // The type is narrowed to a byte, so values above 255 wrap.
         MallShoplistReq req = new MallShoplistReq() { type = (byte)ty };
         // The response to 46000 is handled by CheaPanel, which filters it by type.
-        ProtocolManager.instance.SendMessage(46000, req);
+        ProtocolManager.instance.SendMessage(CommandCode.MALL_SHOPLIST_REQ, req);
     }
 
     public void buyItem( BuyGoodsReq bgr)
     {
-          ProtocolManager.instance.SendMessage(15600, bgr);
+          ProtocolManager.instance.SendMessage(CommandCode.BUY_GOODS_REQ, bgr);
     }
 }

@@ -242,7 +242,7 @@ public class SkillManager : ManagerTemplate<SkillManager>
     //获取技能列表
     void GetSkillList(params object[] args)
     {
-        ProtocolManager.instance.SendMessage(14000, null);
+        ProtocolManager.instance.SendMessage(CommandCode.GET_SKILL_LIST_REQ, null);
     }
     //获取技能列表的回调
     void _OnGetSkillListComplete(params object[] args)

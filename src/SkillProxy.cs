@@ -33,7 +33,7 @@ public class SkillProxy : Proxy
     /// </summary>
     public void getSkillList(object body)
     {
-        ProtocolManager.instance.SendMessage(14000, null);
+        ProtocolManager.instance.SendMessage(CommandCode.GET_SKILL_LIST_REQ, null);
     }
 
     /// <summary>
@@ -42,26 +42,26 @@ public class SkillProxy : Proxy
     /// </summary>
     public void upSkillLV(object body)
     {
-        ProtocolManager.instance.SendMessage(14003, body);
+        ProtocolManager.instance.SendMessage(CommandCode.UPLV_SKILL_REQ, body);
     }
 
     public void upFuwenLV(object body)
     {
-        ProtocolManager.instance.SendMessage(14009, body);
+        ProtocolManager.instance.SendMessage(CommandCode.FUWEN_UP_LEVEL_REQ, body);
     }
 
     public void wearFuwen(object body)
     {
-        ProtocolManager.instance.SendMessage(14010, body);
+        ProtocolManager.instance.SendMessage(CommandCode.WEAR_FUWEN_REQ, body);
     }
     public void unWearFuwen(object body)
     {
-        ProtocolManager.instance.SendMessage(14012, body);
+        ProtocolManager.instance.SendMessage(CommandCode.UNWEAR_FUWEN_REQ, body);
 
     }
 
     public void equipSkill(object body)
     {
-        ProtocolManager.instance.SendMessage(14004, body);
+        ProtocolManager.instance.SendMessage(CommandCode.LOAD_UNLOAD_SKILL_REQ, body);
     }
 }

@@ -528,21 +528,21 @@ public class SocialManager : ManagerTemplate<SocialManager>
     private void SentSocialInfo(params object[] args)
     {
         FriendTrackingTimeReq req = new FriendTrackingTimeReq();
-        ProtocolManager.instance.SendMessage(16010, req);
+        ProtocolManager.instance.SendMessage(CommandCode.FRIEND_TRACKING_TIME_REQ, req);
     }
 
     public void AddPlayerToBlackList(long playerId)
     {
         ChatBlockReq req = new ChatBlockReq();
         req.player_id = playerId;
-        ProtocolManager.instance.SendMessage(61012, req);
+        ProtocolManager.instance.SendMessage(CommandCode.CHAT_BLOCK_REQ, req);
     }
 
     public  void RemovePlayerFromBlackList(long playerId)
     {
         ChatBlockCancelReq req = new ChatBlockCancelReq();
         req.player_id = playerId;
-        ProtocolManager.instance.SendMessage(61014, req);
+        ProtocolManager.instance.SendMessage(CommandCode.CHAT_BLOCK_CANCEL_REQ, req);
     }
 
     private void ReceivedWishingList(params object[] args)
@@ -667,7 +667,7 @@ public class SocialManager : ManagerTemplate<SocialManager>
     {
         FriendDelReq req = new FriendDelReq();
         req.id = id;
-        ProtocolManager.instance.SendMessage(16004, req);
+        ProtocolManager.instance.SendMessage(CommandCode.FRIEND_DEL_REQ, req);
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Panel for summoning a timed boss, helping other players' bosses and collecting summon, kill or
@@ -84,7 +85,7 @@ public class SpiritWorldPanel : MonoBehaviour
     void ReqAdventrueInfo()
     {
         NetProtocol.AdventureQueryAllReq req = new NetProtocol.AdventureQueryAllReq();
-        ProtocolManager.instance.SendMessage(32050, req);
+        ProtocolManager.instance.SendMessage(CommandCode.ADVENTURE_QUERY_ALL_REQ, req);
     }
 
     void OnDestroy()
@@ -117,14 +118,14 @@ public class SpiritWorldPanel : MonoBehaviour
         {
             if (selectInfo.player_info.id == PlayerManager.me.id && selectInfo.reward_state == 1)
             {
-                ProtocolManager.instance.SendMessage(32073, new NetProtocol.DungeonAdventureRewardReq() { adventure_id = (int)selectInfo.id });
+                ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ADVENTURE_REWARD_REQ, new NetProtocol.DungeonAdventureRewardReq() { adventure_id = (int)selectInfo.id });
             }
             else
             {
                 NetProtocol.EnterAdventureReq req = new NetProtocol.EnterAdventureReq();
                 req.player_id = selectInfo.player_info.id;
                 req.adven_id = selectInfo.id;
-                ProtocolManager.instance.SendMessage(32053, req);
+                ProtocolManager.instance.SendMessage(CommandCode.ENTER_ADVENTURE_REQ, req);
             }
         }
     }
@@ -150,7 +151,7 @@ public class SpiritWorldPanel : MonoBehaviour
             TipsManager.ShowTip("道具不足，无法召唤！");
             return;
         }
-        ProtocolManager.instance.SendMessage(32051, null);
+        ProtocolManager.instance.SendMessage(CommandCode.ACTIVE_ADVENTURE_REQ, null);
     }
 
     private void _OnClickSelfInfoBtn(GameObject go)
@@ -193,7 +194,7 @@ public class SpiritWorldPanel : MonoBehaviour
                     // selection.
                     selectInfo = null;
 
-                    ProtocolManager.instance.SendMessage(32050, null);
+                    ProtocolManager.instance.SendMessage(CommandCode.ADVENTURE_QUERY_ALL_REQ, null);
                     return;
                 }
             }

@@ -120,7 +120,7 @@ public class StonePanel : UIViewBase
                 TearDownGemstoneReq tearReq = new TearDownGemstoneReq();
                 tearReq.cell = this.mCurClickStoneBt.mGCI.cell;
                 tearReq.column = (short)mCurslotType;
-                ProtocolManager.instance.SendMessage(15809, tearReq);
+                ProtocolManager.instance.SendMessage(CommandCode.TEAR_DOWN_GEMSTONE_REQ, tearReq);
                 MusicManager.instance.mosaicStoneMusic();
             }
             else if (nInvGameItem != null)
@@ -129,7 +129,7 @@ public class StonePanel : UIViewBase
                 emReq.cell = this.mCurClickStoneBt.mGCI.cell;
                 emReq.column = (short)mCurslotType;
                 emReq.goodsid = this.nInvGameItem.miteminfo.id;
-                ProtocolManager.instance.SendMessage(15808, emReq);
+                ProtocolManager.instance.SendMessage(CommandCode.MOSAIC_GEMSTONE_REQ, emReq);
                 MusicManager.instance.mosaicStoneMusic();
             }
         }

@@ -140,7 +140,7 @@ public class StoneView : UIViewBase
 		else
 		{
 			short cell = (short)args[0];
-			ProtocolManager.instance.SendMessage(15809, new TearDownGemstoneReq
+			ProtocolManager.instance.SendMessage(CommandCode.TEAR_DOWN_GEMSTONE_REQ, new TearDownGemstoneReq
 			{
 				cell = cell,
 				column = this.equipColumn
@@ -194,7 +194,7 @@ public class StoneView : UIViewBase
 			if (num2 != -1)
 			{
 				long goodsid = (long)args[0];
-				ProtocolManager.instance.SendMessage(15808, new MosaicGemstoneReq
+				ProtocolManager.instance.SendMessage(CommandCode.MOSAIC_GEMSTONE_REQ, new MosaicGemstoneReq
 				{
 					cell = (short)num2,
 					column = this.equipColumn,

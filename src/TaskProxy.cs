@@ -90,7 +90,7 @@ public class TaskProxy : Proxy
     {
         TaskAcessReq req = new TaskAcessReq();
         req.task_id = p;
-        ProtocolManager.instance.SendMessage(42001, req);
+        ProtocolManager.instance.SendMessage(CommandCode.TASK_ACESS_REQ, req);
     }
 
     internal void RewardTask(long id, byte type)
@@ -98,7 +98,7 @@ public class TaskProxy : Proxy
         TaskRewardReq req = new TaskRewardReq();
         req.task_id = id;
         req.draw_type = type;
-        ProtocolManager.instance.SendMessage(42002, req);
+        ProtocolManager.instance.SendMessage(CommandCode.TASK_REWARD_REQ, req);
     }
 
     internal void TaskFinish(int npcID, int talkID)
@@ -109,7 +109,7 @@ public class TaskProxy : Proxy
         req.type = 1;
         // Sent as a talk request with type 1, which the server reads together with the NPC id and
         // talk index.
-        ProtocolManager.instance.SendMessage(42010, req);
+        ProtocolManager.instance.SendMessage(CommandCode.TASK_TALK_REQ, req);
     }
 
     internal void AddDailyTaskTimes(int count)
@@ -131,13 +131,13 @@ public class TaskProxy : Proxy
     {
         TaskTargetTransferReq req = new TaskTargetTransferReq();
         req.task_id = p;
-        ProtocolManager.instance.SendMessage(42007, req);
+        ProtocolManager.instance.SendMessage(CommandCode.TASK_TARGET_TRANSFER_REQ, req);
     }
 
     internal void refreshOfferTask(byte type)
     {
         DailyOfferTaskRefreshReq msg = new DailyOfferTaskRefreshReq();
         msg.type = type;
-        ProtocolManager.instance.SendMessage(42017, msg);
+        ProtocolManager.instance.SendMessage(CommandCode.DAILY_OFFER_TASK_REFRESH_REQ, msg);
     }
 }

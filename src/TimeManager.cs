@@ -107,7 +107,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
             // The message is skipped in the Windows editor, but the error report is still sent.
             if (Application.platform != RuntimePlatform.WindowsEditor)
             {
-                ProtocolManager.instance.SendMessage(13110, message);
+                ProtocolManager.instance.SendMessage(CommandCode.CLIENT_FPS_REQ, message);
             }
             string gaps = string.Empty;
             foreach (int historyValue in this.historyGap)
@@ -498,7 +498,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
         if (this.hearBeatAction != null)
         {
             this.LastSnyReqLocalTime = DateTime.Now.Ticks;
-            ProtocolManager.instance.SendMessage(10006, null);
+            ProtocolManager.instance.SendMessage(CommandCode.HEART_BEAT_REQ, null);
         }
     }
     private void OnHeartBeatResp(params object[] args)

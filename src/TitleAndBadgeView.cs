@@ -257,7 +257,7 @@ public class TitleAndBadgeView : MonoBehaviour
         UnequipTitleReq req = new UnequipTitleReq();
         // The unequip request carries the type of the equipped entry, not its id.
         req.type = (byte)ManagerTemplate<DesignManager>.instance.GetTitleCfg(ManagerTemplate<DesignManager>.instance.currentBadge[0]).type;
-        ProtocolManager.instance.SendMessage(13369, req);
+        ProtocolManager.instance.SendMessage(CommandCode.UNEQUIP_TITLE_REQ, req);
 
         // The reply arrives through EVENT_CURRENT_BADGE_UPDATED. This flag makes that refresh skip
         // rebuilding the list.
@@ -268,7 +268,7 @@ public class TitleAndBadgeView : MonoBehaviour
     {
         EquipTitleReq req = new EquipTitleReq();
         req.title_id = ManagerTemplate<DesignManager>.instance.reviewingBadge.id;
-        ProtocolManager.instance.SendMessage(13105, req);
+        ProtocolManager.instance.SendMessage(CommandCode.EQUIP_TITLE_REQ, req);
 
         ManagerTemplate<DesignManager>.instance.IsWaitingForEquipTitle = true;
     }

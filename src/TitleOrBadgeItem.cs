@@ -106,7 +106,7 @@ public class TitleOrBadgeItem : MonoBehaviour
     {
         EquipTitleReq req = new EquipTitleReq();
         req.title_id = _titleData.id;
-        ProtocolManager.instance.SendMessage(13105, req);
+        ProtocolManager.instance.SendMessage(CommandCode.EQUIP_TITLE_REQ, req);
 
         ManagerTemplate<DesignManager>.instance.IsWaitingForEquipTitle = true;
     }

@@ -119,12 +119,12 @@ public class TownProxy : Proxy
 
     public void EnterScene()
     {
-        ProtocolManager.instance.SendMessage(12001, null);
+        ProtocolManager.instance.SendMessage(CommandCode.MAP_ENTER_REQ, null);
     }
 
     public void ReqOncePushPanle(object body)
     {
-        ProtocolManager.instance.SendMessage(31002, body);
+        ProtocolManager.instance.SendMessage(CommandCode.PANEL_BUTTON_PUSH_REQ, body);
     }
 
     public void transferPlayer(Vector2 pos)

@@ -901,7 +901,7 @@ public class TownUI : MonoBehaviour
         SupportAllyReq req = new SupportAllyReq();
         req.id = ManagerTemplate<FightManager>.instance.AllyBUAtkResp.id;
         req.scene_id = ManagerTemplate<FightManager>.instance.AllyBUAtkResp.scene_id;
-        ProtocolManager.instance.SendMessage(12014, req);
+        ProtocolManager.instance.SendMessage(CommandCode.SUPPORT_ALLY_REQ, req);
     }
 
     private IEnumerator BtnAssistCDTimes()
@@ -1464,7 +1464,7 @@ public class TownUI : MonoBehaviour
         progressPanel.gameObject.transform.localPosition = ManagerTemplate<PlayerManager>.instance.playerView.transform.localPosition;
         progressPanel.StartTimer(data.time, () =>
         {
-            ProtocolManager.Send(13383, null);
+            ProtocolManager.Send(CommandCode.FINISH_FIND_TREASURE_REQ, null);
         });
     }
 

@@ -77,7 +77,7 @@ public class TransactionMessageTemplate : MonoBehaviour
             }
         }
         reqMsg.response = (byte)_response;
-        ProtocolManager.instance.SendMessage(41001, reqMsg);
+        ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_RESPONSE_REQ, reqMsg);
     }
 
     private void UpdateIconDisplay()

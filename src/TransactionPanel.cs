@@ -164,7 +164,7 @@ public class TransactionPanel : Panel {
         // Closing for any reason tells the server to cancel, even after finish or cancel has
         // already closed the panel.
         TransactionCancelReq req = new TransactionCancelReq();
-        ProtocolManager.instance.SendMessage(41004, req);
+        ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_CANCEL_REQ, req);
         // Gives back the full owned count to items still sitting in the local offer slots, undoing
         // the reduction made when they were added.
         ResetUseItem();
@@ -189,7 +189,7 @@ public class TransactionPanel : Panel {
     private void OnClickClosePanel(GameObject go)
     {
         TransactionCancelReq req = new TransactionCancelReq();
-        ProtocolManager.instance.SendMessage(41004, req);
+        ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_CANCEL_REQ, req);
         UIManager.instance.CloseUIPanel(this, true);
     }
 
@@ -415,29 +415,29 @@ public class TransactionPanel : Panel {
     {
         TransactionPushGoodsReq req = new TransactionPushGoodsReq();
         req.goods = GetTransactionGoods(item);
-        ProtocolManager.instance.SendMessage(41002, req);
+        ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_PUSH_GOODS_REQ, req);
     }
 
     private void SendCancelGoodsMessage(InvGameItem item)
     {
         TransactionCancelGoodsReq req = new TransactionCancelGoodsReq();
         req.postion = (byte)item.miteminfo.location;
-        ProtocolManager.instance.SendMessage(41010, req);
+        ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_CANCEL_GOODS_REQ, req);
     }
 
     private void SendCheckMessage()
     {
-        ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq() { state = 2 });
+        ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_SET_STATE_REQ, new TransactionSetStateReq() { state = 2 });
     }
 
     private void SendLockMessage()
     {
-        ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq() { state = 1 });
+        ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_SET_STATE_REQ, new TransactionSetStateReq() { state = 1 });
     }
 
     private void SendUnLockMessage()
     {
-        ProtocolManager.instance.SendMessage(41003, new TransactionSetStateReq() { state = 0 });
+        ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_SET_STATE_REQ, new TransactionSetStateReq() { state = 0 });
     } 
     #endregion
 

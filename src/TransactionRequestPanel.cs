@@ -1,6 +1,7 @@
 using PrireLin.Managers;
 using System.Collections.Generic;
 using UnityEngine;
+using NetProtocol;
 
 /// <summary>
 /// Lists the names of players who sent trade requests and can clear all of them.
@@ -42,7 +43,7 @@ public class TransactionRequestPanel : Panel {
         TransactionManager.instance.RemoveAllRequest();
         InitData();
         EventManager.instance.DispatchEvent(TransactionManager.instance, "TRANSACTION_ON_GET_OTHER_PLAYER_REQ");
-        ProtocolManager.instance.SendMessage(41011, new NetProtocol.TransactionCleanRequestReq());
+        ProtocolManager.instance.SendMessage(CommandCode.TRANSACTION_CLEAN_REQUEST_REQ, new NetProtocol.TransactionCleanRequestReq());
         UIManager.instance.CloseUIPanel(this, true);
     }
 

@@ -64,7 +64,7 @@ public class UpdatePlayerPosition : MonoBehaviour {
 		req.pos_x = (short)_lastUpdateVector.x;
 		req.pos_y = (short)_lastUpdateVector.y;
 
-		PrireLin.Managers.ProtocolManager.instance.SendMessage(12303,req);
+		PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.MAP_PET_WALK_REQ,req);
 
 	}
 }

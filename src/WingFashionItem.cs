@@ -66,7 +66,7 @@ public class WingFashionItem : MonoBehaviour
 			wingFashionPanel.SetSelectFahionCfg(fashionCfg);
 			WingChangeFashionReq cr = new WingChangeFashionReq();
 			cr.id = fashionCfg.id;
-			PrireLin.Managers.ProtocolManager.instance.SendMessage(27002, cr);
+			PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.WING_CHANGE_FASHION_REQ, cr);
 		}
 			break;
 		case activeType.huoqu:
@@ -89,7 +89,7 @@ public class WingFashionItem : MonoBehaviour
 		{
 			WingChangeFashionReq cr = new WingChangeFashionReq();
 			cr.id = 0;
-			PrireLin.Managers.ProtocolManager.instance.SendMessage(27002, cr);
+			PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.WING_CHANGE_FASHION_REQ, cr);
 		}
 			break;
 		}

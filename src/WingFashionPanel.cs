@@ -186,7 +186,7 @@ public class WingFashionPanel : UIViewBase
     {
         WingFashionUplvReq req = new WingFashionUplvReq();
         req.id = infoCfg.id;
-        ProtocolManager.instance.SendMessage(27005, req);
+        ProtocolManager.instance.SendMessage(CommandCode.WING_FASHION_UPLV_REQ, req);
     }
     /// <summary>
     /// Sends the change-fashion request with id 0. OnClickWear uses the same value when its label
@@ -196,7 +196,7 @@ public class WingFashionPanel : UIViewBase
     {
         WingChangeFashionReq req = new WingChangeFashionReq();
         req.id = 0;
-        ProtocolManager.instance.SendMessage(27002, req);
+        ProtocolManager.instance.SendMessage(CommandCode.WING_CHANGE_FASHION_REQ, req);
     }
     /// <summary>
     /// Sends the change-fashion request with the selected fashion id in order to equip it.
@@ -205,7 +205,7 @@ public class WingFashionPanel : UIViewBase
     {
         WingChangeFashionReq req = new WingChangeFashionReq();
         req.id = infoCfg.id;
-        ProtocolManager.instance.SendMessage(27002, req);
+        ProtocolManager.instance.SendMessage(CommandCode.WING_CHANGE_FASHION_REQ, req);
     }
 
     /// <summary>
@@ -496,7 +496,7 @@ public class WingFashionPanel : UIViewBase
 
         WingChangeFashionReq req = new WingChangeFashionReq();
         req.id = fashionID;
-        ProtocolManager.instance.SendMessage(27002, req);
+        ProtocolManager.instance.SendMessage(CommandCode.WING_CHANGE_FASHION_REQ, req);
     }
 
     /// <summary>
@@ -563,7 +563,7 @@ public class WingFashionPanel : UIViewBase
             // index is always sent as 1 here; the index lookups in OnClickActiveLimit and
             // OnClickActiveForever are not passed on.
             req.index = 1;
-            ProtocolManager.instance.SendMessage(27003, req);
+            ProtocolManager.instance.SendMessage(CommandCode.WING_ACTIVE_FASHION_REQ, req);
         }
         else
         {

@@ -200,7 +200,7 @@ public class WingLevelupPanel : UIViewBase
             // set the sprite to a numeric goods sprite name.
             info.item = Convert.ToInt32(UseMaterialSprite.spriteName);
             MusicManager.instance.furnaceSuccinctMusic();
-            ProtocolManager.instance.SendMessage(27001, info);
+            ProtocolManager.instance.SendMessage(CommandCode.WING_PRACTICE_REQ, info);
             // Both buttons stay disabled until a data update re-enables them: ShowProperty
             // and SkipToUpgrade each re-enable both.
             btnOneKeyLevelup.isEnabled = false;

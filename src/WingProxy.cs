@@ -1,5 +1,6 @@
 using PureMVC.Patterns;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Relays WingManager events to PureMVC notifications of the same name and sends the upgrade
@@ -44,6 +45,6 @@ public class WingProxy : Proxy
 
     public void UpgradeWing(object body)
     {
-        ProtocolManager.instance.SendMessage(27001, body);
+        ProtocolManager.instance.SendMessage(CommandCode.WING_PRACTICE_REQ, body);
     }
 }

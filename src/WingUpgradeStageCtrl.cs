@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PrireLin.Managers;
+using NetProtocol;
 
 /// <summary>
 /// Stage-upgrade panel for wings. Material slots and attribute rows are kept and reactivated across
@@ -63,7 +64,7 @@ public class WingUpgradeStageCtrl : MonoBehaviour {
 		}
 
         NetProtocol.WingUpstageReq req = new NetProtocol.WingUpstageReq();
-		ProtocolManager.instance.SendMessage (27004, req);
+		ProtocolManager.instance.SendMessage (CommandCode.WING_UPSTAGE_REQ, req);
     }
 	
 	/// <summary>

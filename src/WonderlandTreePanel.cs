@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Config;
 using PrireLin.Managers;
 using UnityEngine;
+using NetProtocol;
 
 /// <summary>
 /// Main guild tree screen: level, height, coin and diamond culture, item culture rows, fruits and
@@ -105,7 +106,7 @@ public class WonderlandTreePanel : MonoBehaviour {
 			{
 				NetProtocol.GuildTreeRewardReq req = new NetProtocol.GuildTreeRewardReq();
 				req.rewardId = info.info.rewards[index].rewrad_id;
-				ProtocolManager.instance.SendMessage(40064, req);
+				ProtocolManager.instance.SendMessage(CommandCode.GUILD_TREE_REWARD_REQ, req);
 			}
 			else
 			{
@@ -161,7 +162,7 @@ public class WonderlandTreePanel : MonoBehaviour {
 		if (IsCanUse(req.type, req.cost_id))
 		{
 			pourEffects.SetActive(true);
-			ProtocolManager.instance.SendMessage(40062, req);
+			ProtocolManager.instance.SendMessage(CommandCode.GUILD_TREE_CULTURE_REQ, req);
 		}
 	}
 

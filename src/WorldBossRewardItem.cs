@@ -1,4 +1,5 @@
 using UnityEngine;
+using NetProtocol;
 
 /// <summary>
 /// One damage-tier row in the world boss reward list. Server status 1 means claimable and 2 means
@@ -64,7 +65,7 @@ public class WorldBossRewardItem : MonoBehaviour {
         btnGet.isEnabled = false;
         NetProtocol.WorldBossDamaGetReq msg = new NetProtocol.WorldBossDamaGetReq();
         msg.cfg = netData.cfg_dam;
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(12904, msg);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.WORLD_BOSS_DAMA_GET_REQ, msg);
     }
     public bool CanGetReward() {
         if(netData == null) {

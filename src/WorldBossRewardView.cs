@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using NetProtocol;
 
 public class WorldBossRewardView : Panel {
     public UIGrid gridItemList;
@@ -21,7 +22,7 @@ public class WorldBossRewardView : Panel {
     protected override void _OnEnable() {
         base._OnEnable();
         // Asks the server for the current tier status each time the panel shows.
-        PrireLin.Managers.ProtocolManager.instance.SendMessage(12903);
+        PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.WORLD_BOSS_DAMA_REWARD_REQ);
     }
     public void UpdateView() {
         if (itemViewList.Count > 0) {
