@@ -70,7 +70,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
     {
         InstantMessage msg = args[0] as InstantMessage;
         //处理组队邀请
-        if (msg.InstantMessageProtocol == 13032)
+        if (msg.InstantMessageProtocol == CommandCode.PLAYER_INVOTE_INFO_RESP)
         {
             var receiveBody = msg.InstantMessageBody as PlayerInvoteInfoResp;
             var toServer = new PlayerRespondInviteReq();
@@ -79,7 +79,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
             Facade.Instance.SendNotification(PartyCommand.NAME, toServer, "PARTY_REPLY_INVITE");
         }
         //处理组队申请
-        if (msg.InstantMessageProtocol == 13033)
+        if (msg.InstantMessageProtocol == CommandCode.PLAYER_PETITION_INFO_RESP)
         {
             var receiveBody = msg.InstantMessageBody as PlayerPetitionInfoResp;
             var toServer = new PlayerRespondPetitionReq();
@@ -89,12 +89,12 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
         }
 
         //处理盟友邀请
-        if (msg.InstantMessageProtocol == 40019)
+        if (msg.InstantMessageProtocol == CommandCode.RELATIONSHIP_BEINVOTE_LIST_RESP)
         {
             var receiveBody = msg.InstantMessageBody as GuildIdName;
             Facade.Instance.SendNotification(GuildCommand.NAME, receiveBody.guildid, "GUILD_GET_INFO_BANGPAI");
         }
-        if (msg.InstantMessageProtocol == 16005)
+        if (msg.InstantMessageProtocol == CommandCode.FRIEND_ADD_FRIEND_NOTICE_RESP)
         {
             var receiveBody = msg.InstantMessageBody as FriendAddFriendNoticeResp;
             var toServer = new FriendAddReq();
@@ -102,7 +102,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
             Facade.Instance.SendNotification(Social_NewCommand.NAME, toServer, "_SOCIAL_ADD_FRIEND");
         }
 
-        if (msg.InstantMessageProtocol == 16013)
+        if (msg.InstantMessageProtocol == CommandCode.FRIEND_RECOMMEND_RESP)
         {
             var receiveBody = msg.InstantMessageBody as FriendInfo;
             var toServer = new FriendAddReq();
@@ -112,7 +112,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
 
 
         //处理公会申请
-        if (msg.InstantMessageProtocol == 40014)
+        if (msg.InstantMessageProtocol == CommandCode.PETITION_PLAYER_RESP)
         {
             var receiveBody = msg.InstantMessageBody as PetitionPlayerResp;
             var toServer = new ResponsePetitionReq();
@@ -126,7 +126,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
                 return;
         }
 
-        if (msg.InstantMessageProtocol == 32058)
+        if (msg.InstantMessageProtocol == CommandCode.DUNGEON_ADVENTURE_INVITE_RESP)
         {
             var invitem = msg.InstantMessageBody as DungeonAdventureInviteResp;
             var toServer = new DungeonAdventureResponseReq();
@@ -152,7 +152,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
             {
                 var gs = resp.invote_guild_id[i];
                 var str = gs.guildname + "邀请您成为盟友";
-                AddInstantMessage(40019, gs, str);
+                AddInstantMessage(CommandCode.RELATIONSHIP_BEINVOTE_LIST_RESP, gs, str);
             }
         }
     }
@@ -171,7 +171,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
             }
             var str = resp.name + "请求加您为好友";
             TipsManager.ShowTip(3044, resp.name);
-            AddInstantMessage(16005, args[1], str);
+            AddInstantMessage(CommandCode.FRIEND_ADD_FRIEND_NOTICE_RESP, args[1], str);
         }
     }
 
@@ -185,7 +185,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
             bool hav = false;
             foreach (var msg in messageList)
             {
-                if (msg.InstantMessageProtocol == 16013)
+                if (msg.InstantMessageProtocol == CommandCode.FRIEND_RECOMMEND_RESP)
                 {
                     FriendInfo msginfo = msg.InstantMessageBody as FriendInfo;
                     if (msginfo.name == item.name)
@@ -194,7 +194,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
                         break;
                     }
                 }
-                else if (msg.InstantMessageProtocol == 16005)
+                else if (msg.InstantMessageProtocol == CommandCode.FRIEND_ADD_FRIEND_NOTICE_RESP)
                 {
                     FriendAddFriendNoticeResp msginfo = msg.InstantMessageBody as FriendAddFriendNoticeResp;
                     if (msginfo.name == item.name)
@@ -208,7 +208,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
                 continue;
 
             var str = item.name + "请求加您为好友";
-            AddInstantMessage(16013, item, str);
+            AddInstantMessage(CommandCode.FRIEND_RECOMMEND_RESP, item, str);
 
         }
         ReceiveMessage();
@@ -223,7 +223,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
             var resp = args[1] as TransactionRequestInfoResp;
             var str = resp.invoter_name + "请求您交易";
             TipsManager.ShowTip(str);
-            AddInstantMessage(41006, args[1], str);
+            AddInstantMessage(CommandCode.TRANSACTION_REQUEST_INFO_RESP, args[1], str);
         }
     }
 
@@ -239,7 +239,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
             {
                 var str = "[44fd6c]" + rs.nick_name + "  [-]邀请您加入公会【[44fd6c]" + rs.guild_name + "[-]】";
                 TipsManager.ShowTip(str);
-                AddInstantMessage(40014, args[1], str);
+                AddInstantMessage(CommandCode.PETITION_PLAYER_RESP, args[1], str);
             };
             GameObject go = UIManager.instance.ShowUIPanel("UI/Prefab/Common/SimpleHintpanel");
             if (go == null)
@@ -283,7 +283,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
 
             var str = "[44fd6c]" + resp.player_name + "[-]邀您击杀[44fd6c]" + scenename + explorestr + "[-]";
             TipsManager.ShowTip(str);
-            AddInstantMessage(32058, args[1], str);
+            AddInstantMessage(CommandCode.DUNGEON_ADVENTURE_INVITE_RESP, args[1], str);
 
         }
     }
@@ -313,7 +313,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
             {
                 var str = para.player_name + "申请加入您的队伍";
                 TipsManager.ShowTip(356, para.player_name);
-                AddInstantMessage(13033, args[1], str);
+                AddInstantMessage(CommandCode.PLAYER_PETITION_INFO_RESP, args[1], str);
 
             }
         }
@@ -344,7 +344,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
                 {
                     var str = resp.teamer_name + "邀请您组队";
                     TipsManager.ShowTip(356, resp.teamer_name);
-                    AddInstantMessage(13032, args[1], str);
+                    AddInstantMessage(CommandCode.PLAYER_INVOTE_INFO_RESP, args[1], str);
                 };
                 if (UIManager.instance.getPanel("UI/Prefab/Common/SimpleHintpanel") != null)
                 {
@@ -385,7 +385,7 @@ public class InstantMessageManager : ManagerTemplate<InstantMessageManager>
         messageList.Add(msg);
         // Recommendations are added in a batch; _OnFriendRecommendReq sends a single notification
         // after its loop instead of one per entry.
-        if (protocolCode != 16013)
+        if (protocolCode != CommandCode.FRIEND_RECOMMEND_RESP)
         {
             ReceiveMessage();
         }

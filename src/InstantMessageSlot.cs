@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
 using PrireLin.Managers;
+using NetProtocol;
 /// <summary>
 /// One row of the pending-invitation list, bound to a container slot index; it renders the message
 /// held there and sends the accept action for it.
@@ -41,7 +42,7 @@ public class InstantMessageSlot : MonoBehaviour {
         // Protocol 32058 messages cannot be accepted while in scene type 1999; a tip is shown
         // instead. The check reads the container's current message, the same one the reply
         // carries.
-        if(MapSceneManager.instance.getCurMapInfo().sceneType == 1999 && observedMessage != null && observedMessage.InstantMessageProtocol == 32058)
+        if(MapSceneManager.instance.getCurMapInfo().sceneType == 1999 && observedMessage != null && observedMessage.InstantMessageProtocol == CommandCode.DUNGEON_ADVENTURE_INVITE_RESP)
         {
             TipsManager.ShowTip(4711);
             return;
@@ -71,7 +72,7 @@ public class InstantMessageSlot : MonoBehaviour {
                 }
                 // For protocol 32058 the accept button is relabelled to the "go to" text; the
                 // label is not set back for other protocols.
-                if (mMessage.InstantMessageProtocol == 32058)
+                if (mMessage.InstantMessageProtocol == CommandCode.DUNGEON_ADVENTURE_INVITE_RESP)
                     btnAccept.SetButtonLabel("前往", true);
             }
         }
@@ -100,33 +101,33 @@ public class InstantMessageSlot : MonoBehaviour {
             mMessage = curMessate;
             switch (curMessate.InstantMessageProtocol )
             {
-                case 13032: //邀请入队
+                case CommandCode.PLAYER_INVOTE_INFO_RESP: //邀请入队
                     ShowInviteInfo(curMessate);
                     break;
 
-                case 13033://申请入队
+                case CommandCode.PLAYER_PETITION_INFO_RESP://申请入队
                     ShowApplyInfo(curMessate);
                     break;
                 
-                case 41006:
+                case CommandCode.TRANSACTION_REQUEST_INFO_RESP:
                     ShowTransactionInfo(curMessate);
                     break;
                 
-                case 16005://好友添加
+                case CommandCode.FRIEND_ADD_FRIEND_NOTICE_RESP://好友添加
                     // Protocols 16005 and 16013 share one display but carry different body types,
                     // so each case casts its own body before taking the name.
                     ShowFriendInfo(curMessate, (curMessate.InstantMessageBody as NetProtocol.FriendAddFriendNoticeResp).name);
                     break;
                 
-                case 16013:
+                case CommandCode.FRIEND_RECOMMEND_RESP:
                     ShowFriendInfo(curMessate, (curMessate.InstantMessageBody as NetProtocol.FriendInfo).name);
                     break;
                 
-                case 40019://关系提醒
+                case CommandCode.RELATIONSHIP_BEINVOTE_LIST_RESP://关系提醒
                     ShowRelationShipManage(curMessate);
                     break;
                 
-                case 40014://公会
+                case CommandCode.PETITION_PLAYER_RESP://公会
                     ShowGuildInfo(curMessate);
                     break;
             }
@@ -193,22 +194,22 @@ public class InstantMessageSlot : MonoBehaviour {
             {
                 switch (curMsg.InstantMessageProtocol)
                 {
-                    case 13032:
+                    case CommandCode.PLAYER_INVOTE_INFO_RESP:
                         AcceptInvite(curMsg);
                         break;
 
-                    case 13033:
+                    case CommandCode.PLAYER_PETITION_INFO_RESP:
                         AcceptApply(curMsg);
                         break;
-                    case 16005:
+                    case CommandCode.FRIEND_ADD_FRIEND_NOTICE_RESP:
                         AcceptFriend(curMsg);
                         break;
                     
-                    case 40019://关系
+                    case CommandCode.RELATIONSHIP_BEINVOTE_LIST_RESP://关系
                         AccpetRelation(curMsg);
                         break;
                     
-                    case 40014:
+                    case CommandCode.PETITION_PLAYER_RESP:
                         AccpetGuild(curMsg);
                         break;
                 }

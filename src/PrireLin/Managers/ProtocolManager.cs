@@ -225,7 +225,7 @@ namespace PrireLin.Managers
         {
             // This code is notified at once on the caller's thread; every other code waits in the
             // queue for Update.
-            if (code == 10006)
+            if (code == NetProtocol.CommandCode.HEART_BEAT_RESP)
             {
                 //优先级比较高 直接发送 不排队 不影响其他消息
                 ICommand command = GetCommand(code);
