@@ -19,18 +19,18 @@ public class ActivityProxy : Proxy
     /// </summary>
     public override void OnRegister()
     {
-        ProtocolManager.instance.AddProtocolListent(20003, _OnActiveGetRandDataResp);
-		ProtocolManager.instance.AddProtocolListent(13101, _OnRewardGetResp);
-        ProtocolManager.instance.AddProtocolListent(13103, _OnWifiRewardGetResp);
-        ProtocolManager.instance.AddProtocolListent(20014, _OnGrowGiftInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.ACTIVE_GET_RANK_DATA_RESP, _OnActiveGetRandDataResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.ONLINE_REWARD_GET_RESP, _OnRewardGetResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.WIFI_REWARD_GET_RESP, _OnWifiRewardGetResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GROW_GIFT_INFO_RESP, _OnGrowGiftInfoResp);
     }
 
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent(20003, _OnActiveGetRandDataResp);
-        ProtocolManager.instance.RemoveProtocolListent(13101, _OnRewardGetResp);
-        ProtocolManager.instance.RemoveProtocolListent(13103, _OnWifiRewardGetResp);
-        ProtocolManager.instance.RemoveProtocolListent(20014, _OnGrowGiftInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.ACTIVE_GET_RANK_DATA_RESP, _OnActiveGetRandDataResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.ONLINE_REWARD_GET_RESP, _OnRewardGetResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.WIFI_REWARD_GET_RESP, _OnWifiRewardGetResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GROW_GIFT_INFO_RESP, _OnGrowGiftInfoResp);
     }
 
     private void _OnGrowGiftInfoResp(params object[] args) 
@@ -95,7 +95,7 @@ public class ActivityProxy : Proxy
 
     public void reqActivityRank(object body)
     {
-        ProtocolManager.instance.SendMessage(20003, body);
+        ProtocolManager.instance.SendMessage(CommandCode.ACTIVE_GET_RANK_DATA_REQ, body);
     }
 
     /// <summary>
@@ -107,7 +107,7 @@ public class ActivityProxy : Proxy
         {
             if (reward.status == 1)
             {
-                ProtocolManager.instance.SendMessage(13101, new OnlineRewardGetReq { id = reward.id });
+                ProtocolManager.instance.SendMessage(CommandCode.ONLINE_REWARD_GET_REQ, new OnlineRewardGetReq { id = reward.id });
                 return;
             }
         }
@@ -115,20 +115,20 @@ public class ActivityProxy : Proxy
 
     public void reqWifiActivityReward()
     {
-        ProtocolManager.instance.SendMessage(13103, null);
+        ProtocolManager.instance.SendMessage(CommandCode.WIFI_REWARD_GET_REQ, null);
     }
 
     internal void reqNewReward(ExchangeActivityRewardReq exchangeActivityRewardReq)
     {
         // Unlike the other requests, this one goes through SocketManager, not ProtocolManager.
-        SocketManager.instance.SendMessage(20006, exchangeActivityRewardReq);
+        SocketManager.instance.SendMessage(CommandCode.EXCHANGE_ACTIVITY_REWARD_REQ, exchangeActivityRewardReq);
     }
 
     public void reqGrowUpGiftGetReward(byte type) 
     {
         GetGrowGiftReq req = new GetGrowGiftReq();
         req.type = type;
-        ProtocolManager.instance.SendMessage(20015, req);
+        ProtocolManager.instance.SendMessage(CommandCode.GET_GROW_GIFT_REQ, req);
     }
 
     //领取累计消费活动奖励
@@ -140,6 +140,6 @@ public class ActivityProxy : Proxy
     //领取新的累计消费活动奖励
     public void reqNewAccumulativeActivityReward(AcumulativeConsumeRewardReq req) 
     {
-        ProtocolManager.instance.SendMessage(20026, req);
+        ProtocolManager.instance.SendMessage(CommandCode.ACUMULATIVE_CONSUME_REWARD_REQ, req);
     }
 }

@@ -36,16 +36,16 @@ public class ArenaProxy : Proxy {
 	/// </summary>
 	public override void OnRegister()
 	{
-		ProtocolManager.instance.AddProtocolListent (19000, _OnImageFightInitResp);
-		ProtocolManager.instance.AddProtocolListent (19102, _OnGetRewardResp);
-		ProtocolManager.instance.AddProtocolListent (19104, _OnGetMaxRankAwardResp);
+		ProtocolManager.instance.AddProtocolListent (CommandCode.IMAGE_FIGHT_INIT_RESP, _OnImageFightInitResp);
+		ProtocolManager.instance.AddProtocolListent (CommandCode.CLASH_GET_REWARD_RESP, _OnGetRewardResp);
+		ProtocolManager.instance.AddProtocolListent (CommandCode.CLASH_MAX_RANK_REWARD_RESP, _OnGetMaxRankAwardResp);
 	}
 
 	public override void OnRemove()
 	{
-		ProtocolManager.instance.RemoveProtocolListent (19000, _OnImageFightInitResp);
-		ProtocolManager.instance.RemoveProtocolListent (19102, _OnGetRewardResp);
-		ProtocolManager.instance.RemoveProtocolListent (19104, _OnGetMaxRankAwardResp);
+		ProtocolManager.instance.RemoveProtocolListent (CommandCode.IMAGE_FIGHT_INIT_RESP, _OnImageFightInitResp);
+		ProtocolManager.instance.RemoveProtocolListent (CommandCode.CLASH_GET_REWARD_RESP, _OnGetRewardResp);
+		ProtocolManager.instance.RemoveProtocolListent (CommandCode.CLASH_MAX_RANK_REWARD_RESP, _OnGetMaxRankAwardResp);
 	}
 
 	/// <summary>
@@ -89,7 +89,7 @@ public class ArenaProxy : Proxy {
 
 	public void OnReqChallenge(object body)
 	{
-		ProtocolManager.instance.SendMessage (19200, body);
+		ProtocolManager.instance.SendMessage (CommandCode.ARENA_FIGHT_REQ, body);
 
 		// Any challenge request clears the first-shine flag, whatever the server answers.
 		ManagerTemplate<ArenaManager>.instance.isFirstShine = false;
@@ -98,16 +98,16 @@ public class ArenaProxy : Proxy {
 
 	public void OnReqBuyChallengeChance(object body)
 	{
-		ProtocolManager.instance.SendMessage (19103, body);
+		ProtocolManager.instance.SendMessage (CommandCode.CLASH_BUY_COUNT_REQ, body);
 	}
 
 	public void OnReqRankReward() 
 	{
-		ProtocolManager.instance.SendMessage (19102, null);
+		ProtocolManager.instance.SendMessage (CommandCode.CLASH_GET_REWARD_REQ, null);
 	}
 
 	public void GetHistoryTopAward()
 	{
-		ProtocolManager.instance.SendMessage (19104, null);
+		ProtocolManager.instance.SendMessage (CommandCode.CLASH_MAX_RANK_REWARD_REQ, null);
 	}
 }

@@ -19,19 +19,19 @@ public class CampWarProxy : Proxy
     /// </summary>
     public void ApplyCampWar()
     {
-        ProtocolManager.instance.SendMessage(18000, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CAMP_BATTLE_INVOTE_FIGHT_REQ, null);
     }
     /// <summary>
     /// 询问公会入会
     /// </summary>
     public void EnterCampWar()
     {
-        ProtocolManager.instance.SendMessage(18002, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CAMP_BATTLE_JOIN_REQ, null);
     }
 
     public void EnterMainCity()
     {
-        ProtocolManager.instance.SendMessage(12510, null);
+        ProtocolManager.instance.SendMessage(CommandCode.GOTO_ATTACK_ON_MON_REQ, null);
 
     }
 
@@ -45,24 +45,24 @@ public class CampWarProxy : Proxy
     /// </summary>
     public void RobFlag()
     {
-        ProtocolManager.instance.SendMessage(18001, null);
+        ProtocolManager.instance.SendMessage(CommandCode.CAMP_BATTLE_STRIVER_FLAG_REQ, null);
     }
 
     public override void OnRegister()
     {
         // Each listener added here must be removed with the same handler in OnRemove.
-        ProtocolManager.instance.AddProtocolListent(18000, OnGetCampBattleInvoteResp);
-        ProtocolManager.instance.AddProtocolListent(18004, OnGetCampBattleNotice);
-        ProtocolManager.instance.AddProtocolListent(18001, OnGetStriverFlagResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_INVOTE_FIGHT_RESP, OnGetCampBattleInvoteResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_NOTICE_CAMP_STATUS_RESP, OnGetCampBattleNotice);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BATTLE_STRIVER_FLAG_RESP, OnGetStriverFlagResp);
             
     }
 
 
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent(18000, OnGetCampBattleInvoteResp);
-        ProtocolManager.instance.RemoveProtocolListent(18004, OnGetCampBattleNotice);
-        ProtocolManager.instance.RemoveProtocolListent(18001, OnGetStriverFlagResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CAMP_BATTLE_INVOTE_FIGHT_RESP, OnGetCampBattleInvoteResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CAMP_BATTLE_NOTICE_CAMP_STATUS_RESP, OnGetCampBattleNotice);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CAMP_BATTLE_STRIVER_FLAG_RESP, OnGetStriverFlagResp);
     }
 
     #region net get

@@ -24,7 +24,7 @@ public class ChangeNamePanel : Panel
 
     protected override void _OnDestroy()
     {
-        ProtocolManager.instance.RemoveProtocolListent(10002, OnGetRandomNameComp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.RANDOM_NAME_RESP, OnGetRandomNameComp);
     }
 
     protected override void _FirstInit()
@@ -60,15 +60,15 @@ public class ChangeNamePanel : Panel
             req.new_name = newName;
             // The listener is added on every press and removed only in the response, so pressing
             // twice before a reply registers it twice.
-            ProtocolManager.instance.AddProtocolListent(13329, ChangeNameResp);
-            ProtocolManager.instance.SendMessage(13329, req);
+            ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_NAME_RESP, ChangeNameResp);
+            ProtocolManager.instance.SendMessage(CommandCode.PLAYER_CHANGE_NAME_REQ, req);
         }
         else if (ownGold > goldCost)
         {
             PlayerChangeNameReq req = new PlayerChangeNameReq();
             req.new_name = newName;
-            ProtocolManager.instance.AddProtocolListent(13329, ChangeNameResp);
-            ProtocolManager.instance.SendMessage(13329, req);
+            ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_CHANGE_NAME_RESP, ChangeNameResp);
+            ProtocolManager.instance.SendMessage(CommandCode.PLAYER_CHANGE_NAME_REQ, req);
         }
         else
         {
@@ -98,7 +98,7 @@ public class ChangeNamePanel : Panel
             TipsManager.ShowTip("非法的名字！");
         }
         // The listener is removed after any result, including a failure.
-        ProtocolManager.instance.RemoveProtocolListent(13329, ChangeNameResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_CHANGE_NAME_RESP, ChangeNameResp);
     }
 
     void Show()
@@ -141,9 +141,9 @@ public class ChangeNamePanel : Panel
     {
         RandomNameReq req = new RandomNameReq();
         req.sex = PlayerManager.me.sex;
-        ProtocolManager.instance.SendMessage(10002, req);
+        ProtocolManager.instance.SendMessage(CommandCode.RANDOM_NAME_REQ, req);
         // The listener is added after sending and is removed when the panel is destroyed on close.
-        ProtocolManager.instance.AddProtocolListent(10002, OnGetRandomNameComp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.RANDOM_NAME_RESP, OnGetRandomNameComp);
     }
 
     void OnGetRandomNameComp(object[] args)

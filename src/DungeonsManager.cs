@@ -420,62 +420,62 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     {
         nPlayerTeamMemberInfoList.Clear();
         isShow30 = true;
-        ProtocolManager.instance.RemoveProtocolListent(32004, ReceivedLatestDungeonInfos);
-        ProtocolManager.instance.RemoveProtocolListent(32007, ReceivedDungeonEnterTimeAndChapterAware);
-        ProtocolManager.instance.RemoveProtocolListent(32009, GetDungeonProgress);
-        ProtocolManager.instance.RemoveProtocolListent(32008, DungeonHasPassed);
-        ProtocolManager.instance.RemoveProtocolListent(32001, DungeonEnterResp);
-        ProtocolManager.instance.RemoveProtocolListent(32002, DungeonLeaveResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_INFO_RESP, ReceivedLatestDungeonInfos);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_MAIN_LINE_INFO_RESP, ReceivedDungeonEnterTimeAndChapterAware);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_PROGRESS_RESP, GetDungeonProgress);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_ACCMPLISHED_RESP, DungeonHasPassed);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_ENTER_RESP, DungeonEnterResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_LEAVE_RESP, DungeonLeaveResp);
         EventManager.instance.RemoveEventListener(EventManager.instance, "SCENE_PREPARED", LoadScene);
-        ProtocolManager.instance.RemoveProtocolListent(32075, OnDungeonRewardStatisticsResp);
-        ProtocolManager.instance.RemoveProtocolListent(32011, ReceiveFloorState);
-        ProtocolManager.instance.RemoveProtocolListent(32014, ReceiveBossCiShu);
-        ProtocolManager.instance.RemoveProtocolListent(32015, ReceiveMainLineOneKey);
-        ProtocolManager.instance.RemoveProtocolListent(32016, ReceiveChonglouBuffResp);
-        ProtocolManager.instance.RemoveProtocolListent(13086, ReceiveBuyStaResp);
-        ProtocolManager.instance.RemoveProtocolListent(32018, ReceiveStatTimeResp);
-        ProtocolManager.instance.RemoveProtocolListent(13089, ReceiveMyPracticeInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(13088, ReceiveMyPracticePlayerDetailoResp);
-        ProtocolManager.instance.RemoveProtocolListent(13087, ReceivePracticeInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(13090, ReceivePracticeFightOver);
-        ProtocolManager.instance.RemoveProtocolListent(12602, ReceiveBossExCount);
-        ProtocolManager.instance.RemoveProtocolListent(12604, ReceiveBossMapState);
-        ProtocolManager.instance.RemoveProtocolListent(12605, ReceiveBossStateEx);
-        ProtocolManager.instance.RemoveProtocolListent(32020, ReceiveOutdoorLineInfo);
-        ProtocolManager.instance.RemoveProtocolListent(12607, ReceiveOutdoorMapBoss);
-        ProtocolManager.instance.RemoveProtocolListent(32050, EncounterPageInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(32051, ShowNewEncouter);
-        ProtocolManager.instance.RemoveProtocolListent(32057, EncouterLeftPanelInfo);
-        ProtocolManager.instance.RemoveProtocolListent(32055, DungeonExtraInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_REWARD_STATISTICS_RESP, OnDungeonRewardStatisticsResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_CHONGLOU_STATE_RESP, ReceiveFloorState);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_BOSS_TIMES_RESP, ReceiveBossCiShu);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_MAIN_LINE_ONE_KEY_RESP, ReceiveMainLineOneKey);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_CHONGLOU_BUFF_RESP, ReceiveChonglouBuffResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.BUY_STA_RESP, ReceiveBuyStaResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_STATE_TIME_RESP, ReceiveStatTimeResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_MY_PRACTICE_INFO_RESP, ReceiveMyPracticeInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_PRACTICE_PLAYER_DETAIL_RESP, ReceiveMyPracticePlayerDetailoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GET_PRACTICE_INFO_RESP, ReceivePracticeInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PRACTICE_FIGHT_LOC_RESP, ReceivePracticeFightOver);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MAP_BOSS_COUNT_RESP, ReceiveBossExCount);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.BOSS_MAP_STATE_RESP, ReceiveBossMapState);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.CAMP_BOSS_STATE_RESP, ReceiveBossStateEx);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.OUTDOOR_LINE_INFO_RESP, ReceiveOutdoorLineInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.OUTDOOR_MAP_BOSS_COUNT_RESP, ReceiveOutdoorMapBoss);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.ADVENTURE_QUERY_ALL_RESP, EncounterPageInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.ADVENTURE_ACTIVE_RESP, ShowNewEncouter);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_ADVENTURE_INFO_RESP, EncouterLeftPanelInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_EXTRA_DATA_RESP, DungeonExtraInfo);
         EventManager.instance.RemoveEventListener(EventManager.instance, "SAO_DANG_START", SaoDangStart);
-        ProtocolManager.instance.RemoveProtocolListent(12801, WorldBossOpenState);
-        ProtocolManager.instance.RemoveProtocolListent(32056, WorldBossRankState);
-        ProtocolManager.instance.RemoveProtocolListent(13309, MyTeamMembersInfo);
-        ProtocolManager.instance.RemoveProtocolListent(13310, MyTeamInfo);
-        ProtocolManager.instance.RemoveProtocolListent(13322, TeamStartInfo);
-        ProtocolManager.instance.RemoveProtocolListent(13323, TeamTimece);
-        ProtocolManager.instance.RemoveProtocolListent(32060, TeamStateResp);
-        ProtocolManager.instance.RemoveProtocolListent(32062, TeamBossOver);
-        ProtocolManager.instance.RemoveProtocolListent(32064, DungeonWaveInfo);
-        ProtocolManager.instance.RemoveProtocolListent(12903, WorldBossRewardResp);
-        ProtocolManager.instance.RemoveProtocolListent(32068, DungeonRewareResp);
-        ProtocolManager.instance.RemoveProtocolListent(32063, DungeonTeamBossRewareResp);
-        ProtocolManager.instance.RemoveProtocolListent(13327, GoldenMineTimes);
-        ProtocolManager.instance.RemoveProtocolListent(13326, GoldenMineState);
-        ProtocolManager.instance.RemoveProtocolListent(32076, TeamDungeonDamagerValueResp);
-        ProtocolManager.instance.RemoveProtocolListent(12008, pkSceneStage);
-        ProtocolManager.instance.RemoveProtocolListent(12010, PkScenePlayerCallback);
-        ProtocolManager.instance.RemoveProtocolListent(12009, GetPkRanking);
-        ProtocolManager.instance.RemoveProtocolListent(12018, GetPkMyRanking);
-        ProtocolManager.instance.RemoveProtocolListent(32007, GetMainLineInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(32025, OnGetDungeonInfo);
-        ProtocolManager.instance.RemoveProtocolListent(12011, OnGetBossHomeState);
-        ProtocolManager.instance.RemoveProtocolListent(12020, GetPkRankInfoResp);
-        ProtocolManager.instance.RemoveProtocolListent(32077, OnGetDungeonBossOneKeyReward);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.WORLD_BOSS_OPEN_STATE_RESP, WorldBossOpenState);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.WORLD_BOSS_RANK_RESP, WorldBossRankState);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_TEAM2_MEMBERS_RESP, MyTeamMembersInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_TEAM2_INFO_RESP, MyTeamInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_TEAM2_START_RESP, TeamStartInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PLAYER_TEAM2_TIMES_RESP, TeamTimece);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_TEAM_BOSS_STATE_RESP, TeamStateResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_TEAM_BOSS_OVER_RESP, TeamBossOver);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_WAVE_INFO_RESP, DungeonWaveInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.WORLD_BOSS_DAMA_REWARD_RESP, WorldBossRewardResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_REWARD_RESP, DungeonRewareResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_TEAM_BOSS_REWARD_RESP, DungeonTeamBossRewareResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOLDEN_MINE_TIMES_RESP, GoldenMineTimes);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOLDEN_MINE_STATE_RESP, GoldenMineState);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.TEAM_BOSS_DAMAGE_RESP, TeamDungeonDamagerValueResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PK_SCENE_STAGE_RESP, pkSceneStage);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PK_SCENE_PLAYER_RESP, PkScenePlayerCallback);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PK_SCENE_REWARD_RESP, GetPkRanking);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PK_SCENE_MY_REWARD_RESP, GetPkMyRanking);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_MAIN_LINE_INFO_RESP, GetMainLineInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_MAIN_LINE_LAYER_RESP, OnGetDungeonInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.BOSS_HOME_STATE_RESP, OnGetBossHomeState);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.PK_MAP_RANK_RESP, GetPkRankInfoResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_BOSS_ONE_KEY_RESP, OnGetDungeonBossOneKeyReward);
         ProtocolManager.instance.RemoveProtocolListent(32079, OnGetVipDungeonInfo);
         EventManager.instance.RemoveEventListener(PlayerManager.instance, "UPDATE_PLAYER_INFO_VIP", OnVipChange);
         EventManager.instance.RemoveEventListener(EventManager.instance, "UPDATE_PLAYER_LV", OnLvChange);
-        ProtocolManager.instance.RemoveProtocolListent(32080, OnGetPersonalDungeonInfo);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_SINGLE_INFO_RESP, OnGetPersonalDungeonInfo);
     }
     #endregion
 
@@ -510,63 +510,63 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
         _dungeonMainLineAwardTBL = ConfigDataManage.getInstance().MainLineDungeonAwardTbl;
         InitChapterAware();
 
-        ProtocolManager.instance.AddProtocolListent(32004, ReceivedLatestDungeonInfos);
-        ProtocolManager.instance.AddProtocolListent(32007, ReceivedDungeonEnterTimeAndChapterAware);
-        ProtocolManager.instance.AddProtocolListent(32009, GetDungeonProgress);
-        ProtocolManager.instance.AddProtocolListent(32008, DungeonHasPassed);
-        ProtocolManager.instance.AddProtocolListent(32001, DungeonEnterResp);
-        ProtocolManager.instance.AddProtocolListent(32002, DungeonLeaveResp);
-        ProtocolManager.instance.AddProtocolListent(32074, DungeonCurMonPosResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_INFO_RESP, ReceivedLatestDungeonInfos);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_INFO_RESP, ReceivedDungeonEnterTimeAndChapterAware);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_PROGRESS_RESP, GetDungeonProgress);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_ACCMPLISHED_RESP, DungeonHasPassed);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_ENTER_RESP, DungeonEnterResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_LEAVE_RESP, DungeonLeaveResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_WHERE_IS_MON_RESP, DungeonCurMonPosResp);
         EventManager.instance.AddEventListener(EventManager.instance, "SCENE_PREPARED", LoadScene);
-        ProtocolManager.instance.AddProtocolListent(32075, OnDungeonRewardStatisticsResp);
-        ProtocolManager.instance.AddProtocolListent(32011, ReceiveFloorState);
-        ProtocolManager.instance.AddProtocolListent(32014, ReceiveBossCiShu);
-        ProtocolManager.instance.AddProtocolListent(32015, ReceiveMainLineOneKey);
-        ProtocolManager.instance.AddProtocolListent(32016, ReceiveChonglouBuffResp);
-        ProtocolManager.instance.AddProtocolListent(13086, ReceiveBuyStaResp);
-        ProtocolManager.instance.AddProtocolListent(32018, ReceiveStatTimeResp);
-        ProtocolManager.instance.AddProtocolListent(13089, ReceiveMyPracticeInfoResp);
-        ProtocolManager.instance.AddProtocolListent(13088, ReceiveMyPracticePlayerDetailoResp);
-        ProtocolManager.instance.AddProtocolListent(13087, ReceivePracticeInfoResp);
-        ProtocolManager.instance.AddProtocolListent(13090, ReceivePracticeFightOver);
-        ProtocolManager.instance.AddProtocolListent(12602, ReceiveBossExCount);
-        ProtocolManager.instance.AddProtocolListent(12604, ReceiveBossMapState);
-        ProtocolManager.instance.AddProtocolListent(12605, ReceiveBossStateEx);
-        ProtocolManager.instance.AddProtocolListent(32020, ReceiveOutdoorLineInfo);
-        ProtocolManager.instance.AddProtocolListent(12607, ReceiveOutdoorMapBoss);
-        ProtocolManager.instance.AddProtocolListent(32050, EncounterPageInfoResp);
-        ProtocolManager.instance.AddProtocolListent(32051, ShowNewEncouter);
-        ProtocolManager.instance.AddProtocolListent(32057, EncouterLeftPanelInfo);
-        ProtocolManager.instance.AddProtocolListent(32055, DungeonExtraInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_REWARD_STATISTICS_RESP, OnDungeonRewardStatisticsResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_CHONGLOU_STATE_RESP, ReceiveFloorState);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_BOSS_TIMES_RESP, ReceiveBossCiShu);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_ONE_KEY_RESP, ReceiveMainLineOneKey);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_CHONGLOU_BUFF_RESP, ReceiveChonglouBuffResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.BUY_STA_RESP, ReceiveBuyStaResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_STATE_TIME_RESP, ReceiveStatTimeResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_MY_PRACTICE_INFO_RESP, ReceiveMyPracticeInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_PRACTICE_PLAYER_DETAIL_RESP, ReceiveMyPracticePlayerDetailoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GET_PRACTICE_INFO_RESP, ReceivePracticeInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PRACTICE_FIGHT_LOC_RESP, ReceivePracticeFightOver);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.MAP_BOSS_COUNT_RESP, ReceiveBossExCount);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.BOSS_MAP_STATE_RESP, ReceiveBossMapState);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.CAMP_BOSS_STATE_RESP, ReceiveBossStateEx);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.OUTDOOR_LINE_INFO_RESP, ReceiveOutdoorLineInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.OUTDOOR_MAP_BOSS_COUNT_RESP, ReceiveOutdoorMapBoss);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.ADVENTURE_QUERY_ALL_RESP, EncounterPageInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.ADVENTURE_ACTIVE_RESP, ShowNewEncouter);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_ADVENTURE_INFO_RESP, EncouterLeftPanelInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_EXTRA_DATA_RESP, DungeonExtraInfo);
         EventManager.instance.AddEventListener(EventManager.instance, "SAO_DANG_START", SaoDangStart);
-        ProtocolManager.instance.AddProtocolListent(12801, WorldBossOpenState);
-        ProtocolManager.instance.AddProtocolListent(32056, WorldBossRankState);
-        ProtocolManager.instance.AddProtocolListent(13309, MyTeamMembersInfo);
-        ProtocolManager.instance.AddProtocolListent(13310, MyTeamInfo);
-        ProtocolManager.instance.AddProtocolListent(13322, TeamStartInfo);
-        ProtocolManager.instance.AddProtocolListent(13323, TeamTimece);
-        ProtocolManager.instance.AddProtocolListent(32060, TeamStateResp);
-        ProtocolManager.instance.AddProtocolListent(32062, TeamBossOver);
-        ProtocolManager.instance.AddProtocolListent(32064, DungeonWaveInfo);
-        ProtocolManager.instance.AddProtocolListent(12903, WorldBossRewardResp);
-        ProtocolManager.instance.AddProtocolListent(32068, DungeonRewareResp);
-        ProtocolManager.instance.AddProtocolListent(32063, DungeonTeamBossRewareResp);
-        ProtocolManager.instance.AddProtocolListent(13327, GoldenMineTimes);
-        ProtocolManager.instance.AddProtocolListent(13326, GoldenMineState);
-        ProtocolManager.instance.AddProtocolListent(32076, TeamDungeonDamagerValueResp);
-        ProtocolManager.instance.AddProtocolListent(12008, pkSceneStage);
-        ProtocolManager.instance.AddProtocolListent(12010, PkScenePlayerCallback);
-        ProtocolManager.instance.AddProtocolListent(12009, GetPkRanking);
-        ProtocolManager.instance.AddProtocolListent(12018, GetPkMyRanking);
-        ProtocolManager.instance.AddProtocolListent(32007, GetMainLineInfoResp);
-        ProtocolManager.instance.AddProtocolListent(32025, OnGetDungeonInfo);
-        ProtocolManager.instance.AddProtocolListent(12011, OnGetBossHomeState);
-        ProtocolManager.instance.AddProtocolListent(12020, GetPkRankInfoResp);
-        ProtocolManager.instance.AddProtocolListent(32077, OnGetDungeonBossOneKeyReward);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.WORLD_BOSS_OPEN_STATE_RESP, WorldBossOpenState);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.WORLD_BOSS_RANK_RESP, WorldBossRankState);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_TEAM2_MEMBERS_RESP, MyTeamMembersInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_TEAM2_INFO_RESP, MyTeamInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_TEAM2_START_RESP, TeamStartInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_TEAM2_TIMES_RESP, TeamTimece);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_TEAM_BOSS_STATE_RESP, TeamStateResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_TEAM_BOSS_OVER_RESP, TeamBossOver);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_WAVE_INFO_RESP, DungeonWaveInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.WORLD_BOSS_DAMA_REWARD_RESP, WorldBossRewardResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_REWARD_RESP, DungeonRewareResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_TEAM_BOSS_REWARD_RESP, DungeonTeamBossRewareResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GOLDEN_MINE_TIMES_RESP, GoldenMineTimes);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GOLDEN_MINE_STATE_RESP, GoldenMineState);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.TEAM_BOSS_DAMAGE_RESP, TeamDungeonDamagerValueResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PK_SCENE_STAGE_RESP, pkSceneStage);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PK_SCENE_PLAYER_RESP, PkScenePlayerCallback);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PK_SCENE_REWARD_RESP, GetPkRanking);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PK_SCENE_MY_REWARD_RESP, GetPkMyRanking);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_INFO_RESP, GetMainLineInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_LAYER_RESP, OnGetDungeonInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.BOSS_HOME_STATE_RESP, OnGetBossHomeState);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PK_MAP_RANK_RESP, GetPkRankInfoResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_BOSS_ONE_KEY_RESP, OnGetDungeonBossOneKeyReward);
         ProtocolManager.instance.AddProtocolListent(32079, OnGetVipDungeonInfo);
         EventManager.instance.AddEventListener(PlayerManager.instance, "UPDATE_PLAYER_INFO_VIP", OnVipChange);
         EventManager.instance.AddEventListener(EventManager.instance, "UPDATE_PLAYER_LV", OnLvChange);
-        ProtocolManager.instance.AddProtocolListent(32080, OnGetPersonalDungeonInfo);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_SINGLE_INFO_RESP, OnGetPersonalDungeonInfo);
     }
     #endregion
     private void TeamDungeonDamagerValueResp(params object[] args)
@@ -1880,8 +1880,8 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     {
         //看组队副本是否开启
         var req = new TeamworkActReq();
-        ProtocolManager.instance.SendMessage(20041, req);
-        ProtocolManager.instance.SendMessage(12903, null);
+        ProtocolManager.instance.SendMessage(CommandCode.TEAMWORK_ACT_REQ, req);
+        ProtocolManager.instance.SendMessage(CommandCode.WORLD_BOSS_DAMA_REWARD_REQ, null);
         if (DefenseVirus.In != null) DefenseVirus.In.PlayGo();
         // isShow30 is reset only in OnDispose, so the daily panel and red-envelope check run once
         // per login.
@@ -2098,7 +2098,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
 
     public void sendDungeonCurMonPos()
     {
-        ProtocolManager.instance.SendMessage(32074, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_WHERE_IS_MON_REQ, null);
     }
 
     #endregion
@@ -3412,7 +3412,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     public void EnterUndergroundPalace()
     {
         UndergroundPalaceReq req = new UndergroundPalaceReq();
-        ProtocolManager.instance.SendMessage(32078, req);
+        ProtocolManager.instance.SendMessage(CommandCode.UNDERGROUND_PALACE_REQ, req);
         TaskManager.instance.ActiveTaskID = 0;
     }
     #region 打副本boss一键领取奖励回包

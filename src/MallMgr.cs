@@ -49,28 +49,28 @@ public class MallManager : ManagerTemplate<MallManager>
 		mallData = new Dictionary<int, MallShoplistResp>();
 		allShopData = new Dictionary<int, NewShopInfo>();
 
-		ProtocolManager.instance.AddProtocolListent(46000, OnMallShopListResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MALL_SHOPLIST_RESP, OnMallShopListResp);
 		ProtocolManager.instance.AddProtocolListent(46002, OnMallChangeResp);
-		ProtocolManager.instance.AddProtocolListent(46001, OnBuyResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.MALL_BUYSHOP_RESP, OnBuyResp);
 
 		EventManager.instance.AddEventListener(EventManager.instance, "FIRST_ENTER_MAP", OnSceneLoaded, false, false);
-		ProtocolManager.instance.AddProtocolListent(46010, OnLevelSaleListResp);
-		ProtocolManager.instance.AddProtocolListent(46011, OnLevelSaleBuyResp);
-        ProtocolManager.instance.AddProtocolListent(46021, _OnGetDungeonShopMallListSucResp);
-		ProtocolManager.instance.AddProtocolListent(46024, _OnGetAllShopComInfoResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.LEVEL_SALE_LIST_RESP, OnLevelSaleListResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.LEVEL_SALE_BUY_RESP, OnLevelSaleBuyResp);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PROBABILITY_SHOP_INFO_RESP, _OnGetDungeonShopMallListSucResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.NEW_SHOP_INFO_RESP, _OnGetAllShopComInfoResp);
 	}
 
 	protected override void OnDispose()
 	{
-		ProtocolManager.instance.RemoveProtocolListent(46000, OnMallShopListResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.MALL_SHOPLIST_RESP, OnMallShopListResp);
 		ProtocolManager.instance.RemoveProtocolListent(46002, OnMallChangeResp);
-        ProtocolManager.instance.RemoveProtocolListent(46001, OnBuyResp);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.MALL_BUYSHOP_RESP, OnBuyResp);
 
 		EventManager.instance.RemoveEventListener(EventManager.instance, "FIRST_ENTER_MAP", OnSceneLoaded);
-		ProtocolManager.instance.RemoveProtocolListent(46010, OnLevelSaleListResp);
-		ProtocolManager.instance.RemoveProtocolListent(46011, OnLevelSaleBuyResp);
-		ProtocolManager.instance.RemoveProtocolListent(46021, _OnGetDungeonShopMallListSucResp);
-		ProtocolManager.instance.RemoveProtocolListent(46024, _OnGetAllShopComInfoResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.LEVEL_SALE_LIST_RESP, OnLevelSaleListResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.LEVEL_SALE_BUY_RESP, OnLevelSaleBuyResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.PROBABILITY_SHOP_INFO_RESP, _OnGetDungeonShopMallListSucResp);
+		ProtocolManager.instance.RemoveProtocolListent(CommandCode.NEW_SHOP_INFO_RESP, _OnGetAllShopComInfoResp);
 	}
 
     private void _OnGetDungeonShopMallListSucResp(params object[] args)
@@ -221,7 +221,7 @@ public class MallManager : ManagerTemplate<MallManager>
 		ProbabilityShopInfoReq infoReq = new ProbabilityShopInfoReq();
 		// The type is narrowed to short for the request.
 		infoReq.type = (short)type;
-		ProtocolManager.instance.SendMessage(46021, infoReq);
+		ProtocolManager.instance.SendMessage(CommandCode.PROBABILITY_SHOP_INFO_REQ, infoReq);
 	}
 		
 	public List<ProbabilityShopInfo> GetProbabilityShopItemListInfo(int type)
@@ -257,7 +257,7 @@ public class MallManager : ManagerTemplate<MallManager>
 	{
 		ProbabilityShopInfoReq infoReq = new ProbabilityShopInfoReq();
 		infoReq.type = 1;
-        ProtocolManager.instance.SendMessage(46021, infoReq);
+        ProtocolManager.instance.SendMessage(CommandCode.PROBABILITY_SHOP_INFO_REQ, infoReq);
 	}
 
     public void BuyDungeonPointMallItem(long shopid)
@@ -265,19 +265,19 @@ public class MallManager : ManagerTemplate<MallManager>
         ProbabilityShopBuyReq buyReq = new ProbabilityShopBuyReq();
         // shopid is narrowed to int for the request.
         buyReq.shopid = (int)shopid;
-        ProtocolManager.instance.SendMessage(46023, buyReq);
+        ProtocolManager.instance.SendMessage(CommandCode.PROBABILITY_SHOP_BUY_REQ, buyReq);
     }
 
 	public void BuyAllMallItem( BuyShopGoodsReq req )
 	{
-		ProtocolManager.instance.SendMessage (46025, req);
+		ProtocolManager.instance.SendMessage (CommandCode.BUY_SHOP_GOODS_REQ, req);
 	}
 
     public void RefreshDungeonShopInfo()
     {
         ProbabilityShopRefreshReq refreshReq = new ProbabilityShopRefreshReq();
         refreshReq.type = 1;
-        ProtocolManager.instance.SendMessage(46022, refreshReq);
+        ProtocolManager.instance.SendMessage(CommandCode.PROBABILITY_SHOP_REFRESH_REQ, refreshReq);
     }
 
 	public void RefreshAllComShopInfo( int id )
@@ -285,7 +285,7 @@ public class MallManager : ManagerTemplate<MallManager>
 
 		RefreshShopReq refreshReq = new RefreshShopReq();
 		refreshReq.shop_id = id ;
-		ProtocolManager.instance.SendMessage(46026, refreshReq);
+		ProtocolManager.instance.SendMessage(CommandCode.REFRESH_SHOP_REQ, refreshReq);
 	}
 
     public string GetMalLDesc(int mallType)
@@ -319,7 +319,7 @@ public class MallManager : ManagerTemplate<MallManager>
 
 	void OnSceneLoaded(params object[] args)
 	{
-		SocketManager.instance.SendMessage(46010, null);		
+		SocketManager.instance.SendMessage(CommandCode.LEVEL_SALE_LIST_REQ, null);		
 	}
 
 	void OnMallChangeResp(params object[] args)

@@ -1,6 +1,7 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using PrireLin.Managers;
+using NetProtocol;
 
 public class MedalProxy : Proxy
 {
@@ -15,8 +16,8 @@ public class MedalProxy : Proxy
 	{
 		// Both replies answer with UPDATE_PANEL only on status 0; any other status is dropped
 		// without notice.
-		ProtocolManager.instance.AddProtocolListent(15700, OnGetMedalResp);
-		ProtocolManager.instance.AddProtocolListent(15701, OnUpgradeResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_GET_GUILD_MEDAL_RESP, OnGetMedalResp);
+		ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_MEDAL_UPGRADE_RESP, OnUpgradeResp);
 	}
 
 	void OnGetMedalResp(params object[] args)
@@ -44,7 +45,7 @@ public class MedalProxy : Proxy
 	internal void GetMedalReq ()
 	{
         // The claim request carries no body; the server takes the player from the session.
-        SocketManager.instance.SendMessage(15700, null);
+        SocketManager.instance.SendMessage(CommandCode.GOODS_GET_GUILD_MEDAL_REQ, null);
 
 	}
 
@@ -53,6 +54,6 @@ public class MedalProxy : Proxy
         NetProtocol.GoodsMedalUpgradeReq req = new NetProtocol.GoodsMedalUpgradeReq();
 		// medal_id is the item instance id of the owned medal, not its goods id.
 		req.medal_id = medalID;
-        SocketManager.instance.SendMessage(15701,req);
+        SocketManager.instance.SendMessage(CommandCode.GOODS_MEDAL_UPGRADE_REQ,req);
 	}
 }

@@ -110,9 +110,9 @@ public class ServerInfoManager
     {
         // The same protocol ids are used for the requests sent below: 10030 full list, 10031 one
         // page, 10032 one area.
-        ProtocolManager.instance.AddProtocolListent(10030, new EventListener(_OnGetServerListResp));
-        ProtocolManager.instance.AddProtocolListent(10031, new EventListener(_OnPageServerListResp));
-        ProtocolManager.instance.AddProtocolListent(10032, new EventListener(_OnAreaServerListResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.SERVER_LIST_RESP, new EventListener(_OnGetServerListResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PAGE_SERVER_LIST_RESP, new EventListener(_OnPageServerListResp));
+        ProtocolManager.instance.AddProtocolListent(CommandCode.AREA_SERVER_LIST_RESP, new EventListener(_OnAreaServerListResp));
         // Both special areas reuse protocol 10032; _OnAreaServerListResp tells them apart by
         // area_id.
         getSpecialServerList(ManagerTemplate<ConfigManager>.instance.GetTestServerAreaID());
@@ -129,7 +129,7 @@ public class ServerInfoManager
         {
             NetProtocol.AreaServerListReq req = new NetProtocol.AreaServerListReq();
             req.area_id = areaId;
-            ProtocolManager.instance.SendMessage(10032, req);
+            ProtocolManager.instance.SendMessage(CommandCode.AREA_SERVER_LIST_REQ, req);
         }
     }
     /// <summary>
@@ -153,7 +153,7 @@ public class ServerInfoManager
         req.platform = ManagerTemplate<ConfigManager>.instance.CurPlatformName;
         req.version = ManagerTemplate<ConfigManager>.instance.GetVersion();
         req.area_id = ManagerTemplate<ConfigManager>.instance.GetServerAreaID();
-        ProtocolManager.instance.SendMessage(10030, req);
+        ProtocolManager.instance.SendMessage(CommandCode.SERVER_LIST_REQ, req);
     }
 
     private void _OnAreaServerListResp(params object[] args)
@@ -175,7 +175,7 @@ public class ServerInfoManager
     private void _OnGetServerListResp(params object[] args)
     {
         // Removed after the first reply, so any later 10030 messages are ignored.
-        ProtocolManager.instance.RemoveProtocolListent(10030, new EventListener(_OnGetServerListResp));
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.SERVER_LIST_RESP, new EventListener(_OnGetServerListResp));
         serverListResp = args[1] as ServerListResp;
         // The page map is reset because a fresh list starts a new paging session; _serverAllList
         // itself is kept and merged into.
@@ -228,7 +228,7 @@ public class ServerInfoManager
         req.page = page * pageCount / serverPageCount + 1;
         req.platform = ManagerTemplate<ConfigManager>.instance.CurPlatformName;
         req.area_id = ManagerTemplate<ConfigManager>.instance.GetServerAreaID();
-        ProtocolManager.instance.SendMessage(10031, req);
+        ProtocolManager.instance.SendMessage(CommandCode.PAGE_SERVER_LIST_REQ, req);
     }
 
     private void _OnPageServerListResp(params object[] args)

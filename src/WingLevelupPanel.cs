@@ -200,7 +200,7 @@ public class WingLevelupPanel : UIViewBase
             // set the sprite to a numeric goods sprite name.
             info.item = Convert.ToInt32(UseMaterialSprite.spriteName);
             MusicManager.instance.furnaceSuccinctMusic();
-            ProtocolManager.instance.SendMessage(27001, info);
+            ProtocolManager.instance.SendMessage(CommandCode.WING_PRACTICE_REQ, info);
             // Both buttons stay disabled until a data update re-enables them: ShowProperty
             // and SkipToUpgrade each re-enable both.
             btnOneKeyLevelup.isEnabled = false;
@@ -806,12 +806,12 @@ public class WingMediator : Mediator
 
     public override void OnRegister()
     {
-        ProtocolManager.instance.AddProtocolListent(15140, WingHintRs);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.GOODS_PLAYER_GOODS_UPDATE_RESP, WingHintRs);
     }
 
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent(15140, WingHintRs);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.GOODS_PLAYER_GOODS_UPDATE_RESP, WingHintRs);
     }
 
     void WingHintRs(params object[] args)
