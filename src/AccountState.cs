@@ -290,7 +290,7 @@ public class AccountState : State
                     }
                     req.agent_id = gameSwitchAccountInfo.agentID;
                     SettingManager.instance.accountData.LocalAccount = gameSwitchAccountInfo.userName;
-                    TriggerEvent(CenterAccountLogin, (object)req);
+                    TriggerEvent(CenterAccountLogin, req);
                     gameSwitchAccountInfo = null;
                 }
                 return null;

@@ -51,7 +51,7 @@ public class AniResManager : ManagerTemplate<AniResManager>, PrireLin.Interfaces
                 // for unloadOverTime seconds; with the default 10, an entry that dropped to zero
                 // at t=100 can be unloaded from t=110. LastRefZeroTime of 0 means it never dropped
                 // to zero, so it is kept.
-                if (keyValuePair.Value.aniType != AnimationResData.AniType.skill && keyValuePair.Value.aniType != AnimationResData.AniType.buff && keyValuePair.Value.aniType != AnimationResData.AniType.npc && keyValuePair.Value.RequireCout <= 0 && keyValuePair.Value.LastRefZeroTime != 0L && curServerTimeSec - keyValuePair.Value.LastRefZeroTime >= (long)this.unloadOverTime)
+                if (keyValuePair.Value.aniType != AnimationResData.AniType.skill && keyValuePair.Value.aniType != AnimationResData.AniType.buff && keyValuePair.Value.aniType != AnimationResData.AniType.npc && keyValuePair.Value.RequireCout <= 0 && keyValuePair.Value.LastRefZeroTime != 0L && curServerTimeSec - keyValuePair.Value.LastRefZeroTime >= this.unloadOverTime)
                 {
                     PrireLin.Loader.AssetsLoader.Unload(keyValuePair.Value.loaderName, true);
                     keyValuePair.Value.Clean();

@@ -406,7 +406,7 @@ public class ArenaManager : ManagerTemplate<ArenaManager>
         {
             foreach (var item in cfg.rewardGoods)
             {
-                ret.Add(new InvGameItem((long)item.cfgId, 0, (short)item.num));
+                ret.Add(new InvGameItem(item.cfgId, 0, (short)item.num));
             }
             foreach (var item in cfg.rewardCurrencyMoney)
             {

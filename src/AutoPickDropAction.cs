@@ -50,7 +50,7 @@ public class AutoPickDropAction : DelayTickOBJ
             if (this.HasMoveToPosition)
             {
                 this.moveTime += Time.deltaTime;
-                if ((double)this.moveTime <= 10.0)
+                if (this.moveTime <= 10.0)
                 {
                     return;
                 }
@@ -86,7 +86,7 @@ public class AutoPickDropAction : DelayTickOBJ
                         // than moving.
                         if ((double)curGridPos.x != (double)this.curPickItem.x || (double)PlayerManager.heroVO.curGridPos.y != (double)this.curPickItem.y)
                         {
-                            ManagerTemplate<PlayerManager>.instance.MoveToPosition((int)this.curPickItem.x, (int)this.curPickItem.y);
+                            ManagerTemplate<PlayerManager>.instance.MoveToPosition(this.curPickItem.x, this.curPickItem.y);
                         }
                         else
                         {

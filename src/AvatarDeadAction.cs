@@ -35,7 +35,7 @@ public class AvatarDeadAction : DelayTickOBJ
 				Vector3 vector = MapAvatar.AvatarView.transform.position + new Vector3(flyDirection.x, flyDirection.y, 0f) * 0.2f;
 				// Random.Range with ints excludes 100, so only 81 to 99 pass, a 19% chance. The
 				// target node must also be unblocked.
-				if (UnityEngine.Random.Range(0, 100) > 80 && !((SimpleAI.Navigation.IPlanningWorld)MapSceneManager.PathGrid).IsNodeBlocked(MapSceneManager.PathGrid.GetPathNodeIndex(vector)))
+				if (UnityEngine.Random.Range(0, 100) > 80 && !MapSceneManager.PathGrid.IsNodeBlocked(MapSceneManager.PathGrid.GetPathNodeIndex(vector)))
 				{
 					if (IsPlayATKSound)
 					{

@@ -293,7 +293,7 @@ public class BaseEffectAction : ITickObject
             Vector3 pos = Vector3.zero;
             if (targetData.target_id <= 0)
             {
-                pos = MapSceneManager.PathGrid.GetCellCenter((int)targetData.pos_x, (int)targetData.pos_y);
+                pos = MapSceneManager.PathGrid.GetCellCenter(targetData.pos_x, targetData.pos_y);
             }
             else
             {
@@ -330,7 +330,7 @@ public class BaseEffectAction : ITickObject
             Vector3 pos = Vector3.zero;
             if (targetData.target_id <= 0)
             {
-                pos = MapSceneManager.PathGrid.GetCellCenter((int)targetData.pos_x, (int)targetData.pos_y);
+                pos = MapSceneManager.PathGrid.GetCellCenter(targetData.pos_x, targetData.pos_y);
             }
             else
             {

@@ -288,7 +288,7 @@ public class ChatMediator : Mediator
             if (trimContent.Length > 0)
             {
                 SendChatMSG sendChatMsg = getChatOBJ(trimContent);
-                sendChatMsg.contentType = (byte)(2);
+                sendChatMsg.contentType = 2;
                 SendNotification(ChatCommand.NAME, sendChatMsg, Notes.SEND_MSG_REQ);
             }
         }

@@ -97,7 +97,7 @@ public class ClientGoodsInfo
 
 
         //器灵加成
-        Info.spirit_attr = ManagerTemplate<CraftManager>.instance.GetCraftSpirtiCfg((int)sg.id, (int)sg.spirit_lv).ToArray();
+        Info.spirit_attr = ManagerTemplate<CraftManager>.instance.GetCraftSpirtiCfg((int)sg.id, sg.spirit_lv).ToArray();
 
         //服务器将数据拆分后是空
         Info.spirit_lv = sg.spirit_lv;

@@ -628,7 +628,7 @@ public class CraftMediator : Mediator
             _UI.pageStrengthen.invStorage.Bulid_Sunny(count);
             _UI.pageStrengthen.invStorage.Fill(ilist, CommonItemSlot.ShowLevelType.strength, true);
             _UI.pageStrengthen.UpdateChooseSlot();
-            _UI.pageStrengthen.UpdatePreview((InvGameItem)null);
+            _UI.pageStrengthen.UpdatePreview(null);
 
             _UI.pageStrengthen.invStorage.scrollview.ResetPosition();
 

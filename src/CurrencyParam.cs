@@ -39,9 +39,9 @@ public class CurrencyParam
     public UIWidget.Pivot pricePivot = UIWidget.Pivot.Left;
 
     //usable
-    public static Color32 greenColor = new Color32((byte) 70, (byte) 253, (byte) 109, (byte) 255);
+    public static Color32 greenColor = new Color32(70, 253, 109, 255);
 
-    public static Color32 grayColor = new Color32((byte) 163, (byte) 190, (byte) 209, (byte) 255);
+    public static Color32 grayColor = new Color32(163, 190, 209, 255);
 
     //内部使用
     private CurrencyParam()

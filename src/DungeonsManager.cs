@@ -906,7 +906,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
             // Uses the finish time from TeamBossOver when present. Otherwise it uses the seconds
             // left before the team state's end time. The value is truncated to short.
             dr.time = (short)(nStateTimeResp == null ? (nDungeonTeamStateResp.end_time - TimeManager.instance.CurServerTimeSec()) : nStateTimeResp.finish_time);
-            dr.star = (byte)0;
+            dr.star = 0;
             dr.curs = new CursIndex[0];
 
             var temp = new GoodsIndex();
@@ -2818,9 +2818,9 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
         {
             return "00:00:00";
         }
-        long sec = (long)(timeTemp % 60);
-        long min = (long)(timeTemp / 60 % 60);
-        long hour = (long)(timeTemp / 3600);
+        long sec = timeTemp % 60;
+        long min = timeTemp / 60 % 60;
+        long hour = timeTemp / 3600;
         string secStr = string.Empty;
         string minStr = string.Empty;
         string hourStr = string.Empty;

@@ -21,7 +21,7 @@ public class EffectTargetPlayerSkillAction : ITickObject
         releaseData = releaseUser;
         targets = targetsList;
         // The target is taken from releaseData.obj_id and obj_type, not from the targets list.
-        targetAvatar = MapSceneManager.instance.getAvatarData((long)releaseData.obj_id, (PlayerData.PlayerType)releaseData.obj_type);
+        targetAvatar = MapSceneManager.instance.getAvatarData(releaseData.obj_id, (PlayerData.PlayerType)releaseData.obj_type);
         releaseAvatar = MapSceneManager.instance.getAvatarData(releaseUser.user_id, (PlayerData.PlayerType)releaseUser.user_type);
         // If an unknown player attacks the hero, the attacker is created so later hits can be
         // shown.

@@ -38,7 +38,7 @@ public class Engine : ZALMERIOBaseEngine
 		get {
 			if (_CPanel == null) {
 				GameObject roo = Resources.Load ("UI/Prefab/ClosePanel/ClosePanel") as GameObject;
-				GameObject go = UnityEngine.Object.Instantiate (roo) as GameObject;
+				GameObject go = UnityEngine.Object.Instantiate (roo);
 				go.transform.parent = this.gameObject.transform;
 				_CPanel = go.GetComponent<ClosePanel> ();
 				go.SetActive (false);
@@ -165,7 +165,7 @@ public class Engine : ZALMERIOBaseEngine
 		if (this.nBackObject == null) {
 			GameObject roo = Resources.Load ("UI/Prefab/ClosePanel/BackPlane") as GameObject;
 			yield return roo;
-			nBackObject = UnityEngine.Object.Instantiate (roo) as GameObject;
+			nBackObject = UnityEngine.Object.Instantiate (roo);
 			yield return nBackObject;
 			nBackObject.transform.parent = this.gameObject.transform;
 		}

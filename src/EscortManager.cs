@@ -583,7 +583,7 @@ public class EscortManager : ManagerTemplate<EscortManager>
                 Config.CfgSingleEscort cfgSingleEscort = ManagerTemplate<TaskManager>.instance.GetSingleEscortCfg(escortInfo.escort_id);  
 				// progress is used directly as a path index, so the server must keep it below
 				// path.Count.
-				ManagerTemplate<NpcManager>.instance.GuideToNPC(cfgSingleEscort.path[(int)escortInfo.progress].npc, cfgSingleEscort.path[(int)escortInfo.progress].scene);
+				ManagerTemplate<NpcManager>.instance.GuideToNPC(cfgSingleEscort.path[escortInfo.progress].npc, cfgSingleEscort.path[escortInfo.progress].scene);
             }
             else
             {
@@ -624,7 +624,7 @@ public class EscortManager : ManagerTemplate<EscortManager>
                             // indexing out of range.
                             if (escortInfo.progress < cfgSingleEscort.path.Count)
                             {
-                                Config.NpcTemplate npcTemplate = ManagerTemplate<NpcManager>.instance.getNpcData(cfgSingleEscort.path[(int)escortInfo.progress].npc);
+                                Config.NpcTemplate npcTemplate = ManagerTemplate<NpcManager>.instance.getNpcData(cfgSingleEscort.path[escortInfo.progress].npc);
                                 if (npcTemplate != null)
                                 {
                                     npcName = npcTemplate.npcName;
@@ -1046,13 +1046,13 @@ public class EscortManager : ManagerTemplate<EscortManager>
                 {
                     // Guides by path-finding to another scene, or else to the NPC inside the
                     // current one.
-                    if (MapSceneManager.curMapID != tmpSingleEscortCfg.path[(int)escortInfo.progress].scene)
+                    if (MapSceneManager.curMapID != tmpSingleEscortCfg.path[escortInfo.progress].scene)
 					{
-						ManagerTemplate<PathGuideManager>.instance.GuideTo(tmpSingleEscortCfg.path[(int)escortInfo.progress].scene, null);
+						ManagerTemplate<PathGuideManager>.instance.GuideTo(tmpSingleEscortCfg.path[escortInfo.progress].scene, null);
 					}
 					else
 					{
-						ManagerTemplate<NpcManager>.instance.GuideToNpcNearPos(tmpSingleEscortCfg.path[(int)escortInfo.progress].npc);
+						ManagerTemplate<NpcManager>.instance.GuideToNpcNearPos(tmpSingleEscortCfg.path[escortInfo.progress].npc);
 					}
 				}
             }
@@ -1103,7 +1103,7 @@ public class EscortManager : ManagerTemplate<EscortManager>
             // Only the first cargo is read; with several cargos the others are ignored. progress
             // is used as an index into path without a bounds check, so a progress equal to
             // path.Count would throw.
-            return tmpSingleEscortCfg.path[(int)curInfo.progress];
+            return tmpSingleEscortCfg.path[curInfo.progress];
         }
         return null;
     }

@@ -212,7 +212,7 @@ public class FightManager : ManagerTemplate<FightManager>
         EventManager.instance.AddEventListener(ManagerTemplate<PlayerManager>.instance, "PLAYER_SOBER", OnPlayerSober);
 
         //add cd
-        Skillcfg pickSkill = ManagerTemplate<SkillManager>.instance.GetSkillCfg(160001, (short)1);
+        Skillcfg pickSkill = ManagerTemplate<SkillManager>.instance.GetSkillCfg(160001, 1);
         skillCDDict[160001] = pickSkill.cdTime;
 
         enemyList = new List<PlayerVO>();

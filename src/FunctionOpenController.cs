@@ -569,7 +569,7 @@ public class FunctionOpenController : UnityEngine.MonoBehaviour {
     private void SetSkillDestinaion(GameSkill skill) {
         Vector3 destination = new Vector3(0f, 0f, 0f);
         // The skill slot must be a valid index into SkillPosList.
-        destination = SkillPosList[(int)skill.slot].transform.localPosition;
+        destination = SkillPosList[skill.slot].transform.localPosition;
 
         twEquipSkillPos.to = destination;
     }

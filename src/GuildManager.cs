@@ -905,7 +905,7 @@ public class GuildManager : ManagerTemplate<GuildManager>
 
 	public GuildSkill GetGuildSkillConfig(int id, int level)
 	{
-		return GetGuildSkillConfig(id, (int)PlayerManager.me.career, level);
+		return GetGuildSkillConfig(id, PlayerManager.me.career, level);
 	}
 
 	public GuildSkill GetGuildSkillConfig(int id, int career, int level)
@@ -1155,7 +1155,7 @@ public class GuildManager : ManagerTemplate<GuildManager>
 
 		// The CD update runs before the level map is updated and reads the config for the new
 		// level only.
-		CalculateNewAddSkillCdAndAnger((int)id, (int)level);
+		CalculateNewAddSkillCdAndAnger(id, level);
 		_AddLearntGuildSkillLevelMap(id, level);
 	}
 	
@@ -1688,12 +1688,12 @@ public class GuildManager : ManagerTemplate<GuildManager>
 				}
 			}
 		}
-		List<GuildTreeLevelCfg> cPosistions = GetGuildTreeLevelByTreeLv((int)guildTreeInfo.info.level, 3);
+		List<GuildTreeLevelCfg> cPosistions = GetGuildTreeLevelByTreeLv(guildTreeInfo.info.level, 3);
 		int goodsCount = 0;
 		ListUtils.ForEach(ref cPosistions, item => goodsCount += ManagerTemplate<ItemManager>.instance.SpecifyItemCount(item.costId));
 
 		//按照果实次数和道具数量、最小量决定红点
-		mgr.updateRedPoint("GUILD_FRUITS", Mathf.Min((int)guildTreeInfo.info.goods_surplus_times, goodsCount));
+		mgr.updateRedPoint("GUILD_FRUITS", Mathf.Min(guildTreeInfo.info.goods_surplus_times, goodsCount));
 	}
 
 	public List<GuildTreeLevelCfg> GetGuildTreeLevelByTreeLv(int lv, int costType)
@@ -2547,7 +2547,7 @@ public class GuildManager : ManagerTemplate<GuildManager>
         }
 
         // Only the first cost entry of the next level is compared with the guild fund.
-        int dataGuildMoneyCt = (int)data.upvlCost[0].value;//铜钱
+        int dataGuildMoneyCt = data.upvlCost[0].value;//铜钱
 
         if (ManagerTemplate<GuildManager>.instance.guildInfo.cur_fund_value < dataGuildMoneyCt)
         {
@@ -2753,7 +2753,7 @@ public class GuildManager : ManagerTemplate<GuildManager>
         {
             return null;
         }
-        return GetGuildUpConfig((int)guildInfo.level + 1);
+        return GetGuildUpConfig(guildInfo.level + 1);
     }
     // 取得帮派等级信息
     public Config.GuildUplv GetGuildUpConfig(int level)

@@ -151,7 +151,7 @@ public class GuildMediator : Mediator
         // 1 when this member may handle applications and at least one is pending.
         int _ApplyFlag = ManagerTemplate<GuildManager>.instance.CanEditApplied() && ManagerTemplate<GuildManager>.instance.appliedPlayerDict.Count > 0 ? 1 : 0;
         int _BattleFlag = 0;
-        if(ManagerTemplate<DungeonsManager>.instance.IsOpenBossHome((int)BossHome.BH_GUILD))
+        if(ManagerTemplate<DungeonsManager>.instance.IsOpenBossHome(BossHome.BH_GUILD))
         {
             // 1 when the guild boss home is open but the activity state is missing or not yet
             // STATE_OPENED.

@@ -18,7 +18,7 @@ public class HeartBeatDurationAction : ITickObject
 		{
 			// DateTime ticks are 100 ns, so dividing by 10000 gives milliseconds. _lastSendTime
 			// starts at 0, so the first connected tick sends at once.
-			_pastTime = (float)(DateTime.Now.Ticks - _lastSendTime) / 10000f;
+			_pastTime = (DateTime.Now.Ticks - _lastSendTime) / 10000f;
 			if (_pastTime > TimeManager.HeartBeatTime * 1000)
 			{
 				_lastSendTime = DateTime.Now.Ticks;

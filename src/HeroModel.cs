@@ -214,7 +214,7 @@ public class HeroModel : MonoBehaviour {
         UnityEngine.Object obj = Pool.GetPrefab(resPath);
         if (obj != null)
         {
-            tkAnimation = (obj as UnityEngine.GameObject).GetComponent<tk2dSpriteAnimation>() as tk2dSpriteAnimation;
+            tkAnimation = (obj as UnityEngine.GameObject).GetComponent<tk2dSpriteAnimation>();
         }
         else
         {
@@ -480,13 +480,13 @@ public class HeroModel : MonoBehaviour {
             fx.transform.parent = gameObject.transform;
             fx.transform.localPosition = startPos;
             fx.transform.localScale = scale;
-            TweenPosition tweenPosition = fx.AddComponent<TweenPosition>() as TweenPosition;
+            TweenPosition tweenPosition = fx.AddComponent<TweenPosition>();
             tweenPosition.from = startPos;
             tweenPosition.to = endPos;
             tweenPosition.duration = duration;
 
             _skillFx = fx.GetComponent<tk2dSpriteAnimator>();
-            _skillFx.Library = (animationObject as GameObject).GetComponent<tk2dSpriteAnimation>() as tk2dSpriteAnimation;
+            _skillFx.Library = (animationObject as GameObject).GetComponent<tk2dSpriteAnimation>();
             _skillFx.DefaultClipId = 0;
             // The clip is looked up by direction name, with DefaultClipId 0 as the fallback.
             tk2dSpriteAnimationClip tkClip = _skillFx.GetClipByName(dir.ToString());

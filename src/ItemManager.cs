@@ -422,7 +422,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			count = PlayerManager.me.pk_honor;
 			break;
 		default:
-			count = instance.SpecifyItemCount((long)goodsId);
+			count = instance.SpecifyItemCount(goodsId);
 			break;
 		}
 		return count;
@@ -468,7 +468,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			enough = PlayerManager.me.pk_honor >= goodsNum;
 			break;
 		default:
-			enough = instance.SpecifyItemCount((long)goodsId) >= goodsNum;
+			enough = instance.SpecifyItemCount(goodsId) >= goodsNum;
 			break;
 		}
 		return enough;
@@ -1359,13 +1359,13 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		{
 			if(goodsId == SettingManager.instance.autoAtkData.MPItemID)
 			{
-				List<InvGameItem> items = ManagerTemplate<ItemManager>.instance.SpecifyItem((long)SettingManager.instance.autoAtkData.MPItemID);
+				List<InvGameItem> items = ManagerTemplate<ItemManager>.instance.SpecifyItem(SettingManager.instance.autoAtkData.MPItemID);
 				if(items.Count == 0)
 					EventManager.instance.DispatchEvent(ManagerTemplate<ItemManager>.instance, "BACKPACK_REQUIRE_ITEM",new object[]{goodsId});
 			}
 			else if(goodsId == SettingManager.instance.autoAtkData.HPItemID)
 			{
-				List<InvGameItem> items = ManagerTemplate<ItemManager>.instance.SpecifyItem((long)SettingManager.instance.autoAtkData.HPItemID);
+				List<InvGameItem> items = ManagerTemplate<ItemManager>.instance.SpecifyItem(SettingManager.instance.autoAtkData.HPItemID);
 				if(items.Count == 0)
 					EventManager.instance.DispatchEvent(ManagerTemplate<ItemManager>.instance, "BACKPACK_REQUIRE_ITEM",new object[]{goodsId});
 			}
@@ -1723,7 +1723,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 
 				if (cfg.costGoods[j] != null)
 				{
-					InvGameItem currentItem = new InvGameItem((long)cfg.costGoods[j].cfgId, 0, 0);
+					InvGameItem currentItem = new InvGameItem(cfg.costGoods[j].cfgId, 0, 0);
 					int currentSp = ItemManager.instance.SpecifyItemCount(currentItem.itemcfg.id);
 					int costSp = cfg.costGoods[j].num;
 
@@ -1773,7 +1773,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			// consume currency and items
 			if (cfg.costGoods[j] != null)
 			{
-				InvGameItem currentItem = new InvGameItem((long)cfg.costGoods[j].cfgId, 0, 0);
+				InvGameItem currentItem = new InvGameItem(cfg.costGoods[j].cfgId, 0, 0);
 				int currentSp = ItemManager.instance.SpecifyItemCount(currentItem.itemcfg.id);
 				int costSp = cfg.costGoods[j].num;
 				if (costSp > currentSp)
@@ -2034,7 +2034,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	/// </summary>
 	public int SpecifyOneItemCount(InvGameItem item)
 	{
-		List<InvGameItem> arrList =  SpecifyItem((long)item.itemcfg.id);
+		List<InvGameItem> arrList =  SpecifyItem(item.itemcfg.id);
 		int total = 0;
 		foreach(InvGameItem it in arrList){
 			if(it.miteminfo.location == item.miteminfo.location){

@@ -30,7 +30,7 @@ public class LoadPrefabQueue : MonoBehaviour
             {
                 GameObject setter = new GameObject();
                 setter.name = "LoadPrefabQueue";
-                gInstance = setter.AddComponent<LoadPrefabQueue>() as LoadPrefabQueue;
+                gInstance = setter.AddComponent<LoadPrefabQueue>();
             }
             return gInstance;
         }

@@ -51,7 +51,7 @@ public class ManagerTemplate<T> : ManagerDispose where T : class, new()
     private void Drop()
     {
         PrireLin.Utilities.Scene.OnSceneDestroy -= Drop;
-        if ((object)_instance == this && !_inited)
+        if (_instance == this && !_inited)
         {
             _instance = null;
         }

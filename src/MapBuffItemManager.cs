@@ -232,7 +232,7 @@ public class MapBuffItemManager : ManagerTemplate<MapBuffItemManager>
             {
                 int index = MapSceneManager.PathGrid.GetIndex(pos.pos_x, pos.pos_y);
                 var position = MapSceneManager.PathGrid.GetCellCenter(index);
-                UnityEngine.GameObject buffView = Pool.Get(buff.effectid.ToString(), "UI/Prefab/Map/BuffEffect") as UnityEngine.GameObject;
+                UnityEngine.GameObject buffView = Pool.Get(buff.effectid.ToString(), "UI/Prefab/Map/BuffEffect");
                 NGUITools.AddChild(GetMapEffectLayer(), buffView);
                 oldBuffItem = buffView.GetComponent<BuffItem>();
                 oldBuffItem.setData(buff);

@@ -314,7 +314,7 @@ public class MapChestManager : ManagerTemplate<MapChestManager>
             mapLayer = UnityEngine.GameObject.Find("GroundItemLayer");
 
         UnityEngine.GameObject mapItemLayer = mapLayer;
-        UnityEngine.GameObject mapItemView = Pool.Get("UI/Prefab/Map/MapChestItem", mapItemLayer.transform) as UnityEngine.GameObject;
+        UnityEngine.GameObject mapItemView = Pool.Get("UI/Prefab/Map/MapChestItem", mapItemLayer.transform);
         mapItemView.transform.position = position;
         MapChestItem mapItem = mapItemView.GetComponent<MapChestItem>();
         mapItem.UpdateChestInfo(mapitem);

@@ -170,7 +170,7 @@ public class MapCreator : MonoBehaviour {
         NGUITools.AddChild(layer, prefab, false);
         // Position and activation are applied to the prefab itself. The child returned by AddChild
         // is not used.
-        prefab.transform.position = MapSceneManager.PathGrid.GetCellCenter((int)enterData.pos_x, (int)enterData.pos_y);
+        prefab.transform.position = MapSceneManager.PathGrid.GetCellCenter(enterData.pos_x, enterData.pos_y);
         PlayerVO vo = ManagerTemplate<PlayerManager>.instance.avatarData.PlayerVO;
         Vector2 gridPos = new Vector2(enterData.pos_x, enterData.pos_y);
         ManagerTemplate<PlayerManager>.instance.avatarData.PlayerVO.toGridPos = gridPos;
@@ -469,7 +469,7 @@ public class MapCreator : MonoBehaviour {
         // range 0 is preloaded. Other scene types always use range 0 when one exists.
         switch (curSceneInfo.sceneType)
         {
-            case (int)MapType.countryCrossBattle:
+            case MapType.countryCrossBattle:
                 if (ManagerTemplate<CrossServiceBattleManager>.instance.nBattleStateResp == null)
                 {
                     isWar = false;
@@ -480,7 +480,7 @@ public class MapCreator : MonoBehaviour {
                 }
                 setRelieveMapTileByScene(rList, isWar);
                 break;
-            case (int)MapType.dungeonskmzh:
+            case MapType.dungeonskmzh:
                 bool isStarting = false;
                 if (ManagerTemplate<DungeonsManager>.instance.pkSceneStageResp == null)
                 {
@@ -493,10 +493,10 @@ public class MapCreator : MonoBehaviour {
                 setRelieveMapTileByScene(rList, isStarting);
                 break;
 
-            case (int)MapType.guildManorWar:
+            case MapType.guildManorWar:
                 setRelieveMapTileByScene(rList, ManagerTemplate<GuildManager>.instance.IsManorWarStart);
                 break;
-            case (int)MapType.campWar:
+            case MapType.campWar:
                 setRelieveMapTileByScene(rList, ManagerTemplate<CampWarManager>.instance.CanJoinWar());
                 break;
             default:

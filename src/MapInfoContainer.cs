@@ -158,8 +158,8 @@ public class MapInfoContainer : MonoBehaviour
         {
             naviUnitList[i].gameObject.SetActive(true);
 
-            naviUnitList[i].targetNode.x = (float)npcList[i].position.pos.x;
-            naviUnitList[i].targetNode.y = (float)npcList[i].position.pos.y;
+            naviUnitList[i].targetNode.x = npcList[i].position.pos.x;
+            naviUnitList[i].targetNode.y = npcList[i].position.pos.y;
 
             naviUnitList[i].UnitInfo.text = npcList[i].cfg.npcName;
             naviUnitList[i].NPCID = npcList[i].cfg.npcDocId;

@@ -257,7 +257,7 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
 
             float tempDistance;
 
-            var heroPos = ((Vector2)PlayerManager.heroVO.curGridPos);
+            var heroPos = PlayerManager.heroVO.curGridPos;
             // The distance is Chebyshev distance in grid cells, so diagonal steps count as 1. Hero
             // (5,5) and goods (8,9) give max(3,4) = 4. Only goods within 10 cells count, and on
             // ties the first one in the list wins.
@@ -648,7 +648,7 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
                 }
 
                 curIndex = MapSceneManager.PathGrid.GetIndex(curColumn, curRow);
-                if (((SimpleAI.Navigation.IPlanningWorld)MapSceneManager.PathGrid).IsNodeBlocked(curIndex))
+                if (MapSceneManager.PathGrid.IsNodeBlocked(curIndex))
                 {
                     continue;
                 }
@@ -722,7 +722,7 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
         // position.
         while (mListNotExist.Count > 0)
         {
-            var iRandIndex = UnityEngine.Random.Range((int)0, mListNotExist.Count);
+            var iRandIndex = UnityEngine.Random.Range(0, mListNotExist.Count);
             mListExist.Add(mListNotExist[iRandIndex]);
             mListNotExist.RemoveAt(iRandIndex);
         }
@@ -770,7 +770,7 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
         GameObject go = Pool.Get(ResConfig.HONOR_ITEM, ManagerTemplate<UIManager>.instance.MainMenuUI.actionButtonGroup.btnHonor.transform.parent);
         go.GetComponent<PickUpFlyItem>().txtInfo.text = data.honor.ToString();
         go.transform.localScale = new Vector3(1, 1, 0);
-        Vector3 pos = Camera.main.WorldToScreenPoint(MapSceneManager.PathGrid.GetCellCenter((int)data.x, (int)data.y));
+        Vector3 pos = Camera.main.WorldToScreenPoint(MapSceneManager.PathGrid.GetCellCenter(data.x, data.y));
 
         pos.z = 0f;
         go.transform.position = Scene.Instance.uiCamera2D.ScreenToWorldPoint(pos);

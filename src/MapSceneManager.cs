@@ -800,7 +800,7 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
             {
                 // For a queued player, only incoming effects whose id is not already held are
                 // added. The previously held effects are kept.
-                List<EffectInfo> effectsResult = new List<EffectInfo>((EffectInfo[])playerInfo.effects);
+                List<EffectInfo> effectsResult = new List<EffectInfo>(playerInfo.effects);
                 foreach (EffectInfo info in effects.effect_infos)
                 {
                     bool had = false;
@@ -840,7 +840,7 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
             {
                 // The queued player's effects are copied, then every id in the message is removed
                 // once before writing the list back.
-                List<EffectInfo> effectsResult = new List<EffectInfo>((EffectInfo[])playerInfo.effects);
+                List<EffectInfo> effectsResult = new List<EffectInfo>(playerInfo.effects);
                 foreach (long effectId in resp.effect_ids)
                 {
                     foreach (EffectInfo old in playerInfo.effects)
@@ -1075,7 +1075,7 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
                         data.PlayerVO.maxHP = resp.max_hp;
                         // The server grid cell is converted to a world position; the current and
                         // target cells are both set so no walk is replayed after revival.
-                        var pos = PathGrid.GetPathNodePos((int)resp.pos_x, (int)resp.pos_y);
+                        var pos = PathGrid.GetPathNodePos(resp.pos_x, resp.pos_y);
                         data.AvatarView.transform.position = pos;
 
                         data.PlayerVO.curGridPos = new Vector2(resp.pos_x, resp.pos_y);
@@ -1156,7 +1156,7 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
             {
                 // Properties are merged by property_id: existing entries are updated in place and
                 // unknown ones are appended.
-                List<OutlookPopertyList> oopls = new List<OutlookPopertyList>((OutlookPopertyList[])playerInfo.outlook_property);
+                List<OutlookPopertyList> oopls = new List<OutlookPopertyList>(playerInfo.outlook_property);
                 foreach (OutlookPopertyList outoolk in resp.outlook_property)
                 {
                     bool founded = false;

@@ -403,7 +403,7 @@ public class MonsterManager : ManagerTemplate<MonsterManager>, ITickObject
     /// </summary>
     private bool CheckToCreate(MonInfo info, bool isAttacker = false)
     {
-        if (ManagerTemplate<PlayerManager>.instance.IsInHeroSightArea((int)info.pos_x, (int)info.pos_y) || isAttacker)
+        if (ManagerTemplate<PlayerManager>.instance.IsInHeroSightArea(info.pos_x, info.pos_y) || isAttacker)
         {
             if (!monsterInitQueue.Contains(info.id))
                 monsterInitQueue.Enqueue(info.id);

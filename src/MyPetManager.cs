@@ -429,8 +429,8 @@ public class MyPetManager : MonoBehaviour
         Vector2 toPos = PlayerManager.heroVO.curGridPos;
 
         NetProtocol.MapPetWalkReq prot = new NetProtocol.MapPetWalkReq();
-        prot.mode = (byte)2;//0：普通模式,1:寻路模式(3个坐标内),2:飞行模式
-        prot.dir = (byte)3;
+        prot.mode = 2;//0：普通模式,1:寻路模式(3个坐标内),2:飞行模式
+        prot.dir = 3;
         prot.pos_x = (short)toPos.x;
         prot.pos_y = (short)toPos.y;
         ProtocolManager.instance.SendMessage(12303, prot);

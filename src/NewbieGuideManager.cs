@@ -271,11 +271,11 @@ public class NewbieGuideManager : ManagerTemplate<NewbieGuideManager>
         }
         if (num == 1)
         {
-            return new Vector2((float)num_array[0], (float)num_array[1]);
+            return new Vector2(num_array[0], num_array[1]);
         }
         if (num == 2)
         {
-            return new Vector3((float)num_array[0], (float)num_array[1], (float)num_array[2]);
+            return new Vector3(num_array[0], num_array[1], num_array[2]);
         }
         return null;
     }

@@ -139,7 +139,7 @@ public class NpcManager : ManagerTemplate<NpcManager>
         }
         // npcPos is dereferenced even after the error log, so an NPC missing from the current map
         // throws here.
-        Vector2 toPos = new Vector2((float)npcPos.pos.x, (float)npcPos.pos.y);
+        Vector2 toPos = new Vector2(npcPos.pos.x, npcPos.pos.y);
         //当角色的脚底所在的格子不在npc的3X3范围内时，根据npc朝向引导到npc前方逻辑格子去寻路
         Vector2 cenvert = PlayerManager.heroVO.curGridPos;
         // If the hero already stands in the 3x3 box around the NPC it stays put; otherwise it
@@ -175,7 +175,7 @@ public class NpcManager : ManagerTemplate<NpcManager>
         NpcPosition npcPos = ManagerTemplate<MapSceneManager>.instance.getCurMapNpcPos(curFindNPC);
         if (npcPos != null)
         {
-            Vector2 toPos = new Vector2((float)npcPos.pos.x, (float)npcPos.pos.y);
+            Vector2 toPos = new Vector2(npcPos.pos.x, npcPos.pos.y);
             if (MapSceneManager.PathGrid.GetRect(toPos, 3).Contains(PlayerManager.heroVO.curGridPos))
             {
                 //朝向npc
@@ -229,7 +229,7 @@ public class NpcManager : ManagerTemplate<NpcManager>
             // The chat countdown is given 3000 and the remaining count destnum - srcnum, e.g. 5 -
             // 2 gives 3.
             go.GetComponent<CollectingStateView>().StartCountTimeChat(3000, talkData, collect.icon,
-                (int)taskInfo.target[0].id, taskInfo.target[0].destnum - taskInfo.target[0].srcnum);
+                taskInfo.target[0].id, taskInfo.target[0].destnum - taskInfo.target[0].srcnum);
 
             return true;
         }
@@ -244,7 +244,7 @@ public class NpcManager : ManagerTemplate<NpcManager>
         NpcPosition npcPos = ManagerTemplate<MapSceneManager>.instance.getCurMapNpcPos(curFindNPC);
         if (npcPos != null)
         {
-            Vector2 toPos = new Vector2((float)npcPos.pos.x, (float)npcPos.pos.y);
+            Vector2 toPos = new Vector2(npcPos.pos.x, npcPos.pos.y);
             if (MapSceneManager.PathGrid.GetRect(toPos, 3).Contains(PlayerManager.heroVO.curGridPos))
             {
                 //朝向npc
@@ -461,7 +461,7 @@ public class NpcManager : ManagerTemplate<NpcManager>
                 else if (daily.cargo_id == 0)
                 {
                     StartDailyEscortReq start = new StartDailyEscortReq();
-                    start.id = (short)daily.id;
+                    start.id = daily.id;
                     ProtocolManager.instance.SendMessage((int)ProtoId.StartDailyEscortReq, start);
                 }
                 else

@@ -138,7 +138,7 @@ public class PartyManager : ManagerTemplate<PartyManager>
         if (selectedTarget.type == PlayerData.PlayerType.NPC)
             return false;
 
-        return GetMemberByID((long)selectedTarget.playerID) != null;
+        return GetMemberByID(selectedTarget.playerID) != null;
     }
 
     public int GetCurrentPartyTarget()
@@ -155,7 +155,7 @@ public class PartyManager : ManagerTemplate<PartyManager>
 
     public List<TeamInfo> GetDungeonTeamInfosByDungeonIndex(int index)
     {
-        if (!_teamInfoWithDungeon.ContainsKey((int)index))
+        if (!_teamInfoWithDungeon.ContainsKey(index))
         {
             return null;
         }
@@ -859,7 +859,7 @@ public class PartyManager : ManagerTemplate<PartyManager>
         var resp = args[1] as DungeonTeamInfoResp;
         // Each response replaces the whole list for its dungeon index and keeps other indexes
         // untouched.
-        _teamInfoWithDungeon[(int)resp.index] = new List<TeamInfo>(resp.teams);
+        _teamInfoWithDungeon[resp.index] = new List<TeamInfo>(resp.teams);
         EventManager.instance.DispatchEvent(ManagerTemplate<PartyManager>.instance, Global.UPDATE_SELECT_DUNGEON_TEAM_INFO);
     }
 

@@ -150,7 +150,7 @@ public class PathGuideManager : ManagerTemplate<PathGuideManager> {
                 return;
             }
             // Not there yet, so the world map computes the next leg from the new scene.
-            WorldMapPanel.WorldGuideHandle((int)_worldGuideTargetSceneId);
+            WorldMapPanel.WorldGuideHandle(_worldGuideTargetSceneId);
         }
         else {
             ResetWorldGuideFlag();

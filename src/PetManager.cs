@@ -110,7 +110,7 @@ public class PetManager : ManagerTemplate<PetManager>
         if (info.mode == 2)
         {
             data.PlayerVO.curGridPos = new Vector2(info.pos_x, info.pos_y);
-            Vector3 pos = MapSceneManager.PathGrid.GetCellCenter((int)info.pos_x, (int)info.pos_y);
+            Vector3 pos = MapSceneManager.PathGrid.GetCellCenter(info.pos_x, info.pos_y);
             data.AvatarView.transform.position = pos;
             data.PlayerVO.toGridPos = data.PlayerVO.curGridPos;
         }

@@ -30,7 +30,7 @@ public class PlayerBodyPart : BasePart
             {
                 // The resource id is "s_" plus the starter clothes id for this career and sex, and
                 // the folder is named after that same id under the man or woman path.
-                aniname = animatiomprefix + ManagerTemplate<ItemManager>.instance.getNewerClothesID((int)vo.career,vo.sex);
+                aniname = animatiomprefix + ManagerTemplate<ItemManager>.instance.getNewerClothesID(vo.career,vo.sex);
                 partAniFollow.UpdatePartView(aniname,
                  vo.sex == (int)SearchSexType.Man ? ResConfig.HERO_MAN_ANI_PATH + aniname+"/" : ResConfig.HERO_WOMEN_ANI_PATH + aniname+"/"
                 , AnimationResData.AniType.clothes);
@@ -65,7 +65,7 @@ public class PlayerBodyPart : BasePart
             }
             else
             {
-                sceneResId = animatiomprefix + ManagerTemplate<ItemManager>.instance.getNewerClothesID((int)vo.career,vo.sex);
+                sceneResId = animatiomprefix + ManagerTemplate<ItemManager>.instance.getNewerClothesID(vo.career,vo.sex);
             }
         }
         string path = string.Empty;

@@ -121,7 +121,7 @@ public class PlayerData
         playerInfo.career = info.career;
         playerInfo.run_speed = info.speed;
         playerInfo.team_id = info.team_id;
-        playerInfo.hp = (int)info.hp;
+        playerInfo.hp = info.hp;
         playerInfo.hp_lim = info.hp_lim;
         playerInfo.mp = info.mp;
         playerInfo.mp_lim = info.mp_lim;

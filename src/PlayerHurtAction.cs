@@ -144,8 +144,8 @@ public class PlayerHurtAction : DelayTickOBJ
     {
         targetId = data.hurted_id;
         effectData = data;
-        targetAvatarData = MapSceneManager.instance.getAvatarData((long)data.hurted_id, (PlayerData.PlayerType)data.type);
-        attackerAvatarData = MapSceneManager.instance.getAvatarData((long)data.attack_id, (PlayerData.PlayerType)data.attack_type);
+        targetAvatarData = MapSceneManager.instance.getAvatarData(data.hurted_id, (PlayerData.PlayerType)data.type);
+        attackerAvatarData = MapSceneManager.instance.getAvatarData(data.attack_id, (PlayerData.PlayerType)data.attack_type);
         _createTime = TimeManager.instance.CurServerTime();
     }
 

@@ -478,9 +478,9 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
         if (isFirstGetMyInfo) {
             RoleSnapshot myLoginRoleData;
             myLoginRoleData = new RoleSnapshot ();
-            myLoginRoleData.career = (short)PlayerManager.me.career;
+            myLoginRoleData.career = PlayerManager.me.career;
             myLoginRoleData.level = (byte)PlayerManager.me.lv;
-            myLoginRoleData.sex = (byte)PlayerManager.me.sex;
+            myLoginRoleData.sex = PlayerManager.me.sex;
             myLoginRoleData.user_id = PlayerManager.me.id;
             myLoginRoleData.user_name = PlayerManager.me.nick_name;
 
@@ -705,7 +705,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
                                 // sends -150.
                                 if (cacheCoin != me.coin)
                                 {
-                                    EventManager.instance.DispatchEvent(ManagerTemplate<PlayerManager>.instance, "PLAYER_COIN_CHANGE", (int)(me.coin - cacheCoin));
+                                    EventManager.instance.DispatchEvent(ManagerTemplate<PlayerManager>.instance, "PLAYER_COIN_CHANGE", me.coin - cacheCoin);
                                 }
                                 break;
                             }
@@ -1232,7 +1232,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
         {
             // This runs before mDirPanelResp is updated for this panel, so a panel id seen before
             // is not counted as new.
-            if (mDirPanelResp.ContainsKey((int)panelId.id))
+            if (mDirPanelResp.ContainsKey(panelId.id))
             {
                 isNewOpenFunc = false;
             }
@@ -1260,7 +1260,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
                 // FunctionOpenHandle must run before the mDirPanelResp store below, because
                 // IsNewOpenFunction checks whether the id is already known.
                 FunctionOpenHandle(panelId);
-                mDirPanelResp[(int)panelId.id] = panelId;
+                mDirPanelResp[panelId.id] = panelId;
 				if(panelId.id == (uint)MenuConfig.MENU_EATHEVIL && panelId.notice != 2)
 				{
 					EventManager.instance.DispatchEvent (EventManager.instance, "ShowDailyEscortInformationInTask",ManagerTemplate<EscortManager>.instance.OpendDailyEscort_info,true);
@@ -1824,7 +1824,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
             _dailyMaskResp.mask |= mask;
 
             DailyMaskReq req = new DailyMaskReq();
-            req.index = (byte)bitFlag;
+            req.index = bitFlag;
             SocketManager.instance.SendMessage(13300, req);
         }
     }

@@ -23,8 +23,8 @@ public class PushPlayerSkillAction : ITickObject
         _data = data;
         // Destination cells are turned into world positions once, at construction, so the tween
         // targets stay fixed even if the path grid changes before the tick runs.
-        releaseToPos = MapSceneManager.PathGrid.GetCellCenter((int)_data.user_desc_x, (int)_data.user_desc_y);
-        targetToPos = MapSceneManager.PathGrid.GetCellCenter((int)_data.obj_desc_x, (int)_data.obj_desc_y);
+        releaseToPos = MapSceneManager.PathGrid.GetCellCenter(_data.user_desc_x, _data.user_desc_y);
+        targetToPos = MapSceneManager.PathGrid.GetCellCenter(_data.obj_desc_x, _data.obj_desc_y);
     }
 
     public void Update()
@@ -58,7 +58,7 @@ public class PushPlayerSkillAction : ITickObject
             EffectSkill();
         
             PlayerVO content2 = releasePlayer.PlayerVO;
-            Vector2 vector3 = new Vector2((float)_data.user_desc_x, (float)_data.user_desc_y);
+            Vector2 vector3 = new Vector2(_data.user_desc_x, _data.user_desc_y);
             // Both the target and current grid cells are set to the server cell, so later movement
             // starts from where the push left the avatar.
             releasePlayer.PlayerVO.toGridPos = vector3;
@@ -90,7 +90,7 @@ public class PushPlayerSkillAction : ITickObject
             }
 
             PlayerVO content2 = targetPlayer.PlayerVO;
-            Vector2 vector3 = new Vector2((float)_data.obj_desc_x, (float)_data.obj_desc_y);
+            Vector2 vector3 = new Vector2(_data.obj_desc_x, _data.obj_desc_y);
             targetPlayer.PlayerVO.toGridPos = vector3;
             content2.curGridPos = vector3;
             
@@ -115,7 +115,7 @@ public class PushPlayerSkillAction : ITickObject
     /// </summary>
     private PlayerAniConifg.directionStatus getSkillDirection()
     {
-        Vector2 targetGridPos = new Vector2((float)_data.user_desc_x, (float)_data.user_desc_y);
+        Vector2 targetGridPos = new Vector2(_data.user_desc_x, _data.user_desc_y);
         Vector2 targetPlayerPos = (targetGridPos - releasePlayer.PlayerVO.curGridPos).normalized;
 
         if (targetPlayerPos.x == 0 && targetPlayerPos.y > 0)

@@ -145,7 +145,7 @@ public class RollNumController : MonoBehaviour {
             int numinDigit = (int)(totalnum / ((long)Math.Pow(10, digit)) % 10);
             float x = tp.gameObject.transform.localPosition.x;
             tp.from = new Vector3(x, 0, 0);
-            tp.to = new Vector3(x, (float)numlist2[numinDigit], 0);
+            tp.to = new Vector3(x, numlist2[numinDigit], 0);
             tp.duration = 0.5f;
             // Each strip gets its own random duration between 0.5 and 1 s, so the digits settle at
             // different times.
@@ -160,7 +160,7 @@ public class RollNumController : MonoBehaviour {
             int numinDigit = (int)(totalnum / ((long)Math.Pow(10, digit)) % 10);
             float x = tp.gameObject.transform.localPosition.x;
             tp.from = new Vector3(x, 0, 0);
-            tp.to = new Vector3(x, (float)numlist4[numinDigit], 0);
+            tp.to = new Vector3(x, numlist4[numinDigit], 0);
             tp.duration = 0.5f;
             tp.duration += UnityEngine.Random.Range(0.0f, 0.5f);
         }
@@ -184,7 +184,7 @@ public class RollNumController : MonoBehaviour {
                 tp.from = new Vector3(x, 0, 0);
             }
 
-            tp.to = new Vector3(x, (float)numlist4[numinDigit], 0);
+            tp.to = new Vector3(x, numlist4[numinDigit], 0);
             tp.duration = 0.5f;
             tp.duration += UnityEngine.Random.Range(0.0f, 0.5f);
         }
@@ -197,7 +197,7 @@ public class RollNumController : MonoBehaviour {
             int numinDigit = (int)(totalnum / ((long)Math.Pow(10, digit)) % 10);
             float x = tp.gameObject.transform.localPosition.x;
             tp.from = new Vector3(x, 0, 0);
-            tp.to = new Vector3(x, (float)numlist4[numinDigit], 0);
+            tp.to = new Vector3(x, numlist4[numinDigit], 0);
             tp.duration = 0.01f;
 
         }

@@ -98,7 +98,7 @@ internal static class SimpleCalculator
     /// </summary>
     public static string FormatNum_Tenthousand(int num, string fmt = "f2")
     {
-        float finalNum = (float)num;
+        float finalNum = num;
         string result = num.ToString();
         if (num > System.Math.Pow(10, 4))
         {
@@ -111,7 +111,7 @@ internal static class SimpleCalculator
 
     public static string FormatNum_Tenthousand_NoPoint(int num)
     {
-        float finalNum = (float)num;
+        float finalNum = num;
         string result = num.ToString();
         if (num > System.Math.Pow(10, 4))
         {

@@ -155,7 +155,7 @@ public class GameSkill
     {
         get
         {
-            short nextsLV = (short)(mskillinfo.skill_level);
+            short nextsLV = mskillinfo.skill_level;
             long skillID = mskillinfo.skill_id;
             if (mnextskillcfg == null)
             {
@@ -197,7 +197,7 @@ public class GameSkill
     {
         get
         {
-            int nextsLV = (int)(mskillinfo.skill_level);
+            int nextsLV = mskillinfo.skill_level;
             long skillID = mskillinfo.skill_id;
             if (mnextskillupcfg == null)
             {

@@ -429,7 +429,7 @@ public class SkillManager : ManagerTemplate<SkillManager>
         Skillcfg curSkillcfg = GetSkillCfg(gameSkill.mskillinfo.skill_id, gameSkill.mskillinfo.skill_level);
         // When no next-level config exists the skill is at its maximum level, and no red dot is
         // shown.
-        Skillcfg nextSkillcfg = GetSkillCfg((int)gameSkill.mskillinfo.skill_id, (short)(gameSkill.mskillinfo.skill_level + 1));
+        Skillcfg nextSkillcfg = GetSkillCfg(gameSkill.mskillinfo.skill_id, (short)(gameSkill.mskillinfo.skill_level + 1));
 
         if (nextSkillcfg != null)
         {
@@ -584,9 +584,9 @@ public class SkillManager : ManagerTemplate<SkillManager>
     {
         // The id and level are narrowed to int for the key lookup. Returns null when either the
         // skill or that level has no config.
-        if (skillCfgDictionary.ContainsKey((int)skillid) && skillCfgDictionary[(int)skillid].ContainsKey((int)lv))
+        if (skillCfgDictionary.ContainsKey((int)skillid) && skillCfgDictionary[(int)skillid].ContainsKey(lv))
         {
-            return skillCfgDictionary[(int)skillid][(int)lv];
+            return skillCfgDictionary[(int)skillid][lv];
         }
 
         return null;

@@ -23,7 +23,7 @@ public class SpeedUtil
 	public static float GetSpeed(int speed)
 	{
         // Inverse of the stat, e.g. 50 gives 2.
-        return 100.0f / (float)speed;
+        return 100.0f / speed;
 	}
 
     //计算角色速度

@@ -325,7 +325,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
 
 	public CfgDailyOffer getCfgDailyOffer()
 	{
-		return getCfgDailyOffer((int)PlayerManager.me.lv);
+		return getCfgDailyOffer(PlayerManager.me.lv);
 	}
 
 	/// <summary>
@@ -423,7 +423,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
         {
             return;
         }
-        Config.Taskcfg detail = GetTaskDetail((int)taskInfo.tid);
+        Config.Taskcfg detail = GetTaskDetail(taskInfo.tid);
         int type = detail.target[0].type;
         if (type == (int)TaskTargetType.Dungeon)
         {
@@ -581,7 +581,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
         else if (taskInfo.status != (byte)TaskState.INPROGRESS)
             return;
 
-        Config.Taskcfg detail = TaskManager.instance.GetTaskDetail((int)taskInfo.tid);
+        Config.Taskcfg detail = TaskManager.instance.GetTaskDetail(taskInfo.tid);
         int targetType = detail.target[0].type;
         switch (targetType)
         {
@@ -604,7 +604,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                 var talkerContent = TaskManager.instance.GetTalkDataContents(realData.targetID);
                 // The chest countdown runs 3000 with talk lines from the target config; the last
                 // argument is the remaining count, destnum minus srcnum.
-                chest.GetComponent<CollectingStateView>().StartCountTimeChat(3000, talkerContent, string.Empty, (int)taskInfo.target[0].id, taskInfo.target[0].destnum - taskInfo.target[0].srcnum);
+                chest.GetComponent<CollectingStateView>().StartCountTimeChat(3000, talkerContent, string.Empty, taskInfo.target[0].id, taskInfo.target[0].destnum - taskInfo.target[0].srcnum);
                 break;
             case (int)TaskTargetType.Escort:
                 var escortInfo = EscortManager.instance.GetEscortInfoByEscortId(detail.target[0].id);
@@ -633,12 +633,12 @@ public class TaskManager : ManagerTemplate<TaskManager>
         if (taskDelay != null) return;
         StoneNpc stone = null;
         // A flag found by id is overridden by a random stone whenever the stone list is non-empty.
-        if (MapFlagManager.instance.GetAnyFlagByCfgID((int)info.target[0].id))
+        if (MapFlagManager.instance.GetAnyFlagByCfgID(info.target[0].id))
         {
-            stone = (MapFlagManager.instance.GetAnyFlagByCfgID((int)info.target[0].id) as StoneNpc);
+            stone = MapFlagManager.instance.GetAnyFlagByCfgID(info.target[0].id);
         }
 
-        List<StoneNpc> stoneList = MapFlagManager.instance.GetAllStoneNpcById((int)info.target[0].id);
+        List<StoneNpc> stoneList = MapFlagManager.instance.GetAllStoneNpcById(info.target[0].id);
         if (stoneList.Count > 0)
         {
             int random = UnityEngine.Random.Range(0, stoneList.Count);
@@ -750,7 +750,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             return;
         }
 
-        Config.Taskcfg taskDetail = GetTaskDetail((int)curTaskInfo.tid);
+        Config.Taskcfg taskDetail = GetTaskDetail(curTaskInfo.tid);
         if (taskDetail == null)
         {
             DaltaVo.LogError("Can not find task id == " + curTaskInfo.tid);
@@ -983,7 +983,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             return false;
         }
 
-        Config.Taskcfg taskDetail = GetTaskDetail((int)curTaskInfo.tid);
+        Config.Taskcfg taskDetail = GetTaskDetail(curTaskInfo.tid);
         if (taskDetail == null)
         {
             return false;
@@ -1020,7 +1020,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             return MapSceneManager.curMapID;
         }
 
-        Config.Taskcfg taskDetail = GetTaskDetail((int)curTaskInfo.tid);
+        Config.Taskcfg taskDetail = GetTaskDetail(curTaskInfo.tid);
         if (taskDetail == null)
         {
             return MapSceneManager.curMapID;
@@ -1055,7 +1055,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             return retPos;
         }
 
-        Config.Taskcfg taskDetail = GetTaskDetail((int)curTaskInfo.tid);
+        Config.Taskcfg taskDetail = GetTaskDetail(curTaskInfo.tid);
         if (taskDetail == null)
         {
             DaltaVo.LogError("Can not find task id == " + curTaskInfo.tid);
@@ -1365,7 +1365,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             return;
         }
 
-        Config.Taskcfg taskDetail = TaskManager.instance.GetTaskDetail((int)curTaskInfo.tid);
+        Config.Taskcfg taskDetail = TaskManager.instance.GetTaskDetail(curTaskInfo.tid);
         if (taskDetail == null)
         {
             DaltaVo.LogError("Get reward task process cannot find TaskDetail == " + TaskId);
@@ -1465,7 +1465,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             return;
         }
 
-        Config.Taskcfg taskDetail = TaskManager.instance.GetTaskDetail((int)curTaskInfo.tid);
+        Config.Taskcfg taskDetail = TaskManager.instance.GetTaskDetail(curTaskInfo.tid);
         if (taskDetail == null)
         {
             DaltaVo.LogError("accept task process cannot find TaskDetail == " + TaskId);
@@ -2053,7 +2053,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
         // Returns null if the active id is not found in the lists.
         if (find == null)
             return null;
-        return TaskManager.instance.GetTaskDetail((int)find.tid);
+        return TaskManager.instance.GetTaskDetail(find.tid);
     }
 
     public Config.Taskcfg GetTaskDetail(int taskID)
@@ -2074,7 +2074,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
         {
             return monData;
         }
-        Config.Taskcfg taskTpl = TaskManager.instance.GetTaskDetail((int)info.tid);
+        Config.Taskcfg taskTpl = TaskManager.instance.GetTaskDetail(info.tid);
         int type = taskTpl.target[0].type;
         if (type == (int)TaskTargetType.Monster)
         {
@@ -2125,7 +2125,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
         {
             return false;
         }
-        Config.Taskcfg taskTpl = TaskManager.instance.GetTaskDetail((int)ActiveTaskInfo.tid);
+        Config.Taskcfg taskTpl = TaskManager.instance.GetTaskDetail(ActiveTaskInfo.tid);
 
         int type = taskTpl.target[0].type;
         return type == (int)TaskTargetType.Monster || type == (int)TaskTargetType.MonGroup || type == (int)TaskTargetType.Dropitem;
@@ -2158,7 +2158,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             for (int i = 0, count = TaskList.Count; i < count; i++)
             {
                 NetProtocol.TaskInfo info = TaskList[i];
-                Config.Taskcfg cfg = GetTaskDetail((int)info.tid);
+                Config.Taskcfg cfg = GetTaskDetail(info.tid);
                 // info is used for cfg before this null check, so a null entry throws first.
                 if (cfg == null || info == null)
                 {

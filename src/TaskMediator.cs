@@ -195,7 +195,7 @@ public class TaskMediator : Mediator
         {
             ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Task/OfferTask", true, string.Empty, 0, null, 100, false);
         }else{
-	        Config.Taskcfg task = ManagerTemplate<TaskManager>.instance.GetTaskDetail((int)taskInfo.tid);
+	        Config.Taskcfg task = ManagerTemplate<TaskManager>.instance.GetTaskDetail(taskInfo.tid);
             Config.TaskTarget taskTarget = task.target[0];
             // A type 2 first target with status 1 opens the talk panel; everything else opens the
             // task dialog.

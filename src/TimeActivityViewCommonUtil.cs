@@ -173,7 +173,7 @@ public class TimeActivityViewCommonUtil
                     Vector3 pos = nItem.transform.localPosition;
                     pos.y = pos.y - 150 * i;
 
-                    nTemp = (GameObject)Object.Instantiate(nItem);
+                    nTemp = Object.Instantiate(nItem);
                     nItemComponet = nTemp.GetComponent<GodArmorRankItem>();
                     nTemp.transform.parent = nItem.transform.parent;
                     nTemp.transform.localScale = nItem.transform.localScale;

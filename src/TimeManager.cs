@@ -160,7 +160,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
         {
             // Ping samples have 100 subtracted and can be negative, so the average is clamped at
             // 0.
-            int avgPing = Math.Max(0, (int)(this._countPingValue / 3));
+            int avgPing = Math.Max(0, this._countPingValue / 3);
             if (this._lastPingValue != avgPing)
             {
                 this._lastPingValue = avgPing;
@@ -176,7 +176,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
     {
         // Local wall-clock seconds counted from DateTime.MinValue, not Unix seconds. Values
         // compared against this in Update must use the same scale.
-        return (long)(DateTime.Now.Ticks / 10000000);
+        return DateTime.Now.Ticks / 10000000;
     }
 
     public long CurServerTime()
@@ -378,7 +378,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
     public static string GetDateByMS(long time, bool allcontent = false, bool isNeedTime = true, string ymdFormat = null, string hmsFormat = null)
     {
         DateTime d = DateTime.Parse("1970-1-1 8:00:00");
-        DateTime date = d.AddMilliseconds((double)time);
+        DateTime date = d.AddMilliseconds(time);
         DateTime t = DateTime.Parse("1970-1-1 8:00:00");
         DateTime t2 = t.AddTicks(DateTime.UtcNow.Ticks - 0x89f7ff5f7b58000L);
         if (ymdFormat == null)
@@ -410,7 +410,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
     public string GetDateByFormat(long time, string format = "MM月dd日 HH:mm")
     {
         DateTime d = DateTime.Parse("1970-1-1 8:00:00");
-        return d.AddSeconds((double)time).ToString(format);
+        return d.AddSeconds(time).ToString(format);
     }
 
     public string GetDateMD(long time)
@@ -820,7 +820,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
             {
                 total += this.deltTimeList[i];
             }
-            this.avgDeltTime = (total / ((float)this.deltTimeList.Count)) * 1f;
+            this.avgDeltTime = (total / this.deltTimeList.Count) * 1f;
             this.deltTimeList.Clear();
         }
         else

@@ -657,7 +657,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
                     // values above 255 would collide with smaller keys.
                     PlayerProperty.IntPropertyUpdateType key = (PlayerProperty.IntPropertyUpdateType)Enum.Parse(typeof(PlayerProperty.IntPropertyUpdateType), item.itemcfg.equipAttr.addProperty[i].propertyType);
                     itembase.key = (byte)key;
-                    itembase.value = (long)item.itemcfg.equipAttr.addProperty[i].propertyValue;
+                    itembase.value = item.itemcfg.equipAttr.addProperty[i].propertyValue;
                     itembase_str_list.Add(itembase);
                 }
 
@@ -689,7 +689,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
                         NetProtocol.GoodsPropertyList itembase = new NetProtocol.GoodsPropertyList();
                         PlayerProperty.IntPropertyUpdateType key = (PlayerProperty.IntPropertyUpdateType)Enum.Parse(typeof(PlayerProperty.IntPropertyUpdateType), item.itemcfg.equipAttr.addProperty[i].propertyType);
                         itembase.key = (byte)key;
-                        itembase.value = (long)item.itemcfg.equipAttr.addProperty[i].propertyValue;
+                        itembase.value = item.itemcfg.equipAttr.addProperty[i].propertyValue;
                         itembase_str_list.Add(itembase);
                     }
                 }
@@ -708,7 +708,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
                                 NetProtocol.GoodsPropertyList temp = new NetProtocol.GoodsPropertyList();
                                 PlayerProperty.IntPropertyUpdateType key = (PlayerProperty.IntPropertyUpdateType)Enum.Parse(typeof(PlayerProperty.IntPropertyUpdateType), mountequip_add_cfg.attrs.add[i].propertyType);
                                 temp.key = (byte)key;
-                                temp.value = (long)mountequip_add_cfg.attrs.add[i].propertyValue;
+                                temp.value = mountequip_add_cfg.attrs.add[i].propertyValue;
                                 int item_index = itembase_str_list.FindIndex(delegate (NetProtocol.GoodsPropertyList e) { return e.key == temp.key; });
                                 if (item_index != -1)
                                 {
@@ -838,7 +838,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
             {
                 // A temporary item is built from each configured id only to read its name.
                 // Membership is checked against GemEquiplist by config id, not by instance.
-                InvGameItem item = new InvGameItem((long)id, 0);
+                InvGameItem item = new InvGameItem(id, 0);
                 int itemIndex = ItemManager.instance.GemEquiplist.FindIndex(delegate(InvGameItem e)
                 {
                     return e.itemcfg.id == id;

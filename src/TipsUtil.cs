@@ -124,7 +124,7 @@ public class TipsUtil
 
     public static string GetTeam2Tips(Team2Snapshot data)
     {
-        TeamBossCfg tbCfg = ManagerTemplate<DungeonsManager>.instance.getTeamBossCfg((int)data.id);
+        TeamBossCfg tbCfg = ManagerTemplate<DungeonsManager>.instance.getTeamBossCfg(data.id);
         if (tbCfg != null)
         {
             // Returns an empty string when there is no boss config, so no join link is added to

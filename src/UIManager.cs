@@ -542,7 +542,7 @@ public class UIManager : ManagerTemplate<UIManager>
                 Vector3 pos = starPos.transform.localPosition;
                 pos.x += j * nextPos.x;
                 pos.y += i * nextPos.y;
-                GameObject clone = GameObject.Instantiate(cloneTemp.gameObject) as GameObject;
+                GameObject clone = GameObject.Instantiate(cloneTemp.gameObject);
                 T cT = clone.GetComponent<T>();
                 // Clones are parented to the template's parent and copy its scale; position comes
                 // from starPos plus the column and row offsets.
@@ -1531,7 +1531,7 @@ public class UIManager : ManagerTemplate<UIManager>
             {
                 // Only active units whose group location is 7 count, and each counts once however
                 // large its hint number is.
-                if ((int)item.FUData.ficfg.buildLocation == 7)
+                if (item.FUData.ficfg.buildLocation == 7)
                 {
                     if (item.CalHintNum(item.fcfg) > 0)
                     {

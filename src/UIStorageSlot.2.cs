@@ -283,7 +283,7 @@ public class InvGameItem
     /// <summary>
     /// This is 0 without miteminfo.
     /// </summary>
-    public long luck { get { mluck = 0; if (miteminfo != null) { mluck = (int)miteminfo.lucky; } return mluck; } }
+    public long luck { get { mluck = 0; if (miteminfo != null) { mluck = miteminfo.lucky; } return mluck; } }
 
     private long mSortNum;
 
@@ -341,7 +341,7 @@ public class InvGameItem
             int forgeEffId = -1;
             if (miteminfo != null && miteminfo.special_effect != null && miteminfo.special_effect.Length > 0)
             {
-                forgeEffId = (int)miteminfo.special_effect[0].id;
+                forgeEffId = miteminfo.special_effect[0].id;
             }
 
             return ManagerTemplate<ItemManager>.instance.GetEquipScore(itemcfg.id, forgeEffId);

@@ -83,7 +83,7 @@ public static class UIUtil
 			}
 			else
 			{
-				result.Add(null as T);
+				result.Add(null);
 			}
         }
         return result;
@@ -127,7 +127,7 @@ public static class UIUtil
 					return (c.gameObject.name == name);
 				});
 		} else {
-			return null as T;
+			return null;
 		}
     }
 

@@ -23,7 +23,7 @@ public class WarehouseProxy : Proxy
     /// </summary>
     public void MoveToBackpack(object body)
     {
-        ProtocolManager.instance.SendMessage((int)NetProtocol.Protocol.SM_GOODS_STORE_MOVETO_BAG, body);
+        ProtocolManager.instance.SendMessage(NetProtocol.Protocol.SM_GOODS_STORE_MOVETO_BAG, body);
     }
 
 
@@ -32,6 +32,6 @@ public class WarehouseProxy : Proxy
     /// </summary>
     public void ReSort(object body)
     {
-        ProtocolManager.instance.SendMessage((int)NetProtocol.Protocol.SM_GOODS_STORE_SORT, body);
+        ProtocolManager.instance.SendMessage(NetProtocol.Protocol.SM_GOODS_STORE_SORT, body);
     }
 }

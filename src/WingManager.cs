@@ -443,7 +443,7 @@ public class WingManager : ManagerTemplate<WingManager> {
                     {
                         if (cachedWingFashionCfgs[j].id == wingInfo.fashions[i].id)
                         {
-                            cachedWingFashionCfgs[j] = GetWingFashionCfg(wingInfo.fashions[i].id, (int)wingInfo.fashions[i].lv);
+                            cachedWingFashionCfgs[j] = GetWingFashionCfg(wingInfo.fashions[i].id, wingInfo.fashions[i].lv);
                             break;
                         }
                     }
@@ -471,7 +471,7 @@ public class WingManager : ManagerTemplate<WingManager> {
                 {
                     if (cachedWingFashionCfgs[j].id == fashionUplvResp.id)
                     {
-                        cachedWingFashionCfgs[j] = GetWingFashionCfg(fashionUplvResp.id, (int)fashionUplvResp.lv);                        
+                        cachedWingFashionCfgs[j] = GetWingFashionCfg(fashionUplvResp.id, fashionUplvResp.lv);                        
                         break;
                     }
                 }
@@ -566,7 +566,7 @@ public class WingManager : ManagerTemplate<WingManager> {
             {
                 // Positive means the target is higher: e.g. self 100 and target 120 give +20,
                 // shown with the UP text.
-                float compareValue = targetAttris[index].comparevalue - (float)wp.comparevalue;
+                float compareValue = targetAttris[index].comparevalue - wp.comparevalue;
                 if (!wp.isCompareTwoValue) //单个数值的比较
                 {
                     if (compareValue > 0)
@@ -584,11 +584,11 @@ public class WingManager : ManagerTemplate<WingManager> {
                 }
                 else   //范围窜的比较
                 {
-                    float x = targetAttris[index].compare1 - (float)wp.compare1;
+                    float x = targetAttris[index].compare1 - wp.compare1;
                             
                     // For ranges the shown delta is "dMin-dMax", but its direction comes from the
                     // midpoint difference.
-                    string compareStr = x.ToString() + "-" + (targetAttris[index].compare2 - (float)wp.compare2).ToString();
+                    string compareStr = x.ToString() + "-" + (targetAttris[index].compare2 - wp.compare2).ToString();
 
                     if (compareValue > 0)
                     {

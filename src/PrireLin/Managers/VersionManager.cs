@@ -355,7 +355,7 @@ namespace PrireLin.Managers
                         string crc = reader.GetAttribute("crc");
                         // A missing crc, version or size gives 0; a non-numeric value throws
                         // FormatException.
-                        vo.crc = (uint)(!string.IsNullOrEmpty(crc) ? uint.Parse(crc) : 0);
+                        vo.crc = !string.IsNullOrEmpty(crc) ? uint.Parse(crc) : 0;
                         string v = reader.GetAttribute("version");
                         vo.version = !string.IsNullOrEmpty(v) ? int.Parse(v.Replace(".", string.Empty)) : 0;
                         // Only the exact string "true" marks an item as required.

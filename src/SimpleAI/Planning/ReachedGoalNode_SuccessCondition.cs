@@ -20,7 +20,7 @@ namespace SimpleAI.Planning
 
 		public override bool Evaluate( Node currentNode ) {
 			// Casting to object compares references and skips any == overload on Node.
-			if ((object)m_goalNode == (object)currentNode) {
+			if (m_goalNode == currentNode) {
 				return true;
 			}
 			return false;
