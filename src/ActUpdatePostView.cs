@@ -51,7 +51,7 @@ public class ActUpdatePostView : MonoBehaviour {
 					// This offset is never applied; the clone's position is set from the template
 					// below and again by the stacking step.
 					ttposition.y=ttposition.y-i*1;
-					nObject = (GameObject)Instantiate(nItem);
+					nObject = Instantiate(nItem);
 					mItem = nObject.GetComponent<ActUpdatePostItem>();
 					//标签
 					nObject.transform.parent = nItem.transform.parent;

@@ -149,7 +149,7 @@ public class ActivityRankView : UIViewBase
                 // New rows are spaced 60 units below the template by index; reused rows keep their
                 // position.
                 pos.y -= 60 * i;
-                obj = Instantiate(item) as GameObject;
+                obj = Instantiate(item);
                 temp = obj.GetComponent<ActivityRankItem>();
                 obj.transform.parent = parent;
                 obj.transform.localScale = baseScale;

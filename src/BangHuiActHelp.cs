@@ -126,7 +126,7 @@ public class BangHuiActHelp : UIViewBase
 					// Rows stack 152 units down from the template. For example, i = 2 lands 304
 					// below it.
 					locpos.y = locpos.y - 152 * i;
-                    go = GameObject.Instantiate(nItem) as GameObject;
+                    go = GameObject.Instantiate(nItem);
                     item = go.GetComponent<BangHuiActHelpItem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

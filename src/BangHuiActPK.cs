@@ -122,7 +122,7 @@ public class BangHuiActPK : UIViewBase
                     Vector3 locpos = nItem.transform.localPosition;
                     // Rows stack 128 units apart. For example, i = 3 lands 384 below the template.
                     locpos.y = locpos.y - 128 * i;
-                    go = GameObject.Instantiate(nItem) as GameObject;
+                    go = GameObject.Instantiate(nItem);
                     item = go.GetComponent<BangHuiPKtem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

@@ -36,7 +36,7 @@ public class BangHuiRankInfo : MonoBehaviour
                 {
                     Vector3 locpos = nItem.transform.localPosition;
                     locpos.y = locpos.y - 40 * i;
-                    go = GameObject.Instantiate(nItem) as GameObject;
+                    go = GameObject.Instantiate(nItem);
                     item = go.GetComponent<BangHuiRankInfoItem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

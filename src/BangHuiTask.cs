@@ -343,7 +343,7 @@ public class BangHuiTask : TaskViewChild
                     // hidden by the loop above.
                     if (exps_count.Count <= i)
                     {
-                        exps_count.Add((Instantiate(expCountTemplete.gameObject) as GameObject).GetComponent<UILabel>());
+                        exps_count.Add(Instantiate(expCountTemplete.gameObject).GetComponent<UILabel>());
                     }
                     exps_count[i].gameObject.SetActive(true);
                     exps_count[i].transform.parent = mSlot_exp[i].transform;

@@ -331,7 +331,7 @@ public class BillboardPanel : Panel
 
             for (int i = 0; i < pianHanNum; ++i )
             {
-                GameObject paihang = Instantiate(tempBt) as GameObject;
+                GameObject paihang = Instantiate(tempBt);
                 paihang.transform.parent = tempBt.transform.parent;
                 paihang.transform.localPosition = tempBt.transform.localPosition;
                 paihang.transform.localScale = tempBt.transform.localScale;

@@ -76,7 +76,7 @@ public class BossActView : Panel {
                 if (i >= nItemList.Count) {
                     Vector3 pos = nItem.transform.localPosition;
                     pos.y -= (145 * i);
-                    go = (GameObject)GameObject.Instantiate(nItem);
+                    go = GameObject.Instantiate(nItem);
                     dathItem = go.GetComponent<BossActRewardItem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

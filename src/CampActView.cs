@@ -80,7 +80,7 @@ public class CampActView : UIViewBase
                     // New rows stack 145 units down from the template, e.g. index 2 sits at y -
                     // 290.
                     v.y = v.y - 145 * i;
-                    go = (GameObject)Instantiate(nItem);
+                    go = Instantiate(nItem);
                     activitem = go.GetComponent<CampActItem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

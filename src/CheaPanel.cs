@@ -134,7 +134,7 @@ public class CheaPanel : Panel
             // ones stay hidden.
             if (nCheaBtList.Count <= i)
             {
-                ob = GameObject.Instantiate(tempCheaOb) as GameObject;
+                ob = GameObject.Instantiate(tempCheaOb);
                 cheaBt = ob.GetComponent<CheaBt>();
                 nCheaBtList.Add(cheaBt);
             }

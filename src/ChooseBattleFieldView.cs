@@ -68,7 +68,7 @@ public class ChooseBattleFieldView : MonoBehaviour
                     // lower.
                     tempPos.y -= 172* i;
 
-                    nChooseBattleFieldObj = (GameObject)Instantiate(nItem);
+                    nChooseBattleFieldObj = Instantiate(nItem);
                     item = nChooseBattleFieldObj.GetComponent<ChooseBattleFieldItem>();
 
                     nChooseBattleFieldObj.transform.parent = nItem.transform.parent;

@@ -43,7 +43,7 @@ public class CommonStorage : MonoBehaviour
             }
             while (_slotObjects.Count < num)
             {
-                GameObject go = Instantiate(template) as GameObject;
+                GameObject go = Instantiate(template);
                 go.name = template.name + _slotObjects.Count;
                 Vector3 scale = template.transform.localScale;
                 go.transform.parent = parent;

@@ -523,7 +523,7 @@ public class CraftPageEvolution : UIViewBase
             if (i >= attrsList.Count)
             {
                 Vector3 localPostion = attrTemplete.transform.localPosition;
-                tfs = Instantiate(attrTemplete) as GameObject;
+                tfs = Instantiate(attrTemplete);
                 tfs.transform.parent = attrTemplete.transform.parent;
                 tfs.transform.localScale = attrTemplete.transform.localScale;
                 tfs.transform.localPosition = localPostion;
@@ -788,7 +788,7 @@ public class CraftPageEvolution : UIViewBase
             if (i >= tmpAttrsList.Count)
             {
                 Vector3 localPostion = tmpAttrTemplete.transform.localPosition;
-                tfs = Instantiate(tmpAttrTemplete) as GameObject;
+                tfs = Instantiate(tmpAttrTemplete);
                 tfs.transform.parent = tmpAttrTemplete.transform.parent;
                 tfs.transform.localScale = tmpAttrTemplete.transform.localScale;
                 tfs.transform.localPosition = localPostion;

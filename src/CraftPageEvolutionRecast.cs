@@ -333,7 +333,7 @@ public class CraftPageEvolutionRecast : UIViewBase
                 // Every clone is placed at the template's position. Layout is left to the parent;
                 // nothing here spaces the rows.
                 Vector3 pos = tmpAttrTemplete.transform.localPosition;
-                attrTemp = (GameObject)Instantiate(tmpAttrTemplete);
+                attrTemp = Instantiate(tmpAttrTemplete);
                 attrTemp.transform.parent = tmpAttrTemplete.transform.parent;
                 attrTemp.transform.localScale = tmpAttrTemplete.transform.localScale;
                 attrTemp.transform.localPosition = pos;
@@ -519,7 +519,7 @@ public class CraftPageEvolutionRecast : UIViewBase
             if (i >= attrsList.Count)
             {
                 Vector3 pos = attrTemplete.transform.localPosition;
-                attrTemp = (GameObject)Instantiate(attrTemplete);
+                attrTemp = Instantiate(attrTemplete);
                 attrTemp.transform.parent = attrTemplete.transform.parent;
                 attrTemp.transform.localScale = attrTemplete.transform.localScale;
                 attrTemp.transform.localPosition = pos;

@@ -83,7 +83,7 @@ public class CraftPageRefreshCostView : MonoBehaviour
                     // Creates the row on first use; row 0 always exists before row 1 is needed.
                     if (CraftCostList.Count < 1)
                     {
-                        go = UnityEngine.Object.Instantiate(nItem) as GameObject;
+                        go = UnityEngine.Object.Instantiate(nItem);
 
                         go.transform.parent = nItem.transform.parent;
                         go.transform.localPosition = nItem.transform.localPosition;
@@ -116,7 +116,7 @@ public class CraftPageRefreshCostView : MonoBehaviour
                     // and the visibility step below handles that single-row case.
                     if (CraftCostList.Count < 2)
                     {
-                        go = UnityEngine.Object.Instantiate(nItem) as GameObject;
+                        go = UnityEngine.Object.Instantiate(nItem);
 
                         go.transform.parent = nItem.transform.parent;
                         go.transform.localPosition = nItem.transform.localPosition;
@@ -148,7 +148,7 @@ public class CraftPageRefreshCostView : MonoBehaviour
 
                     if (CraftCostList.Count < 1)
                     {
-                        go = UnityEngine.Object.Instantiate(nItem) as GameObject;
+                        go = UnityEngine.Object.Instantiate(nItem);
 
                         go.transform.parent = nItem.transform.parent;
                         go.transform.localPosition = nItem.transform.localPosition;
@@ -178,7 +178,7 @@ public class CraftPageRefreshCostView : MonoBehaviour
 
                     if (CraftCostList.Count < 2)
                     {
-                        go = UnityEngine.Object.Instantiate(nItem) as GameObject;
+                        go = UnityEngine.Object.Instantiate(nItem);
 
                         go.transform.parent = nItem.transform.parent;
                         go.transform.localPosition = nItem.transform.localPosition;

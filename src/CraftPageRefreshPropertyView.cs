@@ -159,7 +159,7 @@ public class CraftPageRefreshPropertyView : MonoBehaviour
 				CraftPageRefreshPropertyItem behavier = null;
 				if (i >= nCraftPropertyList.Count)
 				{
-					go = Instantiate(nItem) as GameObject;
+					go = Instantiate(nItem);
 					go.transform.parent = nItem.transform.parent;
 					go.transform.localPosition = nItem.transform.localPosition;
 					go.transform.localScale = nItem.transform.localScale;

@@ -83,7 +83,7 @@ public class DailyLoginGiftView : Panel
         // runs short.
         if (oneDayLoginGiftList.Count <= index)
         {
-            go = (GameObject)Instantiate(OneDayLoginObj.gameObject);
+            go = Instantiate(OneDayLoginObj.gameObject);
             _OneDayLoginGift = go.GetComponent<OneDayLoginGift>();
             oneDayLoginGiftList.Add(_OneDayLoginGift);
         }

@@ -52,7 +52,7 @@ public class DiamondwheelPlayerInfo : MonoBehaviour {
 				Vector3 pos = nInfoItem.transform.localPosition;
 				pos.y -= SIZE * i;
 
-				go = Instantiate(nInfoItem) as GameObject;
+				go = Instantiate(nInfoItem);
 				playerInfo = go.transform.GetComponent<PlayerWheelItemsInfo>();
 				nPlayerInfoList.Add(playerInfo);
 
@@ -90,7 +90,7 @@ public class DiamondwheelPlayerInfo : MonoBehaviour {
 				Vector3 pos = nInfoItem.transform.localPosition;
 				pos.y -= SIZE * count;
 
-				go = Instantiate(nInfoItem) as GameObject;
+				go = Instantiate(nInfoItem);
 				playerInfo = go.transform.GetComponent<PlayerWheelItemsInfo>();
 				nPlayerInfoList.Add(playerInfo);
 

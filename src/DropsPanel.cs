@@ -41,7 +41,7 @@ public class DropsPanel : Panel {
             {
                 // The clone is reset to zero position and unit scale under the grid, so that
                 // Reposition lays it out.
-                GameObject obj = Instantiate(item.gameObject) as GameObject;
+                GameObject obj = Instantiate(item.gameObject);
                 obj.transform.parent = _grid.transform;
                 obj.transform.localPosition = Vector3.zero;
                 obj.transform.localScale = Vector3.one;

@@ -82,7 +82,7 @@ public class DungeonShaoDangPlane : UIViewBase
             ShaoTangBT mb = null;
             if (nItemList.Count <= i)
             {
-                go = (GameObject)Instantiate(nTempItem);
+                go = Instantiate(nTempItem);
                 mb = go.GetComponent<ShaoTangBT>();
                 nItemList.Add(mb);
             }

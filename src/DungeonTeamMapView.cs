@@ -154,7 +154,7 @@ public class DungeonTeamMapView : MonoBehaviour
         {
             for (int i = 0; i < teamBossList.data.Count; i++)
             {
-                GameObject obj = Instantiate(mapItem.gameObject) as GameObject;
+                GameObject obj = Instantiate(mapItem.gameObject);
                 obj.SetActive(true);
                 obj.transform.parent = TeamMapsGrid.transform;
                 obj.transform.localPosition = Vector3.zero;

@@ -147,7 +147,7 @@ public class EncounterView : MonoBehaviour {
                     // New cards are laid out 275 units apart on x from the template. Reused cards
                     // keep their position.
                     pos.x += 275 * i;
-                    ngo = (GameObject)Instantiate(nItemz);
+                    ngo = Instantiate(nItemz);
                     nEI = ngo.GetComponent<EncounterItem>();
 
                     ngo.transform.parent = nItemz.transform.parent;

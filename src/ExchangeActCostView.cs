@@ -76,7 +76,7 @@ public class ExchangeActCostView : MonoBehaviour {
                 // Cost item objects are pooled: new ones are created only when this config has
                 // more costs than any earlier one.
                 if (i >= nCostList.Count) {
-                    newobj = (GameObject)UnityEngine.Object.Instantiate(nCostItem);
+                    newobj = UnityEngine.Object.Instantiate(nCostItem);
                     newobjsc = newobj.GetComponent<ExchangeActCostItem>();
                     nCostList.Add(newobjsc);
                 }

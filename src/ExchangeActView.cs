@@ -82,7 +82,7 @@ public class ExchangeActView : UIViewBase {
                 var newpos = nItem.transform.localPosition;
                 newpos.y -= 245 * i;
 
-                newobj = (GameObject)UnityEngine.Object.Instantiate(nItem);
+                newobj = UnityEngine.Object.Instantiate(nItem);
                 newobjsc = newobj.GetComponent<ExchangeActCostView>();
                 // The red dot key follows the row index rather than the reward id, so after
                 // resorting, a key can belong to a different reward.

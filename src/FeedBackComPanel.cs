@@ -59,7 +59,7 @@ public class FeedBackComPanel : Panel
                 // The row offset comes from the index: row 3 sits 375 units below the template.
                 // Reused rows keep the position they were given when first made.
                 po.y = po.y - 125 * i;
-                nitem = GameObject.Instantiate(nItem) as GameObject;
+                nitem = GameObject.Instantiate(nItem);
                 mb = nitem.GetComponent<FeedBackItem>();
                 // The copy is parented and scaled like the template, so that NGUI lays it out
                 // under the same grid.

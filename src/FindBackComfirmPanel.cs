@@ -359,7 +359,7 @@ public class FindBackComfirmPanel : MonoBehaviour
         GameObject obj = null;
         if (items.Count <= needCount)
         {
-            obj = Instantiate(itemTemplate) as GameObject;
+            obj = Instantiate(itemTemplate);
             NGUITools.AddChild(itemTemplate.transform.parent.gameObject, obj, false);
             items.Add(obj);
 

@@ -28,7 +28,7 @@ public class FloorPanelRewaedListView : MonoBehaviour {
 
             if (i >= ItemList.Count)
             {
-                go = (GameObject)Instantiate(Item);
+                go = Instantiate(Item);
                 item = go.GetComponent<FloorPanelRewardListItem>();
                 // Example: the third item (i = 2) sits 230 units above the template.
                 pos.y += 115 * i;

@@ -106,7 +106,7 @@ public class GuildBossActView : UIViewBase
                     // Rows are stacked 152 units apart under the template, e.g. row 2 sits 304
                     // below it.
                     pos.y -= 152 * i;
-                    item = GameObject.Instantiate(nItem) as GameObject;
+                    item = GameObject.Instantiate(nItem);
                     item_script = item.GetComponent<GuildBossActItem>();
                     item.transform.parent = nItem.transform.parent;
                     item.transform.localScale = nItem.transform.localScale;

@@ -119,7 +119,7 @@ public class GuildBossView : UIViewBase,IViewDataUpdate
             // first and then refreshed.
             if (!itemDict.ContainsKey(info.cfg_id))
             {
-                GameObject obj = Instantiate(itemTemplate) as GameObject;
+                GameObject obj = Instantiate(itemTemplate);
                 obj.name = info.cfg_id.ToString();
                 item = obj.GetComponent<GuildBossItem>();
                 item.SetData(info);

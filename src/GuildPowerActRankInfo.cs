@@ -36,7 +36,7 @@ public class GuildPowerActRankInfo : MonoBehaviour
                     Vector3 pos = nItem.transform.localPosition;
                     // Rows are stacked 52 units apart below the template.
                     pos.y -= 52 * i;
-                    item = GameObject.Instantiate(nItem) as GameObject;
+                    item = GameObject.Instantiate(nItem);
                     item_script = item.GetComponent<GuildPowerActRankInfoItem>();
                     item.transform.parent = nItem.transform.parent;
                     item.transform.localScale = nItem.transform.localScale;

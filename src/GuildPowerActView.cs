@@ -139,7 +139,7 @@ public class GuildPowerActView : UIViewBase
                     // Each new row sits 152 units below the template; for example, index 2 is at
                     // template y minus 304.
                     BasePos.y = BasePos.y - 152 * i;
-                    go = Instantiate(nItem) as GameObject;
+                    go = Instantiate(nItem);
                     cont = go.GetComponent<GuildPowerActItem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

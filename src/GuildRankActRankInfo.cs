@@ -38,7 +38,7 @@ public class GuildRankActRankInfo : MonoBehaviour
                     Vector3 BasePos = nItem.transform.localPosition;
                     // Rows are 52 units apart; for example, index 3 is at template y minus 156.
                     BasePos.y = BasePos.y - 52 * i;
-                    go = Instantiate(nItem) as GameObject;
+                    go = Instantiate(nItem);
                     cont = go.GetComponent<GuildRankActRankInfoItem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

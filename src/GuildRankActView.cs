@@ -135,7 +135,7 @@ public class GuildRankActView : UIViewBase
                     Vector3 BasePos = nItem.transform.localPosition;
                     // Rows are 152 units apart, the same as in the guild power view.
                     BasePos.y = BasePos.y - 152 * i;
-                    go = Instantiate(nItem) as GameObject;
+                    go = Instantiate(nItem);
                     cont = go.GetComponent<GuildRankActItem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

@@ -137,7 +137,7 @@ public class GuildWarResultRankView : MonoBehaviour
 
     void AddOneMemberToRank(GuildWarResultPlayer data)
     {
-        GameObject go = Instantiate(mMemberItem) as GameObject;
+        GameObject go = Instantiate(mMemberItem);
         go.transform.parent = mScriptGrid.transform;
         go.transform.localPosition = mMemberItem.transform.localPosition;
         go.transform.localEulerAngles = Vector3.zero;

@@ -281,7 +281,7 @@ public class MailPanel : Panel {
 		MailBT mailBT = null;
 		if(mailBTlist.Count <= numId)
 		{
-	    	mailObj = GameObject.Instantiate(dragButtonTemplate) as GameObject;
+	    	mailObj = GameObject.Instantiate(dragButtonTemplate);
 			mailBT = mailObj.GetComponent<MailBT>();
 			mailBTlist.Add(mailBT);
 		}

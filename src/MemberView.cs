@@ -124,7 +124,7 @@ public class MemberView : Panel
             MemberInfoItem nItem = null;
             //扩展列表
             if (items.Count <= i) {
-                GameObject nClone = UnityEngine.Object.Instantiate(itemTemplate) as GameObject;
+                GameObject nClone = UnityEngine.Object.Instantiate(itemTemplate);
                 nItem = nClone.GetComponent<MemberInfoItem>();
                 NGUITools.AddChild(itemTemplate.transform.parent.gameObject, nClone, false);
                 items.Add(nItem);

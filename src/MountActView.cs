@@ -94,7 +94,7 @@ public class MountActView : UIViewBase {
 					Vector3 temp = nItem.transform.localPosition;
 					// Rows stack downward 145 units apart, e.g. row 3 is 435 below the template.
 					temp.y = temp.y - 145*i;
-					item = (GameObject)Instantiate(nItem);
+					item = Instantiate(nItem);
 					citem = item.GetComponent<MountActRewardItem>();
 					item.transform.parent = nItem.transform.parent;
 					item.transform.localScale = nItem.transform.localScale;

@@ -35,7 +35,7 @@ public class NewBigWheelInfomation : MonoBehaviour
 			{
 				Vector3 nV3Info = nInfoItem.transform.localPosition;
 				nV3Info.y -= 74 * i;
-				nGoInfo = Instantiate(nInfoItem) as GameObject;
+				nGoInfo = Instantiate(nInfoItem);
 				mCont = nGoInfo.GetComponent<NewBigWheelPlayerItem>();
 				nGoInfo.transform.parent = nInfoItem.transform.parent;
 				nGoInfo.transform.localScale = nInfoItem.transform.localScale;

@@ -135,7 +135,7 @@ public class OpenServicePage : UIViewBase
                     // 270.
                     position.y = position.y - 135 * i;
 
-                    go = Instantiate(nItem) as GameObject;
+                    go = Instantiate(nItem);
                     item = go.GetComponent<OpenServiceRewardItem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

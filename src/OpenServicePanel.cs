@@ -95,7 +95,7 @@ public class OpenServicePanel : UIViewBase
                     // Tabs are placed 176 units apart along x. Tab 3 is at template x plus 528.
                     position.x = position.x + 176 * i;
 
-                    go = Instantiate(nToggleClone) as GameObject;
+                    go = Instantiate(nToggleClone);
                     re = go.GetComponent<UIToggle>();
                     go.transform.parent = nToggleClone.transform.parent;
                     go.transform.localScale = nToggleClone.transform.localScale;
@@ -132,7 +132,7 @@ public class OpenServicePanel : UIViewBase
                     Vector3 position = nHideToggleClone.transform.localPosition;
 
                     position.x = position.x + 176 * i;
-                    go = Instantiate(nHideToggleClone) as GameObject;
+                    go = Instantiate(nHideToggleClone);
                     go.transform.parent = nHideToggleClone.transform.parent;
                     go.transform.localScale = nHideToggleClone.transform.localScale;
 

@@ -51,7 +51,7 @@ public class OpenServiceRank : UIViewBase
                     // Rows are spaced 60 units apart vertically.
                     position.y = position.y - 60 * i;
 
-                    go = Instantiate(nItem) as GameObject;
+                    go = Instantiate(nItem);
                     item = go.GetComponent<OpenServiceRankItem>();
                     go.transform.parent = nItem.transform.parent;
                     go.transform.localScale = nItem.transform.localScale;

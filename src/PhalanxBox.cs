@@ -93,7 +93,7 @@ public class PhalanxBox : MonoBehaviour
         }
         while (_items.Count < count)
         {
-            GameObject item = Instantiate(template) as GameObject;
+            GameObject item = Instantiate(template);
             item.name = template.name + _items.Count;
             Transform t = item.transform;
             Vector3 scale = template.transform.localScale;

@@ -37,7 +37,7 @@ public class PkKingRewardItem : MonoBehaviour {
         rewardCfg = _rewardCfg;
         for (int i = 0; i < _rewardCfg.reward.Count; i++)
         {
-            GameObject itemCell = GameObject.Instantiate(itemTem.gameObject) as GameObject;
+            GameObject itemCell = GameObject.Instantiate(itemTem.gameObject);
             itemCell.transform.parent = itemGrid.transform;
             itemCell.transform.localPosition = Vector3.zero;
             CommonItemSlot slot = itemCell.GetComponent<CommonItemSlot>();

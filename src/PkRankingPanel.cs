@@ -73,7 +73,7 @@ public class PkRankingPanel : Panel
         {
             for (int i = rankingList.Count; i < resp.rank.Count(); i++)
             {
-                GameObject itemInstant = GameObject.Instantiate(item.gameObject) as GameObject;
+                GameObject itemInstant = GameObject.Instantiate(item.gameObject);
                 itemInstant.transform.parent = rankingView.transform;
                 itemInstant.transform.localPosition = Vector3.zero;
                 itemInstant.transform.localScale = Vector3.one;

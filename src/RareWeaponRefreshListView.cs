@@ -42,7 +42,7 @@ public class RareWeaponRefreshListView : MonoBehaviour
                         // Rows step 115 units down from the template by index, e.g. index 3 sits
                         // 345 below it; a skipped config leaves a gap at that slot.
                         pos.y -= 115 * i;
-                        obj = (GameObject)Instantiate(nItem);
+                        obj = Instantiate(nItem);
                         itemS = obj.GetComponent<RareWeaponRefreshListItem>();
                         // Parent and scale are copied from the template so the clone lines up with
                         // the template's layout.

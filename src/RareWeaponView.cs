@@ -93,7 +93,7 @@ public class RareWeaponView : UIViewBase
         // not on first show or on paging to another weapon.
         if (effect_id != -1 && effect_lv != -1 && effect_id == resp.cfg_id && effect_lv != lv)
         {
-            GameObject obj = (GameObject)Instantiate(EffectObj);
+            GameObject obj = Instantiate(EffectObj);
             obj.transform.parent = EffectObj.transform.parent;
             obj.transform.localPosition = EffectObj.transform.localPosition;
             obj.transform.localScale = EffectObj.transform.localScale;

@@ -49,7 +49,7 @@ public class RareWearListView : MonoBehaviour
                         // New rows are placed 115 units apart below the template by index, so a
                         // skipped entry leaves a gap.
                         hig.y -= (115 * i);
-                        tgo = (GameObject)GameObject.Instantiate(nItem);
+                        tgo = GameObject.Instantiate(nItem);
                         ts = tgo.GetComponent<RareWearListItem>();
                         tgo.transform.parent = (nItem.transform.parent);
                         tgo.transform.localScale = (nItem.transform.localScale);

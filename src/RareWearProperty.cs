@@ -296,7 +296,7 @@ public class RareWearProperty : MonoBehaviour {
             if (i >= items.Count)
             {
                 
-                GameObject go = (UnityEngine.Object.Instantiate(propertyItem) as GameObject);
+                GameObject go = UnityEngine.Object.Instantiate(propertyItem);
                 RareWearItem item = go.GetComponent<RareWearItem>();
                 go.transform.parent = ItemList.transform;
                 go.transform.localScale = Vector3.one;

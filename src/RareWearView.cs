@@ -132,7 +132,7 @@ public class RareWearView : UIViewBase
                 if (effect_id != -1 && effect_lv != -1 && effect_id == _resp.id && effect_lv != _resp.lv)
                 {
                     //显示变化特效
-                    GameObject effectObj = (GameObject)GameObject.Instantiate(EffectObj);
+                    GameObject effectObj = GameObject.Instantiate(EffectObj);
                     effectObj.transform.parent = EffectObj.transform.parent;
                     effectObj.transform.localPosition = EffectObj.transform.localPosition;
                     effectObj.transform.localScale = EffectObj.transform.localScale;

@@ -94,7 +94,7 @@ public class ResourceFindView : UIViewBase, IViewDataUpdate
             {
                 continue;
             }
-            GameObject item = Instantiate(templateItem) as GameObject;
+            GameObject item = Instantiate(templateItem);
             item.GetComponent<ResourceFindItem>().SetLocalData(cfg);
             item.name = cfg.module.ToString();
             NGUITools.AddChild(templateItem.transform.parent.gameObject, item, false);

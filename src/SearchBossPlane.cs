@@ -127,7 +127,7 @@ public class SearchBossPlane : Panel
 			{
 				Vector3 pos = nTempSearchBossBt.transform.localPosition;
 				pos.y = pos.y - i*60;
-				go = UnityEngine.Object.Instantiate(nTempSearchBossBt) as GameObject;
+				go = UnityEngine.Object.Instantiate(nTempSearchBossBt);
 				go.transform.parent = nTempSearchBossBt.transform.parent;
 				go.transform.localPosition = pos;
 				go.transform.localScale = nTempSearchBossBt.transform.localScale;

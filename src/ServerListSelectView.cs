@@ -152,7 +152,7 @@ public class ServerListSelectView : UIViewBase
 		// An open_time of zero hides the last-played entry.
 		if (specialServerInfo != null && specialServerInfo.open_time != 0)
 		{
-			GameObject go = NGUITools.AddChild (lastServerList.gameObject, serverUnitPrefab as GameObject);
+			GameObject go = NGUITools.AddChild (lastServerList.gameObject, serverUnitPrefab);
 			ServerUnit es = go.GetComponent<ServerUnit>();
 			es.SetContent(specialServerInfo, ColorConst.colorStringC);
 

@@ -86,7 +86,7 @@ public class SevenDayActivityPanel : UIViewBase
                     {
                         return;
                     }
-                    go = Instantiate(nToggleClone) as GameObject;
+                    go = Instantiate(nToggleClone);
                     go.transform.parent = nToggleClone.transform.parent;
                     // Position is set by the grid through Reposition, not here.
                     go.transform.localPosition = Vector3.zero;

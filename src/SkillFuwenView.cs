@@ -79,7 +79,7 @@ public class SkillFuwenView : UIViewBase
                 if (i >= skillIconList.Count)
                 {
                     var tmpPos = skillIconItem.transform.localPosition;
-                    obj = Instantiate(skillIconItem) as GameObject;
+                    obj = Instantiate(skillIconItem);
                     script = obj.GetComponent<SkillIconItem>();
                     obj.transform.parent = skillIconItem.transform.parent;
                     obj.transform.localScale = skillIconItem.transform.localScale;
@@ -118,7 +118,7 @@ public class SkillFuwenView : UIViewBase
             if (i >= fuwenInfoList.Count)
             {
                 var tmpPos = fuwenInfoItem.transform.localPosition;
-                obj = Instantiate(fuwenInfoItem) as GameObject;
+                obj = Instantiate(fuwenInfoItem);
                 script = obj.GetComponent<FuwenInfoItem>();
                 obj.transform.parent = fuwenInfoItem.transform.parent;
                 obj.transform.localScale = fuwenInfoItem.transform.localScale;

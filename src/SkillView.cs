@@ -59,7 +59,7 @@ public class SkillView : UIViewBase
                 if (i >= skillList.Count)
                 {
                     Vector3 tmpV3 = nItem.transform.localPosition;
-                    skillItemObj = (GameObject)Instantiate(nItem);
+                    skillItemObj = Instantiate(nItem);
                     skillitem = skillItemObj.GetComponent<SkillItem>();
                     skillItemObj.transform.parent = nItem.transform.parent;
                     skillItemObj.transform.localScale = nItem.transform.localScale;

@@ -540,7 +540,7 @@ public class Social_NewPanel : Panel
 		// refreshes.
 		if(sociaBTInviteList.Count <= numId)
 		{
-			newObj = Instantiate(inviteDrogBTTemplet) as GameObject;		// 生成一个新物体
+			newObj = Instantiate(inviteDrogBTTemplet);		// 生成一个新物体
 			handle = newObj.GetComponent<Socia_NewPlayerInfoBT>();					// 获取该物体句柄
 			sociaBTInviteList.Add(handle);											// 保存到列表中
 			newObj.transform.parent = inviteDrogPanelObj.transform;	

@@ -102,7 +102,7 @@ public class SortSubBT : MonoBehaviour {
     {
         // Clones the nSubBt template, which must be assigned. The clone is parented under the
         // scale tween so it expands and collapses with it.
-        GameObject temp = (GameObject)Instantiate(nSubBt.gameObject);
+        GameObject temp = Instantiate(nSubBt.gameObject);
         temp.transform.parent = nTweenScale.gameObject.transform;
         // With space 60 the clones sit at 0, -60, -120 below the template.
         Vector3 pos = nSubBt.gameObject.transform.localPosition + new Vector3(0, -(++mSunCount) * space,0);

@@ -93,7 +93,7 @@ public class StoneActView : UIViewBase {
 				{
 					Vector3 temp = nItem.transform.localPosition;
 					temp.y = temp.y - 145*i;
-					item = (GameObject)Instantiate(nItem);
+					item = Instantiate(nItem);
 					citem = item.GetComponent<StoneActRewardItem>();
 					item.transform.parent = nItem.transform.parent;
 					item.transform.localScale = nItem.transform.localScale;

@@ -46,7 +46,7 @@ public class StoneEquipItem : MonoBehaviour
         {
             GameObject clone = null;
             var tempTf = nTempSteonBt.transform.localPosition;
-            clone = (GameObject)UnityEngine.Object.Instantiate(nTempSteonBt);
+            clone = UnityEngine.Object.Instantiate(nTempSteonBt);
             clone.transform.parent = nTempSteonBt.transform.parent;
             clone.transform.localScale = nTempSteonBt.transform.localScale;
             clone.transform.localPosition = tempTf;

@@ -111,7 +111,7 @@ public class TeamToggle : MonoBehaviour {
             TeamInfoItem item = null;
             Vector3 pos = mTeamInfoItem.transform.localPosition;
 
-            goItem = UnityEngine.GameObject.Instantiate(mTeamInfoItem.gameObject) as GameObject;
+            goItem = UnityEngine.GameObject.Instantiate(mTeamInfoItem.gameObject);
             item = goItem.GetComponent<TeamInfoItem>();
             goItem.transform.parent = mTeamInfoItem.transform.parent;
             goItem.transform.localScale = mTeamInfoItem.transform.localScale;

@@ -86,7 +86,7 @@ public class Tips : MonoBehaviour
         {
             btnTemplate.SetActive(false);
         }
-        GameObject bt = Instantiate(btnTemplate) as GameObject;
+        GameObject bt = Instantiate(btnTemplate);
         bt.name = key;
         Vector3 scale = btnTemplate.transform.localScale;
         bt.transform.parent = parent;

@@ -211,7 +211,7 @@ public class TipsGetItem2 : MonoBehaviour {
 		}
         // When all items are in use, the last one is cloned under the same parent, so the pool can
         // grow without limit.
-        tmpItem = UnityEngine.Object.Instantiate(tmpItem) as TipItem;
+        tmpItem = UnityEngine.Object.Instantiate(tmpItem);
         tmpItem.transform.parent = mListTipItem[0].transform.parent;
         mListTipItem.Add(tmpItem);
         tmpItem.transform.localEulerAngles = Vector3.zero;

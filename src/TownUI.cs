@@ -332,7 +332,7 @@ public class TownUI : MonoBehaviour
 
     public FlyItem creteFlyItem()
     {
-        GameObject fObj = (GameObject)UnityEngine.Object.Instantiate(nTempFlyItem);
+        GameObject fObj = UnityEngine.Object.Instantiate(nTempFlyItem);
 
         return fObj.GetComponent<FlyItem>();
     }
@@ -361,7 +361,7 @@ public class TownUI : MonoBehaviour
 
     public CommonItemSlot crateItemSlot(GameObject obj)
     {
-        GameObject fObj = (GameObject)UnityEngine.Object.Instantiate(nTempItemSlot);
+        GameObject fObj = UnityEngine.Object.Instantiate(nTempItemSlot);
         fObj.transform.parent = obj.transform.parent;
         fObj.transform.localPosition = obj.transform.localPosition;
         fObj.transform.localScale = obj.transform.localScale;

@@ -129,7 +129,7 @@ public class UIItemStorage : MonoBehaviour
             maxItemCount = StorageSize;
             for (int i = 0; i < StorageSize; i++)
             {
-                GameObject go = NGUITools.AddChild(slotgrid.gameObject, template) as GameObject;
+                GameObject go = NGUITools.AddChild(slotgrid.gameObject, template);
                 UIStorageSlot slot_script = go.GetComponent<UIStorageSlot>();
                 slot_script.storage = this;
                 slot_script.slot = i;
@@ -169,7 +169,7 @@ public class UIItemStorage : MonoBehaviour
         {
             for (int i = 1; i <= _curNumCell_2; i++)
             {
-                GameObject go = NGUITools.AddChild(slotgrid.gameObject, template) as GameObject;
+                GameObject go = NGUITools.AddChild(slotgrid.gameObject, template);
                 UIStorageSlot slot_script = go.GetComponent<UIStorageSlot>();
                 slotlist.Add(slot_script);
                 go.SetActive(needShowAll);

@@ -55,7 +55,7 @@ public class UIScrollToggle : MonoBehaviour {
     {
         // The clone takes the template's parent, position and scale so that nTables can lay it out
         // beside its siblings.
-        GameObject go = (GameObject)GameObject.Instantiate(nSortSub.gameObject);
+        GameObject go = GameObject.Instantiate(nSortSub.gameObject);
         go.transform.parent = nSortSub.gameObject.transform.parent;
         go.transform.localPosition = nSortSub.gameObject.transform.localPosition;
         go.transform.localScale = nSortSub.gameObject.transform.localScale;

@@ -69,7 +69,7 @@ public class VitalityPanel : Panel
                 Vector3 pos = tempVitalityObj.transform.localPosition;
                 // Rows are spaced 110 px below the template.
                 pos.y -= 110 * i;
-                obj = (GameObject)GameObject.Instantiate(tempVitalityObj);
+                obj = GameObject.Instantiate(tempVitalityObj);
                 bt = obj.GetComponent<VitalityBT>();
                 obj.transform.parent = tempVitalityObj.transform.parent;
                 obj.transform.localScale = tempVitalityObj.transform.localScale;

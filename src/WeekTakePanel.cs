@@ -283,7 +283,7 @@ public class WeekTakePanel : Panel
             WeekBT bt = null;
             if (weekBtList.Count <= i)
             {
-                obj = (GameObject)GameObject.Instantiate(tempBt);
+                obj = GameObject.Instantiate(tempBt);
                 bt = obj.GetComponent<WeekBT>();
                 Vector3 vec = tempBt.transform.localPosition;
                 vec.x += i * 160;

@@ -33,7 +33,7 @@ public class WeeklyRankInfoView : UnityEngine.MonoBehaviour
 					var pos = nItem.transform.localPosition;
 					// Integer arithmetic: 108/2 is 54, so row i sits 54*i below the template.
 					pos.y = pos.y-108/2*i;
-					go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(nItem);
+					go = UnityEngine.Object.Instantiate(nItem);
 					item = go.GetComponent<WeeklyRankItem>();
 					go.transform.parent = nItem.transform.parent;
 					go.transform.localScale = nItem.transform.localScale;

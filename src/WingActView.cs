@@ -100,7 +100,7 @@ public class WingActView : UIViewBase
                 {
                     var newpos = nItem.transform.localPosition;
                     newpos.y -= 145 * i;
-                    item = GameObject.Instantiate(nItem) as GameObject;
+                    item = GameObject.Instantiate(nItem);
                     nitem = item.GetComponent<WingActRewardItem>();
                     item.transform.parent = nItem.transform.parent;
                     item.transform.localScale = nItem.transform.localScale;

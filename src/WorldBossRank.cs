@@ -72,7 +72,7 @@ public class WorldBossRank : MonoBehaviour
             if (nWorldList.Count <= i)
             {
                 pos.y = pos.y - i * 35;
-                GameObject go = (GameObject)GameObject.Instantiate(nTempBt.gameObject);
+                GameObject go = GameObject.Instantiate(nTempBt.gameObject);
                 go.transform.parent = nTempBt.gameObject.transform.parent;
                 go.transform.localPosition = pos;
                 go.transform.localScale = nTempBt.gameObject.transform.localScale;
@@ -119,7 +119,7 @@ public class WorldBossRank : MonoBehaviour
             if (nWorldList.Count <= i)
             {
                 pos.y = pos.y - i * 35;
-                GameObject go = (GameObject)GameObject.Instantiate(nTempBt.gameObject);
+                GameObject go = GameObject.Instantiate(nTempBt.gameObject);
                 go.transform.parent = nTempBt.gameObject.transform.parent;
                 go.transform.localPosition = pos;
                 go.transform.localScale = nTempBt.gameObject.transform.localScale;
@@ -162,7 +162,7 @@ public class WorldBossRank : MonoBehaviour
             if (nWorldList.Count <= i)
             {
                 pos.y = pos.y - i * 35;
-                GameObject go = (GameObject)GameObject.Instantiate(nTempBt.gameObject);
+                GameObject go = GameObject.Instantiate(nTempBt.gameObject);
                 go.transform.parent = nTempBt.gameObject.transform.parent;
                 go.transform.localPosition = pos;
                 go.transform.localScale = nTempBt.gameObject.transform.localScale;
@@ -201,7 +201,7 @@ public class WorldBossRank : MonoBehaviour
             if (nWorldList.Count <= i)
             {
                 pos.y = pos.y - i * 35;
-                GameObject go = (GameObject)GameObject.Instantiate(nTempBt.gameObject);
+                GameObject go = GameObject.Instantiate(nTempBt.gameObject);
                 go.transform.parent = nTempBt.gameObject.transform.parent;
                 go.transform.localPosition = pos;
                 go.transform.localScale = nTempBt.gameObject.transform.localScale;
