@@ -24,7 +24,7 @@ public class ActivityRewardUnit : MonoBehaviour {
 			List<InvGameItem> invitemlist = new List<InvGameItem>();
 			foreach(ActiveRewardData item in myrewarddata.rewardData)
 			{
-				InvGameItem invitem = new InvGameItem((long)item.goodsid,0,(short)item.num);
+				InvGameItem invitem = new InvGameItem(item.goodsid,0,(short)item.num);
 				// Career and sex of 0 match any player.
 				if(invitem.itemcfg.career == 0 || invitem.itemcfg.career == PlayerManager.me.career)
 				{

@@ -134,11 +134,11 @@ public class ArenaFightView : Panel {
 
 	private void _UpdateMyIcon() {
 		// Portrait chosen by career divided by 100, so career 201 loads the texture ending in 2.
-		myIconImg.mainTexture = Pool.GetPrefab ("UI/Texture/BGTexture/" + ICON_HEAD + (int) (PlayerManager.me.career / 100)) as Texture;
+		myIconImg.mainTexture = Pool.GetPrefab ("UI/Texture/BGTexture/" + ICON_HEAD + PlayerManager.me.career / 100) as Texture;
 	}
 
 	private void _UpdateOppIcon() {
-		oppIconImg.mainTexture = Pool.GetPrefab("UI/Texture/BGTexture/" + ICON_HEAD + (int)(ManagerTemplate<ArenaManager>.instance.targetPlayerInfo.career / 100)) as Texture;
+		oppIconImg.mainTexture = Pool.GetPrefab("UI/Texture/BGTexture/" + ICON_HEAD + ManagerTemplate<ArenaManager>.instance.targetPlayerInfo.career / 100) as Texture;
 	}
 
 	private void _UpdateMyName() {

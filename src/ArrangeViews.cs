@@ -70,7 +70,7 @@ public class MemberAccessView : MonoBehaviour
         {
             GameObject memberItem = Pool.Get("UI/Prefab/Guild/MemberInfoEditItem", this.listParent.transform);
             // Rows are stacked 60 units apart from y = 0 downward: row 3 sits at y = -180.
-            memberItem.transform.localPosition = new Vector3(memberItem.transform.localPosition.x, (float)(-60 * i), memberItem.transform.localPosition.z);
+            memberItem.transform.localPosition = new Vector3(memberItem.transform.localPosition.x, -60 * i, memberItem.transform.localPosition.z);
             memberItem.GetComponent<MemberEditItem>().SetData(li[i]);
         }
     }

@@ -44,7 +44,7 @@ public class ChangePartyHintPanel : Panel
 
 		DelayCallManager.Instance().AddDelay((obj) => { 
             var req = new PlayerRespondInviteReq();
-            req.agree_or_reject = (byte)1;
+            req.agree_or_reject = 1;
             req.team_id = _targetTeamId;
 
             ProtocolManager.Send((int)Protocol.MSG_TYPE.RSP_INVITE_REQ, req);

@@ -70,7 +70,7 @@ public class ChooseBattleFieldItem : AlertPanelContent
         }
         // A 30-second button cooldown is set in both cases; setting enabled restarts Update to
         // show it.
-        KuaFuCD.Instance().SetPaiDuiButtonCD((float)30);
+        KuaFuCD.Instance().SetPaiDuiButtonCD(30);
         nStartLineBt.isEnabled = false;
         enabled = true;
     }

@@ -455,7 +455,7 @@ public class CommonItemSlot : UIViewBase
             {
                 // The first call builds the item from the id. Later calls only swap the config, so
                 // fields other than cfg, location and total keep values from the earlier item.
-                item = new InvGameItem(id, (short)0, 0);
+                item = new InvGameItem(id, 0, 0);
             }
             else
             {
@@ -528,7 +528,7 @@ public class CommonItemSlot : UIViewBase
                     //数值大于万的 用万表示
                     if (num >= 10000)
                     {
-                        float needs = (float)num / 10000f;
+                        float needs = num / 10000f;
                         needcountString = needs.ToString("#0.0") + "万";
                     }
 
@@ -546,7 +546,7 @@ public class CommonItemSlot : UIViewBase
                         {
                             // The [-] closes the color tag. For example, hasNum=12000 and num=5000
                             // gives "[44fd6c]1.2万[-] / 5000".
-                            finalCost = cFirst + ((float)hasNum / 10000f).ToString("#0.0") + "万[-] / ";
+                            finalCost = cFirst + (hasNum / 10000f).ToString("#0.0") + "万[-] / ";
                         }
                         else
                         {
@@ -622,7 +622,7 @@ public class CommonItemSlot : UIViewBase
 
             if (item == null)
             {
-                item = new InvGameItem(id, (short)0, 0);
+                item = new InvGameItem(id, 0, 0);
             }
             else
             {
@@ -990,7 +990,7 @@ public class CommonItemSlot : UIViewBase
         {
             if (item == null)
             {
-                item = new InvGameItem(itemid, (short)0, itemnum);
+                item = new InvGameItem(itemid, 0, itemnum);
             }
             else
             {
@@ -1067,7 +1067,7 @@ public class CommonItemSlot : UIViewBase
         {
             for (int i = 0; i < mitem.miteminfo.rand_property_list.Length; i++)
             {
-                if ((int)mitem.miteminfo.rand_property_list[i].is_best == 4)
+                if (mitem.miteminfo.rand_property_list[i].is_best == 4)
                 {
                     SetHighestGrade();
 

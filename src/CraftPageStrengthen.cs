@@ -601,7 +601,7 @@ public class CraftPageStrengthen : UIViewBase
                 meterial = mStrengthenInfo.stone[0];
 
                 int unBlendID = ManagerTemplate<ItemManager>.instance.SpecifyItemUnBlend(meterial.goodsId);
-                InvGameItem good = new InvGameItem(meterial.goodsId, (short)0, (short)meterial.num);
+                InvGameItem good = new InvGameItem(meterial.goodsId, 0, (short)meterial.num);
                 int count = ManagerTemplate<ItemManager>.instance.SpecifyItemCount(meterial.goodsId);
 
                 string strCount = string.Empty;

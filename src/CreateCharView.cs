@@ -40,12 +40,12 @@ public class CreateCharView : MonoBehaviour
     /// Sex code sent to the server: 1 for male, 2 for female, as used by the sex buttons and checks
     /// elsewhere in the login screens.
     /// </summary>
-    byte msex = (byte)1;
+    byte msex = 1;
     /// <summary>
     /// Starts at 100, the same code ShowCareerDes compares against Career.WARRIOR and the
     /// lucky-draw view reads as a warrior.
     /// </summary>
-    short mcareer = (short)100;
+    short mcareer = 100;
     string LASTCHAR = "LASTCHAR";
     float _delayTime = 0.3f;
     byte _curCamp;

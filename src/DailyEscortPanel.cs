@@ -236,7 +236,7 @@ public class DailyEscortPanel : Panel {
                     // The clone takes the template's parent, scale and position;
                     // awardGrid.Reposition then lays them out.
                     Vector3 templetePos = awardTemplete.transform.localPosition;
-                    g = (GameObject)Instantiate(awardTemplete);
+                    g = Instantiate(awardTemplete);
 
                     item = g.GetComponent<DailyEscortAwardItem>();
                     g.transform.parent = awardTemplete.transform.parent;
@@ -318,7 +318,7 @@ public class DailyEscortPanel : Panel {
             // stopping on cacheIndex.
             if ((ManagerTemplate<TimeManager>.instance.CurServerTime() - pressTime) < interval)
             {
-                int index = UnityEngine.Random.Range((int)0, choosedMaskParentList.Count);
+                int index = UnityEngine.Random.Range(0, choosedMaskParentList.Count);
                 randomShow(index);
                 choosedMask.SetActive(false);
             }

@@ -62,7 +62,7 @@ public class DailyTaskView : Panel
 
     UIEventListener.VoidDelegate OnClickAward(int minVip, int awardTimes)
     {
-        return (UIEventListener.VoidDelegate)((e) =>
+        return (e) =>
         {
             int vip = PlayerManager.me.vip;
             if (vip < minVip)
@@ -120,7 +120,7 @@ public class DailyTaskView : Panel
                                         Facade.Instance.SendNotification(TaskNotes.SHOW_DAILY_PANEL);
                                     }));
             }
-        });
+        };
     }
 
     private void OnAddTimes(GameObject go)
@@ -154,7 +154,7 @@ public class DailyTaskView : Panel
         cost.text = count.costValue.ToString();
         var info = ManagerTemplate<TaskManager>.instance.TaskList.Find((e) =>
         {
-            Taskcfg d = ManagerTemplate<TaskManager>.instance.GetTaskDetail((int)e.tid);
+            Taskcfg d = ManagerTemplate<TaskManager>.instance.GetTaskDetail(e.tid);
             // Finds the first task of config type 2; the icon is hidden if there is none or its
             // status is 4.
             return d.type == 2;
@@ -184,17 +184,17 @@ public class DailyTaskView : Panel
         UILabel btnLabel = AcceptTask.GetComponentInChildren<UILabel>();
         switch (info.status)
         {
-            case (byte)TaskStatus.TASK_STATUS_ACCESS:
+            case TaskStatus.TASK_STATUS_ACCESS:
                 {
                     btnLabel.text = "[b]接受任务";
                     break;
                 }
-            case (byte)TaskStatus.TASK_STATUS_ACCEPT:
+            case TaskStatus.TASK_STATUS_ACCEPT:
                 {
                     btnLabel.text = "[b]继续任务";
                     break;
                 }
-            case (byte)TaskStatus.TASK_STATUS_FINISH:
+            case TaskStatus.TASK_STATUS_FINISH:
                 {
                     btnLabel.text = "[b]领取奖励";
                     break;
@@ -202,9 +202,9 @@ public class DailyTaskView : Panel
         }
         // The handler is replaced on every refresh, so clicking always opens the dialog for the
         // latest task info.
-        Pool.GetComponent<UIEventListener>(AcceptTask).onClick = Pool.GetComponent<UIEventListener>(AcceptTask).onClick = (UIEventListener.VoidDelegate)((e) =>
+        Pool.GetComponent<UIEventListener>(AcceptTask).onClick = Pool.GetComponent<UIEventListener>(AcceptTask).onClick = (e) =>
         {
             Facade.Instance.SendNotification(TaskNotes.SHOW_TASK_DIALOG, info);
-        });
+        };
     }
 }

@@ -29,7 +29,7 @@ public class DukeBuffItem : MonoBehaviour
         }
         // Remaining switch cooldown in seconds, from the manager's next-switch time minus server
         // time; a zero or negative result leaves the button enabled.
-        SetCDSecond((float)(ManagerTemplate<DukeManager>.instance.NextSwtichBuffTime - ManagerTemplate<TimeManager>.instance.CurServerTimeSec()));
+        SetCDSecond(ManagerTemplate<DukeManager>.instance.NextSwtichBuffTime - ManagerTemplate<TimeManager>.instance.CurServerTimeSec());
     }
     // Use this for initialization
     void Start()
@@ -46,7 +46,7 @@ public class DukeBuffItem : MonoBehaviour
         if (lastCDSec > 0)
         {
             lastCDSec -= Time.deltaTime;
-            skillCD.fillAmount = lastCDSec / (float)cachedInterval;
+            skillCD.fillAmount = lastCDSec / cachedInterval;
             btn.isEnabled = false;
         }
         else
@@ -83,7 +83,7 @@ public class DukeBuffItem : MonoBehaviour
                 choosed.SetActive(false);
                 // Only unchosen buffs get the cooldown; a remaining time of one second or less is
                 // not applied here.
-                maxCDSec = (float)(ManagerTemplate<DukeManager>.instance.NextSwtichBuffTime - ManagerTemplate<TimeManager>.instance.CurServerTimeSec());
+                maxCDSec = ManagerTemplate<DukeManager>.instance.NextSwtichBuffTime - ManagerTemplate<TimeManager>.instance.CurServerTimeSec();
                 if (maxCDSec > 1)
                 {
                     SetCDSecond(maxCDSec);

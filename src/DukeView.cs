@@ -48,7 +48,7 @@ public class DukeView : UIViewBase
     {
         EventManager.instance.AddEventListener(EventManager.instance, "REFRESH_CHOOSED_DUKE", _OnChooseRefresh);
         // Level 0 means no rank yet; the first rank's cost is shown instead.
-        short chooseDukeLevel = ManagerTemplate<DukeManager>.instance.DukeLevel == 0 ? (short)1 : (short)ManagerTemplate<DukeManager>.instance.DukeLevel;
+        short chooseDukeLevel = ManagerTemplate<DukeManager>.instance.DukeLevel == 0 ? (short)1 : ManagerTemplate<DukeManager>.instance.DukeLevel;
         cacheCfgDuke = ManagerTemplate<DukeManager>.instance.GetDukeCfgByLevel(chooseDukeLevel);
         int count = ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(cacheCfgDuke.costCurrency[0].currency);
         if (count < cacheCfgDuke.costCurrency[0].value)
@@ -105,7 +105,7 @@ public class DukeView : UIViewBase
             if (i >= itemList.Count)
             {   
                 Vector3 nextPos = item.transform.localPosition;
-                newOne = (GameObject)Instantiate(item);
+                newOne = Instantiate(item);
                 newOneScript = newOne.GetComponent<DukeItem>();
                 newOne.transform.parent = item.transform.parent;
                 newOne.transform.localScale = item.transform.localScale;
@@ -122,7 +122,7 @@ public class DukeView : UIViewBase
     {
         if (showReadTime)
         {
-            nextTime.text = TimeManager.FormatTime((long)ManagerTemplate<DukeManager>.instance.NextRefreshTimeSec - ManagerTemplate<TimeManager>.instance.CurServerTimeSec());
+            nextTime.text = TimeManager.FormatTime(ManagerTemplate<DukeManager>.instance.NextRefreshTimeSec - ManagerTemplate<TimeManager>.instance.CurServerTimeSec());
         }
     }
 
@@ -205,7 +205,7 @@ public class DukeView : UIViewBase
                 if (i >= propertyList.Count)
                 {
                     Vector3 instantiatePos = propertyUnit.transform.localPosition;
-                    thisPropertyUnitObj = (GameObject)Instantiate(propertyUnit);
+                    thisPropertyUnitObj = Instantiate(propertyUnit);
                     thisPropertyUnit = thisPropertyUnitObj.GetComponent<PropertyUnit>();
                     thisPropertyUnitObj.transform.parent = propertyUnit.transform.parent;
                     thisPropertyUnitObj.transform.localScale = propertyUnit.transform.localScale;
@@ -282,7 +282,7 @@ public class DukeView : UIViewBase
                 if (i >= buffList.Count)
                 {
                     Vector3 instantiatePos = buffItem.transform.localPosition;
-                    thisItemObj = (GameObject)Instantiate(buffItem);
+                    thisItemObj = Instantiate(buffItem);
                     thisItem = thisItemObj.GetComponent<DukeBuffItem>();
                     thisItemObj.transform.parent = buffItem.transform.parent;
                     thisItemObj.transform.localScale = buffItem.transform.localScale;

@@ -867,7 +867,7 @@ public class DungeonScenePlane : Panel
 							// The remaining time is the server end time minus the current server
 							// time, computed as long so that a past end time gives a negative
 							// value without wrapping around.
-							long lastTime = (long)DungeonsManager.instance.stateResp.time - (long)TimeManager.instance.CurServerTimeSec();
+							long lastTime = DungeonsManager.instance.stateResp.time - TimeManager.instance.CurServerTimeSec();
 							GetScrollInfoView().UpdateTime(1, (int)lastTime, "双倍时间 : ");
 							GetScrollInfoView().SetDecExtern(2, ColorConst.colorString06 + "双倍奖励时间");
 						}
@@ -883,7 +883,7 @@ public class DungeonScenePlane : Panel
 				{
 					if (DungeonsManager.instance.pkSceneStageResp != null)
 					{
-						long lastTime = (long)DungeonsManager.instance.pkSceneStageResp.time - (long)TimeManager.instance.CurServerTimeSec();
+						long lastTime = DungeonsManager.instance.pkSceneStageResp.time - TimeManager.instance.CurServerTimeSec();
 
 						if (DungeonsManager.instance.pkScenePlayerCountResp == null)
 						{
@@ -1021,7 +1021,7 @@ public class DungeonScenePlane : Panel
 	{
 		// The scroll info view is the live instance of the cloned prefab. It may be replaced when
 		// the clone is rebuilt, so it is fetched on every use rather than cached.
-		return (ScrollInfoView)nCloneTimeBoCi.instance as ScrollInfoView;
+		return (ScrollInfoView)nCloneTimeBoCi.instance;
 	}
 
 
@@ -1049,7 +1049,7 @@ public class DungeonScenePlane : Panel
 
                             if (SpritMovieObj)
                             {
-                                nClone = Instantiate(SpritMovieObj) as GameObject;
+                                nClone = Instantiate(SpritMovieObj);
                                 nClone.transform.parent = SpritMovieObj.transform.parent;
                                 nClone.transform.localPosition = SpritMovieObj.transform.localPosition;
                                 nClone.transform.localScale = Vector3.one;

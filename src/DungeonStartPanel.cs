@@ -83,7 +83,7 @@ public class DungeonStartPanel : UIViewBase
 
     public void ClickEntDungeon()
     {
-        mParent.OnEnterDungeons((int)0);
+        mParent.OnEnterDungeons(0);
 
         DungeonsView.selectChapter = DungeonsView.defChapter;
         DungeonsView.selectLv = DungeonsView.defLv;

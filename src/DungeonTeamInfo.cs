@@ -89,7 +89,7 @@ public class DungeonTeamInfo : MonoBehaviour
             nTopRoom.SetActive(info.position == 1);
             nName.text = info.name;
             nZhanLi.text = "战力：" + info.combat.ToString();
-            nDec.text = mDecState[(int)info.state];
+            nDec.text = mDecState[info.state];
             // The leader's card shows the team's power limit instead of a ready state.
             if (info.position == 1)
             {

@@ -26,7 +26,7 @@ public class EndComputSortReward : MonoBehaviour
         go.transform.localScale = Vector3.one;
         go.name = "EndComputSortReward";
 
-        return go.AddComponent<EndComputSortReward>() as EndComputSortReward;
+        return go.AddComponent<EndComputSortReward>();
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public class EndComputSortReward : MonoBehaviour
         go.transform.localPosition = Vector3.zero;
         go.transform.localEulerAngles = Vector3.zero;
         go.transform.localScale = Vector3.one;
-        mGrid = go.AddComponent<UIGrid>() as UIGrid;
+        mGrid = go.AddComponent<UIGrid>();
         mGrid.pivot = pivot;
         mGrid.cellWidth = 140f;
         if (pivot == UIWidget.Pivot.Center)

@@ -266,10 +266,10 @@ public class EnterGameView : MonoBehaviour {
 			vup.serverInfo = mServerInfo;
 			// On mismatch the connect is deferred to the update page, which runs this callback
 			// from its enter button.
-			vup.backAction = (System.Action<VersionUpdateParam>)((VersionUpdateParam versionParam) => 
+			vup.backAction = (VersionUpdateParam versionParam) => 
 			                {
 				StateMachine.Instance.Event("ConnectGameServer", versionParam.serverInfo);
-			});
+			};
 			Facade.Instance.SendNotification ("ACCOUNTLOGIN_NEED_VERSION_UP", vup);
 		}
 

@@ -15,7 +15,7 @@ public class FloorPanelRewardListItem : MonoBehaviour
         nFloorLabel.text = floor.ToString() + "层";
         if (nItemSlot == null)
         {
-            nItemSlot = ManagerTemplate<UIManager>.instance.createItemSlot(nPos, UIManager.ObjectType.OT_ITEM) as CommonItemSlot;
+            nItemSlot = ManagerTemplate<UIManager>.instance.createItemSlot(nPos, UIManager.ObjectType.OT_ITEM);
             // The slot takes the place of nPos by copying its parent, position and scale.
             nItemSlot.transform.parent = nPos.transform.parent;
             nItemSlot.transform.localPosition = nPos.transform.localPosition;

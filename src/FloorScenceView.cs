@@ -56,7 +56,7 @@ public class FloorScenceView : DungeonSceneBase {
 
                 if (ManagerTemplate<DungeonsManager>.instance.nDungeonChonglouBuffResp.level == 5)
                 {
-                    tcfg = ManagerTemplate<DungeonsManager>.instance.getChongBuff((int)ManagerTemplate<DungeonsManager>.instance.nDungeonChonglouBuffResp.level);
+                    tcfg = ManagerTemplate<DungeonsManager>.instance.getChongBuff(ManagerTemplate<DungeonsManager>.instance.nDungeonChonglouBuffResp.level);
                 }
 
                 if (tcfg != null)

@@ -13,19 +13,19 @@ public class FlyItem : UIViewBase
         {
             // With no explicit parent, the icon joins the source object's parent. The local scale
             // is saved first and restored after reparenting.
-            gameObject.transform.parent = (FromObj as GameObject).transform.parent;
+            gameObject.transform.parent = FromObj.transform.parent;
         }
         else 
         {
             gameObject.transform.parent = parnet.transform;
         }
         gameObject.transform.localScale = localScale;
-        gameObject.transform.position = (FromObj as GameObject).gameObject.transform.position;
+        gameObject.transform.position = FromObj.gameObject.transform.position;
 
         nTp.from = gameObject.transform.localPosition;
         // The target's world position is converted into the parent's local space, so the tween
         // runs in the same space as from.
-        nTp.to = gameObject.transform.parent.InverseTransformPoint( (toObj as GameObject).transform.position);
+        nTp.to = gameObject.transform.parent.InverseTransformPoint( toObj.transform.position);
         nSpr.spriteName = name;
 
         if (colorBg)

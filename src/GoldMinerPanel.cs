@@ -103,7 +103,7 @@ public class GoldMinerPanel : UIViewBase {
 	private void OnClickGo(GameObject go)
 	{
 		// The tip only warns that the mine is not open; the enter request is sent either way.
-		if(DungeonsManager.instance.stateResp==null||(int)DungeonsManager.instance.stateResp.state!=1){
+		if(DungeonsManager.instance.stateResp==null||DungeonsManager.instance.stateResp.state!=1){
 		      TipsManager.ShowTip(594);
 		}
 		SendEnterMsg();

@@ -111,7 +111,7 @@ public class GoldenMineInfo : MonoBehaviour
             {
                 // Countdown is the server-side end time minus current server seconds, e.g. end
                 // 1000, now 940 gives 60 seconds.
-                string strTime = TimeManager.TimeFormat_Full((long)(DungeonsManager.instance.stateResp.time - TimeManager.instance.CurServerTimeSec()));
+                string strTime = TimeManager.TimeFormat_Full(DungeonsManager.instance.stateResp.time - TimeManager.instance.CurServerTimeSec());
                 context.text += lastTime + "双倍时间：[-]" + ColorConst.colorString06 + strTime + "\n";
             }
         }

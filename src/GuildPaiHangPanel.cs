@@ -53,7 +53,7 @@ public class GuildPaiHangPanel : Panel
         int showLen = len < SHOW_LENGTH ? len : SHOW_LENGTH;
         for (int i = 0; i < showLen; ++i)
         {
-            GuildPaiHangBt item = poolResult.Add<GuildPaiHangBt>() as GuildPaiHangBt;
+            GuildPaiHangBt item = poolResult.Add<GuildPaiHangBt>();
             item.SetInfo(ManagerTemplate<GuildManager>.instance.mGDRR.player_reward[i]);
         }
         poolResult.Reposition(false);
@@ -125,7 +125,7 @@ public class GuildPaiHangPanel : Panel
                 // reused.
                 if (i >= itemCount)
                 {
-                    item = poolRank.Add<GuildDungeonItem>() as GuildDungeonItem;
+                    item = poolRank.Add<GuildDungeonItem>();
                     isNewAdd = true;
                 }
                 else
@@ -151,7 +151,7 @@ public class GuildPaiHangPanel : Panel
         bool addSelf = needReposition || poolSelf.ItemCount == 0;
         if (addSelf)
         {
-            item = poolSelf.Add<GuildDungeonItem>() as GuildDungeonItem;
+            item = poolSelf.Add<GuildDungeonItem>();
         }
         else
             item = poolSelf.GetList<GuildDungeonItem>()[0];

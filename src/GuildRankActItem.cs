@@ -43,16 +43,16 @@ public class GuildRankActItem : MonoBehaviour
         int goodsIndex = 0;
         for (int i = 0; i < cfg.rewardGoods.Count; i++)
         {
-            Goodscfg tmpgd = ManagerTemplate<ItemManager>.instance.GetGoodsCfg((int)cfg.rewardGoods[i].goodsId);
+            Goodscfg tmpgd = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(cfg.rewardGoods[i].goodsId);
             if (tmpgd != null)
             {
                 // A career or sex of 0 means the item suits everyone. Any other value must match
                 // the local player, or the item is skipped.
-                if (tmpgd.career != (byte)PlayerManager.me.career && tmpgd.career != (byte)0)
+                if (tmpgd.career != (byte)PlayerManager.me.career && tmpgd.career != 0)
                 {
                     continue;
                 }
-                if (tmpgd.sex != (byte)PlayerManager.me.sex && tmpgd.sex != (byte)0)
+                if (tmpgd.sex != PlayerManager.me.sex && tmpgd.sex != 0)
                 {
                     continue;
                 }
@@ -74,7 +74,7 @@ public class GuildRankActItem : MonoBehaviour
                 }
                 // The slot is refreshed with the item id and count on every call, whether it is
                 // new or reused.
-                nRewardsGood[goodsIndex].UpdateSlotWithNum((int)cfg.rewardGoods[i].goodsId, Vector3.zero, (int)cfg.rewardGoods[i].number, nRewardsGood[goodsIndex].txtItemName);
+                nRewardsGood[goodsIndex].UpdateSlotWithNum(cfg.rewardGoods[i].goodsId, Vector3.zero, cfg.rewardGoods[i].number, nRewardsGood[goodsIndex].txtItemName);
                 nRewardsGood[goodsIndex].border.gameObject.SetActive(true);
                 nRewardsGood[goodsIndex].gameObject.SetActive(true);
                 ++goodsIndex;

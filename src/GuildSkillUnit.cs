@@ -210,14 +210,14 @@ public class GuildSkillUnit : MonoBehaviour
         // next config is null.
         if (this._nowLevel > 0)
         {
-            this._config = ManagerTemplate<GuildManager>.instance.GetGuildSkillConfig((int)id, (int)this._nowLevel);
-            this._nextConfig = ManagerTemplate<GuildManager>.instance.GetGuildSkillConfig((int)id, this._nowLevel + 1);
+            this._config = ManagerTemplate<GuildManager>.instance.GetGuildSkillConfig(id, this._nowLevel);
+            this._nextConfig = ManagerTemplate<GuildManager>.instance.GetGuildSkillConfig(id, this._nowLevel + 1);
         }
         else
         {
             // When not learnt, level 1 is both shown and used as the target, so its requirements
             // and cost appear.
-            this._config = ManagerTemplate<GuildManager>.instance.GetGuildSkillConfig((int)id, 1);
+            this._config = ManagerTemplate<GuildManager>.instance.GetGuildSkillConfig(id, 1);
             this._nextConfig = this._config;
         }
     }

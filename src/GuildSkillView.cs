@@ -60,7 +60,7 @@ public class GuildSkillView : MonoBehaviour
     {
         NetProtocol.GuildLearnSkillResp resp = args[0] as NetProtocol.GuildLearnSkillResp;
         // Refreshes only the learnt skill's row and then the bonus list.
-        this.UpdateContent((int)resp.id);
+        this.UpdateContent(resp.id);
     }
 
     private void _OnPlayerDonateUpdated(params object[] args)

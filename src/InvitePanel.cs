@@ -81,12 +81,12 @@ public class InvitePanel : MonoBehaviour
 	private void CreateItem(InviteRewardDataInfo inviteRewardDataInfo)
 	{
 		Vector3 a = Vector3.zero;
-		a.y = (float)(this.index * 180);
+		a.y = this.index * 180;
 		GameObject gameObject = null;
 		SingleAward singleAward = null;
 		if (this.singleAwardList.Count <= this.index)
 		{
-			gameObject = (UnityEngine.Object.Instantiate(this.SingleAwardObj.gameObject) as GameObject);
+			gameObject = UnityEngine.Object.Instantiate(this.SingleAwardObj.gameObject);
 			singleAward = gameObject.GetComponent<SingleAward>();
 			this.singleAwardList.Add(singleAward);
 		}

@@ -167,7 +167,7 @@ public class ItemTips : Tips {
 			ItemManager.TRYUSE tryRes = ManagerTemplate<ItemManager>.instance.TryUseItem (mitem.itemcfg);
 			if (tryRes == ItemManager.TRYUSE.CAN_USE) {
 				// Uses the whole stack at once, miteminfo.total.
-				ItemManager.UseItem(mitem.miteminfo.id, (int)mitem.miteminfo.total);
+				ItemManager.UseItem(mitem.miteminfo.id, mitem.miteminfo.total);
 				Config.SubTypeuiCfg showTipCfg=ManagerTemplate<ItemManager>.instance.GetSubtypeUICfg(mitem.itemcfg.subtype);
 				if(null!=showTipCfg){
 					CloseParam showParam=new CloseParam();

@@ -133,7 +133,7 @@ public class LuckyMachineReward : MonoBehaviour
 					//下骑乘
 					MountUpDownWillingReq upDoWnCmd = new MountUpDownWillingReq();
 					upDoWnCmd.oper_type = 1;
-					MountUpDownWillingReq upDowmReq = upDoWnCmd as MountUpDownWillingReq;
+					MountUpDownWillingReq upDowmReq = upDoWnCmd;
 					ProtocolManager.Send((int)CSID.MOUNT_UP_DOWNCMD_WILLING, upDowmReq);
 			
 					//战斗中强制下骑乘
@@ -154,7 +154,7 @@ public class LuckyMachineReward : MonoBehaviour
 						// When not riding and not fighting, asks for the prize mount to be ridden.
 						OneArmBanditMountFashionRideReq query = new OneArmBanditMountFashionRideReq();
 						query.status = 1;
-						var bandMountReq = query as OneArmBanditMountFashionRideReq;
+						var bandMountReq = query;
 						
 						ProtocolManager.Send((int)CSID.ONEARMBANDIT_MOUNT_FASHIONRIDE_REQ, bandMountReq);
 				

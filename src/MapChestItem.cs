@@ -32,7 +32,7 @@ public class MapChestItem : MonoBehaviour, IMapDepth
     {
         if (MapSceneManager.PathGrid != null)
         {
-            int index = MapSceneManager.PathGrid.GetIndex((int)mapChestInfo.x, (int)mapChestInfo.y);
+            int index = MapSceneManager.PathGrid.GetIndex(mapChestInfo.x, mapChestInfo.y);
             if (MapSceneManager.PathGrid.IsNodeCovered(index))
             {
                 gameObject.GetComponent<UISprite>().alpha = 0.5f;

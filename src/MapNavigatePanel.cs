@@ -149,8 +149,8 @@ public class MapNavigatePanel : Panel
             GameObject go = subMenus.AddSubBt(npcinfo.cfg.npcName, null, 60f);
             MapMenuUnit unit = Pool.GetComponent<MapMenuUnit>(go);
             // NPC positions are cut to whole cells.
-            unit.targetNode.x = (int)(npcinfo.position.pos.x);
-            unit.targetNode.y = (int)(npcinfo.position.pos.y);
+            unit.targetNode.x = npcinfo.position.pos.x;
+            unit.targetNode.y = npcinfo.position.pos.y;
             unit.NPCID = npcinfo.cfg.npcDocId;
             unit.unitType = MapMenuUnit.UnitType.NPC;
         }        
@@ -252,8 +252,8 @@ public class MapNavigatePanel : Panel
         for (int i = 0; i < npcList.Count; i++)
         {
             MapMenuUnit unit = menulist[i] as MapMenuUnit;
-            unit.targetNode.x = (int)(npcList[i].position.pos.x);
-            unit.targetNode.y = (int)(npcList[i].position.pos.y);
+            unit.targetNode.x = npcList[i].position.pos.x;
+            unit.targetNode.y = npcList[i].position.pos.y;
             unit.UpdateMenuTitle(npcList[i].cfg.npcName);
             unit.NPCID = npcList[i].cfg.npcDocId;
             unit.unitType = MapMenuUnit.UnitType.NPC;

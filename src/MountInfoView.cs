@@ -79,6 +79,6 @@ public class MountInfoView : MonoBehaviour
             TipsManager.ShowTip("该兽魂暂未解锁");
             return;
         }
-        Facade.Instance.SendNotification(MountTrainCommand.NAME, Tuple<int, int, int>.Create(mCfg.id, 0, (int)type), MountNotes.TRAIN_MOUNT);
+        Facade.Instance.SendNotification(MountTrainCommand.NAME, Tuple<int, int, int>.Create(mCfg.id, 0, type), MountNotes.TRAIN_MOUNT);
     }
 }

@@ -114,7 +114,7 @@ public class MountUpgradeStageCtrl : MonoBehaviour
 
     CommonItemSlot CreateCommonItemSlot(int goodsId, int num)
     {
-        CommonItemSlot itemSlot = (CommonItemSlot)UIManager.instance.createItemSlot(Grid.gameObject, UIManager.ObjectType.OT_ITEM);
+        CommonItemSlot itemSlot = UIManager.instance.createItemSlot(Grid.gameObject, UIManager.ObjectType.OT_ITEM);
         itemSlot.gameObject.transform.parent = Grid.transform;
         itemSlot.UpdateCommonItemSlot(goodsId, num, false, levelType: CommonItemSlot.ShowLevelType.strength);
         itemSlot.txtItemNum.pivot = UIWidget.Pivot.Center;

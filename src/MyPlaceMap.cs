@@ -756,7 +756,7 @@ public class MyPlaceMap : MonoBehaviour
         foreach (PlayerTeamMemberInfo pi in members)
         {
             GameObject monpoint = Pool.Get("UI/Prefab/MapNavi/MapNaviTeam", gameObject.transform);
-            SetPosition(monpoint, pathGrid.PathGrid.GetCellPosition(pathGrid.PathGrid.GetIndex((int)pi.x, (int)pi.y)));
+            SetPosition(monpoint, pathGrid.PathGrid.GetCellPosition(pathGrid.PathGrid.GetIndex(pi.x, pi.y)));
             memberpoints.Add(monpoint);
             UILabel namelabel = monpoint.GetComponentInChildren<UILabel>();
             namelabel.text = "[00ff00]" + pi.name;
@@ -794,7 +794,7 @@ public class MyPlaceMap : MonoBehaviour
                     continue;
                 }
                 GameObject monpoint = memberpoints[i];
-                SetPosition(monpoint, pathGrid.PathGrid.GetCellPosition(pathGrid.PathGrid.GetIndex((int)pi.x, (int)pi.y)));
+                SetPosition(monpoint, pathGrid.PathGrid.GetCellPosition(pathGrid.PathGrid.GetIndex(pi.x, pi.y)));
                 UILabel namelabel = memberNames[monpoint];
                 namelabel.text = "[00ff00]" + pi.name;            
             }

@@ -89,7 +89,7 @@ class NewActivityGrowUpItem : MonoBehaviour
 
 		CommonItemSlot commonSlot = clone.GetObject<CommonItemSlot>(true);
 
-        CommonItem commonItem = new CommonItem((long)goods.type, (short)goods.num);
+        CommonItem commonItem = new CommonItem(goods.type, (short)goods.num);
 		commonItem.hasBorder = true;
 
         commonSlot.UpdateCommonItemSlot(commonItem, CommonItemSlot.ShowLevelType.strength);

@@ -163,7 +163,7 @@ public class NewBigWheelCricleView : MonoBehaviour
 			// A positive status is passed on as the red-dot count only while the red point should
 			// show; otherwise the dot is cleared.
 			if (respInfo.status > 0 && BigWheelLogic.ShouldShowRedPoint()) {
-				BigWheelLogic.UpdateBigWheelRedPoint((int)respInfo.status);
+				BigWheelLogic.UpdateBigWheelRedPoint(respInfo.status);
 			}
 			else
 			{

@@ -92,7 +92,7 @@ public class NewBigWheelPanel : UIViewBase {
 			nScrollView.ResetPosition();
 			// With more than six winners, the list scrolls so the last six entries are in view.
 			if (_resp.player_wheel_info.Length > 6) {
-				nScrollView.MoveRelative(nWheelInfo.nPlayerInfoList[0].transform.localPosition-nWheelInfo.nPlayerInfoList[(int)_resp.player_wheel_info.Length-6].transform.localPosition);
+				nScrollView.MoveRelative(nWheelInfo.nPlayerInfoList[0].transform.localPosition-nWheelInfo.nPlayerInfoList[_resp.player_wheel_info.Length-6].transform.localPosition);
 			}
 		}
 	}

@@ -147,7 +147,7 @@ public class NewChaptePlane : UIViewBase
         // only hidden by clearDian.
         if (DianList.Count <= index)
         {
-            go = (GameObject)GameObject.Instantiate(tempDian);
+            go = GameObject.Instantiate(tempDian);
             go.transform.parent = tempDian.transform.parent;
             go.transform.localScale = tempDian.transform.localScale;
             DianList.Add(go);
@@ -205,7 +205,7 @@ public class NewChaptePlane : UIViewBase
             {
                 if (i >= DungeonBTList.Count)
                 {
-                    GameObject aa2 = (GameObject)GameObject.Instantiate(tempDungeonBT);
+                    GameObject aa2 = GameObject.Instantiate(tempDungeonBT);
                     aa2.transform.parent = tempDungeonBT.transform.parent;
                     aa2.transform.localScale = new Vector3(1, 1, 1);
                     DungeonBTList.Add(aa2.GetComponent <DungeonBT>()) ;
@@ -357,7 +357,7 @@ public class NewChaptePlane : UIViewBase
                 GameObject go = null;
                 if (i >= scir_DungeonsView.nExperExBT.Count)
                 {
-                    go = (GameObject)GameObject.Instantiate(scir_DungeonsView.nExperBT[0].gameObject);
+                    go = GameObject.Instantiate(scir_DungeonsView.nExperBT[0].gameObject);
                     go.transform.parent = scir_DungeonsView.nExperBT[0].gameObject.transform.parent;
                     go.transform.localScale = new Vector3(1, 1, 1);
                     scir_DungeonsView.nExperExBT.Add(go);
@@ -383,7 +383,7 @@ public class NewChaptePlane : UIViewBase
 
         if (DungeonsManager.instance.mLastBTnum.ContainsKey(nChapter))
         {
-            beginCur = (int)DungeonsManager.instance.mLastBTnum[nChapter];
+            beginCur = DungeonsManager.instance.mLastBTnum[nChapter];
         }
         DungeonsManager.instance.mLastBTnum[nChapter] = mHasBTnum;
                  

@@ -363,7 +363,7 @@ public class NewMountFashionPanel : UIViewBase {
 			if(activeFashion != null){
 				// For an owned look, infoCfg is switched to the config for the owned level. Costs
 				// and properties then read that level, not the one passed in.
-				infoCfg = ManagerTemplate<MountManager>.instance.GetMountFashionCfg(activeFashion.id , (int)activeFashion.lv);
+				infoCfg = ManagerTemplate<MountManager>.instance.GetMountFashionCfg(activeFashion.id , activeFashion.lv);
 				if(info.fashion == infoCfg.id){
 					btnCancle.gameObject.SetActive(true);
 					btnHuanHua.gameObject.SetActive(false);
@@ -552,7 +552,7 @@ public class NewMountFashionPanel : UIViewBase {
 					// "attack : 0 + 120".
 					var txt = PrireLin.Managers.OTManager.Get("property_" + item.Key, new string[0]).Trim() + " : " + "0 + " + item.Value;
 					if (PropertyLabels.Count < propertys.Count) {
-						var labelGo = Instantiate(PropertyLabel.gameObject) as GameObject;
+						var labelGo = Instantiate(PropertyLabel.gameObject);
 						labelGo.transform.parent = propertyGrid.transform;
 						labelGo.transform.localScale = Vector3.one;
 						labelGo.transform.localPosition = Vector3.zero;
@@ -577,7 +577,7 @@ public class NewMountFashionPanel : UIViewBase {
 						txt = txt + " + " + (propertys[item.Key] - item.Value);
 					}
 					if (PropertyLabels.Count < activePropertys.Count) {
-						var labelGo = Instantiate(PropertyLabel.gameObject) as GameObject;
+						var labelGo = Instantiate(PropertyLabel.gameObject);
 						labelGo.transform.parent = propertyGrid.transform;
 						labelGo.transform.localScale = Vector3.one;
 						labelGo.transform.localPosition = Vector3.zero;
@@ -698,7 +698,7 @@ public class NewMountFashionPanel : UIViewBase {
 		private void OnScrollViewItemInit(LoopScrollViewObject item, LoopScrollViewItemData _data){
 			MountScrollViewViewData viewData = _data as MountScrollViewViewData;
 			MountScrollView view = item.mWidget.GetComponent<MountScrollView>();
-			view.SetData((Config.MountFashionCfg)viewData.GetData(), viewData.GetActive());
+			view.SetData(viewData.GetData(), viewData.GetActive());
 		}
 
 		private void OnScrollViewItemInitUpdate(LoopScrollViewObject item, LoopScrollViewItemData _data){

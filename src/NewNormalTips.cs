@@ -927,7 +927,7 @@ public class NewNormalTips : UIViewBase {
         GameObject obj = Instantiate(Pool.GetPrefab("UI/Prefab/Common/TipsProperty")) as GameObject;
         TipsPropertyView tpv = obj.GetComponent<TipsPropertyView>();
         tpv.addPersent = addPersent;
-        tpv.setInfo(tp, (int)17, NGUIText.Alignment.Left);
+        tpv.setInfo(tp, 17, NGUIText.Alignment.Left);
         obj.gameObject.transform.parent = itemBody.gameObject.transform;
         mPropertyRows.Add(obj);
         obj.gameObject.transform.localPosition = new Vector3(xStartPos, -TotalHeight, 0);

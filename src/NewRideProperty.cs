@@ -545,9 +545,9 @@ public class NewRideProperty : MonoBehaviour
     /// </summary>
     public void CalNextupCfg(Mountcfg cfg, out int nextLv, out int nextStar)
     {
-        int mountMaxLv = (int) ManagerTemplate<MountManager>.instance.getMountMaxLv(PlayerManager.me.career);
+        int mountMaxLv = ManagerTemplate<MountManager>.instance.getMountMaxLv(PlayerManager.me.career);
         int curMaxStar =
-            (int) ManagerTemplate<MountManager>.instance.getMountLvMaxStar(PlayerManager.me.career, cfg.lv);
+            ManagerTemplate<MountManager>.instance.getMountLvMaxStar(PlayerManager.me.career, cfg.lv);
         int lastStarInLv = curMaxStar - 1;
         if (info.star == lastStarInLv && cfg.lv >= mountMaxLv)
         {
@@ -684,7 +684,7 @@ public class NewRideProperty : MonoBehaviour
         if (handle(infocfg.upCond[0])) return;
         if (infocfg.upCond.Count > 1)
         {
-            int nExchangeNum = (int) infocfg.upCond[1].num;
+            int nExchangeNum = infocfg.upCond[1].num;
             var curCount = ManagerTemplate<PlayerManager>.instance.GetCurrencyNum(infocfg.upCond[1].goodsId);
             if (curCount >= nExchangeNum)
             {

@@ -275,7 +275,7 @@ public class NewRideSkill : UIViewBase
             {
                 Vector3 xxx = nTempRideSkillShow.gameObject.transform.localPosition;
                 xxx.x = xxx.x + i * 120;
-                GameObject g = (GameObject)GameObject.Instantiate(nTempRideSkillShow.gameObject);
+                GameObject g = GameObject.Instantiate(nTempRideSkillShow.gameObject);
                 NewRideSkillShow sb = g.GetComponent<NewRideSkillShow>();
                 g.transform.parent = nTempRideSkillShow.gameObject.transform.parent;
                 g.transform.localScale = nTempRideSkillShow.gameObject.transform.localScale;
@@ -309,7 +309,7 @@ public class NewRideSkill : UIViewBase
             {
                 Vector3 t = nTempRideBt.gameObject.transform.localPosition;
                 t.x =t.x + i * 115;
-                GameObject g = (GameObject)GameObject.Instantiate(nTempRideBt.gameObject);
+                GameObject g = GameObject.Instantiate(nTempRideBt.gameObject);
                 NewRideSkillBt sb = g.GetComponent<NewRideSkillBt>();
                 g.transform.parent = nTempRideBt.gameObject.transform.parent;
                 g.transform.localScale = nTempRideBt.gameObject.transform.localScale;
@@ -521,7 +521,7 @@ public class NewRideSkill : UIViewBase
                     int i = mNextDMS.bindGold[mNextDMS.bindGold.Count - 1];
                     if (mNextDMS.bindGold.Count > qmsr.times)
                     {
-                        i = mNextDMS.bindGold[(int)qmsr.times];
+                        i = mNextDMS.bindGold[qmsr.times];
                     }
                     nItemSpr.spriteName = "GG_BT_04";
                     nItemNumLab.text = "[ff0000]" + i;

@@ -66,7 +66,7 @@ public class NewStrengthView : UIViewBase
 			NetProtocol.StrenInfo info = new NetProtocol.StrenInfo();
 			info.loc = rsp.loc;
 			info.lv = rsp.lv;
-			rightItem.UpdatePreview(info, (short)rsp.loc);
+			rightItem.UpdatePreview(info, rsp.loc);
 		}
 	}
 	void OnEquipmentUpdate (params object[] args)
@@ -118,7 +118,7 @@ public class NewStrengthView : UIViewBase
 		if (index >= equipItemList.Count)
 		{
 			Vector3 tempPos = equipItem.transform.localPosition;
-			go =  Instantiate(equipItem) as GameObject;
+			go =  Instantiate(equipItem);
 			tmp = go.GetComponent<NewStrengthItem>();
 			
 			go.transform.parent = equipItem.transform.parent;

@@ -257,8 +257,8 @@ public class NewbieGuidePanel : Panel
 
             nKuangObject.gameObject.transform.position = Maskone.transform.position;
             nKuangObject.gameObject.transform.localScale = Vector3.one;
-            nKuangObject.width = (int)guideData.size.x;
-            nKuangObject.height = (int)guideData.size.y;
+            nKuangObject.width = guideData.size.x;
+            nKuangObject.height = guideData.size.y;
             // Waits one frame so the new layout applies before the pieces show.
             yield return 0;
             mianPlane.SetActive(true);
@@ -271,7 +271,7 @@ public class NewbieGuidePanel : Panel
             if (maskEt != null)
             {
                 // The value is in milliseconds; for example, 1500 holds input for 1.5 s.
-                yield return new WaitForSeconds((float)maskEt.value / 1000.0f);
+                yield return new WaitForSeconds(maskEt.value / 1000.0f);
             }
 
             this.setEx(true);

@@ -104,8 +104,8 @@ public class NoticeMemberList : MonoBehaviour
 			// Status is weighted by 100000000000 so an online member always ranks above an offline
 			// one. Donate plus level break ties. Example: online with 500 donate at level 40 gives
 			// 100000000540, which beats offline with 9000 donate at level 60 at 9060.
-			long order1 = (long)((int)sp1.status * 100000000000L + (long)sp1.donate + (long)sp1.level);
-			long order2 = (long)((int)sp2.status * 100000000000L + (long)sp2.donate + (long)sp2.level);
+			long order1 = sp1.status * 100000000000L + sp1.donate + sp1.level;
+			long order2 = sp2.status * 100000000000L + sp2.donate + sp2.level;
 			// Higher key first, giving a descending order.
 			if (order1 > order2)
 			{
@@ -119,7 +119,7 @@ public class NoticeMemberList : MonoBehaviour
 		});
         // Example: 23 members over 10 rows gives ceil(2.3) = 3 pages. An empty list gives 0, and
         // the label reads "1/0".
-        this.MaxPage = (int)Mathf.Ceil((float)this.MemberInfoList.Count * 1f / this.ItemViewList.Count * 1f);
+        this.MaxPage = (int)Mathf.Ceil(this.MemberInfoList.Count * 1f / this.ItemViewList.Count * 1f);
         // PageIndex is not reset here, so a refresh keeps the current page.
         this.TxtPage.text = this.PageIndex + "/" + this.MaxPage;
         this.UpdateMemberList();

@@ -155,11 +155,11 @@ public class NpcPanel : Panel
 		// still count toward the id range.
 		for (int i = 0; i < taskInfos.Count; i++)
 		{
-			Config.Taskcfg taskcfg = TaskManager.instance.GetTaskDetail((int)taskInfos[i].tid);
+			Config.Taskcfg taskcfg = TaskManager.instance.GetTaskDetail(taskInfos[i].tid);
 			if(taskcfg.isShowNpcBtn == 1)
-				setBT((int)(taskBaseEventID + i), taskcfg.name);
+				setBT(taskBaseEventID + i, taskcfg.name);
 		}
-		maxTaskEvenID = (int)taskBaseEventID + taskInfos.Count;
+		maxTaskEvenID = taskBaseEventID + taskInfos.Count;
 		// With a single button, it moves to the anchor position.
 		if (mMaxBt == 1)
 		{

@@ -285,7 +285,7 @@ public class NumberEffectView : MonoBehaviour
             // Group 3 matches EffectType.MyHurt; if several tweens match, the last one found wins.
             if (item.tweenGroup == 3)
             {
-                myTweenPos = item as TweenPosition;
+                myTweenPos = item;
             }
         }
         if (myTweenPos != null)

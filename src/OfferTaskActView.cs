@@ -145,7 +145,7 @@ public class OfferTaskActView : UIViewBase
         {
             txtTimesTitle.gameObject.SetActive(true);
             txtTimes.gameObject.SetActive(true);
-            dailyOffer = TaskManager.instance.getCfgDailyOffer((int)PlayerManager.me.lv);            
+            dailyOffer = TaskManager.instance.getCfgDailyOffer(PlayerManager.me.lv);            
             // Total tries are the daily tries plus the VIP bonus, and resp.times counts tries
             // taken. E.g. 5+2 = 7 total with 3 taken shows "4/7".
             int times = dailyOffer.times + TaskManager.instance.offerTaskVipTimes();            

@@ -243,7 +243,7 @@ public class OfferTaskView :Panel{
 
         List<NetProtocol.TaskInfo> tempTasks = ManagerTemplate<TaskManager>.instance.FindTaskFromType((int)Config.TaskType.TASK_TYPE_OFFER);
 
-        dailyOffer = ManagerTemplate<TaskManager>.instance.getCfgDailyOffer((int)PlayerManager.me.lv);
+        dailyOffer = ManagerTemplate<TaskManager>.instance.getCfgDailyOffer(PlayerManager.me.lv);
 
         // Daily cap is the level-based count plus the VIP bonus, e.g. 10 base and 2 VIP gives 12.
         int dailyTimes = dailyOffer.times + ManagerTemplate<TaskManager>.instance.offerTaskVipTimes();

@@ -107,7 +107,7 @@ public class OnlineGiftView : UIViewBase
             }
 
             nDesLable.text = rewardTbl.desc;
-            for (int id = 0; id < (int)rewardTbl.rewardGoods.Count; id++)
+            for (int id = 0; id < rewardTbl.rewardGoods.Count; id++)
             {
                 Config.Goodscfg item = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(rewardTbl.rewardGoods[id].goodsId);
                 if (item != null)

@@ -39,11 +39,11 @@ public class PageCreateChar : MonoBehaviour
 
     int tempIndex_woman;
 
-    byte msex = (byte)1;
-    short mcareer = (short)100;
-    private short mcareer_male = (short)100;
+    byte msex = 1;
+    short mcareer = 100;
+    private short mcareer_male = 100;
    
-    private short mcareer_female = (short)100;
+    private short mcareer_female = 100;
     string LASTCHAR = "LASTCHAR";
     /// <summary>
     /// Wraps forward: with 3 units, index 2 moves to 0.
@@ -121,7 +121,7 @@ public class PageCreateChar : MonoBehaviour
 
     void OnClickbtnMale(GameObject go)
     {
-        msex = (byte)1;
+        msex = 1;
         ShowCareerDes();
 
         // Music key, for example "Select_200_1".
@@ -130,7 +130,7 @@ public class PageCreateChar : MonoBehaviour
 
     void OnClickbtnFemale(GameObject go)
     {
-        msex = (byte)2;
+        msex = 2;
         ShowCareerDes();
 
         MusicManager.instance.PlayMusic("Select_" + mcareer_female + "_" + msex);
@@ -160,12 +160,12 @@ public class PageCreateChar : MonoBehaviour
         switch (unit.sex)
         {
             case CreateCharUnit.Sex.Male:
-                msex = (byte)1;
+                msex = 1;
                 mcareer_male = mcareer;
                 break;
 
             case CreateCharUnit.Sex.Female:
-                msex = (byte)2;
+                msex = 2;
                 mcareer_female = mcareer;
                 break;
         }
@@ -179,7 +179,7 @@ public class PageCreateChar : MonoBehaviour
     /// </summary>
     void UpdateTempIndex()
     {        
-        if (msex == (byte)1)
+        if (msex == 1)
         {
             switch (mcareer)
             {
@@ -196,7 +196,7 @@ public class PageCreateChar : MonoBehaviour
                     break;
             }
         }
-        else if (msex == (byte)2)
+        else if (msex == 2)
         {
             switch (mcareer)
             {
@@ -221,7 +221,7 @@ public class PageCreateChar : MonoBehaviour
    public void ShowCareerDes()
     {
         short showMcareer = mcareer_male;
-        if (msex == (byte)2)
+        if (msex == 2)
             showMcareer = mcareer_female;
 
         switch (showMcareer)
@@ -265,11 +265,11 @@ public class PageCreateChar : MonoBehaviour
         data.sex = msex;
         // A sex other than 1 or 2 leaves the career at the default value of the request.
         switch (msex) { 
-            case (byte)1:
+            case 1:
                 data.career = mcareer_male;
             break;
             
-            case (byte)2:
+            case 2:
                 data.career = mcareer_female;
             break;
         }
@@ -339,11 +339,11 @@ public class PageCreateChar : MonoBehaviour
     /// </summary>
     public void SwipeChar(Gesture gesture)
     {
-        if (msex == (byte)1)
+        if (msex == 1)
         {
             SwipeChar_Man(gesture);
         }
-        else if (msex == (byte)2) {
+        else if (msex == 2) {
             SwipeChar_Woman(gesture);
         }
     }

@@ -134,7 +134,7 @@ public class PanelBG : UIViewBase
         // input is kept in strBuf before closing.
         if (titleLabel.text == "聊 天")
         {
-            ChatView chatViewEx = ((Component)parent).GetComponent<ChatView>();
+            ChatView chatViewEx = parent.GetComponent<ChatView>();
             if (chatViewEx.InputMsg.value.Length > 0)
             {
                 ManagerTemplate<PlayerManager>.instance.strBuf.Clear();

@@ -77,7 +77,7 @@ public class PeopleItem : MonoBehaviour
         else
         {
             long tempLong = TimeManager.instance.CurServerTimeSec() - mPP.time;
-            nTime.text = nParent._getTimeStr((long)tempLong);
+            nTime.text = nParent._getTimeStr(tempLong);
             //攻击次数如果达到5次，则...
             if (mPP.rob_times >= 5)
             {

@@ -142,7 +142,7 @@ public class PersonalDungeonItem : MonoBehaviour
         int needGoodsCount = this.template.enterCost[0].costParam;
         int haveGoodsCount = ItemManager.instance.SpecifyItemCount(goodsId);
         _enterCostGoodsEnough = haveGoodsCount >= needGoodsCount;
-        CostItemSlot.UpdateSlot((long)goodsId);
+        CostItemSlot.UpdateSlot(goodsId);
         TxtEnterCostCount.text = (_enterCostGoodsEnough ? ColorConst.colorStringA : ColorConst.colorString07) + "x" + this.template.enterCost[0].costParam;
     }
 

@@ -210,7 +210,7 @@ public class PlayerHeader : MonoBehaviour,IAvatarHeader
 
             //显示神器
             int maxCount = -1;
-            CrossServiceBattleConfig config = ManagerTemplate<CrossServiceBattleManager>.instance.GetCfgByID((int)CrossServiceBattleConfigIDEnum.ConfigID);
+            CrossServiceBattleConfig config = ManagerTemplate<CrossServiceBattleManager>.instance.GetCfgByID(CrossServiceBattleConfigIDEnum.ConfigID);
             if (config != null)
             {
                 maxCount = config.mineHandNum;
@@ -324,12 +324,12 @@ public class PlayerHeader : MonoBehaviour,IAvatarHeader
     private void _HandleBadge()
     {
         // A badge entry with cfg_id 0 is treated the same as no entry, and the badge is hidden.
-        if (playerVO.OutLookDict.ContainsKey((byte)(int)NetProtocol.OUTLOOK_TYPE.BADGE))
+        if (playerVO.OutLookDict.ContainsKey((int)NetProtocol.OUTLOOK_TYPE.BADGE))
         {
-            if (playerVO.OutLookDict[(byte)(int)NetProtocol.OUTLOOK_TYPE.BADGE].cfg_id != 0)
+            if (playerVO.OutLookDict[(int)NetProtocol.OUTLOOK_TYPE.BADGE].cfg_id != 0)
             {
                 //拥有称号
-                _ShowBadge(playerVO.OutLookDict[(byte)(int)NetProtocol.OUTLOOK_TYPE.BADGE].cfg_id);
+                _ShowBadge(playerVO.OutLookDict[(int)NetProtocol.OUTLOOK_TYPE.BADGE].cfg_id);
             }
             else
             {

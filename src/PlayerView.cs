@@ -372,7 +372,7 @@ public class PlayerView : MonoBehaviour, IMapDepth
         if (true == playerVO.OutLookDict.ContainsKey(55))
         {
             int cfgId = (int)(playerVO.OutLookDict[55].cfg_id);
-            Config.DataStrenSuit pStrengthenSuitCfg = ManagerTemplate<ItemManager>.instance.GetStrengthenEffectCfg(cfgId, (int)playerVO.career);
+            Config.DataStrenSuit pStrengthenSuitCfg = ManagerTemplate<ItemManager>.instance.GetStrengthenEffectCfg(cfgId, playerVO.career);
             if (null != pStrengthenSuitCfg)
             {
                 if (_lastStrengthen != pStrengthenSuitCfg.stren)

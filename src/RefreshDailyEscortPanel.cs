@@ -59,13 +59,13 @@ public class RefreshDailyEscortPanel:Panel {
 		// escort is open.
 		if (isEscortCommon) {
 			if (EscortManager.instance.OpendDailyEscort_common != null) {
-				facade.SendNotification (EscortCommand.NAME, (short)EscortManager.instance.OpendDailyEscort_common.id, "REFRESH_ESCORT");
+				facade.SendNotification (EscortCommand.NAME, EscortManager.instance.OpendDailyEscort_common.id, "REFRESH_ESCORT");
 			}
 		} else {
 			// An id of 0 is passed on when no info escort is open.
 			short id = 0;
 			if (EscortManager.instance.OpendDailyEscort_info != null) {
-				id = (short)EscortManager.instance.OpendDailyEscort_info.id;
+				id = EscortManager.instance.OpendDailyEscort_info.id;
 			}
 			// The info escort starts a 3-second collecting countdown placed at the player view's
 			// parent and position instead of sending a request here.

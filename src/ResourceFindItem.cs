@@ -85,7 +85,7 @@ public class ResourceFindItem : MonoBehaviour
             btnCoinFind.isEnabled = reward.times != 0;
             btnGoldFind.isEnabled = reward.times != 0; 
             
-            rewardShow.UpdateSlot((long)cfgData.showIconId,Vector3.zero, (UILabel)null, true);
+            rewardShow.UpdateSlot(cfgData.showIconId,Vector3.zero, null, true);
         }
         gridResources.Reposition();
         itemTemplate.SetActive(false);

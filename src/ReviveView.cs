@@ -100,7 +100,7 @@ public class ReviveView : Panel
 
         changeCamera(0);
       
-        mCurMeiGui = ManagerTemplate<ItemManager>.instance.SpecifyItemCount((long)340101);
+        mCurMeiGui = ManagerTemplate<ItemManager>.instance.SpecifyItemCount(340101);
         ReliveCostResp reliveCast = ManagerTemplate<PlayerManager>.instance.nowReliveCast;
         // && binds tighter than ||, so the button is greyed when all three resources fall short,
         // or whenever the map has relive == 0. Affording any one resource keeps it enabled.
@@ -215,7 +215,7 @@ public class ReviveView : Panel
     /// </summary>
     string GetReviveCostSp()
     {
-        int num = ManagerTemplate<ItemManager>.instance.SpecifyItemCount((long)340101);
+        int num = ManagerTemplate<ItemManager>.instance.SpecifyItemCount(340101);
         if (num >= ManagerTemplate<PlayerManager>.instance.nowReliveCast.goods)
         {
             return "340101";

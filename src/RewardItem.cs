@@ -31,7 +31,7 @@ public class RewardItem : MonoBehaviour
         }
         else
         {
-            InvGameItem data = new InvGameItem((long)this._goodId, 0, 0);
+            InvGameItem data = new InvGameItem(this._goodId, 0, 0);
             NewNormalTips newNormalTips = ManagerTemplate<UIManager>.instance.CreateTips();
             newNormalTips.ShowTips(data, null);
         }
@@ -45,6 +45,6 @@ public class RewardItem : MonoBehaviour
         {
             this.txtGoodsNum.text = string.Empty;
         }
-        this.imgGoods.spriteName = ManagerTemplate<ItemManager>.instance.GetGoodsSpriteName((long)goodId);
+        this.imgGoods.spriteName = ManagerTemplate<ItemManager>.instance.GetGoodsSpriteName(goodId);
     }
 }

@@ -193,11 +193,11 @@ public class RewardPanel : Panel
 
             if (MeiTianList.Count <= i)
             {
-                obj = (GameObject)GameObject.Instantiate(tempBt.gameObject);
+                obj = GameObject.Instantiate(tempBt.gameObject);
                 bt = obj.GetComponent<MeiTianBT>();
                 Vector3 vec = tempBt.transform.localPosition;
                 int lineNum = i % 7;
-                int rowNum = (int)i / 7;
+                int rowNum = i / 7;
                 // Cells are laid out from the template's position with 15 px between columns and
                 // 19 px between rows.
                 vec.x += lineNum*bt.widget.width + 15*lineNum;

@@ -267,7 +267,7 @@ public class RoleComPanel : Panel
 
     public void Close()
     {
-        ManagerTemplate<UIManager>.instance.CloseUIPanel((Panel)this, true);
+        ManagerTemplate<UIManager>.instance.CloseUIPanel(this, true);
     }
 
     /// <summary>

@@ -97,7 +97,7 @@ public class RoleFruitView : UIViewBase
 				if (i >= fruitList.Count)//当果实数量大于列表中对象个数时，克隆一个果实出来到列表中
 				{
 					Vector3 itemPos = nItem.transform.localPosition;//克隆的位置
-					item = Instantiate(nItem) as GameObject;//克隆成另一个果实
+					item = Instantiate(nItem);//克隆成另一个果实
 					roleFruitItem = item.GetComponent<RoleFruitItem>();//取出挂载在克隆果实上的脚本
 					
 					item.transform.parent=nItem.transform.parent;
@@ -108,7 +108,7 @@ public class RoleFruitView : UIViewBase
 				}
 				else//当果实数量小于等于列表中对象个数时
 				{
-					item = (fruitList[i] as RoleFruitItem).gameObject;
+					item = fruitList[i].gameObject;
 					roleFruitItem = fruitList[i];
 				}
 				item.SetActive(true);//设置果实预制体界面激活

@@ -116,7 +116,7 @@ public class RolePropertyView : UIViewBase
 			propertypair pp;
 			foreach(var one in list)
 			{
-				pp = one as propertypair;
+				pp = one;
 				// Unity's bool conversion is false for a null or destroyed container, so rows are
 				// skipped then.
 				if(pc_base)
@@ -127,7 +127,7 @@ public class RolePropertyView : UIViewBase
 			var list_elementt = FormatElementProperty (data);
 			foreach(var one in list_elementt)
 			{
-				pp = one as propertypair;
+				pp = one;
 				if(pc_fight)
 				{
 					pc_fight.AddProperty(pp.key,pp.value);
@@ -136,7 +136,7 @@ public class RolePropertyView : UIViewBase
 			var list_battle = FormatFightProperty (data);
 			foreach(var one in list_battle)
 			{
-				pp = one as propertypair;
+				pp = one;
 				if(pc_element)
 				{
 					pc_element.AddProperty(pp.key,pp.value);
@@ -288,14 +288,14 @@ public class RolePropertyView : UIViewBase
 			propertypair pp;
 			foreach(var one in list)
 			{
-				pp = one as propertypair;
+				pp = one;
 				// "[fcfa41]" is an NGUI color tag applied to the value text.
 				pc_base.AddCompareProperty(pp.key,"[fcfa41]"+pp.value,pp.compareResult,pp.comparevalue);
 			}
 			var list_battle = FormatFightProperty_Compare (data,cdata);
 			foreach(var one in list_battle)
 			{
-				pp = one as propertypair;
+				pp = one;
 				pc_fight.AddCompareProperty(pp.key,"[fcfa41]"+pp.value,pp.compareResult,pp.comparevalue);
 			}
 		}

@@ -21,13 +21,13 @@ public class RoleStrengthView : UIViewBase
 
 	void OnDisable()
 	{
-		EventManager.instance.RemoveEventListener((object)EventManager.instance, "EQUIPMENT_UPDATE", UpdateEquipList);
+		EventManager.instance.RemoveEventListener(EventManager.instance, "EQUIPMENT_UPDATE", UpdateEquipList);
 	}
 
 	void OnEnable()
 	{
 		// Refreshes on every enable, so the rows reflect gear changed while the panel was hidden.
-		EventManager.instance.AddEventListener((object)EventManager.instance, "EQUIPMENT_UPDATE", UpdateEquipList, false, false);
+		EventManager.instance.AddEventListener(EventManager.instance, "EQUIPMENT_UPDATE", UpdateEquipList, false, false);
 		
 		SetInfo();
 	}
@@ -56,7 +56,7 @@ public class RoleStrengthView : UIViewBase
 					// Each clone sits 118 units below the template per index, e.g. row 3 is 354
 					// lower.
 					temarr.y -= 118*i;
-					obj = (GameObject)GameObject.Instantiate(nItem);
+					obj = GameObject.Instantiate(nItem);
 					script = obj.GetComponent<RoleStrengthItem>();
 					
 					obj.transform.parent = nItem.transform.parent;

@@ -538,8 +538,8 @@ public class ScrollInfoView : UIViewBase
             default:
 				if (ManagerTemplate<DungeonsManager>.instance.nDungeonWaveInfoResp != null)
 				{
-					UpdateWave(iIndex, (int)ManagerTemplate<DungeonsManager>.instance.nDungeonWaveInfoResp.cur,
-						(int)ManagerTemplate<DungeonsManager>.instance.nDungeonWaveInfoResp.max);
+					UpdateWave(iIndex, ManagerTemplate<DungeonsManager>.instance.nDungeonWaveInfoResp.cur,
+						ManagerTemplate<DungeonsManager>.instance.nDungeonWaveInfoResp.max);
 				}
                 break;
             case DungeonScenePlane.SceneType.TeamBoss:

@@ -55,7 +55,7 @@ public class SingleAward : MonoBehaviour
 						Vector3 a = Vector3.zero;
 						// Slots are spaced 135 units apart; only slots created here get the
 						// offset, and reused slots keep their earlier position.
-						a.x = (float)(num * 135);
+						a.x = num * 135;
 						if (this.mItemSlotList.Count <= num)
 						{
 							this.mItemSlotList.Add(ManagerTemplate<UIManager>.instance.createItemSlot(this.item1, UIManager.ObjectType.OT_ITEM));

@@ -417,8 +417,8 @@ public class SkillItem : MonoBehaviour
             // The guild bonus is applied in ten-thousandths and then a flat amount is subtracted.
             // Example: cdTime 8000 ms, _cdPresent -1000, _cdValue 1 gives 8*9000/10000 - 1 = 6.2
             // s.
-            var cd = isAgang ? (float)cachedGameSkill.skillcfg.cdTime / 1000f * (10000 + ManagerTemplate<GuildManager>.instance.GuildSkillCDAnageDict[cachedGameSkill.mskillinfo.skill_id]._cdPresent) / 10000f -
-                ManagerTemplate<GuildManager>.instance.GuildSkillCDAnageDict[cachedGameSkill.mskillinfo.skill_id]._cdValue : (float)cachedGameSkill.skillcfg.cdTime / 1000f;
+            var cd = isAgang ? cachedGameSkill.skillcfg.cdTime / 1000f * (10000 + ManagerTemplate<GuildManager>.instance.GuildSkillCDAnageDict[cachedGameSkill.mskillinfo.skill_id]._cdPresent) / 10000f -
+                ManagerTemplate<GuildManager>.instance.GuildSkillCDAnageDict[cachedGameSkill.mskillinfo.skill_id]._cdValue : cachedGameSkill.skillcfg.cdTime / 1000f;
 
             // Same scaling for cost, truncated to int. Without a guild entry this is 0, and the
             // base cost is used below.

@@ -91,24 +91,24 @@ public class SkillMeterialSlot: UIStorageSlot {
                 {                    
                     locked = true;
                     lockMark.SetActive(true);
-                    Facade.Instance.SendNotification("SKILL_ADD_COST_EQUIP", item as object);
+                    Facade.Instance.SendNotification("SKILL_ADD_COST_EQUIP", item);
                 }
                 else {
                     locked = false;
                     lockMark.SetActive(false);
-                    Facade.Instance.SendNotification("SKILL_UNLOAD_COST_EQUIP", item as object);
+                    Facade.Instance.SendNotification("SKILL_UNLOAD_COST_EQUIP", item);
                 }
             }
             else {
                 if (!locked)
                 {
-                    Facade.Instance.SendNotification("SKILL_SELECT_STRENGTHEN_EQUIP", this as object);
+                    Facade.Instance.SendNotification("SKILL_SELECT_STRENGTHEN_EQUIP", this);
                 }
                 else
                 {
                     locked = false;
                     lockMark.SetActive(false);
-                    Facade.Instance.SendNotification("SKILL_UNLOAD_COST_EQUIP", item as object);
+                    Facade.Instance.SendNotification("SKILL_UNLOAD_COST_EQUIP", item);
                 }
             }
         }
@@ -122,7 +122,7 @@ public class SkillMeterialSlot: UIStorageSlot {
         if (item != null) {
             locked = true;
             lockMark.SetActive(true);
-            Facade.Instance.SendNotification("SKILL_ADD_COST_EQUIP", observedItem as object);
+            Facade.Instance.SendNotification("SKILL_ADD_COST_EQUIP", observedItem);
         }
     }
 }

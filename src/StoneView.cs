@@ -157,7 +157,7 @@ public class StoneView : UIViewBase
 		GemstoneCellInfo[] array = null;
 		for (int i = 0; i < this.gsir.gemstone_column_info.Length; i++)
 		{
-			if (this.gsir.gemstone_column_info[i].column == (int)this.equipColumn)
+			if (this.gsir.gemstone_column_info[i].column == this.equipColumn)
 			{
 				array = this.gsir.gemstone_column_info[i].cells;
 				break;
@@ -173,14 +173,14 @@ public class StoneView : UIViewBase
 				// type; if none qualifies no request is sent.
 				if (array[j].is_open == 1 && array[j].goods_id == 0)
 				{
-					GemstoneCellMosaicCfg genStoneCfg = ManagerTemplate<PlayerManager>.instance.GetGenStoneCfg((int)this.equipColumn, (int)array[j].cell);
+					GemstoneCellMosaicCfg genStoneCfg = ManagerTemplate<PlayerManager>.instance.GetGenStoneCfg(this.equipColumn, array[j].cell);
 					if (genStoneCfg != null && genStoneCfg.gemstoneType != null)
 					{
 						for (int k = 0; k < genStoneCfg.gemstoneType.Count; k++)
 						{
 							if (genStoneCfg.gemstoneType[k].type == num)
 							{
-								num2 = (int)array[j].cell;
+								num2 = array[j].cell;
 								break;
 							}
 						}
@@ -208,13 +208,13 @@ public class StoneView : UIViewBase
 	{
 		this.CreateEquipParts();
 		this.CreateChoosedEquipColumns();
-		this.CreateCanEquipStones((int)this.equipColumn);
+		this.CreateCanEquipStones(this.equipColumn);
 	}
 
 	private void _OnRefresh(params object[] args)
 	{
 		this.equipColumn = (short)args[0];
-		this.CreateCanEquipStones((int)this.equipColumn);
+		this.CreateCanEquipStones(this.equipColumn);
 		this.CreateChoosedEquipColumns();
 	}
 
@@ -247,7 +247,7 @@ public class StoneView : UIViewBase
 		if (index >= this.equipItemList.Count)
 		{
 			Vector3 tempPos = this.equipItem.transform.localPosition;
-			go = (UnityEngine.Object.Instantiate(this.equipItem) as GameObject);
+			go = UnityEngine.Object.Instantiate(this.equipItem);
 			tmp = go.GetComponent<StoneEquipItem>();
 			go.transform.parent = this.equipItem.transform.parent;
 			go.transform.localScale = this.equipItem.transform.localScale;
@@ -275,7 +275,7 @@ public class StoneView : UIViewBase
 			if (i >= this.equippedStoneList.Count)
 			{
 				Vector3 localPosition = this.equippedStoneItem.transform.localPosition;
-				gameObject = (UnityEngine.Object.Instantiate(this.equippedStoneItem) as GameObject);
+				gameObject = UnityEngine.Object.Instantiate(this.equippedStoneItem);
 				equipedStoneItem = gameObject.GetComponent<EquipedStoneItem>();
 				gameObject.transform.parent = this.equippedStoneItem.transform.parent;
 				gameObject.transform.localScale = this.equippedStoneItem.transform.localScale;
@@ -292,7 +292,7 @@ public class StoneView : UIViewBase
 			{
 				// Assumes columns arrive sorted so that column n sits at index n - 1, and that
 				// each has at least five cells.
-				equipedStoneItem.SetInfo((int)this.equipColumn, this.gsir.gemstone_column_info[(int)(this.equipColumn - 1)].cells[i], i, false);
+				equipedStoneItem.SetInfo(this.equipColumn, this.gsir.gemstone_column_info[this.equipColumn - 1].cells[i], i, false);
 			}
 		}
 		this.ItemScrollView.ResetPosition();
@@ -324,7 +324,7 @@ public class StoneView : UIViewBase
 		Dictionary<int, int> dictionary = new Dictionary<int, int>();
 		for (int j = 0; this.gsir != null && j < this.gsir.gemstone_column_info.Length; j++)
 		{
-			if (this.gsir.gemstone_column_info[j].column == (int)this.equipColumn)
+			if (this.gsir.gemstone_column_info[j].column == this.equipColumn)
 			{
 				GemstoneCellInfo[] cells = this.gsir.gemstone_column_info[j].cells;
 				for (int k = 0; k < cells.Length; k++)
@@ -370,7 +370,7 @@ public class StoneView : UIViewBase
 			if (n >= this.canEquipStoneItemList.Count)
 			{
 				Vector3 localPosition = this.canEquipStoneItem.transform.localPosition;
-				gameObject = (UnityEngine.Object.Instantiate(this.canEquipStoneItem) as GameObject);
+				gameObject = UnityEngine.Object.Instantiate(this.canEquipStoneItem);
 				equipedStoneItem = gameObject.GetComponent<EquipedStoneItem>();
 				gameObject.transform.parent = this.canEquipStoneItem.transform.parent;
 				gameObject.transform.localScale = this.canEquipStoneItem.transform.localScale;
@@ -383,7 +383,7 @@ public class StoneView : UIViewBase
 				equipedStoneItem = this.canEquipStoneItemList[n];
 			}
 			gameObject.SetActive(true);
-			equipedStoneItem.SetInfo((int)this.equipColumn, this.canEquipStone[n].miteminfo.goods_id, true);
+			equipedStoneItem.SetInfo(this.equipColumn, this.canEquipStone[n].miteminfo.goods_id, true);
 			equipedStoneItem.sb.SetInfo(this.canEquipStone[n].miteminfo.goods_id, this.canEquipStone[n], false, false, this.canEquipStone[n].miteminfo.total);
 		}
 		// Hides leftover pooled widgets when the list shrinks.

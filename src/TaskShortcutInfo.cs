@@ -274,28 +274,28 @@ public class TaskShortcutInfo : MonoBehaviour
 
         switch (taskType)
         {
-            case (int)NetProtocol.TaskType.main_task:          //主线
+            case NetProtocol.TaskType.main_task:          //主线
                 toggle = btnMainTaskInfo.GetComponent<UIToggle>();
                 break;
-            case (int)NetProtocol.TaskType.gang_task:          //讨伐
+            case NetProtocol.TaskType.gang_task:          //讨伐
                 toggle = btnMainTaskInfo_taofa.GetComponent<UIToggle>();
                 break;
-            case (int)NetProtocol.TaskType.offer_task:         //赏金
+            case NetProtocol.TaskType.offer_task:         //赏金
                 toggle = btnOfferTask.GetComponent<UIToggle>();
                 break;
-            case (int)NetProtocol.TaskType.side_task:          //支线
+            case NetProtocol.TaskType.side_task:          //支线
                 toggle = btnMainTaskInfo_sub.GetComponent<UIToggle>();
                 break;
-            case (int)NetProtocol.TaskType.day_task:           //日常
+            case NetProtocol.TaskType.day_task:           //日常
                 toggle = btnMainTaskInfo_ri.GetComponent<UIToggle>();
                 break;
-            case (int)NetProtocol.TaskType.daily_escort_common:          //每日护送
+            case NetProtocol.TaskType.daily_escort_common:          //每日护送
                 toggle = dailyEscortTaskView_common.GetComponent<UIToggle>();
                 break;
-            case (int)NetProtocol.TaskType.daily_escort_info:          //每日护送
+            case NetProtocol.TaskType.daily_escort_info:          //每日护送
                 toggle = dailyEscortTaskView_info.GetComponent<UIToggle>();
                 break;
-            case (int)NetProtocol.TaskType.treasure_map:       //宝图
+            case NetProtocol.TaskType.treasure_map:       //宝图
                 toggle = btnMainTaskInfo_treasure.GetComponent<UIToggle>();
                 break;
             default:
@@ -609,7 +609,7 @@ public class TaskShortcutInfo : MonoBehaviour
                 }
                 else if (task.status == (int)TaskState.TaskStateNone || task.status == (int)TaskState.TaskStateComplete)
                 {
-                    Taskcfg taskcfg = ManagerTemplate<TaskManager>.instance.GetTaskDetail((int)task.tid);
+                    Taskcfg taskcfg = ManagerTemplate<TaskManager>.instance.GetTaskDetail(task.tid);
                     if (taskcfg != null)
                     {
                         // An unaccepted task uses the accept way and target, a completed one the
@@ -920,10 +920,10 @@ public class TaskShortcutInfo : MonoBehaviour
                 }
                 if (taskInfo.status == (int)NetProtocol.TaskState.TaskStateReceived)
                 {
-                    Taskcfg taskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail((int)taskInfo.tid);
+                    Taskcfg taskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail(taskInfo.tid);
                     txtDetailTaskInfo_taofa.text = ManagerTemplate<TaskManager>.instance.GetTaskTargetInfo(taskDef, taskInfo);
                 }
-                Taskcfg tempTaskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail((int)taskInfo.tid);
+                Taskcfg tempTaskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail(taskInfo.tid);
                 SetTipsRewardByType(tempTaskDef, 2, btnMainTaskInfo_taofa.transform);
                 DailyTaskInfoResp bhTaskData = ManagerTemplate<TaskManager>.instance.GetBangHuiTaskData();
                 if (taskInfo.status == (int)NetProtocol.TaskState.TaskStateComplete)
@@ -1016,8 +1016,8 @@ public class TaskShortcutInfo : MonoBehaviour
         // All three are needed; missing any of them hides the entry as waiting for release.
         if (offerTask != null && cfgData != null && offerData != null)
         {
-            Taskcfg taskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail((int)offerTask.tid);
-            SetTipsRewardByType(taskDef, (int)NetProtocol.TaskType.offer_task, btnOfferTask.transform);
+            Taskcfg taskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail(offerTask.tid);
+            SetTipsRewardByType(taskDef, NetProtocol.TaskType.offer_task, btnOfferTask.transform);
             // taskDef is used here without a null check.
             long npcId = taskDef.accessTarget.npcId;
             //npc exist
@@ -1073,7 +1073,7 @@ public class TaskShortcutInfo : MonoBehaviour
             //npc not exist
             btnOfferTask.gameObject.SetActive(false);
             taskGrid.Reposition();
-            SetTipsRewardByType(null, (int)NetProtocol.TaskType.offer_task, btnOfferTask.transform);
+            SetTipsRewardByType(null, NetProtocol.TaskType.offer_task, btnOfferTask.transform);
         }
     }
 
@@ -1084,7 +1084,7 @@ public class TaskShortcutInfo : MonoBehaviour
     TaskInfo GetSubTaskInfo()
     {
         TaskInfo task = null;
-        List<TaskInfo> subTaskInfoList = ManagerTemplate<TaskManager>.instance.FindTaskFromType((int)NetProtocol.TaskType.side_task);
+        List<TaskInfo> subTaskInfoList = ManagerTemplate<TaskManager>.instance.FindTaskFromType(NetProtocol.TaskType.side_task);
         if (subTaskInfoList == null || subTaskInfoList.Count == 0)
         {
             return null;
@@ -1129,7 +1129,7 @@ public class TaskShortcutInfo : MonoBehaviour
         {
             btnMainTaskInfo_sub.gameObject.SetActive(true);
 
-            Taskcfg sub_taskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail((int)task.tid);
+            Taskcfg sub_taskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail(task.tid);
             SetTipsRewardByType(sub_taskDef, 4, btnMainTaskInfo_sub.transform);
             if (sub_taskDef != null)
             {
@@ -1290,7 +1290,7 @@ public class TaskShortcutInfo : MonoBehaviour
 
 
             lastTaskInfo = curShowInfo;
-            Taskcfg taskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail((int)curShowInfo.tid);
+            Taskcfg taskDef = ManagerTemplate<TaskManager>.instance.GetTaskDetail(curShowInfo.tid);
             SetTipsRewardByType(taskDef, 1, btnMainTaskInfo.transform);
             long npcId = taskDef.accessTarget.npcId;
 
@@ -1314,7 +1314,7 @@ public class TaskShortcutInfo : MonoBehaviour
                 {
                     // Re-guides while the first target is unfinished, or always for roll-task
                     // style targets.
-                    if (curShowInfo.target[0].srcnum < curShowInfo.target[0].destnum || curShowTarget.type == (int)NetProtocol.TaskType.gang_task || curShowTarget.type == (int)TaskEventType.EVENT_ATTEND_ROLLTASK)
+                    if (curShowInfo.target[0].srcnum < curShowInfo.target[0].destnum || curShowTarget.type == NetProtocol.TaskType.gang_task || curShowTarget.type == (int)TaskEventType.EVENT_ATTEND_ROLLTASK)
                     {
                         TaskInfoClick(null);
                     }
@@ -1365,7 +1365,7 @@ public class TaskShortcutInfo : MonoBehaviour
                     txtTaskInfo.text = ColorConst.colorString02 + "[-]"+ ColorConst.colorString05 + target.ToString() + "[-]"+ColorConst.colorString02+"级开启[-]";
                 }
 
-                List<TaskInfo> subTaskInfoList = ManagerTemplate<TaskManager>.instance.FindTaskFromType((int)NetProtocol.TaskType.side_task);
+                List<TaskInfo> subTaskInfoList = ManagerTemplate<TaskManager>.instance.FindTaskFromType(NetProtocol.TaskType.side_task);
                 subTaskInfoList = subTaskInfoList.FindAll(e => e.status != (int)TaskState.TaskStateInvalid);
 
                 {

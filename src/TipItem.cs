@@ -53,9 +53,9 @@ public class TipItem : MonoBehaviour {
     
 	public void Init() {
         if (tweenPosition == null) 
-			tweenPosition = GetComponent<TweenPosition>() as TweenPosition;
+			tweenPosition = GetComponent<TweenPosition>();
 		if (tweenAlpha == null)
-			tweenAlpha = GetComponent<TweenAlpha>() as TweenAlpha;
+			tweenAlpha = GetComponent<TweenAlpha>();
 	}
 
 	public void AddMoveToTween(Vector3 from, Vector3 to, Action<TipItem> callFinish = null) {

@@ -179,7 +179,7 @@ public class TradeNumPanel : Panel
 			this.mItem = item;
 			if (this.mItem != null)
 			{
-				this.tradeitemslot.UpdateCommonItemSlot((long)item.itemcfg.id, 1, false, false, CommonItemSlot.ShowLevelType.strength);
+				this.tradeitemslot.UpdateCommonItemSlot(item.itemcfg.id, 1, false, false, CommonItemSlot.ShowLevelType.strength);
 				this.txtCareer.text = OTManager.instance.GetOT("career" + item.itemcfg.career.ToString(), new string[0]);
 				this.txtLevel.text = OTManager.instance.GetOT("COMMON_ITEM_LV", new string[]
 				{

@@ -37,7 +37,7 @@ public class TreasureAnimation : MonoBehaviour {
         _phxGoods.Reset(1, goods.Length, goods.Length);
         for (int i = 0; i < _phxGoods.items.Count; i++) {
             CommonItemSlot slot = _phxGoods.items[i].GetComponent<CommonItemSlot>();
-            slot.UpdateSlot(goods[i].type, null, false, (int)goods[i].num);
+            slot.UpdateSlot(goods[i].type, null, false, goods[i].num);
         }
         _PopUp();
     }

@@ -130,7 +130,7 @@ public class TreasureMapNotOpened : MonoBehaviour {
                 // Slots without a ClonePrefab child are left as they were.
                 ClonePrefab slot = _phxBoxGoods.items[i].GetComponentInChildren<ClonePrefab>();
                 if (null != slot) {
-                    (slot.instance as CommonItemSlot).UpdateSlot((long)cfgFindTreasure.rewardShow[i].type, null, true);
+                    (slot.instance as CommonItemSlot).UpdateSlot(cfgFindTreasure.rewardShow[i].type, null, true);
                 }
             }
         } else {

@@ -131,7 +131,7 @@ public class TreasureMapOpened : MonoBehaviour {
             } else {
                
                 if (_justGoto) {
-                    Vector2 goal = new Vector2((float)ManagerTemplate<NewActivityManager>.instance.findTreasureResp.x, (float)ManagerTemplate<NewActivityManager>.instance.findTreasureResp.y);
+                    Vector2 goal = new Vector2(ManagerTemplate<NewActivityManager>.instance.findTreasureResp.x, ManagerTemplate<NewActivityManager>.instance.findTreasureResp.y);
                     ManagerTemplate<PathGuideManager>.instance.MoveToPosition((int)goal.x, (int)goal.y);
                     PrireLin.Managers.EventManager.instance.DispatchEvent(ManagerTemplate<PathGuideManager>.instance, "NAVIGATION_START", goal);
                     PrireLin.Managers.EventManager.instance.DispatchEvent(ManagerTemplate<PathGuideManager>.instance, "MINI_MAP_PATH_GUIDE");
@@ -179,7 +179,7 @@ public class TreasureMapOpened : MonoBehaviour {
                     // Release the previous tiles before building new ones; otherwise the tiles
                     // stay in use and tileCollectionIndex.Add throws on a duplicate key.
                     cleanRes();
-                    _curViewRectTiledIndexsList = _GetTiledMap(new Vector2((float)ManagerTemplate<NewActivityManager>.instance.findTreasureResp.x, (float)ManagerTemplate<NewActivityManager>.instance.findTreasureResp.y));
+                    _curViewRectTiledIndexsList = _GetTiledMap(new Vector2(ManagerTemplate<NewActivityManager>.instance.findTreasureResp.x, ManagerTemplate<NewActivityManager>.instance.findTreasureResp.y));
                     for (int i = 0; i < _curViewRectTiledIndexsList.Count; i++) {
                         _CreatMapTile(i);
                     }

@@ -44,9 +44,9 @@ public class UIEquipSkillSlot : MonoBehaviour {
             {
                 type = (byte)SkillOptType.UNLOAD,
                 skill_pos_type = (byte)PosType.EQUIP,                
-                src_pos = (byte)mSkill.slot,
+                src_pos = mSkill.slot,
             };
-            Facade.Instance.SendNotification(SkillCommand.NAME, req as object, "EQUIP_SKILL");
+            Facade.Instance.SendNotification(SkillCommand.NAME, req, "EQUIP_SKILL");
         }
     }
 

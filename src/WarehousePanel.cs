@@ -33,7 +33,7 @@ public class WarehousePanel : UIViewBase
     {
         GoodsSortReq req = new GoodsSortReq();
         // Location code 5 is the storage area sent with the sort request.
-        req.location = (byte) 5;
+        req.location = 5;
         Facade.Instance.SendNotification(WarehouseCommand.NAME, req, WarehouseNotes.WAREHOUSE_RESTORT);
     }
 

@@ -653,7 +653,7 @@ public class WingFashionPanel : UIViewBase
             txtMaxDesc.gameObject.SetActive(false);
             if (PropertyLabels.Count < 1)
             {
-                GameObject label = Instantiate(PropertyLabel.gameObject) as GameObject;
+                GameObject label = Instantiate(PropertyLabel.gameObject);
                 label.transform.parent = propertyGrid.transform;
                 label.transform.localScale = Vector3.one;
                 label.transform.localPosition = Vector3.zero;
@@ -682,7 +682,7 @@ public class WingFashionPanel : UIViewBase
                     string text = OTManager.Get("property_" + kv.Key).Trim() + " : 0 + " + kv.Value;
                     if (PropertyLabels.Count <= index)
                     {
-                        GameObject label = Instantiate(PropertyLabel.gameObject) as GameObject;
+                        GameObject label = Instantiate(PropertyLabel.gameObject);
                         label.transform.parent = propertyGrid.transform;
                         label.transform.localScale = Vector3.one;
                         label.transform.localPosition = Vector3.zero;
@@ -713,7 +713,7 @@ public class WingFashionPanel : UIViewBase
                     }
                     if (PropertyLabels.Count <= index)
                     {
-                        GameObject label = Instantiate(PropertyLabel.gameObject) as GameObject;
+                        GameObject label = Instantiate(PropertyLabel.gameObject);
                         label.transform.parent = propertyGrid.transform;
                         label.transform.localScale = Vector3.one;
                         label.transform.localPosition = Vector3.zero;
@@ -935,14 +935,14 @@ public class WingFashionPanel : UIViewBase
     private void OnScrollViewItemInit(LoopScrollViewObject item, LoopScrollViewItemData _data)
     {
         WingScrollViewData data = (WingScrollViewData)_data;
-        WingScrollView widget = (WingScrollView)item.mWidget.GetComponent<WingScrollView>();
+        WingScrollView widget = item.mWidget.GetComponent<WingScrollView>();
         widget.SetData(data.GetData(), data.GetActive());
     }
 
     private void OnScrollViewItemInitUpdate(LoopScrollViewObject item, LoopScrollViewItemData _data)
     {
         WingScrollViewData data = (WingScrollViewData)_data;
-        WingScrollView widget = (WingScrollView)item.mWidget.GetComponent<WingScrollView>();
+        WingScrollView widget = item.mWidget.GetComponent<WingScrollView>();
         widget.UpdateActive(data.GetActive());
     }
 

@@ -228,7 +228,7 @@ public class WingLevelupPanel : UIViewBase
             JZLog.LogError("winginfo cfg or info error", string.Empty);
             return;
         }
-        starParent.SetStar((byte)info.star);
+        starParent.SetStar(info.star);
         // This is the final stage: no next id and the star count is reached. The upgrade buttons
         // are replaced by the max-level marker.
         if (cfg != null && cfg.nextId == 0 && info.star >= cfg.starsPerId)
@@ -496,7 +496,7 @@ public class WingLevelupPanel : UIViewBase
         for (var i = 0; i < propertyItemList.Count; i++)
         {
             propertyItems[i].DelayUpdateInfo();
-            if (WingManager.instance.GetWingcfg(WingManager.instance.WingInfo.cfg_id).pointsPerStar.Count <= (int)WingManager.instance.WingInfo.star && WingManager.instance.GetWingcfg(WingManager.instance.WingInfo.cfg_id).nextId == 0)
+            if (WingManager.instance.GetWingcfg(WingManager.instance.WingInfo.cfg_id).pointsPerStar.Count <= WingManager.instance.WingInfo.star && WingManager.instance.GetWingcfg(WingManager.instance.WingInfo.cfg_id).nextId == 0)
             {
                 propertyItems[i].progress.value = 1;
             }

@@ -173,7 +173,7 @@ public class WingUpgradeStageCtrl : MonoBehaviour {
 	
 	void CreateUpStageProperty(){
 		// Only point[0] is read, so the wing info must hold at least one point.
-		Config.WingAttrsCfg nowInfo = ManagerTemplate<WingManager>.instance.GetWingAttrsCfg(_info.cfg_id,(int)_info.star,(int)_info.point[0].lv);
+		Config.WingAttrsCfg nowInfo = ManagerTemplate<WingManager>.instance.GetWingAttrsCfg(_info.cfg_id,_info.star,_info.point[0].lv);
 		int needLv,needStar;
 		CalNextupCfg(out needLv , out needStar);
 		// A next star of 0 means the level rolled over, so the next config id is one higher, e.g.

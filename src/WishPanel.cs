@@ -288,8 +288,8 @@ public class WishPanel : MonoBehaviour
 
 
         CommonItem item = new CommonItem(
-            (long)blessingData.goods.gid,
-            (int)(short)blessingData.goods.number);
+            blessingData.goods.gid,
+            (short)blessingData.goods.number);
         item.itemNameLabel = nOneItemName;
         item.hasBorder = false;
 
@@ -412,8 +412,8 @@ public class WishPanel : MonoBehaviour
                     int last_seek_blessing_time = nWishListResp.last_seek_blessing_time;
                     // Remaining cooldown in seconds: cd 600, last seek at 1000, now 1250 gives 350
                     // left; zero or below means the button may be used.
-                    long num2 = (long)seekBlessingCd - 
-                        (long)(ManagerTemplate<TimeManager>.instance.CurServerTimeSec() - last_seek_blessing_time);
+                    long num2 = seekBlessingCd - 
+                        (ManagerTemplate<TimeManager>.instance.CurServerTimeSec() - last_seek_blessing_time);
                     if (num2 > 0L)
                     {
                         this._SetWishButtonStatus("求祝福", false, WishPanel.WishButtonStaus.DISABLED);
@@ -495,13 +495,13 @@ public class WishPanel : MonoBehaviour
             Vector3 localPosition = this.nTempItem.gameObject.transform.localPosition;
             // Three items per row, 326 apart horizontally and 164 apart vertically; e.g. index 4
             // sits at column 1, row 1.
-            localPosition.x += (float)(i % 3 * 326);
-            localPosition.y -= (float)(i / 3 * 164);
+            localPosition.x += i % 3 * 326;
+            localPosition.y -= i / 3 * 164;
             // Clones are positioned only when first created; reused items keep their earlier
             // position, which matches because index fixes the position.
             if (this.mShopBTList.Count <= i)
             {
-                GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.nTempItem.gameObject);
+                GameObject gameObject = UnityEngine.Object.Instantiate(this.nTempItem.gameObject);
                 gameObject.transform.parent = this.wishItemListObj.transform;
                 gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
                 gameObject.transform.localPosition = localPosition;

@@ -41,7 +41,7 @@ public class YPositionSort : MonoBehaviour {
             if (PetManager.instance.petAvatarData !=null && PetManager.instance.petAvatarData.AvatarView !=null)
             {
                 // The pet is added separately, ahead of the other visible players.
-                SortItems.Add(PetManager.instance.petAvatarData.PlayerView as IMapDepth);
+                SortItems.Add(PetManager.instance.petAvatarData.PlayerView);
             }
 
 			BuffItems = MapBuffItemManager.instance.VisibleBuffData;

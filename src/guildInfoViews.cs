@@ -86,7 +86,7 @@ public class LevelUpView : UIViewBase
         // Only upvlCost[0] is shown and compared, as current/required. The fund label turns red
         // when it falls short.
         this.txtGuildCoin.text = ManagerTemplate<GuildManager>.instance.guildInfo.cur_fund_value + "/" + this.info.upvlCost[0].value.ToString();
-        if (ManagerTemplate<GuildManager>.instance.guildInfo.cur_fund_value < (long)this.info.upvlCost[0].value)
+        if (ManagerTemplate<GuildManager>.instance.guildInfo.cur_fund_value < this.info.upvlCost[0].value)
         {
             this.txtGuildCoin.color = Color.red;
         }
