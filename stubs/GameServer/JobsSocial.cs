@@ -98,7 +98,7 @@ namespace GameServer
                         : type == 12 ? r => Of(r).coin : type == 13 ? r => GrowthOf(r).dukeLv
                         : type == 14 ? r => SocialOf(r.id).pkKills : type == 101 ? r => Drawn(r) : type == 102 ? r => Drawn(r, "gold") : type == 103 ? r => Drawn(r, "coin")
                         : type == 104 ? r => SocialOf(r.id).bossKills
-                        : type == 105 ? r => GrowthOf(r).events.TryGetValue(EVENT_KILL, out int kills) ? kills : 0 : (Func<Role, long>)null;
+                        : type == 105 ? r => GrowthOf(r).events.TryGetValue(EVENT_KILL, out int kills) ? kills : 0 : null;
                     IEnumerable<Role> board = type == 1 ? all.OrderByDescending(r => r.level).ThenBy(r => r.id)
                         : type >= 2 && type <= 4 ? all.Where(r => r.career == (type - 1) * 100).OrderByDescending(r => r.level).ThenBy(r => r.id)
                         : type == 5 || type == 12 ? all.OrderByDescending(figure).ThenBy(r => r.id)

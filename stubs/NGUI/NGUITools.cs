@@ -15,7 +15,7 @@ public static class NGUITools
     public static GameObject AddChild(this GameObject parent, GameObject prefab, bool instantiate)
     {
         if (prefab == null) return null;
-        GameObject go = instantiate ? Object.Instantiate(prefab) as GameObject : prefab;
+        GameObject go = instantiate ? Object.Instantiate(prefab) : prefab;
         if (go != null && parent != null)
         {
             Transform t = go.transform;
