@@ -252,8 +252,7 @@ public class CreateCharView : MonoBehaviour
 
     Texture GetTexture(string name)
     {
-        Texture t = Pool.GetPrefab("UI/Texture/LoginNew/" + name) as Texture;
-        return t;
+        return Pool.GetPrefab("UI/Texture/LoginNew/" + name) as Texture;
     }
 
    /// <summary>

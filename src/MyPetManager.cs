@@ -461,7 +461,6 @@ public class RandomCompare<T> : IComparer<T>
     /// </summary>
     public int Compare(T x, T y)
     {
-        int v = UnityEngine.Random.Range(-1, 1);
-        return v;
+        return UnityEngine.Random.Range(-1, 1);
     }
 }

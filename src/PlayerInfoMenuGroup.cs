@@ -189,8 +189,7 @@ public class PlayerInfoMenuGroup:MonoBehaviour {
 
     private Texture GetTexture(string name)
     {
-        Texture t = Pool.GetPrefab("UI/Texture/Main/" + name) as Texture;
-        return t;
+        return Pool.GetPrefab("UI/Texture/Main/" + name) as Texture;
     }
 	public void RefreshPKModeBtnState()
 	{

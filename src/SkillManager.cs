@@ -232,8 +232,7 @@ public class SkillManager : ManagerTemplate<SkillManager>
         if (uiShowskills.Count >= 2)
             uiShowskills.Sort((x, y) =>
             {
-                int v = x.baseskillcfg.id.CompareTo(y.baseskillcfg.id);
-                return v;
+                return x.baseskillcfg.id.CompareTo(y.baseskillcfg.id);
             });
 
         return uiShowskills;

@@ -1738,8 +1738,7 @@ public class UIManager : ManagerTemplate<UIManager>
     // 返回点击物体
     public TouchedObject GetCurrentTouchObj()
     {
-        TouchedObject tg = mCurrentTouchedObject;
-		return tg;
+        return mCurrentTouchedObject;
 	}
 	#endregion
 	
