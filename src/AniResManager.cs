@@ -51,7 +51,7 @@ public class AniResManager : ManagerTemplate<AniResManager>, PrireLin.Interfaces
                 // for unloadOverTime seconds; with the default 10, an entry that dropped to zero
                 // at t=100 can be unloaded from t=110. LastRefZeroTime of 0 means it never dropped
                 // to zero, so it is kept.
-                if (resEntry.Value.aniType != AnimationResData.AniType.skill && resEntry.Value.aniType != AnimationResData.AniType.buff && resEntry.Value.aniType != AnimationResData.AniType.npc && resEntry.Value.RequireCout <= 0 && resEntry.Value.LastRefZeroTime != 0L && curServerTimeSec - resEntry.Value.LastRefZeroTime >= (long)this.unloadOverTime)
+                if (resEntry.Value.aniType != AnimationResData.AniType.skill && resEntry.Value.aniType != AnimationResData.AniType.buff && resEntry.Value.aniType != AnimationResData.AniType.npc && resEntry.Value.RequireCout <= 0 && resEntry.Value.LastRefZeroTime != 0L && curServerTimeSec - resEntry.Value.LastRefZeroTime >= this.unloadOverTime)
                 {
                     PrireLin.Loader.AssetsLoader.Unload(resEntry.Value.loaderName, true);
                     resEntry.Value.Clean();

@@ -430,8 +430,8 @@ public class MyPetManager : MonoBehaviour
         Vector2 toPos = PlayerManager.heroVO.curGridPos;
 
         NetProtocol.MapPetWalkReq prot = new NetProtocol.MapPetWalkReq();
-        prot.mode = (byte)2;//0：普通模式,1:寻路模式(3个坐标内),2:飞行模式
-        prot.dir = (byte)3;
+        prot.mode = 2;//0：普通模式,1:寻路模式(3个坐标内),2:飞行模式
+        prot.dir = 3;
         prot.pos_x = (short)toPos.x;
         prot.pos_y = (short)toPos.y;
         ProtocolManager.instance.SendMessage(CommandCode.MAP_PET_WALK_REQ, prot);
@@ -462,7 +462,6 @@ public class RandomCompare<T> : IComparer<T>
     /// </summary>
     public int Compare(T x, T y)
     {
-        int v = UnityEngine.Random.Range(-1, 1);
-        return v;
+        return UnityEngine.Random.Range(-1, 1);
     }
 }
