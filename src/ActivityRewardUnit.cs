@@ -26,7 +26,7 @@ public class ActivityRewardUnit : MonoBehaviour {
 			{
 				InvGameItem invitem = new InvGameItem(item.goodsid,0,(short)item.num);
 				// Career and sex of 0 match any player.
-				if(invitem.itemcfg.career == 0 || invitem.itemcfg.career == PlayerManager.me.career)
+				if(invitem.itemcfg.career == ConfigGroup.CAREER_UNLIMITED || invitem.itemcfg.career == PlayerManager.me.career)
 				{
 					if(invitem.itemcfg.sex == PlayerManager.me.sex || invitem.itemcfg.sex == 0)
 					{

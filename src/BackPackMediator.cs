@@ -10,6 +10,7 @@ using static PlayerProperty;
 
 using UnityEngine;
 using NetProtocol;
+using Config;
 
 public class BackPackMediator : Mediator{
 	public static string NAME = "BackPackMediator";
@@ -723,7 +724,7 @@ public class BackPackMediator : Mediator{
 			// Consign is offered only for unbound items that are not for the player's own career
 			// or are for any career.
 			if (item.miteminfo.bind == 0) {
-				if(item.itemcfg.career != PlayerManager.me.career || item.itemcfg.career == 0){
+				if(item.itemcfg.career != PlayerManager.me.career || item.itemcfg.career == ConfigGroup.CAREER_UNLIMITED){
 					if(ManagerTemplate<PlayerManager>.instance.isOpenUI((int)EnumFunctionID.sell_hall)){
 						AddBtLis ("寄  售", "js", true);
 					}

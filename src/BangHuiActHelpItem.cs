@@ -60,7 +60,7 @@ public class BangHuiActHelpItem : MonoBehaviour {
             Goodscfg cfggoods = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(cfg.rewardGoods[i].goodsId);
             if(cfggoods != null)
             {
-                if (cfggoods.career == PlayerManager.me.career || cfggoods.career == 0)
+                if (cfggoods.career == PlayerManager.me.career || cfggoods.career == ConfigGroup.CAREER_UNLIMITED)
                 {
                     if(cfggoods.sex == PlayerManager.me.sex || cfggoods.sex == 0)
                     {

@@ -79,7 +79,7 @@ public class BossHomeView : UIViewBase {
             if (goodsCfg == null)
                 continue;
 
-            if ((goodsCfg.career ==PlayerManager.me.career || goodsCfg.career ==0) && trasCellIndex < 5)
+            if ((goodsCfg.career ==PlayerManager.me.career || goodsCfg.career ==ConfigGroup.CAREER_UNLIMITED) && trasCellIndex < 5)
             {
 
             }

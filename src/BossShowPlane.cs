@@ -125,7 +125,7 @@ public class BossShowPlane : Panel
             }
             // A reward is kept if it matches the player's career, has career 0, or has key "0",
             // and only while fewer than 6 have been placed.
-            if ((goodsInfo.career == PlayerManager.me.career || goodsInfo.career == 0 || info.keyStr == "0") && showRewardIndex < 6)
+            if ((goodsInfo.career == PlayerManager.me.career || goodsInfo.career == ConfigGroup.CAREER_UNLIMITED || info.keyStr == "0") && showRewardIndex < 6)
             {
             }
             else

@@ -79,11 +79,11 @@ public class BreakEggPanel : Panel
     {
         switch (PlayerManager.me.career)
         {
-            case 100:
+            case ConfigGroup.CAREER_WARRIOR:
                 return egg.timesGoods.c100;
-            case 200:
+            case ConfigGroup.CAREER_MAGE:
                 return egg.timesGoods.c200;
-            case 300:
+            case ConfigGroup.CAREER_TAOIST:
                 return egg.timesGoods.c300;
         }
         return egg.timesGoods.c100;

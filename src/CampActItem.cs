@@ -22,7 +22,7 @@ public class CampActItem : MonoBehaviour
             Goodscfg goodcfg = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(cfg.rewardGoods[i].goodsId);
             if (goodcfg != null)
             {
-                if (goodcfg.career == PlayerManager.me.career || goodcfg.career == 0)
+                if (goodcfg.career == PlayerManager.me.career || goodcfg.career == ConfigGroup.CAREER_UNLIMITED)
                 {
                     if (goodcfg.sex == PlayerManager.me.sex || goodcfg.sex == 0)
                     {

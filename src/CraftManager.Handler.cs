@@ -167,7 +167,7 @@ public partial class CraftManager : ManagerTemplate<CraftManager> {
             return false;
         }
 
-        if (recipe.career == PlayerManager.me.career || recipe.career == 0) {
+        if (recipe.career == PlayerManager.me.career || recipe.career == ConfigGroup.CAREER_UNLIMITED) {
             if (recipe.lv <= GetPlayerLv()) {
                 isOpen = true;
             }

@@ -614,7 +614,7 @@ public class CraftMediator : Mediator
 
             // 移除非职业装备
             ListUtils.RemoveAll(ref enoughtLevelList, (e) => {
-                return (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != 0);
+                return (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != ConfigGroup.CAREER_UNLIMITED);
             });
 
             ilist.Sort(new ItemManager.SortItemByLoc());
@@ -646,7 +646,7 @@ public class CraftMediator : Mediator
             List<InvGameItem> ilist = ManagerTemplate<ItemManager>.instance.GetItemlistByType((int)GoodsType.EQUIP);
             // 移除不可强化装备
             ListUtils.RemoveAll(ref ilist, (e) => {
-                return e.itemcfg.canStrengthen == 0 || (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != 0);
+                return e.itemcfg.canStrengthen == 0 || (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != ConfigGroup.CAREER_UNLIMITED);
             });
 
             ilist.Sort(new ItemManager.SortItemByLoc());
@@ -684,7 +684,7 @@ public class CraftMediator : Mediator
             ManagerTemplate<ItemManager>.instance.GetItemlistByType((int)GoodsType.EQUIP, ref ilist);
             //移除不可强化装备
             ListUtils.RemoveAll(ref ilist, (e) => {
-                return e.itemcfg.canStrengthen == 0 || (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != 0);
+                return e.itemcfg.canStrengthen == 0 || (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != ConfigGroup.CAREER_UNLIMITED);
             });
 
             // Without a base item only equipment with some strengthening is listed; with one, only
@@ -1047,7 +1047,7 @@ public class CraftMediator : Mediator
             
             //移除不可洗练
             ListUtils.RemoveAll(ref itemlist, (e) => {
-                return e.itemcfg.canStrengthen == 0 || (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != 0);
+                return e.itemcfg.canStrengthen == 0 || (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != ConfigGroup.CAREER_UNLIMITED);
             });
 
             //不含有洗练属性的不显示
@@ -1268,7 +1268,7 @@ public class CraftMediator : Mediator
             ListUtils.RemoveAll(ref ilist, (e) => {
                 // Listed only if the item can hold spirit, fits the player's career (0 means any
                 // career), and needs no higher inner level than the player has.
-                return e.itemcfg.maxSpiritNum==0 || (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != 0) || (e.itemcfg.innerLevel > PlayerManager.me.inner_lv);
+                return e.itemcfg.maxSpiritNum==0 || (e.itemcfg.career != PlayerManager.me.career && e.itemcfg.career != ConfigGroup.CAREER_UNLIMITED) || (e.itemcfg.innerLevel > PlayerManager.me.inner_lv);
             });
 
             ilist.Sort(new ItemManager.SortItemByLoc());

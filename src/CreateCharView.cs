@@ -4,6 +4,7 @@ using PrireLin.Managers;
 using NetProtocol;
 using System.Collections.Generic;
 using System.Text;
+using Config;
 
 /// <summary>
 /// Character-creation view: picks career and sex from CreateCharItem entries, fills in a
@@ -45,7 +46,7 @@ public class CreateCharView : MonoBehaviour
     /// Starts at 100, the same code ShowCareerDes compares against Career.WARRIOR and the
     /// lucky-draw view reads as a warrior.
     /// </summary>
-    short mcareer = 100;
+    short mcareer = ConfigGroup.CAREER_WARRIOR;
     string LASTCHAR = "LASTCHAR";
     float _delayTime = 0.3f;
     byte _curCamp;

@@ -65,7 +65,7 @@ public class DailyFirstRewardItem : MonoBehaviour
             {
                 // Goods with a career or sex of 0 fit every player; other goods are skipped when
                 // they do not match.
-                if (goods.career != 0)
+                if (goods.career != ConfigGroup.CAREER_UNLIMITED)
                 {
                     if (goods.career != PlayerManager.me.career)
                         continue;

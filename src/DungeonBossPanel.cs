@@ -84,7 +84,7 @@ public class DungeonBossPanel : UIViewBase
             }
        
             // Career 0 marks goods for all careers.
-            if(cfgGoods.career != PlayerManager.me.career && cfgGoods.career !=0)
+            if(cfgGoods.career != PlayerManager.me.career && cfgGoods.career !=ConfigGroup.CAREER_UNLIMITED)
             {
                 continue;
             }

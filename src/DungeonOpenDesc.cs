@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using Config;
 
 /// <summary>
 /// Detail pane for the selected challenge dungeon, showing its description, background and up to
@@ -65,7 +66,7 @@ public class DungeonOpenDesc : MonoBehaviour {
 				continue;
 
 			// 过滤职业或性别
-			if (goodCfg.career == PlayerManager.me.career || goodCfg.career == 0)
+			if (goodCfg.career == PlayerManager.me.career || goodCfg.career == ConfigGroup.CAREER_UNLIMITED)
 			{
 				if (goodCfg.sex == PlayerManager.me.sex || goodCfg.sex == 0)
 				{

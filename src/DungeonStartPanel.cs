@@ -175,7 +175,7 @@ public class DungeonStartPanel : UIViewBase
             {
                 Goodscfg gc = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(boolInfos[i].type);
                 // Items for another career are skipped; career 0 counts as usable by all.
-                if (gc.career != 0 && gc.career != PlayerManager.me.career)
+                if (gc.career != ConfigGroup.CAREER_UNLIMITED && gc.career != PlayerManager.me.career)
                     continue;
 
                 // Extra rewards past the slot count are skipped rather than overflowing the list.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using NetProtocol;
 using PrireLin.Managers;
+using Config;
 
 /// <summary>
 /// Card for one team member slot; a null member shows the empty placeholder instead.
@@ -100,13 +101,13 @@ public class DungeonTeamInfo : MonoBehaviour
             // The job label uses the member's career, so each card shows that member's job.
             switch ((int)info.career)
             {
-                case 100:
+                case ConfigGroup.CAREER_WARRIOR:
                     nJob.text = "战士";
                     break;
-                case 200:
+                case ConfigGroup.CAREER_MAGE:
                     nJob.text = "法师";
                     break;
-                case 300:
+                case ConfigGroup.CAREER_TAOIST:
                     nJob.text = "圣职";
                     break;
             }

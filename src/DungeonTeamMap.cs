@@ -62,7 +62,7 @@ public class DungeonTeamMap : MonoBehaviour
             Goodscfg gc = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(tbc.goodsShow[i]);
             // Only rewards for the player's career or career 0 are shown; slots past that list are
             // hidden.
-            if (gc.career == PlayerManager.me.career || gc.career == 0)
+            if (gc.career == PlayerManager.me.career || gc.career == ConfigGroup.CAREER_UNLIMITED)
             {
                 equipList.Add(tbc.goodsShow[i]);
             }

@@ -73,7 +73,7 @@ public class DungeonTransPanel : UIViewBase
             if (awardCfg == null)
                 continue;
             // Only rewards for the player's career or career 0 are shown, capped at six.
-            if (awardCfg.career == PlayerManager.me.career || awardCfg.career == 0)
+            if (awardCfg.career == PlayerManager.me.career || awardCfg.career == ConfigGroup.CAREER_UNLIMITED)
             {
                 if (count >= 6)
                     continue;

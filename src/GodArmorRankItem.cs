@@ -1,6 +1,7 @@
 using NetProtocol;
 using UnityEngine;
 using System.Collections.Generic;
+using Config;
 
 /// <summary>
 /// One reward row of a time-limited event: reward icons filtered to the player, a progress text and
@@ -45,7 +46,7 @@ public class GodArmorRankItem : MonoBehaviour
             if (_itemInfo != null)
             {
                 // A career or sex of 0 in the goods config means the reward fits every player.
-                if (_itemInfo.career == PlayerManager.me.career || _itemInfo.career == 0)
+                if (_itemInfo.career == PlayerManager.me.career || _itemInfo.career == ConfigGroup.CAREER_UNLIMITED)
                 {
                     if (_itemInfo.sex == PlayerManager.me.sex || _itemInfo.sex == 0)
                     {

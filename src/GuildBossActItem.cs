@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using NetProtocol;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// One reward tier row of the guild boss activity: shows the goods that fit the player, progress
@@ -58,7 +59,7 @@ public class GuildBossActItem : MonoBehaviour
                 continue;
 
             // A career or sex of 0 means the goods fit anyone; otherwise it must match the player.
-            if (info.career != PlayerManager.me.career && info.career != 0)
+            if (info.career != PlayerManager.me.career && info.career != ConfigGroup.CAREER_UNLIMITED)
                 continue;
 
             if (info.sex != PlayerManager.me.sex && info.sex != 0)

@@ -372,7 +372,7 @@ public class GuildManager : ManagerTemplate<GuildManager>
 	public bool CanExchangeByCareer(Goodscfg cfg, GuildStorageGoods goods)
 	{
 		// Career 0 in the goods config means any career may take the item.
-		return null != cfg && (0 == cfg.career || cfg.career == PlayerManager.me.career);
+		return null != cfg && (ConfigGroup.CAREER_UNLIMITED == cfg.career || cfg.career == PlayerManager.me.career);
 	}
 
 	public bool CanExchangeByCurrency(Goodscfg cfg, GuildStorageGoods goods)

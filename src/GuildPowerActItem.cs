@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using NetProtocol;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// Guild power ranking reward tier row: shows the tier's rank text and the goods that fit the
@@ -67,7 +68,7 @@ public class GuildPowerActItem : MonoBehaviour
             if (info == null)
                 continue;
 
-            if (info.career != PlayerManager.me.career && info.career != 0)
+            if (info.career != PlayerManager.me.career && info.career != ConfigGroup.CAREER_UNLIMITED)
                 continue;
 
             if (info.sex != PlayerManager.me.sex && info.sex != 0)

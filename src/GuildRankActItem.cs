@@ -48,7 +48,7 @@ public class GuildRankActItem : MonoBehaviour
             {
                 // A career or sex of 0 means the item suits everyone. Any other value must match
                 // the local player, or the item is skipped.
-                if (tmpgd.career != (byte)PlayerManager.me.career && tmpgd.career != 0)
+                if (tmpgd.career != (byte)PlayerManager.me.career && tmpgd.career != ConfigGroup.CAREER_UNLIMITED)
                 {
                     continue;
                 }

@@ -72,11 +72,11 @@ public class HeroModel : MonoBehaviour {
     {
         
         string bodyConvertRes;
-        if (career == 100)
+        if (career == ConfigGroup.CAREER_WARRIOR)
         {
             bodyConvertRes = "p_101100011";
         }
-        else if (career == 200)
+        else if (career == ConfigGroup.CAREER_MAGE)
         {
             bodyConvertRes = "p_101200012";
         }

@@ -1618,7 +1618,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	/// Matches the subtype and either the player's career or career 0.
 	/// </summary>
 	public List<InvGameItem> GetItemListBySubtype(int subtype){
-		return BackpackList.FindAll(e => (e.itemcfg.subtype == subtype && (e.itemcfg.career == PlayerManager.me.career || e.itemcfg.career == 0)));
+		return BackpackList.FindAll(e => (e.itemcfg.subtype == subtype && (e.itemcfg.career == PlayerManager.me.career || e.itemcfg.career == ConfigGroup.CAREER_UNLIMITED)));
 	}
 
 	/// <summary>
@@ -1838,7 +1838,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		});
 		ListUtils.ForEach( ref backpackList,(InvGameItem item)=>{
 			if( item.itemcfg.type == 1 &&
-			   item.itemcfg.otherValue.Length > 2 && (item.itemcfg.career == PlayerManager.me.career || item.itemcfg.career == 0 ) && item.itemcfg.innerLevel <= PlayerManager.me.inner_lv ){
+			   item.itemcfg.otherValue.Length > 2 && (item.itemcfg.career == PlayerManager.me.career || item.itemcfg.career == ConfigGroup.CAREER_UNLIMITED ) && item.itemcfg.innerLevel <= PlayerManager.me.inner_lv ){
 				InvGameItem newitem = new InvGameItem(item.miteminfo);
 				newitem.location=(short)(itemlist.Count+1);
 				itemlist.Add(newitem);
@@ -1851,7 +1851,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	{
 		List<InvGameItem> itemlist = new List<InvGameItem> ();
 		Action<InvGameItem> action = (InvGameItem item)=>{ 
-			if(item.itemcfg.career == PlayerManager.me.career || item.itemcfg.career == 0 ){
+			if(item.itemcfg.career == PlayerManager.me.career || item.itemcfg.career == ConfigGroup.CAREER_UNLIMITED ){
 				if(CraftManager.instance.IsCanEvolution(item.miteminfo.goods_id)){
 					InvGameItem newitem = new InvGameItem(item.miteminfo);
 					newitem.location=(short)(itemlist.Count+1);
@@ -2605,7 +2605,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	/// </summary>
 	public TRYUSE TryUseItem(Goodscfg cfg)
     {
-        if (PlayerManager.me.career != cfg.career && cfg.career != 0)
+        if (PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED)
         {
             return TRYUSE.WRONG_CAREER;
         }
@@ -2628,7 +2628,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			retValue = false;
 		if(PlayerManager.me.inner_lv < cfg.innerLevel)
 			retValue = false;
-		if( PlayerManager.me.career != cfg.career && cfg.career != 0)
+		if( PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED)
 			retValue = false;
 		if(PlayerManager.me.sex != cfg.sex && cfg.sex != 0)
 			retValue = false;
@@ -2652,7 +2652,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		if(cfg.type !=1){
 			retValue = false;
 		}
-		if(PlayerManager.me.career != cfg.career && cfg.career != 0){
+		if(PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED){
 			retValue = false;
 		}
 		if(PlayerManager.me.sex != cfg.sex && cfg.sex != 0){
@@ -2676,7 +2676,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 
 	public bool CanUse_S(Goodscfg cfg)
 	{
-		if(PlayerManager.me.career != cfg.career && cfg.career != 0)
+		if(PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED)
 		{
 			return false;
 		}
@@ -2690,7 +2690,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	
 	public bool LevelEnoughUse(Goodscfg cfg)
 	{
-		if(PlayerManager.me.career == cfg.career || cfg.career == 0)
+		if(PlayerManager.me.career == cfg.career || cfg.career == ConfigGroup.CAREER_UNLIMITED)
 		{
 			return true;
 		}
@@ -2789,7 +2789,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 
 		InvGameItem sourceItem = ListUtils.Find<InvGameItem>(ref backpackList, e=>{
 			if(e.mitemcfg.subtype == equip.mitemcfg.subtype){
-				if(e.mitemcfg.career == equip.mitemcfg.career || e.mitemcfg.career == 0){
+				if(e.mitemcfg.career == equip.mitemcfg.career || e.mitemcfg.career == ConfigGroup.CAREER_UNLIMITED){
 					if(e.mitemcfg.innerLevel <= PlayerManager.me.inner_lv){
 						// Backpack items without random properties cannot serve as the source.
 						if(e.miteminfo.rand_property_list.Length <= 0)
@@ -3522,7 +3522,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			if(pcfg != null)
 			{
 				// Off-career attack types are still counted for career-bound non-gem items.
-				if(isCanAdd(PropName) || (item.itemcfg.career != 0 && item.itemcfg.type != (int)ItemTypeEnum.GEM_ITEM))
+				if(isCanAdd(PropName) || (item.itemcfg.career != ConfigGroup.CAREER_UNLIMITED && item.itemcfg.type != (int)ItemTypeEnum.GEM_ITEM))
 				{
 					float value = prop.propertyValue;
 					//强化额外加成属性
@@ -3611,7 +3611,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 						Powercfg pcfg = ManagerTemplate<PlayerManager>.instance.GetPowerCfg(PropName, item.mitemcfg.career);
 						if(pcfg != null)
 						{
-							if(isCanAdd(PropName) || (item.itemcfg.career != 0 && item.itemcfg.type != (int)ItemTypeEnum.GEM_ITEM))
+							if(isCanAdd(PropName) || (item.itemcfg.career != ConfigGroup.CAREER_UNLIMITED && item.itemcfg.type != (int)ItemTypeEnum.GEM_ITEM))
 							{
 								totalPower += (int)(prop.value * pcfg.propertyvalue);
 							}
@@ -3636,7 +3636,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 						Powercfg pcfg = ManagerTemplate<PlayerManager>.instance.GetPowerCfg(PropName, item.mitemcfg.career);
 						if(pcfg != null)
 						{
-							if(isCanAdd(PropName) || (item.itemcfg.career != 0))
+							if(isCanAdd(PropName) || (item.itemcfg.career != ConfigGroup.CAREER_UNLIMITED))
 							{
 								totalPower += prop.propertyValue *pcfg.propertyvalue;
 							}
@@ -3683,7 +3683,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	}
 	public bool IsValidGoodsByCareer( Config.Goodscfg cfg, NetProtocol.PlayerAllInfo info )
 	{
-		return cfg.career == 0 || cfg.career == info.career;
+		return cfg.career == ConfigGroup.CAREER_UNLIMITED || cfg.career == info.career;
 	}
 
 	public bool IsValidGoodsBySex( int goodsID, NetProtocol.PlayerAllInfo info ){

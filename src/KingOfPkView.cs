@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using Config;
 
 /// <summary>
 /// Tournament entry view: the button state follows the server stage, plus level limit, times and
@@ -193,7 +194,7 @@ public class KingOfPkView : UIViewBase
                 continue;
             }
             // 过滤职业或性别
-            if (goodCfg.career == PlayerManager.me.career || goodCfg.career == 0 || frontDataTemp.keyStr == "0")
+            if (goodCfg.career == PlayerManager.me.career || goodCfg.career == ConfigGroup.CAREER_UNLIMITED || frontDataTemp.keyStr == "0")
             {
                 // At most six rewards are shown.
                 if (rewardCount < 6)

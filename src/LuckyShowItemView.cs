@@ -36,11 +36,11 @@ public class LuckyShowItemView : MonoBehaviour {
         if (null != cfg) {
             // Career codes 100, 200 and 300 pick the warrior, magic and taoist lists. Any other
             // career shows nothing.
-            if (100 == PlayerManager.me.career) {
+            if (ConfigGroup.CAREER_WARRIOR == PlayerManager.me.career) {
                 ShowItemList(cfg.showItemWarrior);
-            } else if (200 == PlayerManager.me.career) {
+            } else if (ConfigGroup.CAREER_MAGE == PlayerManager.me.career) {
                 ShowItemList(cfg.showItemMagic);
-            } else if (300 == PlayerManager.me.career) {
+            } else if (ConfigGroup.CAREER_TAOIST == PlayerManager.me.career) {
                 ShowItemList(cfg.showItemTaoist);
             }
         }

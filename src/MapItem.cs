@@ -72,7 +72,7 @@ public class MapItem : MonoBehaviour
 				JZLog.LogError("Designer JaneDoe Error, Can not find Goods [" + goods_id + "]");
 				return false;
 			}
-			else if (goodscfg.career == PlayerManager.me.career || goodscfg.career == 0)
+			else if (goodscfg.career == PlayerManager.me.career || goodscfg.career == ConfigGroup.CAREER_UNLIMITED)
 			{
 				return true;
 			}

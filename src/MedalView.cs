@@ -3,6 +3,7 @@ using PrireLin.Managers;
 using NetProtocol;
 using System.Collections.Generic;
 using PureMVC.Patterns;
+using Config;
 
 /// <summary>
 /// Medal screen: the first page claims or opens the upgrade page, the second shows requirements and
@@ -147,13 +148,13 @@ public class MedalView : Panel
         // magic_attack with different labels.
         switch(PlayerManager.heroVO.career)
         {
-            case 100:
+            case ConfigGroup.CAREER_WARRIOR:
                 mgr.Push(new string[]{"attack"}, "物攻：#v0\n");
                 break;
-            case 200:
+            case ConfigGroup.CAREER_MAGE:
                 mgr.Push(new string[]{"magic_attack"}, "魔攻：#v0\n");
                 break;
-            case 300:
+            case ConfigGroup.CAREER_TAOIST:
                 mgr.Push(new string[]{"magic_attack"}, "道攻：#v0\n");
                 break;
         }

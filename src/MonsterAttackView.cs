@@ -67,7 +67,7 @@ public class MonsterAttackView : UIViewBase {
             if (cfg == null) { continue; }
             // A reward is shown only when it matches the player's career, has career 0, or its key
             // is "0"; rewards with an unknown goods id are skipped.
-            if (cfg.career == PlayerManager.me.career || cfg.career == 0 || reward.keyStr == "0") {
+            if (cfg.career == PlayerManager.me.career || cfg.career == ConfigGroup.CAREER_UNLIMITED || reward.keyStr == "0") {
                 // At most five rewards are shown; later matches are skipped instead of ending the
                 // loop.
                 if (shownCount >= 5) { continue; }

@@ -50,7 +50,7 @@ public class MountActRewardItem : MonoBehaviour {
 			Goodscfg goodsCfg = ManagerTemplate<ItemManager>.instance.GetGoodsCfg (cfg.reward[i].type);
 			if (goodsCfg != null) 
 			{
-				if((goodsCfg.career == PlayerManager.me.career || goodsCfg.career == 0) &&
+				if((goodsCfg.career == PlayerManager.me.career || goodsCfg.career == ConfigGroup.CAREER_UNLIMITED) &&
 				   (goodsCfg.sex == PlayerManager.me.sex || goodsCfg.sex == 0))
 				{
 					CommonItemSlot slot = null;

@@ -15,7 +15,7 @@ public class MountListView : MonoBehaviour
     {
         MountsoulcfgTbl tbl = ConfigDataManage.getInstance().MountsoulcfgTbl;
         List<Mountsoulcfg> cfgs = (tbl == null || tbl.data == null) ? new List<Mountsoulcfg>()
-            : tbl.data.FindAll(e => e.career == 0 || e.career == PlayerManager.me.career);
+            : tbl.data.FindAll(e => e.career == ConfigGroup.CAREER_UNLIMITED || e.career == PlayerManager.me.career);
         for (int i = 0; i < MountShowList.Count; i++)
         {
             bool show = i < cfgs.Count;

@@ -267,7 +267,7 @@ public class MountManager : ManagerTemplate<MountManager>
         for (int i = 0; i < _mountTbl.data.Count; i++)
         {
             Mountcfg cfg = _mountTbl.data[i];
-            if ((cfg.career == career || cfg.career == 0) && cfg.lv > max) max = cfg.lv;
+            if ((cfg.career == career || cfg.career == ConfigGroup.CAREER_UNLIMITED) && cfg.lv > max) max = cfg.lv;
         }
         return max;
     }
@@ -275,7 +275,7 @@ public class MountManager : ManagerTemplate<MountManager>
     /// <summary>Stars of the tier of this level.</summary>
     public int getMountLvMaxStar(int career, int lv)
     {
-        Mountcfg cfg = _mountTbl.data.Find(e => (e.career == career || e.career == 0) && e.lv == lv);
+        Mountcfg cfg = _mountTbl.data.Find(e => (e.career == career || e.career == ConfigGroup.CAREER_UNLIMITED) && e.lv == lv);
         return cfg == null ? 0 : cfg.starsPerId;
     }
 
@@ -309,7 +309,7 @@ public class MountManager : ManagerTemplate<MountManager>
             if (_cachedFashionCfgs == null)
             {
                 _cachedFashionCfgs = new List<MountFashionCfg>();
-                List<MountFashionCfg> firsts = _fashionTbl.data.FindAll(e => (e.career == PlayerManager.me.career || e.career == 0) && e.level == 1);
+                List<MountFashionCfg> firsts = _fashionTbl.data.FindAll(e => (e.career == PlayerManager.me.career || e.career == ConfigGroup.CAREER_UNLIMITED) && e.level == 1);
                 for (int i = 0; i < firsts.Count; i++)
                 {
                     MountFashion owned = MountInfo == null ? null : System.Array.Find(MountInfo.fashions, f => f.id == firsts[i].id);

@@ -625,7 +625,7 @@ public class NewNormalTips : UIViewBase {
         mSlot.UpdateSlot(item.itemcfg.id, null, false, mSlotTotal, -1, item.miteminfo != null ? item.miteminfo.bind == 1 : false);
 
         string mCarreText = "[ff0000]" + OTManager.instance.GetOT(item.requireJob.ToString()) + "[-]";
-        if (PlayerManager.me.career == item.itemcfg.career || item.itemcfg.career == 0) {
+        if (PlayerManager.me.career == item.itemcfg.career || item.itemcfg.career == ConfigGroup.CAREER_UNLIMITED) {
             mCarreText = "[6bcefe]" + OTManager.instance.GetOT(item.requireJob.ToString()) + "[-]";
         }
         // Writes into the shared config object, so "0" stays blank for every later use of this

@@ -417,7 +417,7 @@ public class NewRideSkill : UIViewBase
                     mNextDMS = dmscfg;
                 }
             }
-            if (dmscfg.career == PlayerManager.me.career || dmscfg.career == 0)
+            if (dmscfg.career == PlayerManager.me.career || dmscfg.career == ConfigGroup.CAREER_UNLIMITED)
             {
                 if (count+1 == zhunuId)
                 {
@@ -428,7 +428,7 @@ public class NewRideSkill : UIViewBase
                     nSkillName.text = dmscfg.name;
                 }
             }
-            if (dmscfg.career == PlayerManager.me.career || dmscfg.career == 0)
+            if (dmscfg.career == PlayerManager.me.career || dmscfg.career == ConfigGroup.CAREER_UNLIMITED)
             {
                 if (dmscfg.activeSkill.Count > 0 && dmscfg.activeSkill[0].skillId != string.Empty && dmscfg.activeSkill[0].skillId != "0")
                 {
@@ -440,7 +440,7 @@ public class NewRideSkill : UIViewBase
                 
             }
 
-            if (dmscfg.career == PlayerManager.me.career || dmscfg.career == 0)
+            if (dmscfg.career == PlayerManager.me.career || dmscfg.career == ConfigGroup.CAREER_UNLIMITED)
             {
 
                 if (zhunuId <= count)
@@ -556,7 +556,7 @@ public class NewRideSkill : UIViewBase
     /// </summary>
     void _addPro(string key, int typeCareer, int num)
     {
-        if (typeCareer == PlayerManager.me.career || typeCareer == 0)
+        if (typeCareer == PlayerManager.me.career || typeCareer == ConfigGroup.CAREER_UNLIMITED)
         {
             MountSkillShowData xx = new MountSkillShowData();
             xx.dec = key;

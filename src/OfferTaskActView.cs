@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// Daily bounty task panel. It shows opening hours, required level, remaining tries and rewards,
@@ -177,7 +178,7 @@ public class OfferTaskActView : UIViewBase
             }
             // Shown if the reward fits the player's career, has no career limit (0), or its key is
             // "0".
-            if (goodCfg.career == PlayerManager.me.career || goodCfg.career == 0 || funExStr.keyStr == "0")
+            if (goodCfg.career == PlayerManager.me.career || goodCfg.career == ConfigGroup.CAREER_UNLIMITED || funExStr.keyStr == "0")
             {
                 if (rewardNum < 6)
                 {

@@ -40,10 +40,10 @@ public class PageCreateChar : MonoBehaviour
     int tempIndex_woman;
 
     byte msex = 1;
-    short mcareer = 100;
-    private short mcareer_male = 100;
+    short mcareer = ConfigGroup.CAREER_WARRIOR;
+    private short mcareer_male = ConfigGroup.CAREER_WARRIOR;
    
-    private short mcareer_female = 100;
+    private short mcareer_female = ConfigGroup.CAREER_WARRIOR;
     string LASTCHAR = "LASTCHAR";
     /// <summary>
     /// Wraps forward: with 3 units, index 2 moves to 0.

@@ -56,11 +56,11 @@ public class Party_NearPlayerInfoBT : MonoBehaviour
             btnMakeTeam.isEnabled = true;
         }
         // Career 100 and 200 are named, and every other value shows "圣职".
-        if (info.career == 100)
+        if (info.career == ConfigGroup.CAREER_WARRIOR)
         {
             ProfeUI.text = "战士";
         }
-        else if (info.career == 200)
+        else if (info.career == ConfigGroup.CAREER_MAGE)
         {
             ProfeUI.text = "法师";
         }

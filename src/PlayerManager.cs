@@ -606,7 +606,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
     #region public function
     public bool CheckCareer(short realCareer)
     {
-        return realCareer == 0 || realCareer == me.career;
+        return realCareer == ConfigGroup.CAREER_UNLIMITED || realCareer == me.career;
     }
     public T GetProperty<T>(string field)
     {
@@ -948,7 +948,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
     public Powercfg GetPowerCfg(string type, int career)
     {
         // Career 0 is looked up as 100 in the power table.
-        int _career = career == 0 ? 100 : career;
+        int _career = career == ConfigGroup.CAREER_UNLIMITED ? ConfigGroup.CAREER_WARRIOR : career;
         return _powtpl.data.Find(e => e.propertyname == type && e.career == _career);
     }
 
@@ -1981,10 +1981,10 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
         string resourceId = "";
         switch (career)
         {
-            case 100:
+            case ConfigGroup.CAREER_WARRIOR:
                 resourceId = "p_101100011";
                 break;
-            case 200:
+            case ConfigGroup.CAREER_MAGE:
                 resourceId = "p_101200012";
                 break;
             default: resourceId = "p_101300012";

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using PrireLin.Managers;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// Shows the player's own stats in three containers. A horizontal swipe flips elementToggle, which
@@ -206,15 +207,15 @@ public class RolePropertyView : UIViewBase
 		// Careers 200 and 300 both show magic_attack, under different labels. Any other career
 		// adds a row whose key and value stay null.
 		switch (data.career) {
-		case 100:
+		case ConfigGroup.CAREER_WARRIOR:
 			pp.key = OTManager.instance.GetOT("property_atk");
 			pp.value = data.attack.ToString ();
 			break;
-		case 200:
+		case ConfigGroup.CAREER_MAGE:
 			pp.key =  OTManager.instance.GetOT("property_matk");
 			pp.value = data.magic_attack.ToString ();
 			break;
-		case 300:
+		case ConfigGroup.CAREER_TAOIST:
 			pp.key  = OTManager.instance.GetOT("property_tatk");
 			pp.value = data.magic_attack.ToString ();
 			break;
@@ -363,15 +364,15 @@ public class RolePropertyView : UIViewBase
 		propertypair pp = new propertypair ();
 		// The attack row carries no comparison: compareResult stays 0 and comparevalue null.
 		switch (data.career) {
-		case 100:
+		case ConfigGroup.CAREER_WARRIOR:
 			pp.key = OTManager.instance.GetOT("property_atk");
 			pp.value = data.attack.ToString ();
 			break;
-		case 200:
+		case ConfigGroup.CAREER_MAGE:
 			pp.key =  OTManager.instance.GetOT("property_matk");
 			pp.value = data.magic_attack.ToString ();
 			break;
-		case 300:
+		case ConfigGroup.CAREER_TAOIST:
 			pp.key  = OTManager.instance.GetOT("property_tatk");
 			pp.value = data.magic_attack.ToString ();
 			break;

@@ -74,7 +74,7 @@ public class SearchBossPlane : Panel
 
 			// Only drops for the player's career or for all careers (career 0) are shown, at most
 			// 6.
-			if(goodsCfg.career == PlayerManager.me.career || goodsCfg.career == 0)
+			if(goodsCfg.career == PlayerManager.me.career || goodsCfg.career == ConfigGroup.CAREER_UNLIMITED)
 			{
 				if(index >= 6)
 				{

@@ -1,6 +1,7 @@
 using PrireLin.Managers;
 using NetProtocol;
 using UnityEngine;
+using Config;
 
 
 /// <summary>
@@ -293,7 +294,7 @@ public class ShowItemBuy : Panel, IShopItemDialog
         PlayerAllInfo PlayerInfo = PlayerManager.me;
         // Career or sex 0 counts as open to everyone. A met requirement uses colorStringA, an
         // unmet one colorString07.
-        color = GetValidColor(goodCfg.career == 0 || PlayerInfo.career == goodCfg.career);
+        color = GetValidColor(goodCfg.career == ConfigGroup.CAREER_UNLIMITED || PlayerInfo.career == goodCfg.career);
         career.text = color + OTManager.Get("career"+goodCfg.career);
 
         color = GetValidColor( goodCfg.level <= PlayerInfo.lv);

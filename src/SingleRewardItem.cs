@@ -52,7 +52,7 @@ public class SingleRewardItem : UnityEngine.MonoBehaviour
 			if(_cfg!=null)
 			{
                 // A career or sex of 0 in the goods config matches every player.
-                if (_cfg.career == PlayerManager.me.career || _cfg.career == 0)
+                if (_cfg.career == PlayerManager.me.career || _cfg.career == ConfigGroup.CAREER_UNLIMITED)
                 {
                     if (_cfg.sex == PlayerManager.me.sex || _cfg.sex == 0)
                     {

@@ -2,6 +2,7 @@ using PrireLin.Managers;
 using NetProtocol;
 using PureMVC.Patterns;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// One row in the friend or recommendation list; the text colour shows online state.
@@ -34,11 +35,11 @@ public class Socia_NewPlayerInfoBT : MonoBehaviour
 		// The name is not closed with the colour end tag, unlike the other labels.
 		this.NameUI.text = colorTag + fi.name;
 		// Careers 100 and 200 map to named classes; any other value falls back to the third class.
-		if (fi.career == 100)
+		if (fi.career == ConfigGroup.CAREER_WARRIOR)
 		{
 			this.ProfeUI.text = colorTag + "战士" + colorEnd;
 		}
-		else if (fi.career == 200)
+		else if (fi.career == ConfigGroup.CAREER_MAGE)
 		{
 			this.ProfeUI.text = colorTag + "法师" + colorEnd;
 		}
@@ -84,11 +85,11 @@ public class Socia_NewPlayerInfoBT : MonoBehaviour
 			this.OnlineStatusLabel.text = colorTag + "在线" + colorEnd;
 		}
 		this.NameUI.text = colorTag + fi.name + colorEnd;
-		if (fi.career == 100)
+		if (fi.career == ConfigGroup.CAREER_WARRIOR)
 		{
 			this.ProfeUI.text = colorTag + "战士" + colorEnd;
 		}
-		else if (fi.career == 200)
+		else if (fi.career == ConfigGroup.CAREER_MAGE)
 		{
 			this.ProfeUI.text = colorTag + "法师" + colorEnd;
 		}

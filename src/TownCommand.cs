@@ -451,17 +451,17 @@ public class TownCommand : SimpleCommand
     {
         int skill_id = 0;
         // Careers 100, 200 and 300 each have a default auto skill. Any other career gets null.
-        if (PlayerManager.me.career == 100)
+        if (PlayerManager.me.career == ConfigGroup.CAREER_WARRIOR)
         {
             skill_id = GetAutoReleaseSkill(10001);
             return ManagerTemplate<SkillManager>.instance.GetSkillInfo(skill_id);
         }
-        else if (PlayerManager.me.career == 200)
+        else if (PlayerManager.me.career == ConfigGroup.CAREER_MAGE)
         {
             skill_id = GetAutoReleaseSkill(20001);
             return ManagerTemplate<SkillManager>.instance.GetSkillInfo(skill_id);
         }
-        else if (PlayerManager.me.career == 300)
+        else if (PlayerManager.me.career == ConfigGroup.CAREER_TAOIST)
         {
             skill_id = GetAutoReleaseSkill(30001);
             return ManagerTemplate<SkillManager>.instance.GetSkillInfo(skill_id);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrireLin;
+using Config;
 
 /// <summary>
 /// 回合战斗控制
@@ -113,10 +114,10 @@ public class TurnBasedFightControl : MonoBehaviour {
     {
         // Only career 100 walks before attacking: to the middle against another 100, otherwise all
         // the way over. The local player and the opponent walk in opposite directions.
-        if (PlayerView.playerInfo.career == 100)
+        if (PlayerView.playerInfo.career == ConfigGroup.CAREER_WARRIOR)
         {
             NeededMove = true;
-            if (FightTargetCareer == 100)
+            if (FightTargetCareer == ConfigGroup.CAREER_WARRIOR)
             {
                 if (PlayerView.playerInfo.id == PlayerManager.me.id)
                 {
@@ -139,12 +140,12 @@ public class TurnBasedFightControl : MonoBehaviour {
                 }
             }
         }
-        else if (PlayerView.playerInfo.career == 200)
+        else if (PlayerView.playerInfo.career == ConfigGroup.CAREER_MAGE)
         {
             NeededMove = false;
             MovePositionType = MoveType.none;
         }
-        else if (PlayerView.playerInfo.career == 300)
+        else if (PlayerView.playerInfo.career == ConfigGroup.CAREER_TAOIST)
         {
             NeededMove = false;
             MovePositionType = MoveType.none;

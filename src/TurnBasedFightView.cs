@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Config;
 
 public class TurnBaseFightAction
 {
@@ -128,7 +129,7 @@ public class TurnBasedFightView : MonoBehaviour {
         monster.hp_lim = monsterData.hp;
         monster.hp = monsterData.hp;
         monster.power = monsterData.power;
-        monster.career = 900;
+        monster.career = ConfigGroup.CAREER_MONSTER;
         StartFight(monster, targetWin, true, monsterData.resource);
     }
 
@@ -265,19 +266,19 @@ public class TurnBasedFightView : MonoBehaviour {
     int GetHurtCount(int releaseCareer, int actionCount)
     {
         int count = actionCount;
-        if (releaseCareer == 100)
+        if (releaseCareer == ConfigGroup.CAREER_WARRIOR)
         {
             count = actionCount;
         }
-        else if (releaseCareer == 300)
+        else if (releaseCareer == ConfigGroup.CAREER_TAOIST)
         {
             count = actionCount;
         }
-        else if (releaseCareer == 200)
+        else if (releaseCareer == ConfigGroup.CAREER_MAGE)
         {
             count = actionCount;
         }
-        else if (releaseCareer == 900)
+        else if (releaseCareer == ConfigGroup.CAREER_MONSTER)
         {
             count = actionCount;
         }
@@ -287,9 +288,9 @@ public class TurnBasedFightView : MonoBehaviour {
     float GetWalkTime(int releaseCareer, int targetCareer, float currentFightTime)
     {
         float t = 0;
-        if (releaseCareer == 100)
+        if (releaseCareer == ConfigGroup.CAREER_WARRIOR)
         {
-            if (targetCareer != 100)
+            if (targetCareer != ConfigGroup.CAREER_WARRIOR)
             {
                 t = 2;
             }
@@ -306,19 +307,19 @@ public class TurnBasedFightView : MonoBehaviour {
         int actionCount = 0;
         float perActionTime = 0;
         float walkTime = GetWalkTime(releaseCareer, targetCareer, currentFightTime);
-        if (releaseCareer == 100)
+        if (releaseCareer == ConfigGroup.CAREER_WARRIOR)
         {
             perActionTime = 0.5f;
         }
-        else if (releaseCareer == 200)
+        else if (releaseCareer == ConfigGroup.CAREER_MAGE)
         {
             perActionTime = 0.7f;
         }
-        else if (releaseCareer == 900)
+        else if (releaseCareer == ConfigGroup.CAREER_MONSTER)
         {
             perActionTime = 0.7f;
         }
-        else if (releaseCareer == 300)
+        else if (releaseCareer == ConfigGroup.CAREER_TAOIST)
         {
             perActionTime = 0.7f;
         }
@@ -359,17 +360,17 @@ public class TurnBasedFightView : MonoBehaviour {
         int hundred = 0;
         switch (career)
         {
-            case 100:
+            case ConfigGroup.CAREER_WARRIOR:
                 {
                     hundred = 10000;
                     break;
                 }
-            case 300:
+            case ConfigGroup.CAREER_TAOIST:
                 {
                     hundred = 30000;
                     break;
                 }
-            case 200:
+            case ConfigGroup.CAREER_MAGE:
                 {
                     hundred = 20000;
                     break;

@@ -125,7 +125,7 @@ public class TurnBasedPlayerView : MonoBehaviour
             InitOutlookInfo();
 
             //判断是否需要重新创建buff层的特效
-            if (playerInfo.career == 200)
+            if (playerInfo.career == ConfigGroup.CAREER_MAGE)
             {
                 if (BuffEffectOBJ == null)
                 {

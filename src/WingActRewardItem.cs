@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using Config;
 
 /// <summary>
 /// Represents the wing act reward item.
@@ -78,7 +79,7 @@ public class WingActRewardItem : MonoBehaviour
             if (goodscfg != null)
             {
                 // Career 0 and sex 0 mean the item applies to every career or sex.
-                if (goodscfg.career == PlayerManager.me.career || goodscfg.career == 0)
+                if (goodscfg.career == PlayerManager.me.career || goodscfg.career == ConfigGroup.CAREER_UNLIMITED)
                 {
                     if (goodscfg.sex == PlayerManager.me.sex || goodscfg.sex == 0)
                     {

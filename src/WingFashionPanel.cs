@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using PrireLin.Managers;
 using NetProtocol;
+using Config;
 
 /// <summary>
 /// 翅膀幻化
@@ -750,8 +751,8 @@ public class WingFashionPanel : UIViewBase
             long id = outLookList.fashion_id > 0 ? outLookList.fashion_id : outLookList.cfg_id;
             if (id == 0)
             {
-                var body = PlayerManager.me.career == 100 ?
-                            "p_101100011" : (PlayerManager.me.career == 200 ? "p_101200012" : "p_101300012");
+                var body = PlayerManager.me.career == ConfigGroup.CAREER_WARRIOR ?
+                            "p_101100011" : (PlayerManager.me.career == ConfigGroup.CAREER_MAGE ? "p_101200012" : "p_101300012");
                 BodyAssetLoader.SetAsset(body);
             }
             else
@@ -765,8 +766,8 @@ public class WingFashionPanel : UIViewBase
         }
         else
         {
-            var body = PlayerManager.me.career == 100 ?
-                        "p_101100011" : (PlayerManager.me.career == 200 ? "p_101200012" : "p_101300012");
+            var body = PlayerManager.me.career == ConfigGroup.CAREER_WARRIOR ?
+                        "p_101100011" : (PlayerManager.me.career == ConfigGroup.CAREER_MAGE ? "p_101200012" : "p_101300012");
             BodyAssetLoader.SetAsset(body);
         }
         // The weapon is only updated when its outlook data and goods config exist; otherwise the

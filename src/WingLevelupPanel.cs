@@ -6,6 +6,7 @@ using PrireLin.Managers.Helper;
 using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
+using Config;
 using static PlayerData;
 
 public class WingLevelupPanel : UIViewBase
@@ -276,8 +277,8 @@ public class WingLevelupPanel : UIViewBase
             if (id == 0)
             {
                 // Career 100 and 200 have their own default; every other career gets the third.
-                string resourceId = PlayerManager.me.career == 100 ? "p_101100011" 
-                    : PlayerManager.me.career == 200 ? "p_101200012" : "p_101300012";
+                string resourceId = PlayerManager.me.career == ConfigGroup.CAREER_WARRIOR ? "p_101100011" 
+                    : PlayerManager.me.career == ConfigGroup.CAREER_MAGE ? "p_101200012" : "p_101300012";
                 BodyAssetLoader.SetAsset(resourceId);
             }
             else
@@ -291,8 +292,8 @@ public class WingLevelupPanel : UIViewBase
         }
         else
         {
-            string resourceId = PlayerManager.me.career == 100 ? "p_101100011"
-                    : PlayerManager.me.career == 200 ? "p_101200012" : "p_101300012";
+            string resourceId = PlayerManager.me.career == ConfigGroup.CAREER_WARRIOR ? "p_101100011"
+                    : PlayerManager.me.career == ConfigGroup.CAREER_MAGE ? "p_101200012" : "p_101300012";
             BodyAssetLoader.SetAsset(resourceId);
         }
 

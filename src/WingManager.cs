@@ -36,7 +36,7 @@ public class WingManager : ManagerTemplate<WingManager> {
                 // Built on first use, so the player's career must be known by then. It keeps the
                 // level-1 row of each costume for this career or for all careers (career 0); the
                 // wing-info and level-up replies later swap an entry for the owned level's row.
-                cachedWingFashionCfgs = _wingFashionDatatpl.data.FindAll(e => (e.career == PlayerManager.me.career || e.career == 0) && e.level == 1);
+                cachedWingFashionCfgs = _wingFashionDatatpl.data.FindAll(e => (e.career == PlayerManager.me.career || e.career == ConfigGroup.CAREER_UNLIMITED) && e.level == 1);
             }
 
             return cachedWingFashionCfgs;
