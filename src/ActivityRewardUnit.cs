@@ -28,7 +28,7 @@ public class ActivityRewardUnit : MonoBehaviour {
 				// Career and sex of 0 match any player.
 				if(invitem.itemcfg.career == ConfigGroup.CAREER_UNLIMITED || invitem.itemcfg.career == PlayerManager.me.career)
 				{
-					if(invitem.itemcfg.sex == PlayerManager.me.sex || invitem.itemcfg.sex == 0)
+					if(invitem.itemcfg.sex == PlayerManager.me.sex || invitem.itemcfg.sex == ConfigGroup.SEX_UNLIMITED)
 					{
 						invitemlist.Add(invitem);
 					}

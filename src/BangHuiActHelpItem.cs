@@ -62,7 +62,7 @@ public class BangHuiActHelpItem : MonoBehaviour {
             {
                 if (cfggoods.career == PlayerManager.me.career || cfggoods.career == ConfigGroup.CAREER_UNLIMITED)
                 {
-                    if(cfggoods.sex == PlayerManager.me.sex || cfggoods.sex == 0)
+                    if(cfggoods.sex == PlayerManager.me.sex || cfggoods.sex == ConfigGroup.SEX_UNLIMITED)
                     {
                         CommonItemSlot item = null;
                         if(nRewardsGood.Count <= itemcount)

@@ -165,7 +165,7 @@ public class BiliBiliView : BaseMsgItem
         uILabel.text += chatItem.talk_player_name;
         GameObject sex = Pool.Get("UI/Prefab/Chat/ChatSex", uILabel.transform);
         UISprite sexSprite = sex.GetComponent<UISprite>();
-        bool isMan = chatItem.talk_player_sex == 1;
+        bool isMan = chatItem.talk_player_sex == ConfigGroup.SEX_MAN;
         sexSprite.spriteName = !isMan ? "LT_BT_32" : "LT_BT_31";
         sexSprite.SetDimensions(!isMan ? 22 : 28, !isMan ? 32 : 28);
 

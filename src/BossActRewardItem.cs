@@ -41,7 +41,7 @@ public class BossActRewardItem : MonoBehaviour {
             Goodscfg cfggood = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(cfg.reward[i].type);
             // Only rewards that fit the player's career and sex are shown; 0 in the config means
             // any. Slots are laid out 120 units apart in the order they are kept.
-            if (cfggood != null && (cfggood.career == PlayerManager.me.career || cfggood.career == ConfigGroup.CAREER_UNLIMITED) && (cfggood.sex == PlayerManager.me.sex || cfggood.sex == 0)) {
+            if (cfggood != null && (cfggood.career == PlayerManager.me.career || cfggood.career == ConfigGroup.CAREER_UNLIMITED) && (cfggood.sex == PlayerManager.me.sex || cfggood.sex == ConfigGroup.SEX_UNLIMITED)) {
                 CommonItemSlot ci = null;
                 if (nRewardsGood.Count <= cfgindex) {
                     Vector3 pos = icopos.transform.localPosition;

@@ -24,7 +24,7 @@ public class CampActItem : MonoBehaviour
             {
                 if (goodcfg.career == PlayerManager.me.career || goodcfg.career == ConfigGroup.CAREER_UNLIMITED)
                 {
-                    if (goodcfg.sex == PlayerManager.me.sex || goodcfg.sex == 0)
+                    if (goodcfg.sex == PlayerManager.me.sex || goodcfg.sex == ConfigGroup.SEX_UNLIMITED)
                     {
                         CommonItemSlot cacheSlot = null;
                         if (nRewardsGood.Count <= Páices)

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using NetProtocol;
+using Config;
 
 public class ChatItemsCreater
 {
@@ -865,7 +866,7 @@ public class ChatItemsCreater
     private UISprite CreateSexIcon(byte sex, Transform parent)
     {
         UISprite s = Pool.Get("UI/Prefab/Chat/ChatSex", parent).GetComponent<UISprite>();
-        bool isMale = sex == 1;
+        bool isMale = sex == ConfigGroup.SEX_MAN;
         s.spriteName = isMale ? "L_man" : "L_woman";
         s.MakePixelPerfect();
         return s;

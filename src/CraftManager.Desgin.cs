@@ -129,7 +129,7 @@ public partial class CraftManager : ManagerTemplate<CraftManager> {
                     _data.RemoveAt(i);
 
                     //根据职业性别来选择显示哪些装备合成
-                    if (cfg.sex != PlayerManager.me.sex && cfg.sex != 0) continue;//玩家性别不是配方性别并且配方性别不是通用
+                    if (cfg.sex != PlayerManager.me.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED) continue;//玩家性别不是配方性别并且配方性别不是通用
 
                     if (cfg.career == PlayerManager.me.career || cfg.career == ConfigGroup.CAREER_UNLIMITED) {//玩家职业是配方类型或者配方类型是通用
                         // Groups by recipe type and then by subtype, creating each menu level on

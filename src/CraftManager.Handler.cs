@@ -163,7 +163,7 @@ public partial class CraftManager : ManagerTemplate<CraftManager> {
         bool isOpen = false;
 
         // The same sex, career and level rules ClassifyRecipe applies, but checked for one recipe.
-        if (recipe.sex != PlayerManager.me.sex && recipe.sex != 0) {
+        if (recipe.sex != PlayerManager.me.sex && recipe.sex != ConfigGroup.SEX_UNLIMITED) {
             return false;
         }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// One career/sex choice on the character-creation view; clicking it selects it there.
@@ -16,7 +17,7 @@ public class CreateCharItem : MonoBehaviour
     public Career career;
 
     /// <summary>Sex code sent to the server: 1 male, 2 female.</summary>
-    public int sex = 1;
+    public int sex = ConfigGroup.SEX_MAN;
 
     void OnClick()
     {

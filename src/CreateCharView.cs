@@ -41,7 +41,7 @@ public class CreateCharView : MonoBehaviour
     /// Sex code sent to the server: 1 for male, 2 for female, as used by the sex buttons and checks
     /// elsewhere in the login screens.
     /// </summary>
-    byte msex = 1;
+    byte msex = ConfigGroup.SEX_MAN;
     /// <summary>
     /// Starts at 100, the same code ShowCareerDes compares against Career.WARRIOR and the
     /// lucky-draw view reads as a warrior.

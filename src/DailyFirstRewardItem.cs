@@ -71,7 +71,7 @@ public class DailyFirstRewardItem : MonoBehaviour
                         continue;
                 }
 
-                if (goods.sex != 0)
+                if (goods.sex != ConfigGroup.SEX_UNLIMITED)
                 {
                     if (goods.sex != PlayerManager.me.sex)
                         continue;

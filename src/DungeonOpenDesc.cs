@@ -68,7 +68,7 @@ public class DungeonOpenDesc : MonoBehaviour {
 			// 过滤职业或性别
 			if (goodCfg.career == PlayerManager.me.career || goodCfg.career == ConfigGroup.CAREER_UNLIMITED)
 			{
-				if (goodCfg.sex == PlayerManager.me.sex || goodCfg.sex == 0)
+				if (goodCfg.sex == PlayerManager.me.sex || goodCfg.sex == ConfigGroup.SEX_UNLIMITED)
 				{
 					// At most six rewards are shown; extra matching rewards are skipped.
 					if (m < 6)

@@ -48,7 +48,7 @@ public class GodArmorRankItem : MonoBehaviour
                 // A career or sex of 0 in the goods config means the reward fits every player.
                 if (_itemInfo.career == PlayerManager.me.career || _itemInfo.career == ConfigGroup.CAREER_UNLIMITED)
                 {
-                    if (_itemInfo.sex == PlayerManager.me.sex || _itemInfo.sex == 0)
+                    if (_itemInfo.sex == PlayerManager.me.sex || _itemInfo.sex == ConfigGroup.SEX_UNLIMITED)
                     {
                         CommonItemSlot rewardItem;
                         // Slots are created only when the row needs more than it has, and reused

@@ -62,7 +62,7 @@ public class GuildBossActItem : MonoBehaviour
             if (info.career != PlayerManager.me.career && info.career != ConfigGroup.CAREER_UNLIMITED)
                 continue;
 
-            if (info.sex != PlayerManager.me.sex && info.sex != 0)
+            if (info.sex != PlayerManager.me.sex && info.sex != ConfigGroup.SEX_UNLIMITED)
                 continue;
 
             CommonItemSlot slotitem = null;

@@ -52,7 +52,7 @@ public class GuildRankActItem : MonoBehaviour
                 {
                     continue;
                 }
-                if (tmpgd.sex != PlayerManager.me.sex && tmpgd.sex != 0)
+                if (tmpgd.sex != PlayerManager.me.sex && tmpgd.sex != ConfigGroup.SEX_UNLIMITED)
                 {
                     continue;
                 }

@@ -134,7 +134,7 @@ public class HeroModel : MonoBehaviour {
                 {
                     // sex 1 uses the man offset (y 62.5), and any other value uses the woman
                     // offset (y 65).
-                    wing.gameObject.transform.localPosition = sex == 1 ? manWingLoaclPos : womanWingLoaclPos;
+                    wing.gameObject.transform.localPosition = sex == ConfigGroup.SEX_MAN ? manWingLoaclPos : womanWingLoaclPos;
                 }
                 
             }

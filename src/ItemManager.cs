@@ -2610,7 +2610,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
             return TRYUSE.WRONG_CAREER;
         }
 
-        if (PlayerManager.me.sex != cfg.sex && cfg.sex != 0)
+        if (PlayerManager.me.sex != cfg.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED)
         {
             return TRYUSE.WRONG_SEX;
         }
@@ -2630,7 +2630,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			retValue = false;
 		if( PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED)
 			retValue = false;
-		if(PlayerManager.me.sex != cfg.sex && cfg.sex != 0)
+		if(PlayerManager.me.sex != cfg.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED)
 			retValue = false;
 		return retValue;
 	}
@@ -2655,7 +2655,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		if(PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED){
 			retValue = false;
 		}
-		if(PlayerManager.me.sex != cfg.sex && cfg.sex != 0){
+		if(PlayerManager.me.sex != cfg.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED){
 			retValue = false;
 		}
 		if(cfg.subtype == 1110){
@@ -2681,7 +2681,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			return false;
 		}
 		
-		if(PlayerManager.me.sex != cfg.sex && cfg.sex != 0)
+		if(PlayerManager.me.sex != cfg.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED)
 		{
 			return false;
 		}
@@ -3692,7 +3692,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	}
 	public bool IsValidGoodsBySex( Config.Goodscfg cfg, NetProtocol.PlayerAllInfo info )
 	{
-		return cfg.sex == 0 || cfg.sex == info.sex;
+		return cfg.sex == ConfigGroup.SEX_UNLIMITED || cfg.sex == info.sex;
 	}
 
 	#endregion

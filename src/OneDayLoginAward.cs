@@ -89,7 +89,7 @@ public class OneDayLoginAward : MonoBehaviour
             }
             // An item is shown only if it has no career restriction, or it matches the player's
             // career and its sex is 0 or matches the player's.
-            if ((goodsCfg.career == PlayerManager.me.career && (goodsCfg.sex == PlayerManager.me.sex || goodsCfg.sex == 0)) || goodsCfg.career == ConfigGroup.CAREER_UNLIMITED)
+            if ((goodsCfg.career == PlayerManager.me.career && (goodsCfg.sex == PlayerManager.me.sex || goodsCfg.sex == ConfigGroup.SEX_UNLIMITED)) || goodsCfg.career == ConfigGroup.CAREER_UNLIMITED)
             {
                 Vector3 pos = Vector3.zero;
                 pos.x = index * 80;

@@ -56,7 +56,7 @@ public class OneDayLoginGift : MonoBehaviour
             }
             // Shows an item when its career matches and its sex matches or is 0, or when its
             // career is 0 for everyone. Items that fail this leave no gap.
-            if (gc.career == PlayerManager.me.career && (gc.sex == PlayerManager.me.sex || gc.sex == 0)  || gc.career == ConfigGroup.CAREER_UNLIMITED)
+            if (gc.career == PlayerManager.me.career && (gc.sex == PlayerManager.me.sex || gc.sex == ConfigGroup.SEX_UNLIMITED)  || gc.career == ConfigGroup.CAREER_UNLIMITED)
             {
                 Vector3 vec = Vector3.zero;
                 // Slots are 135 units apart and offset only when first created.

@@ -84,7 +84,7 @@ public class OpenServiceRewardItem : MonoBehaviour
             Config.Goodscfg goodcfg = ItemManager.instance.GetGoodsCfg(mRewardGoods[i].goodsId);
             // A career or sex value of 0 matches everyone. Goods that do not fit the player are
             // skipped without leaving a gap, because index counts only the shown ones.
-            if (goodcfg != null && (goodcfg.career == PlayerManager.me.career || goodcfg.career == ConfigGroup.CAREER_UNLIMITED) && (goodcfg.sex == PlayerManager.me.sex || goodcfg.sex == 0))
+            if (goodcfg != null && (goodcfg.career == PlayerManager.me.career || goodcfg.career == ConfigGroup.CAREER_UNLIMITED) && (goodcfg.sex == PlayerManager.me.sex || goodcfg.sex == ConfigGroup.SEX_UNLIMITED))
             {
                 CommonItemSlot item = null;
                 if (nRewardsGood.Count <= index)

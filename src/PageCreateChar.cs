@@ -39,7 +39,7 @@ public class PageCreateChar : MonoBehaviour
 
     int tempIndex_woman;
 
-    byte msex = 1;
+    byte msex = ConfigGroup.SEX_MAN;
     short mcareer = ConfigGroup.CAREER_WARRIOR;
     private short mcareer_male = ConfigGroup.CAREER_WARRIOR;
    
@@ -121,7 +121,7 @@ public class PageCreateChar : MonoBehaviour
 
     void OnClickbtnMale(GameObject go)
     {
-        msex = 1;
+        msex = ConfigGroup.SEX_MAN;
         ShowCareerDes();
 
         // Music key, for example "Select_200_1".
@@ -130,7 +130,7 @@ public class PageCreateChar : MonoBehaviour
 
     void OnClickbtnFemale(GameObject go)
     {
-        msex = 2;
+        msex = ConfigGroup.SEX_WOMAN;
         ShowCareerDes();
 
         MusicManager.instance.PlayMusic("Select_" + mcareer_female + "_" + msex);
@@ -160,12 +160,12 @@ public class PageCreateChar : MonoBehaviour
         switch (unit.sex)
         {
             case CreateCharUnit.Sex.Male:
-                msex = 1;
+                msex = ConfigGroup.SEX_MAN;
                 mcareer_male = mcareer;
                 break;
 
             case CreateCharUnit.Sex.Female:
-                msex = 2;
+                msex = ConfigGroup.SEX_WOMAN;
                 mcareer_female = mcareer;
                 break;
         }
@@ -179,7 +179,7 @@ public class PageCreateChar : MonoBehaviour
     /// </summary>
     void UpdateTempIndex()
     {        
-        if (msex == 1)
+        if (msex == ConfigGroup.SEX_MAN)
         {
             switch (mcareer)
             {
@@ -196,7 +196,7 @@ public class PageCreateChar : MonoBehaviour
                     break;
             }
         }
-        else if (msex == 2)
+        else if (msex == ConfigGroup.SEX_WOMAN)
         {
             switch (mcareer)
             {
@@ -221,7 +221,7 @@ public class PageCreateChar : MonoBehaviour
    public void ShowCareerDes()
     {
         short showMcareer = mcareer_male;
-        if (msex == 2)
+        if (msex == ConfigGroup.SEX_WOMAN)
             showMcareer = mcareer_female;
 
         switch (showMcareer)
@@ -265,11 +265,11 @@ public class PageCreateChar : MonoBehaviour
         data.sex = msex;
         // A sex other than 1 or 2 leaves the career at the default value of the request.
         switch (msex) { 
-            case 1:
+            case ConfigGroup.SEX_MAN:
                 data.career = mcareer_male;
             break;
             
-            case 2:
+            case ConfigGroup.SEX_WOMAN:
                 data.career = mcareer_female;
             break;
         }
@@ -339,11 +339,11 @@ public class PageCreateChar : MonoBehaviour
     /// </summary>
     public void SwipeChar(Gesture gesture)
     {
-        if (msex == 1)
+        if (msex == ConfigGroup.SEX_MAN)
         {
             SwipeChar_Man(gesture);
         }
-        else if (msex == 2) {
+        else if (msex == ConfigGroup.SEX_WOMAN) {
             SwipeChar_Woman(gesture);
         }
     }

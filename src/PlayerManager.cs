@@ -315,7 +315,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
 	public string  GetDefaultIconUrl()
 	{
 		CfgCareer tb = ManagerTemplate<PlayerManager>.instance.getCfgCareer(PlayerManager.me.career);
-		string path = "HEAD2_" + (PlayerManager.me.sex == 1 ? tb.boyIcon  : tb.girlIcon);
+		string path = "HEAD2_" + (PlayerManager.me.sex == ConfigGroup.SEX_MAN ? tb.boyIcon  : tb.girlIcon);
 		return path;
 	}
 	#region 吞噬/灵魂石红点

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Config;
 /// <summary>
 /// 46 是武器
 /// 47 是衣服
@@ -182,7 +183,7 @@ public class RoleEquipView : MonoBehaviour
 						shadow.gameObject.SetActive (false);
 					}
 					BodyAssetLoader.autoResize=true;
-					BodyAssetLoader.SetAsset ((sex==1)?ManagerTemplate<CrossServiceBattleManager>.instance.GetFashionDataById((int)showid).manPanelResId:ManagerTemplate<CrossServiceBattleManager>.instance.GetFashionDataById((int)showid).womanPanelResId,null);
+					BodyAssetLoader.SetAsset ((sex==ConfigGroup.SEX_MAN)?ManagerTemplate<CrossServiceBattleManager>.instance.GetFashionDataById((int)showid).manPanelResId:ManagerTemplate<CrossServiceBattleManager>.instance.GetFashionDataById((int)showid).womanPanelResId,null);
 					break;
 				case 54://称号或者徽章
 					ShowTitleOrBadge(outlook.cfg_id);

@@ -78,7 +78,7 @@ public class ShowAwardsPanel : Panel
             }
             // An item is shown if it matches the player's career and (sex or sex 0), or if its
             // career is 0. Sex 0 and career 0 mean any. Missing goods configs are skipped.
-            if (csvGoods.career == PlayerManager.me.career && (csvGoods.sex == PlayerManager.me.sex || csvGoods.sex == 0) || csvGoods.career == ConfigGroup.CAREER_UNLIMITED)
+            if (csvGoods.career == PlayerManager.me.career && (csvGoods.sex == PlayerManager.me.sex || csvGoods.sex == ConfigGroup.SEX_UNLIMITED) || csvGoods.career == ConfigGroup.CAREER_UNLIMITED)
             {
                 var itemSlot = ManagerTemplate<UIManager>.instance.CreateUIView(UIManager.ObjectType.OT_ITEM, gridItems.gameObject) as CommonItemSlot;
                 itemSlot.UpdateSlotWithLocalNameLabel(rewardGoods[i].goodsId, rewardGoods[i].number, tipPlace, true);

@@ -300,7 +300,7 @@ public class ShowItemBuy : Panel, IShopItemDialog
         color = GetValidColor( goodCfg.level <= PlayerInfo.lv);
         level.text = color + goodCfg.level + "级";
 
-        color = GetValidColor(goodCfg.sex == 0 || goodCfg.sex == PlayerInfo.sex);
+        color = GetValidColor(goodCfg.sex == ConfigGroup.SEX_UNLIMITED || goodCfg.sex == PlayerInfo.sex);
         sex.text = color + OTManager.Get("sex" + goodCfg.sex);
     }
 

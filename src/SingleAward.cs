@@ -51,7 +51,7 @@ public class SingleAward : MonoBehaviour
 				{
 					// Shows goods with career 0 for any player, or goods matching the player's
 					// career whose sex matches or is 0.
-					if (goodsCfg.career == PlayerManager.me.career && (goodsCfg.sex == PlayerManager.me.sex || goodsCfg.sex == 0) || goodsCfg.career == ConfigGroup.CAREER_UNLIMITED)
+					if (goodsCfg.career == PlayerManager.me.career && (goodsCfg.sex == PlayerManager.me.sex || goodsCfg.sex == ConfigGroup.SEX_UNLIMITED) || goodsCfg.career == ConfigGroup.CAREER_UNLIMITED)
 					{
 						Vector3 a = Vector3.zero;
 						// Slots are spaced 135 units apart; only slots created here get the

@@ -54,7 +54,7 @@ public class SingleRewardItem : UnityEngine.MonoBehaviour
                 // A career or sex of 0 in the goods config matches every player.
                 if (_cfg.career == PlayerManager.me.career || _cfg.career == ConfigGroup.CAREER_UNLIMITED)
                 {
-                    if (_cfg.sex == PlayerManager.me.sex || _cfg.sex == 0)
+                    if (_cfg.sex == PlayerManager.me.sex || _cfg.sex == ConfigGroup.SEX_UNLIMITED)
                     {
                         CommonItemSlot _item = null;
                         // Slots are reused by the count of shown goods, not the loop index, so

@@ -43,7 +43,7 @@ public class StoneActRewardItem : MonoBehaviour {
 			if (goodsCfg != null) 
 			{
 				if((goodsCfg.career == PlayerManager.me.career || goodsCfg.career == ConfigGroup.CAREER_UNLIMITED) &&
-				   (goodsCfg.sex == PlayerManager.me.sex || goodsCfg.sex == 0))
+				   (goodsCfg.sex == PlayerManager.me.sex || goodsCfg.sex == ConfigGroup.SEX_UNLIMITED))
 				{
 					CommonItemSlot slot = null;
 					if(nRewardsGood.Count <= reIndex)

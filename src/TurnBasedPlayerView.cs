@@ -119,7 +119,7 @@ public class TurnBasedPlayerView : MonoBehaviour
             // Applies the default starter clothes first, so the body still shows if outlook data
             // is missing or has no clothes entry.
             string resID = "s_" + ManagerTemplate<ItemManager>.instance.getNewerClothesID(playerInfo.career, playerInfo.sex);
-            body.GetComponent<TurnBasedAniFollow>().UpdatePartView(resID, (playerInfo.sex == 1) ? ResConfig.HERO_MAN_ANI_PATH + resID + "/" : ResConfig.HERO_WOMEN_ANI_PATH + resID + "/", AnimationResData.AniType.clothes, "");
+            body.GetComponent<TurnBasedAniFollow>().UpdatePartView(resID, (playerInfo.sex == ConfigGroup.SEX_MAN) ? ResConfig.HERO_MAN_ANI_PATH + resID + "/" : ResConfig.HERO_WOMEN_ANI_PATH + resID + "/", AnimationResData.AniType.clothes, "");
             //更改4个部分目前外观状态
 
             InitOutlookInfo();
@@ -274,7 +274,7 @@ public class TurnBasedPlayerView : MonoBehaviour
                 if (goodCfg != null)
                 {
                     resID = goodCfg.sceneResId;
-                    isUpdate = body.GetComponent<TurnBasedAniFollow>().UpdatePartView(resID, (playerInfo.sex == 1) ? ResConfig.HERO_MAN_ANI_PATH + resID + "/" : ResConfig.HERO_WOMEN_ANI_PATH + resID + "/", AnimationResData.AniType.clothes, "");
+                    isUpdate = body.GetComponent<TurnBasedAniFollow>().UpdatePartView(resID, (playerInfo.sex == ConfigGroup.SEX_MAN) ? ResConfig.HERO_MAN_ANI_PATH + resID + "/" : ResConfig.HERO_WOMEN_ANI_PATH + resID + "/", AnimationResData.AniType.clothes, "");
                 }
 
                 // The body is shown even when the config lookup fails, so the default clothes from

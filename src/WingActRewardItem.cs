@@ -81,7 +81,7 @@ public class WingActRewardItem : MonoBehaviour
                 // Career 0 and sex 0 mean the item applies to every career or sex.
                 if (goodscfg.career == PlayerManager.me.career || goodscfg.career == ConfigGroup.CAREER_UNLIMITED)
                 {
-                    if (goodscfg.sex == PlayerManager.me.sex || goodscfg.sex == 0)
+                    if (goodscfg.sex == PlayerManager.me.sex || goodscfg.sex == ConfigGroup.SEX_UNLIMITED)
                     {
                         CommonItemSlot slot = null;
                         // Slots are created lazily and reused on later calls; each new one sits
