@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using PrireLin.Managers;
 using System.Linq;
 using System;
+using Config;
 
 /// <summary>
 /// Drives the main screen's action buttons: skills, auto-attack, target lock, rage gauge, potion,
@@ -309,7 +310,7 @@ public class ActionButtonGroup : MonoBehaviour
         if (isPotionCanUse)
         {
             // Scene type 15 turns off automatic potion choice and drinking.
-            if (scene == null || scene.sceneType != 15)
+            if (scene == null || scene.sceneType != ConfigGroup.SCENE_TYPE_ARENA)
             {
                 // Tries the configured bottle ids in order and takes the first one the player's
                 // level and inner level allow and owns. So list order sets the priority.

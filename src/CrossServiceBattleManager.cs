@@ -366,7 +366,7 @@ public class CrossServiceBattleManager : ManagerTemplate<CrossServiceBattleManag
             }
 
             // Scene type 12 needs remaining dungeon times; zero or fewer left blocks collection.
-            if (curSceneTemplate.sceneType == 12)
+            if (curSceneTemplate.sceneType == ConfigGroup.SCENE_TYPE_MINE)
             {
                 if (ManagerTemplate<DungeonsManager>.instance.timesResp.max_times
                     - ManagerTemplate<DungeonsManager>.instance.timesResp.times

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using NetProtocol;
+using Config;
 
 public class DungeonMapFunction : MonoBehaviour {
     //离开地图按钮
@@ -95,7 +96,7 @@ public class DungeonMapFunction : MonoBehaviour {
                 fightInfoPanel.ShowQuitPanel();
             }
         }
-        else if (MapSceneManager.instance.getCurMapInfo().sceneType == 12
+        else if (MapSceneManager.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_MINE
             || MapSceneManager.instance.getCurMapInfo().sceneType == 13)
         {
             DungeonScenePlane dungeonPanel = (DungeonScenePlane)UIManager.instance.getPanel("UI/Prefab/Dungeons/DungeonScenePlane");
@@ -124,7 +125,7 @@ public class DungeonMapFunction : MonoBehaviour {
             {
                 var curSceneInfo = MapSceneManager.instance.getCurMapInfo();
                 // Scene type 14 opens the dungeon panel on its BossHome page in place of quitting.
-                if (curSceneInfo != null && curSceneInfo.sceneType == 14)
+                if (curSceneInfo != null && curSceneInfo.sceneType == ConfigGroup.SCENE_TYPE_BOSS_HOME)
                 {
                     UIManager.instance.ShowUIPanel("UI/Prefab/Dungeons/DungeonScenePlane", true, DungeonScenePlane.SceneType.BossHome.ToString());
                     return;

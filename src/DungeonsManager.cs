@@ -1908,10 +1908,10 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
             case 11:
                 _dungeonType = MoltenIronFortActivity();
                 break;
-            case 9://家族boss
+            case ConfigGroup.SCENE_TYPE_GUILD_DUNGEON://家族boss
                 _dungeonType = DungeonScenePlane.SceneType.GuildBoss;
                 break;
-            case 12: //神秘矿工
+            case ConfigGroup.SCENE_TYPE_MINE: //神秘矿工
                 _dungeonType = DungeonScenePlane.SceneType.GoldMan;
                 TaskManager.instance.ActiveTaskID = 0;
                 break;
@@ -1919,41 +1919,41 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
                 _dungeonType = DungeonScenePlane.SceneType.KingPK;
                 TaskManager.instance.ActiveTaskID = 0;
                 break;
-            case 14://Boss之家
+            case ConfigGroup.SCENE_TYPE_BOSS_HOME://Boss之家
                 _dungeonType = DungeonScenePlane.SceneType.BossHome;
                 break;
-            case 1001:
+            case ConfigGroup.SCENE_TYPE_DUNGEON_BOSS:
                 _dungeonType = DungeonScenePlane.SceneType.DungeonBoss;
                 TaskManager.instance.ActiveTaskID = 0;
                 break;
-            case 1002:
+            case ConfigGroup.SCENE_TYPE_DUNGEON_MAINLINE:
                 _dungeonType = DungeonScenePlane.SceneType.Dungeon;
                 TaskManager.instance.ActiveTaskID = 0;
                 break;
-            case 1003://副本重楼
+            case ConfigGroup.SCENE_TYPE_DUNGEON_CHONGLOU://副本重楼
                 _dungeonType = DungeonScenePlane.SceneType.ChongLou;
                 break;
             case 1004://副本矿场
                 _dungeonType = DungeonScenePlane.SceneType.Nuggest;
                 TaskManager.instance.ActiveTaskID = 0;
                 break;
-            case 1999://副本奇遇
+            case ConfigGroup.SCENE_TYPE_ADVENTURE://副本奇遇
                 _dungeonType = DungeonScenePlane.SceneType.QiYuDungeon;
                 break;
-            case 15:
+            case ConfigGroup.SCENE_TYPE_ARENA:
                 _dungeonType = DungeonScenePlane.SceneType.Arena;
                 TaskManager.instance.ActiveTaskID = 0;
                 break;
-            case 16:
+            case ConfigGroup.SCENE_TYPE_UNDERGROUND_PALACE:
                 _dungeonType = DungeonScenePlane.SceneType.UndergroundPalace;
                 break;
             case 1005:
                 _dungeonType = DungeonScenePlane.SceneType.VIPDungeon;
                 break;
-            case 1006:
+            case ConfigGroup.SCENE_TYPE_DUNGEON_SINGLE:
                 _dungeonType = DungeonScenePlane.SceneType.PersonalDungeon;
                 break;
-            case 1501:
+            case ConfigGroup.SCENE_TYPE_TEAM_BOSS:
                 _dungeonType = DungeonScenePlane.SceneType.TeamBoss;
                 TaskManager.instance.ActiveTaskID = 0;
                 break;
@@ -2135,11 +2135,11 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
         for (int i = 0; i < dungInfos.Length; i++)
         {
             dungeonInfoList.Add(dungInfos[i]);
-            if (dungInfos[i].dungeon_type == 1001)
+            if (dungInfos[i].dungeon_type == ConfigGroup.SCENE_TYPE_DUNGEON_BOSS)
             {
                 BossInfoList.Add(dungInfos[i]);
             }
-            if (dungInfos[i].dungeon_type == 1002)
+            if (dungInfos[i].dungeon_type == ConfigGroup.SCENE_TYPE_DUNGEON_MAINLINE)
             {
                 mainDungeonInfoList.Add(dungInfos[i]);
             }
@@ -2871,7 +2871,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     /// </summary>
     private void ReLoadEncounter()
     {
-        if (WaitEncounterList.Count > 0 && MapSceneManager.instance.getCurMapInfo().sceneType != 1002 && !isSaoDanging)
+        if (WaitEncounterList.Count > 0 && MapSceneManager.instance.getCurMapInfo().sceneType != ConfigGroup.SCENE_TYPE_DUNGEON_MAINLINE && !isSaoDanging)
         {
             UIManager.instance.ShowUIPanel("UI/Prefab/CampWar/CampWarPanel", true, WaitEncounterList[0], 0, null, 100, true);
             WaitEncounterList.RemoveAt(0);
@@ -2945,7 +2945,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
             DungeonTemplate temp = _dungeonTBL.data[i];
             if (temp.sceneId == sceneId)
             {
-                if (map.sceneType == 1002)
+                if (map.sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_MAINLINE)
                 {
                     var funcReturn = ManagerTemplate<PlayerManager>.instance.isOpenUI(7);
                     chapterJie = temp.dungeonId - chapterJie + 1;
@@ -2953,14 +2953,14 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
                     funcReturn = funcReturn && isPassMainDungeon(funType);
                     return funcReturn;
                 }
-                if (map.sceneType == 1003)
+                if (map.sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_CHONGLOU)
                 {
                     var funcReturn = ManagerTemplate<PlayerManager>.instance.isOpenUI(25);
                     uiName = "UI/Prefab/Dungeons/FloorPanel";
                     funType = "2";
                     return funcReturn;
                 }
-                if (map.sceneType == 1001)
+                if (map.sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_BOSS)
                 {
                     var funcReturn = ManagerTemplate<PlayerManager>.instance.isOpenUI(19);
                     uiName = "UI/Prefab/Dungeons/FloorPanel";

@@ -339,7 +339,7 @@ public class EndComputPlane : MonoBehaviour
     bool IsMainLineMap()
     {
         if (ManagerTemplate<MapSceneManager>.instance.getCurMapInfo() != null
-            && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == 1002)
+            && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_MAINLINE)
             return true;
         else
             return false;
@@ -351,7 +351,7 @@ public class EndComputPlane : MonoBehaviour
     bool IsBossDungeon()
     {
         if (ManagerTemplate<MapSceneManager>.instance.getCurMapInfo() != null
-            && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == 1001)
+            && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_BOSS)
             return true;
         else
             return false;
@@ -376,7 +376,7 @@ public class EndComputPlane : MonoBehaviour
 	// <returns></returns>
     bool IsChongLouMap(){
 		if( ManagerTemplate<MapSceneManager>.instance.getCurMapInfo() != null
-		   && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == 1003){
+		   && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_CHONGLOU){
 			
 			return true;
 		}
@@ -606,7 +606,7 @@ public class EndComputPlane : MonoBehaviour
 
         // Assumes getCurMapInfo is non-null here, unlike the guarded checks above. Scene type 9
         // shows no clear time.
-        if (ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == 9)
+        if (ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_GUILD_DUNGEON)
         {
         }
         else

@@ -3,6 +3,7 @@ using UnityEngine;
 using PureMVC.Patterns;
 using PrireLin.Managers;
 using NetProtocol;
+using Config;
 /// <summary>
 /// One row of the pending-invitation list, bound to a container slot index; it renders the message
 /// held there and sends the accept action for it.
@@ -42,7 +43,7 @@ public class InstantMessageSlot : MonoBehaviour {
         // Protocol 32058 messages cannot be accepted while in scene type 1999; a tip is shown
         // instead. The check reads the container's current message, the same one the reply
         // carries.
-        if(MapSceneManager.instance.getCurMapInfo().sceneType == 1999 && observedMessage != null && observedMessage.InstantMessageProtocol == CommandCode.DUNGEON_ADVENTURE_INVITE_RESP)
+        if(MapSceneManager.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_ADVENTURE && observedMessage != null && observedMessage.InstantMessageProtocol == CommandCode.DUNGEON_ADVENTURE_INVITE_RESP)
         {
             TipsManager.ShowTip(4711);
             return;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using PrireLin.Managers;
 using NetProtocol;
+using Config;
 
 /// <summary>
 /// Pet brain: once a second it either keeps its current target, finds the nearest monster or falls
@@ -364,7 +365,7 @@ public class MyPetManager : MonoBehaviour
             }
             // Outside scene type 15 with arena status 3, only monsters are picked and our own camp
             // statue is skipped.
-            if (mapInfo == null || mapInfo.sceneType != 15 || ManagerTemplate<ArenaManager>.instance.nowFightingStatus == null || ManagerTemplate<ArenaManager>.instance.nowFightingStatus.nowStatus != 3)
+            if (mapInfo == null || mapInfo.sceneType != ConfigGroup.SCENE_TYPE_ARENA || ManagerTemplate<ArenaManager>.instance.nowFightingStatus == null || ManagerTemplate<ArenaManager>.instance.nowFightingStatus.nowStatus != 3)
             {
                 if (tempVO.type != PlayerData.PlayerType.Monster)
                 {

@@ -130,7 +130,7 @@ public class MyPlaceMap : MonoBehaviour
         var curMapCfg = ManagerTemplate<MapSceneManager>.instance.getCurMapInfo();
         // Ore markers are shown only in scenes of sceneType 12. The same check guards the refresh
         // event handler.
-        if (curMapCfg != null && curMapCfg.sceneType == 12)
+        if (curMapCfg != null && curMapCfg.sceneType == ConfigGroup.SCENE_TYPE_MINE)
         {
             InitStoneNpc();
         }
@@ -613,7 +613,7 @@ public class MyPlaceMap : MonoBehaviour
     void _OnMineRefreshInfoUpdated(params object[] args)
     {
         var curMapCfg = ManagerTemplate<MapSceneManager>.instance.getCurMapInfo();
-        if (curMapCfg != null && curMapCfg.sceneType == 12)
+        if (curMapCfg != null && curMapCfg.sceneType == ConfigGroup.SCENE_TYPE_MINE)
         {
             InitStoneNpc();
         }

@@ -7,6 +7,7 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using PrireLin.Interfaces;
 using PrireLin;
+using Config;
 
 public class TownModuleParam
 {
@@ -100,11 +101,11 @@ public class TownModule : BaseModule, ITickObject
 
         // Scene types 15 and 16 override the map's viewType; every other scene casts viewType
         // straight to MainUIStyle, so it must hold a valid enum value.
-        if (MapSceneManager.instance.getCurMapInfo().sceneType == 15)//竞技场专用主界面
+        if (MapSceneManager.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_ARENA)//竞技场专用主界面
         {
             Facade.Instance.SendNotification(TownNotes.TOWN_SET_MAIN_UI_STYPE, TownUI.MainUIStyle.ArenaStyle);
         }
-        else if(MapSceneManager.instance.getCurMapInfo().sceneType == 16)
+        else if(MapSceneManager.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_UNDERGROUND_PALACE)
         {
             Facade.Instance.SendNotification(TownNotes.TOWN_SET_MAIN_UI_STYPE, TownUI.MainUIStyle.Style0);
         }

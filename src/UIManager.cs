@@ -650,7 +650,7 @@ public class UIManager : ManagerTemplate<UIManager>
             int nSceneType = MapSceneManager.instance.getCurMapInfo().sceneType;
             // Scene type 15 allows only the dungeon scene panel, whatever isSceneSensitive says.
             // Sensitive scenes are types 1000 through 2000 inclusive.
-            if (nSceneType == 15 && name != "UI/Prefab/Dungeons/DungeonScenePlane") return false;
+            if (nSceneType == ConfigGroup.SCENE_TYPE_ARENA && name != "UI/Prefab/Dungeons/DungeonScenePlane") return false;
             return !isSceneSensitive || !_IsInSensitiveScene();
         }
 
@@ -705,7 +705,7 @@ public class UIManager : ManagerTemplate<UIManager>
             int nSceneType = mapInfo.sceneType;
             switch (nSceneType)
             {
-                case 1501: // 在副本场景中不能对队伍UI进行操作
+                case ConfigGroup.SCENE_TYPE_TEAM_BOSS: // 在副本场景中不能对队伍UI进行操作
                     {
                         if (panelName == "UI/Prefab/Party/PartyPanel"
                             ||panelName == "UI/Prefab/Party/PartyInvitePanel"
@@ -828,9 +828,9 @@ public class UIManager : ManagerTemplate<UIManager>
             // checks.
             if ("UI/Prefab/Dungeons/FloorPanel" == name || "UI/Prefab/Dungeons/DungeonsPanel" == name)
             {
-                if (MapSceneManager.instance.getCurMapInfo().sceneType == 1003 ||
-                    MapSceneManager.instance.getCurMapInfo().sceneType == 1001 ||
-                    MapSceneManager.instance.getCurMapInfo().sceneType == 1002)
+                if (MapSceneManager.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_CHONGLOU ||
+                    MapSceneManager.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_BOSS ||
+                    MapSceneManager.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_MAINLINE)
                 {
                     TipsManager.ShowTip(3812);
                     return null;
