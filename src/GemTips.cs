@@ -160,7 +160,7 @@ public class GemTips : Tips
         {
 
             // Equip is offered only when the item can be used and its subtype is not 1110.
-            if (mitem.itemcfg.subtype != 1110/*GameConst.ITEM_SUBTYPE_GEM*/)
+            if (mitem.itemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_STONE_EXP/*GameConst.ITEM_SUBTYPE_GEM*/)
             {
                 AddBtLis("装 备", "zb", true);
             }
@@ -180,7 +180,7 @@ public class GemTips : Tips
 		{			
 			// Only items whose subtype is not 1110 get set details; for the others the set labels
 			// are cleared.
-			if(mitem.itemcfg.subtype != 1110/*GameConst.ITEM_SUBTYPE_GEM*/)
+			if(mitem.itemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_STONE_EXP/*GameConst.ITEM_SUBTYPE_GEM*/)
 			{
 
 				CfgStoneSuit stonesuitcfg = ManagerTemplate<ItemManager>.instance.GetStoneSuitCfg(mitem.itemcfg.suitId);
@@ -214,7 +214,7 @@ public class GemTips : Tips
 			
 			if(background != null)
 			{
-				if(mitem.itemcfg.subtype !=  1110)
+				if(mitem.itemcfg.subtype !=  ConfigGroup.GOODS_SUBTYPE_STONE_EXP)
 				{
 					Vector3 printhight = txtSuitTitle.printedSize + txtSuitGems.printedSize + txtSuitPropertyTitle.printedSize + txtSuitProperty.printedSize + txtTipsStrengthenProperty.printedSize;
 					// The background grows only for items with set details, and the collider is

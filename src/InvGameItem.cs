@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
+using Config;
 
 /// <summary>
 /// An item built from ClientGoodsInfo loads its config lazily. One built from an id has a config
@@ -177,15 +178,15 @@ public class InvGameItem
             
             switch (itemcfg.subtype)
             {
-                case 101: _equipPart = 1; break;//头盔
-                case 102: _equipPart = 2; break;//衣服
-                case 103: _equipPart = 3; break;//胸针
-                case 104: _equipPart = 4; break;//项链
-                case 105: _equipPart = 5; break;//戒指
-                case 106: _equipPart = 6; break;//手镯
-                case 107: _equipPart = 7; break;//特戒
-                case 108: _equipPart = 8; break;//骑装
-                case 109: _equipPart = 9; break;//骑装
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_WEAPON: _equipPart = 1; break;//头盔
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_HAT: _equipPart = 2; break;//衣服
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_CLOTHES: _equipPart = 3; break;//胸针
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_NECKLACE: _equipPart = 4; break;//项链
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_BRACELET: _equipPart = 5; break;//戒指
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_RING: _equipPart = 6; break;//手镯
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_PANTS: _equipPart = 7; break;//特戒
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_WRIST: _equipPart = 8; break;//骑装
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_SHOE: _equipPart = 9; break;//骑装
                 case 110: _equipPart = 10; break;//骑装
             }
             return _equipPart;
@@ -202,8 +203,8 @@ public class InvGameItem
             int num = 0;
             switch (itemcfg.subtype)
             {
-                case 105 : num = 2; break;//戒指
-                case 106: num = 2; break;//手镯
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_BRACELET : num = 2; break;//戒指
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_RING: num = 2; break;//手镯
                 default : num = 1; break;
             }
             return num;

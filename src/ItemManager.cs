@@ -310,7 +310,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		get{
 			if(clearPkValueId == 0)
 			{
-				var index = ListUtils.FindLast(ref _gtpl.data, e => e.subtype == 609);
+				var index = ListUtils.FindLast(ref _gtpl.data, e => e.subtype == ConfigGroup.GOODS_SUBTYPE_OTHER_PKPOINT_LOW);
 				if(index != -1)
 					clearPkValueId = _gtpl.data[index].id;
 
@@ -843,19 +843,19 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
             body.mount_id = mountCfg.id;
 			// Subtypes 1301 to 1304 choose the mount equipment cell. Any other subtype leaves the
 			// cell at its default.
-			if(mitem.itemcfg.subtype == 1301)
+			if(mitem.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_MOUNT_EQUIP_HEAD)
 			{
 				body.cell = (int)MountEquipPutPart.EQUIP_WINGS;
 			}
-			else if(mitem.itemcfg.subtype == 1302)
+			else if(mitem.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_MOUNT_EQUIP_BODY)
 			{
 				body.cell = (int)MountEquipPutPart.EQUIP_RIDE;
 			}
-			else if(mitem.itemcfg.subtype == 1303)
+			else if(mitem.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_MOUNT_EQUIP_FOOT)
 			{
 				body.cell = (int)MountEquipPutPart.EQUIP_SAFE;
 			}
-			else if(mitem.itemcfg.subtype == 1304)
+			else if(mitem.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_MOUNT_EQUIP_OTHER)
 			{
 				body.cell = (int)MountEquipPutPart.EQUIP_MEMOIRY;
 			}
@@ -1650,8 +1650,8 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		List<InvGameItem> delitelist = new List<InvGameItem>();
 		foreach( InvGameItem item in realist ){
 			int subtype = item.itemcfg.subtype;
-			if(subtype == 306 || subtype == 307 
-			   || subtype == 309 || subtype == 310 ){
+			if(subtype == ConfigGroup.GOODS_SUBTYPE_POTION_POOL_HP || subtype == ConfigGroup.GOODS_SUBTYPE_POTION_POOL_MP 
+			   || subtype == ConfigGroup.GOODS_SUBTYPE_TIMELY_STA || subtype == ConfigGroup.GOODS_SUBTYPE_POTION_POOL_HP_MP ){
 				delitelist.Add(item);
 			}
 		}
@@ -1671,16 +1671,16 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		foreach (InvGameItem item in BackpackList) {
 			if( item.itemcfg.type == (int)GoodsTypeDefine.GTD_DRUG ){
 				if(type == "HP"){
-					if(item.itemcfg.subtype == 304 || item.itemcfg.subtype == 308 ||
-					   item.itemcfg.subtype == 301 || item.itemcfg.subtype == 303){
+					if(item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_CONTINUED_HP || item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_CONTINUED_HP_MP ||
+					   item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_TIMELY_HP || item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_TIMELY_HP_MP){
 						InvGameItem newitem = new InvGameItem(item.miteminfo);
 						newitem.location = (short)( index );
 						++index;
 						itemlist.Add(newitem);
 					}
 				}else if(type == "MP"){
-					if(item.itemcfg.subtype == 305 || item.itemcfg.subtype == 308 ||
-					   item.itemcfg.subtype == 302 || item.itemcfg.subtype == 303){
+					if(item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_CONTINUED_MP || item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_CONTINUED_HP_MP ||
+					   item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_TIMELY_MP || item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_TIMELY_HP_MP){
 						InvGameItem newitem = new InvGameItem(item.miteminfo);
 						newitem.location = (short)( index );
 						++index;
@@ -1970,11 +1970,11 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		{
 			if(item1.mitemcfg.type == 31 && item2.mitemcfg.type == 31)
 			{
-				if(item1.mitemcfg.subtype != 3106 && item2.mitemcfg.subtype == 3106)
+				if(item1.mitemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE && item2.mitemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE)
 				{
 					return -1;
 				}
-				if(item1.mitemcfg.subtype == 3106 && item2.mitemcfg.subtype != 3106)
+				if(item1.mitemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE && item2.mitemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE)
 				{
 					return 1;
 				}
@@ -2658,7 +2658,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		if(PlayerManager.me.sex != cfg.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED){
 			retValue = false;
 		}
-		if(cfg.subtype == 1110){
+		if(cfg.subtype == ConfigGroup.GOODS_SUBTYPE_STONE_EXP){
 			retValue = false;
 		}
 		return retValue;

@@ -868,7 +868,7 @@ public class NewNormalTips : UIViewBase {
             }
         }
 
-        if (item.itemcfg.subtype == 101)
+        if (item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_EQUIP_WEAPON)
         {
             if (item.luck != 0)
             {

@@ -240,7 +240,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
         // is added.
         if (item.itemcfg.type == 1 || item.itemcfg.type == 11 || item.itemcfg.type == 13 || item.itemcfg.type == 31)
         {
-            if (item.itemcfg.subtype != 1110)
+            if (item.itemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_STONE_EXP)
             {
                 if (item.itemcfg.type != 11 && item.itemcfg.type != 13)
                 {
@@ -320,7 +320,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
     {
         InvGameItem weapon = ItemManager.instance.EquipList.Find(delegate (InvGameItem e)
         {
-            return e.itemcfg.subtype == 101;
+            return e.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_EQUIP_WEAPON;
         });
         if (weapon != null)
         {
@@ -646,7 +646,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
         {
             return itembase_str_list;
         }
-        if (item.itemcfg.subtype != 1110)
+        if (item.itemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_STONE_EXP)
         {
             if (item.itemcfg.type != 11 && item.itemcfg.type != 13)
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// The slot shows index `slot` of `storage`, and each optional widget is skipped when unassigned.
@@ -399,7 +400,7 @@ public class UIStorageSlot : UIItemSlot
             txtItemLv.text = string.Empty;
             // The level label is filled only for subtype 916. With colour code c and level 30 it
             // reads "[c]lv30[-]".
-            if (mSlotItem.itemcfg.subtype == 916)
+            if (mSlotItem.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_DRAWING)
             {
                 string color = ManagerTemplate<ItemManager>.instance.GetColorCode(mSlotItem.itemcfg);
                 txtItemLv.text = "["+color+"]lv" + mSlotItem.itemcfg.level.ToString()+"[-]";
