@@ -696,7 +696,7 @@ public class CraftPageEvolution : UIViewBase
         closeParam.funEx = "5";
 
 
-        TipsManager.ShowMaterialOutPutPanel(299990, closeParam);//显示钱  隐藏仙玉
+        TipsManager.ShowMaterialOutPutPanel(ConfigGroup.CURRENCY_GOODS_ID_COIN, closeParam);//显示钱  隐藏仙玉
     }
 
     void OnClickMaterial(GameObject go)

@@ -243,7 +243,7 @@ public class CraftPageEvolutionRecast : UIViewBase
     {
         // The same close target is used as for materials, so closing the source panel returns to
         // this craft panel.
-        int itemId = 299990;
+        int itemId = ConfigGroup.CURRENCY_GOODS_ID_COIN;
         CloseParam closeParam = new CloseParam();
         closeParam.name = "UI/Prefab/Craft/CraftPanel2";
         closeParam.funEx = "6";

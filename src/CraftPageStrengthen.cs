@@ -136,7 +136,7 @@ public class CraftPageStrengthen : UIViewBase
     }
     private void OnClickStrengthenGoldButton(GameObject go)
     {
-        int goldId = 299990;
+        int goldId = ConfigGroup.CURRENCY_GOODS_ID_COIN;
         CloseParam param = new CloseParam();
         param.name = "UI/Prefab/Craft/CraftPanel2";
         TipsManager.ShowMaterialOutPutPanel(goldId, param);

@@ -37,14 +37,14 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	/// membership here.
 	/// </summary>
 	public List<int> NoBgList = new List<int> {
-		299990,         //铜币
-		299994,
-		299996,         //功勋
-		299998,         //声望
-		299988,         //跨服积分
-		299986,         //战神金甲
-		299966,         //战神武器
-		299987          //PK值
+		ConfigGroup.CURRENCY_GOODS_ID_COIN,         //铜币
+		ConfigGroup.CURRENCY_GOODS_ID_EXP,
+		ConfigGroup.CURRENCY_GOODS_ID_DONATE,         //功勋
+		ConfigGroup.CURRENCY_GOODS_ID_HONOR,         //声望
+		ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT,         //跨服积分
+		ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR,         //战神金甲
+		ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON,         //战神武器
+		ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR          //PK值
 	};
 
 	/// <summary>
@@ -354,31 +354,31 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		PlayerProperty.IntPropertyUpdateType type = PlayerProperty.IntPropertyUpdateType.None;
 		switch( goodsId )
 		{
-		case 299990:
+		case ConfigGroup.CURRENCY_GOODS_ID_COIN:
 			type = PlayerProperty.IntPropertyUpdateType.coin;
 			break;
-		case 299992:
+		case ConfigGroup.CURRENCY_GOODS_ID_GOLD:
 			type = PlayerProperty.IntPropertyUpdateType.gold;
 			break;
-		case 299993:
+		case ConfigGroup.CURRENCY_GOODS_ID_BIND_GOLD:
 			type = PlayerProperty.IntPropertyUpdateType.bind_gold;
 			break;
-		case 299996:
+		case ConfigGroup.CURRENCY_GOODS_ID_DONATE:
 			type = PlayerProperty.IntPropertyUpdateType.donate;
 			break;
-		case 299998:
+		case ConfigGroup.CURRENCY_GOODS_ID_HONOR:
 			type = PlayerProperty.IntPropertyUpdateType.honor;
 			break;
-        case 299988:
+        case ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT:
 			type = PlayerProperty.IntPropertyUpdateType.cross_fight_point;
             break;
-        case 299986:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR:
 			type = PlayerProperty.IntPropertyUpdateType.god_armor;
             break;
-        case 299966:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON:
 			type = PlayerProperty.IntPropertyUpdateType.god_weapon;
             break;
-        case 299987:
+        case ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR:
 			type = PlayerProperty.IntPropertyUpdateType.pk_honor;
 			break;
 		}
@@ -394,31 +394,31 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		int count = 0;
 		switch( goodsId )
 		{
-		case 299990:
+		case ConfigGroup.CURRENCY_GOODS_ID_COIN:
 			count = PlayerManager.me.coin;
 			break;
-		case 299992:
+		case ConfigGroup.CURRENCY_GOODS_ID_GOLD:
 			count = PlayerManager.me.gold;
 			break;
-		case 299993:
+		case ConfigGroup.CURRENCY_GOODS_ID_BIND_GOLD:
 			count = PlayerManager.me.bind_gold;
 			break;
-		case 299996:
+		case ConfigGroup.CURRENCY_GOODS_ID_DONATE:
 			count = PlayerManager.me.donate;
 			break;
-		case 299998:
+		case ConfigGroup.CURRENCY_GOODS_ID_HONOR:
 			count = PlayerManager.me.honor;
 			break;
-        case 299988:
+        case ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT:
 			count = PlayerManager.me.cross_fight_point;
             break;
-        case 299986:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR:
 			count = PlayerManager.me.god_armor;
             break;
-        case 299966:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON:
 			count = PlayerManager.me.god_weapon;
             break;
-        case 299987:
+        case ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR:
 			count = PlayerManager.me.pk_honor;
 			break;
 		default:
@@ -437,34 +437,34 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		bool enough = false;
 		switch( goodsId )
 		{
-		case 299990:
+		case ConfigGroup.CURRENCY_GOODS_ID_COIN:
 			enough = PlayerManager.me.coin >= goodsNum;
 			break;
-		case 299992:
+		case ConfigGroup.CURRENCY_GOODS_ID_GOLD:
 			enough = PlayerManager.me.gold >= goodsNum;
 			break;
-		case 299993:
+		case ConfigGroup.CURRENCY_GOODS_ID_BIND_GOLD:
 			enough = PlayerManager.me.bind_gold >= goodsNum;
 			break;
-		case 299994:
+		case ConfigGroup.CURRENCY_GOODS_ID_EXP:
 			enough = PlayerManager.me.exp >= goodsNum;
 			break;
-		case 299996:
+		case ConfigGroup.CURRENCY_GOODS_ID_DONATE:
 			enough = PlayerManager.me.donate >= goodsNum;
 			break;
-		case 299998:
+		case ConfigGroup.CURRENCY_GOODS_ID_HONOR:
 			enough = PlayerManager.me.honor >= goodsNum;
 			break;
-        case 299988:
+        case ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT:
 			enough = PlayerManager.me.cross_fight_point >= goodsNum;
             break;
-        case 299986:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR:
 			enough = PlayerManager.me.god_armor >= goodsNum;
             break;
-        case 299966:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON:
 			enough = PlayerManager.me.god_weapon >= goodsNum;
             break;
-        case 299987:
+        case ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR:
 			enough = PlayerManager.me.pk_honor >= goodsNum;
 			break;
 		default:
@@ -3050,19 +3050,19 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		switch(currencyType)
 		{
 			case "coin":
-				cfgid = 299990;
+				cfgid = ConfigGroup.CURRENCY_GOODS_ID_COIN;
 				break;
 			case "gold":
-				cfgid = 299992;
+				cfgid = ConfigGroup.CURRENCY_GOODS_ID_GOLD;
 				break;
 			case "bind_gold":
-				cfgid = 299993;
+				cfgid = ConfigGroup.CURRENCY_GOODS_ID_BIND_GOLD;
 				break;
             case "pk_honor":
-                cfgid = 299987;
+                cfgid = ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR;
                 break;
             case "cross_fight_point":
-                cfgid = 299988;
+                cfgid = ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT;
                 break;
         }
 		return cfgid;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using PrireLin.Managers;
 using NetProtocol;
+using Config;
 
 /// <summary>
 /// Gift-envelope popup: keeps up to maxCount envelopes from other players and claims the first on
@@ -122,7 +123,7 @@ public class MoneyPanel : Panel
                 if (nMoneyComp.type != 0)
                 {
                     FlyItem item = ManagerTemplate<UIManager>.instance.createFlyItemScale();
-                    string icon = ManagerTemplate<ItemManager>.instance.GetGoodsSpriteName(299992);
+                    string icon = ManagerTemplate<ItemManager>.instance.GetGoodsSpriteName(ConfigGroup.CURRENCY_GOODS_ID_GOLD);
                     UIAtlas atlas = Resources.Load(ResConfig.ITEM_ATLAS_NOBG, typeof(UIAtlas)) as UIAtlas;
                     item.SetInfo(nStart, nEnd, icon, "", nPlane, true, atlas);
                     item.transform.parent = null;

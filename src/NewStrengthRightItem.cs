@@ -97,7 +97,7 @@ public class NewStrengthRightItem : UIViewBase
 
 	void OnClickStrengthenGoldButton(GameObject go)
 	{
-		int goldId = 299990;
+		int goldId = ConfigGroup.CURRENCY_GOODS_ID_COIN;
 
 
 		CloseParam args = new CloseParam();

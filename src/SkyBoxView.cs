@@ -48,7 +48,7 @@ public class SkyBoxView : UIViewBase {
             if (chestCfg.rewardID[i].type == 1) {
                 mTrasCommonItemSlotList[slotIndex].UpdateSlotWithNum(chestCfg.rewardID[i].valve, nTipsPos.transform.localPosition, -1, mTrasCommonItemSlotList[slotIndex].txtItemName, true);
             } else if (chestCfg.rewardID[i].type == 2) {
-                mTrasCommonItemSlotList[slotIndex].UpdateSlotWithNum(299998, nTipsPos.transform.localPosition + Vector3.left * 100, chestCfg.rewardID[i].valve, mTrasCommonItemSlotList[slotIndex].txtItemName, true);
+                mTrasCommonItemSlotList[slotIndex].UpdateSlotWithNum(ConfigGroup.CURRENCY_GOODS_ID_HONOR, nTipsPos.transform.localPosition + Vector3.left * 100, chestCfg.rewardID[i].valve, mTrasCommonItemSlotList[slotIndex].txtItemName, true);
             }
             mTrasCommonItemSlotList[slotIndex].gameObject.SetActive(true);
             // Stops after the fifth slot is filled.

@@ -58,11 +58,11 @@ public class TaskAwardItem : UIViewBase
         // These two currencies use fixed item ids instead of the CurrencyUtil mapping.
         if (taskRewardDataCurrency.currency == "god_armor")
         {
-            showInfo.goods_id = 299986;
+            showInfo.goods_id = ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR;
         }
         else if (taskRewardDataCurrency.currency == "god_weapon")
         {
-            showInfo.goods_id = 299966;
+            showInfo.goods_id = ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON;
         }
         showInfo.number = taskRewardDataCurrency.count;
 

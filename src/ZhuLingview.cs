@@ -51,7 +51,7 @@ public class ZhuLingview : UIViewBase
 
     void OnClickZhulingMoneyButton(GameObject go)
     {
-        int id = 299990;
+        int id = ConfigGroup.CURRENCY_GOODS_ID_COIN;
         CloseParam p = new CloseParam() { name = "UI/Prefab/Craft/CraftPanel2", funEx = 4.ToString() };
         TipsManager.ShowMaterialOutPutPanel(id, p);
     }
