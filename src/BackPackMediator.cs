@@ -723,7 +723,7 @@ public class BackPackMediator : Mediator{
 			AddBtLis("展  示", "zs", true);
 			// Consign is offered only for unbound items that are not for the player's own career
 			// or are for any career.
-			if (item.miteminfo.bind == 0) {
+			if (item.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_UNBIND) {
 				if(item.itemcfg.career != PlayerManager.me.career || item.itemcfg.career == ConfigGroup.CAREER_UNLIMITED){
 					if(ManagerTemplate<PlayerManager>.instance.isOpenUI((int)EnumFunctionID.sell_hall)){
 						AddBtLis ("寄  售", "js", true);
@@ -803,7 +803,7 @@ public class BackPackMediator : Mediator{
 	private void TradeBackPack(InvGameItem item){
 		// Bound items cannot be traded. Stacks over 1 open the count panel; single items are sent
 		// at once; both mark the slot.
-		if (item.miteminfo.bind == 0 ) {
+		if (item.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_UNBIND ) {
 			if(item.miteminfo.total > 1){
 				if(!ManagerTemplate<UIManager>.instance.isPanelShow("UI/Prefab/Backpack/TradeNumPanel")){
 					ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Backpack/TradeNumPanel",false);

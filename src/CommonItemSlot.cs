@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// Reusable item slot view. Every Update* entry point resets mitem and redraws the icon, quality
@@ -1244,7 +1245,7 @@ public class CommonItemSlot : UIViewBase
     void UpdateSlotBindStatus(InvGameItem item)
     {
         // Only a bind value of exactly 1 counts as bound.
-        if (item.miteminfo.bind == 1)
+        if (item.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_BIND)
         {
             iconBind.SetActive(true);
         }

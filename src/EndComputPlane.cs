@@ -136,7 +136,7 @@ public class EndComputPlane : MonoBehaviour
                     TeamBossGoods input = new TeamBossGoods();
                     input.id = value.type;
                     input.num = value.num;
-                    input.is_bind = 0;
+                    input.is_bind = ConfigGroup.GOOD_BIND_TYPE_UNBIND;
                     mListTeamBossGoods.Add(input);
                 });
             });
@@ -508,7 +508,7 @@ public class EndComputPlane : MonoBehaviour
                 slot.txtItemName.fontSize = 20;
 				slot.SetBackHei(false);
 				slot.ShowEx(cfg);
-                slot.iconBind.SetActive(data.is_bind == 1);
+                slot.iconBind.SetActive(data.is_bind == ConfigGroup.GOOD_BIND_TYPE_BIND);
                 //如果返回数据中没有装备属性信息，那么用原始的装备属性信息，原始属性中已经有绑定信息了
                 if (slot.Item.miteminfo == null)
                 {

@@ -224,7 +224,7 @@ public class GuildStorageView : CommonStorage
         // remove goods that can't be donated
         for (int i = _needCreateGoodsItems.Count - 1; i >= 0; i--)
         {
-            if ((!isBindGoodsCanDonate) && (_needCreateGoodsItems[i].miteminfo.bind == 1) )
+            if ((!isBindGoodsCanDonate) && (_needCreateGoodsItems[i].miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_BIND) )
             {
                 _needCreateGoodsItems.Remove(_needCreateGoodsItems[i]);
                 continue;

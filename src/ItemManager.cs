@@ -2013,7 +2013,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		List<InvGameItem> arrList =  SpecifyItem(cfgid);
 		int total = 0;
 		foreach(InvGameItem item in arrList){
-			if(item.miteminfo.bind == 0){
+			if(item.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_UNBIND){
 				total += item.miteminfo.total;
 			}
 		}

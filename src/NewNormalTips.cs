@@ -622,7 +622,7 @@ public class NewNormalTips : UIViewBase {
         {
             mSlotTotal = item.total;
         }
-        mSlot.UpdateSlot(item.itemcfg.id, null, false, mSlotTotal, -1, item.miteminfo != null ? item.miteminfo.bind == 1 : false);
+        mSlot.UpdateSlot(item.itemcfg.id, null, false, mSlotTotal, -1, item.miteminfo != null ? item.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_BIND : false);
 
         string mCarreText = "[ff0000]" + OTManager.instance.GetOT(item.requireJob.ToString()) + "[-]";
         if (PlayerManager.me.career == item.itemcfg.career || item.itemcfg.career == ConfigGroup.CAREER_UNLIMITED) {

@@ -561,7 +561,7 @@ public class OfferTaskView :Panel{
                 TaskRewardDataGoods goods = new TaskRewardDataGoods();
                 goods.gid = id;
                 goods.number = taskRewardList[i].data.currency[j].count;
-                goods.bind = 1;
+                goods.bind = ConfigGroup.GOOD_BIND_TYPE_BIND;
 
                 rewardGoodsList.Add(goods);
             }

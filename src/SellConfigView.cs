@@ -65,7 +65,7 @@ public class SellConfigView : UIViewBase,IViewDataUpdate
             }
 
             // Only unbound items (bind == 0) can be listed, so bound items are filtered out.
-            List<InvGameItem> itemlist = tempitemList.FindAll(e => e.miteminfo.bind == 0);
+            List<InvGameItem> itemlist = tempitemList.FindAll(e => e.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_UNBIND);
 
             UpdateStoragePage(itemlist);
         }

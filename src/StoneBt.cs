@@ -81,7 +81,7 @@ public class StoneBt : MonoBehaviour
             mItemSlot.UpdateSlotWithNum(gci.goods_id, Vector3.zero);
             mItemSlot.txtItemLv.text = string.Empty;
             mItemSlot.border.gameObject.SetActive(false);
-            mItemSlot.iconBind.SetActive(gci.is_bind == 1);
+            mItemSlot.iconBind.SetActive(gci.is_bind == ConfigGroup.GOOD_BIND_TYPE_BIND);
         }
         else
         {

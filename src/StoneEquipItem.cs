@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using PrireLin.Managers;
+using Config;
 
 /// <summary>
 /// One equipment part row in the gem list: part icon, bind lock, red point and five socket icons.
@@ -111,7 +112,7 @@ public class StoneEquipItem : MonoBehaviour
         else
         {
             this.icon.spriteName = igi.mitemcfg.icon;
-            this.locks.gameObject.SetActive(igi.miteminfo.bind != 0);
+            this.locks.gameObject.SetActive(igi.miteminfo.bind != ConfigGroup.GOOD_BIND_TYPE_UNBIND);
             icon_color.spriteName = igi.colorsprite;
         }
         for (int i = 0; i < mMyStoneList.Count; i++)

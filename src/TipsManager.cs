@@ -528,7 +528,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
             // branches further down.
             tc.qiangHualv = strenInfo==null?0:strenInfo.lv;
             tc.isEquip = item.itemcfg.type == 1;
-            tc.isBind = item.miteminfo.bind == 1;
+            tc.isBind = item.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_BIND;
         }
 
         if (item.itemcfg.type == 1 || item.itemcfg.type == 11 || item.itemcfg.type == 13)

@@ -67,7 +67,7 @@ public class TipsUtil
                 {
                     result += "+" + itemSnapshot.item_streng;
                 }
-                if (itemSnapshot.is_bind == 1)
+                if (itemSnapshot.is_bind == ConfigGroup.GOOD_BIND_TYPE_BIND)
                 {
                     result += "(绑定)";
                 }

@@ -3,6 +3,7 @@ using NetProtocol;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// Trade window: the local player offers up to five tradable bag or gem-storage items, locks the
@@ -295,7 +296,7 @@ public class TransactionPanel : Panel {
             itemList.Add(mGemList[j]);
         }
         // Only unbound items (bind == 0) may be traded.
-        List<InvGameItem> listCfg = itemList.FindAll(e => e.miteminfo.bind == 0);//可交易物品
+        List<InvGameItem> listCfg = itemList.FindAll(e => e.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_UNBIND);//可交易物品
         InitScrollViewDataLit(SortItemList(listCfg), isInit);
     }
 

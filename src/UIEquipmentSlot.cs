@@ -5,6 +5,7 @@ using UnityEngine;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using NetProtocol;
+using Config;
 
 /// <summary>
 /// Item slot for the equipment manager. Auto-binds itself to the appropriate item and species.
@@ -262,7 +263,7 @@ public class UIEquipmentSlot : UIItemSlot
                 }
                 if (nBindSp != null)
                 {
-                    nBindSp.gameObject.SetActive(mEquipItem.miteminfo.bind == 1);
+                    nBindSp.gameObject.SetActive(mEquipItem.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_BIND);
                 }
                 if (slotname != null)
                 {

@@ -339,7 +339,7 @@ public class UIStorageSlot : UIItemSlot
     void UpdateSlotBindStatus()
     {
         // Only a bind value of exactly 1 shows the icon.
-        if (mSlotItem.miteminfo.bind == 1)
+        if (mSlotItem.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_BIND)
         {
             iconBind.SetActive(true);
         }
