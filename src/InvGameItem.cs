@@ -229,11 +229,11 @@ public class InvGameItem
     {
         switch (itemcfg.color)
         {
-            case 0: return Color.white;
-            case 5: return new Color(0, 1, 0);
-            case 2: return new Color(0, 0.59f, 1);
-            case 3: return new Color(1, 0, 1);
-            case 4: return new Color(1, 0.51f, 0);
+            case ConfigGroup.GOODS_COLOR_WHITE: return Color.white;
+            case ConfigGroup.GOODS_COLOR_GREEN: return new Color(0, 1, 0);
+            case ConfigGroup.GOODS_COLOR_BLUE: return new Color(0, 0.59f, 1);
+            case ConfigGroup.GOODS_COLOR_PURPLE: return new Color(1, 0, 1);
+            case ConfigGroup.GOODS_COLOR_ORANGE: return new Color(1, 0.51f, 0);
             default: return Color.white;
         }
     }
@@ -244,12 +244,12 @@ public class InvGameItem
         string spname = " ";
         switch (cfg.color)
         {
-            case 0: spname = "white_frame"; break;
-            case 5: spname = "green_frame"; break;
-            case 2: spname = "blue_frame"; break;
-            case 3: spname = "purple_frame"; break;
-            case 4: spname = "orange_frame"; break;
-            case 6: spname = "golden_frame"; break;
+            case ConfigGroup.GOODS_COLOR_WHITE: spname = "white_frame"; break;
+            case ConfigGroup.GOODS_COLOR_GREEN: spname = "green_frame"; break;
+            case ConfigGroup.GOODS_COLOR_BLUE: spname = "blue_frame"; break;
+            case ConfigGroup.GOODS_COLOR_PURPLE: spname = "purple_frame"; break;
+            case ConfigGroup.GOODS_COLOR_ORANGE: spname = "orange_frame"; break;
+            case ConfigGroup.GOODS_COLOR_GOLD: spname = "golden_frame"; break;
             default: spname = "white_frame"; break;
         }
         return spname;
@@ -263,11 +263,11 @@ public class InvGameItem
         string spname = " ";
         switch (cfg.color)
         {
-            case 0: spname = "TIPS_BJ_09"; break;
-            case 5: spname = "TIPS_BJ_07"; break;
-            case 2: spname = "TIPS_BJ_05"; break;
-            case 3: spname = "TIPS_BJ_08"; break;
-            case 4: spname = "TIPS_BJ_06"; break;
+            case ConfigGroup.GOODS_COLOR_WHITE: spname = "TIPS_BJ_09"; break;
+            case ConfigGroup.GOODS_COLOR_GREEN: spname = "TIPS_BJ_07"; break;
+            case ConfigGroup.GOODS_COLOR_BLUE: spname = "TIPS_BJ_05"; break;
+            case ConfigGroup.GOODS_COLOR_PURPLE: spname = "TIPS_BJ_08"; break;
+            case ConfigGroup.GOODS_COLOR_ORANGE: spname = "TIPS_BJ_06"; break;
         }
         return spname;
     }

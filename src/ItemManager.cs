@@ -1869,7 +1869,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		List<InvGameItem> itemList = new List<InvGameItem>();
 		foreach( InvGameItem item in EquipList )
 		{
-			if(item.itemcfg.color == 6)
+			if(item.itemcfg.color == ConfigGroup.GOODS_COLOR_GOLD)
 			{
 				itemList.Add(item);
 			}
@@ -3011,15 +3011,15 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
     {
         switch(cfg.color)
         {
-			case 2:
+			case ConfigGroup.GOODS_COLOR_BLUE:
                 return "6bcfff";
-			case 5:
+			case ConfigGroup.GOODS_COLOR_GREEN:
                 return "44fd6c";
-			case 4:
+			case ConfigGroup.GOODS_COLOR_ORANGE:
                 return "ffa024";
-			case 3:
+			case ConfigGroup.GOODS_COLOR_PURPLE:
                 return "fd6eff";
-			case 6:
+			case ConfigGroup.GOODS_COLOR_GOLD:
 				return "ffff00";
             default:
                 return "ffffff";

@@ -290,8 +290,8 @@ public class UIEquipmentSlot : UIItemSlot
                 // Colours 4 and 6 show the gold glow, 5 the green one, and anything else neither.
                 switch (this.mEquipItem.mitemcfg.color)
                 {
-                case 4:
-                case 6:
+                case ConfigGroup.GOODS_COLOR_ORANGE:
+                case ConfigGroup.GOODS_COLOR_GOLD:
                     if (nItemEffectGloden != null)
                     {
                         nItemEffectGloden.SetActive(true);
@@ -301,7 +301,7 @@ public class UIEquipmentSlot : UIItemSlot
                         nItemEffectGreen.SetActive(false);
                     }
                     break;
-                case 5:
+                case ConfigGroup.GOODS_COLOR_GREEN:
                     if (nItemEffectGloden != null)
                     {
                         nItemEffectGloden.SetActive(false);
