@@ -22,9 +22,9 @@ public class CampActItem : MonoBehaviour
             Goodscfg goodcfg = ManagerTemplate<ItemManager>.instance.GetGoodsCfg(cfg.rewardGoods[i].goodsId);
             if (goodcfg != null)
             {
-                if (goodcfg.career == PlayerManager.me.career || goodcfg.career == 0)
+                if (goodcfg.career == PlayerManager.me.career || goodcfg.career == ConfigGroup.CAREER_UNLIMITED)
                 {
-                    if (goodcfg.sex == PlayerManager.me.sex || goodcfg.sex == 0)
+                    if (goodcfg.sex == PlayerManager.me.sex || goodcfg.sex == ConfigGroup.SEX_UNLIMITED)
                     {
                         CommonItemSlot cacheSlot = null;
                         if (nRewardsGood.Count <= Páices)

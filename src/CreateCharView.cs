@@ -4,6 +4,7 @@ using PrireLin.Managers;
 using NetProtocol;
 using System.Collections.Generic;
 using System.Text;
+using Config;
 
 /// <summary>
 /// Character-creation view: picks career and sex from CreateCharItem entries, fills in a
@@ -40,12 +41,12 @@ public class CreateCharView : MonoBehaviour
     /// Sex code sent to the server: 1 for male, 2 for female, as used by the sex buttons and checks
     /// elsewhere in the login screens.
     /// </summary>
-    byte msex = 1;
+    byte msex = ConfigGroup.SEX_MAN;
     /// <summary>
     /// Starts at 100, the same code ShowCareerDes compares against Career.WARRIOR and the
     /// lucky-draw view reads as a warrior.
     /// </summary>
-    short mcareer = 100;
+    short mcareer = ConfigGroup.CAREER_WARRIOR;
     string LASTCHAR = "LASTCHAR";
     float _delayTime = 0.3f;
     byte _curCamp;

@@ -65,13 +65,13 @@ public class DailyFirstRewardItem : MonoBehaviour
             {
                 // Goods with a career or sex of 0 fit every player; other goods are skipped when
                 // they do not match.
-                if (goods.career != 0)
+                if (goods.career != ConfigGroup.CAREER_UNLIMITED)
                 {
                     if (goods.career != PlayerManager.me.career)
                         continue;
                 }
 
-                if (goods.sex != 0)
+                if (goods.sex != ConfigGroup.SEX_UNLIMITED)
                 {
                     if (goods.sex != PlayerManager.me.sex)
                         continue;

@@ -136,7 +136,7 @@ public class EndComputPlane : MonoBehaviour
                     TeamBossGoods input = new TeamBossGoods();
                     input.id = value.type;
                     input.num = value.num;
-                    input.is_bind = 0;
+                    input.is_bind = ConfigGroup.GOOD_BIND_TYPE_UNBIND;
                     mListTeamBossGoods.Add(input);
                 });
             });
@@ -339,7 +339,7 @@ public class EndComputPlane : MonoBehaviour
     bool IsMainLineMap()
     {
         if (ManagerTemplate<MapSceneManager>.instance.getCurMapInfo() != null
-            && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == 1002)
+            && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_MAINLINE)
             return true;
         else
             return false;
@@ -351,7 +351,7 @@ public class EndComputPlane : MonoBehaviour
     bool IsBossDungeon()
     {
         if (ManagerTemplate<MapSceneManager>.instance.getCurMapInfo() != null
-            && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == 1001)
+            && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_BOSS)
             return true;
         else
             return false;
@@ -376,7 +376,7 @@ public class EndComputPlane : MonoBehaviour
 	// <returns></returns>
     bool IsChongLouMap(){
 		if( ManagerTemplate<MapSceneManager>.instance.getCurMapInfo() != null
-		   && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == 1003){
+		   && ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_DUNGEON_CHONGLOU){
 			
 			return true;
 		}
@@ -508,7 +508,7 @@ public class EndComputPlane : MonoBehaviour
                 slot.txtItemName.fontSize = 20;
 				slot.SetBackHei(false);
 				slot.ShowEx(cfg);
-                slot.iconBind.SetActive(data.is_bind == 1);
+                slot.iconBind.SetActive(data.is_bind == ConfigGroup.GOOD_BIND_TYPE_BIND);
                 //如果返回数据中没有装备属性信息，那么用原始的装备属性信息，原始属性中已经有绑定信息了
                 if (slot.Item.miteminfo == null)
                 {
@@ -606,7 +606,7 @@ public class EndComputPlane : MonoBehaviour
 
         // Assumes getCurMapInfo is non-null here, unlike the guarded checks above. Scene type 9
         // shows no clear time.
-        if (ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == 9)
+        if (ManagerTemplate<MapSceneManager>.instance.getCurMapInfo().sceneType == ConfigGroup.SCENE_TYPE_GUILD_DUNGEON)
         {
         }
         else

@@ -72,11 +72,11 @@ public class HeroModel : MonoBehaviour {
     {
         
         string bodyConvertRes;
-        if (career == 100)
+        if (career == ConfigGroup.CAREER_WARRIOR)
         {
             bodyConvertRes = "p_101100011";
         }
-        else if (career == 200)
+        else if (career == ConfigGroup.CAREER_MAGE)
         {
             bodyConvertRes = "p_101200012";
         }
@@ -134,7 +134,7 @@ public class HeroModel : MonoBehaviour {
                 {
                     // sex 1 uses the man offset (y 62.5), and any other value uses the woman
                     // offset (y 65).
-                    wing.gameObject.transform.localPosition = sex == 1 ? manWingLoaclPos : womanWingLoaclPos;
+                    wing.gameObject.transform.localPosition = sex == ConfigGroup.SEX_MAN ? manWingLoaclPos : womanWingLoaclPos;
                 }
                 
             }

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
+using Config;
 
 /// <summary>
 /// An item built from ClientGoodsInfo loads its config lazily. One built from an id has a config
@@ -177,15 +178,15 @@ public class InvGameItem
             
             switch (itemcfg.subtype)
             {
-                case 101: _equipPart = 1; break;//头盔
-                case 102: _equipPart = 2; break;//衣服
-                case 103: _equipPart = 3; break;//胸针
-                case 104: _equipPart = 4; break;//项链
-                case 105: _equipPart = 5; break;//戒指
-                case 106: _equipPart = 6; break;//手镯
-                case 107: _equipPart = 7; break;//特戒
-                case 108: _equipPart = 8; break;//骑装
-                case 109: _equipPart = 9; break;//骑装
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_WEAPON: _equipPart = 1; break;//头盔
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_HAT: _equipPart = 2; break;//衣服
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_CLOTHES: _equipPart = 3; break;//胸针
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_NECKLACE: _equipPart = 4; break;//项链
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_BRACELET: _equipPart = 5; break;//戒指
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_RING: _equipPart = 6; break;//手镯
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_PANTS: _equipPart = 7; break;//特戒
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_WRIST: _equipPart = 8; break;//骑装
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_SHOE: _equipPart = 9; break;//骑装
                 case 110: _equipPart = 10; break;//骑装
             }
             return _equipPart;
@@ -202,8 +203,8 @@ public class InvGameItem
             int num = 0;
             switch (itemcfg.subtype)
             {
-                case 105 : num = 2; break;//戒指
-                case 106: num = 2; break;//手镯
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_BRACELET : num = 2; break;//戒指
+                case ConfigGroup.GOODS_SUBTYPE_EQUIP_RING: num = 2; break;//手镯
                 default : num = 1; break;
             }
             return num;
@@ -228,11 +229,11 @@ public class InvGameItem
     {
         switch (itemcfg.color)
         {
-            case 0: return Color.white;
-            case 5: return new Color(0, 1, 0);
-            case 2: return new Color(0, 0.59f, 1);
-            case 3: return new Color(1, 0, 1);
-            case 4: return new Color(1, 0.51f, 0);
+            case ConfigGroup.GOODS_COLOR_WHITE: return Color.white;
+            case ConfigGroup.GOODS_COLOR_GREEN: return new Color(0, 1, 0);
+            case ConfigGroup.GOODS_COLOR_BLUE: return new Color(0, 0.59f, 1);
+            case ConfigGroup.GOODS_COLOR_PURPLE: return new Color(1, 0, 1);
+            case ConfigGroup.GOODS_COLOR_ORANGE: return new Color(1, 0.51f, 0);
             default: return Color.white;
         }
     }
@@ -243,12 +244,12 @@ public class InvGameItem
         string spname = " ";
         switch (cfg.color)
         {
-            case 0: spname = "white_frame"; break;
-            case 5: spname = "green_frame"; break;
-            case 2: spname = "blue_frame"; break;
-            case 3: spname = "purple_frame"; break;
-            case 4: spname = "orange_frame"; break;
-            case 6: spname = "golden_frame"; break;
+            case ConfigGroup.GOODS_COLOR_WHITE: spname = "white_frame"; break;
+            case ConfigGroup.GOODS_COLOR_GREEN: spname = "green_frame"; break;
+            case ConfigGroup.GOODS_COLOR_BLUE: spname = "blue_frame"; break;
+            case ConfigGroup.GOODS_COLOR_PURPLE: spname = "purple_frame"; break;
+            case ConfigGroup.GOODS_COLOR_ORANGE: spname = "orange_frame"; break;
+            case ConfigGroup.GOODS_COLOR_GOLD: spname = "golden_frame"; break;
             default: spname = "white_frame"; break;
         }
         return spname;
@@ -262,11 +263,11 @@ public class InvGameItem
         string spname = " ";
         switch (cfg.color)
         {
-            case 0: spname = "TIPS_BJ_09"; break;
-            case 5: spname = "TIPS_BJ_07"; break;
-            case 2: spname = "TIPS_BJ_05"; break;
-            case 3: spname = "TIPS_BJ_08"; break;
-            case 4: spname = "TIPS_BJ_06"; break;
+            case ConfigGroup.GOODS_COLOR_WHITE: spname = "TIPS_BJ_09"; break;
+            case ConfigGroup.GOODS_COLOR_GREEN: spname = "TIPS_BJ_07"; break;
+            case ConfigGroup.GOODS_COLOR_BLUE: spname = "TIPS_BJ_05"; break;
+            case ConfigGroup.GOODS_COLOR_PURPLE: spname = "TIPS_BJ_08"; break;
+            case ConfigGroup.GOODS_COLOR_ORANGE: spname = "TIPS_BJ_06"; break;
         }
         return spname;
     }

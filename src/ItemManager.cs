@@ -37,14 +37,14 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	/// membership here.
 	/// </summary>
 	public List<int> NoBgList = new List<int> {
-		299990,         //铜币
-		299994,
-		299996,         //功勋
-		299998,         //声望
-		299988,         //跨服积分
-		299986,         //战神金甲
-		299966,         //战神武器
-		299987          //PK值
+		ConfigGroup.CURRENCY_GOODS_ID_COIN,         //铜币
+		ConfigGroup.CURRENCY_GOODS_ID_EXP,
+		ConfigGroup.CURRENCY_GOODS_ID_DONATE,         //功勋
+		ConfigGroup.CURRENCY_GOODS_ID_HONOR,         //声望
+		ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT,         //跨服积分
+		ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR,         //战神金甲
+		ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON,         //战神武器
+		ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR          //PK值
 	};
 
 	/// <summary>
@@ -310,7 +310,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		get{
 			if(clearPkValueId == 0)
 			{
-				var index = ListUtils.FindLast(ref _gtpl.data, e => e.subtype == 609);
+				var index = ListUtils.FindLast(ref _gtpl.data, e => e.subtype == ConfigGroup.GOODS_SUBTYPE_OTHER_PKPOINT_LOW);
 				if(index != -1)
 					clearPkValueId = _gtpl.data[index].id;
 
@@ -354,31 +354,31 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		PlayerProperty.IntPropertyUpdateType type = PlayerProperty.IntPropertyUpdateType.None;
 		switch( goodsId )
 		{
-		case 299990:
+		case ConfigGroup.CURRENCY_GOODS_ID_COIN:
 			type = PlayerProperty.IntPropertyUpdateType.coin;
 			break;
-		case 299992:
+		case ConfigGroup.CURRENCY_GOODS_ID_GOLD:
 			type = PlayerProperty.IntPropertyUpdateType.gold;
 			break;
-		case 299993:
+		case ConfigGroup.CURRENCY_GOODS_ID_BIND_GOLD:
 			type = PlayerProperty.IntPropertyUpdateType.bind_gold;
 			break;
-		case 299996:
+		case ConfigGroup.CURRENCY_GOODS_ID_DONATE:
 			type = PlayerProperty.IntPropertyUpdateType.donate;
 			break;
-		case 299998:
+		case ConfigGroup.CURRENCY_GOODS_ID_HONOR:
 			type = PlayerProperty.IntPropertyUpdateType.honor;
 			break;
-        case 299988:
+        case ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT:
 			type = PlayerProperty.IntPropertyUpdateType.cross_fight_point;
             break;
-        case 299986:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR:
 			type = PlayerProperty.IntPropertyUpdateType.god_armor;
             break;
-        case 299966:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON:
 			type = PlayerProperty.IntPropertyUpdateType.god_weapon;
             break;
-        case 299987:
+        case ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR:
 			type = PlayerProperty.IntPropertyUpdateType.pk_honor;
 			break;
 		}
@@ -394,31 +394,31 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		int count = 0;
 		switch( goodsId )
 		{
-		case 299990:
+		case ConfigGroup.CURRENCY_GOODS_ID_COIN:
 			count = PlayerManager.me.coin;
 			break;
-		case 299992:
+		case ConfigGroup.CURRENCY_GOODS_ID_GOLD:
 			count = PlayerManager.me.gold;
 			break;
-		case 299993:
+		case ConfigGroup.CURRENCY_GOODS_ID_BIND_GOLD:
 			count = PlayerManager.me.bind_gold;
 			break;
-		case 299996:
+		case ConfigGroup.CURRENCY_GOODS_ID_DONATE:
 			count = PlayerManager.me.donate;
 			break;
-		case 299998:
+		case ConfigGroup.CURRENCY_GOODS_ID_HONOR:
 			count = PlayerManager.me.honor;
 			break;
-        case 299988:
+        case ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT:
 			count = PlayerManager.me.cross_fight_point;
             break;
-        case 299986:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR:
 			count = PlayerManager.me.god_armor;
             break;
-        case 299966:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON:
 			count = PlayerManager.me.god_weapon;
             break;
-        case 299987:
+        case ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR:
 			count = PlayerManager.me.pk_honor;
 			break;
 		default:
@@ -437,34 +437,34 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		bool enough = false;
 		switch( goodsId )
 		{
-		case 299990:
+		case ConfigGroup.CURRENCY_GOODS_ID_COIN:
 			enough = PlayerManager.me.coin >= goodsNum;
 			break;
-		case 299992:
+		case ConfigGroup.CURRENCY_GOODS_ID_GOLD:
 			enough = PlayerManager.me.gold >= goodsNum;
 			break;
-		case 299993:
+		case ConfigGroup.CURRENCY_GOODS_ID_BIND_GOLD:
 			enough = PlayerManager.me.bind_gold >= goodsNum;
 			break;
-		case 299994:
+		case ConfigGroup.CURRENCY_GOODS_ID_EXP:
 			enough = PlayerManager.me.exp >= goodsNum;
 			break;
-		case 299996:
+		case ConfigGroup.CURRENCY_GOODS_ID_DONATE:
 			enough = PlayerManager.me.donate >= goodsNum;
 			break;
-		case 299998:
+		case ConfigGroup.CURRENCY_GOODS_ID_HONOR:
 			enough = PlayerManager.me.honor >= goodsNum;
 			break;
-        case 299988:
+        case ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT:
 			enough = PlayerManager.me.cross_fight_point >= goodsNum;
             break;
-        case 299986:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR:
 			enough = PlayerManager.me.god_armor >= goodsNum;
             break;
-        case 299966:
+        case ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON:
 			enough = PlayerManager.me.god_weapon >= goodsNum;
             break;
-        case 299987:
+        case ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR:
 			enough = PlayerManager.me.pk_honor >= goodsNum;
 			break;
 		default:
@@ -843,19 +843,19 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
             body.mount_id = mountCfg.id;
 			// Subtypes 1301 to 1304 choose the mount equipment cell. Any other subtype leaves the
 			// cell at its default.
-			if(mitem.itemcfg.subtype == 1301)
+			if(mitem.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_MOUNT_EQUIP_HEAD)
 			{
 				body.cell = (int)MountEquipPutPart.EQUIP_WINGS;
 			}
-			else if(mitem.itemcfg.subtype == 1302)
+			else if(mitem.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_MOUNT_EQUIP_BODY)
 			{
 				body.cell = (int)MountEquipPutPart.EQUIP_RIDE;
 			}
-			else if(mitem.itemcfg.subtype == 1303)
+			else if(mitem.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_MOUNT_EQUIP_FOOT)
 			{
 				body.cell = (int)MountEquipPutPart.EQUIP_SAFE;
 			}
-			else if(mitem.itemcfg.subtype == 1304)
+			else if(mitem.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_MOUNT_EQUIP_OTHER)
 			{
 				body.cell = (int)MountEquipPutPart.EQUIP_MEMOIRY;
 			}
@@ -1618,7 +1618,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	/// Matches the subtype and either the player's career or career 0.
 	/// </summary>
 	public List<InvGameItem> GetItemListBySubtype(int subtype){
-		return BackpackList.FindAll(e => (e.itemcfg.subtype == subtype && (e.itemcfg.career == PlayerManager.me.career || e.itemcfg.career == 0)));
+		return BackpackList.FindAll(e => (e.itemcfg.subtype == subtype && (e.itemcfg.career == PlayerManager.me.career || e.itemcfg.career == ConfigGroup.CAREER_UNLIMITED)));
 	}
 
 	/// <summary>
@@ -1650,8 +1650,8 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		List<InvGameItem> delitelist = new List<InvGameItem>();
 		foreach( InvGameItem item in realist ){
 			int subtype = item.itemcfg.subtype;
-			if(subtype == 306 || subtype == 307 
-			   || subtype == 309 || subtype == 310 ){
+			if(subtype == ConfigGroup.GOODS_SUBTYPE_POTION_POOL_HP || subtype == ConfigGroup.GOODS_SUBTYPE_POTION_POOL_MP 
+			   || subtype == ConfigGroup.GOODS_SUBTYPE_TIMELY_STA || subtype == ConfigGroup.GOODS_SUBTYPE_POTION_POOL_HP_MP ){
 				delitelist.Add(item);
 			}
 		}
@@ -1671,16 +1671,16 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		foreach (InvGameItem item in BackpackList) {
 			if( item.itemcfg.type == (int)GoodsTypeDefine.GTD_DRUG ){
 				if(type == "HP"){
-					if(item.itemcfg.subtype == 304 || item.itemcfg.subtype == 308 ||
-					   item.itemcfg.subtype == 301 || item.itemcfg.subtype == 303){
+					if(item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_CONTINUED_HP || item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_CONTINUED_HP_MP ||
+					   item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_TIMELY_HP || item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_TIMELY_HP_MP){
 						InvGameItem newitem = new InvGameItem(item.miteminfo);
 						newitem.location = (short)( index );
 						++index;
 						itemlist.Add(newitem);
 					}
 				}else if(type == "MP"){
-					if(item.itemcfg.subtype == 305 || item.itemcfg.subtype == 308 ||
-					   item.itemcfg.subtype == 302 || item.itemcfg.subtype == 303){
+					if(item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_CONTINUED_MP || item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_CONTINUED_HP_MP ||
+					   item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_TIMELY_MP || item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_POTION_TIMELY_HP_MP){
 						InvGameItem newitem = new InvGameItem(item.miteminfo);
 						newitem.location = (short)( index );
 						++index;
@@ -1838,7 +1838,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		});
 		ListUtils.ForEach( ref backpackList,(InvGameItem item)=>{
 			if( item.itemcfg.type == 1 &&
-			   item.itemcfg.otherValue.Length > 2 && (item.itemcfg.career == PlayerManager.me.career || item.itemcfg.career == 0 ) && item.itemcfg.innerLevel <= PlayerManager.me.inner_lv ){
+			   item.itemcfg.otherValue.Length > 2 && (item.itemcfg.career == PlayerManager.me.career || item.itemcfg.career == ConfigGroup.CAREER_UNLIMITED ) && item.itemcfg.innerLevel <= PlayerManager.me.inner_lv ){
 				InvGameItem newitem = new InvGameItem(item.miteminfo);
 				newitem.location=(short)(itemlist.Count+1);
 				itemlist.Add(newitem);
@@ -1851,7 +1851,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	{
 		List<InvGameItem> itemlist = new List<InvGameItem> ();
 		Action<InvGameItem> action = (InvGameItem item)=>{ 
-			if(item.itemcfg.career == PlayerManager.me.career || item.itemcfg.career == 0 ){
+			if(item.itemcfg.career == PlayerManager.me.career || item.itemcfg.career == ConfigGroup.CAREER_UNLIMITED ){
 				if(CraftManager.instance.IsCanEvolution(item.miteminfo.goods_id)){
 					InvGameItem newitem = new InvGameItem(item.miteminfo);
 					newitem.location=(short)(itemlist.Count+1);
@@ -1869,7 +1869,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		List<InvGameItem> itemList = new List<InvGameItem>();
 		foreach( InvGameItem item in EquipList )
 		{
-			if(item.itemcfg.color == 6)
+			if(item.itemcfg.color == ConfigGroup.GOODS_COLOR_GOLD)
 			{
 				itemList.Add(item);
 			}
@@ -1970,11 +1970,11 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		{
 			if(item1.mitemcfg.type == 31 && item2.mitemcfg.type == 31)
 			{
-				if(item1.mitemcfg.subtype != 3106 && item2.mitemcfg.subtype == 3106)
+				if(item1.mitemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE && item2.mitemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE)
 				{
 					return -1;
 				}
-				if(item1.mitemcfg.subtype == 3106 && item2.mitemcfg.subtype != 3106)
+				if(item1.mitemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE && item2.mitemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE)
 				{
 					return 1;
 				}
@@ -2013,7 +2013,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		List<InvGameItem> arrList =  SpecifyItem(cfgid);
 		int total = 0;
 		foreach(InvGameItem item in arrList){
-			if(item.miteminfo.bind == 0){
+			if(item.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_UNBIND){
 				total += item.miteminfo.total;
 			}
 		}
@@ -2605,12 +2605,12 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	/// </summary>
 	public TRYUSE TryUseItem(Goodscfg cfg)
     {
-        if (PlayerManager.me.career != cfg.career && cfg.career != 0)
+        if (PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED)
         {
             return TRYUSE.WRONG_CAREER;
         }
 
-        if (PlayerManager.me.sex != cfg.sex && cfg.sex != 0)
+        if (PlayerManager.me.sex != cfg.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED)
         {
             return TRYUSE.WRONG_SEX;
         }
@@ -2628,9 +2628,9 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			retValue = false;
 		if(PlayerManager.me.inner_lv < cfg.innerLevel)
 			retValue = false;
-		if( PlayerManager.me.career != cfg.career && cfg.career != 0)
+		if( PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED)
 			retValue = false;
-		if(PlayerManager.me.sex != cfg.sex && cfg.sex != 0)
+		if(PlayerManager.me.sex != cfg.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED)
 			retValue = false;
 		return retValue;
 	}
@@ -2652,13 +2652,13 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		if(cfg.type !=1){
 			retValue = false;
 		}
-		if(PlayerManager.me.career != cfg.career && cfg.career != 0){
+		if(PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED){
 			retValue = false;
 		}
-		if(PlayerManager.me.sex != cfg.sex && cfg.sex != 0){
+		if(PlayerManager.me.sex != cfg.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED){
 			retValue = false;
 		}
-		if(cfg.subtype == 1110){
+		if(cfg.subtype == ConfigGroup.GOODS_SUBTYPE_STONE_EXP){
 			retValue = false;
 		}
 		return retValue;
@@ -2676,12 +2676,12 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 
 	public bool CanUse_S(Goodscfg cfg)
 	{
-		if(PlayerManager.me.career != cfg.career && cfg.career != 0)
+		if(PlayerManager.me.career != cfg.career && cfg.career != ConfigGroup.CAREER_UNLIMITED)
 		{
 			return false;
 		}
 		
-		if(PlayerManager.me.sex != cfg.sex && cfg.sex != 0)
+		if(PlayerManager.me.sex != cfg.sex && cfg.sex != ConfigGroup.SEX_UNLIMITED)
 		{
 			return false;
 		}
@@ -2690,7 +2690,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	
 	public bool LevelEnoughUse(Goodscfg cfg)
 	{
-		if(PlayerManager.me.career == cfg.career || cfg.career == 0)
+		if(PlayerManager.me.career == cfg.career || cfg.career == ConfigGroup.CAREER_UNLIMITED)
 		{
 			return true;
 		}
@@ -2789,7 +2789,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 
 		InvGameItem sourceItem = ListUtils.Find<InvGameItem>(ref backpackList, e=>{
 			if(e.mitemcfg.subtype == equip.mitemcfg.subtype){
-				if(e.mitemcfg.career == equip.mitemcfg.career || e.mitemcfg.career == 0){
+				if(e.mitemcfg.career == equip.mitemcfg.career || e.mitemcfg.career == ConfigGroup.CAREER_UNLIMITED){
 					if(e.mitemcfg.innerLevel <= PlayerManager.me.inner_lv){
 						// Backpack items without random properties cannot serve as the source.
 						if(e.miteminfo.rand_property_list.Length <= 0)
@@ -3011,15 +3011,15 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
     {
         switch(cfg.color)
         {
-			case 2:
+			case ConfigGroup.GOODS_COLOR_BLUE:
                 return "6bcfff";
-			case 5:
+			case ConfigGroup.GOODS_COLOR_GREEN:
                 return "44fd6c";
-			case 4:
+			case ConfigGroup.GOODS_COLOR_ORANGE:
                 return "ffa024";
-			case 3:
+			case ConfigGroup.GOODS_COLOR_PURPLE:
                 return "fd6eff";
-			case 6:
+			case ConfigGroup.GOODS_COLOR_GOLD:
 				return "ffff00";
             default:
                 return "ffffff";
@@ -3050,19 +3050,19 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		switch(currencyType)
 		{
 			case "coin":
-				cfgid = 299990;
+				cfgid = ConfigGroup.CURRENCY_GOODS_ID_COIN;
 				break;
 			case "gold":
-				cfgid = 299992;
+				cfgid = ConfigGroup.CURRENCY_GOODS_ID_GOLD;
 				break;
 			case "bind_gold":
-				cfgid = 299993;
+				cfgid = ConfigGroup.CURRENCY_GOODS_ID_BIND_GOLD;
 				break;
             case "pk_honor":
-                cfgid = 299987;
+                cfgid = ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR;
                 break;
             case "cross_fight_point":
-                cfgid = 299988;
+                cfgid = ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT;
                 break;
         }
 		return cfgid;
@@ -3522,7 +3522,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			if(pcfg != null)
 			{
 				// Off-career attack types are still counted for career-bound non-gem items.
-				if(isCanAdd(PropName) || (item.itemcfg.career != 0 && item.itemcfg.type != (int)ItemTypeEnum.GEM_ITEM))
+				if(isCanAdd(PropName) || (item.itemcfg.career != ConfigGroup.CAREER_UNLIMITED && item.itemcfg.type != (int)ItemTypeEnum.GEM_ITEM))
 				{
 					float value = prop.propertyValue;
 					//强化额外加成属性
@@ -3611,7 +3611,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 						Powercfg pcfg = ManagerTemplate<PlayerManager>.instance.GetPowerCfg(PropName, item.mitemcfg.career);
 						if(pcfg != null)
 						{
-							if(isCanAdd(PropName) || (item.itemcfg.career != 0 && item.itemcfg.type != (int)ItemTypeEnum.GEM_ITEM))
+							if(isCanAdd(PropName) || (item.itemcfg.career != ConfigGroup.CAREER_UNLIMITED && item.itemcfg.type != (int)ItemTypeEnum.GEM_ITEM))
 							{
 								totalPower += (int)(prop.value * pcfg.propertyvalue);
 							}
@@ -3636,7 +3636,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 						Powercfg pcfg = ManagerTemplate<PlayerManager>.instance.GetPowerCfg(PropName, item.mitemcfg.career);
 						if(pcfg != null)
 						{
-							if(isCanAdd(PropName) || (item.itemcfg.career != 0))
+							if(isCanAdd(PropName) || (item.itemcfg.career != ConfigGroup.CAREER_UNLIMITED))
 							{
 								totalPower += prop.propertyValue *pcfg.propertyvalue;
 							}
@@ -3683,7 +3683,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	}
 	public bool IsValidGoodsByCareer( Config.Goodscfg cfg, NetProtocol.PlayerAllInfo info )
 	{
-		return cfg.career == 0 || cfg.career == info.career;
+		return cfg.career == ConfigGroup.CAREER_UNLIMITED || cfg.career == info.career;
 	}
 
 	public bool IsValidGoodsBySex( int goodsID, NetProtocol.PlayerAllInfo info ){
@@ -3692,7 +3692,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	}
 	public bool IsValidGoodsBySex( Config.Goodscfg cfg, NetProtocol.PlayerAllInfo info )
 	{
-		return cfg.sex == 0 || cfg.sex == info.sex;
+		return cfg.sex == ConfigGroup.SEX_UNLIMITED || cfg.sex == info.sex;
 	}
 
 	#endregion

@@ -622,10 +622,10 @@ public class NewNormalTips : UIViewBase {
         {
             mSlotTotal = item.total;
         }
-        mSlot.UpdateSlot(item.itemcfg.id, null, false, mSlotTotal, -1, item.miteminfo != null ? item.miteminfo.bind == 1 : false);
+        mSlot.UpdateSlot(item.itemcfg.id, null, false, mSlotTotal, -1, item.miteminfo != null ? item.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_BIND : false);
 
         string mCarreText = "[ff0000]" + OTManager.instance.GetOT(item.requireJob.ToString()) + "[-]";
-        if (PlayerManager.me.career == item.itemcfg.career || item.itemcfg.career == 0) {
+        if (PlayerManager.me.career == item.itemcfg.career || item.itemcfg.career == ConfigGroup.CAREER_UNLIMITED) {
             mCarreText = "[6bcefe]" + OTManager.instance.GetOT(item.requireJob.ToString()) + "[-]";
         }
         // Writes into the shared config object, so "0" stays blank for every later use of this
@@ -868,7 +868,7 @@ public class NewNormalTips : UIViewBase {
             }
         }
 
-        if (item.itemcfg.subtype == 101)
+        if (item.itemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_EQUIP_WEAPON)
         {
             if (item.luck != 0)
             {

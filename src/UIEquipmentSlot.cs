@@ -5,6 +5,7 @@ using UnityEngine;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using NetProtocol;
+using Config;
 
 /// <summary>
 /// Item slot for the equipment manager. Auto-binds itself to the appropriate item and species.
@@ -262,7 +263,7 @@ public class UIEquipmentSlot : UIItemSlot
                 }
                 if (nBindSp != null)
                 {
-                    nBindSp.gameObject.SetActive(mEquipItem.miteminfo.bind == 1);
+                    nBindSp.gameObject.SetActive(mEquipItem.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_BIND);
                 }
                 if (slotname != null)
                 {
@@ -289,8 +290,8 @@ public class UIEquipmentSlot : UIItemSlot
                 // Colours 4 and 6 show the gold glow, 5 the green one, and anything else neither.
                 switch (this.mEquipItem.mitemcfg.color)
                 {
-                case 4:
-                case 6:
+                case ConfigGroup.GOODS_COLOR_ORANGE:
+                case ConfigGroup.GOODS_COLOR_GOLD:
                     if (nItemEffectGloden != null)
                     {
                         nItemEffectGloden.SetActive(true);
@@ -300,7 +301,7 @@ public class UIEquipmentSlot : UIItemSlot
                         nItemEffectGreen.SetActive(false);
                     }
                     break;
-                case 5:
+                case ConfigGroup.GOODS_COLOR_GREEN:
                     if (nItemEffectGloden != null)
                     {
                         nItemEffectGloden.SetActive(false);
