@@ -299,7 +299,7 @@ public class BaseEffectAction : ITickObject
             {
                 pos = targetAvatar.PlayerView.hitObj.transform.position;
                 Skillcfg data = GetSkillData();
-                if(data != null && data.attackPosition == 2)
+                if(data != null && data.attackPosition == ConfigGroup.SKILL_ATTACK_POSITION_BOTTOM)
                 {
                     pos = targetAvatar.PlayerView.body.transform.position;
                 }

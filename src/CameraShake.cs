@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using PrireLin.Managers;
 using NetProtocol;
+using Config;
 
 public class CameraShake : MonoBehaviour {
     /// <summary>
@@ -52,7 +53,7 @@ public class CameraShake : MonoBehaviour {
         {
             int target = useskill.skillcfg.target;
             // Targets 1 through 5 count as non-hurting. Any other value counts as hurting.
-            if (target >= 1 && target <= 5)
+            if (target >= ConfigGroup.SKILL_TARGET_FRIEND && target <= ConfigGroup.SKILL_TARGET_FRIEND_PET)
             { 
                 return false;
             }

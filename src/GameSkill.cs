@@ -70,31 +70,31 @@ public class GameSkill
             // Config codes 0-4 and 10-13 map to enum members. Any other code gives None.
             switch (skillcfg.target)
             {
-                case 0:
+                case Config.ConfigGroup.SKILL_TARGET_ALL:
                     mTarget = Target.ALL;
                     break;
-                case 1:
+                case Config.ConfigGroup.SKILL_TARGET_FRIEND:
                     mTarget = Target.FRIEND;
                     break;
-                case 2:
+                case Config.ConfigGroup.SKILL_TARGET_FRIEND_ME:
                     mTarget = Target.FRIENDME;
                     break;
-                case 3:
+                case Config.ConfigGroup.SKILL_TARGET_FRIEND_PLAYER:
                     mTarget = Target.FRIENDPLAYER;
                     break;
-                case 4:
+                case Config.ConfigGroup.SKILL_TARGET_FRIEND_MONSTER:
                     mTarget = Target.FRIENDMONSTER;
                     break;
-                case 10:
+                case Config.ConfigGroup.SKILL_TARGET_TILE:
                     mTarget = Target.TITLE;
                     break;
-                case 11:
+                case Config.ConfigGroup.SKILL_TARGET_ENEMY:
                     mTarget = Target.ENEMY;
                     break;
-                case 12:
+                case Config.ConfigGroup.SKILL_TARGET_ENEMY_PLAYER:
                     mTarget = Target.ENEMYPLAYER;
                     break;
-                case 13:
+                case Config.ConfigGroup.SKILL_TARGET_ENEMY_MONSTER:
                     mTarget = Target.ENEMYMONSTER;
                     break;
                 default:
@@ -112,13 +112,13 @@ public class GameSkill
             // Unknown codes keep the previous mtype, which is None by default.
             switch (skillcfg.type)
             {
-                case 0:
+                case Config.ConfigGroup.SKILL_TYPE_COMMON:
                     mtype = SkillType.COMMON;
                     break;
-                case 1:
+                case Config.ConfigGroup.SKILL_TYPE_ACTIVE:
                     mtype = SkillType.ACTIVE;
                     break;
-                case 2:
+                case Config.ConfigGroup.SKILL_TYPE_PASSIVE:
                     mtype = SkillType.PASSIVE;
                     break;
             }

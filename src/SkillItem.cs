@@ -430,12 +430,12 @@ public class SkillItem : MonoBehaviour
             string tempStr = "单体";
             if (fuwenCfg != null)
             {
-                if (fuwenCfg.range != 1)
+                if (fuwenCfg.range != ConfigGroup.SKILL_RANGE_SINGLE)
                 {
                     tempStr = "群体";
                 }
             }
-            else if (cachedGameSkill.skillcfg.range != 1)
+            else if (cachedGameSkill.skillcfg.range != ConfigGroup.SKILL_RANGE_SINGLE)
             {
                 tempStr = "群体";
             }

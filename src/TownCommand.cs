@@ -316,8 +316,8 @@ public class TownCommand : SimpleCommand
         }
 
         // check if need to seek target when using skill
-        if (skillInfo.skillcfg.target != 1 &&
-            skillInfo.skillcfg.target != 2 &&     // 自身加血技能
+        if (skillInfo.skillcfg.target != ConfigGroup.SKILL_TARGET_FRIEND &&
+            skillInfo.skillcfg.target != ConfigGroup.SKILL_TARGET_FRIEND_ME &&     // 自身加血技能
             !FightManager.EnableFightBack)   
         {
             GameObject selectedTarget = ManagerTemplate<FightManager>.instance.FindTarget(true);
@@ -389,7 +389,7 @@ public class TownCommand : SimpleCommand
         GameObject myPlayer = ManagerTemplate<PlayerManager>.instance.playerView;
         TargetSeeker targetSeeker = myPlayer.gameObject.GetComponent<TargetSeeker>();
 
-        if (useskill.skillcfg.target == 1 || useskill.skillcfg.target == 2)
+        if (useskill.skillcfg.target == ConfigGroup.SKILL_TARGET_FRIEND || useskill.skillcfg.target == ConfigGroup.SKILL_TARGET_FRIEND_ME)
         {
             // Self-target skills are sent straight away with the player as target and no seeker.
             ManagerTemplate<FightManager>.instance.useSkill(0L, PlayerManager.me.id, PlayerData.PlayerType.Player, useskill.skillcfg.id);
