@@ -117,11 +117,11 @@ public class DungeonTransPanel : UIViewBase
             if (ManagerTemplate<DungeonsManager>.instance.nMapBossExCount != null)
             {
                 // Positive count means alive, zero means killed, negative keeps the pending text.
-                if (ManagerTemplate<DungeonsManager>.instance.getBossExCount(3) > 0)
+                if (ManagerTemplate<DungeonsManager>.instance.getBossExCount(ConfigGroup.MON_TYPE_BOSS) > 0)
                 {
                     nTranBossSta.text = "[44fd6c]未击杀[-]";
                 }
-                else if (ManagerTemplate<DungeonsManager>.instance.getBossExCount(3) == 0)
+                else if (ManagerTemplate<DungeonsManager>.instance.getBossExCount(ConfigGroup.MON_TYPE_BOSS) == 0)
                 {
                     nTranBossSta.text = "[ffff00]已击杀[-]";
                 }

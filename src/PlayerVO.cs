@@ -366,7 +366,7 @@ public class PlayerVO : MonoBehaviour
             buffScale = monster.buffScale / 100*1f;
             monsterId = monster.monid;
             // Monster type 3 is treated as a boss.
-            if (monster.type == 3)
+            if (monster.type == Config.ConfigGroup.MON_TYPE_BOSS)
             {
                 isBoss = true;
             }

@@ -222,7 +222,7 @@ public class PlayerView : MonoBehaviour, IMapDepth
                 MonData monData = ManagerTemplate<MonsterManager>.instance.getMonsterByIndex(playerVO.ConfigID);
                 if (monData != null)
                 {
-                    if (monData.type == 3)//Boss怪头顶的空心血量条显示和隐藏事件
+                    if (monData.type == ConfigGroup.MON_TYPE_BOSS)//Boss怪头顶的空心血量条显示和隐藏事件
                     {
                         EventManager.instance.AddEventListener(EventManager.instance, "ANI_RES_LOAD_COMP", OnSelectBoss, false, false);
                     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 using PrireLin.Managers;
+using Config;
 
 /// <summary>
 /// Collapsible side panel. It shows a list of indexed text lines (time, monsters, boss, waves and
@@ -512,7 +513,7 @@ public class ScrollInfoView : UIViewBase
     /// <param name="iIndex"></param>
     public void UpdateBoss(int iIndex,string szTittle = null)
     {
-        int bossNum = ManagerTemplate<DungeonsManager>.instance.getBossExCount(3);
+        int bossNum = ManagerTemplate<DungeonsManager>.instance.getBossExCount(ConfigGroup.MON_TYPE_BOSS);
 
         // The comparison uses the raw count, but a negative count is stored as 0, so a negative
         // value redraws on every call.

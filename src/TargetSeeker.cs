@@ -328,7 +328,7 @@ public class TargetSeeker : MonoBehaviour {
 						for (int i = 0;i<mons.Count;i++) {
 							// Monsters of type 3 are never chosen, but mons[0] is the starting
 							// choice even when it is of type 3.
-							if( Mathf.Abs(mons[i].lv - lv) < Mathf.Abs(nearestLvMon.lv - lv) && mons[i].type!=3 ) {
+							if( Mathf.Abs(mons[i].lv - lv) < Mathf.Abs(nearestLvMon.lv - lv) && mons[i].type!=Config.ConfigGroup.MON_TYPE_BOSS ) {
 							   nearestLvMon = mons[i];    
                 };
            }

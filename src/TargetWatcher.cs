@@ -119,7 +119,7 @@ public class TargetWatcher : MonoBehaviour
     void setBossBar(PlayerVO targetData)
     { 
         Config.MonData cfg = ManagerTemplate<MonsterManager>.instance.getMonsterByIndex(targetData.ConfigID);
-        if (cfg != null && cfg.type == 3)
+        if (cfg != null && cfg.type == Config.ConfigGroup.MON_TYPE_BOSS)
         {
             infoView.setBossBar(targetData);
         }

@@ -219,7 +219,7 @@ public class UndergroundPalaceMonsterListPanel : Panel
             firstInit = false;
         }
         List<MonData> allMonsterList = ManagerTemplate<MonsterManager>.instance.GetMonstersBySceneId(MapSceneManager.curMapID);
-        allMonsterList.RemoveAll(item => item.type !=3);
+        allMonsterList.RemoveAll(item => item.type !=ConfigGroup.MON_TYPE_BOSS);
         for (int i = 0; i < allMonsterList.Count; i++)
         {
             MonsterListTimeItem item = null;
