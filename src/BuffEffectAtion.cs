@@ -68,7 +68,7 @@ public class BuffEffectAtion : ITickObject
         if (!PlayerManager.instance.IsHIddleAround || PlayerManager.instance.isMe(EffectAvatar.PlayerVO) || PetManager.instance.IsMyPet(EffectAvatar.PlayerVO))
         {
             // A show position of 0 means the buff has no visual.
-            if (buffCfg == null || buffCfg.buffShowPosition == 0)
+            if (buffCfg == null || buffCfg.buffShowPosition == ConfigGroup.BUFF_SHOW_POSITION_NONE)
             {
                 return;
             }
@@ -118,7 +118,7 @@ public class BuffEffectAtion : ITickObject
             {
                 // Head position keeps the body's depth and is lifted by 0.5 on the local Y axis,
                 // with the sprite scaled by 1.5.
-                case 1://在头部
+                case ConfigGroup.BUFF_SHOW_POSITION_HEAD://在头部
                     {
                         targetPostion = EffectAvatar.PlayerView.header.transform.position;
                         EffectOBJ.transform.position = new Vector3(targetPostion.x, targetPostion.y, EffectAvatar.PlayerView.body.transform.position.z);
@@ -127,12 +127,12 @@ public class BuffEffectAtion : ITickObject
                         break;
                     }
 
-                case 2://在中心
+                case ConfigGroup.BUFF_SHOW_POSITION_BODY://在中心
                     {
                         EffectOBJ.transform.position = EffectAvatar.PlayerView.body.transform.position;
                         break;
                     }
-                case 3:
+                case ConfigGroup.BUFF_SHOW_POSITION_BOTTOM:
                     {
                         EffectOBJ.transform.position = EffectAvatar.PlayerView.body.transform.position;
                         break;

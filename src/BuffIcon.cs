@@ -81,13 +81,13 @@ public class BuffUnit : MonoBehaviour
         // empty string.
         switch (mBuffcfg.validType)
         {
-            case 1:
+            case Config.ConfigGroup.BUFF_VALID_TYPE_TIME:
                 {
                     string formatTime = TimeManager.TimeFormat_Full(leftTime);
                     buffLeftCD = OTManager.instance.GetOT("BUFF_LEFT_TIME", formatTime);
                 }
                 break;
-            case 2:
+            case Config.ConfigGroup.BUFF_VALID_TYPE_COUNT:
                 buffLeftCD = OTManager.instance.GetOT("BUFF_LEFT_CHANCE", leftChance.ToString());
                 break;
         }
