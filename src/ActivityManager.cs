@@ -729,31 +729,31 @@ public class ActivityManager : ManagerTemplate<ActivityManager>
                     }
 
                 }
-                if (cfg.date[i] == 1)
+                if (cfg.date[i] == ConfigGroup.DAY_MONDAY)
                 {
                     DateStr = "[66ff00]周一 ";
                 }
-                else if (cfg.date[i] == 2)
+                else if (cfg.date[i] == ConfigGroup.DAY_TUESDAY)
                 {
                     DateStr = "[66ff00]周二 ";
                 }
-                else if (cfg.date[i] == 3)
+                else if (cfg.date[i] == ConfigGroup.DAY_WEDNESDAY)
                 {
                     DateStr = "[66ff00]周三 ";
                 }
-                else if (cfg.date[i] == 4)
+                else if (cfg.date[i] == ConfigGroup.DAY_THURSDAY)
                 {
                     DateStr = "[66ff00]周四 ";
                 }
-                else if (cfg.date[i] == 5)
+                else if (cfg.date[i] == ConfigGroup.DAY_FRIDAY)
                 {
                     DateStr = "[66ff00]周五 ";
                 }
-                else if (cfg.date[i] == 6)
+                else if (cfg.date[i] == ConfigGroup.DAY_SATURDAY)
                 {
                     DateStr = "[66ff00]周六 ";
                 }
-                else if (cfg.date[i] == 7)
+                else if (cfg.date[i] == ConfigGroup.DAY_SUNDAY)
                 {
                     DateStr = "[66ff00]周七 ";
                 }
@@ -841,31 +841,31 @@ public class ActivityManager : ManagerTemplate<ActivityManager>
                     }
                 }
 
-                if (cfg.date[todayIndex] == 1)
+                if (cfg.date[todayIndex] == ConfigGroup.DAY_MONDAY)
                 {
                     DateStr = "[66ff00]周一 ";
                 }
-                else if (cfg.date[todayIndex] == 2)
+                else if (cfg.date[todayIndex] == ConfigGroup.DAY_TUESDAY)
                 {
                     DateStr = "[66ff00]周二 ";
                 }
-                else if (cfg.date[todayIndex] == 3)
+                else if (cfg.date[todayIndex] == ConfigGroup.DAY_WEDNESDAY)
                 {
                     DateStr = "[66ff00]周三 ";
                 }
-                else if (cfg.date[todayIndex] == 4)
+                else if (cfg.date[todayIndex] == ConfigGroup.DAY_THURSDAY)
                 {
                     DateStr = "[66ff00]周四 ";
                 }
-                else if (cfg.date[todayIndex] == 5)
+                else if (cfg.date[todayIndex] == ConfigGroup.DAY_FRIDAY)
                 {
                     DateStr = "[66ff00]周五 ";
                 }
-                else if (cfg.date[todayIndex] == 6)
+                else if (cfg.date[todayIndex] == ConfigGroup.DAY_SATURDAY)
                 {
                     DateStr = "[66ff00]周六 ";
                 }
-                else if (cfg.date[todayIndex] == 7)
+                else if (cfg.date[todayIndex] == ConfigGroup.DAY_SUNDAY)
                 {
                     DateStr = "[66ff00]周七 ";
                 }

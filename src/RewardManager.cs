@@ -501,7 +501,7 @@ public class RewardManager : ManagerTemplate<RewardManager>
         int day = (int)System.DateTime.Now.DayOfWeek;
         if (day == 0)
         {
-            day = 7;
+            day = ConfigGroup.DAY_SUNDAY;
         }
         int isRed = 0;
         if (isHasQian(day) == false)

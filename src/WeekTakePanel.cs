@@ -265,7 +265,7 @@ public class WeekTakePanel : Panel
         int time = (int)DateTime.Now.DayOfWeek;
         if (time == 0)
         {
-            time = 7;
+            time = Config.ConfigGroup.DAY_SUNDAY;
         }
         // Shifts account creation into local time by adding the server-time difference to the
         // local clock. span is the account's age.
