@@ -123,7 +123,7 @@ public class ChatMediator : Mediator
     /// </summary>
     private void OnChatShowGoods(ChatShowGoods chatShowGoods)
     {
-        int channel = chatView != null && chatView.SelectChannel == 4 ? 4 : 0;
+        int channel = chatView != null && chatView.SelectChannel == ConfigGroup.CHAT_CHANNEL_PRIVATE ? ConfigGroup.CHAT_CHANNEL_PRIVATE : 0;
 
         // The panel is opened first because it is what assigns chatView. ShowGoodsToOther needs
         // that view to exist.
@@ -186,7 +186,7 @@ public class ChatMediator : Mediator
     {
         // Channels 0 and -1 are never sent as they are. Both are mapped to 1.
         chatInfo.channel = (byte)(chatView.SelectChannel != 0 &&
-                                  chatView.SelectChannel != -1 ? chatView.SelectChannel : 1);
+                                  chatView.SelectChannel != -1 ? chatView.SelectChannel : ConfigGroup.CHAT_CHANNEL_WORLD);
         chatInfo.is_horn = 0;
         chatInfo.chat_param = 0;
         chatInfo.content_type = 1;
@@ -260,7 +260,7 @@ public class ChatMediator : Mediator
         // The content type is 1 only for voice without auto-translate. Typed text and translated
         // voice use 2.
         sendChatMsg.contentType = soundData != null && !SettingManager.instance.soundData.IsAutoTranslate ? (byte)1 : (byte)2;
-        sendChatMsg.channel = (byte)(chatView.SelectChannel != 0 && chatView.SelectChannel != -1 ? chatView.SelectChannel : 1);
+        sendChatMsg.channel = (byte)(chatView.SelectChannel != 0 && chatView.SelectChannel != -1 ? chatView.SelectChannel : ConfigGroup.CHAT_CHANNEL_WORLD);
         sendChatMsg.isHorn = 1;
         SendNotification(ChatCommand.NAME, sendChatMsg, Notes.SEND_MSG_REQ);
     }
@@ -466,7 +466,7 @@ public class ChatMediator : Mediator
         SendChatMSG sendChatMsg = new SendChatMSG();
         sendChatMsg.msg = msg;
         sendChatMsg.channel = (byte)(chatView.SelectChannel != 0 && 
-                                     chatView.SelectChannel != -1  ? chatView.SelectChannel : 1);
+                                     chatView.SelectChannel != -1  ? chatView.SelectChannel : ConfigGroup.CHAT_CHANNEL_WORLD);
         sendChatMsg.isHorn = 0;
 
         if (soundData != null)
@@ -477,17 +477,17 @@ public class ChatMediator : Mediator
 
         // Channel 2 carries the guild id, channel 3 the team id, and channel 4 the private
         // target's id.
-        if (sendChatMsg.channel == 2)
+        if (sendChatMsg.channel == ConfigGroup.CHAT_CHANNEL_GUILD)
         {
             sendChatMsg.param = PlayerManager.me.guild_id;
         }
-        if(sendChatMsg.channel == 3)
+        if(sendChatMsg.channel == ConfigGroup.CHAT_CHANNEL_TEAM)
         {
             sendChatMsg.param = PlayerManager.me.team_id;
         }
-        if(sendChatMsg.channel == 4)
+        if(sendChatMsg.channel == ConfigGroup.CHAT_CHANNEL_PRIVATE)
         {
-            sendChatMsg.channel = 4;
+            sendChatMsg.channel = ConfigGroup.CHAT_CHANNEL_PRIVATE;
             sendChatMsg.param = chatView.privateChatPlayerID;
             // For a private message the private header, when msg starts with privateMSGHead, is
             // cut off the front.

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using PrireLin.Managers;
 using System;
 using System.Text.RegularExpressions;
+using Config;
 
 
 public class ChatView : Panel
@@ -231,7 +232,7 @@ public class ChatView : Panel
 	{
 		// In private chat the prefilled "@name:" prefix does not count as content, so Send only
 		// appears once something is typed after it.
-		int len = SelectChannel == 4 ? privateMSGHead.Length : 0;
+		int len = SelectChannel == ConfigGroup.CHAT_CHANNEL_PRIVATE ? privateMSGHead.Length : 0;
 		if(InputMsg.value.Length > len)
 		{
 			BtnSend.gameObject.SetActive(true);
@@ -334,7 +335,7 @@ public class ChatView : Panel
 
 		if(CheckFreq())return;
 
-		if(SelectChannel == 4)
+		if(SelectChannel == ConfigGroup.CHAT_CHANNEL_PRIVATE)
 		{
 			if(0 == privateChatPlayerID)
 			{
@@ -346,12 +347,12 @@ public class ChatView : Panel
 				return;
 			}
 		}
-		if(SelectChannel == 2 && PlayerManager.me.guild_id<=0)
+		if(SelectChannel == ConfigGroup.CHAT_CHANNEL_GUILD && PlayerManager.me.guild_id<=0)
 		{
 			TipsManager.ShowOTTip("no_guild");
 			return;
 		}
-		if(SelectChannel == 3 && PlayerManager.me.team_id<=0)
+		if(SelectChannel == ConfigGroup.CHAT_CHANNEL_TEAM && PlayerManager.me.team_id<=0)
 		{
 			TipsManager.ShowOTTip("no_team");
 			return;
@@ -386,7 +387,7 @@ public class ChatView : Panel
 	//更新消息输入框头  
 	private void UpdateMsgInputHeader()
 	{
-		if(SelectChannel == 4)
+		if(SelectChannel == ConfigGroup.CHAT_CHANNEL_PRIVATE)
 		{
 			InputMsg.value = privateMSGHead;
 			if(InputMsg.value != privateMSGHead)
@@ -414,7 +415,7 @@ public class ChatView : Panel
 
 		// Keeps the toggle of the selected channel on every frame, so an outside toggle change
 		// cannot leave no channel highlighted.
-		if(SelectChannel == 4 && !BtnPrivate.value)
+		if(SelectChannel == ConfigGroup.CHAT_CHANNEL_PRIVATE && !BtnPrivate.value)
 		{
 			BtnPrivate.value = true;
 		}
@@ -428,7 +429,7 @@ public class ChatView : Panel
 		// item.
 		if(InputMsg.isSelected && !selectStateChange)
 		{
-			if(SelectChannel == 4)
+			if(SelectChannel == ConfigGroup.CHAT_CHANNEL_PRIVATE)
 			{
 				if(InputMsg.value.Length < privateMSGHead.Length || privateMSGHead != InputMsg.value.Substring(0,privateMSGHead.Length))
 				{
@@ -441,7 +442,7 @@ public class ChatView : Panel
 				int index = InputMsg.value.IndexOf(showGoodsObj.goodName);
 				if(index == -1)
 				{
-					InputMsg.value = SelectChannel == 4 ? privateMSGHead : string.Empty;
+					InputMsg.value = SelectChannel == ConfigGroup.CHAT_CHANNEL_PRIVATE ? privateMSGHead : string.Empty;
 					showGoodsObj = null;
 				}
 			}
@@ -474,7 +475,7 @@ public class ChatView : Panel
 	//私聊
 	public void SendMsgToPlayer(long playerID, string playerName, int playerVIP, string message = "")
 	{
-		SelectChannel = 4;
+		SelectChannel = ConfigGroup.CHAT_CHANNEL_PRIVATE;
 		BtnPrivate.value = true;
 		privateChatPlayerID = playerID;
 		privateChatPlayerName = playerName;
@@ -547,7 +548,7 @@ public class ChatView : Panel
 		SelectChannel = channel;
 
 		//私聊更新头  
-		if(channel == 4)
+		if(channel == ConfigGroup.CHAT_CHANNEL_PRIVATE)
 		{
 			if(!string.IsNullOrEmpty(privateMSGHead) && 0 != privateChatPlayerID)
 			{
@@ -951,7 +952,7 @@ public class ChatView : Panel
 		msg.name = info.ChatID.ToString().PadLeft(2, '0');
 		ChatMessageItem msgView = _GetChatMsgItem(msg, info);
 		msgView.contentColor = GetMsgColor(info.ChatInfo.channel);
-		if(info.ChatInfo.channel == 6)
+		if(info.ChatInfo.channel == (int)emChannelType.CHANNEL_TYPE_SYSTEM)
 		{
 			msgView.headerColor = GetMsgColor(info.ChatInfo.channel);
 		}
@@ -968,7 +969,7 @@ public class ChatView : Panel
 		}
 		// System messages (channel 6, or no talking player) use the sys layout. The hidden layouts
 		// are also scaled to zero so they take no room in the table.
-		if(info.ChatInfo.channel == 6 || info.ChatInfo.talk_player_id == 0)
+		if(info.ChatInfo.channel == (int)emChannelType.CHANNEL_TYPE_SYSTEM || info.ChatInfo.talk_player_id == 0)
 		{
 			container.me.gameObject.SetActive(false);
 			container.other.gameObject.SetActive(false);
@@ -1015,19 +1016,19 @@ public class ChatView : Panel
 		{
 			return "[000000]";
 		}
-		else if(chatType == 1)
+		else if(chatType == ConfigGroup.CHAT_CHANNEL_WORLD)
 		{
 			return"[000000]";
 		}
-		else if(chatType == 2)
+		else if(chatType == ConfigGroup.CHAT_CHANNEL_GUILD)
 		{
 			return "[000000]";
 		}
-		else if(chatType == 3)
+		else if(chatType == ConfigGroup.CHAT_CHANNEL_TEAM)
 		{
 			return "[000000]";
 		}
-		else if(chatType == 4)
+		else if(chatType == ConfigGroup.CHAT_CHANNEL_PRIVATE)
 		{
 			return "[000000]";
 		}
