@@ -395,7 +395,7 @@ public class TipsMediator : Mediator
         switch (tipsType)
         {
 
-            case 1://poptip
+            case ConfigGroup.TIPS_TYPE_NORMAL://poptip
                 GameObject gameobject1;
                 // A stored entry can compare equal to null after its GameObject is destroyed, so
                 // it is fetched from the pool again.
@@ -416,7 +416,7 @@ public class TipsMediator : Mediator
                 tipsObjectDict[key] = gameobject1;
                 break;
 
-            case 2://traintip
+            case ConfigGroup.TIPS_TYPE_MAREEN://traintip
                 GameObject gameobject2;
                 if (!tipsObjectDict.ContainsKey(key) || tipsObjectDict[key] == null)
                 {
@@ -433,7 +433,7 @@ public class TipsMediator : Mediator
                 mareen.AddMsg(ExtendTipsText(text, resp, data.tipsFunc), data.tipsId == 3907, resp.player_list.Length <= 0 ? 0 : resp.player_list[0].id);
                 tipsObjectDict[key] = gameobject2;
                 break;
-            case 3://itemGettips
+            case ConfigGroup.TIPS_TYPE_GET_ITEM://itemGettips
                 GameObject itemTipObject;
                 if (!tipsObjectDict.ContainsKey(key) || tipsObjectDict[key] == null)
                 {
@@ -448,9 +448,9 @@ public class TipsMediator : Mediator
                 get.AddMsg(ExtendTipsText(text, resp, data.tipsFunc));
                 tipsObjectDict[key] = itemTipObject;
                 break;
-            case 4:
+            case ConfigGroup.TIPS_TYPE_TASK_PROCESS:
                 break;
-            case 5:
+            case ConfigGroup.TIPS_TYPE_SYSTEM_HINT:
                 SendNotification("TOWN_SHOW_ENDLESS_TIPS", ExtendTipsText(text, resp, data.tipsFunc));
                 break;
         }
