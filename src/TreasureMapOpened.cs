@@ -154,11 +154,11 @@ public class TreasureMapOpened : MonoBehaviour {
         if (treasure != null) {
             _mapCreator = ManagerTemplate<MapSceneManager>.instance.GetMapCreator();
             _txtMapDesc.text = treasure.text;
-            _txtMapDesc.gameObject.SetActive(treasure.tipsType == 2);
+            _txtMapDesc.gameObject.SetActive(treasure.tipsType == Config.ConfigGroup.TREASURE_TIPS_TYPE_TEXT);
             _goTxtDescTimer.SetActive(_txtMapDesc.gameObject.activeSelf);
-            _imgMap.gameObject.SetActive(treasure.tipsType == 2);
-            _smallMap.gameObject.SetActive(treasure.tipsType == 1);
-            if (treasure.tipsType == 1) {
+            _imgMap.gameObject.SetActive(treasure.tipsType == Config.ConfigGroup.TREASURE_TIPS_TYPE_TEXT);
+            _smallMap.gameObject.SetActive(treasure.tipsType == Config.ConfigGroup.TREASURE_TIPS_TYPE_IMAGE);
+            if (treasure.tipsType == Config.ConfigGroup.TREASURE_TIPS_TYPE_IMAGE) {
                 _curMapData = ManagerTemplate<MapSceneManager>.instance.getMapMaskInfo(treasure.scenePos.scene);
                 _sceneTemplate = ManagerTemplate<MapSceneManager>.instance.getMapInfo(treasure.scenePos.scene);
                 if (_sceneTemplate == null || _curMapData == null) {
