@@ -66,15 +66,15 @@ public class SevenDayLoginRewardItem : MonoBehaviour
             // other condition leaves the mask as the previous call set it.
             switch (_cfg.limit.condition)
             {
-                case 1:
+                case Config.ConfigGroup.LOGIN_SEVEN_CONDITION_LEVEL:
                     // Locked while the required value is above the current level, e.g. value 10 at
                     // level 9 stays locked, level 10 unlocks.
                     SetMaskActive(_cfg.limit.value > PlayerManager.me.lv, false);
                     break;
-                case 2:
+                case Config.ConfigGroup.LOGIN_SEVEN_CONDITION_LOGIN_DAY:
                     SetMaskActive(ManagerTemplate<ActivityManager>.instance.LoginSevenResp.id < _cfg.limit.value, false);
                     break;
-                case 3:
+                case Config.ConfigGroup.LOGIN_SEVEN_CONDITION_LEVEL_REINCARNATION:
                     SetMaskActive(PlayerManager.me.inner_lv < _cfg.limit.value, false);
                     break;
             }
