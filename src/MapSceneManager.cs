@@ -1671,7 +1671,7 @@ public class MapSceneManager : ManagerTemplate<MapSceneManager>,ITickObject
     {
         var mapInfo = getMapInfo(mapid);
         // A missing scene counts as not peaceful.
-        return mapInfo != null && mapInfo.pkType == 0;
+        return mapInfo != null && mapInfo.pkType == ConfigGroup.PK_TYPE_FORBID;
     }
 
     public bool CanShowBtnCall()
