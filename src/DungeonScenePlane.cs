@@ -121,7 +121,7 @@ public class DungeonScenePlane : Panel
 		}
 		OnQuitCancelBT();
 		// A pick-up type of 0 collects the ground items before the reward panel opens.
-		if (MapSceneManager.instance.CurPickUpType == 0)
+		if (MapSceneManager.instance.CurPickUpType == ConfigGroup.PICK_UP_TYPE_KEY)
 		{
 			MapItemManager.instance.PickItems();
 		}
@@ -461,7 +461,7 @@ public class DungeonScenePlane : Panel
 	{
         // With a pick-up type of 0, items are collected at once and auto attack stops. Otherwise
         // auto attack stops only when nothing is left for auto pick-up.
-        if (MapSceneManager.instance.CurPickUpType == 0)
+        if (MapSceneManager.instance.CurPickUpType == ConfigGroup.PICK_UP_TYPE_KEY)
         {
             MapItemManager.instance.PickItems();
             FightManager.CleanAutoATKState();

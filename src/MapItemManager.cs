@@ -972,7 +972,7 @@ public class MapItemManager : ManagerTemplate<MapItemManager>
             RemoveItem(item);
         }
         // Only pickup type 0 triggers the forced follow-up pickup after each sync.
-        if (MapSceneManager.instance.CurPickUpType == 0)      //自动拾取才延迟捡东西：遗物不捡
+        if (MapSceneManager.instance.CurPickUpType == Config.ConfigGroup.PICK_UP_TYPE_KEY)      //自动拾取才延迟捡东西：遗物不捡
         {
             DelayCallManager.Instance().AddDelay(msgArg =>
             {

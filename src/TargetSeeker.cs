@@ -367,7 +367,7 @@ public class TargetSeeker : MonoBehaviour {
 	{
 
 		// Pickup type 0 turns automatic pickup off.
-		if (MapSceneManager.instance.CurPickUpType == 0)
+		if (MapSceneManager.instance.CurPickUpType == Config.ConfigGroup.PICK_UP_TYPE_KEY)
 		{
 			return false;
 		}
