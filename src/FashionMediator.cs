@@ -101,7 +101,7 @@ public class FashionMediator : Mediator
                     FashionData tempData = ManagerTemplate<CrossServiceBattleManager>.instance.GetFashionDataById(id);
                     switch (tempData.type)
                     {
-                        case 1:
+                        case ConfigGroup.FASHION_TYPE_CLOTHES:
                             // Existing entries are updated in place, keeping the parser made when
                             // first seen; new ones are appended to both lists together.
                             int clothesIndex = clothesInfo.FindIndex((FashionInfo e) => { return e.id == resp.fashion_info[i].id; });
@@ -121,7 +121,7 @@ public class FashionMediator : Mediator
                                 ManagerTemplate<FashionManager>.instance.dressedClothesId = resp.fashion_info[i].id;
                             }
                             break;
-                        case 2:
+                        case ConfigGroup.FASHION_TYPE_WEAPON:
                             int weaponIndex = weaponInfo.FindIndex((FashionInfo e) => { return e.id == resp.fashion_info[i].id; });
                             if (weaponIndex == -1)
                             {
@@ -137,7 +137,7 @@ public class FashionMediator : Mediator
                                 ManagerTemplate<FashionManager>.instance.dressedWeaponId = resp.fashion_info[i].id;
                             }
                             break;
-                        case 3:
+                        case ConfigGroup.FASHION_TYPE_HAT:
                             int hatIndex = hatInfo.FindIndex((FashionInfo e) => { return e.id == resp.fashion_info[i].id; });
                             if (hatIndex == -1)
                             {
@@ -153,7 +153,7 @@ public class FashionMediator : Mediator
                                 ManagerTemplate<FashionManager>.instance.dressedHeadId = resp.fashion_info[i].id;
                             }
                             break;
-                        case 4:
+                        case ConfigGroup.FASHION_TYPE_SHOES:
                             int shoesIndex = shoesInfo.FindIndex((FashionInfo e) => { return e.id == resp.fashion_info[i].id; });
                             if (shoesIndex == -1)
                             {
