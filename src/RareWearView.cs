@@ -162,11 +162,11 @@ public class RareWearView : UIViewBase
                 {
                     // Type 1 is a chapter-stars condition; type 2 uses starNum as a dungeon id and
                     // names its scene.
-                    if (cfg.recastCondition[0].type == 1)
+                    if (cfg.recastCondition[0].type == ConfigGroup.RECAST_TYPE_MAIN_LINE_DUNGEON_STAR)
                     {
                         nMainLineStartstxt.text = "[ffc47e]第[-]" + "[fffc00]" + cfg.recastCondition[0].chater + "[-]" + "[ffc47e]章获得[-]" + "[fffc00]" + _resp.current_star + "/" + cfg.recastCondition[0].starNum + "[-]" + "[ffc47e]星可解锁[-]";
                     }
-                    else if (cfg.recastCondition[0].type == 2)
+                    else if (cfg.recastCondition[0].type == ConfigGroup.RECAST_TYPE_MAIN_LINE_DUNGEON)
                     {
                         Config.DungeonTemplate _temp = ManagerTemplate<DungeonsManager>.instance.GetDungeonData(cfg.recastCondition[0].starNum);
                         if (_temp != null)
