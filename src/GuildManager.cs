@@ -1688,7 +1688,7 @@ public class GuildManager : ManagerTemplate<GuildManager>
 				}
 			}
 		}
-		List<GuildTreeLevelCfg> cPosistions = GetGuildTreeLevelByTreeLv(guildTreeInfo.info.level, 3);
+		List<GuildTreeLevelCfg> cPosistions = GetGuildTreeLevelByTreeLv(guildTreeInfo.info.level, ConfigGroup.GUILD_TREE_COST_TYPE_GOODS);
 		int goodsCount = 0;
 		ListUtils.ForEach(ref cPosistions, item => goodsCount += ManagerTemplate<ItemManager>.instance.SpecifyItemCount(item.costId));
 

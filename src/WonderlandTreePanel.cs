@@ -230,7 +230,7 @@ public class WonderlandTreePanel : MonoBehaviour {
 			txtCultTimes.text = info.info.goods_surplus_times + "/" + maxNumCfg.goodsCaltureMaxTimes;
 			coinCultTimes.text = info.info.coin_surplus_times + "/" + maxNumCfg.coinCaltureMaxTimes;
 
-			cfgCoin = ManagerTemplate<GuildManager>.instance._GuildTreeTbl.data.Find (e => e.level == info.info.level && e.costType == 1);
+			cfgCoin = ManagerTemplate<GuildManager>.instance._GuildTreeTbl.data.Find (e => e.level == info.info.level && e.costType == ConfigGroup.GUILD_TREE_COST_TYPE_COIN);
 			if (cfgCoin != null)
 			{
 				string green = "[ff4848]";
@@ -246,7 +246,7 @@ public class WonderlandTreePanel : MonoBehaviour {
 					txtMoneyPay.text = cfgCoin.num.ToString();
 				}
 			}
-			cfgDiamond = ManagerTemplate<GuildManager>.instance._GuildTreeTbl.data.Find (e => e.level == info.info.level && e.costType == 2);
+			cfgDiamond = ManagerTemplate<GuildManager>.instance._GuildTreeTbl.data.Find (e => e.level == info.info.level && e.costType == ConfigGroup.GUILD_TREE_COST_TYPE_GOLD);
 			if (cfgDiamond != null)
 			{
 				string green = "[ff4848]";
@@ -262,7 +262,7 @@ public class WonderlandTreePanel : MonoBehaviour {
 			}
 
 			//更新道具培育列表
-			List<Config.GuildTreeLevelCfg> cfgs = ManagerTemplate<GuildManager>.instance.GetGuildTreeLevelByTreeLv(info.info.level, 3);
+			List<Config.GuildTreeLevelCfg> cfgs = ManagerTemplate<GuildManager>.instance.GetGuildTreeLevelByTreeLv(info.info.level, ConfigGroup.GUILD_TREE_COST_TYPE_GOODS);
 			if (cfgs != null) {
 				itemCreater.Create (cfgs);
 			}
