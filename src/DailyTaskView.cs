@@ -159,7 +159,7 @@ public class DailyTaskView : Panel
             // status is 4.
             return d.type == 2;
         });
-        icon.gameObject.SetActive(info != null && info.status != 4);
+        icon.gameObject.SetActive(info != null && info.status != TaskStatus.COMPLETE_WITHOUT_MINUS);
         int vipLevel = PlayerManager.me.vip;
         for (int i = 0; i < finishCost.Count; i++)
         {

@@ -54,11 +54,11 @@ public class OfferTaskActView : UIViewBase
             {//今天的任务已经完成了
                 if (resp != null && dailyOffer != null)
                     NpcManager.instance.GuildToNpc(dailyOffer.npc);
-            } else if (taskInfo.status == 4)
+            } else if (taskInfo.status == TaskStatus.COMPLETE_WITHOUT_MINUS)
             {//此任务完成，去领取
                 NpcManager.instance.GuildToNpc(dailyOffer.npc);
             } 
-            else if (taskInfo.status == 1)
+            else if (taskInfo.status == (int)TaskManager.TaskState.INPROGRESS)
             {//进入打怪，得先处理场景切换            
                 TaskManager.instance.ActiveTaskID = taskInfo.id;
                 // The first target's monster decides the task scene; if that monster is not found,

@@ -121,7 +121,7 @@ public class OfferTaskView :Panel{
     /// </summary>
     private void GetRewardHandle(int isDouble)
     {
-        if (taskInfo.status != 2)
+        if (taskInfo.status != (int)TaskManager.TaskState.REWARD)
         {
             return;
         }

@@ -173,7 +173,7 @@ public class StoneNpc : MonoBehaviour,IMapDepth {
 		if (mainTaskInfo != null
 			&& mainTaskInfo.target[0].type == 51
 			&& ManagerTemplate< TaskManager >.instance.GetTaskDetail(mainTaskInfo.tid).target[0].id == col.id
-			&& mainTaskInfo.status == 1)
+			&& mainTaskInfo.status == (int)TaskManager.TaskState.INPROGRESS)
 		{
 			ret = true;
 		}

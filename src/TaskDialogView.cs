@@ -83,13 +83,13 @@ public class TaskDialogView : Panel
         // closes the dialog.
         switch (info.status)
         {
-            case 0:
+            case (int)TaskManager.TaskState.UNDO:
                 OnAcceptClick();
                 break;
-            case 1:
+            case (int)TaskManager.TaskState.INPROGRESS:
                 OnContinueClick();
                 break;
-            case 2:
+            case (int)TaskManager.TaskState.REWARD:
                 OnAwardClick();
                 break;
             default:
@@ -145,7 +145,7 @@ public class TaskDialogView : Panel
     {
         // A finished quest shows the NPC it is handed in to; otherwise the giver, falling back to
         // the hand-in NPC when the giver is not found.
-        if (info.status == 2)
+        if (info.status == (int)TaskManager.TaskState.REWARD)
         {
             _curNpc = ManagerTemplate<NpcManager>.instance.getNpcData(taskCfg.deliveryTarget.npcId);
         }
@@ -225,11 +225,11 @@ public class TaskDialogView : Panel
     {
         switch (info.status)
         {
-            case 0:
-            case 1:
+            case (int)TaskManager.TaskState.UNDO:
+            case (int)TaskManager.TaskState.INPROGRESS:
                 txtTaskContent.text = taskCfg.desc;
                 break;
-            case 2:
+            case (int)TaskManager.TaskState.REWARD:
                 txtTaskContent.text = taskCfg.descDone;
                 break;
             default:

@@ -494,7 +494,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
     {
         FightManager.CleanAutoATKState();
         FightManager.instance.IsTaskFindPath = true;
-        if (taskInfo.status == 4)
+        if (taskInfo.status == TaskStatus.COMPLETE_WITHOUT_MINUS)
         {
             return;
         }
@@ -760,7 +760,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
         cachedDoingTaskType = taskDetail.type;
 
         TaskTarget taskTarget = taskDetail.target[0];
-        if (curTaskInfo.status == 0)
+        if (curTaskInfo.status == (int)TaskState.UNDO)
         {
             sceneID = taskDetail.accessTarget.sceneId;
             if (MapSceneManager.curMapID != sceneID)
@@ -777,7 +777,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
 
             CloseMyPlane();
         }
-        else if (curTaskInfo.status == 2)
+        else if (curTaskInfo.status == (int)TaskState.REWARD)
         {
             sceneID = taskDetail.deliveryTarget.sceneId;
             if (MapSceneManager.curMapID != sceneID)
@@ -828,7 +828,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                 CloseMyPlane();
             }
         }
-        else if (curTaskInfo.status == 1)
+        else if (curTaskInfo.status == (int)TaskState.INPROGRESS)
         {
             //做任务
             TaskTargetData taskTargetData = GetTaskTargetData(taskTarget);
@@ -991,9 +991,9 @@ public class TaskManager : ManagerTemplate<TaskManager>
         int targetType = taskDetail.target[0].type;
         switch (curTaskInfo.status)
         {
-            case 0:
+            case (int)TaskState.UNDO:
                 return true;
-            case 1:
+            case (int)TaskState.INPROGRESS:
                 switch (targetType)
                 {
                     case (int)TaskTargetType.Npc:
@@ -1005,7 +1005,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         DaltaVo.LogError("------------task target type -------task config id------------" + curTaskInfo.tid);
                         return false;
                 }
-            case 2:
+            case (int)TaskState.REWARD:
                 return true;
             default:
                 return false;
@@ -1028,13 +1028,13 @@ public class TaskManager : ManagerTemplate<TaskManager>
 
         switch (curTaskInfo.status)
         {
-            case 0:
+            case (int)TaskState.UNDO:
                 return taskDetail.accessTarget.sceneId;
-            case 1:
+            case (int)TaskState.INPROGRESS:
                 TaskTarget taskTarget = taskDetail.target[0];
                 TaskTargetData taskTargetData = GetTaskTargetData(taskTarget);
                 return taskTargetData.sceneId;
-            case 2:
+            case (int)TaskState.REWARD:
                 return taskDetail.deliveryTarget.sceneId;
             default:
                 return MapSceneManager.curMapID;
@@ -1072,15 +1072,15 @@ public class TaskManager : ManagerTemplate<TaskManager>
         NpcPosition retNpc = null;
         switch (curTaskInfo.status)
         {
-            case 0:
+            case (int)TaskState.UNDO:
                 retNpc = MapSceneManager.instance.getMapInfo(taskDetail.accessTarget.sceneId).npc.Find(e => e.npcDocId == taskDetail.accessTarget.npcId);
 
                 retPos = retNpc == null ? Vector2.zero : GetNpcAroundNearPoint(taskDetail.accessTarget.sceneId, retNpc);
                 break;
-            case 1:
+            case (int)TaskState.INPROGRESS:
                 retPos = GetContinueTaskPos(taskTarget, taskTargetData);
                 break;
-            case 2:
+            case (int)TaskState.REWARD:
                 retNpc = MapSceneManager.instance.getMapInfo(taskDetail.deliveryTarget.sceneId).npc.Find(e => e.npcDocId == taskDetail.deliveryTarget.npcId);
                 retPos = retNpc == null ? Vector2.zero : GetNpcAroundNearPoint(taskDetail.deliveryTarget.sceneId, retNpc);
                 break;
