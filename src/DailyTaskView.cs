@@ -157,7 +157,7 @@ public class DailyTaskView : Panel
             Taskcfg d = ManagerTemplate<TaskManager>.instance.GetTaskDetail(e.tid);
             // Finds the first task of config type 2; the icon is hidden if there is none or its
             // status is 4.
-            return d.type == 2;
+            return d.type == ConfigGroup.TASK_TYPE_DAY;
         });
         icon.gameObject.SetActive(info != null && info.status != TaskStatus.COMPLETE_WITHOUT_MINUS);
         int vipLevel = PlayerManager.me.vip;

@@ -1019,10 +1019,10 @@ public class EscortManager : ManagerTemplate<EscortManager>
             switch (singleEscortType)
             {
                 case TaskData.SingleEscortType.Daily://这里表示护送活动
-                    TaskShortcutInfo.Instance().OnUpdateSelectTaskType(6, true);
+                    TaskShortcutInfo.Instance().OnUpdateSelectTaskType(NetProtocol.TaskType.daily_escort_common, true);
                     break;
                 case TaskData.SingleEscortType.DailyInfo:
-                    TaskShortcutInfo.Instance().OnUpdateSelectTaskType(7, true);
+                    TaskShortcutInfo.Instance().OnUpdateSelectTaskType(NetProtocol.TaskType.daily_escort_info, true);
                     break;
             }
         }

@@ -45,7 +45,7 @@ public class TaskItemInfo : MonoBehaviour
 
         // Type 1 entries use the two-row layout: currencies in one row, goods and guild rewards in
         // a second row.
-        if (taskInfo.type == 1)
+        if (taskInfo.type == Config.ConfigGroup.TASK_TYPE_MAIN)
         {
             InitAwardList_main(taskCfg);
         }
@@ -165,7 +165,7 @@ public class TaskItemInfo : MonoBehaviour
         if (taskDesc) taskDesc.text = taskCfg.desc;
         // Start x of the reward row: 150, or 220 for type 1 configs.
         var pos = 150f;
-        if (taskCfg.type == 1)
+        if (taskCfg.type == Config.ConfigGroup.TASK_TYPE_MAIN)
             pos = 220;
         ManagerTemplate<UIManager>.instance.getCloneList(nTempTaskAwardItem, nTempTaskAwardItem.gameObject,
             new Vector3(pos, 0), 5, 1, mTaskAwardItemList);
@@ -229,7 +229,7 @@ public class TaskItemInfo : MonoBehaviour
         if (taskDesc) taskDesc.text = taskCfg.desc;
         var pos = 150f;
         // Always reached with type 1 from SetInfo, so the currency row starts at x = 160.
-        if (taskCfg.type == 1)
+        if (taskCfg.type == Config.ConfigGroup.TASK_TYPE_MAIN)
             pos = 160;
 
         var count_exp = 0;

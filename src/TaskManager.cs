@@ -1665,7 +1665,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         // non-guild id aborts this handler.
                         taskDataDict.Add(i.id, i);
                     }
-                    if (!hasOfferTask && i.type == 3) //daily offer task
+                    if (!hasOfferTask && i.type == (int)TaskType.TASK_TYPE_OFFER) //daily offer task
                     {
                         hasOfferTask = true;
                     }
@@ -1676,7 +1676,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             case Global.DataUpdate.Add:
                 foreach (NetProtocol.TaskInfo i in createRoleData.list)
                 {
-                    if (i.type == 1)
+                    if (i.type == (int)TaskType.MainLine)
                     {
                         isRhingTask = true;
                     }
@@ -1717,7 +1717,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         taskCfg = null;
                     }
 
-                    if (!hasOfferTask && i.type == 3) //daily offer task
+                    if (!hasOfferTask && i.type == (int)TaskType.TASK_TYPE_OFFER) //daily offer task
                     {
                         hasOfferTask = true;
                     }
@@ -1745,11 +1745,11 @@ public class TaskManager : ManagerTemplate<TaskManager>
             case Global.DataUpdate.Modify:
                 foreach (NetProtocol.TaskInfo i in createRoleData.list)
                 {
-                    if (i.type == 1)
+                    if (i.type == (int)TaskType.MainLine)
                     {
                         isRhingTask = true;
                     }
-                    if (i.type == 4)
+                    if (i.type == (int)TaskType.SubTask)
                     {
                         isActiveType = true;
                         if (TaskShortcutInfo.Instance())
@@ -1795,7 +1795,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                     }
 					focusPathGuide |= (i.target[0].type == 51);
 
-                    if (!hasOfferTask && i.type == 3) //daily offer task
+                    if (!hasOfferTask && i.type == (int)TaskType.TASK_TYPE_OFFER) //daily offer task
                     {
                         hasOfferTask = true;
                     }
@@ -1817,7 +1817,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                     { //本地数据有当前任务数据，删除
                         taskDataDict.Remove(i.id);
                     }
-                    if (!hasOfferTask && i.type == 3) //daily offer task
+                    if (!hasOfferTask && i.type == (int)TaskType.TASK_TYPE_OFFER) //daily offer task
                     {
                         hasOfferTask = true;
                     }
@@ -1990,7 +1990,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
     /// <returns></returns>
     public NetProtocol.TaskInfo getOfferTask()
     {
-        List<NetProtocol.TaskInfo> taskInfos = FindTaskFromType(3);
+        List<NetProtocol.TaskInfo> taskInfos = FindTaskFromType((int)TaskType.TASK_TYPE_OFFER);
 
         if (taskInfos != null && taskInfos.Count > 0)
         {

@@ -191,7 +191,7 @@ public class TaskMediator : Mediator
         }
         // Type 3 tasks always open the offer task panel; other tasks use their first target's
         // type.
-        if (taskInfo.type == 3)
+        if (taskInfo.type == Config.ConfigGroup.TASK_TYPE_OFFER)
         {
             ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Task/OfferTask", true, string.Empty, 0, null, 100, false);
         }else{
