@@ -171,7 +171,7 @@ public class StoneNpc : MonoBehaviour,IMapDepth {
 		// True only when the main task's first target has type 51, its detail target id matches
 		// this stone's config id, and its status is 1.
 		if (mainTaskInfo != null
-			&& mainTaskInfo.target[0].type == 51
+			&& mainTaskInfo.target[0].type == (int)TaskTargetType.CollectPoint
 			&& ManagerTemplate< TaskManager >.instance.GetTaskDetail(mainTaskInfo.tid).target[0].id == col.id
 			&& mainTaskInfo.status == (int)TaskManager.TaskState.INPROGRESS)
 		{

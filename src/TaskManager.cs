@@ -1724,7 +1724,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                     
 					// Target type 51 marks tasks that affect map flags; any such entry triggers a
 					// flag refresh once the list is processed.
-					focusPathGuide |= (i.target[0].type == 51);
+					focusPathGuide |= (i.target[0].type == (int)TaskTargetType.CollectPoint);
                 }
 
                 // For a type-1 addition the first listed task becomes active only if its config
@@ -1793,7 +1793,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         taskDataDict[i.id] = i;
                         canDoTask = false;
                     }
-					focusPathGuide |= (i.target[0].type == 51);
+					focusPathGuide |= (i.target[0].type == (int)TaskTargetType.CollectPoint);
 
                     if (!hasOfferTask && i.type == (int)TaskType.TASK_TYPE_OFFER) //daily offer task
                     {

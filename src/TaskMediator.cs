@@ -199,7 +199,7 @@ public class TaskMediator : Mediator
             Config.TaskTarget taskTarget = task.target[0];
             // A type 2 first target with status 1 opens the talk panel; everything else opens the
             // task dialog.
-            if (taskTarget.type == 2 && taskInfo.status == (int)TaskManager.TaskState.INPROGRESS)
+            if (taskTarget.type == (int)TaskTargetType.Npc && taskInfo.status == (int)TaskManager.TaskState.INPROGRESS)
             {
                 ManagerTemplate<TaskManager>.instance.ActiveTaskID = taskInfo.id;
                 ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Task/TaskTalkPanel", true, string.Empty, 0, null, 100, false);
