@@ -302,7 +302,7 @@ public class EscortManager : ManagerTemplate<EscortManager>
             }
             // For an information escort with no cargo yet, the first NPC of the first configured
             // route counts as the current step.
-            if (escortType == 3)
+            if (escortType == TaskData.SingleEscortType.DailyInfo)
             {
                 if (hasDailyEscortInfo)
                 {
@@ -663,9 +663,9 @@ public class EscortManager : ManagerTemplate<EscortManager>
             switch (escortResp.type)
             {
                 // Type 1 currently triggers nothing on refresh.
-                case 1://表示逆天改命
+                case (int)DailyEscortType.common://表示逆天改命
                     break;
-                case 2://表示情报传递
+                case (int)DailyEscortType.information://表示情报传递
                     if (PlayerManager.PlayerView!=null)
                     {
                         PlayerHeader header = PlayerManager.PlayerView.AvatarHeader as PlayerHeader;
@@ -737,7 +737,7 @@ public class EscortManager : ManagerTemplate<EscortManager>
                 NetProtocol.DailyEscortInfo lastInfomation = null;
                 foreach (var flqTmp in escortInfo.daily_escorts)
                 {
-                    if (flqTmp.type == 2)
+                    if (flqTmp.type == (int)DailyEscortType.information)
                     {
                         infomationEscort = flqTmp;
                         opendDailyEscort_info = flqTmp;
@@ -787,7 +787,7 @@ public class EscortManager : ManagerTemplate<EscortManager>
                 CfgDailyEscort cfgData = getCurDailyEscortData(info.type);
                 if (cfgData != null)
                 {
-                    if (info.type == 1)
+                    if (info.type == (int)DailyEscortType.common)
                     {
                         // An escort counts as available only when attempts remain and the server
                         // has assigned an id; an id of 0 means none is open.
@@ -806,7 +806,7 @@ public class EscortManager : ManagerTemplate<EscortManager>
                         EventManager.instance.DispatchEvent(EventManager.instance, "REFRESH_ESCORT_COMMON");
                         EventManager.instance.DispatchEvent(EventManager.instance, "SET_MAIN_PANEL_ACTIVITY_FUNCTION_UNIT");
                     }
-                    else if (info.type == 2)
+                    else if (info.type == (int)DailyEscortType.information)
                     {
                         hasDailyEscortInfo = cfgData != null && info.times < (cfgData.times + ManagerTemplate<EscortManager>.instance.GetVipExtraTimes(cfgData.type)) && info.id != 0;
                         CfgSingleEscort cfgSingleEscort = ManagerTemplate<TaskManager>.instance.GetSingleEscortCfg(info.escort_id);

@@ -444,9 +444,9 @@ public class NpcManager : ManagerTemplate<NpcManager>
 
             //每日活動——植樹
             // The daily cart (single escort type 2), else the letter (type 3), whose path this NPC is on.
-            int escortType = ManagerTemplate<EscortManager>.instance.IsCurDailyEscortingNpc((int)pv.ConfigID, 2) != -1 ? 2 : 3;
+            int escortType = ManagerTemplate<EscortManager>.instance.IsCurDailyEscortingNpc((int)pv.ConfigID, TaskData.SingleEscortType.Daily) != -1 ? TaskData.SingleEscortType.Daily : TaskData.SingleEscortType.DailyInfo;
             int planteridNPC = ManagerTemplate<EscortManager>.instance.IsCurDailyEscortingNpc((int)pv.ConfigID, escortType);
-            DailyEscortInfo daily = escortType == 2 ? ManagerTemplate<EscortManager>.instance.OpendDailyEscort_common : ManagerTemplate<EscortManager>.instance.OpendDailyEscort_info;
+            DailyEscortInfo daily = escortType == TaskData.SingleEscortType.Daily ? ManagerTemplate<EscortManager>.instance.OpendDailyEscort_common : ManagerTemplate<EscortManager>.instance.OpendDailyEscort_info;
 
             // The tree-planting escort goes before function 1099; the last tree opens the reward
             // panel, a letter not yet taken is taken at its first NPC and any other tree sends a

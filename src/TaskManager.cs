@@ -234,7 +234,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
 		// Keeps the first cost per colour among type-2 escort rows; later duplicates are ignored.
 		for(int i = 0;i<singleEscortTbl.data.Count;i++)
 		{
-			if(!colorCostDict.ContainsKey(singleEscortTbl.data[i].color)&&singleEscortTbl.data[i].type == 2)
+			if(!colorCostDict.ContainsKey(singleEscortTbl.data[i].color)&&singleEscortTbl.data[i].type == TaskData.SingleEscortType.Daily)
 			{
 				colorCostDict.Add(singleEscortTbl.data[i].color,singleEscortTbl.data[i].cost);
 			}
