@@ -96,7 +96,7 @@ public class PlayerInputManager :ManagerTemplate<PlayerInputManager>, ITickObjec
 
 		if(skId!=0)
 		{
-         	PureMVC.Patterns.Facade.Instance.SendNotification(TownCommand.NAME,new List<int>(){skId, 1},"USE_SKILL_BY_INDEX"); 
+         	PureMVC.Patterns.Facade.Instance.SendNotification(TownCommand.NAME,new List<int>(){skId, FightManager.USESKILLTYPE_MANUAL},"USE_SKILL_BY_INDEX"); 
 		}
 		else
 		{

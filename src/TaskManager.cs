@@ -593,7 +593,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             case (int)TaskTargetType.Dropitem:
 				// Monster-type targets send skill index 0 with value 2 to the town command, the
 				// same call used when the player already stands in the monster area.
-				Facade.Instance.SendNotification (TownCommand.NAME,new List<int>{0,2},"USE_SKILL_BY_INDEX");
+				Facade.Instance.SendNotification (TownCommand.NAME,new List<int>{(int)SkillOperationType.UseSkillByIndex,FightManager.USESKILLTYPE_TASK},"USE_SKILL_BY_INDEX");
                 break;
             case (int)TaskTargetType.OpenChest:
                 var target = detail.target[0];
@@ -911,7 +911,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         Rect monsterRect = MapSceneManager.instance.getCurMapMonsterRect(taskTarget.id, false);
                         if (monsterRect.Contains(PlayerManager.PlayerVO.curGridPos))
 						{
-							Facade.Instance.SendNotification (TownCommand.NAME,new List<int>{0,2},"USE_SKILL_BY_INDEX");
+							Facade.Instance.SendNotification (TownCommand.NAME,new List<int>{(int)SkillOperationType.UseSkillByIndex,FightManager.USESKILLTYPE_TASK},"USE_SKILL_BY_INDEX");
                         }
                         else
                         {

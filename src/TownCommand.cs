@@ -324,7 +324,7 @@ public class TownCommand : SimpleCommand
 
             // A missing target blocks only use type 1. Tip 3387 shows when an avatar is selected
             // and 3386 when none is.
-            if (selectedTarget == null && skillInfo.useSkillType==1)
+            if (selectedTarget == null && skillInfo.useSkillType==FightManager.USESKILLTYPE_MANUAL)
             {
                 if(ManagerTemplate<FightManager>.instance.selectedAvatar!=null)
                 {

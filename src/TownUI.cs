@@ -1040,7 +1040,7 @@ public class TownUI : MonoBehaviour
         }
         ManagerTemplate<FightManager>.instance.SetSelectedAvatar(player.GetComponent<PlayerVO>());
         // Uses the skill at index 3 on the chosen counter-attack target.
-        PureMVC.Patterns.Facade.Instance.SendNotification(TownCommand.NAME, new List<int> { (int)SkillOperationType.UseSkillByIndex, 3 }, "USE_SKILL_BY_INDEX");
+        PureMVC.Patterns.Facade.Instance.SendNotification(TownCommand.NAME, new List<int> { (int)SkillOperationType.UseSkillByIndex, FightManager.USESKILLTYPE_FIGHTBACK }, "USE_SKILL_BY_INDEX");
         StartCoroutine(ReAttackCD());
     }
 
