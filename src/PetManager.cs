@@ -86,7 +86,7 @@ public class PetManager : ManagerTemplate<PetManager>
             //返回使用技能结果
             NetProtocol.UseSkillResp skillInfo = args[1] as NetProtocol.UseSkillResp;
 
-            if (skillInfo.skill_id != 160001)
+            if (skillInfo.skill_id != MyPetManager.PETSKILLID)
                 return;
 
             // Only the hero's own pet reacts to the skill result; other pets are ignored.

@@ -87,13 +87,13 @@ public class PetTargetSeeker : MonoBehaviour
         {
             return;
         }
-        skillDistance = ManagerTemplate<SkillManager>.instance.GetSkillCfg(160001, 1).distance;
+        skillDistance = ManagerTemplate<SkillManager>.instance.GetSkillCfg(MyPetManager.PETSKILLID, 1).distance;
         playerDistance = Vector2.Distance(playerData.curGridPos, selectedTargetVO.curGridPos);
         // Grid distance is a straight-line distance. With a skill range of 3, any distance below 4
         // counts as in range.
         if (playerDistance < skillDistance + 1) // 宠物可以攻击到目标了
         {
-            if (ManagerTemplate<FightManager>.instance.IsSkillInCD(160001) == true)
+            if (ManagerTemplate<FightManager>.instance.IsSkillInCD(MyPetManager.PETSKILLID) == true)
             {
                 return;
             }
@@ -101,7 +101,7 @@ public class PetTargetSeeker : MonoBehaviour
             {
                 return;
             }
-            manager.useSkill(playerData.playerID, selectedTargetVO.playerID, selectedTargetVO.type, 160001);
+            manager.useSkill(playerData.playerID, selectedTargetVO.playerID, selectedTargetVO.type, MyPetManager.PETSKILLID);
         }
         else
         {
