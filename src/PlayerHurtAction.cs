@@ -189,7 +189,7 @@ public class PlayerHurtAction : DelayTickOBJ
                 }
             }
             // hurted_type 2 marks a crit in this code; the hero's crits shake the camera.
-            if (effectData.attack_id == PlayerManager.me.id && effectData.hurted_type == 2)
+            if (effectData.attack_id == PlayerManager.me.id && effectData.hurted_type == ConstValue.CRIT_DAMAGE)
             {
                 CameraShake.CheckShake(effectData);
             }
@@ -233,7 +233,7 @@ public class PlayerHurtAction : DelayTickOBJ
     {
         // Only the hero's crits play the career crit sound; it returns true so the caller can
         // avoid a second sound.
-        if (PlayerManager.instance.isMe(effectData.attack_id, (PlayerData.PlayerType)effectData.attack_type) && effectData.hurted_type == 2)
+        if (PlayerManager.instance.isMe(effectData.attack_id, (PlayerData.PlayerType)effectData.attack_type) && effectData.hurted_type == ConstValue.CRIT_DAMAGE)
         {
             playSound(PlayerManager.heroVO.career);
             return true;
@@ -279,7 +279,7 @@ public class PlayerHurtAction : DelayTickOBJ
         else
         {
             NumberPop.SetNumber(effectData.hurt_value.ToString(), NumberPopView.ColorType.red);
-            if (effectData.hurted_type == 2)
+            if (effectData.hurted_type == ConstValue.CRIT_DAMAGE)
             {
                 NumberPop.gameObject.transform.localScale = Vector3.one * 0.1f;
                 NumberPop.SetType("10", "JS_0");
@@ -288,7 +288,7 @@ public class PlayerHurtAction : DelayTickOBJ
             {
                 NumberPop.gameObject.transform.localScale = Vector3.one * 0.3f;
             }
-            if (effectData.hurted_type == 2)
+            if (effectData.hurted_type == ConstValue.CRIT_DAMAGE)
             {
                 NumberPop.SetEffectType(NumberPopView.EffectType.critHurt, direction);
             }
