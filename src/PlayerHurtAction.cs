@@ -115,7 +115,7 @@ public class PlayerFightStausConvert : ITickObject
     {
         if (PlayerManager.instance.player.f_status != 0 && PlayerManager.instance.player.f_status < TimeManager.instance.CurServerTimeSec())
         {
-            PlayerManager.instance.hurtedStatus = 0;
+            PlayerManager.instance.hurtedStatus = ConstValue.PLAYER_HURTED_STATUS_NONE;
         }
     }
 }
@@ -163,13 +163,13 @@ public class PlayerHurtAction : DelayTickOBJ
             {
                 PlayerManager.instance.isHurtByPlayer = true;//do not remove
                 // hurtedStatus moves from 0 to 1 on the first player hit and to 2 on later hits.
-                if (PlayerManager.instance.hurtedStatus == 0)
+                if (PlayerManager.instance.hurtedStatus == ConstValue.PLAYER_HURTED_STATUS_NONE)
                 {
-                    PlayerManager.instance.hurtedStatus = 1;
+                    PlayerManager.instance.hurtedStatus = ConstValue.PLAYER_HURTED_STATUS_FIRST;
                 }
                 else
                 {
-                    PlayerManager.instance.hurtedStatus = 2;
+                    PlayerManager.instance.hurtedStatus = ConstValue.PLAYER_HURTED_STATUS_OTHER;
                 }
             }
             targetPlayer = targetAvatarData.AvatarView;

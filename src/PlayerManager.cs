@@ -47,7 +47,7 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
     public bool isFirstHurted
     {
         //0表示还没检查，1表示受到初伤，2表示已提示过初伤
-        get { return hurtedStatus == 1; }
+        get { return hurtedStatus == ConstValue.PLAYER_HURTED_STATUS_FIRST; }
     }
 
     public NetProtocol.PlayerAllInfo player
