@@ -26,7 +26,7 @@ public class MountActRewardItem : MonoBehaviour {
 	{
 		// Claim is only sent while p_state is 1; the button is disabled first so a second click
 		// cannot send a duplicate request before the refresh arrives.
-		if(_cfginfo != null && _respinfo.p_state == 1)
+		if(_cfginfo != null && _respinfo.p_state == (int)ProgressState.PS_ACHIEVED)
 		{
 			nGetRewardBt.isEnabled = false;
 			ManagerTemplate<MountManager>.instance.GetRewardReq_MountAct((short)_cfginfo.id);
