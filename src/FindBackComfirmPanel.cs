@@ -110,7 +110,7 @@ public class FindBackComfirmPanel : MonoBehaviour
             List<Config.CfgFindBack> findBackCfg = NewActivityManager.instance.nFindBackTbl.data;
             foreach (Config.CfgFindBack cfg in findBackCfg)
             {
-                if (cfg.module == 0)
+                if (cfg.module == Config.ConfigGroup.FIND_BACK_MODULE_OFF_LINE)
                 {}
                 else if (isVipEnough(curType))
                 {

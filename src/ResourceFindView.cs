@@ -90,7 +90,7 @@ public class ResourceFindView : UIViewBase, IViewDataUpdate
         foreach (Config.CfgFindBack cfg in findBackCfg)
         {
             // Module 0 gets no row; the dialog also skips module 0 in all-module requests.
-            if (cfg.module == 0)
+            if (cfg.module == Config.ConfigGroup.FIND_BACK_MODULE_OFF_LINE)
             {
                 continue;
             }
