@@ -291,7 +291,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	public InvGameItem myGoldGift{
 		get{
 			return BackpackList.Find(e => e.itemcfg.subtype == 402 && 
-			                         e.itemcfg.useCond.Find(ee=>ee.key == 8) != null);
+			                         e.itemcfg.useCond.Find(ee=>ee.key == ConfigGroup.GOODS_VALID_CONDS_KEY_GOLD) != null);
 		}
 	}
 

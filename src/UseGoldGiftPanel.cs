@@ -32,7 +32,7 @@ public class UseGoldGiftPanel : Panel
 		{
 			// Uses the use condition with key 8 as the price; config is null and the next line
 			// throws if the item has no such condition.
-			GoodsUseCond config = this.cachedGiftItem.mitemcfg.useCond.Find((GoodsUseCond e) => e.key == 8);
+			GoodsUseCond config = this.cachedGiftItem.mitemcfg.useCond.Find((GoodsUseCond e) => e.key == ConfigGroup.GOODS_VALID_CONDS_KEY_GOLD);
 			this.context.text = ColorConst.colorStringA + OTManager.Get("GoldGiftPanelContextTips", new string[]
 			{
 				ColorConst.colorStringC + config.value * count + "钻石[-]"

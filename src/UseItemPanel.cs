@@ -106,7 +106,7 @@ public class UseItemPanel : Panel
 	{
 		// Subtype 402 gifts that carry a diamond-cost condition go to the role panel instead of
 		// being used here.
-		if (this.mlastItem != null && this.mlastItem.mitemcfg.subtype == 402 && this.mlastItem.mitemcfg.useCond.Find((GoodsUseCond ee) => ee.key == 8) != null)
+		if (this.mlastItem != null && this.mlastItem.mitemcfg.subtype == 402 && this.mlastItem.mitemcfg.useCond.Find((GoodsUseCond ee) => ee.key == ConfigGroup.GOODS_VALID_CONDS_KEY_GOLD) != null)
 		{
 			ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/BackPack/RoleComPanel", true, "4", 0, null, 100, false);
 			ManagerTemplate<UIManager>.instance.CloseUIPanel("UI/Prefab/Backpack/UseItemPanel", true);
