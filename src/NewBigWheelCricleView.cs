@@ -103,10 +103,10 @@ public class NewBigWheelCricleView : MonoBehaviour
 			{
 				return;
 			}
-			if (ManagerTemplate<RewardManager>.instance.wheelLuckyInfo.currenct_type == 3) {
+			if (ManagerTemplate<RewardManager>.instance.wheelLuckyInfo.currenct_type == ConfigGroup.WHEEL_LUCKY_COST_CONFIG_TIME) {
 				TipsManager.ShowTip(505);
-			}else if(ManagerTemplate<RewardManager>.instance.wheelLuckyInfo.currenct_type == 4 || 
-				ManagerTemplate<RewardManager>.instance.wheelLuckyInfo.currenct_type == 5){
+			}else if(ManagerTemplate<RewardManager>.instance.wheelLuckyInfo.currenct_type == ConfigGroup.WHEEL_LUCKY_COST_CONFIG_GOLD || 
+				ManagerTemplate<RewardManager>.instance.wheelLuckyInfo.currenct_type == ConfigGroup.WHEEL_LUCKY_COST_CONFIG_BIND_GOLD){
 				TipsManager.ShowTip(232);
 			} else {
 				TipsManager.ShowTip(411);

@@ -138,13 +138,13 @@ public class NewBigWheelPanel : UIViewBase {
 	
 	void UpdateHasCurrency(GetWheelInfoResp info) {
 		switch (info.currenct_type) {
-		case 4:
+		case ConfigGroup.WHEEL_LUCKY_COST_CONFIG_GOLD:
 			currencyIcon1.spriteName = "299993";
 			currencyIcon2.spriteName = "299992";
 			nCurrentMetial.text = PlayerManager.me.bind_gold.ToString();
 			nCurrentScore.text = PlayerManager.me.gold.ToString();
 			break;
-		case 5:
+		case ConfigGroup.WHEEL_LUCKY_COST_CONFIG_BIND_GOLD:
 			currencyIcon1.spriteName = "299993";
 			currencyIcon2.spriteName = "299992";
 			nCurrentMetial.text = PlayerManager.me.bind_gold.ToString();
@@ -174,7 +174,7 @@ public class NewBigWheelPanel : UIViewBase {
 		//转盘当前花费添加
 		
 		// special: free
-		if (info.currenct_type == 3) {
+		if (info.currenct_type == ConfigGroup.WHEEL_LUCKY_COST_CONFIG_TIME) {
 			_UpdateFreeInfo(info);
 		} else {
 			_UpdateNotFreeInfo(info);
@@ -188,16 +188,16 @@ public class NewBigWheelPanel : UIViewBase {
 		unfreePotion.gameObject.SetActive(true);
 		
 		switch (info.currenct_type) {
-		case 1:
+		case ConfigGroup.WHEEL_LUCKY_COST_CONFIG_TOKEN:
 			nCostSp.spriteName = "341001";//金币
 			break;
-		case 2:
+		case ConfigGroup.WHEEL_LUCKY_COST_CONFIG_INTEGRAL:
 			nCostSp.spriteName = "299995";//幸运币
 			break;
-		case 5:
+		case ConfigGroup.WHEEL_LUCKY_COST_CONFIG_BIND_GOLD:
 			nCostSp.spriteName = "299993";	//绑定元宝
 			break;
-		case 4:
+		case ConfigGroup.WHEEL_LUCKY_COST_CONFIG_GOLD:
 			nCostSp.spriteName = "299992";//元宝
 			break;
 		};
@@ -249,7 +249,7 @@ public class NewBigWheelPanel : UIViewBase {
 	
 	void _UpdateFreeWheelStatus()
 	{
-		if (ManagerTemplate<RewardManager>.instance.wheelLuckyInfo.currenct_type == 3) {
+		if (ManagerTemplate<RewardManager>.instance.wheelLuckyInfo.currenct_type == ConfigGroup.WHEEL_LUCKY_COST_CONFIG_TIME) {
 			// Seconds until the free turn; anything past it shows as zero.
 			long leftTime = ManagerTemplate<RewardManager>.instance.wheelLuckyInfo.currenct_cost - ManagerTemplate<TimeManager>.instance.CurServerTimeSec();
 			if (leftTime > 0) {
