@@ -108,7 +108,7 @@ public class PKModeManager : ManagerTemplate<PKModeManager>
                 });
             }), null, 15, true, false, true);
         }
-        else if (this.CurrentMode == 1 && SettingManager.instance.uisettingData.ChangeToFightModeShowingId == TipsManager.GuideChangeFightModeTipsIdTwo)
+        else if (this.CurrentMode == (int)PKMode.PEACE && SettingManager.instance.uisettingData.ChangeToFightModeShowingId == TipsManager.GuideChangeFightModeTipsIdTwo)
         {
             SettingManager.instance.uisettingData.ChangeToFightModeShowingId = 0;
             EventManager.instance.DispatchEvent(SettingManager.instance, "GUIDE_HINT_EVENT", new object[]

@@ -41,20 +41,20 @@ public class PKModeView : MonoBehaviour
             mcurmode = mode;
             switch (mcurmode)
             {
-                case 1:
+                case (int)PKModeManager.PKMode.PEACE:
                     PKModeIcon.spriteName = "ZJ_hp";
                     TipsManager.ShowTip(109);
                     break;
-                case 2:
+                case (int)PKModeManager.PKMode.GUILD:
                     PKModeIcon.spriteName = "ZJ_gh";
                     TipsManager.ShowTip(111);
                     break;
 
-                case 3:
+                case (int)PKModeManager.PKMode.GANDE:
                     PKModeIcon.spriteName = "ZJ_se";
                     TipsManager.ShowTip(112);
                     break;
-                case 10:
+                case (int)PKModeManager.PKMode.ALL:
                     PKModeIcon.spriteName = "ZJ_qt";
                     TipsManager.ShowTip(108);
                     break;

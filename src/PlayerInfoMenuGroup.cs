@@ -196,7 +196,7 @@ public class PlayerInfoMenuGroup:MonoBehaviour {
 
         // The button is shown only for mode numbers 10 or below; higher modes cannot be cycled by
         // the player.
-        btnPKMode.gameObject.SetActive(ManagerTemplate<PKModeManager>.instance.CurrentMode <= 10);
+        btnPKMode.gameObject.SetActive(ManagerTemplate<PKModeManager>.instance.CurrentMode <= (int)PKModeManager.PKMode.ALL);
     }
     private void OnClickbtnPKMode(GameObject go)
     {
