@@ -17,7 +17,7 @@ public class CameraShake : MonoBehaviour {
 
     public static void CheckShake(User12402 releaseUser)
     {
-        if (releaseUser.user_id == PlayerManager.me.id && releaseUser.user_type == 1)
+        if (releaseUser.user_id == PlayerManager.me.id && releaseUser.user_type == (int)PlayerData.PlayerType.Player)
         {
             ToShake = true;
         }
@@ -28,7 +28,7 @@ public class CameraShake : MonoBehaviour {
     /// </summary>
     public static void CheckShake(HurtList12403 releaseUser)
     {
-        if (releaseUser.attack_id == PlayerManager.me.id && releaseUser.attack_type == 1)
+        if (releaseUser.attack_id == PlayerManager.me.id && releaseUser.attack_type == (int)PlayerData.PlayerType.Player)
         {
             if (ManagerTemplate<TimeManager>.instance.CurServerTimeSec() - lastShakeTime >= 5)
             {

@@ -25,7 +25,7 @@ public class EffectTargetPlayerSkillAction : ITickObject
         releaseAvatar = MapSceneManager.instance.getAvatarData(releaseUser.user_id, (PlayerData.PlayerType)releaseUser.user_type);
         // If an unknown player attacks the hero, the attacker is created so later hits can be
         // shown.
-        if (targetAvatar == PlayerManager.instance.avatarData && releaseAvatar == null && releaseUser.user_type == 1)
+        if (targetAvatar == PlayerManager.instance.avatarData && releaseAvatar == null && releaseUser.user_type == (int)PlayerData.PlayerType.Player)
         {
             MapSceneManager.instance.CreateATKPlayer(releaseUser.user_id);
         }
@@ -70,7 +70,7 @@ public class EffectTargetPlayerSkillAction : ITickObject
                             ZALMERIOBaseEngine.AddSkillEffectTick(new SkillEffectStage1Acion(releaseData));
                             if (targetAvatar.AvatarView.activeInHierarchy)//target player isnot die
                             {
-                                if (releaseData.user_type == 1 || releaseData.user_type == 3)
+                                if (releaseData.user_type == (int)PlayerData.PlayerType.Player || releaseData.user_type == (int)PlayerData.PlayerType.Mount)
                                 {
                                     // Only user types 1 and 3 count toward the effect cap.
                                     MapSceneManager.instance.SkillEffectCount++;

@@ -64,7 +64,7 @@ public class EffectTargetPosSkillAction : ITickObject
                         tmepTarget.pos_x = (short)tilePosX;
                         tmepTarget.pos_y = (short)tilePosY;
 
-                        if (releaseData.user_type == 1 || releaseData.user_type == 3)
+                        if (releaseData.user_type == (int)PlayerData.PlayerType.Player || releaseData.user_type == (int)PlayerData.PlayerType.Mount)
                         {
                             // Only user types 1 and 3 count toward the skill-effect cap.
                             MapSceneManager.instance.SkillEffectCount++;

@@ -47,7 +47,7 @@ internal class TargetShake : MonoBehaviour{
     public static bool CheckShake(NetProtocol.HurtList12403 releaseUser)
     {
         //如果是自己对怪使用技能
-        if (releaseUser.attack_id == PlayerManager.me.id && releaseUser.attack_type == 1)
+        if (releaseUser.attack_id == PlayerManager.me.id && releaseUser.attack_type == (int)PlayerData.PlayerType.Player)
         {
             GameSkill skill = ManagerTemplate<SkillManager>.instance.GetSkillInfo(releaseUser.skill_id);
             if (CameraShake.IsHurtTarget(skill)) return true;
