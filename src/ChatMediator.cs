@@ -123,7 +123,7 @@ public class ChatMediator : Mediator
     /// </summary>
     private void OnChatShowGoods(ChatShowGoods chatShowGoods)
     {
-        int channel = chatView != null && chatView.SelectChannel == ConfigGroup.CHAT_CHANNEL_PRIVATE ? ConfigGroup.CHAT_CHANNEL_PRIVATE : 0;
+        int channel = chatView != null && chatView.SelectChannel == ConfigGroup.CHAT_CHANNEL_PRIVATE ? ConfigGroup.CHAT_CHANNEL_PRIVATE : ChatProxy.CHANNEL_ALL;
 
         // The panel is opened first because it is what assigns chatView. ShowGoodsToOther needs
         // that view to exist.
@@ -185,7 +185,7 @@ public class ChatMediator : Mediator
     private void FillChatInfo(RespChatInfo chatInfo, string text)
     {
         // Channels 0 and -1 are never sent as they are. Both are mapped to 1.
-        chatInfo.channel = (byte)(chatView.SelectChannel != 0 &&
+        chatInfo.channel = (byte)(chatView.SelectChannel != ChatProxy.CHANNEL_ALL &&
                                   chatView.SelectChannel != -1 ? chatView.SelectChannel : ConfigGroup.CHAT_CHANNEL_WORLD);
         chatInfo.is_horn = 0;
         chatInfo.chat_param = 0;
@@ -260,7 +260,7 @@ public class ChatMediator : Mediator
         // The content type is 1 only for voice without auto-translate. Typed text and translated
         // voice use 2.
         sendChatMsg.contentType = soundData != null && !SettingManager.instance.soundData.IsAutoTranslate ? (byte)1 : (byte)2;
-        sendChatMsg.channel = (byte)(chatView.SelectChannel != 0 && chatView.SelectChannel != -1 ? chatView.SelectChannel : ConfigGroup.CHAT_CHANNEL_WORLD);
+        sendChatMsg.channel = (byte)(chatView.SelectChannel != ChatProxy.CHANNEL_ALL && chatView.SelectChannel != -1 ? chatView.SelectChannel : ConfigGroup.CHAT_CHANNEL_WORLD);
         sendChatMsg.isHorn = 1;
         SendNotification(ChatCommand.NAME, sendChatMsg, Notes.SEND_MSG_REQ);
     }
@@ -465,7 +465,7 @@ public class ChatMediator : Mediator
     {
         SendChatMSG sendChatMsg = new SendChatMSG();
         sendChatMsg.msg = msg;
-        sendChatMsg.channel = (byte)(chatView.SelectChannel != 0 && 
+        sendChatMsg.channel = (byte)(chatView.SelectChannel != ChatProxy.CHANNEL_ALL && 
                                      chatView.SelectChannel != -1  ? chatView.SelectChannel : ConfigGroup.CHAT_CHANNEL_WORLD);
         sendChatMsg.isHorn = 0;
 
@@ -558,10 +558,10 @@ public class ChatMediator : Mediator
     {
         if (!ManagerTemplate<UIManager>.instance.isPanelShow(CHAT_PANEL_PATH))
         {
-            OnShowMsgPanel(0);
+            OnShowMsgPanel(ChatProxy.CHANNEL_ALL);
         }
         // The view switches to channel 4 before SendMsgToPlayer sets the target.
-        ShowChannelMsg(4);
+        ShowChannelMsg(ConfigGroup.CHAT_CHANNEL_PRIVATE);
         chatView.SendMsgToPlayer(data.playerID, data.playerName, data.playerVIP, data.message);
     }
 
@@ -574,7 +574,7 @@ public class ChatMediator : Mediator
         }
     }
 
-    private void OnShowMsgPanel( int channel = 0 )
+    private void OnShowMsgPanel( int channel = ChatProxy.CHANNEL_ALL )
     {
         if (!ManagerTemplate<UIManager>.instance.isPanelShow(CHAT_PANEL_PATH))
         {
@@ -604,7 +604,7 @@ public class ChatMediator : Mediator
                 GameObject chatObject = ManagerTemplate<UIManager>.instance.getPanel(CHAT_PANEL_PATH).gameObject;
                 chatView = chatObject.GetComponent<ChatView>();
             }
-            ShowChannelMsg(0);
+            ShowChannelMsg(ChatProxy.CHANNEL_ALL);
         }
         
     }

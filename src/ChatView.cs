@@ -873,7 +873,7 @@ public class ChatView : Panel
 
 		// Channel 0 takes messages from every channel; any other selection only shows matching
 		// messages, and null is returned otherwise.
-		if(SelectChannel == ChatResp.ChatInfo.channel || SelectChannel == 0)
+		if(SelectChannel == ChatResp.ChatInfo.channel || SelectChannel == ChatProxy.CHANNEL_ALL)
 		{
 			GameObject go = AddItem(ChatResp);
 
