@@ -25,7 +25,7 @@ public class GuildRankActItem : MonoBehaviour
         nRankInfotxt.text = string.Empty;
         // Only a condition of type 6 with value 1 gets leader text. Other rows keep the label
         // empty.
-        if (cfg.conditions[0].type == 6 && int.Parse(cfg.conditions[0].value) == 1)
+        if (cfg.conditions[0].type == ConfigGroup.TIME_ACTIVITY_REWARD_TYPE_GUILD_RANK && int.Parse(cfg.conditions[0].value) == 1)
         {
             // An empty name means no guild holds first place yet, so the vacancy text is shown.
             if (name == string.Empty)
