@@ -3124,7 +3124,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			long maxValue = plist.Find( e=>e.key == (byte)matchtype ).value;
 			retProperty.value = OTManager.instance.GetOT("property_format1",
 			                                             new string[]{minValue.ToString(), maxValue.ToString()});
-			if(p.type == 1)
+			if(p.type == ConfigGroup.EQUIP_RAND_ATTR_TYPE_PERCENT)
 			{
 				retProperty.value += "%";
 			}
@@ -3136,7 +3136,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			retProperty.key = OTManager.instance.GetOT( tempPropName );
 			long tempValue = p.value;
 			retProperty.value = tempValue.ToString();
-			if(p.type == 1)
+			if(p.type == ConfigGroup.EQUIP_RAND_ATTR_TYPE_PERCENT)
 			{
 				retProperty.value += "%";
 			}
@@ -3164,7 +3164,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		long tempValue = p.value;
 			retProperty.value = tempColorCode;
 			retProperty.value += tempValue.ToString();
-		if(p.type == 1)
+		if(p.type == ConfigGroup.EQUIP_RAND_ATTR_TYPE_PERCENT)
 		{
 			retProperty.value += "%";
 		}
@@ -3555,7 +3555,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 				NetProtocol.RandPropertyList prop = new NetProtocol.RandPropertyList();
 				prop.type = rpl.type;
 				prop.key = rpl.key;
-				if(rpl.type == 1)//type为1 而且值有0归于0的情况
+				if(rpl.type == ConfigGroup.EQUIP_RAND_ATTR_TYPE_PERCENT)//type为1 而且值有0归于0的情况
 				{
 					for(int i = 0;i<propList.Count;i++)
 					{
@@ -3570,7 +3570,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 					}
 
 				}
-				else if(rpl.type == 2)//type为2策划要求值要与其他的属性值一样保存两位小数点
+				else if(rpl.type == ConfigGroup.EQUIP_RAND_ATTR_TYPE_FIXED)//type为2策划要求值要与其他的属性值一样保存两位小数点
 				{
 					prop.value = rpl.value;
 				}

@@ -779,12 +779,12 @@ public class TipsManager : ManagerTemplate<TipsManager>
                             // Type 2 entries are flat amounts added straight to the matching base
                             // stat. An entry whose type is neither 1 nor 2 is still recorded as
                             // matched, so it adds nothing and is not appended below either.
-                            if (listnew[find_id].type == 2)
+                            if (listnew[find_id].type == ConfigGroup.EQUIP_RAND_ATTR_TYPE_FIXED)
                             {
                                 long temp_value = listnew[find_id].value;
                                 itembase_str_list[i].value += temp_value;
                             }
-                            else if (listnew[find_id].type == 1)
+                            else if (listnew[find_id].type == ConfigGroup.EQUIP_RAND_ATTR_TYPE_PERCENT)
                             {
                                 // Type 1 entries are percentages of the summed base value: a base
                                 // of 200 with a type 1 value of 15 adds 30. The product is
