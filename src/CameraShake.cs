@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using PrireLin.Managers;
 using NetProtocol;
+using Config;
 
 public class CameraShake : MonoBehaviour {
     /// <summary>
@@ -16,7 +17,7 @@ public class CameraShake : MonoBehaviour {
 
     public static void CheckShake(User12402 releaseUser)
     {
-        if (releaseUser.user_id == PlayerManager.me.id && releaseUser.user_type == 1)
+        if (releaseUser.user_id == PlayerManager.me.id && releaseUser.user_type == (int)PlayerData.PlayerType.Player)
         {
             ToShake = true;
         }
@@ -27,7 +28,7 @@ public class CameraShake : MonoBehaviour {
     /// </summary>
     public static void CheckShake(HurtList12403 releaseUser)
     {
-        if (releaseUser.attack_id == PlayerManager.me.id && releaseUser.attack_type == 1)
+        if (releaseUser.attack_id == PlayerManager.me.id && releaseUser.attack_type == (int)PlayerData.PlayerType.Player)
         {
             if (ManagerTemplate<TimeManager>.instance.CurServerTimeSec() - lastShakeTime >= 5)
             {
@@ -52,7 +53,7 @@ public class CameraShake : MonoBehaviour {
         {
             int target = useskill.skillcfg.target;
             // Targets 1 through 5 count as non-hurting. Any other value counts as hurting.
-            if (target >= 1 && target <= 5)
+            if (target >= ConfigGroup.SKILL_TARGET_FRIEND && target <= ConfigGroup.SKILL_TARGET_FRIEND_PET)
             { 
                 return false;
             }

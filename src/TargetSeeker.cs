@@ -328,7 +328,7 @@ public class TargetSeeker : MonoBehaviour {
 						for (int i = 0;i<mons.Count;i++) {
 							// Monsters of type 3 are never chosen, but mons[0] is the starting
 							// choice even when it is of type 3.
-							if( Mathf.Abs(mons[i].lv - lv) < Mathf.Abs(nearestLvMon.lv - lv) && mons[i].type!=3 ) {
+							if( Mathf.Abs(mons[i].lv - lv) < Mathf.Abs(nearestLvMon.lv - lv) && mons[i].type!=Config.ConfigGroup.MON_TYPE_BOSS ) {
 							   nearestLvMon = mons[i];    
                 };
            }
@@ -367,7 +367,7 @@ public class TargetSeeker : MonoBehaviour {
 	{
 
 		// Pickup type 0 turns automatic pickup off.
-		if (MapSceneManager.instance.CurPickUpType == 0)
+		if (MapSceneManager.instance.CurPickUpType == Config.ConfigGroup.PICK_UP_TYPE_KEY)
 		{
 			return false;
 		}

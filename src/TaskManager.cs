@@ -234,7 +234,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
 		// Keeps the first cost per colour among type-2 escort rows; later duplicates are ignored.
 		for(int i = 0;i<singleEscortTbl.data.Count;i++)
 		{
-			if(!colorCostDict.ContainsKey(singleEscortTbl.data[i].color)&&singleEscortTbl.data[i].type == 2)
+			if(!colorCostDict.ContainsKey(singleEscortTbl.data[i].color)&&singleEscortTbl.data[i].type == TaskData.SingleEscortType.Daily)
 			{
 				colorCostDict.Add(singleEscortTbl.data[i].color,singleEscortTbl.data[i].cost);
 			}
@@ -494,7 +494,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
     {
         FightManager.CleanAutoATKState();
         FightManager.instance.IsTaskFindPath = true;
-        if (taskInfo.status == 4)
+        if (taskInfo.status == TaskStatus.COMPLETE_WITHOUT_MINUS)
         {
             return;
         }
@@ -593,7 +593,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             case (int)TaskTargetType.Dropitem:
 				// Monster-type targets send skill index 0 with value 2 to the town command, the
 				// same call used when the player already stands in the monster area.
-				Facade.Instance.SendNotification (TownCommand.NAME,new List<int>{0,2},"USE_SKILL_BY_INDEX");
+				Facade.Instance.SendNotification (TownCommand.NAME,new List<int>{(int)SkillOperationType.UseSkillByIndex,FightManager.USESKILLTYPE_TASK},"USE_SKILL_BY_INDEX");
                 break;
             case (int)TaskTargetType.OpenChest:
                 var target = detail.target[0];
@@ -760,7 +760,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
         cachedDoingTaskType = taskDetail.type;
 
         TaskTarget taskTarget = taskDetail.target[0];
-        if (curTaskInfo.status == 0)
+        if (curTaskInfo.status == (int)TaskState.UNDO)
         {
             sceneID = taskDetail.accessTarget.sceneId;
             if (MapSceneManager.curMapID != sceneID)
@@ -777,7 +777,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
 
             CloseMyPlane();
         }
-        else if (curTaskInfo.status == 2)
+        else if (curTaskInfo.status == (int)TaskState.REWARD)
         {
             sceneID = taskDetail.deliveryTarget.sceneId;
             if (MapSceneManager.curMapID != sceneID)
@@ -828,7 +828,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                 CloseMyPlane();
             }
         }
-        else if (curTaskInfo.status == 1)
+        else if (curTaskInfo.status == (int)TaskState.INPROGRESS)
         {
             //做任务
             TaskTargetData taskTargetData = GetTaskTargetData(taskTarget);
@@ -911,7 +911,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         Rect monsterRect = MapSceneManager.instance.getCurMapMonsterRect(taskTarget.id, false);
                         if (monsterRect.Contains(PlayerManager.PlayerVO.curGridPos))
 						{
-							Facade.Instance.SendNotification (TownCommand.NAME,new List<int>{0,2},"USE_SKILL_BY_INDEX");
+							Facade.Instance.SendNotification (TownCommand.NAME,new List<int>{(int)SkillOperationType.UseSkillByIndex,FightManager.USESKILLTYPE_TASK},"USE_SKILL_BY_INDEX");
                         }
                         else
                         {
@@ -991,9 +991,9 @@ public class TaskManager : ManagerTemplate<TaskManager>
         int targetType = taskDetail.target[0].type;
         switch (curTaskInfo.status)
         {
-            case 0:
+            case (int)TaskState.UNDO:
                 return true;
-            case 1:
+            case (int)TaskState.INPROGRESS:
                 switch (targetType)
                 {
                     case (int)TaskTargetType.Npc:
@@ -1005,7 +1005,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         DaltaVo.LogError("------------task target type -------task config id------------" + curTaskInfo.tid);
                         return false;
                 }
-            case 2:
+            case (int)TaskState.REWARD:
                 return true;
             default:
                 return false;
@@ -1028,13 +1028,13 @@ public class TaskManager : ManagerTemplate<TaskManager>
 
         switch (curTaskInfo.status)
         {
-            case 0:
+            case (int)TaskState.UNDO:
                 return taskDetail.accessTarget.sceneId;
-            case 1:
+            case (int)TaskState.INPROGRESS:
                 TaskTarget taskTarget = taskDetail.target[0];
                 TaskTargetData taskTargetData = GetTaskTargetData(taskTarget);
                 return taskTargetData.sceneId;
-            case 2:
+            case (int)TaskState.REWARD:
                 return taskDetail.deliveryTarget.sceneId;
             default:
                 return MapSceneManager.curMapID;
@@ -1072,15 +1072,15 @@ public class TaskManager : ManagerTemplate<TaskManager>
         NpcPosition retNpc = null;
         switch (curTaskInfo.status)
         {
-            case 0:
+            case (int)TaskState.UNDO:
                 retNpc = MapSceneManager.instance.getMapInfo(taskDetail.accessTarget.sceneId).npc.Find(e => e.npcDocId == taskDetail.accessTarget.npcId);
 
                 retPos = retNpc == null ? Vector2.zero : GetNpcAroundNearPoint(taskDetail.accessTarget.sceneId, retNpc);
                 break;
-            case 1:
+            case (int)TaskState.INPROGRESS:
                 retPos = GetContinueTaskPos(taskTarget, taskTargetData);
                 break;
-            case 2:
+            case (int)TaskState.REWARD:
                 retNpc = MapSceneManager.instance.getMapInfo(taskDetail.deliveryTarget.sceneId).npc.Find(e => e.npcDocId == taskDetail.deliveryTarget.npcId);
                 retPos = retNpc == null ? Vector2.zero : GetNpcAroundNearPoint(taskDetail.deliveryTarget.sceneId, retNpc);
                 break;
@@ -1665,7 +1665,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         // non-guild id aborts this handler.
                         taskDataDict.Add(i.id, i);
                     }
-                    if (!hasOfferTask && i.type == 3) //daily offer task
+                    if (!hasOfferTask && i.type == (int)TaskType.TASK_TYPE_OFFER) //daily offer task
                     {
                         hasOfferTask = true;
                     }
@@ -1676,7 +1676,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
             case Global.DataUpdate.Add:
                 foreach (NetProtocol.TaskInfo i in createRoleData.list)
                 {
-                    if (i.type == 1)
+                    if (i.type == (int)TaskType.MainLine)
                     {
                         isRhingTask = true;
                     }
@@ -1717,14 +1717,14 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         taskCfg = null;
                     }
 
-                    if (!hasOfferTask && i.type == 3) //daily offer task
+                    if (!hasOfferTask && i.type == (int)TaskType.TASK_TYPE_OFFER) //daily offer task
                     {
                         hasOfferTask = true;
                     }
                     
 					// Target type 51 marks tasks that affect map flags; any such entry triggers a
 					// flag refresh once the list is processed.
-					focusPathGuide |= (i.target[0].type == 51);
+					focusPathGuide |= (i.target[0].type == (int)TaskTargetType.CollectPoint);
                 }
 
                 // For a type-1 addition the first listed task becomes active only if its config
@@ -1745,11 +1745,11 @@ public class TaskManager : ManagerTemplate<TaskManager>
             case Global.DataUpdate.Modify:
                 foreach (NetProtocol.TaskInfo i in createRoleData.list)
                 {
-                    if (i.type == 1)
+                    if (i.type == (int)TaskType.MainLine)
                     {
                         isRhingTask = true;
                     }
-                    if (i.type == 4)
+                    if (i.type == (int)TaskType.SubTask)
                     {
                         isActiveType = true;
                         if (TaskShortcutInfo.Instance())
@@ -1793,9 +1793,9 @@ public class TaskManager : ManagerTemplate<TaskManager>
                         taskDataDict[i.id] = i;
                         canDoTask = false;
                     }
-					focusPathGuide |= (i.target[0].type == 51);
+					focusPathGuide |= (i.target[0].type == (int)TaskTargetType.CollectPoint);
 
-                    if (!hasOfferTask && i.type == 3) //daily offer task
+                    if (!hasOfferTask && i.type == (int)TaskType.TASK_TYPE_OFFER) //daily offer task
                     {
                         hasOfferTask = true;
                     }
@@ -1817,7 +1817,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
                     { //本地数据有当前任务数据，删除
                         taskDataDict.Remove(i.id);
                     }
-                    if (!hasOfferTask && i.type == 3) //daily offer task
+                    if (!hasOfferTask && i.type == (int)TaskType.TASK_TYPE_OFFER) //daily offer task
                     {
                         hasOfferTask = true;
                     }
@@ -1990,7 +1990,7 @@ public class TaskManager : ManagerTemplate<TaskManager>
     /// <returns></returns>
     public NetProtocol.TaskInfo getOfferTask()
     {
-        List<NetProtocol.TaskInfo> taskInfos = FindTaskFromType(3);
+        List<NetProtocol.TaskInfo> taskInfos = FindTaskFromType((int)TaskType.TASK_TYPE_OFFER);
 
         if (taskInfos != null && taskInfos.Count > 0)
         {
