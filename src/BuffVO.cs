@@ -118,23 +118,23 @@ public class BuffVO
 
     public bool HasInVisibleBuff()
     {
-        return hasBuffByType(4L);
+        return hasBuffByType(Config.ConfigGroup.EFFECT_TYPE_HIDING);
     }
 
     public bool HasDisableSkillBuff()
     {
-        return hasBuffByType(20L)
-                || hasBuffByType(56L)
-                || hasBuffByType(8L);
+        return hasBuffByType(Config.ConfigGroup.EFFECT_TYPE_BENUMB)
+                || hasBuffByType(Config.ConfigGroup.EFFECT_TYPE_FROZEN)
+                || hasBuffByType(Config.ConfigGroup.EFFECT_TYPE_DIZZY);
     }
 
     public bool HasDisableBuff()
     {
-        return hasBuffByType(20L)
-                || hasBuffByType(7L)
-                || hasBuffByType(8L)
-                || hasBuffByType(21L)
-                || hasBuffByType(56L);
+        return hasBuffByType(Config.ConfigGroup.EFFECT_TYPE_BENUMB)
+                || hasBuffByType(Config.ConfigGroup.EFFECT_TYPE_FREEZE)
+                || hasBuffByType(Config.ConfigGroup.EFFECT_TYPE_DIZZY)
+                || hasBuffByType(Config.ConfigGroup.EFFECT_TYPE_IMMOBILIZED)
+                || hasBuffByType(Config.ConfigGroup.EFFECT_TYPE_FROZEN);
     }
 
     public List<BuffData> getBuffList()

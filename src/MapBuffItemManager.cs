@@ -396,15 +396,15 @@ public class MapBuffItemManager : ManagerTemplate<MapBuffItemManager>
         // Effect chosen by buff dataType: 20 tints black, 52 is opening a chest, 26 is invincible,
         // 55 is cross-server (not shown in a single dungeon), 1 and any other type use the generic
         // effect.
-        if (buffData.dataType == 20)
+        if (buffData.dataType == ConfigGroup.EFFECT_TYPE_BENUMB)
         {
             PrireLin.ZALMERIOBaseEngine.AddTickObject(new ChangeColorBuffEffectAction(avatarData, info, UnityEngine.Color.black));
         }
-        else if (buffData.dataType == 52)
+        else if (buffData.dataType == ConfigGroup.EFFECT_TYPE_CONTEND_BOX)
         {
             PrireLin.ZALMERIOBaseEngine.AddTickObject(new OpenChestBuffEffectAction(avatarData, info));
         }
-        else if (buffData.dataType == 26)
+        else if (buffData.dataType == ConfigGroup.EFFECT_TYPE_INVINCIBLE)
         {
             PrireLin.ZALMERIOBaseEngine.AddTickObject(new InvincibleBuffEffectAction(avatarData, info));//无敌
         }
