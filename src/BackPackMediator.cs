@@ -349,8 +349,8 @@ public class BackPackMediator : Mediator{
 				    item.itemcfg.subtype != (int)GoodsConfigSubType.CRYSTAL_PIECE &&
 				    item.itemcfg.subtype != (int)GoodsConfigSubType.CRYSTAL_STONE &&
 				    item.itemcfg.subtype != (int)GoodsConfigSubType.SPIRIT_BALL &&
-				    item.itemcfg.type != 31 &&
-				    item.itemcfg.type != 32)
+				    item.itemcfg.type != ConfigGroup.GOODS_TYPE_GEMSTONE &&
+				    item.itemcfg.type != ConfigGroup.GOODS_TYPE_FRUIT)
 				{
 				    // Items of the listed types and subtypes are not sent for use here; they only
 				    // open their sub-type UI below.
@@ -362,7 +362,7 @@ public class BackPackMediator : Mediator{
 						CloseParam cp = new CloseParam () {name = "UI/Prefab/BackPack/RoleComPanel", funEx = "4"};
 						// For type 33 the card id is stored before the sub-type panel opens, so
 						// that panel can read which card is in use.
-						if (item.itemcfg.type == 33) {
+						if (item.itemcfg.type == ConfigGroup.GOODS_TYPE_CARD) {
 							ManagerTemplate<CardManager>.instance.usingCardId = item.itemcfg.id;
 						}
 						ManagerTemplate<UIManager>.instance.ShowUIPanel (subcfg.ui.panel,true, subcfg.ui.func, subcfg.funcid, cp);
@@ -661,7 +661,7 @@ public class BackPackMediator : Mediator{
 				switch (item.itemcfg.type)
 				{
 				case (int)GoodsConfigType.ItemType_11:
-				case 13:
+				case ConfigGroup.GOODS_TYPE_MOUNT_EQUIP:
 					AddBtLis("使  用", "sy", false);
 					AddBtLis("装  备", "zb", canUse);
 					if (ManagerTemplate<PlayerManager>.instance.CheckOwnFunction ((int)EnumFunctionID.craft_enhance)) {

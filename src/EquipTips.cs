@@ -2,6 +2,7 @@ using UnityEngine;
 using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
+using Config;
 
 /// <summary>
 /// Tooltip for a worn item; its buttons only show the item in chat or take it off.
@@ -52,7 +53,7 @@ public class EquipTips : Tips {
 		} else{
 			// Config type 13 goes through the mount equipment command and every other type through
 			// the backpack unload command.
-			if(mitem.itemcfg.type==13){
+			if(mitem.itemcfg.type==ConfigGroup.GOODS_TYPE_MOUNT_EQUIP){
 				MountTakeOffEquipReq nRoute=new MountTakeOffEquipReq();
 				nRoute.goods_id=(int)mitem.miteminfo.id;
 				Facade.Instance.SendNotification(NewMountEquipCommand.NAME, nRoute,"TAKE_OFF_MOUNT_EQUIP");

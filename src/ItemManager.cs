@@ -346,7 +346,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	public	bool goodsIsCurrency( int goodsId )
 	{
 		Goodscfg cfg = GetGoodsCfg( goodsId );
-		return cfg != null && cfg.type == 29;
+		return cfg != null && cfg.type == ConfigGroup.GOODS_TYPE_SPECIAL_CURRENCY;
 	}
 
 	public	PlayerProperty.IntPropertyUpdateType GetGoodsCurrencyType( int goodsId )
@@ -814,7 +814,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	/// </summary>
 	public static void EquipItem( InvGameItem mitem )
 	{
-		if(mitem.itemcfg.type == 13)
+		if(mitem.itemcfg.type == ConfigGroup.GOODS_TYPE_MOUNT_EQUIP)
 		{
 			MountViewPanel mountViewPanel = (MountViewPanel)ManagerTemplate<UIManager>.instance.getPanel("UI/Prefab/Mount/MountPanel");
 			if(!mountViewPanel)
@@ -1895,7 +1895,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		List<InvGameItem> itemList = new List<InvGameItem>();
 		foreach( InvGameItem item in BackpackList )
 		{
-			if(item.itemcfg.type == 13)
+			if(item.itemcfg.type == ConfigGroup.GOODS_TYPE_MOUNT_EQUIP)
 			{
 				itemList.Add(item);
 			}
@@ -1968,7 +1968,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	{
 		public int Compare(InvGameItem item1, InvGameItem item2)
 		{
-			if(item1.mitemcfg.type == 31 && item2.mitemcfg.type == 31)
+			if(item1.mitemcfg.type == ConfigGroup.GOODS_TYPE_GEMSTONE && item2.mitemcfg.type == ConfigGroup.GOODS_TYPE_GEMSTONE)
 			{
 				if(item1.mitemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE && item2.mitemcfg.subtype == ConfigGroup.GOODS_SUBTYPE_COLORFUL_GEMSTONE)
 				{

@@ -261,7 +261,7 @@ public class ItemTips : Tips {
 					CloseParam showParam=new CloseParam();
 					showParam.name="UI/Prefab/BackPack/RoleComPanel";
 					showParam.funEx="4";
-                    if (mitem.itemcfg.type == 33)
+                    if (mitem.itemcfg.type == Config.ConfigGroup.GOODS_TYPE_CARD)
                     {
                         // Card items, type 33, record their id before the panel opens.
                         ManagerTemplate<CardManager>.instance.usingCardId = mitem.itemcfg.id;
@@ -351,7 +351,7 @@ public class ItemTips : Tips {
         {
             int eType = mitem.itemcfg.type;
             // Types 11, 13 and 1 show Equip and not Use, and all other types do the reverse.
-            if (eType == 11 || eType == 13 || eType == 1)
+            if (eType == 11 || eType == Config.ConfigGroup.GOODS_TYPE_MOUNT_EQUIP || eType == 1)
             {
                 AddBtLis("使  用", "sy", false);
                 AddBtLis("装  备", "zb", true);

@@ -952,7 +952,7 @@ public class NewNormalTips : UIViewBase {
     /// </summary>
     void setBasicProperty(TipsExData.TipPro tp, InvGameItem item, string color, int addPersent = 0)
     {
-        if (item.itemcfg.type == 1 || item.itemcfg.type == 31)
+        if (item.itemcfg.type == 1 || item.itemcfg.type == ConfigGroup.GOODS_TYPE_GEMSTONE)
         {
             if (item.itemcfg.type == 1)
             {

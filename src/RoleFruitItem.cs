@@ -97,7 +97,7 @@ public class RoleFruitItem : MonoBehaviour {
 			//背包中的数量
 			int ownNum =0;
 		    // Sums every backpack stack of this goods id, since a fruit can span several stacks.
-		    list =  ManagerTemplate<ItemManager>.instance.GetItemlistByType(32);
+		    list =  ManagerTemplate<ItemManager>.instance.GetItemlistByType(ConfigGroup.GOODS_TYPE_FRUIT);
 			for (int i = 0; i<list.Count; i++) {
 				if(fruitAttr.goodsId == list[i].miteminfo.goods_id){
 					ownNum+=list[i].miteminfo.total;

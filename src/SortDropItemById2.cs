@@ -21,8 +21,8 @@ public class SortDropItemById2 : IComparer<TypeNum>
             }
             else
             {
-                bool isCfg1Equip = cfg1.type == 1 || cfg1.type == 13;
-                bool isCfg2Equip = cfg2.type == 1 || cfg2.type == 13;
+                bool isCfg1Equip = cfg1.type == 1 || cfg1.type == Config.ConfigGroup.GOODS_TYPE_MOUNT_EQUIP;
+                bool isCfg2Equip = cfg2.type == 1 || cfg2.type == Config.ConfigGroup.GOODS_TYPE_MOUNT_EQUIP;
                 if (isCfg1Equip && !isCfg2Equip)
                 {
                     return -1;

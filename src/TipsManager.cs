@@ -238,11 +238,11 @@ public class TipsManager : ManagerTemplate<TipsManager>
         // Subtype 1110 is excluded from every type. Types 11 and 13 use stone formatting, and the
         // remaining types use equipment formatting. Any other type returns null so no base section
         // is added.
-        if (item.itemcfg.type == 1 || item.itemcfg.type == 11 || item.itemcfg.type == 13 || item.itemcfg.type == 31)
+        if (item.itemcfg.type == 1 || item.itemcfg.type == 11 || item.itemcfg.type == ConfigGroup.GOODS_TYPE_MOUNT_EQUIP || item.itemcfg.type == ConfigGroup.GOODS_TYPE_GEMSTONE)
         {
             if (item.itemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_STONE_EXP)
             {
-                if (item.itemcfg.type != 11 && item.itemcfg.type != 13)
+                if (item.itemcfg.type != 11 && item.itemcfg.type != ConfigGroup.GOODS_TYPE_MOUNT_EQUIP)
                 {
                     basic_proty = ItemManager.instance.FormatItemProperty(item.itemcfg.equipAttr.addProperty);
 
@@ -487,7 +487,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
 
     private void setMountEquipProperty(TipsExData tc, InvGameItem item, bool isActive)
     {
-        if (item.itemcfg.type == 13)
+        if (item.itemcfg.type == ConfigGroup.GOODS_TYPE_MOUNT_EQUIP)
         {
             Config.MountEquipExtraAttrs mountEquipcfg = ManagerTemplate<MountManager>.instance.GetMountEquipAddCfg(item.itemcfg.id);
             if (mountEquipcfg != null)
@@ -531,7 +531,7 @@ public class TipsManager : ManagerTemplate<TipsManager>
             tc.isBind = item.miteminfo.bind == ConfigGroup.GOOD_BIND_TYPE_BIND;
         }
 
-        if (item.itemcfg.type == 1 || item.itemcfg.type == 11 || item.itemcfg.type == 13)
+        if (item.itemcfg.type == 1 || item.itemcfg.type == 11 || item.itemcfg.type == ConfigGroup.GOODS_TYPE_MOUNT_EQUIP)
         {
             tc.ItemPower = (int)ItemManager.instance.CalEquipServerPower(item, false);
         }
@@ -642,13 +642,13 @@ public class TipsManager : ManagerTemplate<TipsManager>
     private List<NetProtocol.GoodsPropertyList> ReturnCompareProperty(InvGameItem item, int strengthenLv)
     {
         List<NetProtocol.GoodsPropertyList> itembase_str_list = new List<NetProtocol.GoodsPropertyList>();
-        if (item.itemcfg.type != 1 && item.itemcfg.type != 11 && item.itemcfg.type != 13 && item.itemcfg.type != 31)
+        if (item.itemcfg.type != 1 && item.itemcfg.type != 11 && item.itemcfg.type != ConfigGroup.GOODS_TYPE_MOUNT_EQUIP && item.itemcfg.type != ConfigGroup.GOODS_TYPE_GEMSTONE)
         {
             return itembase_str_list;
         }
         if (item.itemcfg.subtype != ConfigGroup.GOODS_SUBTYPE_STONE_EXP)
         {
-            if (item.itemcfg.type != 11 && item.itemcfg.type != 13)
+            if (item.itemcfg.type != 11 && item.itemcfg.type != ConfigGroup.GOODS_TYPE_MOUNT_EQUIP)
             {
                 for (int i = 0; i < item.itemcfg.equipAttr.addProperty.Count; i++)
                 {

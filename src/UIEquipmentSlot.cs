@@ -430,7 +430,7 @@ public class UIEquipmentSlot : UIItemSlot
         {
             // Type 13 goes through the mount equipment command; every other type goes through the
             // backpack command.
-            if (item.itemcfg.type == 13)
+            if (item.itemcfg.type == ConfigGroup.GOODS_TYPE_MOUNT_EQUIP)
             {//卸载坐骑
                 MountTakeOffEquipReq p = new MountTakeOffEquipReq();
                 p.goods_id = (int)item.miteminfo.id;
