@@ -154,17 +154,17 @@ public class BackPackPanel : UIViewBase {
                 string costtype = string.Empty;
                 // Find returns null when no entry has this type, so both bind_gold and gold must
                 // be configured or .num throws.
-                int g1gold = cellCfg.buyGold.Find(cl => cl.type == "bind_gold").num;
-                int gold = cellCfg.buyGold.Find(cl => cl.type == "gold").num;
+                int g1gold = cellCfg.buyGold.Find(cl => cl.type == ConfigGroup.PLAYER_CURRENCY_BIND_GOLD).num;
+                int gold = cellCfg.buyGold.Find(cl => cl.type == ConfigGroup.PLAYER_CURRENCY_GOLD).num;
                 // Bound gold is preferred; gold is used only when bound gold falls short and gold
                 // covers its price. For example, with bind_gold 50 against a price of 100, and
                 // gold 200 against a price of 20, the cost is 20 gold.
                 cost = g1gold;
-                costtype = "bind_gold";
+                costtype = ConfigGroup.PLAYER_CURRENCY_BIND_GOLD;
                 if (PlayerManager.me.bind_gold < g1gold && PlayerManager.me.gold >= gold)
                 {
                     cost = gold;
-                    costtype = "gold";
+                    costtype = ConfigGroup.PLAYER_CURRENCY_GOLD;
                 }
                 string ot = string.Empty;
                 Buginfo = cost;

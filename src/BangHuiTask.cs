@@ -477,9 +477,9 @@ public class BangHuiTask : TaskViewChild
     long GetGoodsID(string valueType)
     {
         // These two currencies map to fixed goods ids. All others go through CurrencyUtil.P2G.
-        if (valueType == "god_armor")
+        if (valueType == ConfigGroup.PLAYER_CURRENCY_GOD_ARMOR)
             return 299986L;
-        else if (valueType == "god_weapon")
+        else if (valueType == ConfigGroup.PLAYER_CURRENCY_GOD_WEAPON)
             return 299966L;
         return CurrencyUtil.P2G(valueType);
     }

@@ -197,7 +197,7 @@ public class BreakEggPanel : Panel
         }
         btnEnabled();
 
-        bagCur.GetObject<CurrencyOption>(true).Init(CurrencyParam.Create("gold", ManagerTemplate<PlayerManager>.instance.GetPlayerMoney("gold"), ColorConst.colorA), false, false, false);
+        bagCur.GetObject<CurrencyOption>(true).Init(CurrencyParam.Create(ConfigGroup.PLAYER_CURRENCY_GOLD, ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(ConfigGroup.PLAYER_CURRENCY_GOLD), ColorConst.colorA), false, false, false);
     }
     /// <summary>
     /// Disabling always applies, but enabling waits while the effect plays, so clicks stay locked

@@ -126,7 +126,7 @@ public class BuySTAView : UIViewBase
         txtGoldAdd.text = sb.point.ToString();
 
         nClonePrefab.SetActive(true);
-        nClonePrefab.GetObject<CurrencyOption>(true).Init(CurrencyParam.Create("gold", PlayerManager.me.gold), false, false);
+        nClonePrefab.GetObject<CurrencyOption>(true).Init(CurrencyParam.Create(ConfigGroup.PLAYER_CURRENCY_GOLD, PlayerManager.me.gold), false, false);
 
         nTimece.text = "剩余购买次数：" + GetCurBuyTimes();
     }

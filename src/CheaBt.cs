@@ -2,6 +2,7 @@ using UnityEngine;
 using PrireLin.Managers;
 using NetProtocol;
 using PureMVC.Patterns;
+using Config;
 
 /// <summary>
 /// 优惠的Item
@@ -73,7 +74,7 @@ public class CheaBt : MonoBehaviour
 
         string gold = string.Empty;
         // "gold" uses the gold sprite and balance; every other type is treated as bound gold.
-        if (msi.which_currencys[0].currency_type == "gold")
+        if (msi.which_currencys[0].currency_type == ConfigGroup.PLAYER_CURRENCY_GOLD)
         {
             gold = "p_299992";
         }
@@ -98,7 +99,7 @@ public class CheaBt : MonoBehaviour
             return;
         }
 
-        if (mMsi.which_currencys[0].currency_type == "gold")
+        if (mMsi.which_currencys[0].currency_type == ConfigGroup.PLAYER_CURRENCY_GOLD)
         {
             if (mMoneyGold > PlayerManager.me.gold)
             {

@@ -572,7 +572,7 @@ public class CraftPageEvolution : UIViewBase
                 // RecastIsGold and RecastCost are static, so they outlive this page and are shared
                 // by every instance; RecastCost stays -1 until a recast config with a currency
                 // cost has been previewed.
-                RecastIsGold = changeCfg.costCurrency[0].type == "gold";
+                RecastIsGold = changeCfg.costCurrency[0].type == ConfigGroup.PLAYER_CURRENCY_GOLD;
 
                 RecastCost = changeCfg.costCurrency[0].value;
 

@@ -582,7 +582,7 @@ public class CraftPageEvolutionRecast : UIViewBase
                 // These statics are written from the current item's cost so that other code can
                 // read the last shown recast price. RecastCost starts at -1 until any item has
                 // been previewed.
-                RecastIsGold = cfg.costCurrency[0].type == "gold";
+                RecastIsGold = cfg.costCurrency[0].type == ConfigGroup.PLAYER_CURRENCY_GOLD;
                 RecastCost = cfg.costCurrency[0].value;
             }
         }

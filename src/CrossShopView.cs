@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using PrireLin.Managers;
 using NetProtocol;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// Cross-server shop panel: lists the shop's stock page by page, shows the player's cross fight
@@ -219,7 +220,7 @@ public class CrossShopView : Panel
     internal void UpdateCurrency()
     {
         PlayerAllInfo me = PlayerManager.me;
-        this.currencyView.Init(CurrencyParam.Create("cross_fight_point", me.cross_fight_point), false, false, false);
+        this.currencyView.Init(CurrencyParam.Create(ConfigGroup.PLAYER_CURRENCY_CROSS_FIGHT_POINT, me.cross_fight_point), false, false, false);
     }
 
     private void MallChangePanel()

@@ -173,7 +173,7 @@ public class DailyTaskView : Panel
             // Only the first tier decides which currency icon is shown.
             if (i != 0)
                 continue;
-            bool isBindGold = p.costCurrency == "bind_gold";
+            bool isBindGold = p.costCurrency == ConfigGroup.PLAYER_CURRENCY_BIND_GOLD;
             doubleCostYuanbao.gameObject.SetActive(!isBindGold);
             doubleCostBYuanbao.gameObject.SetActive(isBindGold);
         }

@@ -342,13 +342,13 @@ public class EncounterBuy : Panel
         nObjBlind.SetActive(false);
         for(int i=0; i< cfgbuy.price.Count; i++)
         {
-            if(cfgbuy.price[i].valType == "gold")
+            if(cfgbuy.price[i].valType == ConfigGroup.PLAYER_CURRENCY_GOLD)
             {
                 nObjGold.SetActive(true);
                 goldcost = cfgbuy.price[i].val;
                 nGoldCost.text = goldcost.ToString();
             }
-            else if (cfgbuy.price[i].valType == "bind_gold")
+            else if (cfgbuy.price[i].valType == ConfigGroup.PLAYER_CURRENCY_BIND_GOLD)
             {
                 nObjBlind.SetActive(true);
                 blindcost = cfgbuy.price[i].val;

@@ -61,7 +61,7 @@ public class FloorScenceView : DungeonSceneBase {
 
                 if (tcfg != null)
                 {
-                    ((MoneyTool)nMoneyList[1].instance).SetData("gold", "[feff8a]" + tcfg.price[1].num.ToString());
+                    ((MoneyTool)nMoneyList[1].instance).SetData(ConfigGroup.PLAYER_CURRENCY_GOLD, "[feff8a]" + tcfg.price[1].num.ToString());
                 }
                 nGuPlane.SetActive(isShwo);
                 nDec.text = "[d7bc9f]每次鼓舞增加攻击[feff8a]10%[-][d7bc9f],已鼓舞[feff8a]" + ManagerTemplate<DungeonsManager>.instance.nDungeonChonglouBuffResp.level.ToString() + "/5[-]次";

@@ -229,7 +229,7 @@ public class GodEquipLogic
                 updataNum = 0;
                 if (ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(currencyList[i].type) >= currencyList[i].num)
                 {
-                    if("gold" == currencyList[i].type)
+                    if(ConfigGroup.PLAYER_CURRENCY_GOLD == currencyList[i].type)
                     {
                         int? curVip = ManagerTemplate<VipManager>.instance.GetVipPrivilegeAvailableLevel(VipConfigBean.VIP_RARE_WEAPON_FREE);
                         if (curVip != null && curVip <= PlayerManager.me.vip)

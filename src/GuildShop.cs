@@ -35,9 +35,9 @@ public class GuildShop : MonoBehaviour {
                 .SetNum(1)
                 .SetMinNum(1)
                 .SetMaxNum(PlayerManager.me.donate / gsi.donate)
-                .SetShowCurrencyList(new[] { "donate" })
+                .SetShowCurrencyList(new[] { Config.ConfigGroup.PLAYER_CURRENCY_DONATE })
                 .SetEnableCurrencyList(new[] {
-                            ShopItemCurrency.Create("donate",gsi.donate,null,1)
+                            ShopItemCurrency.Create(Config.ConfigGroup.PLAYER_CURRENCY_DONATE,gsi.donate,null,1)
                 })
                 .SetOnBuy(ShopItemEvent => {
                     // Checked at confirm time with the chosen count, so a full backpack shows a

@@ -88,11 +88,11 @@ public class InsurBuyBackItem : MonoBehaviour
         // or gold is ignored.
         for (int i = 0; i < eqcfg.repurchaseMoney.Count; i++)
         {
-            if (eqcfg.repurchaseMoney[i].currencyType == "bind_gold")
+            if (eqcfg.repurchaseMoney[i].currencyType == Config.ConfigGroup.PLAYER_CURRENCY_BIND_GOLD)
             {
                 bindgold = eqcfg.repurchaseMoney[i].number;
             }
-            else if (eqcfg.repurchaseMoney[i].currencyType == "gold")
+            else if (eqcfg.repurchaseMoney[i].currencyType == Config.ConfigGroup.PLAYER_CURRENCY_GOLD)
             {
                 gold = eqcfg.repurchaseMoney[i].number;
             }
@@ -104,7 +104,7 @@ public class InsurBuyBackItem : MonoBehaviour
             if (PlayerManager.me.bind_gold >= bindgold)
             {
                 nCostLabel.text = "[00ff00]" + bindgold.ToString() + "[-]";
-                nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName("bind_gold");
+                nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName(Config.ConfigGroup.PLAYER_CURRENCY_BIND_GOLD);
             }
             else
             {
@@ -113,20 +113,20 @@ public class InsurBuyBackItem : MonoBehaviour
                     if (PlayerManager.me.gold >= gold)
                     {
                         nCostLabel.text = "[00ff00]" + gold.ToString() + "[-]";
-                        nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName("gold");
+                        nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName(Config.ConfigGroup.PLAYER_CURRENCY_GOLD);
                     }
                     else
                     {
                         nCostLabel.text = "[ff0000]" + bindgold.ToString() + "[-]";
                         isMoneyEnough = false;
-                        nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName("bind_gold");
+                        nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName(Config.ConfigGroup.PLAYER_CURRENCY_BIND_GOLD);
                     }
                 }
                 else
                 {
                     nCostLabel.text = "[ff0000]" + bindgold.ToString() + "[-]";
                     isMoneyEnough = false;
-                    nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName("bind_gold");
+                    nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName(Config.ConfigGroup.PLAYER_CURRENCY_BIND_GOLD);
 
                 }
             }
@@ -144,7 +144,7 @@ public class InsurBuyBackItem : MonoBehaviour
                     nCostLabel.text = "[ff0000]" + gold.ToString() + "[-]";
                     isMoneyEnough = false;
                 }
-                nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName("gold");
+                nCostSp.spriteName = ManagerTemplate<ItemManager>.instance.CalMoneySpName(Config.ConfigGroup.PLAYER_CURRENCY_GOLD);
             }
             else
             {

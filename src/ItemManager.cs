@@ -1737,7 +1737,7 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 			for (int j = 0; j < cfg.costCurrency.Count; j++)
 			{
 				// currency consume
-					if (cfg.costCurrency[j].type == "gold")
+					if (cfg.costCurrency[j].type == ConfigGroup.PLAYER_CURRENCY_GOLD)
 					{
 						if (PlayerManager.me.gold < cfg.costCurrency[j].value)
 						{
@@ -2992,13 +2992,13 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	public string CalMoneySpName(string moneytype){
 		string spritename = "none";
 		switch( moneytype ) {
-			case "coin":
+			case ConfigGroup.PLAYER_CURRENCY_COIN:
 				spritename = "JS_gold";
 				break;
-			case "gold":
+			case ConfigGroup.PLAYER_CURRENCY_GOLD:
 				spritename = "RN_diamond01";
 				break;
-			case "bind_gold":
+			case ConfigGroup.PLAYER_CURRENCY_BIND_GOLD:
 				spritename = "RN_diamond02";
 				break;
 			default:
@@ -3049,19 +3049,19 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 		long cfgid = 0;
 		switch(currencyType)
 		{
-			case "coin":
+			case ConfigGroup.PLAYER_CURRENCY_COIN:
 				cfgid = ConfigGroup.CURRENCY_GOODS_ID_COIN;
 				break;
-			case "gold":
+			case ConfigGroup.PLAYER_CURRENCY_GOLD:
 				cfgid = ConfigGroup.CURRENCY_GOODS_ID_GOLD;
 				break;
-			case "bind_gold":
+			case ConfigGroup.PLAYER_CURRENCY_BIND_GOLD:
 				cfgid = ConfigGroup.CURRENCY_GOODS_ID_BIND_GOLD;
 				break;
-            case "pk_honor":
+            case ConfigGroup.PLAYER_CURRENCY_PK_HONOR:
                 cfgid = ConfigGroup.CURRENCY_GOODS_ID_PK_HONOR;
                 break;
-            case "cross_fight_point":
+            case ConfigGroup.PLAYER_CURRENCY_CROSS_FIGHT_POINT:
                 cfgid = ConfigGroup.CURRENCY_GOODS_ID_CROSS_FIGHT_POINT;
                 break;
         }

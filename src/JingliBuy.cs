@@ -43,7 +43,7 @@ public class JingliBuy : Panel
 		txtTimes.text = "今日购买次数:" + buyTimes + "/" + maxBuyTimes;
 
 		playerMoney.SetActive (true);
-		playerMoney.GetObject<CurrencyOption> ().Init (CurrencyParam.Create("gold",PlayerManager.me.gold),false,false,false);
+		playerMoney.GetObject<CurrencyOption> ().Init (CurrencyParam.Create(Config.ConfigGroup.PLAYER_CURRENCY_GOLD,PlayerManager.me.gold),false,false,false);
 	}
 
 	private void buyJingli(GameObject go)

@@ -329,14 +329,14 @@ public class LuckyView : Panel
     {
         // A single param object is reused for all three currencies. Only the type and value change
         // between the Init calls.
-        var param = CurrencyParam.Create("gold", PlayerManager.me.gold);
+        var param = CurrencyParam.Create(ConfigGroup.PLAYER_CURRENCY_GOLD, PlayerManager.me.gold);
         param.useMaskColor = true;
         param.maskColor = currencyColor;
         yuanbao.Init(param);
-        param.currencyType = "coin";
+        param.currencyType = ConfigGroup.PLAYER_CURRENCY_COIN;
         param.value = PlayerManager.me.coin;
         honor.Init(param);
-        param.currencyType = "bind_gold";
+        param.currencyType = ConfigGroup.PLAYER_CURRENCY_BIND_GOLD;
         param.value = PlayerManager.me.bind_gold;
         bindYuanbao.Init(param);
     }

@@ -424,7 +424,7 @@ public class MallShopView : Panel
     internal void UpdateCurrency()
     {
         PlayerAllInfo playerInfo = PlayerManager.me;
-        gold.Init(CurrencyParam.Create("gold", playerInfo.gold));
+        gold.Init(CurrencyParam.Create(ConfigGroup.PLAYER_CURRENCY_GOLD, playerInfo.gold));
     }
 
     //初始化商品列表

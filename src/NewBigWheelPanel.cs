@@ -108,13 +108,13 @@ public class NewBigWheelPanel : UIViewBase {
 		}
 		// The confirmation dialog shows only if the player can afford the refresh; otherwise a tip
 		// shows and the charge panel opens.
-		if (_resp.refresh_current_cost_type == "bind_gold") {
+		if (_resp.refresh_current_cost_type == ConfigGroup.PLAYER_CURRENCY_BIND_GOLD) {
 			 if (PlayerManager.me.bind_gold >= _resp.refresh_current_cost_value) {
 				nConfrimDialog.SetActive(true);
 				return;
 			}
 		}
-        else if (_resp.refresh_current_cost_type == "gold" && PlayerManager.me.gold >= _resp.refresh_current_cost_value)
+        else if (_resp.refresh_current_cost_type == ConfigGroup.PLAYER_CURRENCY_GOLD && PlayerManager.me.gold >= _resp.refresh_current_cost_value)
         {
 			nConfrimDialog.SetActive(true);
 			return;

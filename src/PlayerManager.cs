@@ -2027,28 +2027,28 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
 		PlayerProperty.IntPropertyUpdateType im = PlayerProperty.IntPropertyUpdateType.None;
 		switch(type)
 		{
-			case "coin":
+			case ConfigGroup.PLAYER_CURRENCY_COIN:
 			im = PlayerProperty.IntPropertyUpdateType.coin;
 			break;
-			case "gold":
+			case ConfigGroup.PLAYER_CURRENCY_GOLD:
 			im = PlayerProperty.IntPropertyUpdateType.gold;
 			break;
-			case "bind_gold":
+			case ConfigGroup.PLAYER_CURRENCY_BIND_GOLD:
 			im = PlayerProperty.IntPropertyUpdateType.bind_gold;
 			break;
-			case "god_armor":
+			case ConfigGroup.PLAYER_CURRENCY_GOD_ARMOR:
 			im = PlayerProperty.IntPropertyUpdateType.god_armor;
 			break;
-			case "god_weapon":
+			case ConfigGroup.PLAYER_CURRENCY_GOD_WEAPON:
 			im = PlayerProperty.IntPropertyUpdateType.god_weapon;
 			break;
-			case "donate":
+			case ConfigGroup.PLAYER_CURRENCY_DONATE:
 			im = PlayerProperty.IntPropertyUpdateType.donate;
 			break;
-			case "pk_honor":
+			case ConfigGroup.PLAYER_CURRENCY_PK_HONOR:
 			im = PlayerProperty.IntPropertyUpdateType.pk_honor;
 			break;
-			case "cross_fight_point":
+			case ConfigGroup.PLAYER_CURRENCY_CROSS_FIGHT_POINT:
 			im = PlayerProperty.IntPropertyUpdateType.cross_fight_point;
 			break;
 
@@ -2060,28 +2060,28 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
 		int num = 0;
 		switch(type)
 		{
-			case "coin":
+			case ConfigGroup.PLAYER_CURRENCY_COIN:
 			num = me.coin;
 			break;
-			case "gold":
+			case ConfigGroup.PLAYER_CURRENCY_GOLD:
 			num = me.gold;
 			break;
-			case "bind_gold":
+			case ConfigGroup.PLAYER_CURRENCY_BIND_GOLD:
 			num = me.bind_gold;
 			break;
-			case "god_armor":
+			case ConfigGroup.PLAYER_CURRENCY_GOD_ARMOR:
 			num = me.god_armor;
 			break;
-			case "god_weapon":
+			case ConfigGroup.PLAYER_CURRENCY_GOD_WEAPON:
 			num = me.god_weapon;
 			break;
-			case "donate":
+			case ConfigGroup.PLAYER_CURRENCY_DONATE:
 			num = me.donate;
 			break;
-			case "pk_honor":
+			case ConfigGroup.PLAYER_CURRENCY_PK_HONOR:
 			num = me.pk_honor;
 			break;
-			case "cross_fight_point":
+			case ConfigGroup.PLAYER_CURRENCY_CROSS_FIGHT_POINT:
 			num = me.cross_fight_point;
 			break;
 
@@ -2507,11 +2507,11 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
     public bool CheckCurrencyEnough(string type, int num)
     {
         bool enough = true;
-        if (type == "coin")
+        if (type == ConfigGroup.PLAYER_CURRENCY_COIN)
         {
             enough = me.coin >= num;
         }
-        else if(type == "gold")
+        else if(type == ConfigGroup.PLAYER_CURRENCY_GOLD)
         {
             enough = me.gold >= num; 
         }
@@ -2541,11 +2541,11 @@ public class PlayerManager : ManagerTemplate<PlayerManager>
     /// <returns></returns>
     public int GetCurrencyNum(string type)
     {
-        if (type == "coin")
+        if (type == ConfigGroup.PLAYER_CURRENCY_COIN)
         {
             return me.coin;
         }
-        else if(type == "gold")
+        else if(type == ConfigGroup.PLAYER_CURRENCY_GOLD)
         {
             return me.gold; 
         }

@@ -271,7 +271,7 @@ public class QuickShopPage : UIViewBase
                 long value = 0;
                 foreach (MymoneyS curr in CurrencyList)
                 {
-                    if (curr.type == "exp")
+                    if (curr.type == ConfigGroup.PLAYER_CURRENCY_EXP)
                     {
                         value += curr.value;
                     }

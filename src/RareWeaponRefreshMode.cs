@@ -60,8 +60,8 @@ public class RareWeaponRefreshMode : MonoBehaviour
             nCGCostNumtxt.text = color + count + "[-][a3bed1]/" + cfg.costGoods[0].num+"[-]";
 		}
 
-        Config.GodEquipCurrency _coin = GetBindCoinGold("coin", cfg);
-        Config.GodEquipCurrency _gold = GetBindCoinGold("gold", cfg);
+        Config.GodEquipCurrency _coin = GetBindCoinGold(Config.ConfigGroup.PLAYER_CURRENCY_COIN, cfg);
+        Config.GodEquipCurrency _gold = GetBindCoinGold(Config.ConfigGroup.PLAYER_CURRENCY_GOLD, cfg);
 
         // isNone is true when neither currency toggle is selected; the coin branch then still
         // fills both rows.

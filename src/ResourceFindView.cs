@@ -23,9 +23,9 @@ public class ResourceFindView : UIViewBase, IViewDataUpdate
 
     public bool UpdateData(params object[] args)
     {
-        coinCount.text = (PlayerManager.instance.GetPlayerMoney("coin")).ToString();
-        bindGoldCount.text = (PlayerManager.instance.GetPlayerMoney("bind_gold")).ToString();
-        glodCount.text = (PlayerManager.instance.GetPlayerMoney("gold")).ToString();
+        coinCount.text = (PlayerManager.instance.GetPlayerMoney(Config.ConfigGroup.PLAYER_CURRENCY_COIN)).ToString();
+        bindGoldCount.text = (PlayerManager.instance.GetPlayerMoney(Config.ConfigGroup.PLAYER_CURRENCY_BIND_GOLD)).ToString();
+        glodCount.text = (PlayerManager.instance.GetPlayerMoney(Config.ConfigGroup.PLAYER_CURRENCY_GOLD)).ToString();
   
         bool canFind = false;
         foreach (ResourceFindItem item in items)
@@ -79,9 +79,9 @@ public class ResourceFindView : UIViewBase, IViewDataUpdate
 
     void _OnPlayerInfoUpdate(params object[] args)
     {
-        coinCount.text = (PlayerManager.instance.GetPlayerMoney("coin")).ToString();
-        bindGoldCount.text = (PlayerManager.instance.GetPlayerMoney("bind_gold")).ToString();
-        glodCount.text = (PlayerManager.instance.GetPlayerMoney("gold")).ToString();
+        coinCount.text = (PlayerManager.instance.GetPlayerMoney(Config.ConfigGroup.PLAYER_CURRENCY_COIN)).ToString();
+        bindGoldCount.text = (PlayerManager.instance.GetPlayerMoney(Config.ConfigGroup.PLAYER_CURRENCY_BIND_GOLD)).ToString();
+        glodCount.text = (PlayerManager.instance.GetPlayerMoney(Config.ConfigGroup.PLAYER_CURRENCY_GOLD)).ToString();
     }
 
     void InitGridItems()

@@ -66,7 +66,7 @@ public class SellItem : MonoBehaviour {
 				int curPrice = curInfo.unit_price;
 				// A price above the player's gold shows a shortage tip and opens the top-up panel,
 				// returning to the market when it closes.
-				if (curPrice > ManagerTemplate<PlayerManager>.instance.GetPlayerMoney("gold"))
+				if (curPrice > ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(ConfigGroup.PLAYER_CURRENCY_GOLD))
 				{			
 					string strStone = "gold_origin";
 					string stoneStr = OTManager.instance.GetOT(strStone);

@@ -271,15 +271,15 @@ public class ShopComInfoView : MonoBehaviour {
 	private void ShowPayIcon(int i){
 		// Index into nRefreshCurreySp per currency key. The list must hold at least 8 sprites, and
 		// gold and pk_honor share slot 2.
-		if(shopcfg.payRefreshCurrencys[i]=="bind_gold"){
+		if(shopcfg.payRefreshCurrencys[i]==Config.ConfigGroup.PLAYER_CURRENCY_BIND_GOLD){
 			nRefreshCurreySp[1].gameObject.SetActive(true);
-		}else if(shopcfg.payRefreshCurrencys[i]=="gold"){
+		}else if(shopcfg.payRefreshCurrencys[i]==Config.ConfigGroup.PLAYER_CURRENCY_GOLD){
 			nRefreshCurreySp[2].gameObject.SetActive(true);
-		}else if(shopcfg.payRefreshCurrencys[i]=="pk_honor"){
+		}else if(shopcfg.payRefreshCurrencys[i]==Config.ConfigGroup.PLAYER_CURRENCY_PK_HONOR){
 			nRefreshCurreySp[2].gameObject.SetActive(true);
-		}else if(shopcfg.payRefreshCurrencys[i]=="donate"){
+		}else if(shopcfg.payRefreshCurrencys[i]==Config.ConfigGroup.PLAYER_CURRENCY_DONATE){
 			nRefreshCurreySp[6].gameObject.SetActive(true);
-		}else if(shopcfg.payRefreshCurrencys[i]=="cross_fight_point"){
+		}else if(shopcfg.payRefreshCurrencys[i]==Config.ConfigGroup.PLAYER_CURRENCY_CROSS_FIGHT_POINT){
 			nRefreshCurreySp[7].gameObject.SetActive(true);
 		}
 	}
@@ -405,17 +405,17 @@ public class ShopComInfoView : MonoBehaviour {
 	private int GetKeyValue(string key)
 	{
 		NetProtocol.PlayerAllInfo playerInfo = PlayerManager.me;
-		if (key == "bind_gold") {
+		if (key == Config.ConfigGroup.PLAYER_CURRENCY_BIND_GOLD) {
 			return playerInfo.bind_gold;
-		} else if (key == "gold") {
+		} else if (key == Config.ConfigGroup.PLAYER_CURRENCY_GOLD) {
 			return playerInfo.gold;
-		} else if (key == "cross_fight_point") {
+		} else if (key == Config.ConfigGroup.PLAYER_CURRENCY_CROSS_FIGHT_POINT) {
 			return playerInfo.cross_fight_point;
-		} else if (key == "pk_honor") {
+		} else if (key == Config.ConfigGroup.PLAYER_CURRENCY_PK_HONOR) {
 			return playerInfo.pk_honor;
-		} else if (key == "coin") {
+		} else if (key == Config.ConfigGroup.PLAYER_CURRENCY_COIN) {
 			return playerInfo.coin;
-		} else if (key == "donate") {
+		} else if (key == Config.ConfigGroup.PLAYER_CURRENCY_DONATE) {
 			return playerInfo.donate;
 		}
 		// Unknown currency keys show a balance of 0.

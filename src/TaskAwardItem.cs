@@ -56,11 +56,11 @@ public class TaskAwardItem : UIViewBase
     {
         showInfo.goods_id = GetGoodsID(taskRewardDataCurrency);
         // These two currencies use fixed item ids instead of the CurrencyUtil mapping.
-        if (taskRewardDataCurrency.currency == "god_armor")
+        if (taskRewardDataCurrency.currency == ConfigGroup.PLAYER_CURRENCY_GOD_ARMOR)
         {
             showInfo.goods_id = ConfigGroup.CURRENCY_GOODS_ID_GOD_ARMOR;
         }
-        else if (taskRewardDataCurrency.currency == "god_weapon")
+        else if (taskRewardDataCurrency.currency == ConfigGroup.PLAYER_CURRENCY_GOD_WEAPON)
         {
             showInfo.goods_id = ConfigGroup.CURRENCY_GOODS_ID_GOD_WEAPON;
         }

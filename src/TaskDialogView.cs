@@ -185,8 +185,8 @@ public class TaskDialogView : Panel
         // their order is not guaranteed.
         goldAwards.Sort((e, f) =>
         {
-            if (e.currency == "exp") return -1;
-            if (f.currency == "exp") return 1;
+            if (e.currency == Config.ConfigGroup.PLAYER_CURRENCY_EXP) return -1;
+            if (f.currency == Config.ConfigGroup.PLAYER_CURRENCY_EXP) return 1;
             return 0;
         });
 

@@ -208,9 +208,9 @@ public class TimeActivityCommonView : UIViewBase
                 CfgActivityActivityData cfgActivity = ManagerTemplate<NewActivityManager>.instance.GetTimeActConfigByID(Resp.time_act_info.id);
                 // Gold is checked on the client first. If it falls short, a tip is shown and the
                 // player is sent to recharge instead of the buy request being sent.
-                if (ManagerTemplate<PlayerManager>.instance.GetPlayerMoney("gold") < cfgActivity.cost)
+                if (ManagerTemplate<PlayerManager>.instance.GetPlayerMoney(ConfigGroup.PLAYER_CURRENCY_GOLD) < cfgActivity.cost)
                 {
-                    TipsManager.ShowTip(2321, CurrencyUtil.GetCurrencyText("gold"));
+                    TipsManager.ShowTip(2321, CurrencyUtil.GetCurrencyText(ConfigGroup.PLAYER_CURRENCY_GOLD));
                     JumpChargePanel.Show(cp);
                 }
                 else

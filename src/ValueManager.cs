@@ -14,13 +14,13 @@ public class ValueManager
     {
         switch (currencyType)
         {
-            case "donate":
+            case ConfigGroup.PLAYER_CURRENCY_DONATE:
                 return "帮贡";
-            case "bind_gold":
+            case ConfigGroup.PLAYER_CURRENCY_BIND_GOLD:
                 return "绑定钻石";
-            case "coin":
+            case ConfigGroup.PLAYER_CURRENCY_COIN:
                 return "金币";
-            case "gold":
+            case ConfigGroup.PLAYER_CURRENCY_GOLD:
                 return "钻石";
         }
         return currencyType;
