@@ -220,7 +220,7 @@ public class DukeView : UIViewBase
                 thisPropertyUnitObj.SetActive(true);
                 string symbol = string.Empty;
                 // These four attributes are percentages, so a % sign is appended to the value.
-                if ("deepen" == attrs[i].attr || "remission" == attrs[i].attr || "element_deepen" == attrs[i].attr || "element_remission" == attrs[i].attr)
+                if (ConfigGroup.PLAYER_FIGHT_DEEPEN == attrs[i].attr || ConfigGroup.PLAYER_FIGHT_REMISSION == attrs[i].attr || ConfigGroup.PLAYER_FIGHT_ELEMENT_DEEPEN == attrs[i].attr || ConfigGroup.PLAYER_FIGHT_ELEMENT_REMISSION == attrs[i].attr)
                 {
                     symbol = "%";
                 }

@@ -53,31 +53,31 @@ public class GuildAddPropertyGroup : MonoBehaviour
     {
         // Labels are indexed by GuildAddition, so propertyLabel must be ordered in the inspector
         // to match that enum.
-        propertyLabel[(int)GuildAddition.HP].text = GetAttribute("hp_lim").ToString();
+        propertyLabel[(int)GuildAddition.HP].text = GetAttribute(Config.ConfigGroup.PLAYER_FIGHT_HP_LIM).ToString();
     }
     void UpdateMp()
     {
-        propertyLabel[(int)GuildAddition.MP].text = GetAttribute("mp_lim").ToString();
+        propertyLabel[(int)GuildAddition.MP].text = GetAttribute(Config.ConfigGroup.PLAYER_FIGHT_MP_LIM).ToString();
     }
     void UpdatePhysicsAttack()
     {
-        propertyLabel[(int)GuildAddition.PhysicsAttack].text = GetAttribute("attack").ToString();
+        propertyLabel[(int)GuildAddition.PhysicsAttack].text = GetAttribute(Config.ConfigGroup.PLAYER_FIGHT_ATTACK).ToString();
     }
     void UpdateMagicAttack()
     {
-        propertyLabel[(int)GuildAddition.MagicAttack].text = GetAttribute("magic_attack").ToString();
+        propertyLabel[(int)GuildAddition.MagicAttack].text = GetAttribute(Config.ConfigGroup.PLAYER_FIGHT_MAGIC_ATTACK).ToString();
     }
     void UpdateDaoAttack()
     {
-        propertyLabel[(int)GuildAddition.DaoAction].text = GetAttribute("magic_attack").ToString();
+        propertyLabel[(int)GuildAddition.DaoAction].text = GetAttribute(Config.ConfigGroup.PLAYER_FIGHT_MAGIC_ATTACK).ToString();
     }
     void UpdatePhysicsDefense()
     {
-        propertyLabel[(int)GuildAddition.PhysicsDefense].text = GetAttribute("armor").ToString();
+        propertyLabel[(int)GuildAddition.PhysicsDefense].text = GetAttribute(Config.ConfigGroup.PLAYER_FIGHT_ARMOR).ToString();
     }
     void UpdateMagicADefense()
     {
-        propertyLabel[(int)GuildAddition.MagicDefense].text = GetAttribute("magic_resist").ToString();
+        propertyLabel[(int)GuildAddition.MagicDefense].text = GetAttribute(Config.ConfigGroup.PLAYER_FIGHT_MAGIC_RESIST).ToString();
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using PrireLin.Managers;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// Guild skill page: a row per skill id plus a combined list of all stat bonuses gained.
@@ -24,10 +25,10 @@ public class GuildSkillView : MonoBehaviour
     public GuildSkillView()
     {
         List<string> list = new List<string>();
-        list.Add("deepen");
-        list.Add("remission");
-        list.Add("element_deepen");
-        list.Add("element_remission");
+        list.Add(ConfigGroup.PLAYER_FIGHT_DEEPEN);
+        list.Add(ConfigGroup.PLAYER_FIGHT_REMISSION);
+        list.Add(ConfigGroup.PLAYER_FIGHT_ELEMENT_DEEPEN);
+        list.Add(ConfigGroup.PLAYER_FIGHT_ELEMENT_REMISSION);
         this._percentProperties = list;
     }
 

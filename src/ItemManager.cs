@@ -3464,14 +3464,14 @@ public partial class ItemManager : ManagerTemplate<ItemManager>
 	{
 		if( PlayerManager.me.career == (int)CareerType.WARRIOR )
 		{
-			if(keyName == "magic_attack")
+			if(keyName == ConfigGroup.PLAYER_FIGHT_MAGIC_ATTACK)
 			{
 				return false;
 			}
 		}
 		else
 		{
-			if(keyName == "attack")
+			if(keyName == ConfigGroup.PLAYER_FIGHT_ATTACK)
 			{
 				return false;
 			}

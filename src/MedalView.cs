@@ -149,22 +149,22 @@ public class MedalView : Panel
         switch(PlayerManager.heroVO.career)
         {
             case ConfigGroup.CAREER_WARRIOR:
-                mgr.Push(new string[]{"attack"}, "物攻：#v0\n");
+                mgr.Push(new string[]{ConfigGroup.PLAYER_FIGHT_ATTACK}, "物攻：#v0\n");
                 break;
             case ConfigGroup.CAREER_MAGE:
-                mgr.Push(new string[]{"magic_attack"}, "魔攻：#v0\n");
+                mgr.Push(new string[]{ConfigGroup.PLAYER_FIGHT_MAGIC_ATTACK}, "魔攻：#v0\n");
                 break;
             case ConfigGroup.CAREER_TAOIST:
-                mgr.Push(new string[]{"magic_attack"}, "道攻：#v0\n");
+                mgr.Push(new string[]{ConfigGroup.PLAYER_FIGHT_MAGIC_ATTACK}, "道攻：#v0\n");
                 break;
         }
 
-        mgr.Push(new string[]{"armor"}, "物防：#v0\n");
-        mgr.Push(new string[]{"magic_resist"}, "魔防：#v0\n");
-        mgr.Push("hp_lim", "血量上限：#v0\n");
-        mgr.Push("mp_lim", "魔量上限：#v0\n");
-        mgr.Push("hit", "命中值：#v0\n");
-        mgr.Push("dodge", "闪避值：#v0\n");
+        mgr.Push(new string[]{ConfigGroup.PLAYER_FIGHT_ARMOR}, "物防：#v0\n");
+        mgr.Push(new string[]{ConfigGroup.PLAYER_FIGHT_MAGIC_RESIST}, "魔防：#v0\n");
+        mgr.Push(ConfigGroup.PLAYER_FIGHT_HP_LIM, "血量上限：#v0\n");
+        mgr.Push(ConfigGroup.PLAYER_FIGHT_MP_LIM, "魔量上限：#v0\n");
+        mgr.Push(ConfigGroup.PLAYER_FIGHT_HIT, "命中值：#v0\n");
+        mgr.Push(ConfigGroup.PLAYER_FIGHT_DODGE, "闪避值：#v0\n");
 
         property.text = "[b]" + mgr.Output();
 

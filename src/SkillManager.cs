@@ -55,7 +55,7 @@ public class SkillManager : ManagerTemplate<SkillManager>
                 // Only the first cost entry is inspected, and the first shown skill whose first
                 // cost is "anger" decides the result. Returns 0 when no shown skill costs anger or
                 // the list has not been built yet.
-                if (gameSkill.skillcfg.useCost.Count > 0 && gameSkill.skillcfg.useCost[0].playerAttr == "anger")
+                if (gameSkill.skillcfg.useCost.Count > 0 && gameSkill.skillcfg.useCost[0].playerAttr == ConfigGroup.PLAYER_FIGHT_ANGER)
                 {
                     int tempinfoAngerValue = gameSkill.skillcfg.useCost[0].value;
                    
