@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Recent-server history (newest first, at most 2) persisted through StateStorage, plus login
-/// strings kept in PlayerPrefs.
+/// strings kept in PlayerPrefs (the local password only in memory).
 /// </summary>
 public class AccountSettingData
 {
@@ -131,15 +131,16 @@ public class AccountSettingData
         }
     }
 
+    private string _localPW = string.Empty;
     public string LocalPW
     {
         get
         {
-            return PlayerPrefs.GetString("LocalPW");
+            return _localPW;
         }
         set
         {
-            PlayerPrefs.SetString("LocalPW", value);
+            _localPW = value;
         }
     }
     #endregion
