@@ -185,7 +185,7 @@ public partial class CraftManager : ManagerTemplate<CraftManager> {
 
                 return DelayCallManager.Repeat.Exit;
             }
-        }), data, 1, true, false, false);
+        }), data, 1, true, false, true);
     }
 
     private int GetPlayerLv() {

@@ -138,8 +138,7 @@ public partial class CraftManager : ManagerTemplate<CraftManager> {
     private void OnPlayerInfoUpdate(params object[] args) {
         if (mPrevPlayerLV != PlayerManager.me.lv) {
             mPrevPlayerLV = PlayerManager.me.lv;
-            // A new list is assigned before classifying, so a classification still running would
-            // keep writing into the old list.
+            // ClassifyRecipe replaces a classification still running, so the menus are built once.
             mRecipelist = new List<Recipe>();
             ClassifyRecipe();
         }

@@ -419,15 +419,17 @@ public class ServerItemsTests
 
     /// <summary>The forging pages: the panel opened with the first commit's page indexes shows that page (ReviveView's "2"
     /// the refresh page, UIEquipmentSlot's "4" the spirit page), each tab its own page alone; on the compose page the Gems menu's
-    /// recipe takes 3 Ruby Lv1 and 100 coin for a Ruby Lv2, and with one ruby left the page refuses.</summary>
+    /// recipe, listed once after two level-ups in one frame, takes 3 Ruby Lv1 and 100 coin for a Ruby Lv2, and with one ruby left the page refuses.</summary>
     [Fact]
     public void ForgingPagesOpenByIndexAndTabAndComposeTakesTheRecipe()
     {
         using (var town = new WaysInTests.Town("forger"))
         {
             ItemManager items = ManagerTemplate<ItemManager>.instance;
+            Gm("!level 9");   // two level-ups handled in one frame: the recipes are classified once
             Gm("!level 10");
             Gm("!goods 410001 4");
+            Thread.Sleep(300);
             CrossBattleTests.Until(() => PlayerManager.me.lv == 10 && items.SpecifyItemCount(410001) == 4, "the rubies");
             long coin = PlayerManager.me.coin;
             ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Craft/CraftPanel2", true, "2");
@@ -447,6 +449,7 @@ public class ServerItemsTests
             CrossBattleTests.Click(CrossBattleTests.Until(() => menu.firstMenuList.FirstOrDefault(t => t.GetComponent<UILabel>().text == "Gems"), "the Gems menu"));
             CrossBattleTests.Click(CrossBattleTests.Until(() => menu.secondMenuList.FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<UILabel>().text == "Rubies"), "the Rubies menu"));
             CrossBattleTests.Click(CrossBattleTests.Until(() => menu.recipeToggleList.FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<UILabel>().text == "Ruby Lv2"), "the recipe"));
+            Assert.Single(menu.recipeToggleList, t => t.gameObject.activeSelf);
             CrossBattleTests.Until(() => panel.pageCompose.materialLabels[0].text.EndsWith("4[-]/3"), "the rubies owned and needed");
             CrossBattleTests.Click(panel.pageCompose.btnCompose);
             CrossBattleTests.Until(() => items.SpecifyItemCount(410002) == 1 && items.SpecifyItemCount(410001) == 1 && PlayerManager.me.coin == coin - 100
