@@ -55,6 +55,7 @@ public class DefenseVirus : MonoBehaviour
 				// gives 60. A zero-second gap is skipped to avoid dividing by zero.
 				mCurShowCount = mCount/timeDp;
 				cfr.fps = (int)mCurShowCount;
+				PrireLin.Managers.ProtocolManager.instance.SendMessage(CommandCode.CLIENT_FPS_REQ, cfr);
 			}
 			yield return 0;
 		}
