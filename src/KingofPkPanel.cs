@@ -10,7 +10,7 @@ public class KingofPkPanel : MonoBehaviour
 {
     public UIButton btnQuitMap;
     private GameObject go;
-    private GoldenMineInfo goldenMineInfo;
+    public GoldenMineInfo goldenMineInfo;
     private long serverTime;
     private int time;
     private Transform parent;
