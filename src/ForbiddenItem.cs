@@ -257,6 +257,8 @@ public class ForbiddenItem : MonoBehaviour
 
         string strTimes = ManagerTemplate<VipManager>.instance.GetVipPrivilege((int)PlayerManager.me.vip, 47);
         int extTimes = ManagerTemplate<VipManager>.instance.GetVipFreeTimesByID(strTimes, data.dungeonId);
+        maxTimes += extTimes;
+        leftTimes += extTimes;
         if (bossIdTimes != null)
         {
             _resetTime = bossIdTimes.reset_times;
