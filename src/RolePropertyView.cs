@@ -129,18 +129,18 @@ public class RolePropertyView : UIViewBase
 			foreach(var one in list_elementt)
 			{
 				pp = one;
-				if(pc_fight)
+				if(pc_element)
 				{
-					pc_fight.AddProperty(pp.key,pp.value);
+					pc_element.AddProperty(pp.key,pp.value);
 				}
 			}
 			var list_battle = FormatFightProperty (data);
 			foreach(var one in list_battle)
 			{
 				pp = one;
-				if(pc_element)
+				if(pc_fight)
 				{
-					pc_element.AddProperty(pp.key,pp.value);
+					pc_fight.AddProperty(pp.key,pp.value);
 				}
 			}
 		}

@@ -1066,7 +1066,7 @@ public class ServerItemsTests
         }
     }
 
-    /// <summary>The character sheet: rename with the panel's random name; the head image uploaded (the device's
+    /// <summary>The character sheet: the fight and element stats each in their own list; rename with the panel's random name; the head image uploaded (the device's
     /// picture's address sent as the icon URL); the location shown; reincarnation's tab (open from level 30): two exchanges
     /// fill the inner value and the level-up takes it, the page showing the new level's power.</summary>
     [Fact]
@@ -1079,6 +1079,9 @@ public class ServerItemsTests
             CrossBattleTests.Until(() => PlayerManager.me.lv == 30 && PlayerManager.me.gold == 150, "level 30 and gold");
             CrossBattleTests.Click(town.Ui.btnPlayerICON);
             RoleComPanel sheet = CrossBattleTests.Until(() => CrossBattleTests.Active<RoleComPanel>(), "the sheet");
+            RolePropertyView stats = CrossBattleTests.Until(() => CrossBattleTests.Active<RolePropertyView>() is RolePropertyView v && v.pc_fight.progolist.Count > 0 ? v : null, "the stats");
+            Assert.Equal(OTManager.Get("property_deepen"), stats.pc_fight.progolist[0].GetComponent<PropertyUnit>().txtName.text);
+            Assert.Equal(OTManager.Get("property_light_attack"), stats.pc_element.progolist[0].GetComponent<PropertyUnit>().txtName.text);
 
             CrossBattleTests.Click(CrossBattleTests.Until(() => CrossBattleTests.Active<RoleInfoView>(), "the role page").transform.Find("changeNameBtn"));
             ChangeNamePanel rename = CrossBattleTests.Until(() => CrossBattleTests.Active<ChangeNamePanel>() is ChangeNamePanel p && p.mNameInput.value.Length > 0 ? p : null, "the rename panel's name");
