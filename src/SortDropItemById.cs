@@ -11,8 +11,7 @@ public class SortDropItemById : IComparer<TeamBossGoods>
 {
     public int Compare(TeamBossGoods goods1, TeamBossGoods goods2)
     {
-        // Goods with no config on either side compare as equal, so their relative order depends on
-        // the sort algorithm.
+        // Goods with no config go after those with one; two without config compare as equal.
         Config.Goodscfg cfg1 = ItemManager.instance.GetGoodsCfg(goods1.id);
         Config.Goodscfg cfg2 = ItemManager.instance.GetGoodsCfg(goods2.id);
         if (cfg1 != null && cfg2 != null)
@@ -42,21 +41,20 @@ public class SortDropItemById : IComparer<TeamBossGoods>
                     return cfg2.level.CompareTo(cfg1.level);
                 }
 
-                // Non-equipment goods are only ranked by level within the same subtype; different
-                // subtypes compare equal.
-                if (cfg1.subtype == cfg2.subtype)
+                // Non-equipment goods are ranked by level, highest first; equal levels by subtype.
+                if (cfg1.level != cfg2.level)
                 {
                     return cfg2.level.CompareTo(cfg1.level);
                 }
                 else
                 {
-                    return 0;
+                    return cfg1.subtype.CompareTo(cfg2.subtype);
                 }
             }
         }
         else
         {
-            return 0;
+            return (cfg1 == null).CompareTo(cfg2 == null);
         }
     }
 }

@@ -286,7 +286,8 @@ public class QuestJobsTests
 
     /// <summary>
     /// Personal dungeon: entering it as PersonalDungeonItem sends it (32001) loads its scene; the wolves fall to the
-    /// auto-attack and the run is settled into DungeonsManager with a try used; the HUD's quit (DUNGEONS_QUIT) goes back to town.
+    /// auto-attack and the run is settled into DungeonsManager with a try used, its rewards (the spoils and the potions picked up on the
+    /// way) shown by colour and then level; the HUD's quit (DUNGEONS_QUIT) goes back to town.
     /// </summary>
     [Fact]
     public void PersonalDungeonIsClearedSettledAndLeft()
@@ -296,9 +297,15 @@ public class QuestJobsTests
             var dungeons = ManagerTemplate<DungeonsManager>.instance;
             Dungeons(DungeonsNotes.DUNGEONS_FLOOR_ENTER, new DungeonEnterReq { dungeon_id = 3001, dungeon_layer = 1 });
             InScene(2001);
+            foreach (int potion in new[] { 400001, 400003, 400002 })   // picked up: small HP (level 1), small MP (1), large HP (10)
+                Gm("!goods " + potion + " 1");
+            Until(() => ItemManager.instance.SpecifyItemCount(400002) == 1, "the potions");
             AutoAttack(town);
             Until(() => dungeons.IsDungeonOver && dungeons.GetSingleDungeonTimes(3001)?.times == 1, "the run settled");
             Assert.Equal(3001, dungeons.nDungeonAccmplishedResp.dungeon_id);
+            var grid = Shown<DungeonScenePlane>().nEndCoputePlane.mGridItem;
+            Until(() => grid.GetComponentsInChildren<CommonItemSlot>().Length == 4, "the spoils and the potions");
+            Assert.Equal(new[] { 850004, 400002, 400001, 400003 }, grid.GetComponentsInChildren<CommonItemSlot>().Select(c => c.Item.itemcfg.id));
             Quit();
         }
     }
