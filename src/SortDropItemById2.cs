@@ -38,21 +38,20 @@ public class SortDropItemById2 : IComparer<TypeNum>
                     return cfg2.id.CompareTo(cfg1.id);
                 }
 
-                if (cfg1.subtype == cfg2.subtype)
+                // Non-equipment goods are ranked by level, highest first; equal levels by subtype.
+                if (cfg1.level != cfg2.level)
                 {
                     return cfg2.level.CompareTo(cfg1.level);
                 }
                 else
                 {
-                    // Different subtypes compare equal, so this comparer does not give a total
-                    // order across subtypes.
-                    return 0;
+                    return cfg1.subtype.CompareTo(cfg2.subtype);
                 }
             }
         }
         else
         {
-            return 0;
+            return (cfg1 == null).CompareTo(cfg2 == null);
         }
     }
 }
