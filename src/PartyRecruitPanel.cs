@@ -69,12 +69,12 @@ public class PartyRecruitPanel : MonoBehaviour
 
     public void SetOpenIndex(int dungeonIndex)
     {
-        // The index is stored even when no menu entry matches it.
-        _currentSelectDungeonIndex = dungeonIndex;
-
         int index = _menuToggles.FindIndex(e => { return e.Key.DungeonId == dungeonIndex; });
         if (index == -1)
         {
+            // The index is stored even when no menu entry matches it. A matching entry is stored
+            // by _OnClickMenu below, which asks for its teams only when the index changes.
+            _currentSelectDungeonIndex = dungeonIndex;
             return;
         }
         KeyValuePair<SelectDungeonData, TeamDungeonObject> data = _menuToggles[index];

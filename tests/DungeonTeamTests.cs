@@ -59,6 +59,27 @@ public class DungeonTeamTests
     }
 
     /// <summary>
+    /// The team dungeons' search button (FindTeamBtn) opens the recruit list on the chosen dungeon (PartyPanel's "2#2"):
+    /// it asks for the Bandit Camp's parties (13400) and lists that one, not the Wolf Den's.
+    /// </summary>
+    [Fact]
+    public void FindingATeamListsTheChosenDungeonsParties()
+    {
+        using (var town = new WaysInTests.Town("seeker"))
+        using (var wolf = new ServerSocialTests.OtherPlayer(town.server.Port, "wolfhost", "WolfHost"))
+        using (var bandit = new ServerSocialTests.OtherPlayer(town.server.Port, "bandithost", "BanditHost"))
+        {
+            wolf.Send(13024, new JObject { ["dungeon"] = 1 });
+            bandit.Send(13024, new JObject { ["dungeon"] = 2 });
+            Gm("!level 40");
+            Until(() => PlayerManager.me.lv == 40 && wolf.Count(13024) == 1 && bandit.Count(13024) == 1, "level 40 and the two parties");
+            ManagerTemplate<UIManager>.instance.ShowUIPanel("UI/Prefab/Dungeons/DungeonTeamPanel");
+            Click(Until(() => Active<DungeonTeamMapView>(), "the team dungeons").FindTeamBtn);
+            Until(() => string.Join(",", UnityEngine.Object.FindObjectsOfType<RecruitPartyInfoBT>().Where(b => b.gameObject.activeInHierarchy).Select(b => b.PartyName.text)) == "BanditHost", "the Bandit Camp's party alone");
+        }
+    }
+
+    /// <summary>
     /// Team dungeon Wolf Den (TeamBossDataTbl 1, level 1): when a third member joins, the leader is offered to go
     /// (PartyManager.FullMenberHandle), and its OK, at exactly the dungeon's level, starts it (13403) and moves him in.
     /// </summary>
