@@ -252,11 +252,13 @@ public class LoopScrollView : MonoBehaviour
 
 
         // Walks back to front, so each item takes its predecessor's position before that
-        // predecessor moves. Items past the removed index are rebound one index lower.
+        // predecessor moves. Items past the removed index are rebound one index lower; when the
+        // removed entry lies before the first shown item, they keep their positions.
         System.Action<int> HandlerIndex = (iIndex) =>
         {
             int iAdd = 0;
             int iCnt = mListItems.Count;
+            bool isBeforeShown = iCnt > 0 && mListItems[0].mItemIndex > iIndex;
             for (int i = iCnt - 1; i >= 0; i--)
             {
                 LoopScrollViewObject scrollItem = mListItems[i];
@@ -276,8 +278,16 @@ public class LoopScrollView : MonoBehaviour
                 {
                     // Runs before mListData.RemoveAt, so the old index still holds this item's own
                     // data.
+                    Vector3 pos = scrollItem.mWidget.transform.localPosition;
                     InitItem(scrollItem, scrollItem.mItemIndex - 1, mListData[scrollItem.mItemIndex]);
-                    MoveToFrontItem(mListItems[i - 1], scrollItem);
+                    if (isBeforeShown)
+                    {
+                        scrollItem.mWidget.transform.localPosition = pos;
+                    }
+                    else
+                    {
+                        MoveToFrontItem(mListItems[i - 1], scrollItem);
+                    }
                 }
             }
         };
