@@ -13,9 +13,6 @@ public class ManorWarSceneFunction : MonoBehaviour
     void Start()
     {
         Pool.GetComponent<UIEventListener>(btnQuitMap).onClick = OnClickbtnQuitMap;
-        // Added once in Start but removed in OnDisable, so after the object is re-enabled stage
-        // pushes no longer update the countdown.
-        EventManager.instance.AddEventListener(EventManager.instance, "GET_GUILD_MANOR_STAGE_COMP", OnStageChanged);
     }
 
     private void OnStageChanged(params object[] args)
@@ -27,6 +24,7 @@ public class ManorWarSceneFunction : MonoBehaviour
     {
         // Re-reads the stage every time the object is shown, because a stage change may have come
         // while it was hidden.
+        EventManager.instance.AddEventListener(EventManager.instance, "GET_GUILD_MANOR_STAGE_COMP", OnStageChanged);
         UpdateStageInfo();
     }
 

@@ -166,6 +166,27 @@ public class GuildActivityTests
         }
     }
 
+    /// <summary>The war map's HUD, hidden and shown again, still follows the stage: its countdown shows in the preparation and goes at the fight.</summary>
+    [Fact]
+    public void ManorWarHudFollowsTheStageAfterBeingHiddenAndShown()
+    {
+        using (new WaysInTests.Town("herald"))
+        {
+            var guild = ManagerTemplate<GuildManager>.instance;
+            Gm("!manor 3");
+            Until(() => guild.manorStageInfo?.stage == 3, "the preparation");
+            var hud = new GameObject("hud").AddComponent<ManorWarSceneFunction>();
+            (hud.btnQuitMap, hud.CountDownObj) = (hud.gameObject.AddComponent<UIButton>(), new GameObject("count"));
+            hud.TxtCountDown = hud.CountDownObj.AddComponent<UILabel>();
+            PlayerLoop.Run(2);
+            hud.gameObject.SetActive(false);
+            hud.gameObject.SetActive(true);
+            Until(() => hud.CountDownObj.activeSelf && hud.TxtCountDown.text.Length > 0, "the countdown");
+            Gm("!manor 4");
+            Until(() => !hud.CountDownObj.activeSelf, "the countdown gone at the fight");
+        }
+    }
+
     /// <summary>
     /// Guild dungeon: NuggetsPanel's button enters the dungeon of the hero's level (DungeonTbl type 1004, scene 2001), where
     /// the auto-attack clears it, which uses its one entry; the button then turns to the reset (its row's 20 diamonds),
