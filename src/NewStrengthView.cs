@@ -32,6 +32,13 @@ public class NewStrengthView : UIViewBase
 		EventManager.instance.AddEventListener(EventManager.instance, "EQUIP_ON", OnEquipmentUpdate, false, false);
 	}
 
+	void OnDestroy()
+	{
+		EventManager.instance.RemoveEventListener(EventManager.instance, "EQUIP_PART_STRENGTH_CHOOSE", onChooseEquipPart);
+		EventManager.instance.RemoveEventListener(EventManager.instance, "EQUIP_PART_STRENGTH_RESULT", onGetStrengthResult);
+		EventManager.instance.RemoveEventListener(EventManager.instance, "EQUIP_ON", OnEquipmentUpdate);
+	}
+
 	void Update()
 	{
 
