@@ -99,9 +99,9 @@ public class TextureAssetLoader : MonoBehaviour
         }
         // The count for the previous asset is released while assetID still names it.
         reduceTextureRefCount();
+        AniResManager.instance.RemoveLoadCompCallBack(this.assetID, LoadDataComplete);
         assetID = assetName;
         loaderTexture = null;
-        AniResManager.instance.RemoveLoadCompCallBack(this.assetID, LoadDataComplete);
         // Clears the old image so it is not shown while the new asset loads.
         SetTexture(null);
         loaderTexture = AniResManager.instance.GetTexture(assetName, assetName, LoadDataComplete);

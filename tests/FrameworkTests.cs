@@ -42,6 +42,26 @@ public class FrameworkTests
         Assert.False(facade.HasCommand(MailCommand.NAME));
     }
 
+    // A texture loader switched to another asset while its first one still downloads (the town's other small map from
+    // the resource server): the first load's end neither reruns the callback nor counts the new asset again.
+    [Fact]
+    public void TextureLoaderSwitchedWhileLoadingKeepsOnlyTheNewAsset()
+    {
+        using (new WaysInTests.Town("painter"))
+        {
+            string here = "map_" + MapSceneManager.instance.getCurMapInfo().resId + "_small";
+            string other = here == "map_1001_small" ? "map_1002_small" : "map_1001_small";
+            var loader = new GameObject("texture").AddComponent<TextureAssetLoader>();
+            int calls = 0;
+            loader.SetAsset(other);
+            loader.SetAsset(here, () => calls++);
+            int counted = TextureAssetLoader.textureRefCount[here];
+            Until(() => PrireLin.Loader.AssetsLoader.Get(other)?.isLoadComplete == true, "the other map's download");
+            PlayerLoop.Run(5);
+            Assert.Equal((1, counted), (calls, TextureAssetLoader.textureRefCount[here]));
+        }
+    }
+
     // Relogin (TownUI's btnRelogin) at level 40: Manager.SystemClear runs while the town's views still read the managers
     // (the sell hall's gold). Nothing throws, the login page comes back and a new account's character has its own level.
     [Fact]
