@@ -154,12 +154,10 @@ public class TurnBasedAniFollow : MonoBehaviour
         // lastAnimationResID is loaded with the current ID so that disposeRes releases it.
         lastAnimationResID = this.AnimationResID;
         disposeRes();
+        AniResManager.instance.RemoveLoadCompCallBack(AnimationResID, OnResLoadComp);
         AnimationResID = string.Empty;
         lastAnimationResID = string.Empty;
         AnimationType = AnimationResData.AniType.none;
-        // By this point AnimationResID has already been cleared, so the removal is made with an
-        // empty ID.
-        AniResManager.instance.RemoveLoadCompCallBack(AnimationResID, OnResLoadComp);
     }
 	
 	void Update()

@@ -62,6 +62,22 @@ public class FrameworkTests
         }
     }
 
+    // A turn-based fight's body part switched from art still downloading (a small map's bundle) to the shipped hero art:
+    // the first download's end leaves the part on the hero art.
+    [Fact]
+    public void TurnBasedPartSwitchedWhileLoadingKeepsTheNewArt()
+    {
+        using (new WaysInTests.Town("dresser"))
+        {
+            var part = new GameObject("BODY").AddComponent<TurnBasedAniFollow>();
+            Assert.False(part.UpdatePartView("map_1002_small", "", AnimationResData.AniType.clothes));
+            Assert.True(part.UpdatePartView("s_0000", "Animation/hero_new/s_0000/", AnimationResData.AniType.clothes));
+            Until(() => PrireLin.Loader.AssetsLoader.Get("map_1002_small")?.isLoadComplete == true, "the download");
+            PlayerLoop.Run(5);
+            Assert.Equal("s_0000", part.GetComponent<tk2dSpriteAnimator>().Library?.clips[0].name);
+        }
+    }
+
     // Relogin (TownUI's btnRelogin) at level 40: Manager.SystemClear runs while the town's views still read the managers
     // (the sell hall's gold). Nothing throws, the login page comes back and a new account's character has its own level.
     [Fact]
