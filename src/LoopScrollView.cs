@@ -246,7 +246,7 @@ public class LoopScrollView : MonoBehaviour
                     itemWidthNorm *= -1;
                 }
 
-                itemBack.mWidget.transform.localPosition = itemFront.mWidget.transform.localPosition + new Vector3(itemWidthNorm, 0, 0);
+                itemBack.mWidget.transform.localPosition = itemFront.mWidget.transform.localPosition - new Vector3(itemWidthNorm, 0, 0);
             }
         };
 

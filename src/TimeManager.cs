@@ -685,6 +685,7 @@ public class TimeManager : ManagerTemplate<TimeManager>, ITickObject
         int minutes = (time - (hours * 3600)) / 60;
         int seconds = time - (hours * 3600) - (minutes * 60);
         int days = hours / 0x18;
+        hours %= 0x18;
         if (days > 0)
         {
             if (days.ToString().Length > 1)

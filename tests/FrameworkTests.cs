@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using PrireLin.Managers;
 using PureMVC.Patterns;
 using UnityEngine;
@@ -76,6 +77,34 @@ public class FrameworkTests
             PlayerLoop.Run(5);
             Assert.Equal("s_0000", part.GetComponent<tk2dSpriteAnimator>().Library?.clips[0].name);
         }
+    }
+
+    // A loop scroll view running left to right over items 100, 40 and 60 wide (OnItemInit sizes each from its data):
+    // removing the middle entry moves the last item into its place, so it starts where the first one ends.
+    [Fact]
+    public void LoopScrollViewRemovingAnEntryLeftToRightClosesTheGap()
+    {
+        PlayerLoop.Reset();
+        var root = new GameObject("loop");
+        root.SetActive(false);
+        var scroll = new GameObject("scroll");
+        scroll.transform.parent = root.transform;
+        scroll.AddComponent<UIPanel>();
+        var loop = root.AddComponent<LoopScrollView>();
+        loop.mScrollView = scroll.AddComponent<UIScrollView>();
+        loop.mItemParent = scroll;
+        loop.mItemPrefab = new GameObject("item");
+        loop.mItemPrefab.AddComponent<UIWidget>();
+        loop.mItemPrefab.transform.parent = scroll.transform;
+        loop.mArrangeDirection = LoopScrollView.ArrangeDirection.Left_to_Right;
+        root.SetActive(true);
+        var data = new List<LoopScrollViewItemData> { new(), new(), new() };
+        int[] widths = { 100, 40, 60 };
+        loop.Init(new List<LoopScrollViewItemData>(data), (item, d) => item.mWidget.width = widths[data.IndexOf(d)]);
+        PlayerLoop.Run(5);
+        Assert.Equal(3, loop.mListItems.Count);
+        loop.RemoveData(d => d == data[1] ? 0 : 1);
+        Assert.Equal(new[] { 0f, 80f }, loop.mListItems.Select(i => i.mWidget.transform.localPosition.x));
     }
 
     // Relogin (TownUI's btnRelogin) at level 40: Manager.SystemClear runs while the town's views still read the managers

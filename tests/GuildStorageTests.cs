@@ -90,6 +90,14 @@ public class GuildStorageTests
         }
     }
 
+    /// <summary>A stored item's protection countdown (GuildStorageItemSlot) of a day and more: the hours left over follow the
+    /// days, 90061 seconds giving 1 day, 1 hour, 1 minute and 1 second.</summary>
+    [Fact]
+    public void ProtectionCountdownOfADayShowsTheHoursLeftOver()
+    {
+        Assert.Equal("01:01:01:01", ManagerTemplate<TimeManager>.instance.TimeFormatColonShort(90061));
+    }
+
     /// <summary>The master's tips on a stored item offer the discard (40069), which takes it out of the storage.</summary>
     [Fact]
     public void TheMasterDiscardsFromTheStorage()

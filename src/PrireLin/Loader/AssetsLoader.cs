@@ -363,7 +363,15 @@ namespace PrireLin.Loader
                         TextAsset encryped = _loader.assetBundle.Load(ENCRYPTED_DATA, typeof(TextAsset)) as TextAsset;
                         byte[] encryptedData = encryped.bytes;
                         byte[] decryptedData = _Decrypt(encryptedData);
-                        _bundle = AssetBundle.CreateFromMemory(decryptedData).assetBundle;
+                        AssetBundleCreateRequest create = AssetBundle.CreateFromMemory(decryptedData);
+                        yield return create;
+                        if (_versionVO == null)
+                        {
+                            if (create.assetBundle != null)
+                                create.assetBundle.Unload(true);
+                            yield break;
+                        }
+                        _bundle = create.assetBundle;
                     }
                     else
                     {
