@@ -9,14 +9,14 @@ using PrireLin.Managers;
 public class Radar : MonoBehaviour
 {
     public float RaderRange = 1f;
-    Vector3 NORTH = new Vector3(0, 0, 45);
-    Vector3 NORTHEAST = new Vector3(0, 0, 0);
+    Vector3 NORTH = new Vector3(0, 0, 135);
+    Vector3 NORTHEAST = new Vector3(0, 0, 90);
     Vector3 EAST = new Vector3(0, 0, 45);
     Vector3 SOUTHEAST = new Vector3(0, 0, 0);
     Vector3 SOUTH = new Vector3(0, 0, -45);
     Vector3 SOUTHWEST = new Vector3(0, 0, -90);
     Vector3 WEST = new Vector3(0, 0, -135);
-    Vector3 NORTHWEST = new Vector3(0, 0, 90);
+    Vector3 NORTHWEST = new Vector3(0, 0, 180);
 
     private GameObject ME;
 

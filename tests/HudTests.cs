@@ -171,6 +171,37 @@ public class HudTests
     }
 
     /// <summary>
+    /// The radar's marker (Radar) turns with the hero, 45 degrees anticlockwise per eighth of the compass as from southeast's
+    /// 0 to east's 45: the joystick pushed up faces him north (135), up-right northeast (90) and up-left northwest (180).
+    /// </summary>
+    [Fact]
+    public void TheRadarsMarkerTurnsWithTheHero()
+    {
+        using (var town = new WaysInTests.Town("radar"))
+        {
+            if (CrossBattleTests.Active<NewbieGuidePanel>() is NewbieGuidePanel guide)
+            {
+                CrossBattleTests.Click(guide.firstPlane.transform);
+                CrossBattleTests.Until(() => CrossBattleTests.Active<NewbieGuidePanel>() == null ? "" : null, "the guide closed");
+            }
+            Radar radar = new GameObject("Radar").AddComponent<Radar>();
+            radar.FoucusPoint = new GameObject("FoucusPoint");
+            radar.CurrentPos = new GameObject("CurrentPos").AddComponent<UILabel>();
+            PlayerLoop.Frame();
+            Do("joystick 0 1");
+            PlayerLoop.Run(5);
+            Assert.Equal(135f, radar.FoucusPoint.transform.eulerAngles.z, 0.01f);
+            Do("joystick 1 1");
+            PlayerLoop.Run(5);
+            Assert.Equal(90f, radar.FoucusPoint.transform.eulerAngles.z, 0.01f);
+            Do("joystick -1 1");
+            PlayerLoop.Run(5);
+            Assert.Equal(180f, radar.FoucusPoint.transform.eulerAngles.z, 0.01f);
+            Do("joystick 0 0");
+        }
+    }
+
+    /// <summary>
     /// Next-function preview: the HUD shows the next function that opens by level (FunctionOpenAfterConfigTbl) with the
     /// levels still missing, and its button opens that function's panel (once the newbie guide is done with).
     /// </summary>
