@@ -72,8 +72,8 @@ public class CampWarHonorView : MonoBehaviour {
 
     public void UpdateInfo()
     {
-        // When joining is closed, the label shows the next stage time from stageResp. That makes
-        // stageResp non-null a precondition here.
+        // When joining is closed, the label shows the next stage time from stageResp; before any
+        // stage response it keeps its text until the state event brings one.
         if (ManagerTemplate<CampWarManager>.instance.CanJoinWar())
         {
             BtnState.isEnabled = true;//按钮的状态
@@ -86,7 +86,8 @@ public class CampWarHonorView : MonoBehaviour {
             hint.gameObject.SetActive(false);
             TxtWarState.text = "暂未开启";
             BtnState.isEnabled = false;
-            TxtTime.text = ManagerTemplate<TimeManager>.instance.GetDateByFormat(ManagerTemplate<CampWarManager>.instance.stageResp.next_time, "MM月dd日 HH:mm");
+            if (ManagerTemplate<CampWarManager>.instance.stageResp != null)
+                TxtTime.text = ManagerTemplate<TimeManager>.instance.GetDateByFormat(ManagerTemplate<CampWarManager>.instance.stageResp.next_time, "MM月dd日 HH:mm");
         }
     }
 

@@ -581,7 +581,8 @@ public class ChatMediator : Mediator
             GameObject gchat = ManagerTemplate<UIManager>.instance.ShowUIPanel(CHAT_PANEL_PATH);
             chatView = gchat.GetComponent<ChatView>();
 
-            // The panel opens on the view's own selected channel.
+            // The panel opens on the channel asked for.
+            chatView.SelectChannel = channel;
             ShowChannelMsg(chatView.SelectChannel);
             chatView.ResetPosition();
             chatView.Show();

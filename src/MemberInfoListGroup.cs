@@ -53,6 +53,7 @@ public class MemberInfoListGroup : MonoBehaviour
             }
             // Fixed x of 87, and rows go down 60 units from y = 175: row 2 sits at y = 55.
             memberInfoItem.transform.localPosition = new Vector3(87f, 175 - 60 * j, memberInfoItem.transform.localPosition.z);
+            memberInfoItem.SetData(memberList[j], j, 1);
             memberInfoItem.gameObject.SetActive(true);
         }
     }

@@ -101,6 +101,25 @@ public class CampWarTests
     }
 
     /// <summary>
+    /// The siege page (CampWarHostPanel's PageRank) shown before the war's stage is told (no 18013 outside a scene): joining
+    /// shows closed and nothing throws.
+    /// </summary>
+    [Fact]
+    public void TheSiegePageStartsBeforeTheStageIsTold()
+    {
+        var thrown = new System.Collections.Generic.List<string>();
+        using (new ServerItemsTests.World("early"))
+        {
+            Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) thrown.Add(text + stack); });
+            var view = GuildActivityTests.View<CampWarHonorView>("UI/Prefab/CampWar/PageRank");
+            Application.RegisterLogCallback(null);
+            Assert.Null(Camp.stageResp);
+            Assert.Equal(("暂未开启", false), (view.TxtWarState.text, view.BtnState.isEnabled));
+            Assert.Empty(thrown);
+        }
+    }
+
+    /// <summary>
     /// The gate (18016): in the siege field it stands at 100%; the first skill's button takes the hero at it, each hit
     /// telling its HP (25 of 100 a hit), down to 0 when it falls. With the gate down the flag is taken in the fight
     /// (CampWarFlagPanel's rob): the taker holds the city (18012) and the panel closes.

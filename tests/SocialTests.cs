@@ -83,7 +83,8 @@ public class SocialTests
 
     /// <summary>
     /// Chat after a relogin (settings, change character, enter): the chat registers before the hero's info (13001) gives the
-    /// guild and team, and asks their history (61003) once it is there, so the lines said before come back.
+    /// guild and team, and asks their history (61003) once it is there, so the lines said before come back; the chat panel
+    /// asked open on the guild channel shows that channel's lines.
     /// </summary>
     [Fact]
     public void GuildAndTeamLinesComeBackAfterARelogin()
@@ -104,6 +105,12 @@ public class SocialTests
             Until(() => Facade.Instance.RetrieveProxy(ChatProxy.NAME) is ChatProxy chat && chat != before
                 && chat.GetChatListByType((int)SendChatMSG.ChatType.Guild).Any(l => l.ChatInfo.content == "guild line")
                 && chat.GetChatListByType((int)SendChatMSG.ChatType.Team).Any(l => l.ChatInfo.content == "team line"), "the guild and team history");
+
+            Until(() => !MapSceneManager.instance.isLoadingScene, "the town");
+            Facade.Instance.SendNotification(ChatNotes.SHOW_MSG_PANEL, (int)SendChatMSG.ChatType.Guild);   // the chat panel asked open on the guild channel
+            ChatView view = Until(() => Active<ChatView>(), "the chat panel");
+            Assert.Equal((int)SendChatMSG.ChatType.Guild, view.SelectChannel);
+            Assert.DoesNotContain(view.ChannelChatList, l => l.ChatInfo.content == "team line");
         }
     }
 
