@@ -155,8 +155,12 @@ public class DungeonStartPanel : UIViewBase
         
         //未通关的种类
         Dictionary<int, List<DungeonTypeNum>> noPassType = new Dictionary<int, List<Config.DungeonTypeNum>>();
-        // noPassType is built empty, so these removals and the loop below show nothing; every slot
-        // falls through to the reset loop.
+        // The template's rewards keyed by their wave, the star count whose first clear pays them;
+        // those of the stars already earned are removed, and the slots left over are reset.
+        for (int i = 0; i < mDungeonTemplate.bossReward.Count; i++)
+        {
+            noPassType.Add(mDungeonTemplate.bossReward[i].wave, mDungeonTemplate.bossReward[i].items);
+        }
         if (dl != null)
         {
             for (int i = 0; i < dl.layer; i++)
@@ -196,6 +200,7 @@ public class DungeonStartPanel : UIViewBase
         {
             mCommonItemSlot[i].gameObject.SetActive(true);
             mCommonItemSlot[i].ResetSlotStyle();
+            mCommonItemSlot[i].SetTeShuEx();
             mCommonItemSlot[i].SetBackHei(false);
         }
         

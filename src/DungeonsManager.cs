@@ -2169,7 +2169,7 @@ public class DungeonsManager : ManagerTemplate<DungeonsManager>
     {
         var mMainLineChapterInfo = ManagerTemplate<DungeonsManager>.instance.getChapterInfo(nChapter);
         var nMainLineDungeonAward = ManagerTemplate<DungeonsManager>.instance.GetChapterAwareListByChapterNum(nChapter);
-        var current = mMainLineChapterInfo.dungeon_layers.Length + 1;
+        var current = (mMainLineChapterInfo != null ? mMainLineChapterInfo.dungeon_layers.Length : 0) + 1;
         if (current > nMainLineDungeonAward.mapLu.Count)
         {
             current = nMainLineDungeonAward.mapLu.Count;

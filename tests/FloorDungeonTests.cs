@@ -68,9 +68,10 @@ public class FloorDungeonTests
 
     /// <summary>
     /// Main-line stage: the chapter panel (the HUD's btnMainDun) closes by its frame and opens again; Wolf Den's start panel
-    /// enters it and its wolves fall to the auto-attack within the three-star time; opened again the stage shows its
-    /// three-star row (DungeonTbl layer 2) and, at VIP 0, no sweep; at VIP 1 its sweep uses the day's second try and pays
-    /// the stage's output, which the sweep's reward panel lists.
+    /// shows the stage's first-clear rewards of one, two and three stars (DungeonTbl bossReward by wave), enters it and its
+    /// wolves fall to the auto-attack within the three-star time; opened again, after the next chapter's stage with its three,
+    /// the stage shows its three-star row (DungeonTbl layer 2) with no reward left to win and, at VIP 0, no sweep; at VIP 1
+    /// its sweep uses the day's second try and pays the stage's output, which the sweep's reward panel lists.
     /// </summary>
     [Fact]
     public void MainLineStageClearedWithThreeStarsIsSwept()
@@ -86,7 +87,11 @@ public class FloorDungeonTests
             Click(chapters().GetComponentInChildren<PanelBG>().closeButton);
             Until(() => !UIManager.instance.isPanelShow("UI/Prefab/Dungeons/DungeonsPanel"), "the chapters closed");
             var start = chapters().nStartPanel;
+            System.Func<string[]> starRewards = () => start.GetComponentsInChildren<CommonItemSlot>()
+                .Where(s => s.Item != null || s.nTeShuLab.gameObject.activeSelf && s.nTeShuLab.text.Trim() != "")
+                .Select(s => s.Item?.itemcfg.id + " " + s.nTeShuLab.text).ToArray();
             Click(Shown<DungeonBT>());
+            Assert.Equal(new[] { "850001 一星\n首通", "850001 二星\n首通", "420001 三星\n首通" }, starRewards());
             Click(start.transform.Find("btnEnter"));
             InScene(2001);
             AutoAttack(town);
@@ -95,9 +100,15 @@ public class FloorDungeonTests
             AutoAttack(town);
             Quit();
 
-            start = chapters().nStartPanel;
+            var view = chapters();
+            start = view.nStartPanel;
+            Click(view.nChaptersBT[1]);
+            Click(Shown<DungeonBT>(b => b.mDungeonId == 2));   // the next chapter's stage, not yet cleared
+            Assert.Equal(3, starRewards().Length);
+            Click(view.nChaptersBT[0]);
             Click(Shown<DungeonBT>());
             Until(() => start.nSceneDec.text == dungeons.GetDungeonTemplateEx(1, 2).passCondition, "the three-star stage");
+            Assert.Empty(starRewards());
             Assert.Equal("VIP1开启扫荡", start.nVipDec.text);
             town.server.SetVipForTest(PlayerManager.me.nick_name, 1);   // a paid recharge: never from the game
             Shown<VipView>();   // the new VIP level's panel takes the chapters' place

@@ -312,7 +312,8 @@ public class QuestJobsTests
 
     /// <summary>
     /// Main-line chapters (DungeonsPanel): the main-line state (32007) comes on entering the world: chapter 1 is reached and
-    /// chapter 2 not; stage 1 (DUNGEONS_FLOOR_ENTER) is cleared and its stars and today's entry open chapter 2.
+    /// chapter 2 not (its current stage the first); stage 1 (DUNGEONS_FLOOR_ENTER) is cleared and its stars and today's entry
+    /// open chapter 2.
     /// </summary>
     [Fact]
     public void MainLineStageClearedShowsInItsChapter()
@@ -324,6 +325,7 @@ public class QuestJobsTests
             Assert.Equal(2, dungeons.AllMaxChapter());
             Assert.Empty(dungeons.getChapterInfo(1).dungeon_layers);
             Assert.Null(dungeons.getChapterInfo(2));
+            Assert.Equal(1, dungeons.getCurChapterJie(2));
             Dungeons(DungeonsNotes.DUNGEONS_FLOOR_ENTER, new DungeonEnterReq { dungeon_id = dungeons.GetCurChapterFirstDungeonID(1), dungeon_layer = 0 });
             InScene(2001);
             AutoAttack(town);
